@@ -1,0 +1,623 @@
+using System;
+using Telerik.Windows.Controls;
+
+namespace App.Grid
+{
+    /// <summary>
+    /// A row of nine columns, indexed 0 to 8. Each column holds three separate slots: display text,
+    /// a cell value and a background brush. The index-based overrides below map each index to the
+    /// matching numbered property. Adding a column therefore means adding three fields, three
+    /// properties and a case in all six switches.
+    /// </summary>
+    internal sealed class ColumnRow : cn.GridRowBase
+    {
+        #region Fields
+        /// <summary>
+        /// Display text per column, read and written through Text00 to Text08.
+        /// </summary>
+        private String _column00;
+        private String _column01;
+        private String _column02;
+        private String _column03;
+        private String _column04;
+        private String _column05;
+        private String _column06;
+        private String _column07;
+        private String _column08;
+        /// <summary>
+        /// Cell value per column, exposed as Column_00_Value to Column_08_Value.
+        /// </summary>
+        private cn.CellValue _column00Value;
+        private cn.CellValue _column01Value;
+        private cn.CellValue _column02Value;
+        private cn.CellValue _column03Value;
+        private cn.CellValue _column04Value;
+        private cn.CellValue _column05Value;
+        private cn.CellValue _column06Value;
+        private cn.CellValue _column07Value;
+        private cn.CellValue _column08Value;
+        /// <summary>
+        /// Background brush per column, exposed as Column_00_Background to Column_08_Background.
+        /// All three groups stay null until something sets them.
+        /// </summary>
+        private System.Windows.Media.Brush _column00Background;
+        private System.Windows.Media.Brush _column01Background;
+        private System.Windows.Media.Brush _column02Background;
+        private System.Windows.Media.Brush _column03Background;
+        private System.Windows.Media.Brush _column04Background;
+        private System.Windows.Media.Brush _column05Background;
+        private System.Windows.Media.Brush _column06Background;
+        private System.Windows.Media.Brush _column07Background;
+        private System.Windows.Media.Brush _column08Background;
+        #endregion
+        /// <summary>
+        /// These properties only store and return the field. There is no validation or conversion,
+        /// so null and empty strings are kept as given.
+        /// </summary>
+        public String Text00
+        {
+            get
+            {
+                return this._column00;
+            }
+
+            set
+            {
+                this._column00 = value;
+            }
+        }
+        public String Text01
+        {
+            get
+            {
+                return this._column01;
+            }
+
+            set
+            {
+                this._column01 = value;
+            }
+        }
+        public String Text02
+        {
+            get
+            {
+                return this._column02;
+            }
+
+            set
+            {
+                this._column02 = value;
+            }
+        }
+        public String Text03
+        {
+            get
+            {
+                return this._column03;
+            }
+
+            set
+            {
+                this._column03 = value;
+            }
+        }
+        public String Text04
+        {
+            get
+            {
+                return this._column04;
+            }
+
+            set
+            {
+                this._column04 = value;
+            }
+        }
+        public String Text05
+        {
+            get
+            {
+                return this._column05;
+            }
+
+            set
+            {
+                this._column05 = value;
+            }
+        }
+        public String Text06
+        {
+            get
+            {
+                return this._column06;
+            }
+
+            set
+            {
+                this._column06 = value;
+            }
+        }
+        public String Text07
+        {
+            get
+            {
+                return this._column07;
+            }
+
+            set
+            {
+                this._column07 = value;
+            }
+        }
+        public String Text08
+        {
+            get
+            {
+                return this._column08;
+            }
+
+            set
+            {
+                this._column08 = value;
+            }
+        }
+        /// <summary>
+        /// Writing a value here does not touch the text or background of the same column; the three
+        /// slots are independent.
+        /// </summary>
+        public cn.CellValue Column_00_Value
+        {
+            get
+            {
+                return this._column00Value;
+            }
+
+            set
+            {
+                this._column00Value = value;
+            }
+        }
+        public cn.CellValue Column_01_Value
+        {
+            get
+            {
+                return this._column01Value;
+            }
+
+            set
+            {
+                this._column01Value = value;
+            }
+        }
+        public cn.CellValue Column_02_Value
+        {
+            get
+            {
+                return this._column02Value;
+            }
+
+            set
+            {
+                this._column02Value = value;
+            }
+        }
+        public cn.CellValue Column_03_Value
+        {
+            get
+            {
+                return this._column03Value;
+            }
+
+            set
+            {
+                this._column03Value = value;
+            }
+        }
+        public cn.CellValue Column_04_Value
+        {
+            get
+            {
+                return this._column04Value;
+            }
+
+            set
+            {
+                this._column04Value = value;
+            }
+        }
+        public cn.CellValue Column_05_Value
+        {
+            get
+            {
+                return this._column05Value;
+            }
+
+            set
+            {
+                this._column05Value = value;
+            }
+        }
+        public cn.CellValue Column_06_Value
+        {
+            get
+            {
+                return this._column06Value;
+            }
+
+            set
+            {
+                this._column06Value = value;
+            }
+        }
+        public cn.CellValue Column_07_Value
+        {
+            get
+            {
+                return this._column07Value;
+            }
+
+            set
+            {
+                this._column07Value = value;
+            }
+        }
+        public cn.CellValue Column_08_Value
+        {
+            get
+            {
+                return this._column08Value;
+            }
+
+            set
+            {
+                this._column08Value = value;
+            }
+        }
+        public System.Windows.Media.Brush Column_00_Background
+        {
+            get
+            {
+                return this._column00Background;
+            }
+
+            set
+            {
+                this._column00Background = value;
+            }
+        }
+        public System.Windows.Media.Brush Column_01_Background
+        {
+            get
+            {
+                return this._column01Background;
+            }
+
+            set
+            {
+                this._column01Background = value;
+            }
+        }
+        public System.Windows.Media.Brush Column_02_Background
+        {
+            get
+            {
+                return this._column02Background;
+            }
+
+            set
+            {
+                this._column02Background = value;
+            }
+        }
+        public System.Windows.Media.Brush Column_03_Background
+        {
+            get
+            {
+                return this._column03Background;
+            }
+
+            set
+            {
+                this._column03Background = value;
+            }
+        }
+        public System.Windows.Media.Brush Column_04_Background
+        {
+            get
+            {
+                return this._column04Background;
+            }
+
+            set
+            {
+                this._column04Background = value;
+            }
+        }
+        public System.Windows.Media.Brush Column_05_Background
+        {
+            get
+            {
+                return this._column05Background;
+            }
+
+            set
+            {
+                this._column05Background = value;
+            }
+        }
+        public System.Windows.Media.Brush Column_06_Background
+        {
+            get
+            {
+                return this._column06Background;
+            }
+
+            set
+            {
+                this._column06Background = value;
+            }
+        }
+        public System.Windows.Media.Brush Column_07_Background
+        {
+            get
+            {
+                return this._column07Background;
+            }
+
+            set
+            {
+                this._column07Background = value;
+            }
+        }
+        public System.Windows.Media.Brush Column_08_Background
+        {
+            get
+            {
+                return this._column08Background;
+            }
+
+            set
+            {
+                this._column08Background = value;
+            }
+        }
+        /// <summary>
+        /// Returns the cell value for column index a. Any index outside 0 to 8, negatives included,
+        /// gives false with b set to null. A true result can still carry null when the column was
+        /// never set, so only the return value tells the two cases apart.
+        /// </summary>
+        protected override bool GetValue(int a, out cn.CellValue b)
+        {
+            switch (a) {
+            case 0:
+                b = this.Column_00_Value;
+                return true;
+            case 1:
+                b = this.Column_01_Value;
+                return true;
+            case 2:
+                b = this.Column_02_Value;
+                return true;
+            case 3:
+                b = this.Column_03_Value;
+                return true;
+            case 4:
+                b = this.Column_04_Value;
+                return true;
+            case 5:
+                b = this.Column_05_Value;
+                return true;
+            case 6:
+                b = this.Column_06_Value;
+                return true;
+            case 7:
+                b = this.Column_07_Value;
+                return true;
+            case 8:
+                b = this.Column_08_Value;
+                return true;
+            // b is an out parameter, so it must be assigned on this path too before returning
+            // false.
+            default:
+                b = null;
+                return false;
+            }
+        }
+        /// <summary>
+        /// Stores b in the column at index a and returns true. An index outside 0 to 8 changes
+        /// nothing and returns false. A null b is stored as is, clearing the column's value.
+        /// </summary>
+        protected override bool SetValue(int a, cn.CellValue b)
+        {
+            switch (a) {
+            case 0:
+                this.Column_00_Value = b;
+                return true;
+            case 1:
+                this.Column_01_Value = b;
+                return true;
+            case 2:
+                this.Column_02_Value = b;
+                return true;
+            case 3:
+                this.Column_03_Value = b;
+                return true;
+            case 4:
+                this.Column_04_Value = b;
+                return true;
+            case 5:
+                this.Column_05_Value = b;
+                return true;
+            case 6:
+                this.Column_06_Value = b;
+                return true;
+            case 7:
+                this.Column_07_Value = b;
+                return true;
+            case 8:
+                this.Column_08_Value = b;
+                return true;
+            default:
+                return false;
+            }
+        }
+        /// <summary>
+        /// Text counterpart of GetValue, with the same 0 to 8 range and the same false-with-null
+        /// result for other indexes. Reading text never consults the cell value, so the two can
+        /// disagree.
+        /// </summary>
+        protected override bool GetText(int a, out string b)
+        {
+            switch (a) {
+            case 0:
+                b = this.Text00;
+                return true;
+            case 1:
+                b = this.Text01;
+                return true;
+            case 2:
+                b = this.Text02;
+                return true;
+            case 3:
+                b = this.Text03;
+                return true;
+            case 4:
+                b = this.Text04;
+                return true;
+            case 5:
+                b = this.Text05;
+                return true;
+            case 6:
+                b = this.Text06;
+                return true;
+            case 7:
+                b = this.Text07;
+                return true;
+            case 8:
+                b = this.Text08;
+                return true;
+            default:
+                // Null rather than an empty string, so a caller ignoring the return value sees the
+                // same result as for an unset column.
+                b = null;
+                return false;
+            }
+        }
+        /// <summary>
+        /// Same rules as SetValue, applied to the display text. Setting the text does not update
+        /// the cell value or background.
+        /// </summary>
+        protected override bool SetText(int a, string b)
+        {
+            switch (a) {
+            case 0:
+                this.Text00 = b;
+                return true;
+            case 1:
+                this.Text01 = b;
+                return true;
+            case 2:
+                this.Text02 = b;
+                return true;
+            case 3:
+                this.Text03 = b;
+                return true;
+            case 4:
+                this.Text04 = b;
+                return true;
+            case 5:
+                this.Text05 = b;
+                return true;
+            case 6:
+                this.Text06 = b;
+                return true;
+            case 7:
+                this.Text07 = b;
+                return true;
+            case 8:
+                this.Text08 = b;
+                return true;
+            default:
+                return false;
+            }
+        }
+        /// <summary>
+        /// Background counterpart of GetValue. An unset column and an out-of-range index both give
+        /// a null brush. Only the boolean result separates them.
+        /// </summary>
+        protected override bool GetBackground(int a, out System.Windows.Media.Brush b)
+        {
+            switch (a) {
+            case 0:
+                b = this.Column_00_Background;
+                return true;
+            case 1:
+                b = this.Column_01_Background;
+                return true;
+            case 2:
+                b = this.Column_02_Background;
+                return true;
+            case 3:
+                b = this.Column_03_Background;
+                return true;
+            case 4:
+                b = this.Column_04_Background;
+                return true;
+            case 5:
+                b = this.Column_05_Background;
+                return true;
+            case 6:
+                b = this.Column_06_Background;
+                return true;
+            case 7:
+                b = this.Column_07_Background;
+                return true;
+            case 8:
+                b = this.Column_08_Background;
+                return true;
+            default:
+                b = null;
+                return false;
+            }
+        }
+        /// <summary>
+        /// Same rules as SetValue, applied to the background brush. Passing null clears the
+        /// column's background.
+        /// </summary>
+        protected override bool SetBackground(int a, System.Windows.Media.Brush b)
+        {
+            switch (a) {
+            case 0:
+                this.Column_00_Background = b;
+                return true;
+            case 1:
+                this.Column_01_Background = b;
+                return true;
+            case 2:
+                this.Column_02_Background = b;
+                return true;
+            case 3:
+                this.Column_03_Background = b;
+                return true;
+            case 4:
+                this.Column_04_Background = b;
+                return true;
+            case 5:
+                this.Column_05_Background = b;
+                return true;
+            case 6:
+                this.Column_06_Background = b;
+                return true;
+            case 7:
+                this.Column_07_Background = b;
+                return true;
+            case 8:
+                this.Column_08_Background = b;
+                return true;
+            default:
+                return false;
+            }
+        }
+    }
+}

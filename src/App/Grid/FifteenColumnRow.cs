@@ -1,0 +1,981 @@
+namespace  App.Grid  
+ {
+internal sealed class FifteenColumnRow : cn.GridRowBase
+{
+  private string column00Text;
+  private string column01Text;
+  private string column02Text;
+  private string column03Text;
+  private string column04Text;
+  private string column05Text;
+  private string column06Text;
+  private string column07Text;
+  private string column08Text;
+  private string column09Text;
+  private string column10Text;
+  private string column11Text;
+  private string column12Text;
+  private string column13Text;
+  private string column14Text;
+  private cn.CellValue column00Value;
+  private cn.CellValue column01Value;
+  private cn.CellValue column02Value;
+  private cn.CellValue column03Value;
+  private cn.CellValue column04Value;
+  private cn.CellValue column05Value;
+  private cn.CellValue column06Value;
+  private cn.CellValue column07Value;
+  private cn.CellValue column08Value;
+  private cn.CellValue column09Value;
+  private cn.CellValue column10Value;
+  private cn.CellValue column11Value;
+  private cn.CellValue column12Value;
+  private cn.CellValue column13Value;
+  private cn.CellValue column14Value;
+  private System.Windows.Media.Brush column00Background;
+  private System.Windows.Media.Brush column01Background;
+  private System.Windows.Media.Brush column02Background;
+  private System.Windows.Media.Brush column03Background;
+  private System.Windows.Media.Brush column04Background;
+  private System.Windows.Media.Brush column05Background;
+  private System.Windows.Media.Brush column06Background;
+  private System.Windows.Media.Brush column07Background;
+  private System.Windows.Media.Brush column08Background;
+  private System.Windows.Media.Brush column09Background;
+  private System.Windows.Media.Brush column10Background;
+  private System.Windows.Media.Brush column11Background;
+  private System.Windows.Media.Brush column12Background;
+  private System.Windows.Media.Brush column13Background;
+  private System.Windows.Media.Brush column14Background;
+  public string Column00Text
+  {
+    get
+    {
+      string result;
+      result = column00Text;
+      return result;
+    }
+    set
+    {
+      column00Text = value;
+    }
+  }
+  public string Column01Text
+  {
+    get
+    {
+      string result;
+      result = column01Text;
+      return result;
+    }
+    set
+    {
+      column01Text = value;
+    }
+  }
+  public string Column02Text
+  {
+    get
+    {
+      string result;
+      result = column02Text;
+      return result;
+    }
+    set
+    {
+      column02Text = value;
+    }
+  }
+  public string Column03Text
+  {
+    get
+    {
+      string result;
+      result = column03Text;
+      return result;
+    }
+    set
+    {
+      column03Text = value;
+    }
+  }
+  public string Column04Text
+  {
+    get
+    {
+      string result;
+      result = column04Text;
+      return result;
+    }
+    set
+    {
+      column04Text = value;
+    }
+  }
+  public string Column05Text
+  {
+    get
+    {
+      string result;
+      result = column05Text;
+      return result;
+    }
+    set
+    {
+      column05Text = value;
+    }
+  }
+  public string Column06Text
+  {
+    get
+    {
+      string result;
+      result = column06Text;
+      return result;
+    }
+    set
+    {
+      column06Text = value;
+    }
+  }
+  public string Column07Text
+  {
+    get
+    {
+      string result;
+      result = column07Text;
+      return result;
+    }
+    set
+    {
+      column07Text = value;
+    }
+  }
+  public string Column08Text
+  {
+    get
+    {
+      string result;
+      result = column08Text;
+      return result;
+    }
+    set
+    {
+      column08Text = value;
+    }
+  }
+  public string Column09Text
+  {
+    get
+    {
+      string result;
+      result = column09Text;
+      return result;
+    }
+    set
+    {
+      column09Text = value;
+    }
+  }
+  public string Column10Text
+  {
+    get
+    {
+      string result;
+      result = column10Text;
+      return result;
+    }
+    set
+    {
+      column10Text = value;
+    }
+  }
+  public string Column11Text
+  {
+    get
+    {
+      string result;
+      result = column11Text;
+      return result;
+    }
+    set
+    {
+      column11Text = value;
+    }
+  }
+  public string Column12Text
+  {
+    get
+    {
+      string result;
+      result = column12Text;
+      return result;
+    }
+    set
+    {
+      column12Text = value;
+    }
+  }
+  public string Column13Text
+  {
+    get
+    {
+      string result;
+      result = column13Text;
+      return result;
+    }
+    set
+    {
+      column13Text = value;
+    }
+  }
+  public string Column14Text
+  {
+    get
+    {
+      string result;
+      result = column14Text;
+      return result;
+    }
+    set
+    {
+      column14Text = value;
+    }
+  }
+  public cn.CellValue Column_00_Value
+  {
+    get
+    {
+      cn.CellValue result;
+      result = column00Value;
+      return result;
+    }
+    set
+    {
+      column00Value = value;
+    }
+  }
+  public cn.CellValue Column_01_Value
+  {
+    get
+    {
+      cn.CellValue result;
+      result = column01Value;
+      return result;
+    }
+    set
+    {
+      column01Value = value;
+    }
+  }
+  public cn.CellValue Column_02_Value
+  {
+    get
+    {
+      cn.CellValue result;
+      result = column02Value;
+      return result;
+    }
+    set
+    {
+      column02Value = value;
+    }
+  }
+  public cn.CellValue Column_03_Value
+  {
+    get
+    {
+      cn.CellValue result;
+      result = column03Value;
+      return result;
+    }
+    set
+    {
+      column03Value = value;
+    }
+  }
+  public cn.CellValue Column_04_Value
+  {
+    get
+    {
+      cn.CellValue result;
+      result = column04Value;
+      return result;
+    }
+    set
+    {
+      column04Value = value;
+    }
+  }
+  public cn.CellValue Column_05_Value
+  {
+    get
+    {
+      cn.CellValue result;
+      result = column05Value;
+      return result;
+    }
+    set
+    {
+      column05Value = value;
+    }
+  }
+  public cn.CellValue Column_06_Value
+  {
+    get
+    {
+      cn.CellValue result;
+      result = column06Value;
+      return result;
+    }
+    set
+    {
+      column06Value = value;
+    }
+  }
+  public cn.CellValue Column_07_Value
+  {
+    get
+    {
+      cn.CellValue result;
+      result = column07Value;
+      return result;
+    }
+    set
+    {
+      column07Value = value;
+    }
+  }
+  public cn.CellValue Column_08_Value
+  {
+    get
+    {
+      cn.CellValue result;
+      result = column08Value;
+      return result;
+    }
+    set
+    {
+      column08Value = value;
+    }
+  }
+  public cn.CellValue Column_09_Value
+  {
+    get
+    {
+      cn.CellValue result;
+      result = column09Value;
+      return result;
+    }
+    set
+    {
+      column09Value = value;
+    }
+  }
+  public cn.CellValue Column_10_Value
+  {
+    get
+    {
+      cn.CellValue result;
+      result = column10Value;
+      return result;
+    }
+    set
+    {
+      column10Value = value;
+    }
+  }
+  public cn.CellValue Column_11_Value
+  {
+    get
+    {
+      cn.CellValue result;
+      result = column11Value;
+      return result;
+    }
+    set
+    {
+      column11Value = value;
+    }
+  }
+  public cn.CellValue Column_12_Value
+  {
+    get
+    {
+      cn.CellValue result;
+      result = column12Value;
+      return result;
+    }
+    set
+    {
+      column12Value = value;
+    }
+  }
+  public cn.CellValue Column_13_Value
+  {
+    get
+    {
+      cn.CellValue result;
+      result = column13Value;
+      return result;
+    }
+    set
+    {
+      column13Value = value;
+    }
+  }
+  public cn.CellValue Column_14_Value
+  {
+    get
+    {
+      cn.CellValue result;
+      result = column14Value;
+      return result;
+    }
+    set
+    {
+      column14Value = value;
+    }
+  }
+  public System.Windows.Media.Brush Column_00_Background
+  {
+    get
+    {
+      System.Windows.Media.Brush result;
+      result = column00Background;
+      return result;
+    }
+    set
+    {
+      column00Background = value;
+    }
+  }
+  public System.Windows.Media.Brush Column_01_Background
+  {
+    get
+    {
+      System.Windows.Media.Brush result;
+      result = column01Background;
+      return result;
+    }
+    set
+    {
+      column01Background = value;
+    }
+  }
+  public System.Windows.Media.Brush Column_02_Background
+  {
+    get
+    {
+      System.Windows.Media.Brush result;
+      result = column02Background;
+      return result;
+    }
+    set
+    {
+      column02Background = value;
+    }
+  }
+  public System.Windows.Media.Brush Column_03_Background
+  {
+    get
+    {
+      System.Windows.Media.Brush result;
+      result = column03Background;
+      return result;
+    }
+    set
+    {
+      column03Background = value;
+    }
+  }
+  public System.Windows.Media.Brush Column_04_Background
+  {
+    get
+    {
+      System.Windows.Media.Brush result;
+      result = column04Background;
+      return result;
+    }
+    set
+    {
+      column04Background = value;
+    }
+  }
+  public System.Windows.Media.Brush Column_05_Background
+  {
+    get
+    {
+      System.Windows.Media.Brush result;
+      result = column05Background;
+      return result;
+    }
+    set
+    {
+      column05Background = value;
+    }
+  }
+  public System.Windows.Media.Brush Column_06_Background
+  {
+    get
+    {
+      System.Windows.Media.Brush result;
+      result = column06Background;
+      return result;
+    }
+    set
+    {
+      column06Background = value;
+    }
+  }
+  public System.Windows.Media.Brush Column_07_Background
+  {
+    get
+    {
+      System.Windows.Media.Brush result;
+      result = column07Background;
+      return result;
+    }
+    set
+    {
+      column07Background = value;
+    }
+  }
+  public System.Windows.Media.Brush Column_08_Background
+  {
+    get
+    {
+      System.Windows.Media.Brush result;
+      result = column08Background;
+      return result;
+    }
+    set
+    {
+      column08Background = value;
+    }
+  }
+  public System.Windows.Media.Brush Column_09_Background
+  {
+    get
+    {
+      System.Windows.Media.Brush result;
+      result = column09Background;
+      return result;
+    }
+    set
+    {
+      column09Background = value;
+    }
+  }
+  public System.Windows.Media.Brush Column_10_Background
+  {
+    get
+    {
+      System.Windows.Media.Brush result;
+      result = column10Background;
+      return result;
+    }
+    set
+    {
+      column10Background = value;
+    }
+  }
+  public System.Windows.Media.Brush Column_11_Background
+  {
+    get
+    {
+      System.Windows.Media.Brush result;
+      result = column11Background;
+      return result;
+    }
+    set
+    {
+      column11Background = value;
+    }
+  }
+  public System.Windows.Media.Brush Column_12_Background
+  {
+    get
+    {
+      System.Windows.Media.Brush result;
+      result = column12Background;
+      return result;
+    }
+    set
+    {
+      column12Background = value;
+    }
+  }
+  public System.Windows.Media.Brush Column_13_Background
+  {
+    get
+    {
+      System.Windows.Media.Brush result;
+      result = column13Background;
+      return result;
+    }
+    set
+    {
+      column13Background = value;
+    }
+  }
+  public System.Windows.Media.Brush Column_14_Background
+  {
+    get
+    {
+      System.Windows.Media.Brush result;
+      result = column14Background;
+      return result;
+    }
+    set
+    {
+      column14Background = value;
+    }
+  }
+  protected override bool TryGetValue(int index, out cn.CellValue value)
+  {
+    bool found;
+    found = true;
+    switch (index)
+    {
+      default:
+        value = null;
+        found = false;
+        break;
+      case 0:
+        value = Column_00_Value;
+        break;
+      case 1:
+        value = Column_01_Value;
+        break;
+      case 2:
+        value = Column_02_Value;
+        break;
+      case 3:
+        value = Column_03_Value;
+        break;
+      case 4:
+        value = Column_04_Value;
+        break;
+      case 5:
+        value = Column_05_Value;
+        break;
+      case 6:
+        value = Column_06_Value;
+        break;
+      case 7:
+        value = Column_07_Value;
+        break;
+      case 8:
+        value = Column_08_Value;
+        break;
+      case 9:
+        value = Column_09_Value;
+        break;
+      case 10:
+        value = Column_10_Value;
+        break;
+      case 11:
+        value = Column_11_Value;
+        break;
+      case 12:
+        value = Column_12_Value;
+        break;
+      case 13:
+        value = Column_13_Value;
+        break;
+      case 14:
+        value = Column_14_Value;
+        break;
+    }
+    return found;
+  }
+  protected override bool TrySetValue(int index, cn.CellValue value)
+  {
+    bool found;
+    found = true;
+    switch (index)
+    {
+      default:
+        found = false;
+        break;
+      case 0:
+        Column_00_Value = value;
+        break;
+      case 1:
+        Column_01_Value = value;
+        break;
+      case 2:
+        Column_02_Value = value;
+        break;
+      case 3:
+        Column_03_Value = value;
+        break;
+      case 4:
+        Column_04_Value = value;
+        break;
+      case 5:
+        Column_05_Value = value;
+        break;
+      case 6:
+        Column_06_Value = value;
+        break;
+      case 7:
+        Column_07_Value = value;
+        break;
+      case 8:
+        Column_08_Value = value;
+        break;
+      case 9:
+        Column_09_Value = value;
+        break;
+      case 10:
+        Column_10_Value = value;
+        break;
+      case 11:
+        Column_11_Value = value;
+        break;
+      case 12:
+        Column_12_Value = value;
+        break;
+      case 13:
+        Column_13_Value = value;
+        break;
+      case 14:
+        Column_14_Value = value;
+        break;
+    }
+    return found;
+  }
+  protected override bool TryGetText(int index, out string text)
+  {
+    bool found;
+    found = true;
+    switch (index)
+    {
+      default:
+        text = null;
+        found = false;
+        break;
+      case 0:
+        text = Column00Text;
+        break;
+      case 1:
+        text = Column01Text;
+        break;
+      case 2:
+        text = Column02Text;
+        break;
+      case 3:
+        text = Column03Text;
+        break;
+      case 4:
+        text = Column04Text;
+        break;
+      case 5:
+        text = Column05Text;
+        break;
+      case 6:
+        text = Column06Text;
+        break;
+      case 7:
+        text = Column07Text;
+        break;
+      case 8:
+        text = Column08Text;
+        break;
+      case 9:
+        text = Column09Text;
+        break;
+      case 10:
+        text = Column10Text;
+        break;
+      case 11:
+        text = Column11Text;
+        break;
+      case 12:
+        text = Column12Text;
+        break;
+      case 13:
+        text = Column13Text;
+        break;
+      case 14:
+        text = Column14Text;
+        break;
+    }
+    return found;
+  }
+  protected override bool TrySetText(int index, string text)
+  {
+    bool found;
+    found = true;
+    switch (index)
+    {
+      default:
+        found = false;
+        break;
+      case 0:
+        Column00Text = text;
+        break;
+      case 1:
+        Column01Text = text;
+        break;
+      case 2:
+        Column02Text = text;
+        break;
+      case 3:
+        Column03Text = text;
+        break;
+      case 4:
+        Column04Text = text;
+        break;
+      case 5:
+        Column05Text = text;
+        break;
+      case 6:
+        Column06Text = text;
+        break;
+      case 7:
+        Column07Text = text;
+        break;
+      case 8:
+        Column08Text = text;
+        break;
+      case 9:
+        Column09Text = text;
+        break;
+      case 10:
+        Column10Text = text;
+        break;
+      case 11:
+        Column11Text = text;
+        break;
+      case 12:
+        Column12Text = text;
+        break;
+      case 13:
+        Column13Text = text;
+        break;
+      case 14:
+        Column14Text = text;
+        break;
+    }
+    return found;
+  }
+  protected override bool TryGetBackground(int index, out System.Windows.Media.Brush background)
+  {
+    bool found;
+    found = true;
+    switch (index)
+    {
+      default:
+        found = false;
+        background = null;
+        break;
+      case 0:
+        background = Column_00_Background;
+        break;
+      case 1:
+        background = Column_01_Background;
+        break;
+      case 2:
+        background = Column_02_Background;
+        break;
+      case 3:
+        background = Column_03_Background;
+        break;
+      case 4:
+        background = Column_04_Background;
+        break;
+      case 5:
+        background = Column_05_Background;
+        break;
+      case 6:
+        background = Column_06_Background;
+        break;
+      case 7:
+        background = Column_07_Background;
+        break;
+      case 8:
+        background = Column_08_Background;
+        break;
+      case 9:
+        background = Column_09_Background;
+        break;
+      case 10:
+        background = Column_10_Background;
+        break;
+      case 11:
+        background = Column_11_Background;
+        break;
+      case 12:
+        background = Column_12_Background;
+        break;
+      case 13:
+        background = Column_13_Background;
+        break;
+      case 14:
+        background = Column_14_Background;
+        break;
+    }
+    return found;
+  }
+  protected override bool TrySetBackground(int index, System.Windows.Media.Brush background)
+  {
+    bool found;
+    found = true;
+    switch (index)
+    {
+      default:
+        found = false;
+        break;
+      case 0:
+        Column_00_Background = background;
+        break;
+      case 1:
+        Column_01_Background = background;
+        break;
+      case 2:
+        Column_02_Background = background;
+        break;
+      case 3:
+        Column_03_Background = background;
+        break;
+      case 4:
+        Column_04_Background = background;
+        break;
+      case 5:
+        Column_05_Background = background;
+        break;
+      case 6:
+        Column_06_Background = background;
+        break;
+      case 7:
+        Column_07_Background = background;
+        break;
+      case 8:
+        Column_08_Background = background;
+        break;
+      case 9:
+        Column_09_Background = background;
+        break;
+      case 10:
+        Column_10_Background = background;
+        break;
+      case 11:
+        Column_11_Background = background;
+        break;
+      case 12:
+        Column_12_Background = background;
+        break;
+      case 13:
+        Column_13_Background = background;
+        break;
+      case 14:
+        Column_14_Background = background;
+        break;
+    }
+    return found;
+  }
+}
+ }

@@ -1,0 +1,261 @@
+namespace  App.Grid  
+ {
+internal sealed class ThreeColumnRow : cn.GridRowBase
+{
+  private string column00Text;
+  private string column01Text;
+  private string column02Text;
+  private cn.CellValue column00Value;
+  private cn.CellValue column01Value;
+  private cn.CellValue column02Value;
+  private System.Windows.Media.Brush column00Background;
+  private System.Windows.Media.Brush column01Background;
+  private System.Windows.Media.Brush column02Background;
+  public string Column00Text
+  {
+    get
+    {
+      string result;
+      result = column00Text;
+      return result;
+    }
+    set
+    {
+      column00Text = value;
+    }
+  }
+  public string Column01Text
+  {
+    get
+    {
+      string result;
+      result = column01Text;
+      return result;
+    }
+    set
+    {
+      column01Text = value;
+    }
+  }
+  public string Column02Text
+  {
+    get
+    {
+      string result;
+      result = column02Text;
+      return result;
+    }
+    set
+    {
+      column02Text = value;
+    }
+  }
+  public cn.CellValue Column_00_Value
+  {
+    get
+    {
+      cn.CellValue result;
+      result = column00Value;
+      return result;
+    }
+    set
+    {
+      column00Value = value;
+    }
+  }
+  public cn.CellValue Column_01_Value
+  {
+    get
+    {
+      cn.CellValue result;
+      result = column01Value;
+      return result;
+    }
+    set
+    {
+      column01Value = value;
+    }
+  }
+  public cn.CellValue Column_02_Value
+  {
+    get
+    {
+      cn.CellValue result;
+      result = column02Value;
+      return result;
+    }
+    set
+    {
+      column02Value = value;
+    }
+  }
+  public System.Windows.Media.Brush Column_00_Background
+  {
+    get
+    {
+      System.Windows.Media.Brush result;
+      result = column00Background;
+      return result;
+    }
+    set
+    {
+      column00Background = value;
+    }
+  }
+  public System.Windows.Media.Brush Column_01_Background
+  {
+    get
+    {
+      System.Windows.Media.Brush result;
+      result = column01Background;
+      return result;
+    }
+    set
+    {
+      column01Background = value;
+    }
+  }
+  public System.Windows.Media.Brush Column_02_Background
+  {
+    get
+    {
+      System.Windows.Media.Brush result;
+      result = column02Background;
+      return result;
+    }
+    set
+    {
+      column02Background = value;
+    }
+  }
+  protected override bool TryGetValue(int index, out cn.CellValue value)
+  {
+    bool found;
+    found = true;
+    switch (index)
+    {
+      default:
+        value = null;
+        found = false;
+        break;
+      case 0:
+        value = Column_00_Value;
+        break;
+      case 1:
+        value = Column_01_Value;
+        break;
+      case 2:
+        value = Column_02_Value;
+        break;
+    }
+    return found;
+  }
+  protected override bool TrySetValue(int index, cn.CellValue value)
+  {
+    bool found;
+    found = true;
+    switch (index)
+    {
+      default:
+        found = false;
+        break;
+      case 0:
+        Column_00_Value = value;
+        break;
+      case 1:
+        Column_01_Value = value;
+        break;
+      case 2:
+        Column_02_Value = value;
+        break;
+    }
+    return found;
+  }
+  protected override bool TryGetText(int index, out string text)
+  {
+    bool found;
+    found = true;
+    switch (index)
+    {
+      default:
+        text = null;
+        found = false;
+        break;
+      case 0:
+        text = Column00Text;
+        break;
+      case 1:
+        text = Column01Text;
+        break;
+      case 2:
+        text = Column02Text;
+        break;
+    }
+    return found;
+  }
+  protected override bool TrySetText(int index, string text)
+  {
+    bool found;
+    found = true;
+    switch (index)
+    {
+      default:
+        found = false;
+        break;
+      case 0:
+        Column00Text = text;
+        break;
+      case 1:
+        Column01Text = text;
+        break;
+      case 2:
+        Column02Text = text;
+        break;
+    }
+    return found;
+  }
+  protected override bool TryGetBackground(int index, out System.Windows.Media.Brush background)
+  {
+    bool found;
+    found = true;
+    switch (index)
+    {
+      default:
+        found = false;
+        background = null;
+        break;
+      case 0:
+        background = Column_00_Background;
+        break;
+      case 1:
+        background = Column_01_Background;
+        break;
+      case 2:
+        background = Column_02_Background;
+        break;
+    }
+    return found;
+  }
+  protected override bool TrySetBackground(int index, System.Windows.Media.Brush background)
+  {
+    bool found;
+    found = true;
+    switch (index)
+    {
+      default:
+        found = false;
+        break;
+      case 0:
+        Column_00_Background = background;
+        break;
+      case 1:
+        Column_01_Background = background;
+        break;
+      case 2:
+        Column_02_Background = background;
+        break;
+    }
+    return found;
+  }
+}
+ }

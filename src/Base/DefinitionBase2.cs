@@ -1,0 +1,11 @@
+namespace Base
+{
+	internal interface DefinitionBase2
+	{
+		string Label
+		{
+			get;
+			set;
+		}
+	}
+}

@@ -1,0 +1,106 @@
+using System;
+using Aspose.Words;
+using al;
+using be;
+using ReportFormatting;
+using MeldaZa.CoreAssets.AppManager.Mats.Reporting.Documents;
+using MeldaZa.CoreAssets.AppManager.Mats.Reporting.Model;
+using MeldaZa.CoreAssets.AppManager.Mats.StorageModel.Entities;
+using MeldaZa.CoreAssets.Infrastructure.Extensions;
+using MeldaZa.CoreAssets.Localizer;
+using MeldaZa.CoreAssets.Units.Formatters;
+using MeldaZa.Mats.Reports.Model.Designer;
+
+namespace Elements
+{
+	/// <summary>
+	/// Pile geometry: length, embedment, and up to four section dimensions whose presence depends
+	/// on pile type.
+	/// </summary>
+	internal sealed class PileTable : MatsTableBase
+	{
+		public PileTable(MatsReportingModel model) : base(model)
+		{
+		}
+
+		public override void Write(DocumentBuilder2 writer)
+		{
+			ColumnWidths columnWidths = new ColumnWidths(new double[]
+			{
+				3.0,
+				3.0,
+				4.0,
+				3.0,
+				3.0,
+				3.0,
+				3.0
+			});
+			using (ITableWriter documentTableWriter = writer.Create(2, columnWidths.GetWidths()))
+			{
+				this.WriteHeaderRow(documentTableWriter);
+				this.WriteData(documentTableWriter);
+			}
+		}
+
+		private void WriteHeaderRow(ITableWriter writer)
+		{
+			writer.AppendHeaderRow(ParagraphAlignment.Right, new int[0]);
+			writer.AppendHeaderCells(new string[]
+			{
+				Strings.StringLabel,
+				Strings.StringLength,
+				Strings.StringEmbedment,
+				SymbolText.DSymbol,
+				SymbolText.BSymbol,
+				SymbolText.FlangeThicknessSymbol,
+				SymbolText.TwSymbol
+			});
+			writer.AppendHeaderCells(new string[]
+			{
+				string.Empty,
+				this.GetUnitSymbol(Units.PilesLength),
+				this.GetUnitSymbol(Units.PilesEmbedment),
+				this.GetUnitSymbol(Units.PilesDimensions),
+				this.GetUnitSymbol(Units.PilesDimensions),
+				this.GetUnitSymbol(Units.PilesDimensions),
+				this.GetUnitSymbol(Units.PilesDimensions)
+			});
+		}
+
+		private void WriteData(ITableWriter writer)
+		{
+			// Length uses the general geometry formatter while its header shows the PilesLength
+			// unit; embedment and the dimensions use the PilesDimensions formatter.
+			IUnitValueFormatter unitValueFormatter = base.Model.Units.GeometryDimension.DefaultUnit.UnitValueFormatter;
+			IUnitValueFormatter unitValueFormatter2 = base.Model.Units.PilesDimensions.DefaultUnit.UnitValueFormatter;
+			foreach (PileDefinition pileDefinition in base.Model.Input.PileDefinitions)
+			{
+				// flag is set for round and square piles, which have no B dimension; flag2 is set
+				// for the two H types, which alone show the flange and web cells.
+				bool flag = pileDefinition.Type == PileType.Round || pileDefinition.Type == PileType.Square;
+				bool flag2 = pileDefinition.Type == PileType.HType1 || pileDefinition.Type == PileType.HType2;
+				writer.AppendCells(new string[]
+				{
+					LabelExtensions.TruncatedText(pileDefinition)
+				});
+				writer.AppendCells(new string[]
+				{
+					unitValueFormatter.CreateDisplayValue(pileDefinition.Length)
+				});
+				writer.AppendCells(new string[]
+				{
+					unitValueFormatter2.CreateDisplayValue(pileDefinition.Embedment)
+				});
+				writer.AppendCells(new string[]
+				{
+					unitValueFormatter2.CreateDisplayValue(pileDefinition.DimensionA)
+				});
+				// Every branch still appends a cell, so all rows stay at seven columns; for
+				// example, a round pile shows only D, with three blank cells after it.
+				CellWriter.AppendConditional(writer, !flag, unitValueFormatter2.CreateDisplayValue(pileDefinition.DimensionB), string.Empty);
+				CellWriter.AppendConditional(writer, flag2, unitValueFormatter2.CreateDisplayValue(pileDefinition.DimensionC), string.Empty);
+				CellWriter.AppendConditional(writer, flag2, unitValueFormatter2.CreateDisplayValue(pileDefinition.DimensionD), string.Empty);
+			}
+		}
+	}
+}

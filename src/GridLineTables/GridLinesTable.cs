@@ -1,0 +1,71 @@
+using System.Linq;
+using al;
+using Aspose.Words;
+using be;
+using ReportFormatting;
+using MeldaZa.CoreAssets.AppManager.Mats.Reporting.Documents;
+using MeldaZa.CoreAssets.AppManager.Mats.Reporting.Model;
+using MeldaZa.CoreAssets.AppManager.Mats.StorageModel.Entities;
+using MeldaZa.CoreAssets.Localizer;
+
+namespace GridLineTables
+{
+    /// <summary>
+    /// Lists either the horizontal or the vertical grid lines with their label, coordinate and
+    /// spacing.
+    /// </summary>
+    internal sealed class GridLinesTable : MatsTableBase
+    {
+        private readonly bool horizontalLines; // Output horizontal lines.
+
+        public GridLinesTable(MatsReportingModel model, bool horizontalLines)
+            : base(model)
+        {
+            this.horizontalLines = horizontalLines;
+        }
+
+        public override void Write(DocumentBuilder2 writer)
+        {
+            var columnSpans = new ColumnWidths(new double[] { 3, 4, 4 });
+            using (var tableBuilder = writer.Create(2, columnSpans.jnl()))
+            {
+                WriteHeader(tableBuilder);
+                WriteData(tableBuilder);
+                TableLayout.qxi(tableBuilder, 50f);
+            }
+        }
+
+        private void WriteHeader(ITableWriter table)
+        {
+            // Horizontal lines are placed by their Y coordinate and vertical ones by X, so the
+            // header follows the chosen orientation.
+            var coordinate = horizontalLines ? Strings.StringCoordinate_Y : Strings.StringCoordinate_X;
+            var unit = GetUnitSymbol(Units.GeometryDimension);
+
+            table.__ne91f8802b010eef409ce17e4(ParagraphAlignment.Right);
+            table.__nc0ce33dda0437ac1df6a311a(Strings.StringLabel, coordinate, Strings.StringSpacing);
+            // The second header row carries only units; the label column has none.
+            table.__nc0ce33dda0437ac1df6a311a(string.Empty, unit, unit);
+        }
+
+        private void WriteData(ITableWriter table)
+        {
+            // Lines keep their input order; only those whose orientation matches the flag given at
+            // construction are listed.
+            var gridLines = Model.Input.GridLines.Where(MatchesOrientation);
+            var formatter = Model.Units.GeometryDimension.DefaultUnit.UnitValueFormatter;
+
+            foreach (var gridLine in gridLines)
+            {
+                table.__n56c32b3d990c901c1f5427c4(LabelExtensions.TruncatedText(gridLine.Label));
+                table.__n56c32b3d990c901c1f5427c4(formatter.CreateDisplayValue(gridLine.Location));
+                table.__n56c32b3d990c901c1f5427c4(formatter.CreateDisplayValue(gridLine.Spacing));
+            }
+        }
+
+        private bool MatchesOrientation(GridLine gridLine)
+        {
+            return gridLine.IsHorizontal == horizontalLines;
+        }
+    }
+}

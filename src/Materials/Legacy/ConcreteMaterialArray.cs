@@ -1,0 +1,10 @@
+using MeldaZa.CoreAssets.Storage.MFC.Abstract;
+
+namespace Materials.Legacy {
+	/// <summary>
+	/// The archive class name must match the name stored in the file.
+	/// </summary>
+	[ArchiveClassName("MAT_Concrete_Array")]
+	internal sealed class ConcreteMaterialArray : ArchiveObjectArray<ConcreteMaterial> {
+	}
+}

@@ -1,0 +1,11 @@
+using MeldaZa.CoreAssets.AppManager.Mats.DataProviders.Legacy.Model.Entities;
+using MeldaZa.CoreAssets.Storage.MFC.Abstract;
+
+namespace Materials.Legacy {
+	/// <summary>
+	/// The archive class name must match the name stored in the file.
+	/// </summary>
+	[ArchiveClassName("MAT_Grid_Line_Array")]
+	internal sealed class GridLineArray : ArchiveObjectArray<GridLine> {
+	}
+}

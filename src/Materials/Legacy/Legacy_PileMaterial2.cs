@@ -1,0 +1,208 @@
+using MeldaZa.CoreAssets.Storage.MFC.Abstract;
+
+namespace Materials.Legacy {
+	[ArchiveClassName("MAT_Pile")]
+	internal sealed class PileMaterial2 : ArchiveObject {
+		private string label;
+		private float value;
+		private int soilIndex;
+		private int pileType;
+		private int materialIndex;
+		private float dimension1;
+		private float dimension2;
+		private float dimension3;
+		private float dimension4;
+		private float modulusElasticity;
+		private float pileLength;
+		private float embed;
+		private int dimEntered;
+
+		public string Label
+		{
+			get
+			{
+				return label;
+			}
+			set
+			{
+				label = value;
+			}
+		}
+
+		public float Value
+		{
+			get
+			{
+				return this.value;
+			}
+			set
+			{
+				this.value = value;
+			}
+		}
+
+		public int SoilIndex
+		{
+			get
+			{
+				return soilIndex;
+			}
+			set
+			{
+				soilIndex = value;
+			}
+		}
+
+		public int PileType
+		{
+			get
+			{
+				return pileType;
+			}
+			set
+			{
+				pileType = value;
+			}
+		}
+
+		public int MaterialIndex
+		{
+			get
+			{
+				return materialIndex;
+			}
+			set
+			{
+				materialIndex = value;
+			}
+		}
+
+		public float Dimension1
+		{
+			get
+			{
+				return dimension1;
+			}
+			set
+			{
+				dimension1 = value;
+			}
+		}
+
+		public float Dimension2
+		{
+			get
+			{
+				return dimension2;
+			}
+			set
+			{
+				dimension2 = value;
+			}
+		}
+
+		public float Dimension3
+		{
+			get
+			{
+				return dimension3;
+			}
+			set
+			{
+				dimension3 = value;
+			}
+		}
+
+		public float Dimension4
+		{
+			get
+			{
+				return dimension4;
+			}
+			set
+			{
+				dimension4 = value;
+			}
+		}
+
+		public float ModulusElasticity
+		{
+			get
+			{
+				return modulusElasticity;
+			}
+			set
+			{
+				modulusElasticity = value;
+			}
+		}
+
+		public float PileLength
+		{
+			get
+			{
+				return pileLength;
+			}
+			set
+			{
+				pileLength = value;
+			}
+		}
+
+		public float Embed
+		{
+			get
+			{
+				return embed;
+			}
+			set
+			{
+				embed = value;
+			}
+		}
+
+		public int DimEntered
+		{
+			get
+			{
+				return dimEntered;
+			}
+			set
+			{
+				dimEntered = value;
+			}
+		}
+
+		/// <summary>
+		/// The read order must match the stored layout exactly: label, value, three ints, four
+		/// dimensions, modulus, length, embed, then DimEntered. Each float and int read moves the
+		/// archive position, so an added, dropped or reordered read misaligns every later field and
+		/// every later record.
+		/// </summary>
+		public override void Deserialize(Archive a)
+		{
+			base.Deserialize(a);
+			Label = a.ReadString();
+			Value = a.ReadFloat();
+			// SoilIndex and MaterialIndex are raw ints and are never checked against any soil or
+			// steel list.
+			SoilIndex = a.ReadInt();
+			PileType = a.ReadInt();
+			MaterialIndex = a.ReadInt();
+			Dimension1 = a.ReadFloat();
+			Dimension2 = a.ReadFloat();
+			Dimension3 = a.ReadFloat();
+			Dimension4 = a.ReadFloat();
+			ModulusElasticity = a.ReadFloat();
+			PileLength = a.ReadFloat();
+			Embed = a.ReadFloat();
+			DimEntered = a.ReadInt();
+		}
+	}
+
+	/// <summary>
+	/// Typed list of pile records, bound to the stored array class name.
+	/// </summary>
+	[ArchiveClassName("MAT_Pile_Array")]
+	internal sealed class PileMaterialArray : ArchiveObjectArray<PileMaterial2> { }
+}

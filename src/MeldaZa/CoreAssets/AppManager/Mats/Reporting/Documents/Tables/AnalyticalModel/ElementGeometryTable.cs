@@ -1,0 +1,75 @@
+using System.Linq;
+
+namespace MeldaZa.CoreAssets.AppManager.Mats.Reporting.Documents.Tables.AnalyticalModel
+{
+    using Infrastructure.Extensions;
+
+    internal sealed class ElementGeometryTable : MatsTableBase
+    {
+        public ElementGeometryTable(Model.MatsReportingModel model) : base(model)
+        {
+        }
+
+        public override void Write(al.DocumentBuilder2 writer)
+        {
+            // Without an analytical model the table is skipped entirely.
+            if (this.AnalyticalModel == null)
+            {
+                return;
+            }
+
+            var columnRatios = new be.ColumnWidths(4, 3, 3, 3, 3, 4, 4, 4);
+            using var table = writer.Create(2, columnRatios.jnl());
+            WriteHeaders(table);
+            this.WriteData(table);
+            al.TableLayout.qxi(table, 75.0f);
+        }
+
+        private void WriteData(al.ITableWriter table)
+        {
+            // ToDictionary throws when two slab definitions share a label.
+            var slabsByLabel = this.Model.Input.SlabDefinitions.ToDictionary(a => a.Label);
+            var geometryDimensionFormatter = this.Model.Units.GeometryDimension.DefaultUnit.UnitValueFormatter;
+            var slabThicknessFormatter = this.Model.Units.SlabThickness.DefaultUnit.UnitValueFormatter;
+
+            foreach (var element in this.AnalyticalModel.xwz().ToList())
+            {
+                if (IsInElementRange(table, element.Id))
+                {
+                    // An element whose slab label is unknown still gets a row, with thickness
+                    // shown as 0.
+                    var slab = slabsByLabel.GetValueOrDefault(element.ModelShape.SlabLabel);
+                    var thickness = slab?.Thickness ?? 0.0;
+                    table.__n56c32b3d990c901c1f5427c4(element.Id);
+                    // Joint columns follow the i, j, k, l headers: bottom-left, top-left,
+                    // bottom-right, top-right.
+                    table.__n56c32b3d990c901c1f5427c4(element.BottomLeftJoint.JointId);
+                    table.__n56c32b3d990c901c1f5427c4(element.TopLeftJoint.JointId);
+                    table.__n56c32b3d990c901c1f5427c4(element.BottomRightJoint.JointId);
+                    table.__n56c32b3d990c901c1f5427c4(element.TopRightJoint.JointId);
+
+                    // Element width and height go under the X-Dim and Y-Dim headers respectively.
+                    table.__n56c32b3d990c901c1f5427c4(geometryDimensionFormatter.CreateDisplayValue(element.Width));
+                    table.__n56c32b3d990c901c1f5427c4(geometryDimensionFormatter.CreateDisplayValue(element.Height));
+                    table.__n56c32b3d990c901c1f5427c4(slabThicknessFormatter.CreateDisplayValue(thickness));
+                }
+            }
+        }
+
+        private void WriteHeaders(al.ITableWriter table)
+        {
+            table.__ne91f8802b010eef409ce17e4(Aspose.Words.ParagraphAlignment.Right);
+            table.__nc0ce33dda0437ac1df6a311a("Element", "i", "j", "k", "l", "X-Dim", "Y-Dim", "Thickness");
+            // Second header row carries units only for the two dimension columns and thickness;
+            // the element and joint columns stay blank.
+            table.__nc0ce33dda0437ac1df6a311a(string.Empty,
+                string.Empty,
+                string.Empty,
+                string.Empty,
+                string.Empty,
+                this.GetUnitSymbol(this.Units.GeometryDimension),
+                this.GetUnitSymbol(this.Units.GeometryDimension),
+                this.GetUnitSymbol(this.Units.SlabThickness));
+        }
+    }
+}

@@ -1,0 +1,78 @@
+using System.Linq;
+using al;
+using Aspose.Words;
+using be;
+using ReportFormatting;
+using MeldaZa.CoreAssets.AppManager.Mats.Reporting.Documents;
+using MeldaZa.CoreAssets.AppManager.Mats.Reporting.Model;
+using MeldaZa.CoreAssets.AppManager.Mats.StorageModel.Entities;
+using MeldaZa.CoreAssets.Localizer;
+
+namespace MeldaZa.CoreAssets.AppManager.Mats.Reporting.Documents.Tables.Assignments
+{
+    /// <summary>
+    /// Lists every node that carries a pile, with its id, label, pile type and plan coordinates.
+    /// </summary>
+    internal sealed class AssignedPilesTable : MatsTableBase
+    {
+        public AssignedPilesTable(MatsReportingModel model) : base(model)
+        {
+        }
+
+        public override void Write(DocumentBuilder2 writer)
+        {
+            var columnSpans = new ColumnWidths(new double[] { 1, 1, 1, 1, 1 });
+            using (var tableBuilder = writer.Create(2, columnSpans.jnl()))
+            {
+                WriteHeader(tableBuilder);
+                WriteData(tableBuilder);
+            }
+        }
+
+        private void WriteHeader(ITableWriter table)
+        {
+            var unit = GetUnitSymbol(Units.GeometryDimension);
+
+            table.__ne91f8802b010eef409ce17e4(ParagraphAlignment.Right);
+            table.__nc0ce33dda0437ac1df6a311a(Strings.StringId, Strings.StringLabel, Strings.StringType, Strings.StringXCoord, Strings.StringYCoord);
+            table.__nc0ce33dda0437ac1df6a311a(string.Empty, string.Empty, string.Empty, unit, unit);
+        }
+
+        private void WriteData(ITableWriter table)
+        {
+            var formatter = Model.Units.GeometryDimension.DefaultUnit.UnitValueFormatter;
+
+            // Only nodes with a non-empty pile label are listed, in node order.
+            var nodes = from _ in Model.Input.Nodes
+                        where !string.IsNullOrEmpty(_.PileLabel)
+                        select _;
+
+            var pileDefinitions = Model.Input.PileDefinitions;
+
+            foreach (var node in nodes)
+            {
+                // The label match is ordinal and case-sensitive; a node whose label has no
+                // definition makes pileDefinition null and the Type read below throws.
+                var pileDefinition = pileDefinitions.Find(_ => string.Equals(_.Label, node.PileLabel));
+
+                var id = FormatPileId(node.PileId);
+                var x = formatter.CreateDisplayValue(node.Location.X);
+                var y = formatter.CreateDisplayValue(node.Location.Y);
+                var type = GetPileTypeLabel(pileDefinition.Type);
+
+                table.__nc0ce33dda0437ac1df6a311a(new string[] { id, node.PileLabel, type, x, y });
+            }
+        }
+
+        private string FormatPileId(int pileId)
+        {
+            // A pile id of 12 is shown as "P12".
+            return string.Format("P{0}", pileId);
+        }
+
+        private string GetPileTypeLabel(PileType pileType)
+        {
+            return EnumLabels.PileTypeLabel(pileType);
+        }
+    }
+}

@@ -1,0 +1,62 @@
+namespace MeldaZa.CoreAssets.AppManager.Mats.Reporting.Documents.Tables.Assignments
+{
+    using al;
+    using Localizer;
+    using Aspose.Words;
+    using System.Linq;
+
+    internal sealed class PointLoadAssignementsTable : MatsTableBase
+    {
+        public PointLoadAssignementsTable(Model.MatsReportingModel model) : base(model)
+        {
+        }
+
+        public override void Write(DocumentBuilder2 writer)
+        {
+            // Mx and My both use the Mx formatter, so My values are formatted in the Mx unit even
+            // though the My header shows its own unit symbol.
+            var pzFormatter = this.Units.LoadsConcentratedPz.DefaultUnit.UnitValueFormatter;
+            var mFormatter = this.Units.LoadsConcentratedMx.DefaultUnit.UnitValueFormatter;
+            var columnRatios = new be.ColumnWidths(1, 1, 1, 1, 1).jnl();
+            using var table = writer.Create(2, columnRatios);
+
+            table.__ne91f8802b010eef409ce17e4(ParagraphAlignment.Right);
+            table.__nc0ce33dda0437ac1df6a311a(Strings.StringNodesID,
+                Strings.StringLoadCase_CAMEL,
+                "Pz",
+                "Mx",
+                "My");
+            table.__nc0ce33dda0437ac1df6a311a(string.Empty,
+                string.Empty,
+                GetUnitSymbol(this.Units.LoadsConcentratedPz),
+                GetUnitSymbol(this.Units.LoadsConcentratedMx),
+                GetUnitSymbol(this.Units.LoadsConcentratedMy));
+
+            // Nodes without concentrated loads write no rows at all.
+            foreach (var node in this.Model.Input.Nodes)
+            {
+                if (node.ConcentratedLoads.Any())
+                {
+                    bool firstLoad = true;
+                    // Loads are listed in load case order; only the first row of each node passes
+                    // true to CellWriter.qxl, with "N{id}" and an empty string as the two options.
+                    foreach (var load in node.ConcentratedLoads.OrderBy(id => id.LoadCase))
+                    {
+                        CellWriter.qxl(table, firstLoad, string.Format("N{0}", node.Id), string.Empty);
+                        // A load case with no matching definition prints an empty cell instead of
+                        // throwing.
+                        var loadCase = this.Model.Input.LoadCaseDefinitions.FirstOrDefault(lcl => lcl.Case == load.LoadCase);
+                        table.__n56c32b3d990c901c1f5427c4(loadCase?.DisplayValue ?? string.Empty);
+                        // Zero components print "-" instead of a formatted zero.
+                        table.__n56c32b3d990c901c1f5427c4(load.Pz != 0 ? pzFormatter.CreateDisplayValue(load.Pz) : "-");
+                        table.__n56c32b3d990c901c1f5427c4(load.Mx != 0 ? mFormatter.CreateDisplayValue(load.Mx) : "-");
+                        table.__n56c32b3d990c901c1f5427c4(load.My != 0 ? mFormatter.CreateDisplayValue(load.My) : "-");
+                        firstLoad = false;
+                    }
+                }
+            }
+
+            TableLayout.qxi(table, 60.0f);
+        }
+    }
+}

@@ -1,0 +1,123 @@
+#region Using Directives
+
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+using MeldaZa.CoreAssets.GUI.Framework.Core;
+
+#endregion
+
+namespace MeldaZa.CoreAssets.AppManager.Mats.StorageModel.Entities {
+    /// <summary>
+    /// A structural point of the mat model that may carry a column, pile, nodal spring, point
+    /// loads, slaved nodes and restraints.
+    /// </summary>
+    public class Node {
+        private int id;
+        private Infrastructure.Data.Point location;
+        private readonly NodeType nodeType;
+        private string columnLabel;
+        private int columnId;
+        private string pileLabel;
+        private string nodalSpringLabel;
+        private readonly List<PointLoadAssignment> concentratedLoads;
+        private readonly List<string> slavedNodes;
+        private readonly List<RestraintType> restraints;
+
+        private int pileId;
+
+        public Node(Infrastructure.Data.Point location, NodeType nodeType) {
+            this.Location = location;
+            this.nodeType = nodeType;
+            this.concentratedLoads = new List<PointLoadAssignment>();
+            this.slavedNodes = new List<string>();
+            this.restraints = new List<RestraintType>();
+        }
+        /// <summary>
+        /// Copy constructor; the load list is rebuilt from new PointLoadAssignment copies and the
+        /// string and restraint lists are new lists, so editing the copy's collections leaves the
+        /// source lists untouched.
+        /// </summary>
+        public Node(Node other) {
+            if (other == null)
+                throw new ArgumentNullException(nameof(other));
+
+            this.Id = other.Id;
+            this.Location = other.Location;
+            this.nodeType = other.NodeType;
+            this.columnLabel = other.ColumnLabel;
+            this.columnId = other.ColumnId;
+            this.pileLabel = other.PileLabel;
+            this.nodalSpringLabel = other.NodalSpringLabel;
+            this.concentratedLoads = other.ConcentratedLoads.Select(a => new PointLoadAssignment(a)).ToList();
+            this.slavedNodes = other.SlavedNodes.ToList();
+            this.restraints = other.Restraints.ToList();
+            this.PileId = other.PileId;
+        }
+
+        public int Id { get => id; set => id = value; }
+
+        public Infrastructure.Data.Point Location { get => location; set => location = value; }
+
+        public NodeType NodeType => nodeType;
+
+        public string ColumnLabel { get => columnLabel; set => columnLabel = value; }
+
+        public int ColumnId { get => columnId; set => columnId = value; }
+
+        public string PileLabel { get => pileLabel; set => pileLabel = value; }
+
+        public string NodalSpringLabel { get => nodalSpringLabel; set => nodalSpringLabel = value; }
+
+        public List<PointLoadAssignment> ConcentratedLoads => concentratedLoads;
+
+        public List<string> SlavedNodes => slavedNodes;
+
+        public List<RestraintType> Restraints => restraints;
+
+        public int PileId { get => pileId; set => pileId = value; }
+
+        /// <summary>
+        /// True when any label is set to non-blank text or any collection has an entry; Id,
+        /// ColumnId, PileId, Location and NodeType are not considered.
+        /// </summary>
+        public bool HasAssignedData() =>
+            !string.IsNullOrWhiteSpace(this.ColumnLabel) ||
+            !string.IsNullOrWhiteSpace(this.PileLabel) ||
+            !string.IsNullOrWhiteSpace(this.NodalSpringLabel) ||
+            this.ConcentratedLoads.Any() ||
+            this.SlavedNodes.Any() ||
+            this.Restraints.Any();
+
+        /// <summary>
+        /// Value comparison that requires the exact same runtime type, so a Node and a subclass
+        /// instance never compare equal.
+        /// </summary>
+        public bool IsEqual(object a) {
+            if (a == null) return false;
+            if (ReferenceEquals(this, a)) return true;
+            if (a.GetType() != this.GetType()) return false;
+            return this.Equals((Node)a);
+        }
+        /// <summary>
+        /// NodalSpringLabel treats null and empty as equal, while ColumnLabel and PileLabel still
+        /// tell null apart from empty.
+        /// </summary>
+        protected bool Equals(Node a) {
+            return
+                this.Id == a.Id &&
+                this.Location.Equals(a.Location) &&
+                this.NodeType == a.NodeType &&
+                string.Equals(this.ColumnLabel, a.ColumnLabel) &&
+                this.ColumnId == a.ColumnId &&
+                string.Equals(this.PileLabel, a.PileLabel) &&
+                string.Equals(this.NodalSpringLabel ?? string.Empty, a.NodalSpringLabel ?? string.Empty) &&
+                CollectionsComparer.AreEqual(this.ConcentratedLoads, a.ConcentratedLoads, (b, c) => b.IsEqual(c)) &&
+                CollectionsComparer.AreListsEqual(this.SlavedNodes, a.SlavedNodes) &&
+                CollectionsComparer.AreListsEqual(this.Restraints, a.Restraints) &&
+                this.PileId == a.PileId;
+
+        }
+    }
+}

@@ -1,0 +1,7 @@
+namespace MeldaZa.CoreAssets.Infrastructure.Helpers
+{
+    public interface ISystemInfoService
+    {
+        bool IsAMDProcessor();
+    }
+}

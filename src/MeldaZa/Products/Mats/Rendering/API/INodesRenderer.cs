@@ -1,0 +1,11 @@
+namespace MeldaZa.Products.Mats.Rendering.API
+{
+    /// <summary>
+    /// Draws nodes.
+    /// </summary>
+    interface INodesRenderer
+    {
+        void Render();
+        void ClearAll();
+    }
+}

@@ -1,0 +1,10 @@
+namespace MeldaZa.Products.Mats.Rendering
+{
+    /// <summary>
+    /// Draws the analytical model.
+    /// </summary>
+    public interface IAnalyticalModelRenderer
+    {
+        void Render();
+    }
+}

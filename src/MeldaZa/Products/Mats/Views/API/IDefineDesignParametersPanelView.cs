@@ -1,0 +1,18 @@
+using MeldaZa.Products.Mats.Views.API.Core;
+
+namespace MeldaZa.Products.Mats.Views.API
+{
+	/// <summary>
+	/// Interface for the define design parameters panel view.
+	/// </summary>
+	internal interface IDefineDesignParametersPanelView : IView, IDefinitionPanelView
+	{
+		/// <summary>
+		/// Gets the form view.
+		/// </summary>
+		/// <value>
+		/// The form view.
+		/// </value>
+		IView FormView { get; }
+	}
+}

@@ -1,0 +1,58 @@
+using System.Linq;
+
+namespace MeshReport
+{
+    using MeldaZa.CoreAssets.Localizer;
+
+    internal sealed class ElementSlabsTable : MeldaZa.CoreAssets.AppManager.Mats.Reporting.Documents.MatsTableBase
+    {
+        public ElementSlabsTable(MeldaZa.CoreAssets.AppManager.Mats.Reporting.Model.MatsReportingModel model) : base(model)
+        {
+        }
+
+        public override void Write(al.DocumentBuilder2 writer)
+        {
+            // Nothing is written, not even headers, when there is no analytical model.
+            if (this.AnalyticalModel == null)
+            {
+                return;
+            }
+
+            // Seven weighted columns, the element id narrower at weight 2 than the other six at 3.
+            var columnRatios = new be.ColumnWidths(2, 3, 3, 3, 3, 3, 3);
+            using var table = writer.Create(1, columnRatios.jnl());
+            this.WriteHeaders(table);
+            WriteData(table);
+        }
+
+        private void WriteData(al.ITableWriter table)
+        {
+            foreach (var element in this.AnalyticalModel.xwz().ToList())
+            {
+                // Only elements that IsInElementRange accepts are written; the rest are skipped.
+                if (this.IsInElementRange(table, element.Id))
+                {
+                    table.__n56c32b3d990c901c1f5427c4(element.Id);
+                    var slabLabel = element.ModelShape.SlabLabel;
+                    // First throws when no slab definition carries the element's slab label, which
+                    // stops the whole table.
+                    var slab = this.Model.Input.SlabDefinitions.First(a => a.Label == slabLabel);
+                    // An element counts as loaded when its shape has at least one surface load.
+                    var loaded = element.ModelShape.SurfaceLoads.Any() ? Strings.StringYes : Strings.StringNo;
+                    table.__n56c32b3d990c901c1f5427c4(slabLabel);
+                    table.__n56c32b3d990c901c1f5427c4(slab.Concrete);
+                    table.__n56c32b3d990c901c1f5427c4(slab.Soil);
+                    table.__n56c32b3d990c901c1f5427c4(slab.Reinforcement);
+                    table.__n56c32b3d990c901c1f5427c4(slab.DesignParameters);
+                    table.__n56c32b3d990c901c1f5427c4(loaded);
+                }
+            }
+        }
+
+        private void WriteHeaders(al.ITableWriter table)
+        {
+            table.__ne91f8802b010eef409ce17e4(Aspose.Words.ParagraphAlignment.Right);
+            table.__nc0ce33dda0437ac1df6a311a("Element", "Slab", "Concrete", "Soil", "Steel", "DesParam", "Loaded?");
+        }
+    }
+}

@@ -1,0 +1,73 @@
+using System;
+using Aspose.Words;
+using ReportFormatting;
+using MeldaZa.CoreAssets.AppManager.Mats.Reporting.Documents;
+using MeldaZa.CoreAssets.AppManager.Mats.Reporting.Model;
+using MeldaZa.CoreAssets.AppManager.Mats.StorageModel.Entities;
+using MeldaZa.CoreAssets.Localizer;
+using MeldaZa.CoreAssets.Units;
+using MeldaZa.CoreAssets.Units.Formatters;
+
+namespace NodeTables
+{
+	/// <summary>
+	/// Nodal spring definitions in NumberOfColumns groups of label, spring constant and assigned
+	/// flag, with a unit row under the header.
+	/// </summary>
+	internal sealed class NodalSpringsTable : MatsTableBase
+	{
+		private readonly int _numberOfColumns;
+
+		public int NumberOfColumns => _numberOfColumns;
+
+		public NodalSpringsTable(MatsReportingModel model, int numberOfColumns) : base(model)
+		{
+			_numberOfColumns = numberOfColumns;
+		}
+
+		public override void Write(DocumentBuilder2 wordDocument)
+		{
+			var weights = new ColumnWidths(new double[] { 1.0, 1.0, 1.0 });
+			double[] array = weights.jnl(NumberOfColumns);
+			using (var table = wordDocument.Create(2, array))
+			{
+				WriteHeader(table);
+				WriteData(table);
+				table.__n00fdad1253a47441abea6435(BorderKind.jmo, weights.jnm(NumberOfColumns));
+				if (LayoutOptions.jkr(table))
+				{
+					// The table width grows by 40 per column group in the flagged layout.
+					TableLayout.qxi(table, 40 * NumberOfColumns);
+				}
+			}
+		}
+
+		private void WriteHeader(ITableWriter wordTable)
+		{
+			wordTable.__ne91f8802b010eef409ce17e4(ParagraphAlignment.Right, Array.Empty<int>());
+			for (int i = 0; i < NumberOfColumns; i++)
+			{
+				wordTable.__nc0ce33dda0437ac1df6a311a(Strings.StringLabel, SymbolText.KnsSymbol, Strings.StringAssigned);
+			}
+			// The unit row must also be written once per group so that it lines up under each
+			// spring-constant header.
+			for (int j = 0; j < NumberOfColumns; j++)
+			{
+				wordTable.__nc0ce33dda0437ac1df6a311a(string.Empty, GetUnitSymbol(Units.NodalSpringsSpringConstant), string.Empty);
+			}
+		}
+
+		private void WriteData(ITableWriter wordTable)
+		{
+			IUnitValueFormatter unitValueFormatter = Model.Units.NodalSpringsSpringConstant.DefaultUnit.UnitValueFormatter;
+			foreach (NodalSpringDefinition nodalSpringDefinition in Model.Input.NodalSpringDefinitions)
+			{
+				wordTable.__n56c32b3d990c901c1f5427c4(LabelExtensions.TruncatedText(nodalSpringDefinition));
+				// The spring constant is shown through the default unit formatter, matching the
+				// unit symbol written in the header.
+				wordTable.__n56c32b3d990c901c1f5427c4(unitValueFormatter.CreateDisplayValue(nodalSpringDefinition.SpringConstant));
+				wordTable.__n56c32b3d990c901c1f5427c4(FormatYesNo(Model.AssignedDefinitions.NodalSprings, nodalSpringDefinition.Label));
+			}
+		}
+	}
+}

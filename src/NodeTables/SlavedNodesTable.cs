@@ -1,0 +1,70 @@
+using System;
+using Aspose.Words;
+using ReportFormatting;
+using MeldaZa.CoreAssets.AppManager.Mats.Reporting.Documents;
+using MeldaZa.CoreAssets.AppManager.Mats.Reporting.Model;
+using MeldaZa.CoreAssets.AppManager.Mats.StorageModel.Entities;
+using MeldaZa.CoreAssets.Localizer;
+using MeldaZa.CoreAssets.Units;
+using MeldaZa.CoreAssets.Units.Formatters;
+
+namespace NodeTables
+{
+	/// <summary>
+	/// Slaved node definitions laid out in NumberOfColumns side-by-side groups of label, DOF and
+	/// assigned flag.
+	/// </summary>
+	internal sealed class SlavedNodesTable : MatsTableBase
+	{
+		private readonly int _numberOfColumns;
+
+		public int NumberOfColumns => _numberOfColumns;
+
+		public SlavedNodesTable(MatsReportingModel model, int numberOfColumns) : base(model)
+		{
+			_numberOfColumns = numberOfColumns;
+		}
+
+		public override void Write(DocumentBuilder2 wordDocument)
+		{
+			var weights = new ColumnWidths(new double[] { 1.0, 1.0, 1.0 });
+			// Three base weights repeated for each column group; the borders below use the
+			// matching group boundaries from the same weights.
+			double[] array = weights.jnl(NumberOfColumns);
+			using (var table = wordDocument.Create(1, array))
+			{
+				WriteHeader(table);
+				WriteData(table);
+				table.__n00fdad1253a47441abea6435(BorderKind.jmo, weights.jnm(NumberOfColumns));
+				if (LayoutOptions.jkr(table))
+				{
+					// The table width grows by 40 per column group in the flagged layout.
+					TableLayout.qxi(table, 40 * NumberOfColumns);
+				}
+			}
+		}
+
+		private void WriteHeader(ITableWriter wordTable)
+		{
+			wordTable.__ne91f8802b010eef409ce17e4(ParagraphAlignment.Right, Array.Empty<int>());
+			// One header triple for each column group, so the header spans every group.
+			for (int i = 0; i < NumberOfColumns; i++)
+			{
+				wordTable.__nc0ce33dda0437ac1df6a311a(Strings.StringLabel, Strings.StringDOF, Strings.StringAssigned);
+			}
+		}
+
+		/// <summary>
+		/// Each definition writes three cells, and the table fills them across the groups in turn.
+		/// </summary>
+		private void WriteData(ITableWriter wordTable)
+		{
+			foreach (SlavedNodeDefinition slavedNodeDefinition in Model.Input.SlavedNodeDefinitions)
+			{
+				wordTable.__n56c32b3d990c901c1f5427c4(LabelExtensions.TruncatedText(slavedNodeDefinition));
+				wordTable.__n56c32b3d990c901c1f5427c4(EnumLabels.DegreeOfFreedomLabel(slavedNodeDefinition.Slave));
+				wordTable.__n56c32b3d990c901c1f5427c4(FormatYesNo(Model.AssignedDefinitions.SlavedNodes, slavedNodeDefinition.Label));
+			}
+		}
+	}
+}

@@ -1,0 +1,33 @@
+using Aspose.Words.Drawing;
+using ClosedXML.Excel;
+using da;
+using MeldaZa.CoreAssets.Infrastructure.Extensions;
+
+namespace ReportContent
+{
+    internal sealed class RichTextWriter : CustomExcelFormattingManager
+    {
+        /// <summary>
+        /// Restores escaped angle brackets before parsing. Blank or null text is passed on
+        /// unchanged.
+        /// </summary>
+        public void WriteRichText(IXLRichText richText, string text)
+        {
+            if (!string.IsNullOrWhiteSpace(text))
+            {
+                text = text.Replace("&lt;", "<").Replace("&gt;", ">");
+            }
+
+            RichTextContent xmlTextRetriever = new RichTextContent(richText);
+            xmlTextRetriever.ProcessText(text);
+        }
+
+        private sealed class RichTextContent : XmlTextRetriever
+        {
+            public RichTextContent(IXLRichText richText)
+                : base(richText)
+            {
+            }
+        }
+    }
+}

@@ -1,0 +1,117 @@
+using Aspose.Words;
+
+using cn;
+
+using l;
+
+using System;
+
+namespace Reports.TableWriting
+{
+    internal static class CellWriter
+    {
+        public static void WriteIf(this ITableWriter writer, bool condition, string s)
+        {
+            if (writer == null)
+            {
+                throw new ArgumentNullException(nameof(writer));
+            }
+
+            if (condition)
+            {
+                writer.__n56c32b3d990c901c1f5427c4(s);
+            }
+        }
+
+        /// <summary>
+        /// Writes nothing when result is false. Otherwise it writes error or ok depending on
+        /// isError.
+        /// </summary>
+        public static void WriteIf(this ITableWriter writer, bool result, bool isError, string error, string ok)
+        {
+            if (writer == null)
+            {
+                throw new ArgumentNullException(nameof(writer));
+            }
+
+            if (result)
+            {
+                writer.__n56c32b3d990c901c1f5427c4(isError ? error : ok);
+            }
+        }
+
+        /// <summary>
+        /// Alignment defaults to Left when none is given.
+        /// </summary>
+        public static void WriteCellIf(this ITableWriter writer, bool condition, int mergePreviousCount, string s, ParagraphAlignment alignment = ParagraphAlignment.Left)
+        {
+            if (writer == null)
+            {
+                throw new ArgumentNullException(nameof(writer));
+            }
+
+            if (condition)
+            {
+                writer.WriteCell(mergePreviousCount, alignment, s);
+            }
+        }
+
+        public static void WriteEmptyRowsIf(this ITableWriter writer, bool condition, int repeatCount)
+        {
+            if (writer == null)
+            {
+                throw new ArgumentNullException(nameof(writer));
+            }
+
+            if (condition)
+            {
+                WriteEmptyRows(writer, repeatCount);
+            }
+        }
+
+        public static void WriteEmptyRows(this ITableWriter writer, int repeatCount)
+        {
+            if (writer == null)
+            {
+                throw new ArgumentNullException(nameof(writer));
+            }
+
+            // A count of zero or less writes nothing.
+            for (int i = 0; i < repeatCount; i++)
+            {
+                writer.__n56c32b3d990c901c1f5427c4(string.Empty);
+            }
+        }
+
+        /// <summary>
+        /// Always writes exactly one value, unlike the other WriteIf overloads.
+        /// </summary>
+        public static void WriteIf(this ITableWriter writer, bool result, string ifTrue, string ifFalse)
+        {
+            if (writer == null)
+            {
+                throw new ArgumentNullException(nameof(writer));
+            }
+
+            writer.__n56c32b3d990c901c1f5427c4(result ? ifTrue : ifFalse);
+        }
+
+        public static void SetReferenceTableWidth(this ITableWriter writer, double size)
+        {
+            if (writer == null)
+            {
+                throw new ArgumentNullException(nameof(writer));
+            }
+
+            // Does nothing unless the layout check passes and the writer implements
+            // IWidthForceable. There is no error otherwise.
+            if (LayoutOptions.jkn(writer))
+            {
+                if (writer is IWidthForceable standard)
+                {
+                    standard.Renderer.ReferenceTableWidth = size;
+                }
+            }
+        }
+    }
+}

@@ -1,0 +1,11 @@
+namespace Reports.TableWriting
+{
+    /// <summary>
+    /// Sections write through DocumentBuilder2, so the same section feeds both the CSV and the
+    /// deformatted table writers.
+    /// </summary>
+    internal abstract class WritableTableSection : be.NumberFormatter, ReportElement
+    {
+        public abstract void Write(DocumentBuilder2 builder);
+    }
+}

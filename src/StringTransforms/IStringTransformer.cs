@@ -1,0 +1,7 @@
+namespace StringTransforms
+{
+	internal interface IStringTransformer
+	{
+		string Transform(string value);
+	}
+}

@@ -1,0 +1,67 @@
+using System;
+using Alphaleonis.Win32.Filesystem;
+using App.Factories;
+using Aspose.Words;
+using MeldaZa.CoreAssets.AppManager.Mats.Reporting.Documents;
+using MeldaZa.CoreAssets.AppManager.Mats.Reporting.Model;
+using MeldaZa.CoreAssets.GUI.DesktopControls.Basic;
+using MeldaZa.CoreAssets.Infrastructure.Extensions;
+using MeldaZa.CoreAssets.Localizer;
+
+namespace SummaryTables
+{
+	/// <summary>
+	/// Two-column key/value header: file name, project, design code, units, then date and time
+	/// after a break.
+	/// </summary>
+	internal sealed class ProjectHeaderTable : MatsTableBase
+	{
+		public ProjectHeaderTable(MatsReportingModel model) : base(model)
+		{
+		}
+
+		public override void Write(DocumentBuilder2 wordDocument)
+		{
+			var uuuStorage = new LocalizationFacadeImpl();
+			// These dictionary lookups throw if the model's design code or unit system is missing
+			// from the localization tables.
+			string text = uuuStorage.AvailableDesignCodes[Model.Input.ModelInfo.DesignCode];
+			string text2 = uuuStorage.AvailableUnitSystems[Model.Input.ModelInfo.UnitSystem];
+			DateTime userDateTime = Model.Input.ModelInfo.UserDateTime;
+			// Date and time use the current culture's short formats, so the report text depends on
+			// the machine's locale.
+			string shortDateString = userDateTime.ToShortDateString();
+			string shortTimeString = userDateTime.ToShortTimeString();
+			using var table = wordDocument.Create(0, new double[2] { 90.0, 120.0 });
+			BorderKind.jnb(table);
+			table.__ne91f8802b010eef409ce17e4(ParagraphAlignment.Left);
+			table.__n56c32b3d990c901c1f5427c4(Strings.StringFileName);
+			table.__ne91f8802b010eef409ce17e4(ParagraphAlignment.Right);
+			// An empty or blank file name prints the localized "untitled" text; otherwise only the
+			// file name part is shown, cut down to 50 characters.
+			CellWriter.qxl(table, !string.IsNullOrWhiteSpace(Model.GeneralInfo.FileName), LayoutHelper.CompactPath(Path.GetFileName(Model.GeneralInfo.FileName), 50), Strings.StringUntitled);
+			table.__ne91f8802b010eef409ce17e4(ParagraphAlignment.Left);
+			table.__n56c32b3d990c901c1f5427c4(Strings.StringProject);
+			table.__ne91f8802b010eef409ce17e4(ParagraphAlignment.Right);
+			// A blank project name prints "---"; a long one is cut at 50 characters with dots.
+			table.__n56c32b3d990c901c1f5427c4(string.IsNullOrWhiteSpace(Model.Input.ProjectInfo.ProjectName) ? "---" : StringExtensions.LimitWithDots(Model.Input.ProjectInfo.ProjectName, 50));
+			table.__ne91f8802b010eef409ce17e4(ParagraphAlignment.Left);
+			table.__n56c32b3d990c901c1f5427c4(Strings.StringCode);
+			table.__ne91f8802b010eef409ce17e4(ParagraphAlignment.Right);
+			table.__n56c32b3d990c901c1f5427c4(text);
+			table.__ne91f8802b010eef409ce17e4(ParagraphAlignment.Left);
+			table.__n56c32b3d990c901c1f5427c4(Strings.StringUnits);
+			table.__ne91f8802b010eef409ce17e4(ParagraphAlignment.Right);
+			table.__n56c32b3d990c901c1f5427c4(text2);
+			table.__na61cb4be47e57abbe71cfcd6();
+			table.__ne91f8802b010eef409ce17e4(ParagraphAlignment.Left);
+			table.__n56c32b3d990c901c1f5427c4(Strings.StringDate);
+			table.__ne91f8802b010eef409ce17e4(ParagraphAlignment.Right);
+			table.__n56c32b3d990c901c1f5427c4(shortDateString);
+			table.__ne91f8802b010eef409ce17e4(ParagraphAlignment.Left);
+			table.__n56c32b3d990c901c1f5427c4(Strings.StringTime);
+			table.__ne91f8802b010eef409ce17e4(ParagraphAlignment.Right);
+			table.__n56c32b3d990c901c1f5427c4(shortTimeString);
+		}
+	}
+}

@@ -1,0 +1,106 @@
+using Aspose.Words;
+using MeldaZa.CoreAssets.AppManager.Mats.Reporting.Documents;
+using MeldaZa.CoreAssets.AppManager.Mats.Reporting.Model;
+using MeldaZa.CoreAssets.AppManager.Mats.StorageModel.Entities;
+using MeldaZa.CoreAssets.GUI.DesktopControls;
+using MeldaZa.CoreAssets.Infrastructure.Extensions;
+using MeldaZa.CoreAssets.Localizer;
+
+namespace SummaryTables
+{
+	/// <summary>
+	/// Two-column list of solver settings, each value followed by a third cell for its unit or
+	/// percent sign.
+	/// </summary>
+	internal sealed class SolverParametersTable : MatsTableBase
+	{
+		public SolverParametersTable(MatsReportingModel model) : base(model)
+		{
+		}
+
+		public override void Write(DocumentBuilder2 wordDocument)
+		{
+			int maximumNumberOfIterations = Model.Input.SolverParameters.MaximumNumberOfIterations;
+			double maximumAllowedServiceDisplacement = Model.Input.SolverParameters.MaximumAllowedServiceDisplacement;
+			double minimumRatioOfSoilContactAreaInitialSoilSupportedArea = Model.Input.SolverParameters.MinimumRatioOfSoilContactAreaInitialSoilSupportedArea;
+			double minimumRatioOfActiveSpringsAndPilesTotalNumberOfSpringsAndPiles = Model.Input.SolverParameters.MinimumRatioOfActiveSpringsAndPilesTotalNumberOfSpringsAndPiles;
+			double matUpliftOccursForPositiveNodalDisplacementExceeding = Model.Input.SolverParameters.MatUpliftOccursForPositiveNodalDisplacementExceeding;
+			ComputeRequiredReinforcementBasedOn computeRequiredReinforcementBasedOn = Model.Input.SolverParameters.ComputeRequiredReinforcementBasedOn;
+			// Column widths for the two layouts picked below; the narrower set shrinks only the
+			// value column, from 140 to 60.
+			double[] array = new double[3] { 120.0, 140.0, 20.0 };
+			double[] array2 = new double[3] { 120.0, 60.0, 20.0 };
+			double[] weights = (LayoutOptions.jkr(wordDocument) ? array2 : array);
+			using (var table = wordDocument.Create(0, weights))
+			{
+				BorderKind.jnb(table);
+				// The label and unit columns, 0 and 2, are left aligned; the value column is right
+				// aligned.
+				table.__ne91f8802b010eef409ce17e4(ParagraphAlignment.Left, 0, 2);
+				table.__ne91f8802b010eef409ce17e4(ParagraphAlignment.Right, 1);
+				var iUnitValueFormatter = Units.DisplacementTranslation.DefaultUnit.UnitValueFormatter;
+				table.__n56c32b3d990c901c1f5427c4(Strings.StringMaximumNumberOfIterations);
+				table.__n56c32b3d990c901c1f5427c4(maximumNumberOfIterations.ToString());
+				table.__n56c32b3d990c901c1f5427c4(string.Empty);
+				table.__n56c32b3d990c901c1f5427c4(Strings.StringMaximumAllowedServiceDisplacement);
+				table.__n56c32b3d990c901c1f5427c4(iUnitValueFormatter.CreateDisplayValue(maximumAllowedServiceDisplacement));
+				table.__n56c32b3d990c901c1f5427c4(GetUnitSymbol(Units.DisplacementTranslation));
+				table.__n56c32b3d990c901c1f5427c4(Strings.StringMinimumRatioOfSoilContactAreaInitialSoilSupportedArea);
+				// Both ratios print with the general numeric format and a literal percent sign, so
+				// the stored values are shown unscaled.
+				table.__n56c32b3d990c901c1f5427c4(NumberFormatter.Format(minimumRatioOfSoilContactAreaInitialSoilSupportedArea, NativeNumberFormat.G));
+				table.__n56c32b3d990c901c1f5427c4("%");
+				table.__n56c32b3d990c901c1f5427c4(Strings.StringMinimumRatioOfActiveSpringsAndPilesTotalNumberOfSpringsAndPiles);
+				table.__n56c32b3d990c901c1f5427c4(NumberFormatter.Format(minimumRatioOfActiveSpringsAndPilesTotalNumberOfSpringsAndPiles, NativeNumberFormat.G));
+				table.__n56c32b3d990c901c1f5427c4("%");
+				table.__n56c32b3d990c901c1f5427c4(Strings.StringDisplacementLimitOfUplift);
+				table.__n56c32b3d990c901c1f5427c4(iUnitValueFormatter.CreateDisplayValue(matUpliftOccursForPositiveNodalDisplacementExceeding));
+				table.__n56c32b3d990c901c1f5427c4(GetUnitSymbol(Units.DisplacementTranslation));
+				// In one layout the reinforcement label and value go into a single row of two
+				// cells, followed by a two-cell blank pad. The other layout keeps the usual three
+				// cells.
+				if (LayoutOptions.jkp(table))
+				{
+					table.__n56c32b3d990c901c1f5427c4(StringExtensions.Space(Strings.StringComputeRequiredReinforcementBasedOn), FormatRequiredReinforcementAvMaxMoment(computeRequiredReinforcementBasedOn));
+					table.__nc0ce33dda0437ac1df6a311a(string.Empty, string.Empty);
+				}
+				else
+				{
+					table.__n56c32b3d990c901c1f5427c4(Strings.StringComputeRequiredReinforcementBasedOn);
+					table.__n56c32b3d990c901c1f5427c4(FormatRequiredReinforcementAvMaxMoment(computeRequiredReinforcementBasedOn));
+					table.__n56c32b3d990c901c1f5427c4(string.Empty);
+				}
+				// For the layout flagged here, autosizing is turned off and the preferred width is
+				// forced. When the table supports both interfaces, the row interface runs last and
+				// its 95 replaces 80.
+				if (LayoutOptions.jkr(table))
+				{
+					table.AutoSizeMode = AutoSizeMode.Fixed;
+					if (table is IWidthForceable widthForceable)
+					{
+						widthForceable.ForcePreferredWidth = true;
+						table.PreferredWidth = 80f;
+					}
+					if (table is IWidthForceableRow widthForceableRow)
+					{
+						widthForceableRow.ForcePreferredWidth = true;
+						table.PreferredWidth = 95f;
+					}
+				}
+			}
+		}
+
+		/// <summary>
+		/// Values other than the two known options show an empty cell instead of throwing an error.
+		/// </summary>
+		private string FormatRequiredReinforcementAvMaxMoment(ComputeRequiredReinforcementBasedOn reinforcementBasedOn)
+		{
+			return reinforcementBasedOn switch
+			{
+				ComputeRequiredReinforcementBasedOn.MaximumMomentWithinAnElement => Strings.StringMaximumMomentWithinAnElement, 
+				ComputeRequiredReinforcementBasedOn.AverageMomentWithinAnElement => Strings.StringAverageMomentWithinAnElement, 
+				_ => string.Empty, 
+			};
+		}
+	}
+}
