@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using al;
+using Reports.TableWriting;
 using be;
 using ReportFormatting;
 using MeldaZa.CoreAssets.AppManager.Mats.Reporting.Documents;
@@ -7,7 +7,6 @@ using MeldaZa.CoreAssets.AppManager.Mats.Reporting.Model;
 using MeldaZa.CoreAssets.AppManager.Mats.StorageModel.Entities;
 using MeldaZa.CoreAssets.Infrastructure.Extensions;
 using MeldaZa.CoreAssets.Localizer;
-using MeldaZa.Mats.Reports.Model.Designer;
 
 namespace CombinationTables
 {

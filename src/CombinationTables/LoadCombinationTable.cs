@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
-using al;
+using Reports.TableWriting;
 using be;
 using ReportFormatting;
 using MeldaZa.CoreAssets.AppManager.Mats.Reporting.Model;

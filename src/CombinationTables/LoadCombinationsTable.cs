@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
-using al;
+using Reports.TableWriting;
 using Aspose.Words.Tables;
 using be;
 using l;
@@ -86,7 +86,7 @@ namespace CombinationTables
                     if (table is AsposeTableWriter asposeTable)
                     {
                         asposeTable.AutoSizeMode = AutoSizeMode.None;
-                        asposeTable.TableWidthType = asd.Pct;
+                        asposeTable.TableWidthType = TableWidthMode.Pct;
                         asposeTable.AllowAutoFit = false;
                         asposeTable.TableAlignment = TableAlignment.Left;
                         asposeTable.FixColumnWidths = true;

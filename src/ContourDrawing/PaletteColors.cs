@@ -112,7 +112,7 @@ namespace ContourDrawing
         /// <summary>
         /// Both arrays have 256 entries, indexed the same way as a palette.
         /// </summary>
-        public static Gdi32.PALETTEENTRY[] SystemPalette;
+        public static PALETTEENTRY[] SystemPalette;
         private static readonly Color[] colors;
 
         public static Color[] Colors
@@ -126,7 +126,7 @@ namespace ContourDrawing
         /// </summary>
         static PaletteColors()
         {
-            SystemPalette = new Gdi32.PALETTEENTRY[256];
+            SystemPalette = new PALETTEENTRY[256];
             colors = new Color[256];
 
             // Indices 10 to 25 take the sixteen static colours in order.

@@ -119,7 +119,7 @@ namespace CtiExport
             else if (designCode == DesignCodeId.CSAA23314)
             {
                 float selected = selector(mode, value, limit);
-                if (unitSystem == UnitSystem.USEnglish)
+                if (unitSystem == UnitSystem.USCustomary)
                 {
                     selected *= 25.4f;
                 }

@@ -28,10 +28,10 @@ namespace CtiExport
                 case DesignCodeId.CSAA23394:
                 case DesignCodeId.CSAA23304:
                 case DesignCodeId.CSAA23314:
-                    if (unitSystem == UnitSystem.USEnglish)
+                    if (unitSystem == UnitSystem.USCustomary)
                         fc = fc * 6.895f;
                     result = 3517.51f * SquareRoot(fc) + 7354.864f;
-                    if (unitSystem == UnitSystem.USEnglish)
+                    if (unitSystem == UnitSystem.USCustomary)
                         result = result / 6.895f;
                     break;
 
@@ -40,7 +40,7 @@ namespace CtiExport
                 case DesignCodeId.ACI31808:
                 case DesignCodeId.ACI31811:
                 case DesignCodeId.ACI31814:
-                    if (unitSystem == UnitSystem.USEnglish)
+                    if (unitSystem == UnitSystem.USCustomary)
                         result = 1802.5f * SquareRoot(fc);
                     else
                         result = 4700 * SquareRoot(fc);
@@ -65,7 +65,7 @@ namespace CtiExport
                 case DesignCodeId.CSAA23304:
                 case DesignCodeId.CSAA23314:
                     {
-                        result = 0.85f - 0.0015f * fc * (unitSystem == UnitSystem.USEnglish ? 6.895f : 1.0f);
+                        result = 0.85f - 0.0015f * fc * (unitSystem == UnitSystem.USCustomary ? 6.895f : 1.0f);
                         if (result < 0.67f)
                             result = 0.67f;
                         result *= fc;
@@ -99,7 +99,7 @@ namespace CtiExport
                 case DesignCodeId.CSAA23394:
                 case DesignCodeId.CSAA23304:
                 case DesignCodeId.CSAA23314:
-                    result = 0.97f - .0025f * fc * (unitSystem == UnitSystem.USEnglish ? 6.895f : 1.0f);
+                    result = 0.97f - .0025f * fc * (unitSystem == UnitSystem.USCustomary ? 6.895f : 1.0f);
                     if (result < 0.67f)
                         result = 0.67f;
                     break;
@@ -144,7 +144,7 @@ namespace CtiExport
 
         public float GetSteelModulus(UnitSystem unitSystem)
         {
-            if (unitSystem == UnitSystem.USEnglish)
+            if (unitSystem == UnitSystem.USCustomary)
                 return 29000.0f;
 
             return 200000.0f;

@@ -30,7 +30,7 @@ namespace CtiExport
         {
             var reaction = new NodeReaction();
 
-            var force = _solverInterop.GetSpringForce(_solverInteropContext, ReactionKind.ForceZ, loadCase, (ushort)nodeId);
+            var force = _solverInterop.GetSpringForce(_solverInteropContext, ReactionKind.Piles, loadCase, (ushort)nodeId);
             if (force != null)
             {
                 reaction.NodeId = nodeId;

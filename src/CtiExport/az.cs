@@ -81,11 +81,11 @@ namespace CtiExport
 
       // Catalog values are stored in the catalog's own system: millimeters and mm² for SIMetric,
       // otherwise inches and in².
-      var originalUnitLength = originalUnit == Units.UnitSystem.SIMetric ? Units.LengthUnit.Millimeters : Units.LengthUnit.Inches;
-      var originalUnitArea = originalUnit == Units.UnitSystem.SIMetric ? Units.AreaUnit.SquareMillimeters : Units.AreaUnit.SquareInches;
+      var originalUnitLength = originalUnit == Units.UnitSystem.SIMetric ? Units.LengthUnit.Millimeter : Units.LengthUnit.Inch;
+      var originalUnitArea = originalUnit == Units.UnitSystem.SIMetric ? Units.AreaUnit.MillimeterSquared : Units.AreaUnit.InchSquared;
 
-      var displayUnitLength = bSIMetric ? Units.LengthUnit.Millimeters : Units.LengthUnit.Inches;
-      var displayUnitArea = bSIMetric ? Units.AreaUnit.SquareMillimeters : Units.AreaUnit.SquareInches;
+      var displayUnitLength = bSIMetric ? Units.LengthUnit.Millimeter : Units.LengthUnit.Inch;
+      var displayUnitArea = bSIMetric ? Units.AreaUnit.MillimeterSquared : Units.AreaUnit.InchSquared;
 
       // This factor scales weight only when the source and display systems differ, and is 1.0 when
       // they match. For example, the US #4 weight 0.668 shown in SI becomes 0.668 × 1.488164 ≈

@@ -1,5 +1,6 @@
 namespace DefinitionMapping {
 	using System;
+	using ArgumentNullException = System.ArgumentNullException;
 	using System.IO;
 	using System.Linq;
 	using System.Threading;

@@ -1,5 +1,5 @@
 using Aspose.Words;
-using al;
+using Reports.TableWriting;
 using be;
 using Io;
 using l;

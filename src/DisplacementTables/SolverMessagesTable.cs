@@ -1,4 +1,4 @@
-using al;
+using Reports.TableWriting;
 using MeldaZa.CoreAssets.AppManager.Mats.Reporting.Documents;
 using MeldaZa.CoreAssets.AppManager.Mats.Reporting.Model;
 using MeldaZa.CoreAssets.AppManager.Mats.Solver.Results;

@@ -1,6 +1,6 @@
 using System;
 using Aspose.Words;
-using al;
+using Reports.TableWriting;
 using be;
 using ReportFormatting;
 using MeldaZa.CoreAssets.AppManager.Mats.Reporting.Documents;
@@ -9,7 +9,6 @@ using MeldaZa.CoreAssets.AppManager.Mats.StorageModel.Entities;
 using MeldaZa.CoreAssets.Infrastructure.Extensions;
 using MeldaZa.CoreAssets.Localizer;
 using MeldaZa.CoreAssets.Units.Formatters;
-using MeldaZa.Mats.Reports.Model.Designer;
 
 namespace Elements
 {

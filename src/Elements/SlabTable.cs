@@ -1,5 +1,5 @@
 using Aspose.Words;
-using al;
+using Reports.TableWriting;
 using be;
 using ReportFormatting;
 using MeldaZa.CoreAssets.AppManager.Mats.Reporting.Documents;
@@ -8,7 +8,6 @@ using MeldaZa.CoreAssets.AppManager.Mats.StorageModel.Entities;
 using MeldaZa.CoreAssets.Infrastructure.Extensions;
 using MeldaZa.CoreAssets.Localizer;
 using MeldaZa.CoreAssets.Units.Formatters;
-using MeldaZa.Mats.Reports.Model.Designer;
 
 namespace Elements
 {

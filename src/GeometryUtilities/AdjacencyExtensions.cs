@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using MeldaZa.CoreAssets.Infrastructure.Data;
+using Segments;
 
 namespace GeometryUtilities
 {

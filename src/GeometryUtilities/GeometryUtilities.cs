@@ -15,26 +15,30 @@ namespace GeometryUtilities
 
 	public enum SnapDataOrigin : int
 	{
-		Origin0 = 0,
-		Origin1 = 1,
-		Origin2 = 2,
-		Origin3 = 3,
-		Origin4 = 4,
-		Origin5 = 5,
-		Origin6 = 6,
-		Origin7 = 7,
-		Origin8 = 8,
+		Undefined = 0,
+		Point = 1,
+		Node = 2,
+		Member = 3,
+		Grid = 4,
+		Edge = 5,
+		Face = 6,
+		Segment = 7,
+		Figure = 8,
 		Origin9 = 9,
+		// Names the callers use for the origins above.
+		ShapePoint = Point,
+		LinearElementPoint = Member,
+		Axis = Grid,
 	}
 
 	public enum SnapPointOrigin : int
 	{
-		Kind0 = 0,
-		Kind1 = 1,
-		Kind2 = 2,
-		Kind3 = 3,
-		Kind4 = 4,
-		Kind5 = 5,
+		Shape = 0,
+		Node = 1,
+		LinearObject = 2,
+		MeshPoint = 3,
+		ModelPoint = 4,
+		Orthogonal = 5,
 		Kind6 = 6,
 		Kind7 = 7,
 		Kind8 = 8,
@@ -60,7 +64,7 @@ namespace GeometryUtilities
 
 	public enum SnapToEdgeOrigin : int
 	{
-		Type0 = 0,
+		MeshOutline = 0,
 		Type1 = 1,
 		Type2 = 2,
 		Type3 = 3,
@@ -79,5 +83,7 @@ namespace GeometryUtilities
 		AxisY = 1,
 		[SuppressMessage("Microsoft.Naming", "CA1704:IdentifiersShouldBeSpelledCorrectly", MessageId = "Z")]
 		AxisZ = 2,
+		Horizontal = 3,
+		Vertical = 4,
 	}
 }

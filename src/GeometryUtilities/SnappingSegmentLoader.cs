@@ -23,7 +23,7 @@ namespace GeometryUtilities
 				{
 					// Shape is set as both source object and source shape; entries are appended,
 					// so repeated calls add duplicates.
-					sink.Add(new SnappingSegmentData(segment, SnappingKind.PolygonSegment)
+					sink.Add(new SnappingSegmentData(segment, SnapDataOrigin.Segment)
 					{
 						SourceObject = shape,
 						SourcePolygon = polygon,

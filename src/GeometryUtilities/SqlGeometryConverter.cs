@@ -1,7 +1,6 @@
 using ClipperLib;
 using Microsoft.SqlServer.Types;
 using MeldaZa.CoreAssets.Geometry.Data;
-using MeldaZa.CoreAssets.Geometry.Data.Shapes;
 using MeldaZa.CoreAssets.Geometry.Helpers;
 using MeldaZa.CoreAssets.Infrastructure;
 using MeldaZa.CoreAssets.Infrastructure.Data;

@@ -47,7 +47,7 @@ namespace Io
         /// Tries every file kind even when one fails; a failure is logged and makes the result
         /// false. Missing files count as success.
         /// </summary>
-        public bool DeleteAllFiles()
+        public bool DeleteResults()
         {
             bool isSuccess = true;
             var allFileTypes = System.Enum.GetValues(typeof(SolverFileKind)).OfType<SolverFileKind>();
@@ -131,14 +131,14 @@ namespace Io
         }
 
         /// <summary>
-        /// Same effect as CloseStream; both accept null.
+        /// Same effect as Close; both accept null.
         /// </summary>
-        public void ReleaseStream(Stream file)
+        public void CloseOutput(Stream file)
         {
             file?.Dispose();
         }
 
-        public void CloseStream(Stream file)
+        public void Close(Stream file)
         {
             file?.Dispose();
         }
@@ -153,6 +153,15 @@ namespace Io
         public string GetDirectoryPath()
         {
             return _solverFilesPath;
+        }
+
+        public string SolverFolder => _solverFilesPath;
+
+        /// <summary>
+        /// Holds no open handle; every stream is owned by its caller.
+        /// </summary>
+        public void Dispose()
+        {
         }
 
         /// <summary>

@@ -4,7 +4,7 @@ using MeldaZa.CoreAssets.AppManager.Mats.StorageModel.Entities;
 using MeldaZa.CoreAssets.Infrastructure.Data;
 using ValidationCodes;
 
-namespace LayerGeometry
+namespace MeldaZa.CoreAssets.AppManager.Mats.DataExchange
 {
 	internal interface ConverterBase
 	{
@@ -41,8 +41,8 @@ namespace LayerGeometry
 		/// </summary>
 		Point? Intersection(Point firstStart, Point firstEnd, Point secondStart, Point secondEnd);
 		List<Shape> Union(List<Shape> shapes, PolygonGeometry polygon);
-		List<Shape> UnionAll(List<Shape> shapes, List<PolygonGeometry> polygons);
-		List<Shape> ClipShapes(List<Shape> shapes, List<PolygonGeometry> polygons);
-		string SerializePoints(IList<Point3D> points);
+		List<Shape> Union(List<Shape> shapes, List<PolygonGeometry> polygons);
+		List<Shape> GetPolygonWithoutHoles(List<Shape> shapes, List<PolygonGeometry> polygons);
+		string GetPolygonCreatingError(IList<Point3D> points);
 	}
 }

@@ -1,5 +1,5 @@
 using Aspose.Words;
-using al;
+using Reports.TableWriting;
 using be;
 using ReportFormatting;
 using MeldaZa.CoreAssets.AppManager.Mats.Reporting.Documents;

@@ -10,7 +10,7 @@ namespace MeshReport
         {
         }
 
-        public override void Write(al.DocumentBuilder2 writer)
+        public override void Write(Reports.TableWriting.DocumentBuilder2 writer)
         {
             // Nothing is written, not even headers, when there is no analytical model.
             if (this.AnalyticalModel == null)
@@ -25,7 +25,7 @@ namespace MeshReport
             WriteData(table);
         }
 
-        private void WriteData(al.ITableWriter table)
+        private void WriteData(Reports.TableWriting.ITableWriter table)
         {
             foreach (var element in this.AnalyticalModel.xwz().ToList())
             {
@@ -49,7 +49,7 @@ namespace MeshReport
             }
         }
 
-        private void WriteHeaders(al.ITableWriter table)
+        private void WriteHeaders(Reports.TableWriting.ITableWriter table)
         {
             table.__ne91f8802b010eef409ce17e4(Aspose.Words.ParagraphAlignment.Right);
             table.__nc0ce33dda0437ac1df6a311a("Element", "Slab", "Concrete", "Soil", "Steel", "DesParam", "Loaded?");

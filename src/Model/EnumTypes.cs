@@ -6,22 +6,26 @@ namespace Model
 	/// </summary>
 	public enum DesignStatus : int
 	{
-		Mode0 = 0,
-		Mode1 = 1,
-		Mode2 = 2,
-		Mode3 = 3,
+		Normal = 0,
+		Minimum = 1,
+		Failed = 2,
+		ExceedsMaximum = 3,
+		OkInRange = Normal,
+		OkLesserThanMinimum = Minimum,
+		CannotComputeWrong = Failed,
+		MoreThanMaximum = ExceedsMaximum,
 	}
 
 	internal enum ReactionKind : int
 	{
-		Style0 = 0,
-		Style1 = 1,
-		Style2 = 2,
-		Style3 = 3,
-		Style4 = 4,
-		Style5 = 5,
-		Style6 = 6,
-		Style7 = 7,
-		Style8 = 8,
+		Soil = 0,
+		Springs = 1,
+		Piles = 2,
+		Restraints = 3,
+		RestraintsMx = 4,
+		RestraintsMy = 5,
+		Slaved = 6,
+		SlavedMx = 7,
+		SlavedMy = 8,
 	}
 }

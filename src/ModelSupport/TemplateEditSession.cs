@@ -31,7 +31,7 @@ namespace ModelSupport
         /// Created with the session and never replaced, so callers may keep the reference and see
         /// later changes.
         /// </summary>
-        private readonly UnitPreferences _units = new UnitPreferences();
+        private readonly ResolvedUnits _units = new ResolvedUnits();
         /// <summary>
         /// Every list is created once and is readonly, so it is never null and starts empty; edits
         /// go through the list returned by its property, not by replacing it.
@@ -66,7 +66,7 @@ namespace ModelSupport
         /// <summary>
         /// No setter; callers change preferences on the shared instance.
         /// </summary>
-        public UnitPreferences Units
+        public ResolvedUnits Units
         {
             get { return _units; }
         }

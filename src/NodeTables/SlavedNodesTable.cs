@@ -1,3 +1,4 @@
+using Reports.TableWriting;
 using System;
 using Aspose.Words;
 using ReportFormatting;

@@ -12,7 +12,7 @@ namespace NodeTables2
         {
         }
 
-        public override void Write(al.DocumentBuilder2 writer)
+        public override void Write(Reports.TableWriting.DocumentBuilder2 writer)
         {
             // Nine equal-width columns, one per header cell: id, X, Y, column, pile, spring and
             // the three restraint columns.
@@ -24,7 +24,7 @@ namespace NodeTables2
             this.WriteData(table);
         }
 
-        private void WriteHeaders(al.ITableWriter table)
+        private void WriteHeaders(Reports.TableWriting.ITableWriter table)
         {
             // The same geometry unit symbol heads both the X and the Y column in the second header
             // row.
@@ -52,7 +52,7 @@ namespace NodeTables2
                 string.Empty);
         }
 
-        private void WriteData(al.ITableWriter table)
+        private void WriteData(Reports.TableWriting.ITableWriter table)
         {
             var geometryDimensionFormatter = this.Model.Units.GeometryDimension.DefaultUnit.UnitValueFormatter;
 

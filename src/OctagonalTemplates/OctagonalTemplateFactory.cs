@@ -1,5 +1,3 @@
-using MeldaZa.CoreAssets.AppManager.Mats.Contracts.Model;
-using MeldaZa.CoreAssets.AppManager.Mats.Contracts.Model.Envelope;
 using MeldaZa.CoreAssets.AppManager.Mats.Templates.Models;
 using MeldaZa.CoreAssets.Units.UnitSets;
 using System;
@@ -344,5 +342,67 @@ namespace OctagonalTemplates
             return pack;
         }
         #endregion Methodes
+    
+        /// <summary>
+        /// The plain octagonal mat: an octagon of size L and thickness T on Soil1, one column at
+        /// its centre carrying the point loads, and a grid line on each edge of the bounding
+        /// square. CreateOctagonalTemplate builds on it.
+        /// </summary>
+        public static TemplateDefinition CreateOctagonalTemplate2()
+        {
+            var template = new TemplateDefinition();
+            template.Header.Name.Values.Add(new LocalizableString("Octagonal"));
+            template.Header.Description.Values.Add(new LocalizableString("Octagonal mat with a central column."));
+            template.Header.Version = new Version(1, 0, 0);
+            template.Header.EngineVersion = new Version(1, 0, 0);
+            template.Header.DisplayOrder = 2;
+            ApplyUSCustomaryUnits(template);
+            ApplyMetricUnits(template);
+
+            // T is the slab thickness (in, mm) and L the side of the square holding the octagon
+            // (ft, m).
+            template.Dimensions.IsVisible = true;
+            var thickness = new TemplateParameter(DesignCodeSpecs.All, UnitSystemSpecs.All, "T");
+            thickness.Name.Values.Add(new LocalizableString("Thickness"));
+            thickness.Add(new TemplateParameterValueSpecs(UnitSystemSpecs.USCustomary, 24, TemplateValueUnitType.SectionDimension, "T > 0", new LocalizableString("The thickness must be greater than zero.")));
+            thickness.Add(new TemplateParameterValueSpecs(UnitSystemSpecs.Metric, 600, TemplateValueUnitType.SectionDimension, "T > 0", new LocalizableString("The thickness must be greater than zero.")));
+            template.Dimensions.Parameters.Add(thickness);
+            var length = new TemplateParameter(DesignCodeSpecs.All, UnitSystemSpecs.All, "L");
+            length.Name.Values.Add(new LocalizableString("Length"));
+            length.Add(new TemplateParameterValueSpecs(UnitSystemSpecs.USCustomary, 20, TemplateValueUnitType.StructureDimension, "L > 0", new LocalizableString("The length must be greater than zero.")));
+            length.Add(new TemplateParameterValueSpecs(UnitSystemSpecs.Metric, 6, TemplateValueUnitType.StructureDimension, "L > 0", new LocalizableString("The length must be greater than zero.")));
+            template.Dimensions.Parameters.Add(length);
+
+            template.Geometry.IsVisible = true;
+            template.Geometry.Code.Code = "\r\n\tmodel.slabs.push({ thickness : T, label : 'Slab1', soil: 'Soil1' });\r\n\tvar shape = { slab : 'Slab1', loads: [], geometry: 'polygon' };\r\n\tshape.points = regular_octagon_in_square(0,0, L);\r\n\tmodel.shapes.push(shape);\r\n\tmodel.nodes.push({ x: 0, y:0, column: 'Col1', loads: ['A', 'B']});\r\n\tadd_grid(HORIZONTAL, [-L / 2, L / 2]);\r\n\tadd_grid(VERTICAL, [-L / 2, L / 2]);\r\n";
+
+            AddSoils(template);
+            AddColumns(template);
+            AddPointLoads(template);
+
+            return template;
+        }
+
+        public static TemplateDefinition CreateOctagonalTemplate()
+        {
+            // Starts from the CreateOctagonalTemplate2 template and replaces its name, display
+            // order and geometry script, so anything else that method sets carries over unchanged.
+            var template       = CreateOctagonalTemplate2();
+
+            template.Header.Name.Values.Clear();
+            template.Header.Name.Values.Add(new LocalizableString("Octagonal [MOD]"));
+            template.Header.DisplayOrder = 1;
+
+            // The second node reads model.pointLoads[0], so at least one point load must exist
+            // before this script runs; its case F values are that load plus 1, 2 and 3.
+            template.Geometry.Code.Code = "\r\n\tmodel.slabs.push({ thickness : T, label : 'Slab1', soil: 'Soil1' });\r\n\t\r\n\tvar shape = { slab : 'Slab1', loads: ['A', 'B'], geometry: 'polygon' };\t\r\n\tshape.points = regular_octagon_in_square(0,0, L);\t\r\n\tmodel.shapes.push(shape);\r\n\t\r\n\tmodel.nodes.push({ x: 0, y:0, column: 'Col1', loads: ['A', 'B'], pile: 'Pile1'});\r\n\t\r\n\tadd_grid(HORIZONTAL, [-L / 2, L / 2]);\r\n\tadd_grid(VERTICAL, [-L / 2, L / 2]);\r\n\r\n    var pz = model.pointLoads[0].pz + 1;\r\n    var my = model.pointLoads[0].my + 2;\r\n    var mx = model.pointLoads[0].mx + 3;\r\n  \r\n    model.nodes.push({ x: 5, y:5, column: 'Col1', loads: ['A', { case: 'F', pz:pz, mx:mx, my:my }]});\r\n";
+        
+            AddAreaLoads(template);
+            // Piles sit in Soil1, which must match the soil named on Slab1 in the script.
+            AddPiles(template, "Soil1");
+            AddSoilAtBaseOfPiles(template, "Soil2");
+
+            return template;
+        }
     }
 }

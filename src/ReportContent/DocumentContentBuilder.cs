@@ -21,7 +21,6 @@ using MeldaZa.CoreAssets.AppManager.Mats.Reporting.Documents;
 using MeldaZa.CoreAssets.AppManager.Mats.Reporting.Model;
 using SummaryTables;
 using TextUtilities;
-using MeldaZa.CoreAssets.AppManager.Mats.Reporting.Documents.Tables.Analysis;
 using MeldaZa.CoreAssets.AppManager.Mats.Reporting.Documents.Tables.Assignments;
 using MeldaZa.CoreAssets.AppManager.Mats.Reporting.Documents.Tables.AnalyticalModel;
 using MeldaZa.CoreAssets.AppManager.Mats.Reporting.Documents.Tables.Results;

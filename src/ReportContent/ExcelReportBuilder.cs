@@ -1,6 +1,6 @@
 using System;
-using al;
-using da;
+using Reports.TableWriting;
+using Deformatting;
 using l;
 using Limits;
 using ReportFormatting;
@@ -17,7 +17,7 @@ namespace ReportContent
     /// Excel report that writes each table to a sheet and frees large cached results after each
     /// one.
     /// </summary>
-    internal sealed class ExcelReportBuilder : ExcelSheetsDataDocument
+    internal sealed class ExcelReportBuilder : ExcelReportGenerator
     {
         private readonly MatsDocumentContentOptions _options;
         private readonly MatsReportingModel _model;
@@ -29,7 +29,7 @@ namespace ReportContent
             MatsReportingModel model,
             IMatsReporterSettingsManager settings,
             bool useSimpleSheetName)
-            : base(new ExcelClosedXmlHelper(new RichTextWriter()), useSimpleSheetName)
+            : base(new WorkbookContext(new RichTextWriter()), useSimpleSheetName)
         {
             _options = options ?? throw new ArgumentNullException(nameof(options));
             _model = model ?? throw new ArgumentNullException(nameof(model));

@@ -1,11 +1,11 @@
 using Aspose.Words.Drawing;
 using ClosedXML.Excel;
-using da;
+using Deformatting;
 using MeldaZa.CoreAssets.Infrastructure.Extensions;
 
 namespace ReportContent
 {
-    internal sealed class RichTextWriter : CustomExcelFormattingManager
+    internal sealed class RichTextWriter : TextDeformatter
     {
         /// <summary>
         /// Restores escaped angle brackets before parsing. Blank or null text is passed on
@@ -19,10 +19,10 @@ namespace ReportContent
             }
 
             RichTextContent xmlTextRetriever = new RichTextContent(richText);
-            xmlTextRetriever.ProcessText(text);
+            xmlTextRetriever.ApplyText(text);
         }
 
-        private sealed class RichTextContent : XmlTextRetriever
+        private sealed class RichTextContent : Deformatting.RichTextWriter
         {
             public RichTextContent(IXLRichText richText)
                 : base(richText)

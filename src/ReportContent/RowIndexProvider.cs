@@ -1,5 +1,5 @@
 using System;
-using al;
+using Reports.TableWriting;
 using l;
 using MeldaZa.CoreAssets.AppManager.Mats.Reporting.Model;
 using MeldaZa.CoreAssets.Infrastructure;

@@ -1,9 +1,10 @@
-using bi;
+using StringTransforms;
+using TextUtilities;
 using ReportFormatting;
 
 namespace ReportContent
 {
-    internal sealed class TextSymbolFormatter : CustomWordFormattingManager
+    internal sealed class TextSymbolFormatter : IStringTransformer
     {
         public string ConvertSymbols(string text)
         {
@@ -31,7 +32,9 @@ namespace ReportContent
                 .Replace("³", "^3");
         }
 
-        private sealed class TextConverter : TextConverterBase
+        public string Transform(string value) => ConvertSymbols(value);
+
+        private sealed class TextConverter : EntityDecoder
         {
         }
     }

@@ -1,7 +1,7 @@
 using System;
-using al;
+using Reports.TableWriting;
 using Aspose.Words;
-using bi;
+using Reports.Csv;
 using Limits;
 using ReportFormatting;
 using ResultTables;
@@ -17,7 +17,7 @@ namespace ReportContent
     /// <summary>
     /// Word report that drops cached table results once a large table has been written.
     /// </summary>
-    internal sealed class WordReportBuilder : EnvelopeDataDocument
+    internal sealed class WordReportBuilder : CsvReportGenerator
     {
         private readonly MatsReportingModel _model;
         private readonly IMatsReporterSettingsManager _settings;
@@ -25,9 +25,9 @@ namespace ReportContent
         public WordReportBuilder(
             MatsDocumentContentOptions options,
             MatsReportingModel model,
-            IWordDataSink sink,
+            OutputSink sink,
             IMatsReporterSettingsManager settings)
-            : base(new AsposeWordHelper(new TextSymbolFormatter(), sink))
+            : base(new CsvWriterContext(new TextSymbolFormatter(), sink))
         {
             if (ReferenceEquals(options, null))
             {

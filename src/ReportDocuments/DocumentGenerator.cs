@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using ReportOutline;
+using ReportOutline;
 
 namespace ReportDocuments
 {

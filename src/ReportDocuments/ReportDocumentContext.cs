@@ -1,5 +1,8 @@
 using Aspose.Words;
 using Aspose.Words.Layout;
+using ReporterState;
+using ReportLayout;
+using ReportOutline;
 using cx;
 using dv;
 using MeldaZa.CoreAssets.GUI.Reporter.Core.Generation.API;
@@ -48,6 +51,9 @@ namespace ReportDocuments
                 builder = value;
             }
         }
+
+        /// <summary>The bookmarks of the report's sections, as the generator recorded them.</summary>
+        public BookmarkMap DocumentMap { get; set; }
 
         public IList<OutlineItem> Outlines
         {

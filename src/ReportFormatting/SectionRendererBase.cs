@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using ab;
-using al;
+using Reports.TableWriting;
 using Aspose.Words;
 using Limits;
 using ResultTables;

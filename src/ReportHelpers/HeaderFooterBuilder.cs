@@ -1,3 +1,5 @@
+using be;
+using dv;
 using System;
 using System.Drawing;
 using Aspose.Words;

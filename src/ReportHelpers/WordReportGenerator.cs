@@ -1,3 +1,5 @@
+using be;
+using dv;
 using Aspose.Words;
 using MeldaZa.CoreAssets.GUI.Reporter.Core.Printing;
 using System.IO;

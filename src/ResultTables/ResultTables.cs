@@ -5,33 +5,62 @@ namespace ResultTables
 	/// </summary>
 	public enum TableKind : int
 	{
-		Kind0 = 0,
-		Kind1 = 1,
-		Kind2 = 2,
-		Kind3 = 3,
-		Kind4 = 4,
-		Kind5 = 5,
-		Kind6 = 6,
-		Kind7 = 7,
-		Kind8 = 8,
-		Kind9 = 9,
-		Kind10 = 10,
-		Kind11 = 11,
-		Kind12 = 12,
-		Kind13 = 13,
+		NodalDisplacementEnvelopes = 0,
+		ServiceReactionEnvelopes = 1,
+		UltimateReactionEnvelopes = 2,
+		SoilBearingAndDisplacementEnvelopes = 3,
+		TopMomentEnvelopes = 4,
+		BottomMomentEnvelopes = 5,
+		TopDesignMoments = 6,
+		BottomDesignMoments = 7,
+		ForceVectors = 8,
+		DisplacementVectors = 9,
+		Reactions = 10,
+		SumOfReactions = 11,
+		SoilDisplacementAndPressure = 12,
+		ElementNodalMoments = 13,
+
+		// The names the report tables use for the same tables.
+		NodalDisplacementEnvelope = NodalDisplacementEnvelopes,
+		ServiceReactionEnvelope = ServiceReactionEnvelopes,
+		NodalReactioForceMomentEnvelopeService = ServiceReactionEnvelopes,
+		UltimateReactionEnvelope = UltimateReactionEnvelopes,
+		NodalReactioForceMomentEnvelopeUltimate = UltimateReactionEnvelopes,
+		SoilDisplacementAndPressureEnvelopes = SoilBearingAndDisplacementEnvelopes,
+		ElementSoilDispAndPressureEnvelope = SoilBearingAndDisplacementEnvelopes,
+		ElementTopMomentEnvelopes = TopMomentEnvelopes,
+		TopElemArmSum = TopMomentEnvelopes,
+		ElementBottomMomentEnvelopes = BottomMomentEnvelopes,
+		BottomElemArmSum = BottomMomentEnvelopes,
+		ElementTopDesignMomentsAndReinforcements = TopDesignMoments,
+		ElementDesignMomentTop = TopDesignMoments,
+		ElementBottomDesignMomentsAndReinforcements = BottomDesignMoments,
+		ElementDesignMomentBottom = BottomDesignMoments,
+		NodeForces = ForceVectors,
+		DisplacementVector = DisplacementVectors,
+		NodeReactions = Reactions,
+		ElementMoments = ElementNodalMoments,
 	}
 
 	public enum ResultKind : int
 	{
-		Change0 = 0,
-		Change1 = 1,
-		Change2 = 2,
+		Service = 0,
+		Ultimate = 1,
+		Envelope = 2,
+		Reaction = Service,
+		Force = Ultimate,
+		LimitState = Envelope,
 	}
 
 	public enum AffectedItemKind : int
 	{
-		Level0 = 0,
-		Level1 = 1,
-		Level2 = 2,
+		None = 0,
+		Node = 1,
+		Element = 2,
+		Nodes = Node,
+		NodalPoints = Node,
+		NodalRestraints = Node,
+		Elements = Element,
+		FiniteElements = Element,
 	}
 }

@@ -1,4 +1,4 @@
-using al;
+using Reports.TableWriting;
 using Aspose.Words;
 using be;
 using Io;

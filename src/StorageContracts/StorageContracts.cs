@@ -17,8 +17,8 @@ namespace StorageContracts
 			get;
 		}
 
-		void Populate(IInputStorage storage, MainStorageModel model);
-		MainStorageModel Read(IInputStorage storage);
+		void WriteModel(IInputStorage storage, MainStorageModel model);
+		MainStorageModel ReadModel(IInputStorage storage);
 	}
 
 	internal interface IStorageProviderRegistry
@@ -27,8 +27,8 @@ namespace StorageContracts
 		/// Version equality compares all four components, so new Version(1, 0) and new Version(1,
 		/// 0, 0) are not equal because Build is -1 versus 0.
 		/// </summary>
-		IVersionHandler GetHandler(Version version);
-		IEnumerable<IVersionHandler> GetHandlers();
+		IVersionHandler GetProvider(Version version);
+		IEnumerable<IVersionHandler> GetProviders();
 	}
 
 	internal interface StorageProviderBase

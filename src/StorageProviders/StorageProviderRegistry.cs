@@ -66,7 +66,7 @@ namespace StorageProviders
         /// </summary>
         /// <param name="version">The version<see cref="Version" /></param>
         /// <returns>The <see cref="IVersionHandler" /></returns>
-        public IVersionHandler GetProjectProvider(Version version)
+        public IVersionHandler GetProvider(Version version)
         {
             if (version == null) throw new ArgumentNullException(nameof(version));
 

@@ -1,3 +1,4 @@
+using Reports.TableWriting;
 using System;
 using Alphaleonis.Win32.Filesystem;
 using App.Factories;

@@ -1,4 +1,8 @@
 using Aspose.Words;
+using be;
+using Deformatting;
+using l;
+using Reports.TableWriting;
 using MeldaZa.CoreAssets.AppManager.Mats.Reporting.Documents;
 using MeldaZa.CoreAssets.AppManager.Mats.Reporting.Model;
 using MeldaZa.CoreAssets.AppManager.Mats.StorageModel.Entities;

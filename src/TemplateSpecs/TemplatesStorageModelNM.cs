@@ -1,16 +1,19 @@
 using MeldaZa.CoreAssets.AppManager.Mats.Templates.Models;
 
-namespace TemplateSpecs
+namespace MeldaZa.CoreAssets.AppManager.Mats.Templates.Models
 {
-	static class TemplateConstants
+	static class TemplatesNamespace
 	{
 		/// <summary>
 		/// Const values are compiled into callers, so dependents must be rebuilt after changing
 		/// this.
 		/// </summary>
-		public const string TemplatesUri = "http://mats-templates.example/SPL/Mats/Templates";
+		public const string NS_TEMPLATES = "http://mats-templates.example/SPL/Mats/Templates";
 	}
+}
 
+namespace ar
+{
 	interface ModelBase
 	{
 		DesignCodeSpecs DesignCodes

@@ -5,12 +5,12 @@ namespace ValidationCodes
 	/// </summary>
 	public enum LayerRole : int
 	{
-		Code0 = 0,
-		Code1 = 1,
-		Code2 = 2,
-		Code3 = 3,
-		Code4 = 4,
-		Code5 = 5,
+		LayerWithShapes = 0,
+		LayerWithHolesInShape = 1,
+		LayerWithOpenings = 2,
+		LayerWithCircleColumns = 3,
+		LayerWithPoint = 4,
+		LayerWithNodes = 5,
 		Code6 = 6,
 		Code7 = 7,
 	}

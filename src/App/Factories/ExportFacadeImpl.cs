@@ -19,7 +19,7 @@ namespace App.Factories
         /// <summary>
         /// Throws through ValidationHelper when the layout is null.
         /// </summary>
-        public IExternFormatMainModel CreateExternModel(LayoutGeometry layoutGeometry)
+        public IExternFormatMainModel ImportModel(LayoutGeometry layoutGeometry)
         {
             ValidationHelper.IsNotNull(layoutGeometry, "exportStorageModel", Component.AppFacade,
                 "{41328A95-D1AE-4125-8D51-5330D4CAE32D}");
@@ -30,7 +30,7 @@ namespace App.Factories
         /// Only the writer is checked; a null model is passed through to it, and the nullable
         /// result comes straight from the writer.
         /// </summary>
-        public bool? Write(IExternFormatWriter writer, IExternFormatMainModel geometryModel)
+        public bool? Export(IExternFormatWriter writer, IExternFormatMainModel geometryModel)
         {
             ValidationHelper.IsNotNull(writer, "writer", Component.AppFacade, "{7D4AD8E5-D2CC-403D-BB78-E90AA81C1BEF}");
             return writer.Write(geometryModel);

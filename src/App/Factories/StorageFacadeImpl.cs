@@ -71,7 +71,7 @@ namespace App.Factories
             return new LoadResult(null, false);
         }
 
-        public LoadResult LoadFromStream(Stream stream, IMatsStorageCallback callback)
+        public LoadResult LoadLegacy(Stream stream, IMatsStorageCallback callback)
         {
             if (stream == null)
             {

@@ -1,3 +1,5 @@
+using cn;
+
 namespace App.Grid
 {
     /// <summary>

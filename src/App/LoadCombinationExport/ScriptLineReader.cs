@@ -29,6 +29,7 @@ namespace App.LoadCombinationExport
         /// Holds 1-based line numbers of lines that had a comment.
         /// </summary>
         private readonly HashSet<int> _linesWithComments = new HashSet<int>();
+        private bool _skipBlankLinesAtEol;
 
         // ----- Constructors
 
@@ -133,6 +134,13 @@ namespace App.LoadCombinationExport
         public int CurrentLineNumber()
         {
             return _currentLineIndex + 1;
+        }
+
+        int DataReader.CurrentLine => CurrentLineNumber();
+
+        public void SetSkipBlankLinesWhenReachingEOL(bool skip)
+        {
+            _skipBlankLinesAtEol = skip;
         }
 
         public void SeekKeyword(string keyword, Boolean skipEmptyLines = true)
@@ -242,6 +250,11 @@ namespace App.LoadCombinationExport
         {
             var length = text.Length;
             RemainingLinePart = RemainingLinePart.Remove(0, length).Trim();
+            if (_skipBlankLinesAtEol && RemainingLinePart.Length == 0)
+            {
+                _skipBlankLinesAtEol = false;
+                AdvanceLine(true);
+            }
         }
 
         private string unescape(string content)

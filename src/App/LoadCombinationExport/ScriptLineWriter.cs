@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
+using dw;
 
 namespace App.LoadCombinationExport
 {
@@ -102,6 +103,10 @@ namespace App.LoadCombinationExport
         {
             return string.Join(Environment.NewLine, _lines);
         }
+
+        void ExportWriter.WriteCategory(string category) => WriteLine(category);
+
+        public override string ToString() => GetText();
 
         // ----- Private
 

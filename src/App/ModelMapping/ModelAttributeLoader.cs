@@ -1,3 +1,4 @@
+using bu;
 using MeldaZa.CoreAssets.AppManager.Mats.StorageModel.Entities;
 
 namespace App.ModelMapping

@@ -102,10 +102,10 @@ namespace App.ModelMapping
 			var modelAttributesUs = new ModelAttributes(appearance);
 			// The model extents are 100 by 100 in US-customary units; the metric model uses 2500
 			// by 2500.
-			var modelInfo = new ModelInfo(minZ: 0,
-				maxX: 100.0,
-				maxY: 100.0,
-				maxSoilSpringConstant: 0);
+			var modelInfo = new ModelInfo(leftWorkspaceBound: 0,
+				rightWorkspaceBound: 100.0,
+				topWorkspaceBound: 100.0,
+				bottomWorkspaceBound: 0);
 
 			modelInfo.UnitSystem = UnitSystem.USCustomary;
 			modelInfo.DesignCode = designCode;
@@ -267,10 +267,10 @@ namespace App.ModelMapping
 			var modelAttributesSI =
 				new ModelAttributes(localizationFacade.GetUnitSystemSettings(UnitSystem.USCustomary));
 			var modelAttributesUs = new ModelAttributes(appearance);
-			var modelInfo = new ModelInfo(minZ: 0,
-				maxX: 2500,
-				maxY: 2500,
-				maxSoilSpringConstant: 0);
+			var modelInfo = new ModelInfo(leftWorkspaceBound: 0,
+				rightWorkspaceBound: 2500,
+				topWorkspaceBound: 2500,
+				bottomWorkspaceBound: 0);
 			modelInfo.UnitSystem = UnitSystem.SIMetric;
 			modelInfo.DesignCode = designCodeId;
 			modelInfo.UserDateTime = System.DateTime.Now;

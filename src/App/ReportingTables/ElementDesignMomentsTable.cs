@@ -7,7 +7,7 @@ using static MeldaZa.CoreAssets.Localizer.Strings;
 using System.Globalization;
 using System.Linq;
 using Aspose.Words;
-using al;
+using Reports.TableWriting;
 using be;
 using Model;
 using ReportFormatting;

@@ -3,7 +3,7 @@ using MeldaZa.CoreAssets.AppManager.Mats.Reporting.Model;
 using MeldaZa.CoreAssets.AppManager.Mats.Solver.Core;
 using static MeldaZa.CoreAssets.Localizer.Strings;
 using Aspose.Words;
-using al;
+using Reports.TableWriting;
 using be;
 using ReportFormatting;
 using ResultTables;

@@ -2,6 +2,7 @@ using System;
 using System.IO;
 
 using Reports.TableWriting;
+using TextUtilities;
 
 namespace Reports.Csv
 {

@@ -2,6 +2,7 @@ using System.Linq;
 using System.Text;
 
 using Reports.TableWriting;
+using TextUtilities;
 
 using Space = MeldaZa.CoreAssets.Infrastructure.Extensions.StringExtensions;
 

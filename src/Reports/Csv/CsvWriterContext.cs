@@ -1,3 +1,4 @@
+using StringTransforms;
 using System;
 using System.Globalization;
 using System.Linq;

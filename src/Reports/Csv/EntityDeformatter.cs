@@ -1,3 +1,5 @@
+using StringTransforms;
+
 namespace Reports.Csv
 {
     internal sealed class EntityDeformatter : IStringTransformer

@@ -113,5 +113,17 @@ namespace Reports.TableWriting
                 }
             }
         }
+
+        /// <summary>
+        /// Writes <paramref name="ifTrue"/> or <paramref name="ifFalse"/>: always one cell.
+        /// </summary>
+        public static void AppendConditional(this ITableWriter writer, bool condition, string ifTrue, string ifFalse) => WriteIf(writer, condition, ifTrue, ifFalse);
+
+        public static void qxl(this ITableWriter writer, bool condition, string ifTrue, string ifFalse) => WriteIf(writer, condition, ifTrue, ifFalse);
+
+        /// <summary>
+        /// The first row of a merge area carries the value; the rows below it take the other text.
+        /// </summary>
+        public static void WriteFirstColumnInMergeArea(this ITableWriter writer, bool isFirst, string first, string other) => WriteIf(writer, isFirst, first, other);
     }
 }

@@ -1,5 +1,6 @@
 using Aspose.Words;
 
+using Deformatting;
 using TextUtilities;
 
 using System.Collections.Generic;

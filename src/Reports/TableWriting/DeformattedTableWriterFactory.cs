@@ -1,3 +1,4 @@
+using Deformatting;
 using TextUtilities;
 
 using System;

@@ -34,5 +34,27 @@ namespace Reports.TableWriting
             writer.AutoSizeMode = AutoSizeMode.Window;
             writer.TableAlignment = TableAlignment.Center;
         }
+
+        /// <summary>
+        /// Sets the preferred width in percent of the page; values over 100 are for the text
+        /// report's wide tables and give the full width on a page.
+        /// </summary>
+        public static void SetPreferredWidthPercent(this ITableWriter writer, float percent)
+        {
+            if (writer == null)
+            {
+                throw new ArgumentNullException(nameof(writer));
+            }
+
+            writer.PreferredWidth = percent;
+        }
+
+        public static void FitToWidth(this ITableWriter writer, float percent) => SetPreferredWidthPercent(writer, percent);
+
+        public static void SetTableWidth(this ITableWriter writer, float percent) => SetPreferredWidthPercent(writer, percent);
+
+        public static void ApplyWidth(this ITableWriter writer, float percent) => SetPreferredWidthPercent(writer, percent);
+
+        public static void qxi(this ITableWriter writer, float percent) => SetPreferredWidthPercent(writer, percent);
     }
 }

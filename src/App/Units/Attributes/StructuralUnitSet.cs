@@ -1,3 +1,4 @@
+using bu;
 using MeldaZa.CoreAssets.Units.UnitSets;
 
 namespace App.Units.Attributes

@@ -1,3 +1,4 @@
+using bu;
 using System.Linq;
 
 using MeldaZa.CoreAssets.Units.UnitSets;

@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics.CodeAnalysis;
-using Microsoft.Practices.Unity;
+using Unity;
+using Unity.Lifetime;
 using MeldaZa.CoreAssets.Infrastructure.Exceptions;
 using MeldaZa.CoreAssets.Infrastructure.Helpers;
 

@@ -198,7 +198,7 @@ namespace MeldaZa.CoreAssets.Geometry.Helpers
                 {
                     // This helper may rewrite combinedPolygons. When it returns true, the polygons
                     // are rebuilt from the modified paths.
-                    if (ClipperHelper.AreHolesMoreThanOrPartOfContour(childPolygons.ToList(), combinedPolygons, parentPolygons.ToList()))
+                    if (ClipperHelper.IntersectsPaths(childPolygons.ToList(), combinedPolygons, parentPolygons.ToList()))
                     {
                         validPolygons = ShapeToClipperPolygonsConverter.ConvertClipperPolygons(combinedPolygons);
                     }
@@ -251,7 +251,7 @@ namespace MeldaZa.CoreAssets.Geometry.Helpers
                 {
                     // Here the parent polygons are passed first and the child polygons last, which
                     // is the reverse of the order used in the PolygonData list overload.
-                    if (ClipperHelper.AreHolesMoreThanOrPartOfContour(parentPolygons.ToList(), combinedPolygons, childPolygons.ToList()))
+                    if (ClipperHelper.IntersectsPaths(parentPolygons.ToList(), combinedPolygons, childPolygons.ToList()))
                     {
                         polygons = ShapeToClipperPolygonsConverter.ConvertClipperPolygons(combinedPolygons);
                     }
@@ -297,7 +297,7 @@ namespace MeldaZa.CoreAssets.Geometry.Helpers
                 var polygons = ShapeToClipperPolygonsConverter.ConvertClipperPolygons(resultUnion);
                 if (RemoveDegeneratePolygons(polygons))
                 {
-                    if (ClipperHelper.AreHolesMoreThanOrPartOfContour(firstPolygons.ToList(), resultUnion, secondPolygons.ToList()))
+                    if (ClipperHelper.IntersectsPaths(firstPolygons.ToList(), resultUnion, secondPolygons.ToList()))
                     {
                         polygons = ShapeToClipperPolygonsConverter.ConvertClipperPolygons(resultUnion);
                     }

@@ -7,6 +7,7 @@ namespace MeldaZa.CoreAssets.Infrastructure.Extensions
     using MeldaZa.CoreAssets.Infrastructure.Data;
     using MeldaZa.CoreAssets.Infrastructure.Exceptions;
     using MeldaZa.CoreAssets.Infrastructure.Helpers;
+    using ArgumentNullException = System.ArgumentNullException;
 
     public static class ListExtensions
     {

@@ -5,6 +5,7 @@ namespace MeldaZa.CoreAssets.Infrastructure.Extensions
     using System.Text;
     using MeldaZa.CoreAssets.Infrastructure.Exceptions;
     using MeldaZa.CoreAssets.Infrastructure.Helpers;
+    using ArgumentNullException = System.ArgumentNullException;
 
     public static class StreamExtensions
     {

@@ -211,7 +211,7 @@ namespace MeldaZa.CoreAssets.Infrastructure.Helpers
 		/// <param name="component">Component that call this method</param>
 		/// <param name="trackingGuid">unique identifier of throw</param>
 		/// <exception cref="ArgumentNullException"><paramref name="item"/> is <see langword="null"/>.</exception>
-		public static void IsNotNull([ValidatedNotNull] object item, string parameterName, Exceptions.Component component, string trackingGuid)
+		public static void IsNotNull([ValidatedNotNull] this object item, string parameterName, Exceptions.Component component, string trackingGuid)
 		{
 			// The trackingGuid is passed through so that each throwing call site can be identified
 			// from the exception.
@@ -233,7 +233,7 @@ namespace MeldaZa.CoreAssets.Infrastructure.Helpers
 		/// <param name="component">Component that call this method</param>
 		/// <param name="trackingGuid">unique identifier of throw</param>
 		/// <exception cref="ArgumentException"> if <paramref name="parameter"/> is <see langword="null"/>, an empty string ("") or contains whitespaces only.</exception>
-		public static void IsNotNullOrEmptyOrWhiteSpace([ValidatedNotNull] string parameter, string parameterName, Exceptions.Component component, string trackingGuid)
+		public static void IsNotNullOrEmptyOrWhiteSpace([ValidatedNotNull] this string parameter, string parameterName, Exceptions.Component component, string trackingGuid)
 		{
 			// Null, empty and whitespace-only strings are all reported as ArgumentException, not
 			// ArgumentNullException.

@@ -5,6 +5,7 @@ using MeldaZa.CoreAssets.AppManager.Mats.DataExchange.Entities;
 using MeldaZa.CoreAssets.AppManager.Mats.StorageModel.Entities;
 using MeldaZa.CoreAssets.DataExchange.ExternFormat;
 using MeldaZa.CoreAssets.Infrastructure.Data;
+using ValidationCodes;
 using Point = MeldaZa.CoreAssets.Infrastructure.Data.Point;
 
 namespace MeldaZa.CoreAssets.AppManager.Mats.DataExchange

@@ -148,7 +148,7 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Projects
             // The stored mesh size is taken to be in metres for SI and in feet otherwise, whatever
             // the model's display attributes say. For example, 1.5 m converted to feet gives about
             // 4.92.
-            var actualLengthUnit = actualUnitSystem == UnitSystem.SIMetric ? LengthUnit.m : LengthUnit.Ft;
+            var actualLengthUnit = actualUnitSystem == UnitSystem.SIMetric ? LengthUnit.Meter : LengthUnit.Foot;
             // The new unit is looked up by name in the current system's structure dimension set.
             // Its UnitCode is then cast to LengthUnit, so the code values of both enums must line
             // up.
@@ -163,7 +163,7 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Projects
 
             // Displacements use a smaller base unit than geometry: millimetres for SI and inches
             // otherwise. For example, 25 mm becomes about 0.98 in.
-            actualLengthUnit = actualUnitSystem == UnitSystem.SIMetric ? LengthUnit.mm : LengthUnit.In;
+            actualLengthUnit = actualUnitSystem == UnitSystem.SIMetric ? LengthUnit.Millimeter : LengthUnit.Inch;
             // The unit is resolved from the DisplacementTranslation attribute rather than the
             // geometry dimension, because displacements are shown in their own unit.
             newLengthUnit = (LengthUnit)actualStructureDimension.DisplacementTranslation.GetUnit(newAttributes.DisplacementTranslation.UnitName).UnitCode;

@@ -8,6 +8,7 @@ using MeldaZa.CoreAssets.Infrastructure.Data;
 using MeldaZa.CoreAssets.Infrastructure.Extensions;
 using MeldaZa.CoreAssets.Units;
 using LengthConverter = MeldaZa.CoreAssets.Units.LengthConverter;
+using Point3D = devDept.Geometry.Point3D;
 
 namespace MeldaZa.CoreAssets.AppManager.Mats.Solver
 {

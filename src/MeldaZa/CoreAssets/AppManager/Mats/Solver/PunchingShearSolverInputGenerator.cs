@@ -9,7 +9,7 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Solver
     using App.ModelMapping;
     using Geometry;
     using Geometry.Meshing;
-    using Geometry.Data;
+    using MeldaZa.CoreAssets.Geometry.Data;
     using Infrastructure;
     using Infrastructure.Data;
     using Infrastructure.Extensions;

@@ -143,7 +143,7 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Solver
             // The manager is created before the checks, so it exists even when Solve returns
             // false.
             solverResults.Manager = new ResultsManager(this, solverLocalContext);
-            solverResults.Manager.Initialize();
+            solverResults.Manager.InitializeTables();
 
             var resultInfo = new SolverInfo();
             // This short-circuits in order. The solver output must load before the criteria

@@ -6,6 +6,14 @@ namespace MeldaZa.CoreAssets.GUI.Framework.Collections
 {
     public static class CollectionExtensions
     {
+        public static void ForEach<T>(this IEnumerable<T> items, System.Action<T> action)
+        {
+            foreach (var item in items)
+            {
+                action(item);
+            }
+        }
+
         public static bool IsInRange<T>(this IReadOnlyList<T> collection, int index)
         {
             ValidationHelper.IsNotNull(collection, nameof(collection), Component.GUIFramework, "{CE23346D-B9FE-4447-A9D0-C137AEAB394D}");

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using GeometryUtilities;
-using Microsoft.Practices.ObjectBuilder2;
 using MeldaZa.CoreAssets.GUI.Framework.Model.Infrastructure;
 using MeldaZa.CoreAssets.GUI.Framework.UndoRedo.API;
 using MeldaZa.CoreAssets.GUI.Framework.Collections;

@@ -115,3 +115,15 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.DataProviders.Legacy
         }
     }
 }
+
+namespace MeldaZa.CoreAssets.AppManager.Mats.DataProviders.Legacy
+{
+    /// <summary>
+    /// Written for the gap: how the grid lines along one axis are labelled, numbers or letters.
+    /// </summary>
+    internal enum GridAxis
+    {
+        Numerical,
+        Letter
+    }
+}

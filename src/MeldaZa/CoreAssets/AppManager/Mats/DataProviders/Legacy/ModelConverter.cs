@@ -426,7 +426,7 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.DataProviders.Legacy
                         new Point(xGrid.Coordinate, yGrid.Coordinate)
                     };
 
-                    item.Polygons.Add(new PolygonGeometry(list, isHole: false, PolygonType.Rectangle));
+                    item.Polygons.Add(new PolygonGeometry(list, isOpening: false, PolygonType.Rectangle));
                     AddLoadCaseToElement(modelImportDispatcher.MatData, current, item);
                     model.Shapes.Add(item);
                 }

@@ -11,6 +11,7 @@ using MeldaZa.CoreAssets.AppManager.Mats.StorageModel.Entities;
 using MeldaZa.CoreAssets.Geometry.Data;
 using MeldaZa.CoreAssets.Geometry.Helpers;
 using MeldaZa.CoreAssets.Infrastructure.Data;
+using GridLine = MeldaZa.CoreAssets.AppManager.Mats.DataProviders.Legacy.Model.Entities.GridLine;
 
 namespace MeldaZa.CoreAssets.AppManager.Mats.DataProviders.Legacy
 {

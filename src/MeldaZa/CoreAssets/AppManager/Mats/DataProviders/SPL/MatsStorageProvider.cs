@@ -1,4 +1,5 @@
 using System;
+using ArgumentNullException = System.ArgumentNullException;
 using System.Linq;
 using LoadCaseRules;
 using StorageContracts;

@@ -54,7 +54,7 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.ImportExport.Grids
             double previousLocation = 0;
             if (numberOfGridLines < 0)
             {
-                throw new InvalidDataException(Strings.StringLine01.FormatText(reader.CurrentLine(), Strings.StringNumberOfGridLinesShouldBeGreaterThanOrEqualToZero));
+                throw new InvalidDataException(Strings.StringLine01.FormatText(reader.CurrentLine, Strings.StringNumberOfGridLinesShouldBeGreaterThanOrEqualToZero));
             }
             reader.SkipEmptyLines();
             reader.SetSkipBlankLinesWhenReachingEOL(true);
@@ -69,7 +69,7 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.ImportExport.Grids
                 gridLines.Add(currentGridLine);
 
                 //validation
-                ValidateGridLine(gridLines, reader.CurrentLine());
+                ValidateGridLine(gridLines, reader.CurrentLine);
                 reader.SetSkipBlankLinesWhenReachingEOL(true);
                 previousLocation = location;
             }

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
+using dw;
 using MeldaZa.CoreAssets.AppManager.Mats.StorageModel;
 using MeldaZa.CoreAssets.AppManager.Mats.StorageModel.Entities;
 

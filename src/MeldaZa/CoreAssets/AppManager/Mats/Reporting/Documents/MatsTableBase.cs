@@ -2,7 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using al;
+using Reports.TableWriting;
 using App.Units.Attributes;
 using l;
 using Limits;
@@ -13,7 +13,7 @@ using MeldaZa.CoreAssets.Units;
 
 namespace MeldaZa.CoreAssets.AppManager.Mats.Reporting.Documents
 {
-    internal abstract class MatsTableBase : TableBase
+    internal abstract class MatsTableBase : WritableTableSection
     {
         /// <summary>
         /// Fixed table width shared by all derived report tables.
@@ -76,7 +76,7 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Reporting.Documents
             return cellSet.Contains(cell) ? Strings.StringYes : Strings.StringNo;
         }
 
-        protected string GetUnitSymbol(UnitSets.DefinitionAttribute unit)
+        protected string GetUnitSymbol(MeldaZa.CoreAssets.Units.UnitSets.DefinitionAttribute unit)
         {
             return unit.DefaultUnit.UnitSymbol.Symbol;
         }

@@ -97,7 +97,7 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Solver.Contours
             // Design contours with selection 6 to 9 get an open-ended first band for everything
             // below the minimum, and the remaining colours share the range from min to max. This
             // branch is skipped for the World algorithm.
-            if (solverResult.Parameters.Algorithm != ContoursDrawingAlgorithm.World && solverResult.Parameters.SelectionType == ContourSelectionType.Design &&
+            if (solverResult.Parameters.Algorithm != ContourAlgorithm.World && solverResult.Parameters.SelectionType == ContourSelectionType.Design &&
                 solverResult.Parameters.Selected >= 6 && solverResult.Parameters.Selected <= 9)
             {
                 // Tells the caller that the first colour stands for values under the minimum

@@ -113,9 +113,9 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.StorageModel.Entities {
                 this.ColumnId == a.ColumnId &&
                 string.Equals(this.PileLabel, a.PileLabel) &&
                 string.Equals(this.NodalSpringLabel ?? string.Empty, a.NodalSpringLabel ?? string.Empty) &&
-                CollectionsComparer.AreEqual(this.ConcentratedLoads, a.ConcentratedLoads, (b, c) => b.IsEqual(c)) &&
-                CollectionsComparer.AreListsEqual(this.SlavedNodes, a.SlavedNodes) &&
-                CollectionsComparer.AreListsEqual(this.Restraints, a.Restraints) &&
+                CollectionsComparer.AreEqual<PointLoadAssignment>((IList<PointLoadAssignment>)this.ConcentratedLoads, a.ConcentratedLoads, (b, c) => b.IsEqual(c)) &&
+                CollectionsComparer.AreListsEqual<string>((IList<string>)this.SlavedNodes, a.SlavedNodes) &&
+                CollectionsComparer.AreListsEqual<RestraintType>((IList<RestraintType>)this.Restraints, a.Restraints) &&
                 this.PileId == a.PileId;
 
         }

@@ -261,9 +261,7 @@ function add_grid(type, locations)
 			// helper functions.
 			Initialize();
 
-			this._engine.Execute(d.Code);
-
-			JsValue result = this._engine.GetCompletionValue();
+			JsValue result = this._engine.Evaluate(d.Code);
 
 			return result is JsBoolean res && res.AsBoolean();
 		}
@@ -274,7 +272,7 @@ function add_grid(type, locations)
 		/// </summary>
 		public void Initialize()
 		{
-			ObjectInstance modelInstance = new ObjectInstance(this._engine);
+			ObjectInstance modelInstance = new JsObject(this._engine);
 
 			this._engine.SetValue(VariableName_Model, modelInstance);
 
@@ -544,10 +542,11 @@ function add_grid(type, locations)
 				// numberOfCircleSegments is not used here.
 				geometry.Points.AddRange(
 						GeometryHelper.ConstructRegularPolygon2D(
-							originPoint: shape.CircleCenter.Value,
-							length: shape.CircleRadius.Value,
-							numberOfCircleSegments: 40,
-							angle: 0));
+							center: shape.CircleCenter.Value,
+							r: shape.CircleRadius.Value,
+							numberOfSegmentsPerSide: 40,
+							angle: 0,
+							isClosed: true));
 			}
 
 			shape.Polygons.Add(geometry);
@@ -570,7 +569,7 @@ function add_grid(type, locations)
 			return
 				new GridLine(
 					location: this.GetDoubleProperty(value, "location"),
-					extent: 0,
+					spacing: 0,
 					label: this.GetStringProperty(value, "label"),
 					isHorizontal: this.GetBooleanProperty(value, "horizontal"));
 		}

@@ -19,7 +19,7 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Templates.Engine
     /// <summary>
     /// Builds a TemplateEditSession from a template definition, picking for each section the best
     /// match for the given unit system and design code. A required section with no match throws
-    /// TemplateEngineException rather than leaving the session half-filled.
+    /// ScriptException rather than leaving the session half-filled.
     /// </summary>
     public sealed class TemplateParser
     {
@@ -66,7 +66,7 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Templates.Engine
         {
             var templateUnits = TemplateFilters.FindBestMatch(templateDefinition.Header.Units, unit, designCode);
             if (templateUnits == null)
-                throw new TemplateEngineException(
+                throw new ScriptException(
                     Strings.StringCouldNotUnitsForUnitSystem0AndDesingCode1.FormatText(unit, designCode).Dot());
 
             var unitManager = new LocalizationFacadeImpl();
@@ -93,7 +93,7 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Templates.Engine
             {
                 var soilSpecs = TemplateFilters.FindBestMatch(templateDefinition.SoilAtBaseOfPiles.Soils, unit, designCode);
                 if (soilSpecs == null)
-                    throw new TemplateEngineException(
+                    throw new ScriptException(
                         Strings.StringCouldNotFindSoilForUnitSystem0AndDesingCode1.FormatText(unit, designCode).Dot());
                 parametric.SoilAtPileBaseDefinitions.Add(soilSpecs.ToDefinition());
                 // Only one soil spec is added, so the first entry is the selected one.
@@ -104,7 +104,7 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Templates.Engine
             {
                 var soilSpecs = TemplateFilters.FindBestMatch(templateDefinition.Soil.Soils, unit, designCode);
                 if (soilSpecs == null)
-                    throw new TemplateEngineException(
+                    throw new ScriptException(
                         Strings.StringCouldNotFindSoilForUnitSystem0AndDesingCode1.FormatText(unit, designCode).Dot());
                 parametric.SoilDefinitions.Add(soilSpecs.ToDefinition());
                 parametric.SelectedSoilDefinition = parametric.SoilDefinitions.First();
@@ -117,7 +117,7 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Templates.Engine
             {
                 var areaLoadSet = TemplateFilters.FindBestMatch(templateDefinition.AreaLoads.LoadSets, unit, designCode);
                 if (areaLoadSet == null)
-                    throw new TemplateEngineException(
+                    throw new ScriptException(
                         Strings.StringCouldNotFindAreaLoadsForUnitSystem0AndDesingCode1.FormatText(unit, designCode).Dot());
                 parametric.AreaLoads.AddRange(areaLoadSet.Loads);
             }
@@ -126,7 +126,7 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Templates.Engine
             {
                 var pointLoadSet = TemplateFilters.FindBestMatch(templateDefinition.PointLoads.LoadSets, unit, designCode);
                 if (pointLoadSet == null)
-                    throw new TemplateEngineException(
+                    throw new ScriptException(
                         Strings.StringCouldNotFindPointLoadsForUnitSystem0AndDesingCode1.FormatText(unit, designCode).Dot());
                 parametric.PointLoads.AddRange(pointLoadSet.Loads);
             }
@@ -141,7 +141,7 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Templates.Engine
             {
                 var pilesSet = TemplateFilters.FindBestMatch(templateDefinition.Piles.PilesSets, unit, designCode);
                 if (pilesSet == null)
-                    throw new TemplateEngineException(
+                    throw new ScriptException(
                         Strings.StringCouldNotFindPilesForUnitSystem0AndDesingCode1.FormatText(unit, designCode)
                             .Dot());
                 // Every pile in the matched set is added, keeping its order; the first becomes the
@@ -159,7 +159,7 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Templates.Engine
             {
                 var columnSet = TemplateFilters.FindBestMatch(templateDefinition.Columns.ColumnsSets, unit, designCode);
                 if (columnSet == null)
-                    throw new TemplateEngineException(
+                    throw new ScriptException(
                         Strings.StringCouldNotFindColumnsForUnitSystem0AndDesingCode1.FormatText(unit, designCode)
                             .Dot());
                 parametric.ColumnDefinitions.AddRange(columnSet.Columns.Select(d => d.ToDefinition()));
@@ -177,7 +177,7 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Templates.Engine
         {
             var parameterValue = TemplateFilters.FindBestMatch(templateParameter.Values, unit, designCode);
             if (parameterValue == null)
-                throw new TemplateEngineException(
+                throw new ScriptException(
                     Strings.StringCouldNotFindDefaultTemplateParameterValueForUnitSystem0AndDesingCode1.FormatText(
                         unit, designCode).Dot());
 

@@ -52,7 +52,7 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Templates.Engine
                         var soilDefinition = mainStorageModel.SoilDefinitions.FirstOrDefault(t => LabelComparer.AreEqualIgnoreCase(t.Label, pileDefinition.Soil));
                         if (soilDefinition == null)
                         {
-                            throw new TemplateEngineException(StringExtensions.Dot(StringExtensions.FormatText(Strings.StringNoSoilDefinitionWithLabel0, pileDefinition.Soil)));
+                            throw new ScriptException(StringExtensions.Dot(StringExtensions.FormatText(Strings.StringNoSoilDefinitionWithLabel0, pileDefinition.Soil)));
                         }
 
                         // Pressure, modulus and dimensions are converted to the solver's common
@@ -63,7 +63,7 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Templates.Engine
 
                         autoSpringProperties = SpringConstantSolver.ConvertToCommonUnits(unitSystem, autoSpringProperties, sectionDimensionUnit, lengthDimensionUnit);
 
-                        var springConstant = SpringConstantSolver.CalculateSpringConstant(autoSpringProperties, allowablePressure, youngModulus);
+                        var springConstant = SpringConstantSolver.ComputeSpringConstant(autoSpringProperties, allowablePressure, youngModulus);
                         springConstant = SpringConstantSolver.ConvertSpringConstantToTheCurrentUnit(unitSystem, springConstant, nodesShapes.Units.LinearStifness);
                         pileDefinition.SpringConstant = springConstant;
                     }
@@ -82,7 +82,7 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Templates.Engine
                 {
                     if (!mainStorageModel.SlabDefinitions.Any(t => LabelComparer.AreEqualIgnoreCase(t.Label, shape.SlabLabel)))
                     {
-                        throw new TemplateEngineException(StringExtensions.Dot(StringExtensions.FormatText(Strings.StringNoSlabDefinitionWithLabel0, shape.SlabLabel)));
+                        throw new ScriptException(StringExtensions.Dot(StringExtensions.FormatText(Strings.StringNoSlabDefinitionWithLabel0, shape.SlabLabel)));
                     }
                 }
             }
@@ -93,7 +93,7 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Templates.Engine
                 {
                     if (!mainStorageModel.SoilDefinitions.Any(t => LabelComparer.AreEqualIgnoreCase(t.Label, slabDefinition.Soil)))
                     {
-                        throw new TemplateEngineException(StringExtensions.Dot(StringExtensions.FormatText(Strings.StringNoSoilDefinitionWithLabel0, slabDefinition.Soil)));
+                        throw new ScriptException(StringExtensions.Dot(StringExtensions.FormatText(Strings.StringNoSoilDefinitionWithLabel0, slabDefinition.Soil)));
                     }
                 }
             }
@@ -115,7 +115,7 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Templates.Engine
                     // instead of leaving the reference dangling.
                     if (!mainStorageModel.ColumnDefinitions.Any(t => LabelComparer.AreEqualIgnoreCase(t.Label, node.ColumnLabel)))
                     {
-                        throw new TemplateEngineException(StringExtensions.Dot(StringExtensions.FormatText(Strings.StringNoColumnDefinitionWithLabel0, node.ColumnLabel)));
+                        throw new ScriptException(StringExtensions.Dot(StringExtensions.FormatText(Strings.StringNoColumnDefinitionWithLabel0, node.ColumnLabel)));
                     }
 
                     node.ColumnId = columnId++;
@@ -125,7 +125,7 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Templates.Engine
                 {
                     if (!mainStorageModel.PileDefinitions.Any(t => LabelComparer.AreEqualIgnoreCase(t.Label, node.PileLabel)))
                     {
-                        throw new TemplateEngineException(StringExtensions.Dot(StringExtensions.FormatText(Strings.StringNoPileDefinitionWithLabel0, node.PileLabel)));
+                        throw new ScriptException(StringExtensions.Dot(StringExtensions.FormatText(Strings.StringNoPileDefinitionWithLabel0, node.PileLabel)));
                     }
 
                     node.PileId = pileId++;
@@ -149,7 +149,7 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Templates.Engine
                         var pointLoadSpecs = nodesShapes.PointLoads.FirstOrDefault(t => t.Case == metadata.LoadCase);
                         if (pointLoadSpecs == null)
                         {
-                            throw new TemplateEngineException(StringExtensions.Dot(StringExtensions.FormatText(Strings.StringCouldNotFindPointLoadForLoadCase0, metadata.LoadCase)));
+                            throw new ScriptException(StringExtensions.Dot(StringExtensions.FormatText(Strings.StringCouldNotFindPointLoadForLoadCase0, metadata.LoadCase)));
                         }
 
                         metadata.Mx = pointLoadSpecs.Mx;
@@ -177,7 +177,7 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Templates.Engine
                     var areaLoadSpecs = nodesShapes.AreaLoads.FirstOrDefault(t => t.Case == surfaceLoad.LoadCase);
                     if (areaLoadSpecs == null)
                     {
-                        throw new TemplateEngineException(StringExtensions.Dot(StringExtensions.FormatText(Strings.StringCouldNotFindSurfaceLoadForLoadCase0, surfaceLoad.LoadCase)));
+                        throw new ScriptException(StringExtensions.Dot(StringExtensions.FormatText(Strings.StringCouldNotFindSurfaceLoadForLoadCase0, surfaceLoad.LoadCase)));
                     }
 
                     surfaceLoad.Wz = areaLoadSpecs.Wz;

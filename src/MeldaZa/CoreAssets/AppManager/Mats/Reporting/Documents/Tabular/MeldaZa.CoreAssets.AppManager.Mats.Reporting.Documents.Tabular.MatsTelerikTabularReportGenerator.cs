@@ -8,7 +8,7 @@ using MeldaZa.CoreAssets.AppManager.Mats.Reporting;
 using MeldaZa.CoreAssets.AppManager.Mats.Reporting.API;
 using MeldaZa.CoreAssets.AppManager.Mats.Solver.Core;
 using l;
-using al;
+using Reports.TableWriting;
 using ax;
 using Limits;
 using ReportContent;

@@ -10,7 +10,7 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Reporting.Documents.Tables.Analytic
         {
         }
 
-        public override void Write(al.DocumentBuilder2 writer)
+        public override void Write(Reports.TableWriting.DocumentBuilder2 writer)
         {
             // Without an analytical model the table is skipped entirely.
             if (this.AnalyticalModel == null)
@@ -22,10 +22,10 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Reporting.Documents.Tables.Analytic
             using var table = writer.Create(2, columnRatios.jnl());
             WriteHeaders(table);
             this.WriteData(table);
-            al.TableLayout.qxi(table, 75.0f);
+            Reports.TableWriting.TableLayout.qxi(table, 75.0f);
         }
 
-        private void WriteData(al.ITableWriter table)
+        private void WriteData(Reports.TableWriting.ITableWriter table)
         {
             // ToDictionary throws when two slab definitions share a label.
             var slabsByLabel = this.Model.Input.SlabDefinitions.ToDictionary(a => a.Label);
@@ -56,7 +56,7 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Reporting.Documents.Tables.Analytic
             }
         }
 
-        private void WriteHeaders(al.ITableWriter table)
+        private void WriteHeaders(Reports.TableWriting.ITableWriter table)
         {
             table.__ne91f8802b010eef409ce17e4(Aspose.Words.ParagraphAlignment.Right);
             table.__nc0ce33dda0437ac1df6a311a("Element", "i", "j", "k", "l", "X-Dim", "Y-Dim", "Thickness");

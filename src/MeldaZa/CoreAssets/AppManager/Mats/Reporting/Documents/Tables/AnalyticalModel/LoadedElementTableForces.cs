@@ -39,14 +39,14 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Reporting.Documents.Tables.Analytic
 
         #region Methods
 
-        public override void Write(al.DocumentBuilder2 renderer)
+        public override void Write(Reports.TableWriting.DocumentBuilder2 renderer)
         {
             // Two header rows are written below, hence the first argument of 2; the three equal
             // ratios give equal thirds.
             using (var table = renderer.Create(2, new be.ColumnWidths(new double[] { 1, 1, 1 }).Normalize()))
             {
                 var loadedElements = GetLoadedElements().ToList();
-                al.TableLayout.ApplyWidth(table, 50);
+                Reports.TableWriting.TableLayout.ApplyWidth(table, 50);
                 table.SetAlignment(ParagraphAlignment.Right);
                 table.WriteRow(new[] { "Element ID", "Load case", "Wz" });
                 table.WriteRow(new[] { String.Empty, String.Empty, GetUnitSymbol(Units.LoadsSurfaceWz) });

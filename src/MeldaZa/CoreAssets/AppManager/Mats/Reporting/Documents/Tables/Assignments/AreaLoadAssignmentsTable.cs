@@ -1,5 +1,5 @@
 using System.Linq;
-using al;
+using Reports.TableWriting;
 using Aspose.Words;
 using be;
 using MeldaZa.CoreAssets.AppManager.Mats.Reporting.Documents;

@@ -13,7 +13,7 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Reporting.Documents.Tables.Assignme
         {
         }
 
-        public override void Write(al.DocumentBuilder2 writer)
+        public override void Write(Reports.TableWriting.DocumentBuilder2 writer)
         {
             // Seven equal-width columns matching the seven header cells.
             var columnRatios = new be.ColumnWidths(1, 1, 1, 1, 1, 1, 1);
@@ -22,7 +22,7 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Reporting.Documents.Tables.Assignme
             WriteData(table);
         }
 
-        private void WriteHeaders(al.ITableWriter table)
+        private void WriteHeaders(Reports.TableWriting.ITableWriter table)
         {
             var unit = GetUnitSymbol(Units.GeometryDimension);
             table.__ne91f8802b010eef409ce17e4(ParagraphAlignment.Right);
@@ -31,7 +31,7 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Reporting.Documents.Tables.Assignme
             table.__nc0ce33dda0437ac1df6a311a(string.Empty, string.Empty, string.Empty, unit, unit, unit, unit);
         }
 
-        private void WriteData(al.ITableWriter table)
+        private void WriteData(Reports.TableWriting.ITableWriter table)
         {
             var geometryDimensionFormatter = Model.Units.GeometryDimension.DefaultUnit.UnitValueFormatter;
 

@@ -1,6 +1,6 @@
 namespace MeldaZa.CoreAssets.AppManager.Mats.Reporting.Documents.Tables.Assignments
 {
-    using al;
+    using Reports.TableWriting;
     using Localizer;
     using Aspose.Words;
     using System.Linq;

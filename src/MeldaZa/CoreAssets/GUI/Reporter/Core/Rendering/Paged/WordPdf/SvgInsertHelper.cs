@@ -127,7 +127,7 @@ namespace MeldaZa.CoreAssets.GUI.Reporter.Core.Rendering.Paged.WordPdf {
             // drawing block.
             WriteBookmark(screenBookmark, " ");
             if (!string.IsNullOrWhiteSpace(screenBookmark)) {
-                _renderer.ContextCore.Map.Add(new ReporterState.ReportItem(screenBookmark, caption, null, StyleIdentifier.Heading2) { IsScreenshoot = true });
+                _renderer.ContextCore.Map.Add(new ReporterState.BookmarkEntry(screenBookmark, caption ?? string.Empty, null, StyleIdentifier.Heading2) { IsScreenshoot = true });
             }
 
             Table tbl = Builder.StartTable();

@@ -4,7 +4,7 @@ using MeldaZa.CoreAssets.AppManager.Mats.StorageModel.Entities;
 using static MeldaZa.CoreAssets.Localizer.Strings;
 using System.Linq;
 using Aspose.Words;
-using al;
+using Reports.TableWriting;
 using be;
 using Io;
 using ReportFormatting;

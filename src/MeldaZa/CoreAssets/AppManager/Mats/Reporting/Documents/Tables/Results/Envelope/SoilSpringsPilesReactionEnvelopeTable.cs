@@ -1,3 +1,4 @@
+using Reports.TableWriting;
 using System;
 using System.Linq;
 using Aspose.Words;

@@ -1,0 +1,10 @@
+namespace App.LoadCombinationExport
+{
+    /// <summary>
+    /// Reads the whole content stored at a path.
+    /// </summary>
+    internal interface ValueReader
+    {
+        object Read(string path);
+    }
+}

@@ -1,0 +1,14 @@
+namespace MeldaZa.CoreAssets.AppManager.Mats.Projects
+{
+    /// <summary>
+    /// Written for the gap: the reinforcing bar catalogue a CTI export uses; the value is the bar
+    /// set index.
+    /// </summary>
+    public enum BarSetGroup
+    {
+        ASTM615,
+        CSAG3018,
+        PREN10080,
+        ASTM615M
+    }
+}

@@ -1,0 +1,11 @@
+using MeldaZa.CoreAssets.GUI.DesktopControls.Tree;
+
+namespace MeldaZa.CoreAssets.GUI.DesktopControls
+{
+    /// <summary>
+    /// An item of a context menu.
+    /// </summary>
+    public abstract class ContextMenuItemBase : TreeItem
+    {
+    }
+}

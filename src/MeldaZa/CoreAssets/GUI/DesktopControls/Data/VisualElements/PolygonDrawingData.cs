@@ -1,0 +1,6 @@
+namespace MeldaZa.CoreAssets.GUI.DesktopControls.Data.VisualElements
+{
+    public class PolygonDrawingData
+    {
+    }
+}

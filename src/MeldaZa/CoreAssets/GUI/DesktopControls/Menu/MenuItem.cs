@@ -1,0 +1,6 @@
+namespace MeldaZa.CoreAssets.GUI.DesktopControls.Menu
+{
+    public class MenuItem
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace MeldaZa.CoreAssets.GUI.DesktopControls.ModelEditor.ViewCubeControl.CameraPositionSetters
+{
+    public class CameraPositionSetterBase
+    {
+    }
+}

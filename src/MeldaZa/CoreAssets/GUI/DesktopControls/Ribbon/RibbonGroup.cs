@@ -1,0 +1,6 @@
+namespace MeldaZa.CoreAssets.GUI.DesktopControls.Ribbon
+{
+    public class RibbonGroup
+    {
+    }
+}

@@ -1,0 +1,13 @@
+using MeldaZa.CoreAssets.GUI.DesktopControls.Tree;
+using System.ComponentModel;
+using System.Diagnostics.CodeAnalysis;
+
+namespace MeldaZa.CoreAssets.GUI.DesktopControls.Tree
+{
+    public interface IHideableTreeItemData : ITreeItemData
+    {
+        bool IsVisible { get; set; }
+
+        bool IsEnabled { get; set; }
+    }
+}

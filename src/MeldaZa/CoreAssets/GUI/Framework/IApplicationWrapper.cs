@@ -1,0 +1,33 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading;
+using System.Threading.Tasks;
+using System.Windows;
+using MeldaZa.CoreAssets.GUI.FailureSurfaceVisualization;
+using MeldaZa.CoreAssets.Infrastructure.Exceptions;
+using MeldaZa.CoreAssets.Infrastructure.Helpers;
+
+namespace MeldaZa.CoreAssets.GUI.Framework
+{
+    public interface IApplicationWrapper
+    {
+        void LoadResourcesCore(IEnumerable<string> urls);
+
+        void InvalidateResources();
+
+        void LoadResources(Uri uri);
+
+        void LoadResources2(Uri uri);
+
+        Task LoadResourcesAsync(Uri uri);
+
+        Task InvokeAsync(Action action);
+
+        Thread InvokeInNewThread(Action action);
+
+        void Invoke(Action action);
+
+        void Shutdown();
+    }
+}

@@ -1,0 +1,24 @@
+using System;
+using System.Diagnostics.CodeAnalysis;
+using Unity;
+using Unity.Lifetime;
+using MeldaZa.CoreAssets.Infrastructure.Exceptions;
+using MeldaZa.CoreAssets.Infrastructure.Helpers;
+
+namespace MeldaZa.CoreAssets.GUI.Framework
+{
+    public interface IIocContainer : IDisposable
+    {
+        void Register<TFrom, TTo>() where TTo : TFrom;
+
+        void RegisterPerResolve<TFrom, TTo>() where TTo : TFrom;
+
+        void Register<TFrom, TTo>(string name) where TTo : TFrom;
+
+        void RegisterInstance<T>(T instance);
+
+        T Resolve<T>();
+
+        T Resolve<T>(string name);
+    }
+}

@@ -1,0 +1,47 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Controls.Primitives;
+using System.Windows.Input;
+using System.Windows.Interactivity;
+using MeldaZa.CoreAssets.GUI.DesktopControls.Basic;
+using MeldaZa.CoreAssets.GUI.DesktopControls.Grid;
+using MeldaZa.CoreAssets.GUI.DesktopControls.Utils;
+using Telerik.Windows.Controls;
+using Telerik.Windows.Controls.GridView;
+
+namespace MeldaZa.CoreAssets.GUI.Framework.IO
+{
+    public interface IMouseAndKeyboardService
+    {
+        bool IsKeyDown(Key key);
+
+        bool IsAnyModifierKeyPressed();
+
+        bool IsFocusedElementInError();
+
+        bool CommitEditionOfFocusedInputElementExt();
+
+        void CommitEditionOfFocusedInputElement();
+
+        void SetFocusTo(object control);
+
+        void RemoveFocusFromGrid(object focusScope, object fallbackScopeElement);
+
+        void CancelEdition(object viewObject, bool checkParentsVisibility = true);
+
+        void CommmitEdition(object viewObject, bool checkParentsVisibility = true);
+
+        void CommitOrCancelEdition(object viewObject, bool checkParentsVisibility = true);
+
+        void CommitOrCancelEditionInApplication();
+
+        bool HasErrors(DependencyObject parent, bool checkParentsVisibility);
+
+        void ClearCache();
+
+        bool HasBindingValidationErrors(object viewObject);
+    }
+}

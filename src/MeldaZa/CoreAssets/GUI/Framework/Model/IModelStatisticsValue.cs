@@ -1,0 +1,13 @@
+using MeldaZa.CoreAssets.GUI.DesktopControls.Data;
+
+namespace MeldaZa.CoreAssets.GUI.Framework.Model
+{
+    public interface IModelStatisticsValue
+    {
+        string Name { get; set; }
+
+        double RealValue { get; set; }
+
+        string DisplayValue { get; set; }
+    }
+}

@@ -1,0 +1,6 @@
+namespace MeldaZa.CoreAssets.GUI.Framework.Model.Infrastructure
+{
+    public interface ISnappingProvider
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace MeldaZa.CoreAssets.GUI.Framework.Model.Wpf.Adopting
+{
+    public class ViewBase
+    {
+    }
+}

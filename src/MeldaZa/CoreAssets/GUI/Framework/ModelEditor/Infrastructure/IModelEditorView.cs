@@ -1,0 +1,6 @@
+namespace MeldaZa.CoreAssets.GUI.Framework.ModelEditor.Infrastructure
+{
+    public interface IModelEditorView
+    {
+    }
+}

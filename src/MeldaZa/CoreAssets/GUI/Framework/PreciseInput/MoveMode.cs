@@ -1,0 +1,6 @@
+namespace MeldaZa.CoreAssets.GUI.Framework.PreciseInput
+{
+    public enum MoveMode
+    {
+    }
+}

@@ -1,0 +1,26 @@
+using System.Reflection;
+using Alphaleonis.Win32.Filesystem;
+using MeldaZa.CoreAssets.GUI.DesktopControls;
+using MeldaZa.CoreAssets.GUI.Framework.ContextualHelp;
+using MeldaZa.CoreAssets.GUI.Framework.IO;
+using MeldaZa.CoreAssets.Infrastructure.Exceptions;
+using MeldaZa.CoreAssets.Infrastructure.Extensions;
+using MeldaZa.CoreAssets.Infrastructure.Helpers;
+
+namespace MeldaZa.CoreAssets.GUI.Framework.Services
+{
+    public interface IContextualHelpUrlBuilder
+    {
+        IFileSystemService FileSystemService { get; }
+
+        string CreateWebBrowserUrl(HelpID helpId);
+
+        string CreateUrlParameters(HelpID helpId);
+
+        string CreateWebBrowserUrl(HelpID helpId, string manualFileName, string webBaseAddress);
+
+        string GetLocalFilePath();
+
+        string GetLocalFilePath(string manualSubdirectory, string manualFileName);
+    }
+}

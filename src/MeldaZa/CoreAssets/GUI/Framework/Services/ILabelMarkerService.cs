@@ -1,0 +1,29 @@
+using System;
+using System.Windows;
+using System.Windows.Media;
+using MeldaZa.CoreAssets.GUI.DesktopControls.Data;
+using MeldaZa.CoreAssets.GUI.DesktopControls.ModelEditor;
+using MeldaZa.CoreAssets.Infrastructure.Data;
+using MeldaZa.CoreAssets.Infrastructure.Exceptions;
+using MeldaZa.CoreAssets.Infrastructure.Helpers;
+using MeldaZa.CoreAssets.Geometry.Helpers;
+using Point = MeldaZa.CoreAssets.Infrastructure.Data.Point;
+using PointsConverter = MeldaZa.CoreAssets.Geometry.Helpers.PointsConverter;
+
+namespace MeldaZa.CoreAssets.GUI.Framework.Services
+{
+    public interface ILabelMarkerService
+    {
+        Color ForegroundColor { get; set; }
+
+        void Configure(IModelEditorControl newModelEditorControl, IDrawingResultsFactory newDrawingResultsFactory);
+
+        void Mark(Point3D position, string text);
+
+        void Mark(Point startPoint, Point endPoint, string text);
+
+        void Mark(Point3D startPoint, Point3D endPoint, string text);
+
+        void Clear();
+    }
+}

@@ -1,0 +1,16 @@
+using System;
+using System.Linq;
+using System.Windows;
+using MeldaZa.CoreAssets.GUI.DesktopControls.Basic;
+
+namespace MeldaZa.CoreAssets.GUI.Framework.Services
+{
+    public interface ILayoutService
+    {
+        void DelayOperation(double seconds, Action operation);
+
+        string CompactPath(string path, int length);
+
+        bool IsWindowOpen<T>(string name);
+    }
+}

@@ -1,0 +1,6 @@
+namespace MeldaZa.CoreAssets.GUI.Framework.Tools.Geometry.ModifyShape
+{
+    public interface IModifyShapeTool
+    {
+    }
+}

@@ -1,0 +1,8 @@
+using System;
+
+namespace MeldaZa.CoreAssets.GUI.Framework.Tools.Grid.ModifyGridLine
+{
+    public interface IModifyGridLineTool : IDisposable
+    {
+    }
+}

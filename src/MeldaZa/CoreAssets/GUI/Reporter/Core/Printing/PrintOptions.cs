@@ -1,0 +1,85 @@
+using System;
+using MeldaZa.CoreAssets.GUI.Reporter.Core.Data;
+using ReporterState;
+
+namespace MeldaZa.CoreAssets.GUI.Reporter.Core.Printing
+{
+    /// <summary>Page margins in inches, with the preset they come from.</summary>
+    public sealed class PageMarginsSpecification
+    {
+        public PageMarginType MarginType { get; set; } = PageMarginType.Normal;
+
+        public string DisplayValue { get; set; }
+
+        public double Left { get; set; } = 1;
+
+        public double Top { get; set; } = 1;
+
+        public double Right { get; set; } = 1;
+
+        public double Bottom { get; set; } = 1;
+
+        /// <summary>A copy; with <paramref name="inches"/> false the values are converted to centimetres.</summary>
+        public PageMarginsSpecification Clone(bool inches)
+        {
+            var copy = (PageMarginsSpecification)MemberwiseClone();
+            if (!inches)
+            {
+                copy.Left *= 2.54;
+                copy.Top *= 2.54;
+                copy.Right *= 2.54;
+                copy.Bottom *= 2.54;
+            }
+
+            return copy;
+        }
+
+        public void CopyFrom(PageMarginsSpecification other)
+        {
+            MarginType = other.MarginType;
+            DisplayValue = other.DisplayValue;
+            Left = other.Left;
+            Top = other.Top;
+            Right = other.Right;
+            Bottom = other.Bottom;
+        }
+    }
+
+    /// <summary>Paper, orientation, margins and fonts a report is laid out with.</summary>
+    public sealed class PrintOptions
+    {
+        public bool UsLetter { get; set; }
+
+        public PaperOrientation Orientation { get; set; }
+
+        public PageMarginsSpecification Margins { get; set; } = new PageMarginsSpecification();
+
+        public ReportFontSizeInfo FontInfo { get; set; } = new ReportFontSizeInfo();
+
+        /// <summary>Lines per page of the text report; zero keeps the default.</summary>
+        public int NumberOfLinesPerPage { get; set; }
+
+        /// <summary>Chooses US letter (true) or A4 paper; returns this instance.</summary>
+        public PrintOptions SetPrintUSletters(bool usLetter)
+        {
+            UsLetter = usLetter;
+            return this;
+        }
+
+        public PrintOptions Clone()
+        {
+            var copy = (PrintOptions)MemberwiseClone();
+            copy.Margins = Margins.Clone(true);
+            return copy;
+        }
+    }
+
+    /// <summary>What a report's print options are asked for.</summary>
+    [Flags]
+    public enum PrintOptionsFlag
+    {
+        None = 0,
+        Word_Overhang = 1,
+        Graphical = 2
+    }
+}

@@ -1,0 +1,6 @@
+namespace MeldaZa.CoreAssets.GUI.SharedResources
+{
+    public interface IResourcesHelper
+    {
+    }
+}

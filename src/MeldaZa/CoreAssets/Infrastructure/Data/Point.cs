@@ -1,0 +1,67 @@
+using System;
+using System.Globalization;
+
+namespace MeldaZa.CoreAssets.Infrastructure.Data
+{
+    /// <summary>
+    /// A point in the plane of the slab.
+    /// </summary>
+    public struct Point : IEquatable<Point>
+    {
+        public Point(double x, double y)
+        {
+            X = x;
+            Y = y;
+        }
+
+        public Point(Point point) : this(point.X, point.Y)
+        {
+        }
+
+        public double X { get; set; }
+
+        public double Y { get; set; }
+
+        public static bool operator ==(Point point1, Point point2)
+        {
+            return point1.Equals(point2);
+        }
+
+        public static bool operator !=(Point point1, Point point2)
+        {
+            return !point1.Equals(point2);
+        }
+
+        public Point Clone()
+        {
+            return new Point(X, Y);
+        }
+
+        public double DistanceTo(Point other)
+        {
+            var dx = X - other.X;
+            var dy = Y - other.Y;
+            return Math.Sqrt((dx * dx) + (dy * dy));
+        }
+
+        public bool Equals(Point other)
+        {
+            return X.Equals(other.X) && Y.Equals(other.Y);
+        }
+
+        public override bool Equals(object obj)
+        {
+            return obj is Point && Equals((Point)obj);
+        }
+
+        public override int GetHashCode()
+        {
+            return X.GetHashCode() ^ (Y.GetHashCode() * 397);
+        }
+
+        public override string ToString()
+        {
+            return string.Format(CultureInfo.CurrentCulture, "{0}, {1}", X, Y);
+        }
+    }
+}

@@ -1,0 +1,18 @@
+namespace MeldaZa.CoreAssets.Infrastructure.Data
+{
+    /// <summary>
+    /// A width and a height.
+    /// </summary>
+    public struct Size
+    {
+        public Size(double width, double height)
+        {
+            Width = width;
+            Height = height;
+        }
+
+        public double Width { get; set; }
+
+        public double Height { get; set; }
+    }
+}

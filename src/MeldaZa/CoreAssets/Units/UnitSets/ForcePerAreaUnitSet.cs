@@ -1,0 +1,12 @@
+namespace MeldaZa.CoreAssets.Units.UnitSets
+{
+    /// <summary>
+    /// Units passed here skip the type check that AddUnit applies.
+    /// </summary>
+    public sealed class ForcePerAreaUnitSet : UnitSet<ForcePerAreaUnit>
+    {
+        public ForcePerAreaUnitSet(UnitSystem unitSystem, params IUnit[] units) : base(unitSystem, units)
+        {
+        }
+    }
+}

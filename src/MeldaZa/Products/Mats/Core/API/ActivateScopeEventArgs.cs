@@ -1,0 +1,18 @@
+using System;
+using MeldaZa.Products.Mats.ViewModels.DisplayOptions;
+
+namespace MeldaZa.Products.Mats.Core.API
+{
+    /// <summary>
+    /// An editor scope is to be made the active one.
+    /// </summary>
+    public sealed class ActivateScopeEventArgs : EventArgs
+    {
+        public ActivateScopeEventArgs(ScopeType scope)
+        {
+            this.Scope = scope;
+        }
+
+        public ScopeType Scope { get; }
+    }
+}

@@ -1,0 +1,12 @@
+namespace MeldaZa.Products.Mats.Core.API
+{
+    /// <summary>
+    /// The program's container: registers every service, then hands them out.
+    /// </summary>
+    public interface IMatsDependencyResolver
+    {
+        void RegisterAll();
+
+        TDependency Resolve<TDependency>() where TDependency : class;
+    }
+}

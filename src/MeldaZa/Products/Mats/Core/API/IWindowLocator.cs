@@ -1,0 +1,12 @@
+namespace MeldaZa.Products.Mats.Core.API
+{
+    /// <summary>
+    /// Finds the windows that dialogs are shown over.
+    /// </summary>
+    public interface IWindowLocator
+    {
+        object FindMainWindow();
+
+        System.Windows.Window GetActiveWindow();
+    }
+}

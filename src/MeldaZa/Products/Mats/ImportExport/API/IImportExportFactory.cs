@@ -1,0 +1,11 @@
+namespace MeldaZa.Products.Mats.ImportExport.API
+{
+    public interface IImportExportFactory
+    {
+        IImportExport CreateTextImportExportForGrid();
+
+        IImportExport CreateTextImportExportForLoads();
+
+        IImportExport CreateTextImportExportForLoadCombinations();
+    }
+}

@@ -1,0 +1,12 @@
+using CtiExport;
+
+namespace dn
+{
+    /// <summary>
+    /// Creates the CTI exporter for the chosen settings.
+    /// </summary>
+    internal interface IContextFactory
+    {
+        CtiExporter Create(RebarDesignSettings settings);
+    }
+}

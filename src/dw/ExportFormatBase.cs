@@ -1,0 +1,9 @@
+namespace dw
+{
+    /// <summary>
+    /// Base of the text exporters (grids, loads, load combinations).
+    /// </summary>
+    public abstract class ExportFormatBase
+    {
+    }
+}

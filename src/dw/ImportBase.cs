@@ -1,0 +1,9 @@
+namespace dw
+{
+    /// <summary>
+    /// Base of the text importers (grids, loads, load combinations).
+    /// </summary>
+    public abstract class ImportBase
+    {
+    }
+}

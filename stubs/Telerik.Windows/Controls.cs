@@ -1,0 +1,429 @@
+// Stand-in for the Telerik.Windows.Controls WPF controls: plain WPF controls with the members the code and XAML use.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Controls.Primitives;
+using System.Windows.Markup;
+using System.Windows.Media;
+
+[assembly: XmlnsDefinition("http://schemas.telerik.com/2008/xaml/presentation", "Telerik.Windows.Controls")]
+[assembly: XmlnsDefinition("http://schemas.telerik.com/2008/xaml/presentation", "Telerik.Windows.Controls.Docking")]
+[assembly: XmlnsDefinition("http://schemas.telerik.com/2008/xaml/presentation", "Telerik.Windows.Controls.GridView")]
+[assembly: XmlnsDefinition("http://schemas.telerik.com/2008/xaml/presentation", "Telerik.Windows.Data")]
+
+namespace Telerik.Windows
+{
+    /// <summary>Routed event arguments of the Telerik controls.</summary>
+    public class RadRoutedEventArgs : RoutedEventArgs
+    {
+        public RadRoutedEventArgs() { }
+
+        public RadRoutedEventArgs(RoutedEvent routedEvent, object source) : base(routedEvent, source) { }
+    }
+}
+
+namespace Telerik.Windows.Controls
+{
+    /// <summary>Visual tree look-ups: descendants and ancestors of a given type.</summary>
+    public static class ChildrenOfTypeExtensions
+    {
+        public static IEnumerable<T> ChildrenOfType<T>(this DependencyObject element) where T : DependencyObject
+        {
+            if (element == null) yield break;
+            int count = element is Visual || element is System.Windows.Media.Media3D.Visual3D ? VisualTreeHelper.GetChildrenCount(element) : 0;
+            for (int i = 0; i < count; i++)
+            {
+                var child = VisualTreeHelper.GetChild(element, i);
+                if (child is T match) yield return match;
+                foreach (var descendant in child.ChildrenOfType<T>()) yield return descendant;
+            }
+        }
+
+        public static T ParentOfType<T>(this DependencyObject element) where T : DependencyObject
+        {
+            for (var parent = GetParent(element); parent != null; parent = GetParent(parent))
+            {
+                if (parent is T match) return match;
+            }
+
+            return null;
+        }
+
+        public static T GetVisualParent<T>(this DependencyObject element) where T : DependencyObject => element.ParentOfType<T>();
+
+        private static DependencyObject GetParent(DependencyObject element)
+        {
+            if (element == null) return null;
+            var parent = element is Visual || element is System.Windows.Media.Media3D.Visual3D ? VisualTreeHelper.GetParent(element) : null;
+            return parent ?? (element as FrameworkElement)?.Parent ?? LogicalTreeHelper.GetParent(element);
+        }
+    }
+
+    public class RadButton : Button { }
+
+    public class RadToggleButton : ToggleButton { }
+
+    public class RadRadioButton : RadioButton { }
+
+    public class RadDropDownButton : ContentControl
+    {
+        public static readonly DependencyProperty DropDownContentProperty =
+            DependencyProperty.Register(nameof(DropDownContent), typeof(object), typeof(RadDropDownButton));
+
+        public static readonly DependencyProperty IsOpenProperty =
+            DependencyProperty.Register(nameof(IsOpen), typeof(bool), typeof(RadDropDownButton), new PropertyMetadata(false, OnIsOpenChanged));
+
+        public event RoutedEventHandler DropDownOpened;
+
+        public object DropDownContent
+        {
+            get => GetValue(DropDownContentProperty);
+            set => SetValue(DropDownContentProperty, value);
+        }
+
+        public bool IsOpen
+        {
+            get => (bool)GetValue(IsOpenProperty);
+            set => SetValue(IsOpenProperty, value);
+        }
+
+        private static void OnIsOpenChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            var button = (RadDropDownButton)d;
+            if ((bool)e.NewValue) button.DropDownOpened?.Invoke(button, new RoutedEventArgs());
+        }
+    }
+
+    public class RadComboBox : ComboBox { }
+
+    public class RadListBox : ListBox { }
+
+    public class RadExpander : Expander { }
+
+    public class RadTreeView : System.Windows.Controls.TreeView
+    {
+        public void ExpandAll() => SetExpanded(this, true);
+
+        public void CollapseAll() => SetExpanded(this, false);
+
+        private static void SetExpanded(ItemsControl parent, bool expanded)
+        {
+            foreach (var item in parent.Items)
+            {
+                if (parent.ItemContainerGenerator.ContainerFromItem(item) is TreeViewItem container)
+                {
+                    container.IsExpanded = expanded;
+                    SetExpanded(container, expanded);
+                }
+            }
+        }
+    }
+
+    public class RadTreeViewItem : TreeViewItem { }
+
+    public class RadWatermarkTextBox : TextBox
+    {
+        public static readonly DependencyProperty WatermarkContentProperty =
+            DependencyProperty.Register(nameof(WatermarkContent), typeof(object), typeof(RadWatermarkTextBox));
+
+        public object WatermarkContent
+        {
+            get => GetValue(WatermarkContentProperty);
+            set => SetValue(WatermarkContentProperty, value);
+        }
+    }
+
+    public class RadNumericUpDown : RangeBase { }
+
+    public class RadSlider : Slider { }
+
+    public class RadMenuItem : MenuItem
+    {
+        public static readonly DependencyProperty IsSeparatorProperty =
+            DependencyProperty.Register(nameof(IsSeparator), typeof(bool), typeof(RadMenuItem));
+
+        public bool IsSeparator
+        {
+            get => (bool)GetValue(IsSeparatorProperty);
+            set => SetValue(IsSeparatorProperty, value);
+        }
+    }
+
+    /// <summary>Arguments of a selection change: the items added to and removed from the selection.</summary>
+    public class SelectionChangeEventArgs : RadRoutedEventArgs
+    {
+        public SelectionChangeEventArgs(RoutedEvent routedEvent, IList<object> removedItems, IList<object> addedItems)
+            : base(routedEvent, null)
+        {
+            RemovedItems = removedItems;
+            AddedItems = addedItems;
+        }
+
+        public IList<object> AddedItems { get; }
+
+        public IList<object> RemovedItems { get; }
+    }
+
+    /// <summary>Arguments of a selection about to change; setting Cancel keeps the old selection.</summary>
+    public class SelectionChangingEventArgs : RadRoutedEventArgs
+    {
+        public SelectionChangingEventArgs(RoutedEvent routedEvent, IList<object> removedItems, IList<object> addedItems)
+            : base(routedEvent, null)
+        {
+            RemovedItems = removedItems;
+            AddedItems = addedItems;
+        }
+
+        public IList<object> AddedItems { get; }
+
+        public IList<object> RemovedItems { get; }
+
+        public bool Cancel { get; set; }
+    }
+
+    public enum GridViewLengthUnitType
+    {
+        Auto,
+        Pixel,
+        SizeToCells,
+        SizeToHeader,
+        Star
+    }
+
+    public struct GridViewLength
+    {
+        public GridViewLength(double value, GridViewLengthUnitType unitType)
+        {
+            Value = value;
+            UnitType = unitType;
+        }
+
+        public double Value { get; }
+
+        public GridViewLengthUnitType UnitType { get; }
+    }
+
+    public enum GridViewEditAction
+    {
+        Cancel,
+        Commit
+    }
+
+    public class GridViewColumn : FrameworkContentElement
+    {
+        public object Header { get; set; }
+
+        public Style HeaderCellStyle { get; set; }
+
+        public Style CellStyle { get; set; }
+
+        public string UniqueName { get; set; }
+
+        public string ColumnGroupName { get; set; }
+
+        public GridViewLength Width { get; set; }
+
+        public double MinWidth { get; set; }
+
+        public bool IsSortable { get; set; }
+
+        public bool IsReadOnly { get; set; }
+
+        public bool IsVisible { get; set; } = true;
+    }
+
+    public class GridViewBoundColumnBase : GridViewColumn
+    {
+        public System.Windows.Data.BindingBase DataMemberBinding { get; set; }
+    }
+
+    public class GridViewDataColumn : GridViewBoundColumnBase { }
+
+    public class GridViewColumnGroup
+    {
+        public string Name { get; set; }
+
+        public object Header { get; set; }
+
+        public Style HeaderStyle { get; set; }
+
+        public IList<GridViewColumnGroup> ChildGroups { get; } = new List<GridViewColumnGroup>();
+    }
+
+    public class RadGridView : MultiSelector
+    {
+        public IList<GridViewColumn> Columns { get; } = new List<GridViewColumn>();
+
+        public IList<GridViewColumnGroup> ColumnGroups { get; } = new List<GridViewColumnGroup>();
+
+        public GridView.GridViewRow RowInEditMode { get; protected set; }
+
+        public event EventHandler<GridView.GridViewDeletingEventArgs> Deleting;
+
+        public event EventHandler<GridViewCellValidatingEventArgs> CellValidating;
+
+        public event EventHandler<GridViewCellEditEndedEventArgs> CellEditEnded;
+
+        public new event EventHandler<SelectionChangeEventArgs> SelectionChanged;
+
+        public event EventHandler<SelectionChangingEventArgs> SelectionChanging;
+
+        public bool CommitEdit() => true;
+
+        public bool CancelEdit() => true;
+
+        public void ScrollIntoView(object item) { }
+
+        public void ScrollIntoViewAsync(object item, Action<FrameworkElement> scrollFinishedCallback) => scrollFinishedCallback?.Invoke(null);
+    }
+
+    /// <summary>Arguments of the validation of an edited cell; IsValid and ErrorMessage give the result back.</summary>
+    public class GridViewCellValidatingEventArgs : RadRoutedEventArgs
+    {
+        public GridView.GridViewCell Cell { get; set; }
+
+        public GridView.GridViewRow Row { get; set; }
+
+        public FrameworkElement EditingElement { get; set; }
+
+        public object OldValue { get; set; }
+
+        public object NewValue { get; set; }
+
+        public bool IsValid { get; set; } = true;
+
+        public string ErrorMessage { get; set; }
+    }
+
+    public class GridViewCellEditEndedEventArgs : RadRoutedEventArgs
+    {
+        public GridView.GridViewCell Cell { get; set; }
+
+        public GridViewEditAction EditAction { get; set; }
+
+        public object OldData { get; set; }
+
+        public object NewData { get; set; }
+    }
+
+    public class RadDocking : ItemsControl
+    {
+        public RadPane ActivePane { get; set; }
+
+        public RetainSizeMode RetainPaneSizeMode { get; set; }
+
+        public event EventHandler<Docking.ActivePangeChangedEventArgs> ActivePaneChanged;
+
+        public event EventHandler<RadRoutedEventArgs> PaneStateChange;
+
+        public event EventHandler<Docking.StateChangeEventArgs> Close;
+    }
+
+    public enum RetainSizeMode
+    {
+        None,
+        Floating,
+        DockingAndFloating
+    }
+
+    public class RadSplitContainer : ItemsControl
+    {
+        public Orientation Orientation { get; set; }
+
+        public Docking.DockState InitialPosition { get; set; }
+    }
+
+    public class RadPaneGroup : ItemsControl { }
+
+    public class RadPane : HeaderedContentControl
+    {
+        public bool IsFloating { get; set; }
+
+        public bool IsActive { get; set; }
+
+        public bool IsHidden { get; set; }
+
+        public bool IsPinned { get; set; } = true;
+
+        public bool CanUserClose { get; set; } = true;
+
+        public bool CanFloat { get; set; } = true;
+
+        public bool CanUserPin { get; set; } = true;
+
+        public DataTemplate ContextMenuTemplate { get; set; }
+
+        public void RemoveFromParent()
+        {
+            if (Parent is ItemsControl parent) parent.Items.Remove(this);
+        }
+    }
+}
+
+namespace Telerik.Windows.Controls.Docking
+{
+    public enum DockState
+    {
+        DockedLeft,
+        DockedBottom,
+        DockedRight,
+        DockedTop,
+        Floating
+    }
+
+    public class ActivePangeChangedEventArgs : RadRoutedEventArgs
+    {
+        public ActivePangeChangedEventArgs(Telerik.Windows.Controls.RadPane oldPane, Telerik.Windows.Controls.RadPane newPane)
+        {
+            OldPane = oldPane;
+            NewPane = newPane;
+        }
+
+        public Telerik.Windows.Controls.RadPane OldPane { get; }
+
+        public Telerik.Windows.Controls.RadPane NewPane { get; }
+    }
+
+    /// <summary>Arguments of a change of the state of panes (closing them among others).</summary>
+    public class StateChangeEventArgs : RadRoutedEventArgs
+    {
+        public StateChangeEventArgs(IEnumerable<Telerik.Windows.Controls.RadPane> panes)
+        {
+            Panes = panes.ToList();
+        }
+
+        public IEnumerable<Telerik.Windows.Controls.RadPane> Panes { get; }
+    }
+}
+
+namespace Telerik.Windows.Controls.GridView
+{
+    public class GridViewScrollViewer : ScrollViewer { }
+
+    public class GridViewRow : Control
+    {
+        public object Item => DataContext;
+    }
+
+    public class GridViewCell : ContentControl
+    {
+        public Telerik.Windows.Controls.GridViewColumn Column { get; set; }
+
+        public object Value { get; set; }
+    }
+
+    /// <summary>Arguments of the deletion of rows; setting Cancel keeps them.</summary>
+    public class GridViewDeletingEventArgs : RadRoutedEventArgs
+    {
+        public GridViewDeletingEventArgs(IEnumerable<object> items)
+        {
+            Items = items;
+        }
+
+        public IEnumerable<object> Items { get; }
+
+        public bool Cancel { get; set; }
+    }
+}

@@ -1,0 +1,28 @@
+// Stand-in for Telerik.Windows.Controls.DelegateCommand: a command that runs the given delegates.
+using System;
+using System.Windows.Input;
+
+namespace Telerik.Windows.Controls
+{
+    public class DelegateCommand : ICommand
+    {
+        private readonly Action<object> execute;
+        private readonly Predicate<object> canExecute;
+
+        public DelegateCommand(Action<object> execute) : this(execute, null) { }
+
+        public DelegateCommand(Action<object> execute, Predicate<object> canExecute)
+        {
+            this.execute = execute ?? throw new ArgumentNullException(nameof(execute));
+            this.canExecute = canExecute;
+        }
+
+        public event EventHandler CanExecuteChanged;
+
+        public bool CanExecute(object parameter) => canExecute == null || canExecute(parameter);
+
+        public void Execute(object parameter) => execute(parameter);
+
+        public void InvalidateCanExecute() => CanExecuteChanged?.Invoke(this, EventArgs.Empty);
+    }
+}

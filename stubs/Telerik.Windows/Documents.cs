@@ -1,0 +1,219 @@
+// Stand-in for Telerik.Windows.Documents.Fixed (the PDF viewer) and the other Telerik namespaces the code imports:
+// a plain WPF control with the members the code uses; it shows no document.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Input;
+
+namespace Telerik.Windows.Documents.Fixed.Model
+{
+    public class RadFixedPage
+    {
+        public int PageNo { get; set; }
+
+        public double ActualHeight { get; set; } = double.NaN;
+    }
+
+    public class RadFixedDocument
+    {
+        public IList<RadFixedPage> Pages { get; } = new List<RadFixedPage>();
+    }
+}
+
+namespace Telerik.Windows.Documents.Fixed.Model.Navigation
+{
+    public class Location
+    {
+        public Telerik.Windows.Documents.Fixed.Model.RadFixedPage Page { get; set; }
+
+        public double? Top { get; set; }
+
+        public double? Left { get; set; }
+    }
+}
+
+namespace Telerik.Windows.Documents.Fixed
+{
+    using Telerik.Windows.Documents.Fixed.Model;
+
+    public class DocumentChangedEventArgs : EventArgs
+    {
+        public DocumentChangedEventArgs(RadFixedDocument oldDocument, RadFixedDocument newDocument)
+        {
+            OldDocument = oldDocument;
+            NewDocument = newDocument;
+        }
+
+        public RadFixedDocument OldDocument { get; }
+
+        public RadFixedDocument NewDocument { get; }
+    }
+
+    /// <summary>The source of the PDF shown by the viewer: the stream of the document.</summary>
+    public class PdfDocumentSource
+    {
+        public PdfDocumentSource(Stream stream)
+        {
+            Stream = stream;
+        }
+
+        public PdfDocumentSource(Uri uri)
+        {
+            Uri = uri;
+        }
+
+        public Stream Stream { get; }
+
+        public Uri Uri { get; }
+    }
+}
+
+namespace Telerik.Windows.Documents.Fixed.UI
+{
+    using Telerik.Windows.Documents.Fixed;
+    using Telerik.Windows.Documents.Fixed.Model;
+    using Telerik.Windows.Documents.Fixed.Model.Navigation;
+
+    public enum ScaleMode
+    {
+        Normal,
+        FitToWidth,
+        FitToPage
+    }
+
+    public interface IFixedDocumentPresenter
+    {
+    }
+
+    public class FixedDocumentViewerCommandDescriptor
+    {
+        public FixedDocumentViewerCommandDescriptor(ICommand command)
+        {
+            Command = command;
+        }
+
+        public ICommand Command { get; }
+    }
+
+    public class FixedDocumentViewerCommandDescriptors
+    {
+        public FixedDocumentViewerCommandDescriptors(RadPdfViewer viewer)
+        {
+            FitToPageFixedDocumentSinglePageViewPresenterCommandDescriptor =
+                new FixedDocumentViewerCommandDescriptor(new Telerik.Windows.Controls.DelegateCommand(p => viewer.ScaleMode = ScaleMode.FitToPage));
+            FitToWidthFixedDocumentPagesPresenterCommandDescriptor =
+                new FixedDocumentViewerCommandDescriptor(new Telerik.Windows.Controls.DelegateCommand(p => viewer.ScaleMode = ScaleMode.FitToWidth));
+        }
+
+        public FixedDocumentViewerCommandDescriptor FitToPageFixedDocumentSinglePageViewPresenterCommandDescriptor { get; }
+
+        public FixedDocumentViewerCommandDescriptor FitToWidthFixedDocumentPagesPresenterCommandDescriptor { get; }
+    }
+
+    /// <summary>Plain stand-in of the PDF viewer: it keeps its document, source, scale and current page but draws nothing.</summary>
+    public class RadPdfViewer : Control
+    {
+        private RadFixedDocument document;
+        private PdfDocumentSource documentSource;
+        private ScaleMode scaleMode;
+
+        public RadPdfViewer()
+        {
+            CommandDescriptors = new FixedDocumentViewerCommandDescriptors(this);
+        }
+
+        public event EventHandler<DocumentChangedEventArgs> DocumentChanged;
+
+        public event EventHandler ScaleModeChanged;
+
+        public FixedDocumentViewerCommandDescriptors CommandDescriptors { get; }
+
+        public IFixedDocumentPresenter FixedDocumentPresenter { get; set; }
+
+        public double ScaleFactor { get; set; } = 1;
+
+        public int CurrentPageNumber { get; private set; }
+
+        public Location CurrentLocation { get; private set; }
+
+        public ScaleMode ScaleMode
+        {
+            get => scaleMode;
+            set
+            {
+                scaleMode = value;
+                ScaleModeChanged?.Invoke(this, EventArgs.Empty);
+            }
+        }
+
+        public RadFixedDocument Document
+        {
+            get => document;
+            set
+            {
+                var old = document;
+                document = value;
+                DocumentChanged?.Invoke(this, new DocumentChangedEventArgs(old, value));
+            }
+        }
+
+        public PdfDocumentSource DocumentSource
+        {
+            get => documentSource;
+            set
+            {
+                documentSource = value;
+                Document = value == null ? null : new RadFixedDocument();
+            }
+        }
+
+        public IFixedDocumentPresenter GetRegisteredPresenter(string presenterName) => FixedDocumentPresenter;
+
+        public void GoToPage(int pageNo) => CurrentPageNumber = pageNo;
+
+        public void GoToDestination(Location location)
+        {
+            CurrentLocation = location;
+            CurrentPageNumber = location?.Page?.PageNo ?? CurrentPageNumber;
+        }
+    }
+}
+
+namespace Telerik.Windows.Controls.Animation
+{
+    public static class AnimationManager
+    {
+        public static bool IsGlobalAnimationEnabled { get; set; } = true;
+    }
+}
+
+namespace Telerik.Windows.Controls.TreeView
+{
+    public enum DropPosition
+    {
+        Before,
+        Inside,
+        After
+    }
+}
+
+namespace Telerik.Windows.Controls.RibbonView
+{
+    public enum RibbonGroupVariant
+    {
+        Collapsed,
+        Small,
+        Medium,
+        Large
+    }
+}
+
+namespace Telerik.Windows.Documents.Spreadsheet.Expressions.Functions
+{
+    public abstract class FunctionBase
+    {
+        public abstract string Name { get; }
+    }
+}
