@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using ReportOutline;
-using ReportOutline;
 
 namespace ReportDocuments
 {
