@@ -6,7 +6,6 @@ using Aspose.Words;
 using Aspose.Words.Tables;
 using MeldaZa.CoreAssets.GUI.DesktopControls.Basic;
 using MeldaZa.CoreAssets.GUI.Reporter.Core.Data;
-using MeldaZa.CoreAssets.GUI.Reporter.Core.Extensions;
 using MeldaZa.CoreAssets.GUI.Reporter.Core.Printing;
 using MeldaZa.CoreAssets.GUI.Reporter.Core.Resources;
 using MeldaZa.CoreAssets.Localizer;

@@ -9,6 +9,18 @@ namespace cn
     /// </summary>
     public abstract class GridRowBase
     {
+        /// <summary>Sets a column's text through whichever family the row implements; false when the row has no such column.</summary>
+        public bool SetCellText(int column, string text)
+        {
+            return SetText(column, text) || SetTextAt(column, text) || TrySetText(column, text) || TrySetCellText(column, text);
+        }
+
+        /// <summary>A column's text, or null when the row has no such column.</summary>
+        public string GetCellText(int column)
+        {
+            return GetText(column, out var t) || GetTextAt(column, out t) || TryGetText(column, out t) || TryGetCellText(column, out t) ? t : null;
+        }
+
         protected virtual bool GetText(int column, out string text) { text = null; return false; }
 
         protected virtual bool SetText(int column, string text) => false;

@@ -29,6 +29,8 @@ namespace MeldaZa.CoreAssets.Geometry.Data
 
         public double Height => MaxY - MinY;
 
+        public Point CalculateCenter() => new Point((MinX + MaxX) / 2, (MinY + MaxY) / 2);
+
         /// <summary>
         /// Whether the point is inside the box or on its border.
         /// </summary>
@@ -77,8 +79,6 @@ namespace MeldaZa.CoreAssets.Geometry.Data
             MinY = list.Min(p => p.Y);
             MaxY = list.Max(p => p.Y);
         }
-
-        public Point Center => new Point((MinX + MaxX) / 2, (MinY + MaxY) / 2);
 
         public Point TopLeft => new Point(MinX, MaxY);
 

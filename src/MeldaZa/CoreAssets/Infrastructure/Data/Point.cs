@@ -22,6 +22,21 @@ namespace MeldaZa.CoreAssets.Infrastructure.Data
 
         public double Y { get; set; }
 
+        public static Vector operator -(Point point1, Point point2)
+        {
+            return new Vector(point1.X - point2.X, point1.Y - point2.Y);
+        }
+
+        public static Point operator +(Point point, Vector vector)
+        {
+            return new Point(point.X + vector.X, point.Y + vector.Y);
+        }
+
+        public static Point operator -(Point point, Vector vector)
+        {
+            return new Point(point.X - vector.X, point.Y - vector.Y);
+        }
+
         public static bool operator ==(Point point1, Point point2)
         {
             return point1.Equals(point2);

@@ -52,6 +52,14 @@ namespace MeldaZa.CoreAssets.Infrastructure.Data
             return !point1.Equals(point2);
         }
 
+        /// <summary>Moves the point in place.</summary>
+        public void Offset(double offsetX, double offsetY, double offsetZ)
+        {
+            X += offsetX;
+            Y += offsetY;
+            Z += offsetZ;
+        }
+
         public double DistanceTo(Point3D other)
         {
             return (this - other).Length;

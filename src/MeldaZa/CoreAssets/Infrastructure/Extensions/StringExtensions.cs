@@ -38,6 +38,12 @@ namespace MeldaZa.CoreAssets.Infrastructure.Extensions
             return text + " ";
         }
 
+        /// <summary>Ends the text with a spaced hyphen, so "A".SpacedHyphen() + "DL" gives "A - DL".</summary>
+        public static string SpacedHyphen(this string text)
+        {
+            return text + " - ";
+        }
+
         /// <summary>Puts the arguments into the numbered places ({0}, {1}, ...) of the text.</summary>
         public static string FormatText(this string text, params object[] args)
         {

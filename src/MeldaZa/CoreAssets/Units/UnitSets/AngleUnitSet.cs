@@ -1,4 +1,3 @@
-using MeldaZa.CoreAssets.Units.UnitConverters;
 
 namespace MeldaZa.CoreAssets.Units.UnitSets
 {

@@ -5,7 +5,6 @@ using MeldaZa.CoreAssets.Infrastructure.Exceptions;
 using MeldaZa.CoreAssets.Infrastructure.Extensions;
 using MeldaZa.CoreAssets.Infrastructure.Helpers;
 using MeldaZa.CoreAssets.Units.Formatters;
-using MeldaZa.CoreAssets.Units.UnitConverters;
 using MeldaZa.CoreAssets.Units.Validation;
 
 namespace MeldaZa.CoreAssets.Units.UnitSets

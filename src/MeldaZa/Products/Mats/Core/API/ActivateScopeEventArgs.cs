@@ -6,7 +6,7 @@ namespace MeldaZa.Products.Mats.Core.API
     /// <summary>
     /// An editor scope is to be made the active one.
     /// </summary>
-    public sealed class ActivateScopeEventArgs : EventArgs
+    internal sealed class ActivateScopeEventArgs : EventArgs
     {
         public ActivateScopeEventArgs(ScopeType scope)
         {

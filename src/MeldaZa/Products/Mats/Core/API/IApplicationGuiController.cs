@@ -6,7 +6,7 @@ namespace MeldaZa.Products.Mats.Core.API
     /// <summary>
     /// The main window's state that is not part of the project: backstage, tabs, status bar, title.
     /// </summary>
-    public interface IApplicationGuiController : INotifyPropertyChanged
+    internal interface IApplicationGuiController : INotifyPropertyChanged
     {
         DefaultStatusBar StatusBar { get; }
 

@@ -5,7 +5,7 @@ namespace MeldaZa.Products.Mats.Core.API
     /// <summary>
     /// The application commands shared by the ribbon, the backstage and the shortcuts.
     /// </summary>
-    public interface ICommandsManager
+    internal interface ICommandsManager
     {
         IDelegateCommandProxy Undo { get; }
 

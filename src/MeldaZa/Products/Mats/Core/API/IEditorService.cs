@@ -5,7 +5,7 @@ namespace MeldaZa.Products.Mats.Core.API
     /// <summary>
     /// Runs model edits as one undoable step and reports their failures to the user.
     /// </summary>
-    public interface IEditorService
+    internal interface IEditorService
     {
         bool Edit(Action action, string customErrorMessage = null);
 

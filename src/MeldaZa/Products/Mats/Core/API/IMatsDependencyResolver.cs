@@ -3,7 +3,7 @@ namespace MeldaZa.Products.Mats.Core.API
     /// <summary>
     /// The program's container: registers every service, then hands them out.
     /// </summary>
-    public interface IMatsDependencyResolver
+    internal interface IMatsDependencyResolver
     {
         void RegisterAll();
 

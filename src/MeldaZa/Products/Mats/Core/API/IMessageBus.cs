@@ -16,7 +16,7 @@ namespace MeldaZa.Products.Mats.Core.API
     /// <summary>
     /// Events between the editor, the panels and the application, with the methods that raise them.
     /// </summary>
-    public interface IMessageBus
+    internal interface IMessageBus
     {
         event EventHandler<RequestValidationEventArgs> TemplateParametersValidationRequested;
 

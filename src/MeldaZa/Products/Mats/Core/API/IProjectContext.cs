@@ -8,7 +8,7 @@ namespace MeldaZa.Products.Mats.Core.API
     /// <summary>
     /// The current project: its editable model and the events around replacing it.
     /// </summary>
-    public interface IProjectContext
+    internal interface IProjectContext
     {
         event EventHandler<ModelChangedEventArgs> ModelChanged;
 

@@ -5,7 +5,7 @@ namespace MeldaZa.Products.Mats.Core.API
     /// <summary>
     /// The recently opened projects, newest first, kept in the user settings.
     /// </summary>
-    public interface IRecentProjectsManager
+    internal interface IRecentProjectsManager
     {
         RadObservableCollection<RecentDocumentListEntry> RecentProjects { get; }
 

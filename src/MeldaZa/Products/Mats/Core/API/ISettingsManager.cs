@@ -12,7 +12,7 @@ namespace MeldaZa.Products.Mats.Core.API
     /// <summary>
     /// The user's preferences, kept in the user settings file.
     /// </summary>
-    public interface ISettingsManager : INotifyPropertyChanged
+    internal interface ISettingsManager : INotifyPropertyChanged
     {
         float CursorTextSize { get; }
 

@@ -9,7 +9,7 @@ namespace MeldaZa.Products.Mats.Core.API
     /// <summary>
     /// The points the editor snaps to, rebuilt from the model when it changes.
     /// </summary>
-    public interface ISnappingProviderCache
+    internal interface ISnappingProviderCache
     {
         List<Point3D> StructuralGrid { get; }
 

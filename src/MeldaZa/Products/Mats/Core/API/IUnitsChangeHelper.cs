@@ -7,7 +7,7 @@ namespace MeldaZa.Products.Mats.Core.API
     /// <summary>
     /// Converts the current project to another unit system or unit set.
     /// </summary>
-    public interface IUnitsChangeHelper
+    internal interface IUnitsChangeHelper
     {
         void ChangeUnits(UnitSystem unitSystem, MatsModelAttributes modelAttributes = null);
 

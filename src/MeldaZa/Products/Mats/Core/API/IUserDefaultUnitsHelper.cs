@@ -5,7 +5,7 @@ namespace MeldaZa.Products.Mats.Core.API
     /// <summary>
     /// Applies the user's default units of the model's unit system to a loaded storage model.
     /// </summary>
-    public interface IUserDefaultUnitsHelper
+    internal interface IUserDefaultUnitsHelper
     {
         MainStorageModel ChangeToDefaultUnits(MainStorageModel model);
     }

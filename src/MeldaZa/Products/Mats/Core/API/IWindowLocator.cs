@@ -3,7 +3,7 @@ namespace MeldaZa.Products.Mats.Core.API
     /// <summary>
     /// Finds the windows that dialogs are shown over.
     /// </summary>
-    public interface IWindowLocator
+    internal interface IWindowLocator
     {
         object FindMainWindow();
 

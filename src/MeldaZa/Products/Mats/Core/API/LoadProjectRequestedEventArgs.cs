@@ -5,7 +5,7 @@ namespace MeldaZa.Products.Mats.Core.API
     /// <summary>
     /// A project is to be opened: a file to load, or a folder to open the file dialog in.
     /// </summary>
-    public sealed class LoadProjectRequestedEventArgs : EventArgs
+    internal sealed class LoadProjectRequestedEventArgs : EventArgs
     {
         public LoadProjectRequestedEventArgs(bool isFilePath, string path)
         {

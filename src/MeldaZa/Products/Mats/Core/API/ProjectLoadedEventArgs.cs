@@ -6,7 +6,7 @@ namespace MeldaZa.Products.Mats.Core.API
     /// <summary>
     /// A project has been loaded or created and is now the current model.
     /// </summary>
-    public sealed class ProjectLoadedEventArgs : EventArgs
+    internal sealed class ProjectLoadedEventArgs : EventArgs
     {
         public ProjectLoadedEventArgs(MatsModel model, bool isNewProject, bool isInternalChange)
         {

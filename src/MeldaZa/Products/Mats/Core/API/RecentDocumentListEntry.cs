@@ -5,7 +5,7 @@ namespace MeldaZa.Products.Mats.Core.API
     /// <summary>
     /// One project in the recent projects list.
     /// </summary>
-    public sealed class RecentDocumentListEntry
+    internal sealed class RecentDocumentListEntry
     {
         private RecentDocumentListEntry(string fullPath)
         {

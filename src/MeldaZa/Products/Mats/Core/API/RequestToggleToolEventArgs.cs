@@ -6,7 +6,7 @@ namespace MeldaZa.Products.Mats.Core.API
     /// <summary>
     /// An editor tool asks its toolbar to switch it on or off.
     /// </summary>
-    public sealed class RequestToggleToolEventArgs : EventArgs
+    internal sealed class RequestToggleToolEventArgs : EventArgs
     {
         public RequestToggleToolEventArgs(IMatsEditorTool tool)
         {

@@ -6,7 +6,7 @@ namespace MeldaZa.Products.Mats.Core.Diagnostics
     /// <summary>
     /// The program's logger hook, which also answers the storage layer's questions while a project is read or written.
     /// </summary>
-    public interface IMatsLoggerExtension : ILoggerExtension, IMatsStorageCallback
+    internal interface IMatsLoggerExtension : ILoggerExtension, IMatsStorageCallback
     {
     }
 }

@@ -25,7 +25,7 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Reporting.Documents.Tabular
     {
         private readonly DocumentContentBuilder contentBuilder;
         private readonly IMatsReporterSettingsManager settingsManager;
-        private readonly RowIndexSource rowIndices;
+        private readonly IMatsFormattingSettingsContainer rowIndices;
         private readonly List<TableSpecification> loadedTables = new List<TableSpecification>();
 
         public MatsTelerikTabularReportGenerator(TelerikGridRenderer gridRenderer, DocumentContentBuilder definition, IMatsReporterSettingsManager settings) 

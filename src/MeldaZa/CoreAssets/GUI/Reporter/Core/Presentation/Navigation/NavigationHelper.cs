@@ -7,6 +7,11 @@ using MeldaZa.CoreAssets.GUI.Reporter.Core.Rendering;
 using MeldaZa.CoreAssets.Infrastructure.Extensions;
 using MeldaZa.CoreAssets.Logger;
 using Aspose.Words;
+using MeldaZa.CoreAssets.GUI.Reporter.Core.Data;
+using MeldaZa.CoreAssets.GUI.Reporter.Core.Presentation.ViewModels;
+using ReportDocuments;
+using ReportLayout;
+using ReportOutline;
 using Telerik.Windows.Controls;
 using Telerik.Windows.Documents.Fixed.UI;
 

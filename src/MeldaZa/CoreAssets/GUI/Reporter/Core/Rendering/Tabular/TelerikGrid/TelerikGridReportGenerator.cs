@@ -1,0 +1,130 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using ax;
+using Aspose.Words;
+using cn;
+using Reports.TableWriting;
+using TextUtilities;
+
+namespace MeldaZa.CoreAssets.GUI.Reporter.Core.Rendering.Tabular.TelerikGrid
+{
+    /// <summary>One section of the tabular (grid) report: its heading and table.</summary>
+    public sealed class Page
+    {
+        public Page(TocEntry header, ReportElement table)
+        {
+            Header = header;
+            Table = table;
+        }
+
+        public TocEntry Header { get; }
+
+        public ReportElement Table { get; }
+    }
+
+    /// <summary>A table of the grid report: header texts and the rows for the results grid.</summary>
+    public sealed class GridTable
+    {
+        public GridTable(string title, int columnCount, int headerRowsCount)
+        {
+            Title = title;
+            ColumnCount = columnCount;
+            HeaderRowsCount = headerRowsCount;
+        }
+
+        public string Title { get; }
+
+        public int ColumnCount { get; }
+
+        public int HeaderRowsCount { get; }
+
+        /// <summary>All rows, header rows first.</summary>
+        public List<GridRowBase> Rows { get; } = new List<GridRowBase>();
+    }
+
+    /// <summary>Writes report tables into rows of the results grid (up to a hundred columns a row).</summary>
+    public class TelerikGridRenderer : DocumentBuilder2
+    {
+        public List<GridTable> Tables { get; } = new List<GridTable>();
+
+        internal string CurrentTitle { get; set; }
+
+        public ITableWriter Create(int headerRowsCount, params double[] columnWidths)
+        {
+            var table = new GridTable(CurrentTitle, columnWidths.Length, headerRowsCount);
+            Tables.Add(table);
+            return new GridTableWriter(table, headerRowsCount, columnWidths);
+        }
+
+        public void Clear() => Tables.Clear();
+
+        private sealed class GridTableWriter : TableWriterBase
+        {
+            private readonly GridTable table;
+
+            public GridTableWriter(GridTable table, int headerRowsCount, double[] columnWidths)
+                : base(headerRowsCount, columnWidths)
+            {
+                this.table = table;
+            }
+
+            protected override void StartNewRow() => table.Rows.Add(new App.Grid.GridRow());
+
+            public override void WriteCell(int mergePreviousCount, ParagraphAlignment alignment, params string[] values)
+            {
+                table.Rows[table.Rows.Count - 1].SetCellText(CurrentCellIndex, new PlainTextConverter().Convert(string.Join(string.Empty, values)));
+                __nca7d17ba9e59d852070f5256(mergePreviousCount);
+            }
+
+            protected override void WriteValues(CellKind style, params string[] values) => WriteCell(1, CellAlignment(), values);
+        }
+    }
+
+    /// <summary>Builds the grid report: one page per section of the content definition.</summary>
+    public abstract class TelerikGridReportGenerator : ReportGeneratorBase
+    {
+        protected TelerikGridReportGenerator(TelerikGridRenderer gridRenderer)
+        {
+            Renderer = gridRenderer ?? throw new ArgumentNullException(nameof(gridRenderer));
+        }
+
+        public TelerikGridRenderer Renderer { get; }
+
+        public List<Page> Pages { get; } = new List<Page>();
+
+        public void Generate()
+        {
+            Reset();
+            __n19a9bf96655a8e99908401a4();
+        }
+
+        protected virtual void Reset()
+        {
+            Pages.Clear();
+            Renderer.Clear();
+        }
+
+        protected virtual int[] GetRowIndices(ReportElement element) => null;
+
+        protected override int[] GetBreakRows(ReportElement dataSheet) => GetRowIndices(dataSheet);
+
+        protected override void WriteSection(ReportSection section)
+        {
+            if (!section.IsNoteOnly)
+            {
+                var page = new Page(section.Header, section.Table);
+                Pages.Add(page);
+                RenderPage(page);
+            }
+        }
+
+        protected virtual void RenderPage(Page page) => __nf28dd9c04faabea6cb79b467(page.Header.HeaderPath, page.Table);
+
+        protected override void __nf28dd9c04faabea6cb79b467(string sheetName, ReportElement writable)
+        {
+            Renderer.CurrentTitle = sheetName;
+            writable.Write(Renderer);
+        }
+    }
+}
