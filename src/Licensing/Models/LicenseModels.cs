@@ -6,12 +6,12 @@ namespace Licensing.Models
 	public enum LicenseType : int
 	{
 		StateMinusOne = -1,
-		State0 = 0,
-		State1 = 1,
-		State2 = 2,
-		State3 = 3,
-		State4 = 4,
-		State5 = 5,
+		Trial = 0,
+		Commuter = 1,
+		StandAlone = 2,
+		NetworkServer = 3,
+		StandAloneExpiration = 4,
+		NetworkExpiration = 5,
 	}
 
 	public interface IFeedback

@@ -10,5 +10,5 @@ internal FeatureInfoResult(ao.FeatureInfoNative featureInfo) {
 this.featureInfo = featureInfo;
 }
 
-internal ao.FeatureInfoNative FeatureInfo => featureInfo;
+internal ao.FeatureInfoNative FeatureInfo() => featureInfo;
 }}

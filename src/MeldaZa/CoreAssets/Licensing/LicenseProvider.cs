@@ -246,8 +246,8 @@ namespace MeldaZa.CoreAssets.Licensing
             int criteria;
             uint lockValue;
 
-            if (_api.GetSource(LockingCriteria, out handle, out criteria) == LicensingCode.LS_SUCCESS
-                && _api.LctoStr(handle, LockingCriteria, out lockValue) == LicensingCode.LS_SUCCESS)
+            if (_api.GetMachineId(LockingCriteria, out handle, out criteria) == LicensingCode.LS_SUCCESS
+                && _api.GetLockCode(handle, LockingCriteria, out lockValue) == LicensingCode.LS_SUCCESS)
             {
                 criteria = LockingCriteria;
                 // Hex value padded to five digits, e.g. lockValue 0x1A3 gives "4-001A3".

@@ -7,6 +7,7 @@ using MeldaZa.CoreAssets.Geometry.Helpers;
 using MeldaZa.CoreAssets.GUI.Framework.Model.Entities;
 using MeldaZa.CoreAssets.GUI.Framework.Model.Infrastructure;
 using MeldaZa.CoreAssets.GUI.Framework.ModelEditor.Infrastructure;
+using MeldaZa.CoreAssets.Infrastructure.Data;
 
 namespace MeldaZa.CoreAssets.GUI.Framework.Tools.Selection {
 	/// <summary>

@@ -65,11 +65,51 @@ namespace MeldaZa.CoreAssets.GUI.Reporter.Core.Application
             set => Write(UserSettingProvider, value ?? string.Empty, "ReporterExplorerConfiguration");
         }
 
-        /// <summary>US letter for English units; the other options keep their defaults.</summary>
+        public GraphicalReporterResultActionType GraphicalReporterResultActionType
+        {
+            get => ReadEnum(UserSettingProvider, GraphicalReporterResultActionType.AddToReport, "GraphicalReporterResultActionType");
+            set => Write(UserSettingProvider, value.ToString(), "GraphicalReporterResultActionType");
+        }
+
+        /// <summary>
+        /// US letter for English units, A4 otherwise; orientation and margins as the user last saved
+        /// them for this kind of report.
+        /// </summary>
         public PrintOptions GetPrintOptions(ReporterUnitsSystem unitsSystem, PrintOptionsFlag flags)
         {
-            return new PrintOptions().SetPrintUSletters(unitsSystem == ReporterUnitsSystem.English);
+            var options = new PrintOptions().SetPrintUSletters(unitsSystem == ReporterUnitsSystem.English);
+            var key = "PrintOptions." + flags;
+            if (UserSettingProvider.Load(key, string.Empty, out var text) && !string.IsNullOrWhiteSpace(text))
+            {
+                var parts = text.Split(';');
+                if (parts.Length == 5 && Enum.TryParse(parts[0], out PaperOrientation orientation))
+                {
+                    options.Orientation = orientation;
+                    var m = options.Margins;
+                    m.MarginType = PageMarginType.Custom;
+                    m.Left = Parse(parts[1], m.Left);
+                    m.Top = Parse(parts[2], m.Top);
+                    m.Right = Parse(parts[3], m.Right);
+                    m.Bottom = Parse(parts[4], m.Bottom);
+                }
+            }
+
+            options.FontInfo = ReportFontSizeInfoProvider.Instance.Get(ReportFontSize);
+            return options;
         }
+
+        public void SaveUserPrintSettings(PrintOptions printOptions, PrintOptionsFlag flags)
+        {
+            var m = printOptions.Margins;
+            var text = string.Join(";", printOptions.Orientation.ToString(), F(m.Left), F(m.Top), F(m.Right), F(m.Bottom));
+            Write(UserSettingProvider, text, "PrintOptions." + flags);
+        }
+
+        public void SetPrinterOptions(PrintOptions printOptions, PrintOptionsFlag flags) => SaveUserPrintSettings(printOptions, flags);
+
+        private static string F(double value) => value.ToString(CultureInfo.InvariantCulture);
+
+        private static double Parse(string text, double fallback) => double.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out var v) ? v : fallback;
 
         protected int ReadInt(ISettingsProvider provider, int defaultValue, string key)
         {

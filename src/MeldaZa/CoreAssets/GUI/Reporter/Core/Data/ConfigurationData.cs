@@ -25,7 +25,8 @@ namespace MeldaZa.CoreAssets.GUI.Reporter.Core.Data {
 		Pdf,
 		Text,
 		Excel,
-		Csv
+		Csv,
+		OpenXmlWord
 	}
 
 	public enum ReportFontSizes

@@ -56,6 +56,9 @@ namespace MeldaZa.CoreAssets.GUI.Reporter.Core.Printing
 
         public ReportFontSizeInfo FontInfo { get; set; } = new ReportFontSizeInfo();
 
+        /// <summary>True when a printer is installed to print on.</summary>
+        public bool IsRealPrinterDevice => System.Drawing.Printing.PrinterSettings.InstalledPrinters.Count > 0;
+
         /// <summary>Lines per page of the text report; zero keeps the default.</summary>
         public int NumberOfLinesPerPage { get; set; }
 

@@ -35,7 +35,7 @@ namespace MeldaZa.Products.Mats.Model.Validation.Definitions
       }
       #endregion
 
-      public override IValidator CreateInstance()
+      public override API.IValidator CreateInstance()
       {
          return new ColumnValidator(project);
       }

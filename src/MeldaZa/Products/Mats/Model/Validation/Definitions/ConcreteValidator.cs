@@ -51,7 +51,7 @@ namespace MeldaZa.Products.Mats.Model.Validation.Definitions
         /// Each copy is bound to the same project, so it checks against the same stored definitions
         /// and unit ranges.
         /// </summary>
-        public override IValidator CreateInstance()
+        public override API.IValidator CreateInstance()
         {
             return new ConcreteValidator(project);
         }

@@ -50,7 +50,7 @@ namespace MeldaZa.Products.Mats.Model.Validation.Definitions
         /// <summary>
         /// The copy shares this project, so its checks see the same definitions and unit settings.
         /// </summary>
-        public override IValidator CreateInstance()
+        public override API.IValidator CreateInstance()
         {
             return new DesignParametersValidator(project);
         }

@@ -67,7 +67,7 @@ namespace MeldaZa.Products.Mats.Model.Validation.Definitions
       return value >= this.MinSpacing && value <= this.MaxSpacing;
     }
 
-    public override IValidator CreateInstance()
+    public override API.IValidator CreateInstance()
     {
       return new GridLineValidator(this.projectContext);
     }

@@ -7,7 +7,7 @@ namespace MeldaZa.Products.Mats.Model.Validation.Definitions
   using Entities;
   using Entities.API;
   using Entities.Others;
-  using Core.API;
+  using Mats.Core.API;
   using API;
   using Core;
   using FluentValidation;
@@ -34,7 +34,7 @@ namespace MeldaZa.Products.Mats.Model.Validation.Definitions
     /// Each new instance shares the same project context, so its checks run against the same model
     /// collections.
     /// </summary>
-    public override IValidator CreateInstance()
+    public override API.IValidator CreateInstance()
     {
       return new LoadCaseValidator(this.project);
     }

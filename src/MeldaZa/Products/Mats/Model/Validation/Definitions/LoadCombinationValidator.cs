@@ -6,7 +6,7 @@ namespace MeldaZa.Products.Mats.Model.Validation.Definitions
   using Entities;
   using Entities.API;
   using Others.Enums;
-  using Core.API;
+  using Mats.Core.API;
   using API;
   using Core;
   using FluentValidation;
@@ -34,7 +34,7 @@ namespace MeldaZa.Products.Mats.Model.Validation.Definitions
          .Custom(this.BeUnique);
 
     }
-    public override IValidator CreateInstance()
+    public override API.IValidator CreateInstance()
     {
       return new LoadCombinationValidator(this.project);
     }

@@ -32,7 +32,7 @@ namespace MeldaZa.Products.Mats.Model.Validation.Definitions
                .Custom((value, context) => BeInRange(value, context));
         }
 
-        public override IValidator CreateInstance()
+        public override API.IValidator CreateInstance()
         {
             return new NodalSpringValidator(project);
         }

@@ -1,6 +1,6 @@
 namespace MeldaZa.Products.Mats.Model.Validation.Definitions
 {
-    using Core.API;
+    using Mats.Core.API;
     using Entities.API;
     using FluentValidation;
     using Model.Validation.Core;

@@ -109,7 +109,7 @@ namespace MeldaZa.Products.Mats.Model.Validation.Definitions
                 .Custom((value, context) => BeInRange(value, context, nameof(IPileDefinitionData.YoungModulus)));
         }
 
-        public override IValidator CreateInstance()
+        public override API.IValidator CreateInstance()
         {
             return new PileValidator(project);
         }

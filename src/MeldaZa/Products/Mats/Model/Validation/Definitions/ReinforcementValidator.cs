@@ -46,7 +46,7 @@ namespace MeldaZa.Products.Mats.Model.Validation.Definitions
       /// Returns a fresh validator bound to the same project, so every instance checks against the
       /// same model.
       /// </summary>
-      public override IValidator CreateInstance()
+      public override API.IValidator CreateInstance()
       {
          return new ReinforcementValidator(project);
       }

@@ -1,6 +1,6 @@
 namespace MeldaZa.CoreAssets.GUI.Framework.Tools.Geometry.ModifyNode
 {
-	using Infrastructure;
+	using MeldaZa.CoreAssets.GUI.Framework.Tools.Infrastructure;
 
 	/// <summary>
 	/// define the ModifyNodeOptionsView view.

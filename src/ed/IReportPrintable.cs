@@ -1,0 +1,10 @@
+using MeldaZa.CoreAssets.GUI.Framework.Services;
+
+namespace ed
+{
+    /// <summary>A report that can be shown in a print dialog.</summary>
+    public interface IReportPrintable
+    {
+        void Show(IGenericLoaderWindow loaderWindow);
+    }
+}
