@@ -76,6 +76,11 @@ namespace MeldaZa.CoreAssets.Geometry.Data
         /// </summary>
         public SqlGeometry SqlGeometry => sqlGeometry ?? (sqlGeometry = SqlGeometryHelper.ConstructGeometry(points2D, true));
 
+        /// <summary>
+        /// Gets or sets the bounding rectangle kept with a stored polygon.
+        /// </summary>
+        public Rect BoundingRect { get; set; }
+
         public BoundingBoxData BoundingBoxData => boundingBoxData ?? (boundingBoxData = new BoundingBoxData(points2D));
 
         /// <summary>

@@ -2,18 +2,14 @@ using MeldaZa.CoreAssets.GUI.DesktopControls.Data;
 using MeldaZa.CoreAssets.GUI.Framework.Collections;
 using MeldaZa.CoreAssets.Infrastructure.Extensions;
 using MeldaZa.CoreAssets.AppManager.Mats.StorageModel.Entities;
-using MeldaZa.CoreAssets.CommandManagement.Attributes;
 using MeldaZa.CoreAssets.Units;
 using MeldaZa.Products.Mats.Model.Entities;
 using MeldaZa.Products.Mats.Model.Entities.Others;
-using MeldaZa.Products.Mats.Model.UndoRedo.Changes;
-using MeldaZa.Products.Mats.Model.UndoRedo.Commands;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using MeldaZa.CoreAssets.Geometry.Data;
-using MeldaZa.Products.Mats.Model.ModelObjects;
 
 namespace MeldaZa.Products.Mats.Model
 {

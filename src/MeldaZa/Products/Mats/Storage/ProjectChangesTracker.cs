@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Windows;
 using Alphaleonis.Win32.Filesystem;
-using MeldaZa.CoreAssets.Data;
 using MeldaZa.CoreAssets.GUI.DesktopControls.Data;
 using MeldaZa.CoreAssets.GUI.Framework.UndoRedo.API;
 using MeldaZa.CoreAssets.Infrastructure.FileExtensions;

@@ -17,7 +17,6 @@ using MeldaZa.CoreAssets.GUI.Framework.UndoRedo.API;
 using MeldaZa.CoreAssets.Infrastructure.Data;
 using MeldaZa.CoreAssets.Units;
 using MeldaZa.Products.Mats.Editor.Grid;
-using MeldaZa.Products.Mats.Helpers;
 using MeldaZa.Products.Mats.Model;
 
 using bu;

@@ -4,7 +4,6 @@ using MeldaZa.CoreAssets.AppManager.Mats.Core;
 using MeldaZa.CoreAssets.AppManager.Mats.StorageModel.Entities;
 using MeldaZa.CoreAssets.Units;
 using MeldaZa.Products.Mats.Core.Application.Misc;
-using MeldaZa.Products.Mats.Editor.Core.DrawingGrid;
 using MeldaZa.Products.Mats.Model.Entities.Others;
 
 namespace MeldaZa.Products.Mats.Core.API

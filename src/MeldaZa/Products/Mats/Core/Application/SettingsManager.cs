@@ -2,13 +2,11 @@ namespace MeldaZa.Products.Mats.Core.Application
 {
     using System;
     using System.Collections.Generic;
-    using CoreAssets.Extensions;
     using CoreAssets.AppManager.Mats.Core;
     using CoreAssets.GUI.Framework;
     using CoreAssets.Logger;
     using CoreAssets.Storage.Settings;
     using CoreAssets.Units;
-    using Editor.Core.DrawingGrid;
     using global::App.ModelMapping;
     using Misc;
     using Model.Entities.Others;

@@ -7,9 +7,6 @@ using System.ComponentModel;
 using MeldaZa.Products.Mats.Model.Entities.API;
 using MeldaZa.Products.Mats.Model.Validation.API;
 using MeldaZa.Products.Mats.Model.Validation.Core;
-using MeldaZa.Products.Mats.Model.Validators;
-using MeldaZa.Products.Mats.Model.Validation.Annotations.Core;
-using MeldaZa.Products.Mats.Model.Validation.Annotations;
 using System.Xml.Serialization;
 
 namespace MeldaZa.Products.Mats.Model.Entities

@@ -1,14 +1,10 @@
 using MeldaZa.CoreAssets.AppManager.Mats.StorageModel.Entities;
-using MeldaZa.CoreAssets.GUI.Framework.ComponentModel;
-using MeldaZa.CoreAssets.Resources.Images.Mats;
 using System;
 using System.ComponentModel;
 using System.Linq.Expressions;
 using MeldaZa.Products.Mats.Model.Entities.API;
 using MeldaZa.Products.Mats.Model.Validation.Core;
 using MeldaZa.Products.Mats.Model.Validation.API;
-using MeldaZa.Products.Mats.Model.Validators;
-using MeldaZa.Products.Mats.Model.Validation.Annotations;
 using System.Xml.Serialization;
 
 namespace MeldaZa.Products.Mats.Model.Entities

@@ -5,11 +5,7 @@ using System.Runtime.CompilerServices;
 using MeldaZa.CoreAssets.AppManager.Mats.Core;
 using MeldaZa.CoreAssets.AppManager.Mats.StorageModel.Entities;
 using MeldaZa.CoreAssets.Infrastructure.Helpers;
-using MeldaZa.CoreAssets.Infrastructure.ModelExchange.Core.API;
 using MeldaZa.Products.Mats.Model.Entities.API;
-using MeldaZa.Products.Mats.Model.MatsModelExceptions;
-using MeldaZa.Products.Mats.Model.MatsModelExceptions.ExceptionMessages;
-using MeldaZa.Products.Mats.Model.MatsModelOperations;
 using MeldaZa.Products.Mats.Model.Validation.API;
 using MeldaZa.Products.Mats.Model.Validation.Core;
 

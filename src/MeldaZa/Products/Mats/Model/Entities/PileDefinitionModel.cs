@@ -4,7 +4,6 @@ using Drafting;
 using MeldaZa.CoreAssets.AppManager.Mats.StorageModel.Entities;
 using MeldaZa.CoreAssets.GUI.DesktopControls.Data;
 using MeldaZa.CoreAssets.Localizer;
-using MeldaZa.Products.Mats.Model.Core;
 using MeldaZa.Products.Mats.Model.Entities.API;
 using MeldaZa.Products.Mats.Model.Validation.API;
 using MeldaZa.Products.Mats.Model.Validation.Core;

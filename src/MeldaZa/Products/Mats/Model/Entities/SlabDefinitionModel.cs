@@ -4,7 +4,6 @@ using MeldaZa.Products.Mats.Model.Entities.Others;
 using MeldaZa.Products.Mats.Model.Validation.API;
 using MeldaZa.Products.Mats.Model.Validation.Core;
 using System;
-using MeldaZa.CoreAssets.Infrastructure.Services;
 
 namespace MeldaZa.Products.Mats.Model.Entities
 {

@@ -8,7 +8,6 @@ using System;
 using System.Collections.ObjectModel;
 using MeldaZa.CoreAssets.GUI.Framework.Collections;
 using MeldaZa.CoreAssets.Infrastructure.Helpers;
-using MeldaZa.CoreAssets.Infrastructure.Services;
 
 namespace MeldaZa.Products.Mats.Model.Entities
 {

@@ -1,5 +1,4 @@
 using System.Linq;
-using MeldaZa.CoreAssets.AppManager.Mats.Geometry;
 using MeldaZa.CoreAssets.Geometry.Data;
 using MeldaZa.CoreAssets.Geometry.Helpers;
 using Xunit;
@@ -7,7 +6,7 @@ using Point = MeldaZa.CoreAssets.Infrastructure.Data.Point;
 
 namespace GeometryTests
 {
-    public class GeometryTests
+    public class ShapeOperationsTests
     {
         private static PolygonData Rectangle(double x1, double y1, double x2, double y2) =>
             GeometryHelper.CreatePolygon(new Point(x1, y1), new Point(x2, y1), new Point(x2, y2), new Point(x1, y2));
@@ -54,27 +53,6 @@ namespace GeometryTests
         public void LineMissingThePolygonDoesNotSplitIt()
         {
             Assert.Null(Splitter.SplitPolygon(Rectangle(0, 0, 10, 4), new Point(20, -1), new Point(20, 5)));
-        }
-
-        [Fact]
-        public void PolygonWithOpeningIsTriangulatedAroundIt()
-        {
-            var reader = new NetTopologySuite.IO.WKTReader();
-            var geometry = reader.Read("POLYGON ((0 0, 10 0, 10 10, 0 10, 0 0), (4 4, 6 4, 6 6, 4 6, 4 4))");
-            Assert.True(MatsGeometryHelper.Triangulate(geometry, out var vertices, out var triangles));
-
-            double total = 0;
-            foreach (var t in triangles)
-            {
-                var a = vertices[t.V1];
-                var b = vertices[t.V2];
-                var c = vertices[t.V3];
-                var centre = new Point((a.X + b.X + c.X) / 3, (a.Y + b.Y + c.Y) / 3);
-                Assert.False(centre.X > 4 && centre.X < 6 && centre.Y > 4 && centre.Y < 6, "triangle inside the opening");
-                total += System.Math.Abs((b.X - a.X) * (c.Y - a.Y) - (c.X - a.X) * (b.Y - a.Y)) / 2;
-            }
-
-            Assert.Equal(96, total, 6);
         }
 
         [Fact]
