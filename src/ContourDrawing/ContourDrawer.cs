@@ -77,7 +77,7 @@ namespace ContourDrawing
             {
                 for (int column = 0; column < numberOfCountX; column++)
                 {
-                    MeshElement element = context.Analytical.GetElement(column, row);
+                    MeshElement element = context.Analytical.GetElementAt(column, row);
 
                     if (element == null)
                     {

@@ -1,5 +1,6 @@
 using System;
 using Io;
+using be;
 using Model;
 using MeldaZa.CoreAssets.AppManager.Mats.Geometry.Meshing;
 using MeldaZa.CoreAssets.AppManager.Mats.Solver;
@@ -99,7 +100,7 @@ namespace ContourDrawing
 					for (j = 0; j != xCount - 1; j++)
 					{
 						cr3 = 0;
-						if (analSys.GetMeshElement(j, i)?.ModelShape?.SlabLabel != null)
+						if (analSys.GetElementAt(j, i)?.ModelShape?.SlabLabel != null)
 							cr3 = 10E-3f;
 					}
 				}
@@ -151,7 +152,7 @@ namespace ContourDrawing
 						float[] x = new float[2];
 						float[] y = new float[2];
 						bool skip = i == yCount - 1 || j == xCount - 1;
-						MeshElement mesh = analSys.GetMeshElement(j, i);
+						MeshElement mesh = analSys.GetElementAt(j, i);
 						if (skip == false)
 						{
 							if (mesh != null)

@@ -78,7 +78,7 @@ namespace ContourDrawing
                 {
                     for (int xIdx = 0; xIdx < elementsCountX; xIdx++)
                     {
-                        MeshElement element = context.Analytical.GetElement(xIdx, yIdx);
+                        MeshElement element = context.Analytical.GetElementAt(xIdx, yIdx);
                         // Grid cells with no element, or whose shape has no slab label, produce no
                         // drawing and no result lookup.
                         if (element == null)

@@ -147,7 +147,7 @@ namespace Deformatting
                      .InsertRowsAbove(1);
 
             worksheet.Cell(1, 1)
-                     .RichText
+                     .GetRichText()
                      .AddText(section.Header.HeaderPath)
                      .Bold = true;
 
@@ -188,7 +188,7 @@ namespace Deformatting
                 null);
 
             IXLCell cell = worksheet.Cell(1, 1);
-            cell.RichText.AddText(Localization.StringContents)
+            cell.GetRichText().AddText(Localization.StringContents)
                          .SetBold()
                          .SetFontSize(16);
 
@@ -206,8 +206,8 @@ namespace Deformatting
                 // Sheet2 naming, a number like 2.1 gets no link.
                 if (UseHyperlinks && workbook.TryGetWorksheet(sheetName, out IXLWorksheet _))
                 {
-                    cell.Hyperlink =
-                        new XLHyperlink($"'{sheetName}'!A1");
+                    cell.SetHyperlink(
+                        new XLHyperlink($"'{sheetName}'!A1"));
                 }
 
                 cell.CellRight()
@@ -283,7 +283,7 @@ namespace Deformatting
                 // A blank note still keeps its inserted empty row.
                 if (!string.IsNullOrWhiteSpace(note))
                 {
-                    context.Deformatter.__na98b554a87e264ef84d66bb4(cell.RichText, note);
+                    context.Deformatter.__na98b554a87e264ef84d66bb4(cell.GetRichText(), note);
                 }
             }
         }

@@ -5,7 +5,6 @@ using System.Linq;
 using devDept.Geometry;
 using NetTopologySuite.Geometries;
 using MeldaZa.CoreAssets.AppManager.Mats.Geometry;
-using MeldaZa.CoreAssets.GUI.DesktopControls.Editor.Core;
 
 namespace GeometryModel
 {

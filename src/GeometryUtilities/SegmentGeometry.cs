@@ -48,7 +48,7 @@ namespace GeometryUtilities {
 		/// <param name="point">The point.</param>
 		/// <returns><c>true</c> if the point lies on the segment, <c>false</c> otherwise.</returns>
 		[SuppressMessage( "StyleCop.CSharp.NamingRules", "SA1305:FieldNamesMustNotUseHungarianNotation", Justification = "Reviewed. Suppression is OK here." )]
-		public static bool DoesLieOnSegment( SegmentData segment, Point point ) {
+		public static bool DoesLieOnSegment( this SegmentData segment, Point point ) {
 			return DoesLieOnSegment( segment, point, false );
 		}
 
@@ -161,7 +161,7 @@ namespace GeometryUtilities {
 		/// <param name="point">The point.</param>
 		/// <param name="strict">If set to true the coarse tolerance is used for the collinearity check, otherwise the geometric one.</param>
 		/// <returns><c>true</c> if the point lies on the segment, <c>false</c> otherwise.</returns>
-		public static bool DoesLieOnSegment( SegmentData segment, Point point, bool strict ) {
+		public static bool DoesLieOnSegment( this SegmentData segment, Point point, bool strict ) {
 			ValidationHelper.IsNotNull( segment, nameof( segment ), Component.Geometry, "{41C55B43-1681-42FE-889E-9CCB2E8D97C5}" );
 			return DoesLieOnSegment( segment.StartPoint, segment.EndPoint, point, strict );
 		}
@@ -652,7 +652,7 @@ namespace GeometryUtilities {
 		/// <param name="segment">The segment.</param>
 		/// <param name="point">The point.</param>
 		/// <returns>The distance between segment <paramref name="segment"/> and point <paramref name="point"/> (which is proportional to the nearest point belonging to the segment <paramref name="segment"/>).</returns>
-		public static double? Distance( SegmentData segment, Point point ) {
+		public static double? Distance( this SegmentData segment, Point point ) {
 			ValidationHelper.IsNotNull( segment, nameof( segment ), Component.Geometry, "{B8DBEC74-889F-421B-B691-D561F7052A1B}" );
 			return Distance( segment.StartPoint, segment.EndPoint, point );
 		}

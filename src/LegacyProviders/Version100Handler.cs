@@ -9,7 +9,6 @@ using MeldaZa.CoreAssets.AppManager.Mats.StorageModel;
 using MeldaZa.CoreAssets.Infrastructure.Extensions;
 using MeldaZa.CoreAssets.Storage;
 using MeldaZa.CoreAssets.Storage.Input;
-using MeldaZa.CoreAssets.Storage.SerializerProviders;
 
 namespace LegacyProviders
 {

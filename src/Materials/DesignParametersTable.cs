@@ -8,7 +8,6 @@ using MeldaZa.CoreAssets.AppManager.Mats.StorageModel.Entities;
 using MeldaZa.CoreAssets.Infrastructure.Extensions;
 using MeldaZa.CoreAssets.Localizer;
 using MeldaZa.CoreAssets.Units.Formatters;
-using MeldaZa.Mats.Reports.Model.Designer;
 
 namespace Materials
 {

@@ -573,7 +573,7 @@ namespace MatsReporting
         #endregion
     }
 }
-namespace Validation
+namespace ReportValidation
 {
     /// <remarks>
     /// This class or its members may be modified or even removed at any time without notice

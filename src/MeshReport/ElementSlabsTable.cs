@@ -27,7 +27,7 @@ namespace MeshReport
 
         private void WriteData(Reports.TableWriting.ITableWriter table)
         {
-            foreach (var element in this.AnalyticalModel.xwz().ToList())
+            foreach (var element in this.AnalyticalModel.GetOrderedElements().ToList())
             {
                 // Only elements that IsInElementRange accepts are written; the rest are skipped.
                 if (this.IsInElementRange(table, element.Id))

@@ -1,3 +1,5 @@
+using be;
+using l;
 using Reports.TableWriting;
 using System;
 using Aspose.Words;

@@ -81,7 +81,7 @@ namespace ReportContent
                     limitSelector.NodesTo,
                     limitSelector.ElementFrom,
                     limitSelector.ElementTo);
-                results = _model.Results.Manager.GetResults(resultsKey);
+                results = _model.Results.Manager.LoadTable(resultsKey);
             }
 
             base.DoOnTableCreated(name, tableData);

@@ -55,7 +55,7 @@ namespace ReportFormatting
                 // The flag picks which of the two ranges filters node and element rows.
                 LimitRange tableLimits = Model.UseResultsElementAndNodeLimits ? Model.ResultsLimits : Model.ReporterLimits;
                 var queryCriteria = new TableRanges(results.Specification, tableLimits.NodesFrom, tableLimits.NodesTo, tableLimits.ElementFrom, tableLimits.ElementTo);
-                return Model.Results?.Manager?.GetReportTableData(queryCriteria);
+                return Model.Results?.Manager?.LoadTable(queryCriteria);
             }
             return null;
         }

@@ -10,11 +10,8 @@ using MeldaZa.CoreAssets.Infrastructure.Exceptions;
 using MeldaZa.CoreAssets.Infrastructure.Extensions;
 using MeldaZa.CoreAssets.Infrastructure.Helpers;
 using MeldaZa.CoreAssets.Localizer;
-using MeldaZa.CoreAssets.Resources;
-using MeldaZa.CoreAssets.Shared;
 using MeldaZa.CoreAssets.Storage;
 using MeldaZa.CoreAssets.Storage.Input;
-using MeldaZa.CoreAssets.Storage.Output;
 
 namespace StorageProviders
 {

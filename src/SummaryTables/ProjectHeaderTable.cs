@@ -1,3 +1,4 @@
+using be;
 using Reports.TableWriting;
 using System;
 using Alphaleonis.Win32.Filesystem;

@@ -71,6 +71,18 @@ namespace ax
             CollectedHeaders.Clear();
             Sections.Clear();
             BuildContent();
+            IsBuilt = true;
+        }
+
+        public bool IsBuilt { get; private set; }
+
+        /// <summary>Builds the outline once, so the headers of every option are known.</summary>
+        public void EnsureGlobalHeadersGenerated()
+        {
+            if (!IsBuilt)
+            {
+                Build();
+            }
         }
 
         /// <summary>A group heading, listed when its option is included; null otherwise.</summary>

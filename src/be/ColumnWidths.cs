@@ -1,4 +1,6 @@
 using System;
+using System.Collections;
+using System.Collections.Generic;
 using System.Linq;
 
 namespace be
@@ -6,7 +8,7 @@ namespace be
     /// <summary>
     /// Relative column widths of a report table; Normalize scales them to fractions that add up to one.
     /// </summary>
-    public sealed class ColumnWidths
+    public sealed class ColumnWidths : IEnumerable<double>
     {
         private readonly double[] widths;
 
@@ -26,6 +28,8 @@ namespace be
 
         public double[] jnl() => Normalize();
 
+        public double[] ToArray() => Normalize();
+
         public double[] GetWidths() => Normalize();
 
         /// <summary>The widths repeated <paramref name="repeat"/> times side by side, normalized over the whole row.</summary>
@@ -37,5 +41,10 @@ namespace be
         public int[] jnm(int repeat) => Enumerable.Range(1, Math.Max(0, repeat - 1)).Select(i => i * widths.Length - 1).ToArray();
 
         public int[] GetColumnSpan(int repeat) => jnm(repeat);
+
+        /// <summary>The normalized widths.</summary>
+        public IEnumerator<double> GetEnumerator() => ((IEnumerable<double>)Normalize()).GetEnumerator();
+
+        IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
     }
 }

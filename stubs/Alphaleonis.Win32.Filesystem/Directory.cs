@@ -9,6 +9,10 @@ namespace Alphaleonis.Win32.Filesystem
 
         public static string GetCurrentDirectory() => System.IO.Directory.GetCurrentDirectory();
 
+        public static DirectoryInfo CreateDirectory(string path) => System.IO.Directory.CreateDirectory(path);
+
+        public static string[] GetFiles(string path) => System.IO.Directory.GetFiles(path);
+
         public static string[] GetDirectories(string path) => System.IO.Directory.GetDirectories(path);
 
         public static string[] GetFiles(string path, string searchPattern, SearchOption searchOption) => System.IO.Directory.GetFiles(path, searchPattern, searchOption);

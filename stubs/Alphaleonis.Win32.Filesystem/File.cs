@@ -11,6 +11,19 @@ namespace Alphaleonis.Win32.Filesystem
 
         public static void Delete(string path) => System.IO.File.Delete(path);
 
+        /// <summary>Deletes the file; with <paramref name="ignoreReadOnly"/> a read-only file is deleted too.</summary>
+        public static void Delete(string path, bool ignoreReadOnly)
+        {
+            if (ignoreReadOnly && System.IO.File.Exists(path))
+            {
+                System.IO.File.SetAttributes(path, FileAttributes.Normal);
+            }
+
+            System.IO.File.Delete(path);
+        }
+
+        public static void WriteAllText(string path, string contents) => System.IO.File.WriteAllText(path, contents);
+
         public static FileStream Open(string path, FileMode mode, FileAccess access, FileShare share) => System.IO.File.Open(path, mode, access, share);
 
         public static FileStream Open(string path, FileMode mode, FileAccess access, FileShare share, int bufferSize) => new FileStream(path, mode, access, share, bufferSize);

@@ -17,6 +17,8 @@ namespace Alphaleonis.Win32.Filesystem
 
         public static string GetFullPath(string path) => System.IO.Path.GetFullPath(path);
 
+        public static string GetTempFileName() => System.IO.Path.GetTempFileName();
+
         public static char[] GetInvalidFileNameChars() => System.IO.Path.GetInvalidFileNameChars();
     }
 }

@@ -51,6 +51,15 @@ namespace Telerik.Windows.Controls
             return null;
         }
 
+        /// <summary>The ancestors of the element, nearest first.</summary>
+        public static IEnumerable<DependencyObject> GetParents(this DependencyObject element)
+        {
+            for (var parent = GetParent(element); parent != null; parent = GetParent(parent))
+            {
+                yield return parent;
+            }
+        }
+
         public static T GetVisualParent<T>(this DependencyObject element) where T : DependencyObject => element.ParentOfType<T>();
 
         private static DependencyObject GetParent(DependencyObject element)
@@ -203,6 +212,13 @@ namespace Telerik.Windows.Controls
         public double Value { get; }
 
         public GridViewLengthUnitType UnitType { get; }
+
+        public GridViewLength(double pixels)
+            : this(pixels, GridViewLengthUnitType.Pixel)
+        {
+        }
+
+        public static implicit operator GridViewLength(double pixels) => new GridViewLength(pixels);
     }
 
     public enum GridViewEditAction
@@ -229,6 +245,8 @@ namespace Telerik.Windows.Controls
 
         public bool IsSortable { get; set; }
 
+        public bool IsFilterable { get; set; } = true;
+
         public bool IsReadOnly { get; set; }
 
         public bool IsVisible { get; set; } = true;
@@ -249,14 +267,14 @@ namespace Telerik.Windows.Controls
 
         public Style HeaderStyle { get; set; }
 
-        public IList<GridViewColumnGroup> ChildGroups { get; } = new List<GridViewColumnGroup>();
+        public Telerik.Windows.Data.RadObservableCollection<GridViewColumnGroup> ChildGroups { get; } = new Telerik.Windows.Data.RadObservableCollection<GridViewColumnGroup>();
     }
 
     public class RadGridView : MultiSelector
     {
-        public IList<GridViewColumn> Columns { get; } = new List<GridViewColumn>();
+        public Telerik.Windows.Data.RadObservableCollection<GridViewColumn> Columns { get; } = new Telerik.Windows.Data.RadObservableCollection<GridViewColumn>();
 
-        public IList<GridViewColumnGroup> ColumnGroups { get; } = new List<GridViewColumnGroup>();
+        public Telerik.Windows.Data.RadObservableCollection<GridViewColumnGroup> ColumnGroups { get; } = new Telerik.Windows.Data.RadObservableCollection<GridViewColumnGroup>();
 
         public GridView.GridViewRow RowInEditMode { get; protected set; }
 

@@ -61,32 +61,43 @@ namespace devDept.Eyeshot.Entities
 
         public virtual void Compile(object data) { }
 
-        public virtual void TransformBy(Transformation transform)
+        /// <summary>Moves every vertex through the mapping.</summary>
+        protected void MapVertices(Func<Point3D, Point3D> map)
         {
             if (Vertices == null)
                 return;
             for (var i = 0; i < Vertices.Length; i++)
-                Vertices[i] = transform.Apply(Vertices[i]);
+                Vertices[i] = map(Vertices[i]);
         }
 
-        public void Translate(double dx, double dy, double dz = 0) => TransformBy(new Translation(dx, dy, dz));
+        public void Translate(double dx, double dy, double dz = 0) => MapVertices(p => new Point3D(p.X + dx, p.Y + dy, p.Z + dz));
 
-        public void Translate(Vector3D delta) => TransformBy(new Translation(delta));
+        public void Translate(Vector3D delta) => Translate(delta.X, delta.Y, delta.Z);
 
         /// <summary>Rotation by an angle in radians about an axis through the origin.</summary>
-        public void Rotate(double angleInRadians, Vector3D axis) => TransformBy(new Rotation(angleInRadians, axis));
+        public void Rotate(double angleInRadians, Vector3D axis) => Rotate(angleInRadians, axis, new Point3D());
 
-        public void Rotate(double angleInRadians, Vector3D axis, Point3D center) => TransformBy(new Rotation(angleInRadians, axis, center));
+        /// <summary>Rotation by an angle in radians about an axis through the center (Rodrigues' formula).</summary>
+        public void Rotate(double angleInRadians, Vector3D axis, Point3D center)
+        {
+            var length = Math.Sqrt(axis.X * axis.X + axis.Y * axis.Y + axis.Z * axis.Z);
+            double kx = axis.X / length, ky = axis.Y / length, kz = axis.Z / length;
+            double cos = Math.Cos(angleInRadians), sin = Math.Sin(angleInRadians);
+            MapVertices(p =>
+            {
+                double x = p.X - center.X, y = p.Y - center.Y, z = p.Z - center.Z;
+                var dot = kx * x + ky * y + kz * z;
+                return new Point3D(
+                    center.X + x * cos + (ky * z - kz * y) * sin + kx * dot * (1 - cos),
+                    center.Y + y * cos + (kz * x - kx * z) * sin + ky * dot * (1 - cos),
+                    center.Z + z * cos + (kx * y - ky * x) * sin + kz * dot * (1 - cos));
+            });
+        }
 
         public void Scale(double factor) => Scale(new Point3D(), factor, factor, factor);
 
-        public void Scale(Point3D center, double sx, double sy, double sz)
-        {
-            if (Vertices == null)
-                return;
-            for (var i = 0; i < Vertices.Length; i++)
-                Vertices[i] = new Point3D(center.X + (Vertices[i].X - center.X) * sx, center.Y + (Vertices[i].Y - center.Y) * sy, center.Z + (Vertices[i].Z - center.Z) * sz);
-        }
+        public void Scale(Point3D center, double sx, double sy, double sz) =>
+            MapVertices(p => new Point3D(center.X + (p.X - center.X) * sx, center.Y + (p.Y - center.Y) * sy, center.Z + (p.Z - center.Z) * sz));
 
         /// <summary>Draws the entity by handing the parameters to the draw call.</summary>
         protected virtual void Draw<T>(T myParams, drawCallback<T> drawCall) => drawCall?.Invoke(myParams);
@@ -339,8 +350,6 @@ namespace devDept.Eyeshot.Entities
 
         public static Region CreatePolygon(params Point3D[] points) => new Region(points);
 
-        public static Region CreatePolygon(Plane plane, params Point2D[] points) => new Region(points.Select(p => plane.PointAt(p.X, p.Y)).ToArray(), plane);
-
         public static Region CreateRectangle(double x, double y, double width, double height, double filletRadius = 0, bool rounded = false) =>
             new Region(new[] { new Point3D(x, y), new Point3D(x + width, y), new Point3D(x + width, y + height), new Point3D(x, y + height) });
 
@@ -465,7 +474,7 @@ namespace devDept.Eyeshot.Entities
         {
             BlockName = blockName;
             Transformation = t;
-            Vertices = new[] { t.Apply(new Point3D()) };
+            Vertices = new[] { new Point3D() };
         }
 
         public BlockReference(Transformation t, string blockName, linearUnitsType globalUnits, BlockKeyedCollection blocks) : this(t, blockName) { }

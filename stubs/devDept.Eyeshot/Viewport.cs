@@ -77,7 +77,7 @@ namespace devDept.Eyeshot
             }
             if (any)
             {
-                Camera.Target = Point3D.MidPoint(min, max);
+                Camera.Target = new Point3D((min.X + max.X) / 2, (min.Y + max.Y) / 2, (min.Z + max.Z) / 2);
                 Camera.Distance = Math.Max(Math.Max(max.X - min.X, max.Y - min.Y), 1e-6) * (1 + 2.0 * margin / Math.Max(Size.Height, 1));
                 Camera.UpdateLocation();
             }

@@ -12,10 +12,6 @@ namespace devDept.Geometry
         public Point2D() { }
         public Point2D(double x, double y) { X = x; Y = y; }
 
-        public static Point2D Origin => new Point2D();
-
-        public double DistanceTo(Point2D other) => Math.Sqrt((X - other.X) * (X - other.X) + (Y - other.Y) * (Y - other.Y));
-
         public virtual object Clone() => new Point2D(X, Y);
 
         public override bool Equals(object obj) => obj is Point2D p && p.GetType() == GetType() && p.X == X && p.Y == Y && Z3(p) == Z3(this);
@@ -36,26 +32,12 @@ namespace devDept.Geometry
 
         public new static Point3D Origin => new Point3D();
 
-        public double this[int index]
-        {
-            get => index == 0 ? X : index == 1 ? Y : Z;
-            set { if (index == 0) X = value; else if (index == 1) Y = value; else Z = value; }
-        }
-
         public double DistanceTo(Point3D other) => Distance(this, other);
 
         public static double Distance(Point3D a, Point3D b) =>
             Math.Sqrt((a.X - b.X) * (a.X - b.X) + (a.Y - b.Y) * (a.Y - b.Y) + (a.Z - b.Z) * (a.Z - b.Z));
 
         public static Point3D MidPoint(Point3D a, Point3D b) => new Point3D((a.X + b.X) / 2, (a.Y + b.Y) / 2, (a.Z + b.Z) / 2);
-
-        public Vector3D AsVector => new Vector3D(X, Y, Z);
-
-        public void TransformBy(Transformation t)
-        {
-            var p = t * this;
-            X = p.X; Y = p.Y; Z = p.Z;
-        }
 
         public override object Clone() => new Point3D(X, Y, Z);
         public override string ToString() => $"{X}, {Y}, {Z}";
@@ -81,10 +63,8 @@ namespace devDept.Geometry
         public static Vector3D AxisX => new Vector3D(1, 0, 0);
         public static Vector3D AxisY => new Vector3D(0, 1, 0);
         public static Vector3D AxisZ => new Vector3D(0, 0, 1);
-        public static Vector3D AxisMinusZ => new Vector3D(0, 0, -1);
 
         public double Length => Math.Sqrt(X * X + Y * Y + Z * Z);
-        public bool IsZero => X == 0 && Y == 0 && Z == 0;
 
         public void Normalize()
         {
@@ -93,17 +73,10 @@ namespace devDept.Geometry
             X /= l; Y /= l; Z /= l;
         }
 
-        public void Negate() { X = -X; Y = -Y; Z = -Z; }
-
         public static double Dot(Vector3D a, Vector3D b) => a.X * b.X + a.Y * b.Y + a.Z * b.Z;
         public static Vector3D Cross(Vector3D a, Vector3D b) =>
             new Vector3D(a.Y * b.Z - a.Z * b.Y, a.Z * b.X - a.X * b.Z, a.X * b.Y - a.Y * b.X);
         public static Vector3D Subtract(Point3D a, Point3D b) => new Vector3D(a.X - b.X, a.Y - b.Y, a.Z - b.Z);
-        public static double AngleBetween(Vector3D a, Vector3D b)
-        {
-            var c = Dot(a, b) / (a.Length * b.Length);
-            return Math.Acos(Math.Max(-1, Math.Min(1, c)));
-        }
 
         public override object Clone() => new Vector3D(X, Y, Z);
 
@@ -142,6 +115,5 @@ namespace devDept.Geometry
     public static class Utility
     {
         public static double DegToRad(double degrees) => degrees * Math.PI / 180.0;
-        public static double RadToDeg(double radians) => radians * 180.0 / Math.PI;
     }
 }

@@ -24,18 +24,9 @@ namespace devDept.Geometry
 
         public static Plane XY => new Plane(new Point3D(), Vector3D.AxisX, Vector3D.AxisY);
         public static Plane YX => new Plane(new Point3D(), Vector3D.AxisY, Vector3D.AxisX);
-        public static Plane XZ => new Plane(new Point3D(), Vector3D.AxisX, Vector3D.AxisZ);
-
-        /// <summary>The point in plane coordinates (along AxisX, AxisY).</summary>
-        public Point2D Project(Point3D p)
-        {
-            var d = p - Origin;
-            return new Point2D(Vector3D.Dot(d, AxisX), Vector3D.Dot(d, AxisY));
-        }
 
         /// <summary>The world point of plane coordinates.</summary>
         public Point3D PointAt(double u, double v) => Origin + AxisX * u + AxisY * v;
-
         public object Clone() => new Plane((Point3D)Origin.Clone(), AxisX, AxisY);
     }
 
@@ -46,27 +37,10 @@ namespace devDept.Geometry
 
         public Transformation() { M[0, 0] = M[1, 1] = M[2, 2] = M[3, 3] = 1; }
 
-        public double this[int row, int column] { get => M[row, column]; set => M[row, column] = value; }
-
         public Point3D Apply(Point3D p) => new Point3D(
             M[0, 0] * p.X + M[0, 1] * p.Y + M[0, 2] * p.Z + M[0, 3],
             M[1, 0] * p.X + M[1, 1] * p.Y + M[1, 2] * p.Z + M[1, 3],
             M[2, 0] * p.X + M[2, 1] * p.Y + M[2, 2] * p.Z + M[2, 3]);
-
-        public static Point3D operator *(Transformation t, Point3D p) => t.Apply(p);
-
-        public static Transformation operator *(Transformation a, Transformation b)
-        {
-            var r = new Transformation();
-            for (var i = 0; i < 4; i++)
-                for (var j = 0; j < 4; j++)
-                {
-                    double s = 0;
-                    for (var k = 0; k < 4; k++) s += a.M[i, k] * b.M[k, j];
-                    r.M[i, j] = s;
-                }
-            return r;
-        }
 
         public virtual object Clone()
         {
@@ -79,8 +53,7 @@ namespace devDept.Geometry
     /// <summary>A translation by a vector.</summary>
     public class Translation : Transformation
     {
-        public Translation(double dx, double dy, double dz) { M[0, 3] = dx; M[1, 3] = dy; M[2, 3] = dz; }
-        public Translation(double dx, double dy) : this(dx, dy, 0) { }
+        public Translation(double dx, double dy, double dz = 0) { M[0, 3] = dx; M[1, 3] = dy; M[2, 3] = dz; }
         public Translation(Vector3D v) : this(v.X, v.Y, v.Z) { }
     }
 
@@ -98,7 +71,7 @@ namespace devDept.Geometry
             M[1, 0] = t * x * y + s * z; M[1, 1] = t * y * y + c; M[1, 2] = t * y * z - s * x;
             M[2, 0] = t * x * z - s * y; M[2, 1] = t * y * z + s * x; M[2, 2] = t * z * z + c;
             for (var i = 0; i < 3; i++)
-                M[i, 3] = center[i] - (M[i, 0] * center.X + M[i, 1] * center.Y + M[i, 2] * center.Z);
+                M[i, 3] = (i == 0 ? center.X : i == 1 ? center.Y : center.Z) - (M[i, 0] * center.X + M[i, 1] * center.Y + M[i, 2] * center.Z);
         }
     }
 
@@ -112,15 +85,6 @@ namespace devDept.Geometry
 
         public Quaternion() { }
         public Quaternion(double x, double y, double z, double w) { X = x; Y = y; Z = z; W = w; }
-
-        /// <summary>The rotation by an angle in degrees about an axis.</summary>
-        public Quaternion(Vector3D axis, double angleInDegrees)
-        {
-            var a = (Vector3D)axis.Clone();
-            a.Normalize();
-            var h = angleInDegrees * Math.PI / 360;
-            X = a.X * Math.Sin(h); Y = a.Y * Math.Sin(h); Z = a.Z * Math.Sin(h); W = Math.Cos(h);
-        }
 
         public object Clone() => new Quaternion(X, Y, Z, W);
     }

@@ -23,13 +23,13 @@ namespace Analysis
 {
     public class AnalysisTests
     {
-        /// <summary>A 20 ft square slab of the default US model with a 100 kip column load at its centre.</summary>
-        private static MainStorageModel SmallMat(double loadX = 10)
+        /// <summary>A 20 ft square slab of the default US model with a 100 kip column load at (at, at), its centre by default.</summary>
+        private static MainStorageModel SmallMat(double at = 10)
         {
             var model = ModelFactory.Create(UnitSystem.USCustomary, DesignCodeId.ACI31814);
             var outline = new[] { new Point(0, 0), new Point(20, 0), new Point(20, 20), new Point(0, 20) };
             model.Shapes.Add(new Shape(new[] { new PolygonGeometry(outline, false) }, "Slab1", null) { SlabId = 1 });
-            var column = new Node(new Point(loadX, 10), NodeType.Free);
+            var column = new Node(new Point(at, at), NodeType.Free);
             column.ConcentratedLoads.Add(new PointLoadAssignment { LoadCase = "A", Pz = 100 });
             model.Nodes.Add(column);
             return model;
@@ -42,7 +42,7 @@ namespace Analysis
             var analytical = ModelSolver.CalculateAnalyticalModel(model, DefaultCancellationToken.None);
 
             Assert.True(analytical.NumberOfElements > 1);
-            Assert.Equal(400, analytical.Elements.Where(e => e.ModelShape != null).Sum(e => e.Width * e.Height), 6);
+            Assert.Equal(400, analytical.Elements.Where(e => e?.ModelShape != null).Sum(e => e.Width * e.Height), 6);
             Assert.NotNull(analytical.FindJointIdForNode(model.Nodes[0]));
             Assert.True(new AnalyticalModelValidator(model).Validate(analytical).IsValid);
         }
@@ -50,7 +50,7 @@ namespace Analysis
         [Fact]
         public void LoadedNodeOutsideTheSlabIsRefused()
         {
-            var model = SmallMat(loadX: 30);
+            var model = SmallMat(at: 30);
             var analytical = ModelSolver.CalculateAnalyticalModel(model, DefaultCancellationToken.None);
 
             var result = new AnalyticalModelValidator(model).Validate(analytical);
@@ -65,7 +65,7 @@ namespace Analysis
             string folder = Path.Combine(Path.GetTempPath(), "analysis-" + Guid.NewGuid().ToString("N"));
             string solverFolder = Path.Combine(folder, "FemAnalyzer64");
             Directory.CreateDirectory(solverFolder);
-            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "symeVo.exe"), Path.Combine(solverFolder, "symeVo.exe"));
+            File.Copy(Path.Combine(Path.GetDirectoryName(typeof(AnalysisTests).Assembly.Location), "symeVo.exe"), Path.Combine(solverFolder, "symeVo.exe"));
             string projectPath = Path.Combine(folder, "mat.mats");
             string previous = Environment.CurrentDirectory;
             try

@@ -7,7 +7,9 @@ using MeldaZa.CoreAssets.AppManager.Mats.Core;
 using MeldaZa.CoreAssets.AppManager.Mats.Facade.API;
 using MeldaZa.CoreAssets.AppManager.Mats.StorageModel;
 using MeldaZa.CoreAssets.AppManager.Mats.StorageModel.Entities;
+using MeldaZa.CoreAssets.Storage;
 using MeldaZa.CoreAssets.Storage.File.Input;
+using MeldaZa.CoreAssets.Storage.Input;
 using MeldaZa.CoreAssets.Units;
 using MeldaZa.Products.Mats.Storage;
 using ModelSupport;
@@ -51,13 +53,25 @@ namespace ProjectData
         }
 
         [Fact]
-        public void EmptyFileIsReportedAsHoldingNoData()
+        public void FileHoldingOnlyNewerEntriesIsNotLoaded()
         {
-            var loaded = new ApplicationFacade().StorageFacade.Load(new FileInputStorageProvider(new MemoryStream(), true), new EmptyMatsStorageCallback());
+            var stream = new MemoryStream();
+            var provider = new FileInputStorageProvider(stream, true);
+            var storage = provider.CreateStorage(new InputStorageMetadata("Mat", "9.0.0", DateTime.Now, DateTime.Now, EncryptionMethod.None));
+            storage.CreateEntry("Version_2.0.0/MainModel.xml", new Version(2, 0, 0)).WriteData(new MemoryStream(new byte[] { 1 }));
+            provider.SaveData(storage, null);
+
+            var loaded = new ApplicationFacade().StorageFacade.Load(new FileInputStorageProvider(stream, true), new EmptyMatsStorageCallback());
 
             Assert.False(loaded.IsValid);
+            Assert.Null(loaded.MainStorageModel);
         }
 
+        /// <summary>
+        /// Data/Small.ma8 is a legacy archive (schema 14): one 10 x 8 slab cell of thickness T24 on
+        /// Soil1 with a surface load in case B, column Col1 with a -100 point load in case A at
+        /// (10, 8), load cases DL and LL, and combinations U1 (1.2, 1.6) and S1 (1.0, 1.0).
+        /// </summary>
         [Fact]
         public void LegacyProjectIsReadThroughTheStorageFacade()
         {

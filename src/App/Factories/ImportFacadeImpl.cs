@@ -1,6 +1,5 @@
 using System;
 using ArgumentNullException = System.ArgumentNullException;
-using bf;
 using dx;
 using SaveResults;
 using MeldaZa.CoreAssets.AppManager.Mats.Core;

@@ -14,6 +14,7 @@ using MeldaZa.CoreAssets.GUI.Reporter.Core.Presentation;
 using MeldaZa.CoreAssets.GUI.Reporter.Core.Printing;
 using MeldaZa.CoreAssets.GUI.Reporter.Core.Printing.Presentation;
 using MeldaZa.CoreAssets.GUI.Reporter.Core.Resources;
+using Localization = MeldaZa.CoreAssets.GUI.Reporter.Core.Resources.Localization;
 using MeldaZa.CoreAssets.Infrastructure.Exceptions;
 using MeldaZa.CoreAssets.Infrastructure.Extensions;
 using MeldaZa.CoreAssets.Logger;

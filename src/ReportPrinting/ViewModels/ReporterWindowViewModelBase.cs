@@ -18,6 +18,7 @@ using MeldaZa.CoreAssets.GUI.Reporter.Core.Application.API;
 using MeldaZa.CoreAssets.GUI.Reporter.Core.Data;
 using MeldaZa.CoreAssets.GUI.Reporter.Core.Printing;
 using MeldaZa.CoreAssets.GUI.Reporter.Core.Resources;
+using Localization = MeldaZa.CoreAssets.GUI.Reporter.Core.Resources.Localization;
 using MeldaZa.CoreAssets.Infrastructure.Extensions;
 using MeldaZa.CoreAssets.Localizer;
 using MeldaZa.CoreAssets.Logger;

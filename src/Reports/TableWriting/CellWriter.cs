@@ -125,5 +125,12 @@ namespace Reports.TableWriting
         /// The first row of a merge area carries the value; the rows below it take the other text.
         /// </summary>
         public static void WriteFirstColumnInMergeArea(this ITableWriter writer, bool isFirst, string first, string other) => WriteIf(writer, isFirst, first, other);
+
+        /// <summary>
+        /// Writes the cell only when the condition holds.
+        /// </summary>
+        public static void AddCellIf(this ITableWriter writer, bool condition, string s) => WriteIf(writer, condition, s);
+
+        public static void AddCellIf(this ITableWriter writer, bool condition, string ifTrue, string ifFalse) => WriteIf(writer, condition, ifTrue, ifFalse);
     }
 }

@@ -27,7 +27,9 @@ namespace Reports.TableWriting
         TableBorders Borders { get; }
 
         /// <summary>Writes one cell.</summary>
-        void __n56c32b3d990c901c1f5427c4(string value);
+        void __n56c32b3d990c901c1f5427c4(params string[] values);
+
+        void __n56c32b3d990c901c1f5427c4(int value);
 
         void AddCell(object value);
 
@@ -42,6 +44,8 @@ namespace Reports.TableWriting
 
         /// <summary>Writes each value into its own cell.</summary>
         void WriteCells(params string[] values);
+
+        void WriteCells(int value);
 
         void AppendCells(params string[] values);
 

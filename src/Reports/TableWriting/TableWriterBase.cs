@@ -114,7 +114,9 @@ namespace Reports.TableWriting
             WriteValues(IsHeaderRow ? CellKind.Header : CellKind.Standard, value ?? string.Empty);
         }
 
-        public void __n56c32b3d990c901c1f5427c4(string value) => One(value);
+        public void __n56c32b3d990c901c1f5427c4(params string[] values) => WriteCell(values);
+
+        public void __n56c32b3d990c901c1f5427c4(int value) => WriteCell(value);
 
         public void AddCell(object value) => One(value?.ToString());
 
@@ -131,6 +133,8 @@ namespace Reports.TableWriting
                 One(v);
             }
         }
+
+        public void WriteCells(int value) => WriteCell(value);
 
         public void AppendCells(params string[] values) => WriteCells(values);
 

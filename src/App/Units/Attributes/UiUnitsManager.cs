@@ -1,5 +1,4 @@
 using App.Units;
-using MeldaZa.CoreAssets.Units.UiUnits;
 using MeldaZa.CoreAssets.Units.UnitSets;
 
 namespace App.Units.Attributes

@@ -3899,6 +3899,15 @@ namespace MeldaZa.CoreAssets.Localizer {
         }
 
         /// <summary>
+        ///   Looks up a localized string similar to Select X coordinate.
+        /// </summary>
+        public static string StringSelectXCoordinate {
+            get {
+                return ResourceManager.GetString("StringSelectXCoordinate", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to Select Y coordinate.
         /// </summary>
         public static string StringSelectYCoordinate {

@@ -14,8 +14,11 @@ namespace MeldaZa.CoreAssets.Logger
             Exception<System.Exception>(action);
         }
 
-        /// <summary>Runs the action and ignores a <typeparamref name="TException"/> it throws.</summary>
-        public static void Exception<TException>(Action action) where TException : Exception
+        /// <summary>
+        /// Runs the action and ignores a <typeparamref name="TException"/> it throws; a given
+        /// logger records it at the ignored-exception level.
+        /// </summary>
+        public static void Exception<TException>(Action action, ILogger logger = null) where TException : Exception
         {
             try
             {
@@ -24,6 +27,7 @@ namespace MeldaZa.CoreAssets.Logger
             catch (TException exception)
             {
                 Exception(exception);
+                logger?.Log(LoggerHelperSingleton.IgnoredExceptionLogLevel, exception);
             }
         }
 

@@ -19,6 +19,12 @@ namespace MeldaZa.CoreAssets.Units
                 { ForceUnit.KiloPoundForce, 4448.2216152605 },
             };
 
+        /// <summary>The factor that turns a value in <paramref name="currentUnit"/> into <paramref name="newUnit"/>.</summary>
+        public static double GetForceConversionFactor(ForceUnit currentUnit, ForceUnit newUnit)
+        {
+            return FactorsToBaseUnit[currentUnit] / FactorsToBaseUnit[newUnit];
+        }
+
         /// <summary>Converts <paramref name="currentValue"/> from <paramref name="currentUnit"/> to <paramref name="newUnit"/>.</summary>
         public double Convert(ForceUnit currentUnit, ForceUnit newUnit, double currentValue)
         {

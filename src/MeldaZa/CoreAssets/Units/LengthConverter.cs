@@ -24,6 +24,12 @@ namespace MeldaZa.CoreAssets.Units
                 { LengthUnit.Point, 0.0254 / 72.0 },
             };
 
+        /// <summary>The factor that turns a value in <paramref name="currentUnit"/> into <paramref name="newUnit"/>.</summary>
+        public static double GetLengthConversionFactor(LengthUnit currentUnit, LengthUnit newUnit)
+        {
+            return FactorsToBaseUnit[currentUnit] / FactorsToBaseUnit[newUnit];
+        }
+
         /// <summary>Converts <paramref name="currentValue"/> from <paramref name="currentUnit"/> to <paramref name="newUnit"/>.</summary>
         public double Convert(LengthUnit currentUnit, LengthUnit newUnit, double currentValue)
         {

@@ -22,6 +22,12 @@ namespace MeldaZa.CoreAssets.Units
                 { MomentUnit.FootKiloPoundForce, 1355.8179483314004 },
             };
 
+        /// <summary>The factor that turns a value in <paramref name="currentUnit"/> into <paramref name="newUnit"/>.</summary>
+        public static double GetMomentConversionFactor(MomentUnit currentUnit, MomentUnit newUnit)
+        {
+            return FactorsToBaseUnit[currentUnit] / FactorsToBaseUnit[newUnit];
+        }
+
         /// <summary>Converts <paramref name="currentValue"/> from <paramref name="currentUnit"/> to <paramref name="newUnit"/>.</summary>
         public double Convert(MomentUnit currentUnit, MomentUnit newUnit, double currentValue)
         {

@@ -7,6 +7,7 @@ using System.Windows;
 using MeldaZa.CoreAssets.GUI.FailureSurfaceVisualization;
 using MeldaZa.CoreAssets.Infrastructure.Exceptions;
 using MeldaZa.CoreAssets.Infrastructure.Helpers;
+using ArgumentNullException = System.ArgumentNullException;
 
 namespace MeldaZa.CoreAssets.GUI.Framework
 {

@@ -1,6 +1,9 @@
 namespace MeldaZa.CoreAssets.GUI.Framework
 {
-    public interface IDashedMultilineDrawingResult : IDrawingResult
+    /// <summary>
+    /// Separate dashed segments: each pair of positions is one line.
+    /// </summary>
+    public interface IDashedMultilineDrawingResult : ILinesDrawingResult
     {
     }
 }

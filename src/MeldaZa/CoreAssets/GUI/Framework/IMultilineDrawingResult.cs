@@ -1,6 +1,9 @@
 namespace MeldaZa.CoreAssets.GUI.Framework
 {
-    public interface IMultilineDrawingResult : IDrawingResult
+    /// <summary>
+    /// Separate segments: each pair of positions is one line.
+    /// </summary>
+    public interface IMultilineDrawingResult : ILinesDrawingResult
     {
     }
 }

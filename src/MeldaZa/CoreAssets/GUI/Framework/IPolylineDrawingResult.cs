@@ -1,6 +1,9 @@
 namespace MeldaZa.CoreAssets.GUI.Framework
 {
-    public interface IPolylineDrawingResult : IDrawingResult
+    /// <summary>
+    /// One line through all the positions in order.
+    /// </summary>
+    public interface IPolylineDrawingResult : ILinesDrawingResult
     {
     }
 }

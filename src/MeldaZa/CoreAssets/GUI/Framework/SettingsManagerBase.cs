@@ -42,8 +42,6 @@ namespace MeldaZa.CoreAssets.GUI.Framework
             Logger = logger;
             this.ApplicationSettingProvider = applicationSettingsProvider;
             this.UserSettingProvider = userSettingsProvider;
-            // One converter instance is created here and shared by every colour read and write.
-            this.ColorConverter = new ColorConverter();
         }
 
         /// <summary>
@@ -108,7 +106,7 @@ namespace MeldaZa.CoreAssets.GUI.Framework
         /// <value>
         /// The color converter.
         /// </value>
-        protected ColorConverter ColorConverter { get; private set; }
+        protected ColorConverter ColorConverter => new ColorConverter(); // created on use: no field of a PresentationCore type, so the class loads without WPF (Mono)
 
         #endregion // Manual
 

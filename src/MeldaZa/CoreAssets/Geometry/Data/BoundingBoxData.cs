@@ -111,6 +111,8 @@ namespace MeldaZa.CoreAssets.Geometry.Data
         /// </summary>
         public bool HasIntersection(BoundingBoxDataLight other) => Overlaps(other);
 
+        public bool IntersectsWith(BoundingBoxDataLight other) => Overlaps(other);
+
         /// <summary>
         /// Grows the box by the given margins.
         /// </summary>

@@ -59,13 +59,16 @@ namespace MeldaZa.CoreAssets.Geometry.Data
         /// <summary>
         /// Wraps the polygons as they are, with no openings worked out.
         /// </summary>
+        public static ShapeData Create(PolygonData polygon, ShapeOrientation determineRelationships = ShapeOrientation.Default) =>
+            new ShapeData(polygon, determineRelationships);
+
         public static ShapeData AsShape(IEnumerable<PolygonData> polygons) => new ShapeData(polygons, ShapeOrientation.None);
 
         /// <summary>
         /// The shape of the convex hull of all the polygons' vertices.
         /// </summary>
-        public static PolygonData ConvexHull(IEnumerable<PolygonData> polygons) =>
-            new PolygonData(PointsConverter.ToPoints3D(GeometryHelper.ConvexHull(polygons.SelectMany(p => p.Points2D).Distinct().ToList())));
+        public static ShapeData ConvexHull(IEnumerable<PolygonData> polygons) =>
+            new ShapeData(new PolygonData(PointsConverter.ToPoints3D(GeometryHelper.ConvexHull(polygons.SelectMany(p => p.Points2D).Distinct().ToList()))));
 
         public void Clear() => polygons.Clear();
 
@@ -80,6 +83,11 @@ namespace MeldaZa.CoreAssets.Geometry.Data
         }
 
         public void AddPolygon(IEnumerable<Point3D> points) => AddRange(new[] { new PolygonData(points) });
+
+        public void AddPolygon(PolygonData polygon) => AddRange(new[] { polygon });
+
+        /// <summary>The polygons that bound the shape from outside, its openings left out.</summary>
+        public IReadOnlyList<PolygonData> BuildingOuterBoundary => polygons.Where(p => !p.IsOpening).ToList();
 
         public void SetPolygons(IList<PolygonData> newPolygons)
         {

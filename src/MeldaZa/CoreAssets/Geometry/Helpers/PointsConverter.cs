@@ -151,7 +151,7 @@ namespace MeldaZa.CoreAssets.Geometry.Helpers
         /// <param name="b">Second point to compare with.</param>
         /// <param name="tolerance">Tolerance for comparison.</param>
         /// <returns><see langword="true" /> if points are equal.</returns>
-        public static bool AreEqual(Point a, Point b, double tolerance)
+        public static bool AreEqual(this Point a, Point b, double tolerance)
         {
             return (IsNear(a.X, b.X, tolerance)) && (IsNear(a.Y, b.Y, tolerance));
         }
@@ -163,7 +163,7 @@ namespace MeldaZa.CoreAssets.Geometry.Helpers
         /// <param name="a">First point to compare with.</param>
         /// <param name="b">Second point to compare with.</param>
         /// <returns><see langword="true" /> if points are equal.</returns>
-        public static bool AreEqual(Point a, Point b)
+        public static bool AreEqual(this Point a, Point b)
         {
             return (IsNear(a.X, b.X)) && (IsNear(a.Y, b.Y));
         }
@@ -190,7 +190,7 @@ namespace MeldaZa.CoreAssets.Geometry.Helpers
         /// <param name="a">First point to compare with.</param>
         /// <param name="b">Second point to compare with.</param>
         /// <returns><see langword="true" /> if points are equal.</returns>
-        public static bool AreEqual(Point3D a, Point3D b)
+        public static bool AreEqual(this Point3D a, Point3D b)
         {
             return (IsNear(a.X, b.X) && (IsNear(a.Y, b.Y)) && (IsNear(a.Z, b.Z)));
         }
@@ -203,7 +203,7 @@ namespace MeldaZa.CoreAssets.Geometry.Helpers
         /// <param name="b">Second point to compare with.</param>
         /// <param name="tolerance">Tolerance for comparison.</param>
         /// <returns><see langword="true" /> if points are equal.</returns>
-        public static bool AreEqual(Point3D a, Point3D b, double tolerance)
+        public static bool AreEqual(this Point3D a, Point3D b, double tolerance)
         {
             return (IsNear(a.X, b.X, tolerance) && (IsNear(a.Y, b.Y, tolerance)) && (IsNear(a.Z, b.Z, tolerance)));
         }
@@ -335,7 +335,7 @@ namespace MeldaZa.CoreAssets.Geometry.Helpers
         /// <param name="point3D">Point3D class to convert.</param>
         /// <returns>The Point (2D).</returns>
         [SuppressMessage("Microsoft.Naming", "CA1709:IdentifiersShouldBeCasedCorrectly", MessageId = "DXZ", Justification = "Reviewed. OK.")]
-        public static Point ToPoint2D(Point3D point3D)
+        public static Point ToPoint2D(this Point3D point3D)
         {
             return new Point(point3D.X, point3D.Y);
         }
@@ -345,7 +345,7 @@ namespace MeldaZa.CoreAssets.Geometry.Helpers
         /// </summary>
         /// <param name="point2D">Point struct to convert.</param>
         /// <returns>Instance of <see cref="Point3D"/> with zero Z.</returns>
-        public static Point3D ToPoint3D(Point point2D)
+        public static Point3D ToPoint3D(this Point point2D)
         {
             return new Point3D(point2D.X, point2D.Y, 0.0);
         }
@@ -356,7 +356,7 @@ namespace MeldaZa.CoreAssets.Geometry.Helpers
         /// <param name="point2D">Point struct to convert.</param>
         /// <param name="z">The new Z value.</param>
         /// <returns>Instance of <see cref="Point3D"/> with the new Z.</returns>
-        public static Point3D ToPoint3D(Point point2D, double z)
+        public static Point3D ToPoint3D(this Point point2D, double z)
         {
             return new Point3D(point2D.X, point2D.Y, z);
         }
@@ -547,7 +547,7 @@ namespace MeldaZa.CoreAssets.Geometry.Helpers
         /// <param name="point">The <see cref="Point3D"/> to change.</param>
         /// <param name="newZ">The new Z.</param>
         /// <returns>The <see cref="Point3D"/> with changed Z.</returns>
-        public static Point3D SetZ(Point3D point, double newZ)
+        public static Point3D SetZ(this Point3D point, double newZ)
         {
             return new Point3D(point.X, point.Y, newZ);
         }
@@ -558,7 +558,7 @@ namespace MeldaZa.CoreAssets.Geometry.Helpers
         /// <param name="points">The Point3D collection to change.</param>
         /// <param name="newZ">The new Z.</param>
         /// <returns>List of changed Point3D.</returns>
-        public static List<Point3D> SetZ(IEnumerable<Point3D> points, double newZ)
+        public static List<Point3D> SetZ(this IEnumerable<Point3D> points, double newZ)
         {
             ValidationHelper.IsNotNull(points, nameof(points), Component.Geometry, "{02BE4588-125D-4168-A087-2AC7C179BD10}");
 

@@ -47,6 +47,12 @@ namespace MeldaZa.CoreAssets.Infrastructure.Data
             return !point1.Equals(point2);
         }
 
+        /// <summary>Whether the other point lies at the same place.</summary>
+        public bool Compare(Point other)
+        {
+            return Equals(other);
+        }
+
         public Point Clone()
         {
             return new Point(X, Y);

@@ -14,7 +14,7 @@ namespace MeldaZa.CoreAssets.Infrastructure.Exceptions
         /// Only the leading run of BaseException links is collected; the walk stops at the first
         /// other exception type, and a non-BaseException top gives an empty string.
         /// </summary>
-        public static string GetCustomExceptionMessage(Exception exception)
+        public static string GetCustomExceptionMessage(this Exception exception)
         {
             if (exception == null)
             {

@@ -38,6 +38,45 @@ namespace MeldaZa.CoreAssets.Infrastructure.Extensions
             return text + " ";
         }
 
+        /// <summary>Ends the text with a line break.</summary>
+        public static string NewLine(this string text)
+        {
+            return text + Environment.NewLine;
+        }
+
+        /// <summary>Ends the text with a full stop unless it already ends with one.</summary>
+        public static string DotIfNotPresent(this string text)
+        {
+            return text != null && text.EndsWith(".", StringComparison.Ordinal) ? text : text + ".";
+        }
+
+        /// <summary>Ends the text with a hyphen, and a space when <paramref name="addSpace"/> is set.</summary>
+        public static string Hyphen(this string text, bool addSpace = false)
+        {
+            return text + (addSpace ? "- " : "-");
+        }
+
+        /// <summary>The text cut to at most <paramref name="length"/> characters.</summary>
+        public static string Limit(this string text, int length)
+        {
+            return text == null || text.Length <= length ? text : text.Substring(0, Math.Max(0, length));
+        }
+
+        /// <summary>
+        /// The text cut to at most <paramref name="length"/> characters, the last three of them
+        /// dots when it was longer.
+        /// </summary>
+        public static string LimitWithDots(this string text, int length)
+        {
+            return text == null || text.Length <= length ? text : text.Limit(length - 3).Dots();
+        }
+
+        /// <summary>Whether the text holds <paramref name="value"/>, compared as <paramref name="comparison"/> says.</summary>
+        public static bool Contains(this string text, string value, StringComparison comparison)
+        {
+            return text.IndexOf(value, comparison) >= 0;
+        }
+
         /// <summary>Ends the text with a spaced hyphen, so "A".SpacedHyphen() + "DL" gives "A - DL".</summary>
         public static string SpacedHyphen(this string text)
         {

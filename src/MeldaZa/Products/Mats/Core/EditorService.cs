@@ -13,6 +13,7 @@ using MeldaZa.Products.Mats.Viewports.API;
 using System;
 using System.Linq;
 using System.Windows;
+using ArgumentNullException = System.ArgumentNullException;
 
 namespace MeldaZa.Products.Mats.Core
 {
@@ -129,7 +130,7 @@ namespace MeldaZa.Products.Mats.Core
 
                 (exception as InvalidGeometryOperationResultException)
                 ??
-                    (from invalidGeometryOperationResult in exception.GetInnerExceptions().OfType<InvalidGeometryOperationResultException>()
+                    (from invalidGeometryOperationResult in ExceptionHelper.GetInnerExceptions(exception).OfType<InvalidGeometryOperationResultException>()
                      select invalidGeometryOperationResult)
                     .FirstOrDefault();
 

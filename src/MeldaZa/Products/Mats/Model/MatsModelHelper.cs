@@ -678,7 +678,7 @@ namespace MeldaZa.Products.Mats.Model
         /// </summary>
         /// <param name="model"> MATS model. </param>
         /// <returns> Returns <c>true</c> if model has nodes, <c>false</c> otherwise. </returns>
-        public static bool HasAnyObjects(MatsModel model)
+        public static bool HasAnyObjects(this MatsModel model)
         {
             return model.Nodes.Any() || model.Shapes.Any();
         }
@@ -688,7 +688,7 @@ namespace MeldaZa.Products.Mats.Model
         /// their assignments into that node and then renumbers every remaining node from 1 upward
         /// in list order.
         /// </summary>
-        public static void MergeNodes(MatsModel model)
+        public static void MergeNodes(this MatsModel model)
         {
             const double Tolerance = 0.001;
 

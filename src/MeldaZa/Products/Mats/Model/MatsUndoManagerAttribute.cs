@@ -17,7 +17,7 @@ namespace MeldaZa.Products.Mats.Model
         /// based on <see cref="UndoManagerProvider.Provide(Type)"/> method.
         /// </summary>
         public MatsUndoManagerAttribute()
-            : base(typeof(UndoManagerProvider), nameof(UndoManagerProvider.Provide))
+            : base(typeof(Core.Application.UndoManagerProvider), nameof(Core.Application.UndoManagerProvider.Provide))
         {
         }
 

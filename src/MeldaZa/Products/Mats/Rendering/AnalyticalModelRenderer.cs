@@ -11,12 +11,10 @@ using MeldaZa.CoreAssets.GUI.DesktopControls.Editor.Core;
 using MeldaZa.CoreAssets.GUI.DesktopControls.Editor.Core.Entities;
 using MeldaZa.CoreAssets.GUI.DesktopControls.ModelEditor.Drawing;
 using MeldaZa.CoreAssets.Infrastructure.Extensions;
-using MeldaZa.CoreAssets.Mathematics;
 using MeldaZa.Products.Mats.Core;
 using MeldaZa.Products.Mats.Core.API;
 using MeldaZa.Products.Mats.Editor.API;
 using MeldaZa.Products.Mats.Model;
-using MeldaZa.Products.Mats.Solver.API;
 
 namespace MeldaZa.Products.Mats.Rendering
 {

@@ -12,7 +12,6 @@ using MeldaZa.Products.Mats.Editor.API;
 using MeldaZa.Products.Mats.Model.Entities;
 using MeldaZa.Products.Mats.Model.Entities.Others;
 using MeldaZa.Products.Mats.Rendering.API;
-using MeldaZa.Products.Mats.Settings;
 using devDept.Eyeshot.Entities;
 using devDept.Geometry;
 using devDept.Graphics;

@@ -12,7 +12,6 @@ using MeldaZa.CoreAssets.Geometry.Data;
 using MeldaZa.CoreAssets.Infrastructure.Extensions;
 using MeldaZa.CoreAssets.Units;
 using MeldaZa.Products.Mats.Core.API;
-using MeldaZa.Products.Mats.Core.Application.Data;
 using MeldaZa.Products.Mats.Editor.API;
 using MeldaZa.Products.Mats.Editor.Core;
 using MeldaZa.Products.Mats.Model;

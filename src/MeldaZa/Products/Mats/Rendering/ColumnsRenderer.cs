@@ -15,7 +15,6 @@ using MeldaZa.Products.Mats.Core.API;
 using MeldaZa.Products.Mats.Editor.API;
 using MeldaZa.Products.Mats.Editor.Columns;
 using MeldaZa.Products.Mats.Editor.Core;
-using MeldaZa.Products.Mats.Editor.Entities;
 using MeldaZa.Products.Mats.Model;
 using MeldaZa.Products.Mats.Model.Entities;
 using MeldaZa.Products.Mats.Model.Entities.Others;

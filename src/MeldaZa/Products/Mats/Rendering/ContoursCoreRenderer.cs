@@ -2,10 +2,8 @@ using System.Collections.Generic;
 using System.Drawing;
 using devDept.Graphics;
 using MeldaZa.CoreAssets.AppManager.Mats.Solver.Contours;
-using MeldaZa.CoreAssets.GUI.DesktopControls.Editor.Interaction;
 using MeldaZa.CoreAssets.GUI.DesktopControls.Editor.Core;
 using MeldaZa.CoreAssets.Infrastructure.Extensions;
-using MeldaZa.Products.Mats.Editor.Editors.Render.Implementation.Updators;
 
 namespace MeldaZa.Products.Mats.Rendering
 {

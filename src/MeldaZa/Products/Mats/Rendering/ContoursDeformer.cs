@@ -1,7 +1,6 @@
 using System;
 using MeldaZa.CoreAssets.AppManager.Mats.Solver.Contours;
 using MeldaZa.CoreAssets.Geometry.Helpers;
-using MeldaZa.Products.Mats.Editor.Editors.Render.Implementation.Updators;
 
 namespace MeldaZa.Products.Mats.Rendering
 {

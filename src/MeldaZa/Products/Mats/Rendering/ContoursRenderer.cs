@@ -3,7 +3,6 @@ using System.Linq;
 using System.Windows.Input;
 using ContourDrawing;
 using Io;
-using MeldaZa.CoreAssets.AppManager.Mats.Core.Entities;
 using MeldaZa.CoreAssets.AppManager.Mats.Geometry.Meshing;
 using MeldaZa.CoreAssets.AppManager.Mats.Solver.Contours;
 using MeldaZa.CoreAssets.GUI.DesktopControls.Editor.Core.Entities;

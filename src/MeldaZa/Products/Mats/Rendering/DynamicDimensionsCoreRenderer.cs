@@ -2,9 +2,6 @@ using MeldaZa.Products.Mats.Core.API;
 using MeldaZa.Products.Mats.Core.Application.Misc;
 using MeldaZa.Products.Mats.Model;
 using MeldaZa.Products.Mats.Model.Entities.Others;
-using MeldaZa.Products.Mats.Rendering.Frontend;
-using MeldaZa.Products.Mats.UIComponents.Models;
-using MeldaZa.CoreAssets.AppManager.Mats.Controllers;
 using MeldaZa.CoreAssets.Geometry.Data;
 using MeldaZa.CoreAssets.GUI.DesktopControls.Editor.Core;
 

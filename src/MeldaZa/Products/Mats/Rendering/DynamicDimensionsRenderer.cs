@@ -13,12 +13,11 @@ using MeldaZa.Products.Mats.Editor.Select;
 using MeldaZa.Products.Mats.Model;
 using MeldaZa.Products.Mats.Model.Entities;
 using MeldaZa.Products.Mats.Model.Entities.Others;
-using Column = MeldaZa.CoreAssets.AppManager.Mats.StorageModel.Entities.Column;
 using ColumnType = MeldaZa.CoreAssets.AppManager.Mats.StorageModel.Entities.ColumnType;
-using Panel = MeldaZa.CoreAssets.AppManager.Mats.StorageModel.Entities.Panel;
 using Point = MeldaZa.CoreAssets.Infrastructure.Data.Point;
 using MatsColumnsHelper = MeldaZa.Products.Mats.Editor.Columns.MatsColumnsHelper;
 using MatsPilesHelper = MeldaZa.Products.Mats.Editor.Piles.MatsPilesHelper;
+using Point3D = devDept.Geometry.Point3D;
 
 namespace MeldaZa.Products.Mats.Rendering
 {

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using MeldaZa.CoreAssets.AppManager.Mats.Geometry;
 using MeldaZa.CoreAssets.AppManager.Mats.StorageModel.Entities;
-using MeldaZa.CoreAssets.Entities.Geometry;
 using MeldaZa.CoreAssets.GUI.DesktopControls.Editor.Core;
 using MeldaZa.CoreAssets.GUI.DesktopControls.Editor.Core.Entities;
 using MeldaZa.CoreAssets.GUI.Framework.Collections;
@@ -15,7 +14,6 @@ using MeldaZa.Products.Mats.Editor.Columns;
 using MeldaZa.Products.Mats.Editor.Core;
 using MeldaZa.Products.Mats.Editor.Piles;
 using MeldaZa.Products.Mats.Model;
-using MeldaZa.Products.Mats.Model.API;
 using MeldaZa.Products.Mats.Model.Entities;
 using MeldaZa.Products.Mats.Model.Entities.Others;
 using MeldaZa.Products.Mats.Rendering.API;
@@ -683,7 +681,7 @@ namespace MeldaZa.Products.Mats.Rendering
             slab3D.NormalAveragingMode = Mesh.normalAveragingType.None;
             // Circular slabs get a 30° smoothing angle so that the facets of the arc shade as one
             // curved face. Other slabs get a near-zero angle so that every edge stays sharp.
-            slab3D.SmoothingAngle = circleShape ? 30 * Utility.DegToRad : 0.01;
+            slab3D.SmoothingAngle = circleShape ? Utility.DegToRad(30) : 0.01;
             slab3D.EdgeStyle = Mesh.edgeStyleType.VisibleSharp;
 
             if (extrude)

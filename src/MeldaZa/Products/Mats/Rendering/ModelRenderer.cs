@@ -1,6 +1,5 @@
 using devDept.Eyeshot;
 using devDept.Geometry;
-using MeldaZa.CoreAssets.GUI.DesktopControls.Editor.API;
 using MeldaZa.CoreAssets.GUI.DesktopControls.Editor.Core.Entities;
 using MeldaZa.CoreAssets.Infrastructure.Data;
 using MeldaZa.Products.Mats.Core;

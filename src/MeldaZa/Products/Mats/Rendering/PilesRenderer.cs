@@ -17,6 +17,7 @@ using devDept.Eyeshot;
 using devDept.Eyeshot.Entities;
 using devDept.Geometry;
 using MeldaZa.Products.Mats.Model;
+using Region = devDept.Eyeshot.Entities.Region;
 
 namespace MeldaZa.Products.Mats.Rendering {
     #region PilesRenderer

@@ -6,7 +6,6 @@ using devDept.Geometry;
 using devDept.Graphics;
 using MeldaZa.CoreAssets.GUI.DesktopControls.Editor.Core;
 using MeldaZa.Products.Mats.Core.Application.Misc;
-using MeldaZa.Products.Mats.Gui.RhinoCommon;
 using MeldaZa.Products.Mats.Model;
 using MeldaZa.Products.Mats.Model.Entities;
 using MeldaZa.Products.Mats.Model.Entities.Others;

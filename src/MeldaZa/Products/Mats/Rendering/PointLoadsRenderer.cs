@@ -14,7 +14,6 @@ using MeldaZa.Products.Mats.Editor.API;
 using MeldaZa.Products.Mats.Model;
 using MeldaZa.Products.Mats.Model.Entities;
 using MeldaZa.Products.Mats.Model.Entities.Others;
-using MeldaZa.Products.Mats.Model.MatsModelEntities.CommonStructures;
 using MeldaZa.Products.Mats.Rendering.API;
 
 namespace MeldaZa.Products.Mats.Rendering

@@ -1,6 +1,5 @@
 using MeldaZa.Products.Mats.Core.Application.Misc;
 using MeldaZa.Products.Mats.Model.Entities.Others;
-using MeldaZa.Products.Mats.Rendering.Frontend;
 using MeldaZa.CoreAssets.AppManager.Mats.StorageModel.Entities;
 using MeldaZa.CoreAssets.GUI.DesktopControls.Editor.Core;
 

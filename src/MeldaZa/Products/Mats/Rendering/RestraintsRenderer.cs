@@ -9,7 +9,6 @@ using MeldaZa.CoreAssets.Infrastructure.Extensions;
 using MeldaZa.Products.Mats.Editor.API;
 using MeldaZa.Products.Mats.Model.Entities.Others;
 using MeldaZa.Products.Mats.Rendering.API;
-using MeldaZa.Products.Mats.UI.Utils;
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -19,10 +18,8 @@ using Block = devDept.Eyeshot.Block;
 using Color = System.Drawing.Color;
 using MeldaZa.Products.Mats.Core.API;
 using MeldaZa.Products.Mats.Model.Entities;
-using MeldaZa.Products.Mats.Model.Entities.Loading;
 using Entity = devDept.Eyeshot.Entities.Entity;
 using MeldaZa.CoreAssets.AppManager.Mats.StorageModel.Entities;
-using MeldaZa.CoreAssets.GUI.DesktopControls.Editor.Core.Extensions;
 using Environment = devDept.Eyeshot.Environment;
 
 

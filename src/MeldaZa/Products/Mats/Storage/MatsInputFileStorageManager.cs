@@ -34,6 +34,7 @@ using MeldaZa.Products.Mats.Storage.API;
 using MeldaZa.Products.Mats.ViewModels.API;
 using MeldaZa.Products.Mats.ViewModels.Core.API;
 using MeldaZa.Products.Mats.ViewModels.Templates;
+using ArgumentNullException = System.ArgumentNullException;
 
 namespace MeldaZa.Products.Mats.Storage
 {

@@ -19,7 +19,7 @@ namespace MeldaZa.Products.Mats.Storage
     {
         #region Nodes
 
-        public static Node Convert(NodeModel nodeModel)
+        public static Node Convert(this NodeModel nodeModel)
         {
             var assignments = nodeModel.Assignments;
             // A node without assignments keeps only its location and id. The loads, slaved nodes
@@ -58,7 +58,7 @@ namespace MeldaZa.Products.Mats.Storage
 
         #region SolverParameters
 
-        public static SolverParameters Convert(SolverParametersModel parameters)
+        public static SolverParameters Convert(this SolverParametersModel parameters)
         {
             return new SolverParameters()
             {
@@ -82,7 +82,7 @@ namespace MeldaZa.Products.Mats.Storage
         /// Every unit attribute is converted with the same rule. A new attribute on either side
         /// needs its own line here, or it is not saved.
         /// </summary>
-        public static ModelAttributes Convert(MatsModelAttributes matsModelAttributes)
+        public static ModelAttributes Convert(this MatsModelAttributes matsModelAttributes)
         {
             return new ModelAttributes
             {
@@ -160,7 +160,7 @@ namespace MeldaZa.Products.Mats.Storage
             return new AttributeData(attributeData.SelectedUnit.UnitSymbol.Name, attributeData.Precision);
         }
 
-        public static ModelInfo Convert(MatsModelInfoModel modelInfo)
+        public static ModelInfo Convert(this MatsModelInfoModel modelInfo)
         {
             return new ModelInfo
             {
@@ -180,7 +180,7 @@ namespace MeldaZa.Products.Mats.Storage
             };
         }
 
-        public static ProjectInfo Convert(ProjectInfoModel projectInfo)
+        public static ProjectInfo Convert(this ProjectInfoModel projectInfo)
         {
             return new ProjectInfo(projectInfo.ProjectName, projectInfo.ApplicationVersion, projectInfo.CreationTime,
                 projectInfo.ModificationTime);
@@ -215,7 +215,7 @@ namespace MeldaZa.Products.Mats.Storage
         /// editorWorkspaceSize is not used. Label and IsHorizontal swap positions compared with the
         /// GridLine constructor call above.
         /// </summary>
-        public static GridLineModel Convert(GridLine gridLine, BoundingBoxData editorWorkspaceSize)
+        public static GridLineModel Convert(this GridLine gridLine, BoundingBoxData editorWorkspaceSize)
         {
             return new GridLineModel(gridLine.Location, gridLine.Spacing
                 , gridLine.IsHorizontal, gridLine.Label);
@@ -252,7 +252,7 @@ namespace MeldaZa.Products.Mats.Storage
             };
         }
 
-        public static SoilDefinition Convert(SoilDefinitionModel soilDefinitionModel)
+        public static SoilDefinition Convert(this SoilDefinitionModel soilDefinitionModel)
         {
             return new SoilDefinition(soilDefinitionModel.Label, soilDefinitionModel.SubgradeModulus,
                 soilDefinitionModel.AllowablePressure, soilDefinitionModel.IsDefault);

@@ -20,7 +20,6 @@ using MeldaZa.Products.Mats.Editor.Grid;
 using MeldaZa.Products.Mats.Model;
 
 using bu;
-using cz;
 using Drafting;
 
 namespace MeldaZa.Products.Mats.Storage
@@ -189,7 +188,7 @@ namespace MeldaZa.Products.Mats.Storage
                 matsMainModel.Nodes.AddRange(mainStorageModel.Nodes.Select(item => MyConvert(item, matsMainModel)));
                 matsMainModel.Shapes.AddRange(mainStorageModel.Shapes.Select(item => MyConvert(item, matsMainModel)));
 
-                matsMainModel.DraftingSettings = DraftingSettings.FromStorageModel(mainStorageModel.DraftingSettings);
+                matsMainModel.DraftingSettings = Model.DraftingSettings.FromStorageModel(mainStorageModel.DraftingSettings);
 
                 // This pairs with the suspend above. An exception between the two leaves
                 // notifications suspended on a model that is never returned.
@@ -369,7 +368,7 @@ namespace MeldaZa.Products.Mats.Storage
         {
             MatsModelAttributes matsModelAttributes = new MatsModelAttributes();
 
-            UnitDefinitions unitsService = localizationFacade.GetUnitsService(unitSystem);
+            UnitDefinitions unitsService = localizationFacade.GetUnitSystemSettings(unitSystem);
 
             // Unit attributes are loaded before the stored values, so LoadFrom reads against the
             // units of the given unit system.

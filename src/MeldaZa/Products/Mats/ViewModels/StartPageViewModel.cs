@@ -1,13 +1,10 @@
 using System;
 using JetBrains.Annotations;
-using MeldaZa.CoreAssets.GUI.DesktopControls.ViewModel;
 using MeldaZa.CoreAssets.Infrastructure.Extensions;
 using MeldaZa.CoreAssets.GUI.Framework.Tools;
 using MeldaZa.Products.Mats.Resources.Images;
-using MeldaZa.CoreAssets.GUI.Framework.Application;
 using MeldaZa.Products.Mats.Core.API;
 using MeldaZa.CoreAssets.Localizer;
-using MeldaZa.CoreAssets.GUI.Framework.ViewModel;
 using MeldaZa.Products.Mats.Core.Application;
 using MeldaZa.Products.Mats.ViewModels.API;
 using MeldaZa.Products.Mats.ViewModels.Core;

@@ -11,10 +11,7 @@ using devDept.Eyeshot.Control;
 
 using MeldaZa.CoreAssets.GUI.DesktopControls.Basic;
 using MeldaZa.CoreAssets.GUI.DesktopControls.Data;
-using MeldaZa.CoreAssets.GUI.DesktopControls.Data.MetaData;
-using MeldaZa.CoreAssets.GUI.DesktopControls.Docking;
 using MeldaZa.CoreAssets.GUI.DesktopControls.Editor.Core;
-using MeldaZa.CoreAssets.GUI.DesktopControls.Input;
 using MeldaZa.CoreAssets.GUI.Framework;
 using MeldaZa.CoreAssets.GUI.Framework.Services;
 using MeldaZa.CoreAssets.GUI.Framework.Tools;
@@ -31,7 +28,6 @@ using MeldaZa.Products.Mats.Editor.Core;
 using MeldaZa.Products.Mats.Model.Entities;
 using MeldaZa.Products.Mats.Rendering.API;
 using MeldaZa.Products.Mats.Viewports.API;
-using MeldaZa.CoreAssets.GUI.DesktopControls.Graphics;
 
 using Orientation = System.Windows.Controls.Orientation;
 
@@ -660,7 +656,7 @@ namespace MeldaZa.Products.Mats.Viewports
             {
                 foreach (IModelEditorViewport viewport in viewportsToRefresh.OfType<IModelEditorViewport>())
                 {
-                    if (viewport.Host.DiplayMode == ViewportDiplayMode.Graphical)
+                    if (viewport.Host.DiplayMode == ViewportDisplayMode.Regular)
                     {
                         viewport.Renderer.RedrawAll(refreshAnalytical: false);
                     }

@@ -18,7 +18,7 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Core
         public int NodalSpringDefinitions => 50;
         public int SlavedNodesDefinitions => 50;
         public int LoadCases => 26;
-        public int TotalLoadCombinations => 300;
+        public int TotalLoadCombinations => MatsGlobalInfo.MaxNumberOfLoadCombinations;
         public int TotalNoOfNodes => 20000;
         public int LinearGeneratedNodes => 1000;
         public int CircleSegments => 16;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Data.SqlTypes;
 using System.Linq;
-using cz;
 using GeometryModel;
 using Microsoft.SqlServer.Types;
 using MeldaZa.CoreAssets.AppManager.Mats.Core;

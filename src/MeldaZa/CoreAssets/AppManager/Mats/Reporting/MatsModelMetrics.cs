@@ -302,7 +302,7 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Reporting
                 if (node.Restraints.Any())
                 {
                     // Get integer node value
-                    int? i = _model.AnalyticalModel.GetTheOriginalNodeId(node);
+                    int? i = _model.AnalyticalModel.FindJointIdForNode(node);
 
                     // Get count of restrained nodes
                     if (i.HasValue && _nodeLimits.Contains(i.Value))
@@ -332,7 +332,7 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Reporting
                 if (node.SlavedNodes.Any() || !string.IsNullOrWhiteSpace(node.NodalSpringLabel))
                 {
                     // Get integer node value
-                    int? i = _model.AnalyticalModel.GetTheOriginalNodeId(node);
+                    int? i = _model.AnalyticalModel.FindJointIdForNode(node);
 
                     // Get count of restrained nodes
                     if (i.HasValue && _nodeLimits.Contains(i.Value))
@@ -469,7 +469,7 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Reporting
 
             if (_options.AnalyticalModelLoadedElements.IsIncluded())
             {
-                int loads = _model.AnalyticalModel.GetMeshElements()
+                int loads = _model.AnalyticalModel.GetOrderedElements()
                                 .Skip(_elementLimits.From)
                                 .Take(_elementLimits.Count)
                                 .Count(item => item.ModelShape.SurfaceLoads.Any());

@@ -16,6 +16,7 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Solver
     using BaseMainStorageModel = StorageModel.MainStorageModel;
     using LayoutMainStorageModel = StorageModel.MainStorageModel;
     using Path = Alphaleonis.Win32.Filesystem.Path;
+    using UnitSystem = MeldaZa.CoreAssets.Units.UnitSystem;
 
     /// <summary>
     /// MAT Storage model to solver input file converter.

@@ -47,6 +47,11 @@ namespace MeldaZa.CoreAssets.GUI.DesktopControls.Data
         }
 
         /// <summary>
+        /// Tells the bindings that every property may have changed.
+        /// </summary>
+        public void RefreshAllProperties() => PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(null));
+
+        /// <summary>
         /// Detaches every handler of the change events.
         /// </summary>
         public virtual void UnsubscribeAllEvents()

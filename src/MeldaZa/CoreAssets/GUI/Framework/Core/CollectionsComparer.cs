@@ -120,7 +120,7 @@ namespace MeldaZa.CoreAssets.GUI.Framework.Core
         /// <param name="list2">    List to act as item 2. </param>
         /// <param name="predicate">    Same rules as a linq any predicate countaining item1 and item2. </param>
         /// <returns> True if equal and false if not. </returns>
-        public static bool AreEqual<T>(IList<T> list1, IList<T> list2, Func<T, T,bool> predicate)
+        public static bool AreEqual<T>(this IList<T> list1, IList<T> list2, Func<T, T,bool> predicate)
         {
             if (list1 == null)
                 throw new ArgumentNullException("list1");

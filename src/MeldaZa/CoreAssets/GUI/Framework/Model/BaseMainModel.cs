@@ -7,7 +7,6 @@ using MeldaZa.CoreAssets.GUI.Framework.UndoRedo.API;
 using MeldaZa.CoreAssets.GUI.Framework.Collections;
 using MeldaZa.CoreAssets.GUI.Framework.Model.Entities;
 using MeldaZa.CoreAssets.GUI.Framework.UndoRedo.Model;
-using MeldaZa.CoreAssets.GUI.Framework.Model.Helpers;
 using MeldaZa.CoreAssets.Geometry.Data;
 using MeldaZa.CoreAssets.Geometry.Helpers;
 using MeldaZa.CoreAssets.Infrastructure.Data;
@@ -162,7 +161,7 @@ namespace MeldaZa.CoreAssets.GUI.Framework.Model
         /// </summary>
         public void AddNode(NodeModel node)
         {
-            ValidationHelper.IsNotNull(node, nameof(node), Infrastructure.Exceptions.Component.GUI, "{342A0ACD-1051-4C07-B779-F2A2682E7F79}");
+            ValidationHelper.IsNotNull(node, nameof(node), CoreAssets.Infrastructure.Exceptions.Component.GUI, "{342A0ACD-1051-4C07-B779-F2A2682E7F79}");
 
             nodes.Add(node);
         }
@@ -172,7 +171,7 @@ namespace MeldaZa.CoreAssets.GUI.Framework.Model
         /// </summary>
         public void AddNodes(IEnumerable<NodeModel> newNodes)
         {
-            ValidationHelper.IsNotNull(newNodes, nameof(newNodes), Infrastructure.Exceptions.Component.GUI, "{C536AE33-B73D-41FF-A9F1-834625A65B65}");
+            ValidationHelper.IsNotNull(newNodes, nameof(newNodes), CoreAssets.Infrastructure.Exceptions.Component.GUI, "{C536AE33-B73D-41FF-A9F1-834625A65B65}");
 
             PerformBulkOperation(nodes, AddNode, newNodes);
         }
@@ -181,7 +180,7 @@ namespace MeldaZa.CoreAssets.GUI.Framework.Model
         /// </summary>
         public void RemoveNode(NodeModel nodeModel)
         {
-            ValidationHelper.IsNotNull(nodeModel, "node", Infrastructure.Exceptions.Component.GUI, "{E09F6A66-1EE9-42A8-B5C2-4F99C41BE670}");
+            ValidationHelper.IsNotNull(nodeModel, "node", CoreAssets.Infrastructure.Exceptions.Component.GUI, "{E09F6A66-1EE9-42A8-B5C2-4F99C41BE670}");
             nodeModel.UnsubscribeAllEvents();
             nodes.Remove(nodeModel);
         }
@@ -191,7 +190,7 @@ namespace MeldaZa.CoreAssets.GUI.Framework.Model
         /// </summary>
         public void RemoveNodes(IEnumerable<NodeModel> nodesToRemove)
         {
-            ValidationHelper.IsNotNull(nodesToRemove, nameof(nodesToRemove), Infrastructure.Exceptions.Component.GUI, "{247FCBB5-5330-4061-ABFA-55C816F26A17}");
+            ValidationHelper.IsNotNull(nodesToRemove, nameof(nodesToRemove), CoreAssets.Infrastructure.Exceptions.Component.GUI, "{247FCBB5-5330-4061-ABFA-55C816F26A17}");
 
             PerformBulkOperation(nodes, RemoveNode, nodesToRemove);
         }
@@ -209,7 +208,7 @@ namespace MeldaZa.CoreAssets.GUI.Framework.Model
         /// </summary>
         public void AddGridLineDefinition(GridLineDefinitionModel gridLineDefinition)
         {
-            ValidationHelper.IsNotNull(gridLineDefinition, nameof(gridLineDefinition), Infrastructure.Exceptions.Component.GUIFramework, "{4382560B-BC02-4755-AA00-C9E31B3F849E}");
+            ValidationHelper.IsNotNull(gridLineDefinition, nameof(gridLineDefinition), CoreAssets.Infrastructure.Exceptions.Component.GUIFramework, "{4382560B-BC02-4755-AA00-C9E31B3F849E}");
 
             gridLines.Add(gridLineDefinition);
             // The dictionary is keyed by the line segment, so adding a second definition whose
@@ -223,7 +222,7 @@ namespace MeldaZa.CoreAssets.GUI.Framework.Model
         /// </summary>
         public void InsertGridLineDefinition(GridLineDefinitionModel gridLineDefinition, int index)
         {
-            ValidationHelper.IsNotNull(gridLineDefinition, nameof(gridLineDefinition), Infrastructure.Exceptions.Component.GUIFramework, "{254B2F42-296C-4F12-B9F3-CDFAE7FC57BB}");
+            ValidationHelper.IsNotNull(gridLineDefinition, nameof(gridLineDefinition), CoreAssets.Infrastructure.Exceptions.Component.GUIFramework, "{254B2F42-296C-4F12-B9F3-CDFAE7FC57BB}");
 
             gridLines.Insert(index, gridLineDefinition);
             // Same key rule as in the add path: an equal segment already present throws here after
@@ -236,7 +235,7 @@ namespace MeldaZa.CoreAssets.GUI.Framework.Model
         /// </summary>
         public void AddGridLineDefinitions(IEnumerable<GridLineDefinitionModel> gridLineDefinitions)
         {
-            ValidationHelper.IsNotNull(gridLineDefinitions, "gridLines", Infrastructure.Exceptions.Component.GUI, "{CD19299D-4EDB-476B-8201-1C0FD84DEC79}");
+            ValidationHelper.IsNotNull(gridLineDefinitions, "gridLines", CoreAssets.Infrastructure.Exceptions.Component.GUI, "{CD19299D-4EDB-476B-8201-1C0FD84DEC79}");
 
             PerformBulkOperation(gridLines, AddGridLineDefinition, gridLineDefinitions);
         }
@@ -246,7 +245,7 @@ namespace MeldaZa.CoreAssets.GUI.Framework.Model
         /// </summary>
         public void RemoveGridLineDefinition(GridLineDefinitionModel gridLineDefinition)
         {
-            ValidationHelper.IsNotNull(gridLineDefinition, nameof(gridLineDefinition), Infrastructure.Exceptions.Component.GUIFramework, "{990F50F2-AA26-4115-BE99-5F190D6039E7}");
+            ValidationHelper.IsNotNull(gridLineDefinition, nameof(gridLineDefinition), CoreAssets.Infrastructure.Exceptions.Component.GUIFramework, "{990F50F2-AA26-4115-BE99-5F190D6039E7}");
 
             gridLineDefinition.UnsubscribeAllEvents();
             gridLines.Remove(gridLineDefinition);
@@ -260,7 +259,7 @@ namespace MeldaZa.CoreAssets.GUI.Framework.Model
         /// </summary>
         public bool ContainsGridLineDefinition(GridLineDefinitionModel gridLineDefinition)
         {
-            ValidationHelper.IsNotNull(gridLineDefinition, nameof(gridLineDefinition), Infrastructure.Exceptions.Component.GUI, "{4195D8A1-974E-496B-B43B-02782A033A43}");
+            ValidationHelper.IsNotNull(gridLineDefinition, nameof(gridLineDefinition), CoreAssets.Infrastructure.Exceptions.Component.GUI, "{4195D8A1-974E-496B-B43B-02782A033A43}");
 
             // The definition itself is excluded by reference, so this reports true only when
             // another item has equal geometry, which lets a definition already in the list be
@@ -270,7 +269,7 @@ namespace MeldaZa.CoreAssets.GUI.Framework.Model
 
         public GridLineDefinitionModel GetGridLineDefinition(SegmentData segment)
         {
-            ValidationHelper.IsNotNull(segment, nameof(segment), Infrastructure.Exceptions.Component.GUI, "{D5D62F23-AF24-45CB-93DC-CF35E3477765}");
+            ValidationHelper.IsNotNull(segment, nameof(segment), CoreAssets.Infrastructure.Exceptions.Component.GUI, "{D5D62F23-AF24-45CB-93DC-CF35E3477765}");
 
             // The dictionary lookup only hits on an equal key; the linear scan then catches
             // segments that are equivalent but not equal, such as the same line given in the
@@ -283,7 +282,7 @@ namespace MeldaZa.CoreAssets.GUI.Framework.Model
         /// </summary>
         public void MoveGridLineDefinition(GridLineDefinitionModel gridLineDefinition, int index)
         {
-            ValidationHelper.IsNotNull(gridLineDefinition, nameof(gridLineDefinition), Infrastructure.Exceptions.Component.GUI, "{36C8F86A-2851-412B-AADA-1B3401D95057}");
+            ValidationHelper.IsNotNull(gridLineDefinition, nameof(gridLineDefinition), CoreAssets.Infrastructure.Exceptions.Component.GUI, "{36C8F86A-2851-412B-AADA-1B3401D95057}");
 
             gridLines.MoveItem(index, gridLineDefinition);
         }
@@ -293,8 +292,8 @@ namespace MeldaZa.CoreAssets.GUI.Framework.Model
         /// </summary>
         public void ReplaceGridLineDefinition(GridLineDefinitionModel newGridLineDefinition, GridLineDefinitionModel oldGridLineDefinition)
         {
-            ValidationHelper.IsNotNull(newGridLineDefinition, nameof(newGridLineDefinition), Infrastructure.Exceptions.Component.GUIFramework, "{D45F42B6-D306-45CB-8EE2-65837E7A7D6C}");
-            ValidationHelper.IsNotNull(oldGridLineDefinition, nameof(oldGridLineDefinition), Infrastructure.Exceptions.Component.GUIFramework, "{999D0EEF-46BF-4C54-8E84-CE9140787596}");
+            ValidationHelper.IsNotNull(newGridLineDefinition, nameof(newGridLineDefinition), CoreAssets.Infrastructure.Exceptions.Component.GUIFramework, "{D45F42B6-D306-45CB-8EE2-65837E7A7D6C}");
+            ValidationHelper.IsNotNull(oldGridLineDefinition, nameof(oldGridLineDefinition), CoreAssets.Infrastructure.Exceptions.Component.GUIFramework, "{999D0EEF-46BF-4C54-8E84-CE9140787596}");
 
             oldGridLineDefinition.UnsubscribeAllEvents();
             // IndexOf yields -1 when the old definition is not in the list, and the indexer then
@@ -335,7 +334,7 @@ namespace MeldaZa.CoreAssets.GUI.Framework.Model
         /// </summary>
         public void AddLinearObject(LinearObject linearObject)
         {
-            ValidationHelper.IsNotNull(linearObject, nameof(linearObject), Infrastructure.Exceptions.Component.GUI, "{874FD03C-77CE-415B-942F-0AE4C9E1BF3A}");
+            ValidationHelper.IsNotNull(linearObject, nameof(linearObject), CoreAssets.Infrastructure.Exceptions.Component.GUI, "{874FD03C-77CE-415B-942F-0AE4C9E1BF3A}");
 
             linearObjets.Add(linearObject);
         }
@@ -345,7 +344,7 @@ namespace MeldaZa.CoreAssets.GUI.Framework.Model
         /// </summary>
         public void RemoveLinearObject(LinearObject linearObject)
         {
-            ValidationHelper.IsNotNull(linearObject, nameof(linearObject), Infrastructure.Exceptions.Component.GUI, "{467D9AC6-D20F-4B74-9F71-E4325051747C}");
+            ValidationHelper.IsNotNull(linearObject, nameof(linearObject), CoreAssets.Infrastructure.Exceptions.Component.GUI, "{467D9AC6-D20F-4B74-9F71-E4325051747C}");
 
             linearObject.UnsubscribeAllEvents();
             linearObjets.Remove(linearObject);
@@ -356,7 +355,7 @@ namespace MeldaZa.CoreAssets.GUI.Framework.Model
         /// </summary>
         public void AddLinearObjects(IEnumerable<LinearObject> linearObjects)
         {
-            ValidationHelper.IsNotNull(linearObjects, nameof(linearObjects), Infrastructure.Exceptions.Component.GUI, "{3A9CFCAA-FA08-4514-8C2A-92AB1DF82598}");
+            ValidationHelper.IsNotNull(linearObjects, nameof(linearObjects), CoreAssets.Infrastructure.Exceptions.Component.GUI, "{3A9CFCAA-FA08-4514-8C2A-92AB1DF82598}");
 
             PerformBulkOperation(linearObjets, AddLinearObject, linearObjects);
         }
@@ -377,7 +376,7 @@ namespace MeldaZa.CoreAssets.GUI.Framework.Model
         /// </summary>
         public void AddShape(ShapeDataModel newShape)
         {
-            ValidationHelper.IsNotNull(newShape, nameof(newShape), Infrastructure.Exceptions.Component.GUI, "{B37BF800-F667-45BB-8DB0-41A04DC25185}");
+            ValidationHelper.IsNotNull(newShape, nameof(newShape), CoreAssets.Infrastructure.Exceptions.Component.GUI, "{B37BF800-F667-45BB-8DB0-41A04DC25185}");
 
             shapes.Add(newShape);
         }
@@ -387,7 +386,7 @@ namespace MeldaZa.CoreAssets.GUI.Framework.Model
         /// </summary>
         public void AddShapes(IEnumerable<ShapeDataModel> newShapes)
         {
-            ValidationHelper.IsNotNull(newShapes, nameof(newShapes), Infrastructure.Exceptions.Component.GUI, "{461C140B-EEAF-4ED4-841E-4AD2E86B19CE}");
+            ValidationHelper.IsNotNull(newShapes, nameof(newShapes), CoreAssets.Infrastructure.Exceptions.Component.GUI, "{461C140B-EEAF-4ED4-841E-4AD2E86B19CE}");
 
             PerformBulkOperation(shapes, AddShape, newShapes);
         }
@@ -397,7 +396,7 @@ namespace MeldaZa.CoreAssets.GUI.Framework.Model
         /// </summary>
         public void RemoveShape(ShapeDataModel existingShape)
         {
-            ValidationHelper.IsNotNull(existingShape, nameof(existingShape), Infrastructure.Exceptions.Component.GUI, "{931CAC6A-AD06-4B83-A8AC-BC574B3A606F}");
+            ValidationHelper.IsNotNull(existingShape, nameof(existingShape), CoreAssets.Infrastructure.Exceptions.Component.GUI, "{931CAC6A-AD06-4B83-A8AC-BC574B3A606F}");
 
             existingShape.UnsubscribeAllEvents();
             shapes.Remove(existingShape);

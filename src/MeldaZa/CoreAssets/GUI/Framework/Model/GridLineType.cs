@@ -2,5 +2,8 @@ namespace MeldaZa.CoreAssets.GUI.Framework.Model
 {
     public enum GridLineType
     {
+        Horizontal,
+        Vertical,
+        Diagonal
     }
 }

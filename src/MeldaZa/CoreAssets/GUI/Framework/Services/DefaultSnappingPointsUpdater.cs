@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using GeometryUtilities;
+using MeldaZa.CoreAssets.Geometry.Data;
 using MeldaZa.CoreAssets.Geometry.Helpers;
 using MeldaZa.CoreAssets.GUI.Framework.Model.Entities;
 using MeldaZa.CoreAssets.GUI.Framework.Model.Infrastructure;

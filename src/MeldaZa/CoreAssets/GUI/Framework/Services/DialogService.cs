@@ -126,7 +126,7 @@ namespace MeldaZa.CoreAssets.GUI.Framework.Services
 
 		public MessageBoxResult Show(Window owner, string messageBoxText, string caption,
 			MessageBoxButton button, MessageBoxImage icon, MessageBoxResult defaultResult,
-			MessageBoxOptions options)
+			MessageBoxOptions options = MessageBoxOptions.None)
 		{
 			if (!Enabled)
 			{

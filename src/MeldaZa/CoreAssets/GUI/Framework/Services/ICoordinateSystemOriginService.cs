@@ -6,7 +6,6 @@ using MeldaZa.CoreAssets.GUI.DesktopControls.ModelEditor;
 using MeldaZa.CoreAssets.Infrastructure.Data;
 using MeldaZa.CoreAssets.Infrastructure.Exceptions;
 using MeldaZa.CoreAssets.Infrastructure.Helpers;
-using MeldaZa.CoreAssets.Infrastructure.Logger;
 using MeldaZa.CoreAssets.Localizer;
 
 namespace MeldaZa.CoreAssets.GUI.Framework.Services

@@ -9,7 +9,6 @@ namespace MeldaZa.CoreAssets.GUI.Framework.Services
     using MeldaZa.CoreAssets.Infrastructure.Data;
     using MeldaZa.CoreAssets.Infrastructure.Exceptions;
     using MeldaZa.CoreAssets.Infrastructure.Helpers;
-    using MeldaZa.CoreAssets.Infrastructure.Logger;
     using MeldaZa.CoreAssets.Localizer;
 
     /// <summary>

@@ -4,7 +4,6 @@ namespace MeldaZa.CoreAssets.GUI.Framework.Services
     using System.Windows;
     using System.Windows.Controls;
 
-    using MeldaZa.CoreAssets.GUI.Assets;
     using MeldaZa.CoreAssets.Localizer;
 
     public sealed partial class GenericLoaderWindow : Window, IGenericLoaderWindow

@@ -1,4 +1,3 @@
-using MeldaZa.CoreAssets.Model;
 using MeldaZa.CoreAssets.GUI.Framework.ModelEditor.Infrastructure;
 using MeldaZa.CoreAssets.Infrastructure.Exceptions;
 using MeldaZa.CoreAssets.Infrastructure.Helpers;

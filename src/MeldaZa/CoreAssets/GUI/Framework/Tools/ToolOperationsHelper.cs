@@ -12,14 +12,12 @@ using MeldaZa.CoreAssets.GUI.Framework.Model.Entities;
 using MeldaZa.CoreAssets.GUI.Framework.Model.Infrastructure;
 using MeldaZa.CoreAssets.GUI.Framework.Tools.Infrastructure;
 using MeldaZa.CoreAssets.GUI.Framework.UndoRedo.API;
-using MeldaZa.CoreAssets.GUI.PropertiesDialogs.Factories;
 using MeldaZa.CoreAssets.Infrastructure;
 using MeldaZa.CoreAssets.Infrastructure.Data;
 using MeldaZa.CoreAssets.Infrastructure.Exceptions;
 using MeldaZa.CoreAssets.Infrastructure.Extensions;
 using MeldaZa.CoreAssets.Infrastructure.Helpers;
 using SPException = MeldaZa.CoreAssets.Infrastructure.Exceptions.Component;
-using MeldaZa.CoreAssets.GUI.Framework.Tools.Infrastructure.VisualNodes;
 using SPLocalizer = MeldaZa.CoreAssets.Localizer;
 
 namespace MeldaZa.CoreAssets.GUI.Framework.Tools

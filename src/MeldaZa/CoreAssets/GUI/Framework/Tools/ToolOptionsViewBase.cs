@@ -2,9 +2,6 @@ using MeldaZa.CoreAssets.GUI.Framework.Tools.Infrastructure;
 using MeldaZa.CoreAssets.GUI.DesktopControls;
 using MeldaZa.CoreAssets.GUI.Framework.Model.Infrastructure;
 using MeldaZa.CoreAssets.GUI.Framework.ModelEditor.Infrastructure;
-using MeldaZa.CoreAssets.Geometry.Basic;
-using MeldaZa.CoreAssets.Infrastructure.String;
-using MeldaZa.CoreAssets.Model;
 using MeldaZa.CoreAssets.Infrastructure.Helpers;
 using MeldaZa.CoreAssets.Infrastructure.Exceptions;
 
@@ -24,10 +21,10 @@ namespace MeldaZa.CoreAssets.GUI.Framework.Tools
 		/// <see cref="IView.HelpId"/>
 		public HelpID HelpId
 		{
-			get { return ContextualHelp.GetHelpIDTree(this); }
+			get { return DesktopControls.ContextualHelp.GetHelpIDTree(this); }
 			// Writes only when the value differs, so assigning the current help id leaves the
 			// attached value untouched.
-			set { if (HelpId != value) ContextualHelp.SetHelpIDTree(this, value); }
+			set { if (HelpId != value) DesktopControls.ContextualHelp.SetHelpIDTree(this, value); }
 		}
 
 		#endregion

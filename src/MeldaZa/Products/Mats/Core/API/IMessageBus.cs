@@ -92,7 +92,7 @@ namespace MeldaZa.Products.Mats.Core.API
 
         void RequestLoadProject(bool isFilePath, string path);
 
-        void NotifyProjectLoaded(MatsModel model, bool isNewProject, bool isInternalLoad = false);
+        void NotifyProjectLoaded(MatsModel model, bool isNewProject = true, bool isInternalLoad = false);
 
         void NotifyGridSelectionChanged(IReadOnlyList<GridLineModel> gridLines);
 

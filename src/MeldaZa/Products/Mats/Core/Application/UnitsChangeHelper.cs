@@ -150,7 +150,7 @@ namespace MeldaZa.Products.Mats.Core.Application {
     private MatsModel ConvertModel(UnitSystem unitSystem, ref MatsModelAttributes modelAttributes) {
       if (modelAttributes == null) {
         modelAttributes = new MatsModelAttributes();
-        var defaultUnitSet = facade.LocalizationFacade.GetDefaultUnitSet(unitSystem);
+        var defaultUnitSet = facade.LocalizationFacade.GetUnitSystemSettings(unitSystem);
         modelAttributes.LoadAttributes(defaultUnitSet);
 
         if (unitSystem == UnitSystem.SIMetric) {

@@ -164,7 +164,7 @@ namespace MeldaZa.Products.Mats.Core.Services
             if (result)
             {
                 // A combinations import opens the load cases dialog instead of activating a scope.
-                this.definitionsMainViewModel.OpenDialog(ProjectDataType.DefineLoadCases);
+                this.definitionsMainViewModel.OpenDialog(ProjectDataType.DefineLoadCases, null);
                 this.RefreshEditor();
                 return true;
             }

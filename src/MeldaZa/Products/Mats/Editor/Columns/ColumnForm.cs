@@ -6,15 +6,12 @@ using MeldaZa.CoreAssets.AppManager.Mats.StorageModel.Entities;
 using MeldaZa.CoreAssets.Infrastructure;
 using MeldaZa.CoreAssets.Infrastructure.Extensions;
 using MeldaZa.CoreAssets.Localizer;
-using MeldaZa.CoreAssets.Localizer.Mats;
 using MeldaZa.Products.Mats.Model.Entities;
 using MeldaZa.Products.Mats.Model.Entities.API;
 using MeldaZa.Products.Mats.Model.Validation.API;
 using MeldaZa.Products.Mats.Model.Validation.Core;
-using MeldaZa.Products.Mats.ViewModels.ProjectData.Columns;
 using MeldaZa.Products.Mats.ViewModels.ProjectData.Core;
 using MeldaZa.Products.Mats.Views.API.Core;
-using MeldaZa.Products.Mats.Views.ProjectData.Columns;
 
 namespace MeldaZa.Products.Mats.Editor.Columns
 {
@@ -168,6 +165,12 @@ namespace MeldaZa.Products.Mats.Editor.Columns
     {
       XDimension = column.XDimension;
       YDimension = column.YDimension;
+    }
+
+    public override void ChangeControlsVisibility(bool shouldHideControls)
+    {
+      // The argument means hide, so controls are enabled when it is false.
+      AreControlsEnabled = shouldHideControls == false;
     }
   }
 }

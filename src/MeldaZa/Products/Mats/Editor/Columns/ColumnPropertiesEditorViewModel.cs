@@ -12,7 +12,6 @@ using MeldaZa.CoreAssets.Localizer;
 using MeldaZa.CoreAssets.GUI.DesktopControls.Basic;
 using MeldaZa.CoreAssets.GUI.Framework.Core;
 using MeldaZa.CoreAssets.GUI.Framework.UndoRedo;
-using MeldaZa.Products.Mats.Views.API.Columns;
 using MeldaZa.Products.Mats.Editor.API;
 using MeldaZa.Products.Mats.Editor.Core;
 using MeldaZa.Products.Mats.Editor.Select;

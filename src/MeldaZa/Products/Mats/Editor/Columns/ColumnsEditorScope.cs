@@ -3,14 +3,10 @@ using System;
 using MeldaZa.Products.Mats.Editor.API;
 using MeldaZa.Products.Mats.Editor.Core;
 
-using MeldaZa.Products.Mats.Model.API;
-using MeldaZa.Products.Mats.Model.EditorObjects;
-using MeldaZa.Products.Mats.Model.EditorObjects.API;
 
 using MeldaZa.Products.Mats.Viewports.API;
 
 using MeldaZa.Products.Mats.Core.API;
-using MeldaZa.Products.Mats.Model.OperationResults;
 
 namespace MeldaZa.Products.Mats.Editor.Columns
 {

@@ -6,7 +6,6 @@ using Telerik.Windows.Controls;
 
 using MeldaZa.CoreAssets.Infrastructure.Helpers;
 using MeldaZa.Products.Mats.Editor.API;
-using MeldaZa.Products.Mats.Editor.Core.Extensions;
 using MeldaZa.Products.Mats.Views.API.Core;
 using MeldaZa.Products.Mats.Views.Core;
 using MeldaZa.Products.Mats.ViewModels.API;

@@ -15,7 +15,6 @@ namespace MeldaZa.Products.Mats.Editor.Core
 
     using Viewports.API;
 
-    using Viewports.API.Display;
 
     /// <summary>
     /// The editor scopes manager. Centralizes all scopes.

@@ -6,14 +6,11 @@ using GeometryUtilities;
 using MeldaZa.CoreAssets.GUI.DesktopControls.Editor.Tools;
 using MeldaZa.CoreAssets.GUI.DesktopControls.ModelEditor.Drawing;
 using MeldaZa.CoreAssets.Infrastructure.Extensions;
-using MeldaZa.CoreAssets.Infrastructure.Helpers.Comparers;
 using MeldaZa.Products.Mats.Core.API;
 using MeldaZa.Products.Mats.Editor.Slabs;
 using MeldaZa.Products.Mats.Model;
 using MeldaZa.Products.Mats.Model.Entities.Others;
-using MeldaZa.Products.Mats.Storage.Hardcoded;
 using MeldaZa.Products.Mats.ViewModels.Settings;
-using MeldaZa.Products.Mats.ViewModels.Settings.Core;
 
 namespace MeldaZa.Products.Mats.Editor.Core
 {

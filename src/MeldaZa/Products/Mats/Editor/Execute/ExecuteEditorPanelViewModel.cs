@@ -33,7 +33,6 @@ using MeldaZa.Products.Mats.Editor.Core;
 using MeldaZa.CoreAssets.AppManager.Mats.Core;
 using MeldaZa.CoreAssets.AppManager.Mats.StorageModel;
 using MeldaZa.CoreAssets.AppManager.Mats.StorageModel.Entities;
-using MeldaZa.CoreAssets.GUI.DesktopControls.Geometry;
 using MeldaZa.CoreAssets.Infrastructure.Extensions;
 using MeldaZa.CoreAssets.Localizer;
 using MeldaZa.CoreAssets.Geometry.Data;

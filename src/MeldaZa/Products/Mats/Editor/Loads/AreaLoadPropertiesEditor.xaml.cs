@@ -1,6 +1,4 @@
-using MeldaZa.CoreAssets.GUI.Desktop.Converters;
 using MeldaZa.CoreAssets.GUI.DesktopControls.Basic;
-using MeldaZa.CoreAssets.GUI.DesktopControls.LengthsUnitsEditor;
 using MeldaZa.CoreAssets.GUI.Framework.UndoRedo;
 using MeldaZa.CoreAssets.Infrastructure.Extensions;
 using MeldaZa.Products.Mats.Editor.Core;

@@ -8,7 +8,6 @@ using MeldaZa.Products.Mats.Model.Entities;
 using MeldaZa.Products.Mats.Model.Entities.API;
 using MeldaZa.Products.Mats.Model.Validation.API;
 using MeldaZa.Products.Mats.Model.Validation.Core;
-using MeldaZa.Products.Mats.Model.Validation.Fluent;
 using MeldaZa.Products.Mats.Resources.Images;
 using MeldaZa.Products.Mats.Views.API.Core;
 using System;
@@ -28,7 +27,7 @@ namespace MeldaZa.Products.Mats.Editor.Piles
     /// Fields are validated one at a time against a scratch copy of the definition, so a bad value
     /// never reaches the current definition.
     /// </summary>
-    [ValidatorSource(typeof(IPileValidator), isTemporaryInstance: true)]
+    [ValidatorSource(typeof(IPileValidator), true)]
     internal sealed class PileDefinitionEditionViewModel : NotifyPropertyChangedObjectWithValidation, IDisposable, IPileDefinitionData, IPileCoreData
     {
         private readonly IView view;

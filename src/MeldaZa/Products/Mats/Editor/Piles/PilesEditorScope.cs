@@ -3,7 +3,6 @@ using MeldaZa.Products.Mats.Core.API;
 using MeldaZa.Products.Mats.Editor.API;
 using MeldaZa.Products.Mats.Editor.Core;
 using MeldaZa.Products.Mats.Viewports.API;
-using MeldaZa.Products.Mats.Viewports.Common.Modes;
 
 namespace MeldaZa.Products.Mats.Editor.Piles
 {

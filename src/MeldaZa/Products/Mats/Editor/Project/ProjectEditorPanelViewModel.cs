@@ -8,7 +8,6 @@ using MeldaZa.CoreAssets.GUI.DesktopControls.Data;
 using MeldaZa.CoreAssets.GUI.Framework.Tools;
 using MeldaZa.CoreAssets.GUI.Framework.UndoRedo;
 using MeldaZa.CoreAssets.Infrastructure.Extensions;
-using MeldaZa.CoreAssets.Infrastructure.Factory;
 using MeldaZa.CoreAssets.Localizer;
 using MeldaZa.CoreAssets.Units;
 using MeldaZa.Products.Mats.Core.API;

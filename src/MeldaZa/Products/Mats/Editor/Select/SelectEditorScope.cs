@@ -5,7 +5,6 @@ using MeldaZa.Products.Mats.Core.API;
 using MeldaZa.Products.Mats.Editor.API;
 using MeldaZa.Products.Mats.Editor.Core;
 using MeldaZa.Products.Mats.Views.API.Core;
-using MeldaZa.Products.Mats.Views.Core.Docking;
 using MeldaZa.Products.Mats.Viewports.API;
 
 namespace MeldaZa.Products.Mats.Editor.Select

@@ -9,14 +9,11 @@ using MeldaZa.Products.Mats.Editor.Piles;
 using MeldaZa.Products.Mats.Editor.Select.Tools;
 using MeldaZa.Products.Mats.Editor.Select.Tools.Select;
 using MeldaZa.Products.Mats.Editor.Slabs;
-using MeldaZa.Products.Mats.Model.Entities.Concrete;
 using MeldaZa.Products.Mats.Model.Entities.Others;
-using MeldaZa.Products.Mats.Model.Nodes;
 using MeldaZa.Products.Mats.ViewModels.Core;
 using MeldaZa.Products.Mats.ViewModels.Core.API;
 using MeldaZa.Products.Mats.ViewModels.DisplayOptions;
 using MeldaZa.Products.Mats.ViewModels.ProjectData.API;
-using MeldaZa.Products.Mats.ViewModels.ProjectData.Assignments;
 using MeldaZa.Products.Mats.Viewports;
 using MeldaZa.Products.Mats.Viewports.API;
 

@@ -4,16 +4,8 @@ using System.Diagnostics;
 using System.Linq;
 using MeldaZa.Products.Mats.Editor.Core;
 using MeldaZa.Products.Mats.Editor.Nodes;
-using MeldaZa.Products.Mats.Editor.Select.Tools.CopySelect;
-using MeldaZa.Products.Mats.Editor.Select.Tools.MergeSlabs;
-using MeldaZa.Products.Mats.Editor.Select.Tools.MoveSelect;
-using MeldaZa.Products.Mats.Editor.Select.Tools.NodesAlign;
-using MeldaZa.Products.Mats.Editor.Select.Tools.OffsetSlabs;
-using MeldaZa.Products.Mats.Editor.Select.Tools.SplitSlabs;
 using MeldaZa.Products.Mats.Model.Entities.Others;
-using MeldaZa.Products.Mats.Model.Nodes;
 using MeldaZa.Products.Mats.ViewModels.Core;
-using MeldaZa.Products.Mats.ViewModels.ProjectData.Assignments;
 
 namespace MeldaZa.Products.Mats.Editor.Select
 {

@@ -18,18 +18,15 @@ namespace MeldaZa.Products.Mats.Editor.Slabs
     using MeldaZa.Products.Mats.Core.API;
     using MeldaZa.Products.Mats.Editor.API;
     using MeldaZa.Products.Mats.Editor.Core;
-    using MeldaZa.Products.Mats.Editor.Slabs.UndoRedoActions;
     using MeldaZa.Products.Mats.Model;
     using MeldaZa.Products.Mats.Model.Entities;
     using MeldaZa.Products.Mats.Model.Entities.Others;
     using MeldaZa.Products.Mats.Rendering;
     using MeldaZa.Products.Mats.Viewports.API;
-    using MeldaZa.Products.Mats.Viewports.Core;
 
     using devDept.Geometry;
     using devDept.Graphics;
     using devDept.Eyeshot;
-    using MeldaZa.Products.Mats.Model.Helpers;
 
     using GeometryUtilities;
 

@@ -162,5 +162,11 @@ namespace MeldaZa.Products.Mats.Editor.Slabs {
         private ReinforcementDefinitionModel reinforcement;
         private DesignParametersDefinitionModel designParameters;
         private bool changingSelectedItem;
+
+        public override void ChangeControlsVisibility(bool shouldHideControls)
+        {
+            // The argument means hide, so controls are enabled when it is false.
+            AreControlsEnabled = shouldHideControls == false;
+        }
     }
 }

@@ -28,7 +28,7 @@ using System.Linq;
 using System.Runtime.CompilerServices;
 using Telerik.Windows.Controls;
 using MeldaZa.Products.Mats.Editor.API;
-using Validation;
+using ReportValidation;
 
 namespace MeldaZa.Products.Mats.Editor.Slabs
 {

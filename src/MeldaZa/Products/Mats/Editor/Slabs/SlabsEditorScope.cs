@@ -3,7 +3,6 @@ using MeldaZa.CoreAssets.Localizer;
 using MeldaZa.Products.Mats.Editor.API;
 using MeldaZa.Products.Mats.Editor.Core;
 using MeldaZa.Products.Mats.Viewports.API;
-using MeldaZa.Products.Mats.Viewports.Core;
 using MeldaZa.Products.Mats.Views.API.Core;
 
 namespace MeldaZa.Products.Mats.Editor.Slabs {

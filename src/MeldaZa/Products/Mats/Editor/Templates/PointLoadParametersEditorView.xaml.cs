@@ -3,7 +3,6 @@ using MeldaZa.CoreAssets.Infrastructure.Extensions;
 using MeldaZa.Products.Mats.Views.API;
 using MeldaZa.Products.Mats.Views.API.Core;
 using MeldaZa.Products.Mats.Views.Core;
-using MeldaZa.UXControls.Framework.Pane;
 using Telerik.Windows.Controls;
 using Telerik.Windows.Data;
 

@@ -1,7 +1,6 @@
 using MeldaZa.Products.Mats.Views.API;
 using MeldaZa.Products.Mats.Views.API.Core;
 using MeldaZa.Products.Mats.Views.Core;
-using MeldaZa.UXControls.Framework.Pane;
 
 namespace MeldaZa.Products.Mats.Editor.Templates
 {

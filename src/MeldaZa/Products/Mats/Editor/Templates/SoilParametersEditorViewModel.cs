@@ -5,7 +5,6 @@ using System.Text;
 using MeldaZa.CoreAssets.AppManager.Mats.Templates.Engine;
 using MeldaZa.CoreAssets.AppManager.Mats.Templates.Models;
 using MeldaZa.CoreAssets.Infrastructure.Extensions;
-using MeldaZa.CoreAssets.Infrastructure.Validation;
 using MeldaZa.Products.Mats.Model.Entities;
 using MeldaZa.Products.Mats.Model.Validation.Definitions;
 using MeldaZa.Products.Mats.Storage;

@@ -8,8 +8,6 @@ namespace MeldaZa.Products.Mats.Editor.Templates
   using System.Windows.Controls;
 
   using MeldaZa.Products.Mats.Core.API;
-  using MeldaZa.CoreAssets.Unions;
-  using MeldaZa.CoreAssets.GUI.Helpers;
   using MeldaZa.Products.Mats.Viewports.API;
   using MeldaZa.Products.Mats.Views.API.Core;
   using MeldaZa.CoreAssets.Infrastructure.Extensions;

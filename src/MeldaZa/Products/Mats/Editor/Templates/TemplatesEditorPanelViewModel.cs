@@ -17,7 +17,6 @@ using MeldaZa.Products.Mats.Model;
 using MeldaZa.Products.Mats.Model.Entities;
 using MeldaZa.Products.Mats.Rendering;
 using MeldaZa.Products.Mats.Viewports.API;
-using MatsStorage.Models;
 using MeldaZa.Products.Mats.ViewModels.Core;
 using MeldaZa.Products.Mats.ViewModels.Core.API;
 using Telerik.Windows.Controls;

@@ -1,3 +1,5 @@
+using System.Collections;
+using System.Collections.Generic;
 using MeldaZa.CoreAssets.GUI.DesktopControls.Data;
 using MeldaZa.Products.Mats.Model.Entities.API;
 
@@ -51,5 +53,18 @@ namespace MeldaZa.Products.Mats.Model.Entities
 		#endregion
 
 		public virtual void ClearValidationErrors() { }
+
+		public virtual IEnumerable GetErrors(string propertyName) => new List<string>();
+
+		public virtual IDictionary<string, List<string>> ValidateAllProperties() => new Dictionary<string, List<string>>();
+
+		public virtual void ValidateAllProperties(object originalItem) { }
+
+		public virtual void ValidateProperties(params string[] properties) { }
+
+		/// <summary>
+		/// Plain definitions copy their fields; definitions with references override this.
+		/// </summary>
+		public virtual object ModelCopy() => MemberwiseClone();
 	}
 }

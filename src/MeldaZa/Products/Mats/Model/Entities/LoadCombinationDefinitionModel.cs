@@ -16,7 +16,7 @@ namespace MeldaZa.Products.Mats.Model.Entities
     /// AddLoadCaseCoefficient.
     /// </summary>
     [PublicAPI]
-    [ValidatorSource(typeof(ILoadCombinationValidator), optional: false)]
+    [ValidatorSource(typeof(ILoadCombinationValidator), false)]
     public sealed class LoadCombinationDefinitionModel : ValidatableDefinitionBase, INotifyPropertyChanged,
         IDefinition, ILoadCombinationDefinitionGridRow
     {

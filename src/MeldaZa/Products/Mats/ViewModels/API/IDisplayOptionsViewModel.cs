@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Reactive;
-using MeldaZa.CoreAssets.Commands;
 using MeldaZa.Products.Mats.Editor.Core.UI;
 using MeldaZa.Products.Mats.ViewModels.Core.API;
 using MeldaZa.Products.Mats.Views.API;

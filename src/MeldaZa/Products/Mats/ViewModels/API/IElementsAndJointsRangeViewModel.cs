@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Reactive;
 using System.Windows;
 using Limits;
-using MeldaZa.CoreAssets.Commands;
 using MeldaZa.Products.Mats.ViewModels.Core.API;
 using MeldaZa.Products.Mats.Views.API;
 

@@ -1,7 +1,6 @@
 using System.ComponentModel;
 using System.Reactive;
 using MeldaZa.CoreAssets.GUI.Framework.Services;
-using MeldaZa.Products.Mats.UI.Presentation;
 using MeldaZa.Products.Mats.ViewModels.Core.API;
 using MeldaZa.Products.Mats.Views.API;
 

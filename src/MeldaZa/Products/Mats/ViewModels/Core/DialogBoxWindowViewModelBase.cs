@@ -8,10 +8,7 @@ using Telerik.Windows.Controls;
 using Telerik.Windows.Data;
 using MeldaZa.CoreAssets;
 using MeldaZa.CoreAssets.GUI.DesktopControls.Basic;
-using MeldaZa.CoreAssets.GUI.Behaviors;
 using MeldaZa.CoreAssets.GUI.Framework;
-using MeldaZa.CoreAssets.GUI.Framework.SettingsApi;
-using MeldaZa.CoreAssets.GUI.Framework.SettingsImpl;
 using MeldaZa.CoreAssets.GUI.Framework.Tools;
 using MeldaZa.CoreAssets.GUI.Framework.UndoRedo.API;
 using MeldaZa.CoreAssets.Infrastructure;
@@ -24,14 +21,12 @@ using MeldaZa.Products.Mats.ViewModels.Core.API;
 using MeldaZa.Products.Mats.ViewModels.ProjectData;
 using MeldaZa.Products.Mats.ViewModels.ProjectData.API;
 using MeldaZa.Products.Mats.ViewModels.ProjectData.Core;
-using MeldaZa.Products.Mats.ViewModels.ProjectData.MaterialDefinitions;
 using MeldaZa.Products.Mats.Views.API.Core;
 using MeldaZa.Products.Mats.ViewModels.Core;
 using MeldaZa.Products.Mats.Model;
 using System.Windows.Input;
 using MeldaZa.Products.Mats.ViewModels.Misc;
 using MeldaZa.Products.Mats.Core.Services;
-using MeldaZa.Products.Mats.Views.Windows;
 
 namespace MeldaZa.Products.Mats.ViewModels.Core
 {

@@ -1,12 +1,8 @@
 using MeldaZa.CoreAssets.GUI.DesktopControls.Basic;
-using MeldaZa.Products.Mats.UI;
-using MeldaZa.Products.Mats.ViewModels.Initialization;
 using MeldaZa.Products.Mats.ViewModels.Core.API;
 using MeldaZa.Products.Mats.Views.API.Core;
 using System;
 using System.Diagnostics.Contracts;
-using MeldaZa.Products.Mats.Infrastructure;
-using MeldaZa.Products.Mats.ViewModels.Analysis;
 
 namespace MeldaZa.Products.Mats.ViewModels.Core
 {

@@ -5,7 +5,6 @@ using System.Linq;
 using MeldaZa.CoreAssets.Infrastructure.Extensions;
 using MeldaZa.CoreAssets.Infrastructure.Helpers;
 using MeldaZa.Products.Mats.Editor.Core.UI;
-using MeldaZa.Products.Mats.Editor.Main.ModelEditors.Slabs.Extrude;
 using MeldaZa.Products.Mats.Editor.Select.Tools.Select;
 using MeldaZa.Products.Mats.ViewModels.API;
 using MeldaZa.Products.Mats.ViewModels.Core;

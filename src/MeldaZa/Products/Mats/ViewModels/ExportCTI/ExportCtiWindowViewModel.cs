@@ -15,10 +15,8 @@ using MeldaZa.CoreAssets.Units.Validation;
 using MeldaZa.Products.Mats.Core;
 using MeldaZa.Products.Mats.Core.API;
 using MeldaZa.Products.Mats.Core.Application.Misc;
-using MeldaZa.Products.Mats.Core.FileImport;
 using MeldaZa.Products.Mats.Core.Services;
 using MeldaZa.Products.Mats.Editor.API;
-using MeldaZa.Products.Mats.Processing.Tools;
 using MeldaZa.Products.Mats.Storage.API;
 using MeldaZa.Products.Mats.ViewModels.API;
 using MeldaZa.Products.Mats.ViewModels.Core;
@@ -33,7 +31,6 @@ using System.Text;
 using System.Threading;
 using System.Windows;
 using Alphaleonis.Win32.Filesystem;
-using MeldaZa.Products.Mats.ViewModels.Core.Services;
 using Telerik.Windows.Controls;
 using Telerik.Windows.Data;
 

@@ -6,7 +6,6 @@ using Telerik.Windows.Controls;
 namespace MeldaZa.Products.Mats.ViewModels.ProjectData
 {
   using MeldaZa.CoreAssets.AppManager.Mats.StorageModel.Entities;
-  using MeldaZa.CoreAssets.GUI.Framework.MVVM;
   using MeldaZa.Products.Mats.Model.Entities;
   using MeldaZa.Products.Mats.Model.Entities.API;
   using MeldaZa.Products.Mats.Model.Validation.API;
@@ -21,7 +20,7 @@ namespace MeldaZa.Products.Mats.ViewModels.ProjectData
   /// <summary>
   /// Rows are validated with IColumnValidator; sort: false is passed to the attribute.
   /// </summary>
-  [ValidatorSource(typeof(IColumnValidator), sort: false)]
+  [ValidatorSource(typeof(IColumnValidator), false)]
   internal sealed class DefineColumnPanelFormViewModel : DefinitionFormViewModelBase<DefineColumnPanelViewModel>, IColumnDefinitionGridRow, IColumnGeometry
   {
     private MeldaZa.CoreAssets.AppManager.Mats.StorageModel.Entities.ColumnType type;

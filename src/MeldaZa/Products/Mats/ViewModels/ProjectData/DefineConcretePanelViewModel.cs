@@ -1,5 +1,4 @@
 using MeldaZa.CoreAssets.AppManager.Mats.Core;
-using MeldaZa.CoreAssets.Core.Localization;
 using MeldaZa.CoreAssets.GUI.Framework.Collections;
 using MeldaZa.CoreAssets.Infrastructure.Extensions;
 using MeldaZa.CoreAssets.Infrastructure.Helpers;
@@ -8,7 +7,6 @@ using MeldaZa.CoreAssets.Units;
 using MeldaZa.Products.Mats.Model;
 using MeldaZa.Products.Mats.Model.Entities;
 using MeldaZa.Products.Mats.ViewModels.Core.API;
-using MeldaZa.Products.Mats.ViewModels.Core.API.Injection;
 using MeldaZa.Products.Mats.ViewModels.ProjectData.API;
 using MeldaZa.Products.Mats.ViewModels.ProjectData.Core;
 using MeldaZa.Products.Mats.Views.API;
@@ -16,8 +14,6 @@ using MeldaZa.Products.Mats.Core.API;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using MeldaZa.CoreAssets.Unity;
-using MeldaZa.Products.Mats.Model.Validators;
 
 namespace MeldaZa.Products.Mats.ViewModels.ProjectData
 {

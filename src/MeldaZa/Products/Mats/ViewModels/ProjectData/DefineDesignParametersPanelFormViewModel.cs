@@ -2,14 +2,12 @@ using MeldaZa.CoreAssets.GUI.Framework;
 using MeldaZa.Products.Mats.Resources.Images;
 using MeldaZa.Products.Mats.Model.Entities;
 using MeldaZa.Products.Mats.Model.Entities.API;
-using MeldaZa.Products.Mats.Model.Entities.Validation;
 using MeldaZa.Products.Mats.Model.Validation.Core;
 using MeldaZa.Products.Mats.Model.Validation.API;
 using MeldaZa.Products.Mats.ViewModels.ProjectData.Core;
-using MeldaZa.Products.Mats.ViewModels.Validators;
 using MeldaZa.Products.Mats.Views.API.Core;
+using IView = MeldaZa.Products.Mats.Views.API.Core.IView;
 using System.Windows.Media;
-using MeldaZa.Products.Mats.Model.Validators;
 
 namespace MeldaZa.Products.Mats.ViewModels.ProjectData
 {

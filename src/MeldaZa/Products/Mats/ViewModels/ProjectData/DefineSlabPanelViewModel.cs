@@ -1,5 +1,4 @@
 using MeldaZa.CoreAssets.GUI.Framework;
-using MeldaZa.CoreAssets.GUI.Framework.API;
 using MeldaZa.CoreAssets.GUI.Framework.Collections;
 using MeldaZa.CoreAssets.Infrastructure.Helpers;
 using MeldaZa.Products.Mats.Core.API;

@@ -1,9 +1,7 @@
-using Microsoft.Practices.Unity;
 using MeldaZa.CoreAssets.GUI.DesktopControls.Basic;
 using MeldaZa.CoreAssets.GUI.DesktopControls.Data;
 using MeldaZa.CoreAssets.Infrastructure.Extensions;
 using MeldaZa.CoreAssets.Localizer;
-using MeldaZa.Products.Mats.Adapters.StorageModel.Core;
 using MeldaZa.Products.Mats.Model;
 using MeldaZa.Products.Mats.Storage.API;
 using MeldaZa.Products.Mats.Viewports.API;
@@ -12,7 +10,6 @@ using MeldaZa.Products.Mats.ViewModels.Core;
 using MeldaZa.Products.Mats.ViewModels.Core.API;
 using MeldaZa.Products.Mats.ViewModels.ProjectData.API;
 using MeldaZa.Products.Mats.ViewModels.ProjectData.Core;
-using MeldaZa.Products.Mats.ViewModels.Results.API;
 using MeldaZa.Products.Mats.Views.API;
 using MeldaZa.Products.Mats.Views.ProjectData;
 using System;

@@ -81,8 +81,8 @@ namespace MeldaZa.Products.Mats.ViewModels.ProjectData
       IGenericUnitConverter unitConverter = unitSet;
       IUnit selectedUnit = model.Units.SoilAllowablePressure.SelectedUnit;
       IUnit commonUnit = unitSet.GetUnit(model.ModelInfo.UnitSystem == UnitSystem.SIMetric
-        ? ForcePerAreaUnit.KilonewtonPerSquareMeter
-        : ForcePerAreaUnit.KilopoundPerSquareInch);
+        ? ForcePerAreaUnit.KiloNewtonPerSquareMeter
+        : ForcePerAreaUnit.KiloPoundForcePerSquareInch);
 
       return unitConverter.Convert(selectedUnit, commonUnit, allowablePressure);
     }
@@ -96,8 +96,8 @@ namespace MeldaZa.Products.Mats.ViewModels.ProjectData
       IUnit selectedUnit = model.Units.PilesYoungModulus.SelectedUnit;
       IUnit commonUnit = unitSet.GetUnit(
         unitSystem == UnitSystem.SIMetric
-          ? ForcePerAreaUnit.MegapoundPerSquareInch
-          : ForcePerAreaUnit.KilopoundPerSquareInch);
+          ? ForcePerAreaUnit.MegaPascal
+          : ForcePerAreaUnit.KiloPoundForcePerSquareInch);
 
       // In SI the modulus is multiplied by 1000 before conversion. Example: 200 becomes 200000 in
       // the selected unit.
@@ -113,8 +113,8 @@ namespace MeldaZa.Products.Mats.ViewModels.ProjectData
       IUnit selectedUnit = model.Units.PilesSpringConstant.SelectedUnit;
       IUnit commonUnit = unitSet.GetUnit(
         model.ModelInfo.UnitSystem == UnitSystem.SIMetric
-          ? ForcePerLengthUnit.KilonewtonPerMeter
-          : ForcePerLengthUnit.KilopoundPerInch);
+          ? ForcePerLengthUnit.KiloNewtonPerMeter
+          : ForcePerLengthUnit.KiloPoundForcePerInch);
 
       // Converts from the common unit back to the selected unit, the opposite direction to the
       // input conversions.

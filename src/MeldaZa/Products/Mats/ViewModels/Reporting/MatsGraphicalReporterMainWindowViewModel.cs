@@ -4,7 +4,6 @@ using dg;
 using ReportPrinting.ViewModels;
 using MeldaZa.Products.Mats.Core.API;
 using MeldaZa.Products.Mats.ViewModels.Reporting.API;
-using MeldaZa.Products.Mats.Views.Reporting.API;
 using MeldaZa.CoreAssets.AppManager.Mats.Reporting.API;
 using MeldaZa.CoreAssets.GUI.DesktopControls.Basic;
 using MeldaZa.CoreAssets.GUI.Framework;

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using MeldaZa.Composition.Json;
 using MeldaZa.CoreAssets.AppManager.Mats.Core;
 using MeldaZa.CoreAssets.AppManager.Mats.Reporting.Model;
 using MeldaZa.CoreAssets.AppManager.Mats.Reporting.Model.Misc;

@@ -8,6 +8,7 @@ using MeldaZa.Products.Mats.Model;
 using MeldaZa.Products.Mats.Storage.API;
 using MeldaZa.Products.Mats.ViewModels.API;
 using MeldaZa.Products.Mats.ViewModels.Core;
+using MeldaZa.Products.Mats.ViewModels.Core.API;
 using MeldaZa.Products.Mats.ViewModels.Misc;
 using MeldaZa.Products.Mats.ViewModels.ProjectData.API;
 using MeldaZa.Products.Mats.ViewModels.ProjectData.Core;

@@ -7,7 +7,6 @@ using MeldaZa.CoreAssets.Units;
 using MeldaZa.CoreAssets.GUI.DesktopControls.Basic;
 using MeldaZa.CoreAssets.GUI.DesktopControls.Editor.Core;
 using MeldaZa.CoreAssets.GUI.Framework.Tools;
-using MeldaZa.CoreAssets.GUI.Framework.ViewModel;
 using MeldaZa.CoreAssets.Infrastructure.Extensions;
 using MeldaZa.CoreAssets.Localizer;
 using MeldaZa.CoreAssets.AppManager.Mats.Core;

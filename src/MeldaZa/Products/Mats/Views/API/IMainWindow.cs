@@ -1,7 +1,6 @@
 using System;
 using System.Windows;
 using System.Windows.Input;
-using MeldaZa.Products.Mats.Viewports.Controls;
 using MeldaZa.Products.Mats.Views.API.Core;
 using Telerik.Windows.Controls;
 using Telerik.Windows.Controls.RibbonView;

@@ -405,7 +405,7 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Geometry.Meshing
                 {
                     element.ShapeGeometry = shape;
                     element.Shape = shape.Shape;
-                    element.ModelShape = shape.AnalyticalShapeData.ShapeData;
+                    element.ModelShape = shape.AnalyticalShapeData.ShapeEntity;
                 }
             }
 
@@ -426,7 +426,7 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Geometry.Meshing
                     {
                         element.ShapeGeometry = shape;
                         element.Shape = shape.Shape;
-                        element.ModelShape = shape.AnalyticalShapeData.ShapeData;
+                        element.ModelShape = shape.AnalyticalShapeData.ShapeEntity;
                     }
                 }
             }

@@ -10,6 +10,7 @@ using MeldaZa.CoreAssets.Infrastructure.Data;
 using MeldaZa.CoreAssets.Infrastructure.Extensions;
 using Point = MeldaZa.CoreAssets.Infrastructure.Data.Point;
 using Point3D = MeldaZa.CoreAssets.Infrastructure.Data.Point3D;
+using PolygonType = MeldaZa.CoreAssets.AppManager.Mats.StorageModel.Entities.PolygonType;
 using NetTopologySuite.Geometries;
 using MeshUtilities;
 
@@ -82,6 +83,7 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Geometry.Meshing
             // circle without a radius has no polygon points worth forcing.
             var meshNodes = analyticalModelShapesData.Where(shapeData => shapeData.ShapeEntity.PolygonType != PolygonType.Circle)
                 .SelectMany(shapeData => shapeData.ShapeData.GetAllPoints())
+                .Select(point => new Point(point.X, point.Y))
                 .ToList();
             parameters.MeshNodes.AddRange(meshNodes);
             // Add the circle's polygon points as mesh points to force them.
@@ -90,7 +92,7 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Geometry.Meshing
             {
                 if (shapeData.ShapeEntity.PolygonType == PolygonType.Circle && shapeData.ShapeEntity.CircleRadius > 0)
                 {
-                    parameters.MeshNodes.AddRange(shapeData.ShapeData.GetAllPoints());
+                    parameters.MeshNodes.AddRange(shapeData.ShapeData.GetAllPoints().Select(point => new Point(point.X, point.Y)));
                     // Checked per circle, because a fine circle segmentation can add many points.
                     cancellationToken.ThrowIfCancellationRequested();
                 }

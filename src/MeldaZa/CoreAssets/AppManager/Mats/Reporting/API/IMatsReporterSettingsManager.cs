@@ -1,11 +1,12 @@
+using System.ComponentModel;
 using MeldaZa.CoreAssets.GUI.Reporter.Core.Data;
 
 namespace MeldaZa.CoreAssets.AppManager.Mats.Reporting.API
 {
     /// <summary>The user's report settings: fonts, table splitting and the size limits of each report.</summary>
-    public interface IMatsReporterSettingsManager
+    public interface IMatsReporterSettingsManager : INotifyPropertyChanged, bh.IReporterSettingsProvider
     {
-        ReportFontSizes ReportFontSize { get; set; }
+        new ReportFontSizes ReportFontSize { get; set; }
 
         bool ReporterSplitLongTables { get; set; }
 

@@ -67,6 +67,17 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.StorageModel.Entities
         RY
     }
 
+    /// <summary>
+    /// Kind of a shape: a slab (Solid), an opening in slabs, or a slab meshed automatically.
+    /// </summary>
+    public enum ShapeType
+    {
+        Solid,
+        Slab = Solid,
+        Opening,
+        AutoMesh
+    }
+
     public enum NodeType
     {
         Free,

@@ -128,7 +128,7 @@ namespace MeldaZa.CoreAssets.GUI.Framework.Model.Entities
 
         #region Methods
 
-        public static IList<NodeModel> FromPoints(IList<Point> points, IUndoManager undoManager, IAssignmentsFactory assignmentsFactory)
+        public static IList<NodeModel> FromPoints(IList<Point> points, IUndoManager undoManager, IAssignmentsFactory assignmentsFactory = null)
         {
             ValidationHelper.IsNotNull(points, "points", Component.GUIFramework, "{8840E794-F3E8-4893-87C5-D688039FFFAF}");
             ValidationHelper.IsNotNull(undoManager, "undoManager", Component.GUIFramework, "{DF143EC4-94E6-4AF5-B7E4-A0C67EC18A88}");

@@ -1,3 +1,4 @@
+using System.Windows;
 using MeldaZa.CoreAssets.GUI.DesktopControls.ModelEditor;
 
 namespace MeldaZa.CoreAssets.GUI.Framework.ModelEditor.Infrastructure
@@ -8,5 +9,10 @@ namespace MeldaZa.CoreAssets.GUI.Framework.ModelEditor.Infrastructure
     public interface IModelEditorView
     {
         IModelEditorControl ModelVisualizationControl { get; }
+
+        /// <summary>
+        /// The control the editor's pop-ups (precise input) belong to.
+        /// </summary>
+        FrameworkElement ParentControl { get; }
     }
 }

@@ -1,6 +1,6 @@
 namespace MeldaZa.CoreAssets.GUI.Framework.Tools.Selection
 {
-    public interface ILinearObjectsSelector
+    public interface ILinearObjectsSelector : IEntitiesSelector
     {
     }
 }

@@ -12,7 +12,7 @@ using MeldaZa.CoreAssets.Infrastructure.Data;
 
 namespace MeldaZa.CoreAssets.GUI.Framework.Tools.Selection
 {
-    public interface INodesSelector
+    public interface INodesSelector : IEntitiesSelector
     {
         IUndoManager UndoManager { get; }
 

@@ -1,6 +1,6 @@
 namespace MeldaZa.CoreAssets.GUI.Framework.Tools.Selection
 {
-    public interface IShapesSelector
+    public interface IShapesSelector : IEntitiesSelector
     {
     }
 }

@@ -17,6 +17,9 @@ namespace MeldaZa.CoreAssets.GUI.Reporter.Core.Generation
 
         protected ReportDocumentContext WordPdfReportImpl { get; } = new ReportDocumentContext();
 
+        /// <summary>The Word/PDF report, whose document is saved as Word.</summary>
+        protected ReportDocumentContext WordPdfReport => WordPdfReportImpl;
+
         protected SheetReportData ExcelReportImpl { get; } = new SheetReportData();
 
         protected SheetReportData CsvReportImpl { get; } = new SheetReportData();

@@ -30,7 +30,7 @@ namespace MeldaZa.CoreAssets.GUI.SharedResources.Icons.Tools
         private static Bitmap Create()
         {
             var bitmap = new Bitmap(24, 24);
-            using (var graphics = Graphics.FromImage(bitmap))
+            using (var graphics = System.Drawing.Graphics.FromImage(bitmap))
             {
                 graphics.DrawRectangle(Pens.DimGray, 2, 2, 19, 19);
             }

@@ -9,7 +9,6 @@ using MeldaZa.Products.Mats.Core.API;
 using MeldaZa.Products.Mats.Core.Application.Misc;
 using MeldaZa.Products.Mats.Editor.API;
 using MeldaZa.Products.Mats.Editor.API.Tools;
-using MeldaZa.Products.Mats.Editor.Columns.Helpers;
 using MeldaZa.Products.Mats.Editor.Core;
 using MeldaZa.Products.Mats.Editor.Core.Tools;
 using MeldaZa.Products.Mats.Model;

@@ -1,5 +1,4 @@
 using MeldaZa.Products.Mats.Editor.Core;
-using MeldaZa.Products.Mats.Editor.Core.Events;
 
 namespace MeldaZa.Products.Mats.Editor.Contours.Tools
 {

@@ -10,7 +10,6 @@ using MeldaZa.Products.Mats.Rendering;
 using MeldaZa.Products.Mats.Resources;
 using devDept.Eyeshot;
 using devDept.Geometry;
-using MeldaZa.CoreAssets.AppManager.Mats.Model;
 using MeldaZa.CoreAssets.AppManager.Mats.Solver.Contours;
 using MeldaZa.CoreAssets.GUI.DesktopControls;
 using be;

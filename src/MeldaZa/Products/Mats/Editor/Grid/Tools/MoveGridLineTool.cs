@@ -13,14 +13,10 @@ using MeldaZa.CoreAssets.GUI.Framework.UndoRedo;
 using MeldaZa.CoreAssets.Localizer;
 using MeldaZa.Products.Mats.Editor.API;
 using MeldaZa.Products.Mats.Editor.API.Tools;
-using MeldaZa.Products.Mats.Editor.Config;
 using MeldaZa.Products.Mats.Editor.Core;
 using MeldaZa.Products.Mats.Editor.Select;
-using MeldaZa.Products.Mats.Editor.SnapTools;
 using MeldaZa.Products.Mats.Model;
-using MeldaZa.Products.Mats.Model.Collections;
 using MeldaZa.Products.Mats.Model.Entities.Others;
-using MeldaZa.Products.Mats.Operations.Clipboard;
 using MeldaZa.Products.Mats.Rendering;
 
 namespace MeldaZa.Products.Mats.Editor.Grid.Tools

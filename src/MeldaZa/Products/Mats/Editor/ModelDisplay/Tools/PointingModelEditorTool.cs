@@ -1,8 +1,6 @@
 using MeldaZa.Products.Mats.Editor.Core;
 using MeldaZa.Products.Mats.Editor.Core.Tools;
 using MeldaZa.Products.Mats.Viewports.API;
-using MeldaZa.Products.Mats.Viewports.Core.Constants;
-using MeldaZa.Products.Mats.Viewports.Math;
 using System.Windows.Input;
 
 namespace MeldaZa.Products.Mats.Editor.ModelDisplay.Tools

@@ -17,20 +17,12 @@ using MeldaZa.Products.Mats.Core.Application;
 using MeldaZa.Products.Mats.Core.Application.Misc;
 using MeldaZa.Products.Mats.Editor.API;
 using MeldaZa.Products.Mats.Editor.API.Tools;
-using MeldaZa.Products.Mats.Editor.API.Tools.TransitionPoint;
 using MeldaZa.Products.Mats.Editor.Core;
-using MeldaZa.Products.Mats.Editor.Core.Controls;
-using MeldaZa.Products.Mats.Editor.Core.Extensions;
 using MeldaZa.Products.Mats.Editor.Core.Tools;
-using MeldaZa.Products.Mats.Editor.Nodes.Controls;
 using MeldaZa.Products.Mats.Editor.Slabs;
-using MeldaZa.Products.Mats.Editor.TransitionPoint;
-using MeldaZa.Products.Mats.Editor.TransitionPoint.Model;
-using MeldaZa.Products.Mats.Core.Application.HandlerRequests.TransitionGroup;
 using MeldaZa.Products.Mats.Model;
 using MeldaZa.Products.Mats.Model.Entities.Others;
-using MeldaZa.Products.Mats.Core.Application.Helpers;
-using MeldaZa.Core.Utils.Extensions;
+using Point3D = devDept.Geometry.Point3D;
 
 namespace MeldaZa.Products.Mats.Editor.Nodes.Tools
 {

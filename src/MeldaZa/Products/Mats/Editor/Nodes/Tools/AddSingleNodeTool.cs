@@ -8,24 +8,18 @@ using MeldaZa.CoreAssets.GUI.DesktopControls.Editor.Core;
 using MeldaZa.CoreAssets.GUI.Framework.UndoRedo;
 using MeldaZa.CoreAssets.Infrastructure.Data;
 using MeldaZa.CoreAssets.Localizer;
-using MeldaZa.CoreAssets.UI.Localizer;
 using MeldaZa.Products.Mats.Core.API;
 using MeldaZa.Products.Mats.Editor.API;
 using MeldaZa.Products.Mats.Editor.API.Tools;
 using MeldaZa.Products.Mats.Editor.Core;
-using MeldaZa.Products.Mats.Editor.Core.Controls.Commands.Creation;
-using MeldaZa.Products.Mats.Editor.Core.Extensions;
 using MeldaZa.Products.Mats.Editor.Core.Tools;
 using MeldaZa.Products.Mats.Editor.Slabs;
 using MeldaZa.Products.Mats.Model;
 using MeldaZa.Products.Mats.Model.Entities.Others;
-using MeldaZa.Products.Mats.Core.Application.Helpers;
-using API;
-using MeldaZa.Products.Mats.Core.API.Dependencies;
-using MeldaZa.Plugins.Descriptions.Configuration.Api.MessageBus;
 using MeldaZa.Products.Mats.Core.Application;
 using MeldaZa.Products.Mats.Core.Application.Misc;
 using Point = MeldaZa.CoreAssets.Infrastructure.Data.Point;
+using Point3D = devDept.Geometry.Point3D;
 
 namespace MeldaZa.Products.Mats.Editor.Nodes.Tools
 {

@@ -6,7 +6,7 @@ using MeldaZa.Products.Mats.Editor.Core;
 using MeldaZa.Products.Mats.Editor.Core.Tools;
 using devDept.Geometry;
 using System.Linq;
-using devDept.Eyeshot.Environment;
+using static devDept.Eyeshot.Environment;
 using MeldaZa.CoreAssets.GUI.DesktopControls.Editor.Core;
 using MeldaZa.CoreAssets.GUI.Framework.UndoRedo;
 using MeldaZa.CoreAssets.Localizer;

@@ -20,6 +20,7 @@ using MeldaZa.Products.Mats.Resources;
 using MeldaZa.Products.Mats.Viewports.API;
 using Point = System.Drawing.Point;
 using DataPoint = MeldaZa.CoreAssets.Infrastructure.Data.Point;
+using Point3D = devDept.Geometry.Point3D;
 
 namespace MeldaZa.Products.Mats.Editor.Restraints.Tools
 {

@@ -21,6 +21,8 @@ using MeldaZa.Products.Mats.Model;
 using MeldaZa.Products.Mats.Model.Entities.Others;
 using MeldaZa.Products.Mats.Rendering;
 using Point = System.Drawing.Point;
+using Region = devDept.Eyeshot.Entities.Region;
+using Point3D = devDept.Geometry.Point3D;
 
 namespace MeldaZa.Products.Mats.Editor.Select.Tools
 {

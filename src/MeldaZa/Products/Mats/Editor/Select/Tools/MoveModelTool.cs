@@ -2,7 +2,6 @@ using devDept.Eyeshot;
 using devDept.Geometry;
 using MeldaZa.CoreAssets.GUI.DesktopControls.Basic;
 using MeldaZa.CoreAssets.GUI.DesktopControls.Editor.Core;
-using MeldaZa.CoreAssets.GUI.DesktopControls.Infrastructure.Disposables;
 using MeldaZa.CoreAssets.Infrastructure.Extensions;
 using MeldaZa.CoreAssets.Localizer;
 using MeldaZa.Products.Mats.Editor.API;

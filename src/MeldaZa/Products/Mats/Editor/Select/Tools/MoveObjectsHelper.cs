@@ -5,7 +5,6 @@ using MeldaZa.Products.Mats.Editor.Select.Tools;
 using MeldaZa.Products.Mats.Editor.Slabs;
 using MeldaZa.Products.Mats.Model;
 using MeldaZa.Products.Mats.Model.Entities.Others;
-using MeldaZa.Products.Mats.Model.Utilities;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -8,7 +8,7 @@ using System.Linq;
 using System.Windows.Input;
 using MeldaZa.Products.Mats.Editor.Select.Tools.Select;
 using devDept.Eyeshot;
-using devDept.Eyeshot.Environment;
+using static devDept.Eyeshot.Environment;
 
 namespace MeldaZa.Products.Mats.Editor.Select.Tools
 {

@@ -2,7 +2,7 @@ using System.Drawing;
 using System.Linq;
 using System.Windows;
 using System.Windows.Input;
-using devDept.Eyeshot.Environment;
+using static devDept.Eyeshot.Environment;
 using devDept.Geometry;
 using Point = devDept.Geometry.Point3D;
 using MeldaZa.CoreAssets.AppManager.Mats.Geometry;

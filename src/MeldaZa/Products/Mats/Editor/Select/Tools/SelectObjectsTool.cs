@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Windows.Input;
-using devDept.Eyeshot.Environment;
+using static devDept.Eyeshot.Environment;
 using devDept.Geometry;
 using MeldaZa.CoreAssets.GUI.DesktopControls.Editor.Core;
 using MeldaZa.CoreAssets.Infrastructure.Extensions;

@@ -21,6 +21,7 @@ namespace MeldaZa.Products.Mats.Editor.Slabs.Tools
     using MeldaZa.Products.Mats.Model.Entities.Others;
 
     using Point3D = devDept.Geometry.Point3D;
+using Point = System.Drawing.Point;
 
     /// <summary>
     /// Two-step rectangle tool: the first accepted point fixes one corner, the second commits the

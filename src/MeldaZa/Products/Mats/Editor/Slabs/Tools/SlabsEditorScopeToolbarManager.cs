@@ -10,7 +10,6 @@ namespace MeldaZa.Products.Mats.Editor.Slabs.Tools
     using MeldaZa.Products.Mats.Editor.API.Tools;
     using MeldaZa.Products.Mats.Editor.Core;
 
-    using IViewports = MeldaZa.Products.Mats.Viewports.API.IViewports;
 
     /// <summary>
     /// Owns the rectangle, circle and polygon slab tools and routes toolbar and message-bus

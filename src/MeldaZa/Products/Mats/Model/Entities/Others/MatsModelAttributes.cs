@@ -5,6 +5,7 @@ using System.Linq;
 using System.Reflection;
 using MeldaZa.CoreAssets.AppManager.Mats.StorageModel.Entities;
 using MeldaZa.CoreAssets.GUI.Framework.UndoRedo.Model;
+using bu;
 
 namespace MeldaZa.Products.Mats.Model.Entities.Others
 {

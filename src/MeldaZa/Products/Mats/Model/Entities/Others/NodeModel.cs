@@ -2,6 +2,7 @@ using System.Diagnostics;
 using devDept.Geometry;
 using MeldaZa.CoreAssets.GUI.Framework.UndoRedo.Model;
 using MeldaZa.CoreAssets.Infrastructure.Data;
+using Point3D = devDept.Geometry.Point3D;
 
 namespace MeldaZa.Products.Mats.Model.Entities.Others
 {

@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using FluentValidation;
 using MeldaZa.CoreAssets.Localizer;
+using MeldaZa.CoreAssets.AppManager.Mats.StorageModel.Entities;
 using MeldaZa.Products.Mats.Core.API;
 using MeldaZa.Products.Mats.Model.Entities;
 using MeldaZa.Products.Mats.Model.Entities.API;
@@ -55,7 +56,7 @@ namespace MeldaZa.Products.Mats.Model.Validation.Definitions
             var objectToValidate = (IColumnDefinitionGridRow)context.ParentContext.InstanceToValidate;
             // Only rectangular columns have their X dimension checked, so for other column types X
             // is never range-checked.
-            if (objectToValidate.Type == ColumnType.RECTANGULAR)
+            if (objectToValidate.Type == ColumnType.Rectangle)
             {
                ValidationResult result = unitAttributes.ColumnXDim.Validate(value);
                if (!result.IsValid)

@@ -5,7 +5,6 @@ namespace MeldaZa.Products.Mats.Model.Validation.Definitions
   using CoreAssets.Localizer;
   using Entities;
   using Entities.API;
-  using Others.Enums;
   using Mats.Core.API;
   using API;
   using Core;
@@ -45,7 +44,7 @@ namespace MeldaZa.Products.Mats.Model.Validation.Definitions
       // The level is read from the row under validation, so a Service and an Ultimate combination
       // may share a label.
       var loadCombination = (ILoadCombinationDefinitionGridRow)context.ParentContext.InstanceToValidate;
-      if (loadCombination.LoadCombinationLevel == LoadCombinationType.Service)
+      if (loadCombination.LoadCombinationLevel == CoreAssets.AppManager.Mats.StorageModel.Entities.LoadCombinationLevel.Service)
       {
         var modelSet = this.project.Model.ServiceLoadCombinationDefinitions.Where(item => item != this.OriginalInstance)
           .ToList();

@@ -131,7 +131,7 @@ namespace MeldaZa.Products.Mats.Model.Validation.Definitions
             var units = project.Model.Units;
             // Looks up the unit attribute by name through reflection. If the looked-up value is
             // not an AttributeData, attribute becomes null and Validate throws.
-            var attribute = ReflectionHelper.GetPropertyValue(units, PilePropertiesDictionary[propertyName]) as AttributeData;
+            var attribute = ReflectionHelper.GetPropertyValue(units, PilePropertiesDictionary[propertyName]) as Entities.Others.AttributeData;
             var result = attribute.Validate(value);
             if (!result.IsValid)
             {

@@ -1,6 +1,5 @@
 using System.ComponentModel;
 using System.Reactive;
-using MeldaZa.Products.Mats.UI.Presentation;
 using MeldaZa.Products.Mats.ViewModels.API;
 using MeldaZa.Products.Mats.ViewModels.Core.API;
 using MeldaZa.Products.Mats.Views.API;

@@ -1,5 +1,6 @@
 using MeldaZa.CoreAssets.GUI.Framework;
 using MeldaZa.Products.Mats.Views.API.Core;
+using IView = MeldaZa.Products.Mats.Views.API.Core.IView;
 
 namespace MeldaZa.Products.Mats.ViewModels.ProjectData.API
 {

@@ -7,6 +7,7 @@ namespace MeldaZa.Products.Mats.ViewModels.ProjectData.Core
 	using MeldaZa.Products.Mats.ViewModels.ProjectData.API;
 	using MeldaZa.Products.Mats.Views.API;
 	using MeldaZa.Products.Mats.Views.API.Core;
+	using IView = MeldaZa.Products.Mats.Views.API.Core.IView;
 	using System;
 
 	/// <summary>

@@ -14,7 +14,6 @@ using MeldaZa.CoreAssets.Units;
 
 using MeldaZa.Products.Mats.Core;
 using MeldaZa.Products.Mats.Core.API;
-using MeldaZa.Products.Mats.HelperModules.Localization;
 using MeldaZa.Products.Mats.Model.Entities.Others;
 using MeldaZa.Products.Mats.Storage;
 using MeldaZa.Products.Mats.ViewModels.Core.API;

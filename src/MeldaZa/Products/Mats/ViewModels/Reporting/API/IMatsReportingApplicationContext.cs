@@ -1,5 +1,6 @@
 using MeldaZa.CoreAssets.AppManager.Mats.Reporting;
 using MeldaZa.CoreAssets.AppManager.Mats.Reporting.Model;
+using MeldaZa.CoreAssets.GUI.Reporter.Core.Application.API;
 
 namespace MeldaZa.Products.Mats.ViewModels.Reporting.API
 {

@@ -1,3 +1,5 @@
+using dv;
+
 namespace MeldaZa.Products.Mats.ViewModels.Reporting.API
 {
 	/// <summary>

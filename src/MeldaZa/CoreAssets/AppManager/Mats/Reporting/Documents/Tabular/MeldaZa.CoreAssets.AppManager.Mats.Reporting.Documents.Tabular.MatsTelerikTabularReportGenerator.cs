@@ -76,7 +76,7 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Reporting.Documents.Tabular
             {
                 LimitRange limits = contentBuilder.Model.ResultsLimits;
                 TableRanges ranges = new TableRanges(table.Specification, limits.NodesFrom, limits.NodesTo, limits.ElementFrom, limits.ElementTo);
-                tableResult = contentBuilder.Model?.Results?.Manager?.FindTable(ranges);
+                tableResult = contentBuilder.Model?.Results?.Manager?.LoadTable(ranges);
             }
 
             base.RenderPage(page);

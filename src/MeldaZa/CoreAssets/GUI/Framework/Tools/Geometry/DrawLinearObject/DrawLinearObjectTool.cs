@@ -10,10 +10,10 @@ using MeldaZa.CoreAssets.GUI.DesktopControls.ModelEditor;
 using MeldaZa.CoreAssets.GUI.Framework.Model.Entities;
 using MeldaZa.CoreAssets.GUI.Framework.Model.Infrastructure;
 using MeldaZa.CoreAssets.GUI.Framework.PreciseInput;
-using MeldaZa.CoreAssets.GUI.Framework.Snapping;
 using MeldaZa.CoreAssets.GUI.Framework.Tools.Helpers;
 using MeldaZa.CoreAssets.Infrastructure.Data;
 using MeldaZa.CoreAssets.Infrastructure.Exceptions;
+using Component = MeldaZa.CoreAssets.Infrastructure.Exceptions.Component;
 using MeldaZa.CoreAssets.Infrastructure.Extensions;
 using MeldaZa.CoreAssets.Infrastructure.Helpers;
 using MeldaZa.CoreAssets.Localizer;
@@ -169,7 +169,7 @@ namespace MeldaZa.CoreAssets.GUI.Framework.Tools.Geometry.DrawLinearObject
                 return;
             }
 
-            var snapPoint = SnapResultConverter.ToPoint3D(this.SnappingProvider.PerformSnap(this.ProjectContext.SnappingModes, mousePosition.Value));
+            var snapPoint = SnapResultConverter.ToNullablePoint3D(this.SnappingProvider.PerformSnap(this.ProjectContext.SnappingModes, mousePosition.Value));
             if (!snapPoint.HasValue)
             {
                 return;
@@ -203,7 +203,7 @@ namespace MeldaZa.CoreAssets.GUI.Framework.Tools.Geometry.DrawLinearObject
                 return;
             }
 
-            var snapPoint = SnapResultConverter.ToPoint3D(this.SnappingProvider.PerformSnap(this.ProjectContext.SnappingModes, mousePosition.Value));
+            var snapPoint = SnapResultConverter.ToNullablePoint3D(this.SnappingProvider.PerformSnap(this.ProjectContext.SnappingModes, mousePosition.Value));
             if (!snapPoint.HasValue)
             {
                 return;

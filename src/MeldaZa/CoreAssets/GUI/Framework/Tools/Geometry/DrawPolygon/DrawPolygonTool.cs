@@ -7,7 +7,6 @@ using MeldaZa.CoreAssets.GUI.DesktopControls.Data;
 using MeldaZa.CoreAssets.GUI.DesktopControls.ModelEditor;
 using MeldaZa.CoreAssets.GUI.Framework.Model.Infrastructure;
 using MeldaZa.CoreAssets.GUI.Framework.PreciseInput;
-using MeldaZa.CoreAssets.GUI.Framework.Tools.Geometry.Infrastructure;
 using MeldaZa.CoreAssets.GUI.Framework.Tools.Helpers;
 using MeldaZa.CoreAssets.GUI.Framework.Tools.Infrastructure;
 using CustomCursors = MeldaZa.CoreAssets.GUI.SharedResources.CustomCursors;
@@ -19,8 +18,6 @@ using MeldaZa.CoreAssets.Infrastructure.Exceptions;
 using MeldaZa.CoreAssets.Infrastructure.Extensions;
 using MeldaZa.CoreAssets.Localizer;
 using MeldaZa.CoreAssets.Geometry.Data;
-using MeldaZa.CoreAssets.Geometry.Exceptions;
-using MeldaZa.CoreAssets.GUI.Framework.Model.Infrastructure.MementosWrappers;
 using GeometryUtilities;
 
 namespace MeldaZa.CoreAssets.GUI.Framework.Tools.Geometry.DrawPolygon
@@ -477,7 +474,7 @@ namespace MeldaZa.CoreAssets.GUI.Framework.Tools.Geometry.DrawPolygon
             }
             else
             {
-                point3D = SnapResultConverter.ToPoint3D(PerformSnap(mousePosition.Value));
+                point3D = SnapResultConverter.ToNullablePoint3D(PerformSnap(mousePosition.Value));
                 if (point3D == null || (DrawOnlyInWorkspace && ToolOperationsHelper.IsVisualPointInWorkspace(point3D) == false))
                 {
                     return;

@@ -17,6 +17,7 @@ using MeldaZa.CoreAssets.Geometry.Data;
 using MeldaZa.CoreAssets.Geometry.Helpers;
 using MeldaZa.CoreAssets.Infrastructure.Data;
 using MeldaZa.CoreAssets.Infrastructure.Exceptions;
+using Component = MeldaZa.CoreAssets.Infrastructure.Exceptions.Component;
 using MeldaZa.CoreAssets.Infrastructure.Helpers;
 using MeldaZa.CoreAssets.Localizer;
 

@@ -298,7 +298,7 @@ namespace MeldaZa.CoreAssets.GUI.Framework.Tools.Geometry.ModifyNode
                 // The drop position is narrowed to the workspace first and then snapped with the
                 // project snapping modes. Either step may yield null, and then nothing is
                 // committed.
-                var snappedPoint = SnapResultConverter.ToPoint3D(SnappingProvider.PerformSnap(ProjectContext.SnappingModes, (Point3D)narrowMousePosition));
+                var snappedPoint = SnapResultConverter.ToNullablePoint3D(SnappingProvider.PerformSnap(ProjectContext.SnappingModes, (Point3D)narrowMousePosition));
                 if (snappedPoint == null)
                 {
                     return;

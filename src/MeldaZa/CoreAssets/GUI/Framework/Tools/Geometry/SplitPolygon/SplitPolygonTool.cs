@@ -185,7 +185,7 @@ namespace MeldaZa.CoreAssets.GUI.Framework.Tools.Geometry.SplitPolygon
             }
 
             var snappingResult = SnappingProvider.PerformSnap(ProjectContext.SnappingModes, mousePosition.Value);
-            var snappedPoint = SnapResultConverter.ToPoint3D(snappingResult);
+            var snappedPoint = SnapResultConverter.ToNullablePoint3D(snappingResult);
             if (snappedPoint == null)
             {
                 return;
@@ -211,7 +211,7 @@ namespace MeldaZa.CoreAssets.GUI.Framework.Tools.Geometry.SplitPolygon
             }
 
             var snappingResult = SnappingProvider.PerformSnap(ProjectContext.SnappingModes, mousePosition.Value);
-            var snappedPoint = SnapResultConverter.ToPoint3D(snappingResult);
+            var snappedPoint = SnapResultConverter.ToNullablePoint3D(snappingResult);
             if (snappedPoint == null)
             {
                 return;

@@ -11,7 +11,6 @@ using MeldaZa.CoreAssets.GUI.Framework.Model;
 using MeldaZa.CoreAssets.GUI.Framework.Model.Entities;
 using MeldaZa.CoreAssets.GUI.Framework.Model.Infrastructure;
 using MeldaZa.CoreAssets.GUI.Framework.PreciseInput;
-using MeldaZa.CoreAssets.GUI.Framework.Tools.Commands;
 using MeldaZa.CoreAssets.GUI.Framework.Tools.Helpers;
 using MeldaZa.CoreAssets.GUI.SharedResources.Icons.Tools;
 using MeldaZa.CoreAssets.Infrastructure.Data;

@@ -8,7 +8,6 @@ using MeldaZa.CoreAssets.Infrastructure.Extensions;
 using MeldaZa.CoreAssets.Logger;
 using Aspose.Words;
 using MeldaZa.CoreAssets.GUI.Reporter.Core.Data;
-using MeldaZa.CoreAssets.GUI.Reporter.Core.Presentation.ViewModels;
 using ReportDocuments;
 using ReportLayout;
 using ReportOutline;

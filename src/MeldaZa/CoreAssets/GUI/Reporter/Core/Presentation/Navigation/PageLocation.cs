@@ -1,5 +1,4 @@
 using System;
-using MeldaZa.CoreAssets.GUI.Reporter.Core.Presentation.ViewModels;
 
 namespace MeldaZa.CoreAssets.GUI.Reporter.Core.Presentation.Navigation
 {

@@ -5,6 +5,7 @@ using System.Windows;
 using MeldaZa.CoreAssets.GUI.DesktopControls.Data;
 using MeldaZa.CoreAssets.GUI.Framework.Services;
 using MeldaZa.CoreAssets.GUI.Reporter.Core.Resources;
+using Localization = MeldaZa.CoreAssets.GUI.Reporter.Core.Resources.Localization;
 using MeldaZa.CoreAssets.Infrastructure.Extensions;
 using Telerik.Windows.Controls;
 
@@ -158,7 +159,7 @@ namespace MeldaZa.CoreAssets.GUI.Reporter.Core.Printing.Presentation
 			this.window = new MarginsSetupWindow();
 			// The dialog is owned by the active window so it stays above it. MainWindow is used
 			// when no window is active.
-			this.window.Owner = Application.Current.Windows.OfType<Window>().FirstOrDefault(w => w.IsActive) ?? Application.Current.MainWindow;
+			this.window.Owner = System.Windows.Application.Current.Windows.OfType<Window>().FirstOrDefault(w => w.IsActive) ?? System.Windows.Application.Current.MainWindow;
 			this.cancelCommand = new DelegateCommand(new Action<object>(this.CancelExecute));
 			this.okCommand = new DelegateCommand(new Action<object>(this.OkExecute));
 			this.window.DataContext = this;

@@ -23,7 +23,7 @@ namespace MeldaZa.CoreAssets.GUI.Reporter.Core.Printing.Presentation
 			}
 			this._contentLoaded = true;
 			Uri resourceLocator = new Uri("/telveVo;component/printing/presentation/marginssetupwindow.xaml", UriKind.Relative);
-			Application.LoadComponent(this, resourceLocator);
+			System.Windows.Application.LoadComponent(this, resourceLocator);
 		}
 
 		[EditorBrowsable(EditorBrowsableState.Never)]

@@ -27,7 +27,7 @@ namespace MeldaZa.CoreAssets.GUI.Reporter.Core.Printing.Presentation
 		/// </summary>
 		protected override IntPtr GetOwnerHandle()
 		{
-			return new WindowInteropHelper(Application.Current.Windows.OfType<Window>().FirstOrDefault(w => w.IsActive) ?? Application.Current.MainWindow).Handle;
+			return new WindowInteropHelper(System.Windows.Application.Current.Windows.OfType<Window>().FirstOrDefault(w => w.IsActive) ?? System.Windows.Application.Current.MainWindow).Handle;
 		}
 	}
 }

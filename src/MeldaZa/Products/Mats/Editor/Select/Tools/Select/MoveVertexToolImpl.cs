@@ -13,7 +13,7 @@ namespace MeldaZa.Products.Mats.Editor.Select.Tools.Select
     using MeldaZa.Products.Mats.Model;
     using MeldaZa.Products.Mats.Model.Entities.Others;
     using MeldaZa.Products.Mats.Rendering;
-    using devDept.Eyeshot.Environment;
+    using static devDept.Eyeshot.Environment;
     using devDept.Geometry;
     using System;
     using System.Collections.Generic;

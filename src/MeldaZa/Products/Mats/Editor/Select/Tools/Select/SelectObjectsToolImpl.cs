@@ -16,7 +16,6 @@ using MeldaZa.CoreAssets.GUI.DesktopControls.Basic;
 using MeldaZa.CoreAssets.GUI.DesktopControls.Editor.Core;
 using MeldaZa.CoreAssets.Infrastructure.Data;
 using MeldaZa.CoreAssets.Infrastructure.Extensions;
-using MeldaZa.CoreAssets.Infrastructure.Math.Geometry;
 using MeldaZa.CoreAssets.Localizer;
 using MeldaZa.Products.Mats.Core.API;
 using MeldaZa.Products.Mats.Editor.API;
@@ -34,6 +33,7 @@ using MeldaZa.Products.Mats.Rendering;
 using DataPoint = MeldaZa.CoreAssets.Infrastructure.Data.Point;
 using Environment = devDept.Eyeshot.Environment;
 using Point = System.Drawing.Point;
+using Point3D = devDept.Geometry.Point3D;
 
 #endregion
 

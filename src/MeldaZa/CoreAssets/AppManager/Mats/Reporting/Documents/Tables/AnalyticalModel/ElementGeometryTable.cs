@@ -32,7 +32,7 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Reporting.Documents.Tables.Analytic
             var geometryDimensionFormatter = this.Model.Units.GeometryDimension.DefaultUnit.UnitValueFormatter;
             var slabThicknessFormatter = this.Model.Units.SlabThickness.DefaultUnit.UnitValueFormatter;
 
-            foreach (var element in this.AnalyticalModel.xwz().ToList())
+            foreach (var element in this.AnalyticalModel.GetOrderedElements().ToList())
             {
                 if (IsInElementRange(table, element.Id))
                 {

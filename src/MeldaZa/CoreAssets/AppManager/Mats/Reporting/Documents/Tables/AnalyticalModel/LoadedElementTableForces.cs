@@ -72,7 +72,7 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Reporting.Documents.Tables.Analytic
         /// </summary>
         private IEnumerable<LoadedElement> GetLoadedElements()
         {
-            var meshElements = AnalyticalModel.GetMeshElements().ToList();
+            var meshElements = AnalyticalModel.GetOrderedElements().ToList();
             var formatter = Units.LoadsSurfaceWz.DefaultUnit.UnitValueFormatter;
             var maxStrengthLoadedElements = new List<LoadedElement>();
             for (var i = 0; i < meshElements.Count; i++)

@@ -56,7 +56,7 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Reporting.Documents.Tables.Analytic
             {
                 return;
             }
-            _meshElements = AnalyticalModel.GetMeshElements().ToList();
+            _meshElements = AnalyticalModel.GetOrderedElements().ToList();
             _meshElementsWithSurfaceLoad = _meshElements.Where(element => element.ModelShape.SurfaceLoads.Any()).ToList();
             WriteTables(renderer);
         }

@@ -324,6 +324,27 @@ namespace MeldaZa.CoreAssets.GUI.Reporter.Core.Rendering.Paged.Text
 
         public int NumberOfPages => DocumentContext.Paginator.PageNumber;
 
+        /// <summary>
+        /// The printable area of the page in points and the text width in characters (the CSV line
+        /// buffer) that the print options give.
+        /// </summary>
+        public static void Calculate(PrintOptions printOptions, out int csvBufferSize, out double documentWidth, out double documentHeight)
+        {
+            printOptions = printOptions ?? new PrintOptions();
+            double width = printOptions.UsLetter ? 612 : 595.3, height = printOptions.UsLetter ? 792 : 841.9;
+            if (printOptions.Orientation == PaperOrientation.Landscape)
+            {
+                var w = width;
+                width = height;
+                height = w;
+            }
+
+            var m = printOptions.Margins;
+            documentWidth = width - 72 * (m.Left + m.Right);
+            documentHeight = height - 72 * (m.Top + m.Bottom);
+            csvBufferSize = (int)Math.Max(1, documentWidth / (0.6 * printOptions.FontInfo.ContentFontSize));
+        }
+
         protected void Initialize(TextDocumentContext context, ReportDefinitionBase reportDefinition)
         {
             DocumentContext = context ?? throw new ArgumentNullException(nameof(context));

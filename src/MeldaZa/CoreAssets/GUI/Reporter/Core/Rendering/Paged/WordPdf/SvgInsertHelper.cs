@@ -69,7 +69,7 @@ namespace MeldaZa.CoreAssets.GUI.Reporter.Core.Rendering.Paged.WordPdf {
             // Margins larger than the page or a non-positive multiplier end here rather than
             // producing a negative-size shape.
             if (w <= 0 || h <= 0) {
-                throw new Exception(Resources.StringNotEnoughSpaceToPrepareTheDrawing.Dot());
+                throw new Exception(Resources.Localization.StringNotEnoughSpaceToPrepareTheDrawing.Dot());
             }
 
             return new Size(w, h);
@@ -84,7 +84,7 @@ namespace MeldaZa.CoreAssets.GUI.Reporter.Core.Rendering.Paged.WordPdf {
 
             const double minDrawingSide = MARGIN_HORIZONTAL * 2;
             if (size.Width < minDrawingSide || size.Height < minDrawingSide) {
-                throw new Exception(Resources.StringNotEnoughSpaceToPrepareTheDrawing.Dot());
+                throw new Exception(Resources.Localization.StringNotEnoughSpaceToPrepareTheDrawing.Dot());
             }
 
             size.Height -= minDrawingSide;

@@ -1,3 +1,4 @@
+using be;
 using Reports.TableWriting;
 using System;
 using System.Linq;

@@ -1,6 +1,0 @@
-namespace MeldaZa.CoreAssets.GUI.DesktopControls.Data.VisualElements
-{
-    public class PolygonDrawingData
-    {
-    }
-}

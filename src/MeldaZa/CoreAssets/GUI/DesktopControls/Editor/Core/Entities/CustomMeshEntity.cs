@@ -1,0 +1,29 @@
+using System.Collections.Generic;
+using devDept.Eyeshot.Entities;
+using devDept.Geometry;
+
+namespace MeldaZa.CoreAssets.GUI.DesktopControls.Editor.Core.Entities
+{
+    /// <summary>
+    /// A mesh of the editor drawn in its visual order.
+    /// </summary>
+    public class CustomMeshEntity : Mesh, IVisuallyOrderedEntity
+    {
+        public CustomMeshEntity()
+        {
+        }
+
+        public CustomMeshEntity(IList<Point3D> vertices, IList<IndexTriangle> triangles) : base(vertices, triangles)
+        {
+        }
+
+        protected CustomMeshEntity(CustomMeshEntity another) : base(another)
+        {
+            VisualOrder = another.VisualOrder;
+        }
+
+        public double VisualOrder { get; set; }
+
+        public override object Clone() => new CustomMeshEntity(this);
+    }
+}

@@ -1,0 +1,53 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Telerik.Windows.Controls;
+
+namespace MeldaZa.CoreAssets.GUI.DesktopControls.Grid
+{
+    /// <summary>
+    /// The definition grid of the project data views. In <see cref="ColumnsSizeMode.MaintainMaxSize"/>
+    /// a column keeps the widest width it has had.
+    /// </summary>
+    public class BaseGridControl : GridControl, IDisposable
+    {
+        private readonly Dictionary<GridViewColumn, double> maxWidths = new Dictionary<GridViewColumn, double>();
+
+        public event EventHandler EditCanceled;
+
+        public ColumnsSizeMode ColumnsSizeMode { get; set; }
+
+        /// <summary>
+        /// Gives each column at least the widest width it has had.
+        /// </summary>
+        public void KeepMaxWidthColumns()
+        {
+            foreach (var column in Columns)
+            {
+                var width = column.Width.Value;
+                if (maxWidths.TryGetValue(column, out var max) && max > width)
+                {
+                    column.Width = new GridViewLength(max, column.Width.UnitType);
+                }
+                else
+                {
+                    maxWidths[column] = width;
+                }
+            }
+        }
+
+        /// <summary>
+        /// The headers of the columns, one per line.
+        /// </summary>
+        public string GetDesription() => string.Join(Environment.NewLine, Columns.Select(column => column.Header?.ToString()).Where(header => !string.IsNullOrEmpty(header)));
+
+        public new bool CancelEdit()
+        {
+            var cancelled = base.CancelEdit();
+            EditCanceled?.Invoke(this, EventArgs.Empty);
+            return cancelled;
+        }
+
+        public void Dispose() => maxWidths.Clear();
+    }
+}

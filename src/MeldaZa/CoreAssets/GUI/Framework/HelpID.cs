@@ -1,6 +1,0 @@
-namespace MeldaZa.CoreAssets.GUI.Framework
-{
-    public class HelpID
-    {
-    }
-}

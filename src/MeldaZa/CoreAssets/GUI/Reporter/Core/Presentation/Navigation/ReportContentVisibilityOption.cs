@@ -1,0 +1,114 @@
+using System.Collections.Generic;
+using System.Linq;
+using MeldaZa.CoreAssets.GUI.DesktopControls.Data;
+using MeldaZa.CoreAssets.GUI.Reporter.Core.Data;
+
+namespace MeldaZa.CoreAssets.GUI.Reporter.Core.Presentation.Navigation
+{
+    /// <summary>
+    /// A node of the report explorer tree over a report option. Checking it selects the option and
+    /// its children; a parent shows null while its children differ. Linked options (the same
+    /// combination in other groups) follow its check.
+    /// </summary>
+    public sealed class ReportContentVisibilityOption : NotifyPropertyChangedObjectBase
+    {
+        private bool isExpanded;
+
+        public ReportContentVisibilityOption(Option documentOption, string title, ReportContentVisibilityOption parent)
+        {
+            DocumentOption = documentOption;
+            Title = title;
+            Parent = parent;
+            parent?.Children.Add(this);
+        }
+
+        public Option DocumentOption { get; }
+
+        public string Title { get; }
+
+        public ReportContentVisibilityOption Parent { get; }
+
+        public List<ReportContentVisibilityOption> Children { get; } = new List<ReportContentVisibilityOption>();
+
+        public List<ReportContentVisibilityOption> LinkedOptions { get; } = new List<ReportContentVisibilityOption>();
+
+        public bool PropagateIsCheckedToLinkedOptions { get; set; } = true;
+
+        public bool IsLinkedOptionsParent { get; set; }
+
+        public bool IsEnabled => DocumentOption == null || DocumentOption.IsEnabled;
+
+        public bool IsExpanded
+        {
+            get => isExpanded;
+            set
+            {
+                if (isExpanded != value)
+                {
+                    isExpanded = value;
+                    RaisePropertyChanged(nameof(IsExpanded));
+                }
+            }
+        }
+
+        /// <summary>The option's selection; for a group, null while its enabled children differ.</summary>
+        public bool? IsChecked
+        {
+            get
+            {
+                var states = Children.Where(c => c.IsEnabled).Select(c => c.IsChecked).Distinct().ToList();
+                if (states.Count == 0)
+                {
+                    return DocumentOption?.IsSelected ?? false;
+                }
+
+                return states.Count == 1 ? states[0] : null;
+            }
+            set
+            {
+                var selected = value ?? false;
+                if (DocumentOption != null)
+                {
+                    DocumentOption.IsSelected = selected;
+                }
+
+                foreach (var child in Children)
+                {
+                    child.IsChecked = selected;
+                }
+
+                if (PropagateIsCheckedToLinkedOptions)
+                {
+                    foreach (var linked in LinkedOptions.Where(l => l.IsChecked != selected))
+                    {
+                        linked.IsChecked = selected;
+                    }
+                }
+
+                RaisePropertyChanged(nameof(IsChecked));
+                Parent?.RaisePropertyChanged(nameof(IsChecked));
+            }
+        }
+
+        /// <summary>Sets the check without passing it to linked options.</summary>
+        public void OnIsChecked(bool isChecked)
+        {
+            var propagate = PropagateIsCheckedToLinkedOptions;
+            PropagateIsCheckedToLinkedOptions = false;
+            IsChecked = isChecked;
+            PropagateIsCheckedToLinkedOptions = propagate;
+        }
+
+        /// <summary>Tells the view that the enabled state of this node and its children may have changed.</summary>
+        public void RefreshEnabled()
+        {
+            foreach (var child in Children)
+            {
+                child.RefreshEnabled();
+            }
+
+            RaisePropertyChanged(nameof(IsEnabled));
+            RaisePropertyChanged(nameof(IsChecked));
+        }
+    }
+}

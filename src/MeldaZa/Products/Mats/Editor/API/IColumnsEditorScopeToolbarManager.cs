@@ -1,0 +1,22 @@
+namespace MeldaZa.Products.Mats.Editor.API
+{
+    using MeldaZa.Products.Mats.Editor.Columns.Tools;
+    using MeldaZa.Products.Mats.Editor.API;
+    using MeldaZa.Products.Mats.Editor.API.Tools;
+    using MeldaZa.Products.Mats.Editor.Core;
+    using System;
+
+    /// <summary>
+    /// Written from its callers: the members the program calls through this interface.
+    /// </summary>
+    internal interface IColumnsEditorScopeToolbarManager : System.ComponentModel.INotifyPropertyChanged
+    {
+        void Deactivate();
+        ToolWrapper ActiveTool { get; }
+        void ActivateTool(ToolWrapper wrapper);
+        void CancelTool();
+        event System.EventHandler<MeldaZa.Products.Mats.Editor.Grid.Tools.ToolEventArgs> ToolActivated;
+        ToolWrapper AddColumnWrapper { get; }
+        void Activate();
+    }
+}

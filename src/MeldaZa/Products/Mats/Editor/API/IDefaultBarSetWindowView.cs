@@ -1,0 +1,14 @@
+namespace MeldaZa.Products.Mats.Editor.API
+{
+    using MeldaZa.Products.Mats.Editor.ExportCTI;
+    using MeldaZa.Products.Mats.Editor.API;
+    using MeldaZa.Products.Mats.Views.Core;
+
+    /// <summary>
+    /// Written from its callers: the members the program calls through this interface.
+    /// </summary>
+    public interface IDefaultBarSetWindowView : MeldaZa.Products.Mats.Views.API.Core.IView
+    {
+
+    }
+}

@@ -1,0 +1,10 @@
+namespace MeldaZa.Products.Mats.Editor.API
+{
+    /// <summary>
+    /// Written from its callers: the members the program calls through this interface.
+    /// </summary>
+    public interface IEditorPanelViewModel
+    {
+
+    }
+}

@@ -1,0 +1,21 @@
+namespace MeldaZa.Products.Mats.Editor.API
+{
+    using MeldaZa.Products.Mats.Editor.Execute.Tools;
+    using MeldaZa.Products.Mats.Editor.API;
+    using MeldaZa.Products.Mats.Editor.Core;
+    using MeldaZa.Products.Mats.Editor.Core.Tools;
+
+    /// <summary>
+    /// Written from its callers: the members the program calls through this interface.
+    /// </summary>
+    internal interface IExecuteEditorScopeToolbarManager : System.ComponentModel.INotifyPropertyChanged
+    {
+        void Deactivate();
+        ToolWrapper ActiveTool { get; }
+        void ActivateTool(ToolWrapper wrapper);
+        void CancelTool();
+        event System.EventHandler<MeldaZa.Products.Mats.Editor.Grid.Tools.ToolEventArgs> ToolActivated;
+        ToolWrapper PointingWrapper { get; }
+        void Activate();
+    }
+}

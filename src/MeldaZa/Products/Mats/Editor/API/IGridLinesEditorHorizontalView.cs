@@ -1,0 +1,16 @@
+namespace MeldaZa.Products.Mats.Editor.API
+{
+    using MeldaZa.Products.Mats.Editor.Grid;
+    using System.Windows.Input;
+    using MeldaZa.Products.Mats.Editor.API;
+    using MeldaZa.Products.Mats.Views.API;
+    using MeldaZa.Products.Mats.Views.API.Core;
+
+    /// <summary>
+    /// Written from its callers: the members the program calls through this interface.
+    /// </summary>
+    internal interface IGridLinesEditorHorizontalView : IGridLinesEditorView
+    {
+
+    }
+}

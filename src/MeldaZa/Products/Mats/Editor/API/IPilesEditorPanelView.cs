@@ -1,0 +1,16 @@
+namespace MeldaZa.Products.Mats.Editor.API
+{
+    using MeldaZa.Products.Mats.Editor.Piles;
+    using System.Windows;
+    using MeldaZa.Products.Mats.Editor.API;
+    using MeldaZa.Products.Mats.Views.Core;
+    using MeldaZa.Products.Mats.Editor.Loads;
+
+    /// <summary>
+    /// Written from its callers: the members the program calls through this interface.
+    /// </summary>
+    public interface IPilesEditorPanelView : MeldaZa.Products.Mats.Views.API.Core.IView
+    {
+        IPilePropertiesEditorView PropertiesEditor { get; }
+    }
+}

@@ -1,0 +1,52 @@
+namespace MeldaZa.Products.Mats.Editor.API
+{
+    using MeldaZa.Products.Mats.Editor.Loads;
+    using MeldaZa.CoreAssets.GUI.DesktopControls.Basic;
+    using MeldaZa.CoreAssets.GUI.DesktopControls.Data;
+    using MeldaZa.CoreAssets.GUI.Framework.UndoRedo;
+    using MeldaZa.CoreAssets.GUI.Framework.UndoRedo.API;
+    using MeldaZa.CoreAssets.Infrastructure.Extensions;
+    using MeldaZa.Products.Mats.Editor.API;
+    using MeldaZa.Products.Mats.Model.Entities;
+    using MeldaZa.Products.Mats.Model.Entities.Others;
+    using MeldaZa.Products.Mats.Model.Validation.API;
+    using MeldaZa.Products.Mats.Viewports.API;
+    using System;
+    using System.Collections.Generic;
+    using System.Globalization;
+    using System.Linq;
+    using System.Runtime.CompilerServices;
+    using System.Windows.Controls;
+    using Telerik.Windows.Controls;
+    using System.ComponentModel;
+    using MeldaZa.Products.Mats.Core.API;
+    using SimpleInjector;
+
+    /// <summary>
+    /// Written from its callers: the members the program calls through this interface.
+    /// </summary>
+    internal interface IPointLoadEditorContext
+    {
+        bool IsValid { get; }
+        IReadOnlyList<NodeModel> CurrentSelection { get; }
+        string SelectedNodeId { get; set; }
+        int NumberOfSelectedNodes { get; set; }
+        double? MomentX { get; set; }
+        double? MomentY { get; set; }
+        double? ForceZ { get; set; }
+        LoadCaseDefinitionModel SelectedLoadCase { get; set; }
+        bool ReplaceExistingLoad { get; set; }
+        bool DisableKeyboardEvents { get; set; }
+        event EventHandler EditionCompleted;
+        event EventHandler AssignedInvalidLoad;
+        event EventHandler<SelectedLoadCaseChangedEventArgs> SelectedLoadCaseChanged;
+        bool IsNonZero();
+        void RefreshLoadValues();
+        void UpdateSelectedLoadCase(LoadCaseDefinitionModel loadCase, bool silentChange);
+        void SetSelection(IList<NodeModel> nodes, bool force = false);
+        void SetSelectionMode(bool enable);
+        bool ApplyLoadTo(IList<NodeModel> nodes);
+        void ResetLoadValues(bool silently = false);
+        void HandleBindingValidationError(ValidationErrorEventArgs e);
+    }
+}

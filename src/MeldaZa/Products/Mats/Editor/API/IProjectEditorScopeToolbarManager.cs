@@ -1,0 +1,20 @@
+namespace MeldaZa.Products.Mats.Editor.API
+{
+    using MeldaZa.Products.Mats.Editor.Project.Tools;
+    using MeldaZa.Products.Mats.Editor.API;
+    using MeldaZa.Products.Mats.Editor.Core;
+
+    /// <summary>
+    /// Written from its callers: the members the program calls through this interface.
+    /// </summary>
+    internal interface IProjectEditorScopeToolbarManager : System.ComponentModel.INotifyPropertyChanged
+    {
+        void Deactivate();
+        ToolWrapper ActiveTool { get; }
+        void ActivateTool(ToolWrapper wrapper);
+        void CancelTool();
+        event System.EventHandler<MeldaZa.Products.Mats.Editor.Grid.Tools.ToolEventArgs> ToolActivated;
+        ToolWrapper PointingWrapper { get; }
+        void Activate();
+    }
+}

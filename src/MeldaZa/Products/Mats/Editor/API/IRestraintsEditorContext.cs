@@ -1,0 +1,61 @@
+namespace MeldaZa.Products.Mats.Editor.API
+{
+    using MeldaZa.Products.Mats.Editor.Restraints;
+    using System;
+    using System.Collections.Generic;
+    using System.ComponentModel;
+    using System.Linq;
+    using System.Windows.Controls;
+    using MeldaZa.CoreAssets.AppManager.Mats.StorageModel.Entities;
+    using MeldaZa.CoreAssets.GUI.DesktopControls.Data;
+    using MeldaZa.CoreAssets.GUI.Framework.UndoRedo;
+    using MeldaZa.CoreAssets.GUI.Framework.UndoRedo.API;
+    using MeldaZa.CoreAssets.Infrastructure.Extensions;
+    using MeldaZa.Products.Mats.Editor.API;
+    using MeldaZa.Products.Mats.Core.API;
+    using MeldaZa.Products.Mats.Model.Entities;
+    using MeldaZa.Products.Mats.Model.Entities.Others;
+    using MeldaZa.Products.Mats.Storage;
+    using Telerik.Windows.Controls;
+    using Telerik.Windows.Data;
+
+    /// <summary>
+    /// Written from its callers: the members the program calls through this interface.
+    /// </summary>
+    internal interface IRestraintsEditorContext
+    {
+        event EventHandler EditionCompleted;
+        IReadOnlyList<NodeModel> SelectedNodes { get; }
+        NodalSpringDefinitionModel SelectedNodalSpring { get; set; }
+        SlavedNodeDefinitionModel Dz { get; set; }
+        SlavedNodeDefinitionModel Rx { get; set; }
+        SlavedNodeDefinitionModel Ry { get; set; }
+        RadObservableCollection<NodalSpringDefinitionModel> SpringList { get; }
+        string SelectedNodeId { get; set; }
+        int NumberOfSelectedNodes { get; set; }
+        bool SpringEnabled { get; set; }
+        bool DzEnabled { get; set; }
+        bool RxEnabled { get; set; }
+        bool RyEnabled { get; set; }
+        string SpringEmptyText { get; set; }
+        string DzEmptyText { get; set; }
+        string RxEmptyText { get; set; }
+        string RyEmptyText { get; set; }
+        bool FixedDz { get; set; }
+        bool FixedRx { get; set; }
+        bool FixedRy { get; set; }
+        bool ClearRestraintsEnabled { get; set; }
+        bool HasNotSelectedAnyPile { get; }
+        bool IsValid { get; }
+        bool IsEditionDisabled { get; }
+        bool ApplyRestraintTo(IList<NodeModel> nodes);
+        bool ClearRestraintsOnSelectedNodes();
+        void ResetRestraintValues();
+        void SetSelection(IList<NodeModel> nodes, bool force = false);
+        void SetSelectionMode(bool enable);
+        void SetFixedStatus(RestraintType restraintType, bool fixEnabled);
+        void ClearSlavedNode(RestraintType restraintType);
+        bool ApplySingleRestraintTo(IReadOnlyCollection<NodeModel> nodes, RestraintType restraintType);
+        void HandleBindingValidationError(ValidationErrorEventArgs e);
+    }
+}

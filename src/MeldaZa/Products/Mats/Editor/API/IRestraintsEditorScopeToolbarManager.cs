@@ -1,0 +1,22 @@
+namespace MeldaZa.Products.Mats.Editor.API
+{
+    using MeldaZa.Products.Mats.Editor.Restraints.Tools;
+    using System.ComponentModel;
+    using MeldaZa.Products.Mats.Core.API;
+    using MeldaZa.Products.Mats.Editor.API;
+    using MeldaZa.Products.Mats.Editor.Core;
+    using MeldaZa.Products.Mats.Viewports.API;
+
+    /// <summary>
+    /// Written from its callers: the members the program calls through this interface.
+    /// </summary>
+    internal interface IRestraintsEditorScopeToolbarManager : System.ComponentModel.INotifyPropertyChanged
+    {
+        void Deactivate();
+        ToolWrapper ActiveTool { get; }
+        void ActivateTool(ToolWrapper wrapper);
+        void CancelTool();
+        event System.EventHandler<MeldaZa.Products.Mats.Editor.Grid.Tools.ToolEventArgs> ToolActivated;
+        void Activate();
+    }
+}

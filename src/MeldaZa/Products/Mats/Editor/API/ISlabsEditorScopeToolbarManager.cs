@@ -1,0 +1,29 @@
+namespace MeldaZa.Products.Mats.Editor.API
+{
+    using MeldaZa.Products.Mats.Editor.Slabs.Tools;
+    using System;
+    using System.Diagnostics.CodeAnalysis;
+    using System.Linq;
+    using MeldaZa.Products.Mats.Core.API;
+    using MeldaZa.Products.Mats.Core.Application;
+    using MeldaZa.Products.Mats.Editor.API;
+    using MeldaZa.Products.Mats.Editor.API.Tools;
+    using MeldaZa.Products.Mats.Editor.Core;
+
+    /// <summary>
+    /// Written from its callers: the members the program calls through this interface.
+    /// </summary>
+    internal interface ISlabsEditorScopeToolbarManager : System.ComponentModel.INotifyPropertyChanged
+    {
+        void Deactivate();
+        ToolWrapper ActiveTool { get; }
+        void ActivateTool(ToolWrapper wrapper);
+        void CancelTool();
+        event System.EventHandler<MeldaZa.Products.Mats.Editor.Grid.Tools.ToolEventArgs> ToolActivated;
+        ToolWrapper AddRectangleSlabWrapper { get; }
+        ToolWrapper AddCircleSlabWrapper { get; }
+        ToolWrapper AddPolygonSlabWrapper { get; }
+        IAddSlabCircleTool CircleTool { get; }
+        void Activate();
+    }
+}

@@ -1,0 +1,10 @@
+namespace MeldaZa.Products.Mats.Editor.API.Tools
+{
+    /// <summary>
+    /// Written from its callers: the members the program calls through this interface.
+    /// </summary>
+    internal interface IHorizontalNodesAlignmentTool : IMatsEditorTool
+    {
+
+    }
+}

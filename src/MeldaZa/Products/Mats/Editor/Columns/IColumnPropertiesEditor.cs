@@ -1,0 +1,12 @@
+namespace MeldaZa.Products.Mats.Editor.Columns
+{
+    using MeldaZa.Products.Mats.Views.Core;
+
+    /// <summary>
+    /// Written from its callers: the members the program calls through this interface.
+    /// </summary>
+    public interface IColumnPropertiesEditor
+    {
+
+    }
+}

@@ -1,0 +1,14 @@
+namespace MeldaZa.Products.Mats.Editor.Grid
+{
+    using System.Windows;
+    using System.Windows.Input;
+    using MeldaZa.Products.Mats.Views.Core;
+
+    /// <summary>
+    /// Written from its callers: the members the program calls through this interface.
+    /// </summary>
+    public interface IGridEditorScopeToolbarView : MeldaZa.Products.Mats.Views.API.Core.IView
+    {
+
+    }
+}

@@ -1,0 +1,13 @@
+namespace MeldaZa.Products.Mats.Editor.Piles
+{
+    using MeldaZa.Products.Mats.Views.Core;
+    using System.Windows;
+
+    /// <summary>
+    /// Written from its callers: the members the program calls through this interface.
+    /// </summary>
+    public interface IPilePropertiesEditorView : MeldaZa.Products.Mats.Views.API.Core.IView
+    {
+
+    }
+}

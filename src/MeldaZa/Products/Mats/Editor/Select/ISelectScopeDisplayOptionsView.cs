@@ -1,0 +1,14 @@
+namespace MeldaZa.Products.Mats.Editor.Select
+{
+    using MeldaZa.Products.Mats.Views.API.Core;
+    using MeldaZa.Products.Mats.Views.Core;
+    using System.Windows;
+
+    /// <summary>
+    /// Written from its callers: the members the program calls through this interface.
+    /// </summary>
+    public interface ISelectScopeDisplayOptionsView : MeldaZa.Products.Mats.Views.API.Core.IView
+    {
+
+    }
+}

@@ -1,0 +1,21 @@
+namespace MeldaZa.Products.Mats.Editor.Select.Tools.Select
+{
+    using MeldaZa.Products.Mats.Core.API;
+    using MeldaZa.Products.Mats.Editor.API;
+    using MeldaZa.Products.Mats.Model.Entities;
+    using MeldaZa.Products.Mats.Model.Entities.Others;
+    using MeldaZa.Products.Mats.Rendering;
+    using System;
+    using System.Collections.Generic;
+    using System.Linq;
+
+    /// <summary>
+    /// Written from its callers: the members the program calls through this interface.
+    /// </summary>
+    internal interface IContextsSelectStateInvalidator
+    {
+        bool SynchronizeLoadCaseForPointLoads(IEditorContext editorContext, IPointLoadEditorContext pointContext = null);
+        bool SynchronizeLoadCaseForAreaLoads(IEditorContext editorContext, IAreaLoadEditorContext areaContext = null);
+        void Invalidate(IEditorContext editorContext, bool force = false);
+    }
+}

@@ -1,0 +1,61 @@
+namespace MeldaZa.Products.Mats.Editor.Templates
+{
+  using System.Collections.ObjectModel;
+
+  using MeldaZa.CoreAssets.AppManager.Mats.StorageModel.Entities;
+  using MeldaZa.CoreAssets.AppManager.Mats.Templates.Engine;
+  using MeldaZa.Products.Mats.ViewModels.Core.API;
+
+  /// <summary>
+  /// The column section of a template: the column definitions the template offers for the chosen
+  /// unit system and design code, and the one the generated model uses.
+  /// </summary>
+  internal sealed class ColumnParametersEditorViewModel : TemplateSectionViewModelBase<IColumnParametersEditorView>
+  {
+    public ColumnParametersEditorViewModel(IColumnParametersEditorView view, IViewModelServices services)
+      : base(view, services)
+    {
+    }
+
+    public ObservableCollection<ColumnDefinition> Definitions { get; } = new ObservableCollection<ColumnDefinition>();
+
+    public ColumnDefinition SelectedDefinition
+    {
+      get => this.Engine?.Model.SelectedColumnDefinition;
+      set
+      {
+        if (this.Engine == null || this.Engine.Model.SelectedColumnDefinition == value)
+        {
+          return;
+        }
+
+        this.RaisePropertyChanging(nameof(this.SelectedDefinition));
+        this.Engine.Model.SelectedColumnDefinition = value;
+        this.OnParameterChanged();
+        this.RaisePropertyChanged(nameof(this.SelectedDefinition));
+      }
+    }
+
+    // A shown section needs a chosen definition.
+    public override bool CheckIsValid() => this.IsValid && (!this.IsVisible || this.SelectedDefinition != null);
+
+    public override void Load(TemplateEngine engine)
+    {
+      base.Load(engine);
+      this.Definitions.Clear();
+
+      // A template with no column section hides it, as the other sections do.
+      var section = engine.Model.Definition.Columns;
+      this.SetVisible(section != null && section.IsVisible);
+      if (this.IsVisible)
+      {
+        foreach (var definition in engine.Model.ColumnDefinitions)
+        {
+          this.Definitions.Add(definition);
+        }
+      }
+
+      this.RaisePropertyChanged(nameof(this.SelectedDefinition));
+    }
+  }
+}

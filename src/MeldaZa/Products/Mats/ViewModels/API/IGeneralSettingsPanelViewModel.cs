@@ -1,0 +1,12 @@
+using MeldaZa.Products.Mats.ViewModels.Core.API;
+using MeldaZa.Products.Mats.ViewModels.ProjectData.API;
+using MeldaZa.Products.Mats.Views.API;
+namespace MeldaZa.Products.Mats.ViewModels.API
+{
+	/// <summary>
+	/// View model of a panel of the settings window.
+	/// </summary>
+	internal interface IGeneralSettingsPanelViewModel : IViewModel<IGeneralSettingsPanelView>, IProjectDataPanel
+	{
+	}
+}

@@ -1,0 +1,13 @@
+using MeldaZa.Products.Mats.ViewModels.Core.API;
+using MeldaZa.Products.Mats.Views;
+using MeldaZa.Products.Mats.Views.API;
+
+namespace MeldaZa.Products.Mats.ViewModels.API
+{
+	/// <summary>
+	/// View model of the main window's status bar.
+	/// </summary>
+	internal interface IStatusBarViewModel : IViewModel<IStatusBarView>
+	{
+	}
+}

@@ -1,0 +1,96 @@
+using System;
+using System.Runtime.CompilerServices;
+using MeldaZa.CoreAssets.GUI.DesktopControls.Data;
+using MeldaZa.Products.Mats.ViewModels.Core.API;
+using MeldaZa.Products.Mats.Views.API.Core;
+
+namespace MeldaZa.Products.Mats.ViewModels.Core
+{
+	/// <summary>
+	/// Base of the product's view models: the view is created on first use, gets this view model
+	/// as its data context, and then <see cref="OnViewInitialized"/> runs with it.
+	/// </summary>
+	internal abstract class MatsViewModelBase<TView> : NotifyPropertyChangedObjectWithValidation, IViewModel<TView>
+		where TView : class, IView
+	{
+		private readonly Lazy<TView> view;
+
+		protected MatsViewModelBase(Lazy<TView> view, IViewModelServices services)
+		{
+			this.view = view;
+			this.Services = services;
+		}
+
+		/// <summary>
+		/// The view, created and initialized on first access.
+		/// </summary>
+		public TView View
+		{
+			get
+			{
+				this.InitializeView();
+				return this.view.Value;
+			}
+		}
+
+		public bool IsViewCreated => this.view != null && this.view.IsValueCreated;
+
+		public IViewModelServices Services { get; }
+
+		/// <summary>
+		/// No validation errors are pending.
+		/// </summary>
+		public bool IsValid => !this.HasErrors;
+
+		/// <summary>
+		/// When set, binding errors of the view are marked handled so they do not bubble further.
+		/// </summary>
+		protected bool SetBindingValidationErrorsAsHandled { get; set; }
+
+		/// <summary>
+		/// Creates the view once, sets its data context and runs <see cref="OnViewInitialized"/>.
+		/// </summary>
+		protected void InitializeView()
+		{
+			if (this.view == null || this.view.IsValueCreated)
+			{
+				return;
+			}
+
+			var created = this.view.Value;
+			created.DataContext = this;
+			created.BindingValidationOccurred += (s, e) =>
+			{
+				if (this.SetBindingValidationErrorsAsHandled)
+				{
+					e.Handled = true;
+				}
+			};
+			this.OnViewInitialized(created);
+		}
+
+		protected virtual void OnViewInitialized(TView view)
+		{
+		}
+
+		/// <summary>
+		/// Runs after each property change notification.
+		/// </summary>
+		protected virtual void OnPropertyChanged(string propertyName)
+		{
+		}
+
+		protected override void RaisePropertyChanged([CallerMemberName] string propertyName = null)
+		{
+			base.RaisePropertyChanged(propertyName);
+			this.OnPropertyChanged(propertyName);
+		}
+
+		/// <summary>
+		/// Makes the commands re-evaluate whether they can run.
+		/// </summary>
+		protected virtual void InvalidateCommands()
+		{
+		}
+	}
+}

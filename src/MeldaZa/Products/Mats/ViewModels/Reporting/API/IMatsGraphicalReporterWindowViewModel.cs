@@ -1,0 +1,12 @@
+using dv;
+
+namespace MeldaZa.Products.Mats.ViewModels.Reporting.API
+{
+	/// <summary>
+	/// The graphical reporter window that builds one report with the given generator.
+	/// </summary>
+	internal interface IMatsGraphicalReporterWindowViewModel
+	{
+		GraphicalReportResult Execute(ReportGeneratorBase generator, GraphicalReportArgs parameters);
+	}
+}

@@ -1,0 +1,11 @@
+using MeldaZa.Products.Mats.Views.API.Core;
+
+namespace MeldaZa.Products.Mats.Views.API.Core
+{
+	/// <summary>
+	/// The legacy projects import window.
+	/// </summary>
+	public interface ILegacyImportWindowView : IApplicationWindow
+	{
+	}
+}

@@ -1,0 +1,11 @@
+using MeldaZa.Products.Mats.Views.API.Core;
+
+namespace MeldaZa.Products.Mats.Views.API
+{
+	/// <summary>
+	/// A panel of the settings window.
+	/// </summary>
+	public interface IGridSettingsPanelView : IView
+	{
+	}
+}

@@ -1,0 +1,11 @@
+using MeldaZa.Products.Mats.Views.API.Core;
+
+namespace MeldaZa.Products.Mats.Views.API
+{
+	/// <summary>
+	/// The settings window.
+	/// </summary>
+	public interface ISettingsWindow : IApplicationWindow
+	{
+	}
+}

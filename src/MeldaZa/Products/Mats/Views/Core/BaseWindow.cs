@@ -1,0 +1,46 @@
+using System;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Input;
+using MeldaZa.Products.Mats.Views.API.Core;
+
+namespace MeldaZa.Products.Mats.Views.Core
+{
+	/// <summary>
+	/// Base of the product's windows: owner setting, closing with Escape and binding errors.
+	/// </summary>
+	public class BaseWindow : Window, IApplicationWindow
+	{
+		public BaseWindow()
+		{
+			this.AddHandler(Validation.ErrorEvent, new EventHandler<ValidationErrorEventArgs>(this.OnValidationError));
+			this.PreviewKeyDown += this.OnPreviewKeyDown;
+		}
+
+		public event EventHandler<ValidationErrorEventArgs> BindingValidationOccurred;
+
+		public bool CloseWithEscape { get; set; }
+
+		/// <summary>
+		/// A window owner is taken as is; any other element lends the window it sits in.
+		/// </summary>
+		public void SetOwner(object owner)
+		{
+			this.Owner = owner as Window ?? (owner is DependencyObject element ? Window.GetWindow(element) : null);
+		}
+
+		private void OnPreviewKeyDown(object sender, KeyEventArgs e)
+		{
+			if (this.CloseWithEscape && e.Key == Key.Escape)
+			{
+				e.Handled = true;
+				this.Close();
+			}
+		}
+
+		private void OnValidationError(object sender, ValidationErrorEventArgs e)
+		{
+			this.BindingValidationOccurred?.Invoke(sender, e);
+		}
+	}
+}

@@ -1,0 +1,11 @@
+using MeldaZa.Products.Mats.Views.API.Core;
+
+namespace MeldaZa.Products.Mats.Views
+{
+	/// <summary>
+	/// The main window's status bar.
+	/// </summary>
+	public interface IStatusBarView : IView
+	{
+	}
+}

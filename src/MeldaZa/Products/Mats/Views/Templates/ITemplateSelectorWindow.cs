@@ -1,0 +1,11 @@
+using MeldaZa.Products.Mats.Views.API.Core;
+
+namespace MeldaZa.Products.Mats.Views.Templates
+{
+	/// <summary>
+	/// The templates selector window.
+	/// </summary>
+	public interface ITemplateSelectorWindow : IApplicationWindow
+	{
+	}
+}

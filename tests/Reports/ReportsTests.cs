@@ -1,0 +1,120 @@
+using System;
+using System.IO;
+using System.IO.Compression;
+using System.Linq;
+using System.Threading;
+using App.ModelMapping;
+using ClosedXML.Excel;
+using Io;
+using MeldaZa.CoreAssets.AppManager.Mats.Geometry.Meshing;
+using MeldaZa.CoreAssets.AppManager.Mats.Reporting.Model;
+using MeldaZa.CoreAssets.AppManager.Mats.Reporting.Model.Misc;
+using MeldaZa.CoreAssets.AppManager.Mats.Solver;
+using MeldaZa.CoreAssets.AppManager.Mats.Solver.Results;
+using MeldaZa.CoreAssets.AppManager.Mats.StorageModel;
+using MeldaZa.CoreAssets.AppManager.Mats.StorageModel.Entities;
+using MeldaZa.CoreAssets.GUI.Framework.IO;
+using MeldaZa.CoreAssets.Infrastructure;
+using MeldaZa.CoreAssets.Localizer;
+using MeldaZa.CoreAssets.Units;
+using MeldaZa.Products.Mats.Core.Application;
+using MeldaZa.Products.Mats.Core.Diagnostics;
+using MeldaZa.Products.Mats.Editor.Execute.SolverProcessingWindow;
+using PdfSharp.Pdf.IO;
+using ReportHelpers;
+using Xunit;
+using Point = MeldaZa.CoreAssets.Infrastructure.Data.Point;
+
+namespace ReportsTests
+{
+    public class ReportsTests
+    {
+        /// <summary>A 20 ft square slab with a 100 kip column load, meshed and solved by the solver stand-in.</summary>
+        private static MatsReportingModel SolvedModel(string folder)
+        {
+            string solverFolder = Path.Combine(folder, "FemAnalyzer64");
+            Directory.CreateDirectory(solverFolder);
+            File.Copy(Path.Combine(Path.GetDirectoryName(typeof(ReportsTests).Assembly.Location), "symeVo.exe"), Path.Combine(solverFolder, "symeVo.exe"));
+            string projectPath = Path.Combine(folder, "mat.mats");
+            var model = ModelFactory.Create(UnitSystem.USCustomary, DesignCodeId.ACI31814);
+            model.Shapes.Add(new Shape(new[] { new PolygonGeometry(new[] { new Point(0, 0), new Point(20, 0), new Point(20, 20), new Point(0, 20) }, false) }, "Slab1", null) { SlabId = 1 });
+            var column = new Node(new Point(10, 10), NodeType.Free);
+            column.ConcentratedLoads.Add(new PointLoadAssignment { LoadCase = "A", Pz = 100 });
+            model.Nodes.Add(column);
+
+            ModelSolver.PrepareStorageModel(model, out var reference, out var modelUnit, out var solverUnit);
+            var analytical = ModelSolver.CalculateAnalyticalModel(model, DefaultCancellationToken.None);
+            var solverModel = new AnalyticalModelUnitsConverter(modelUnit, solverUnit).Convert(analytical);
+            string input = ModelSolver.PrepareSolverInput(projectPath, reference, model, solverModel, CancellationToken.None);
+            new SolverProcessRunner(input, CancellationToken.None, false).RunSolver();
+            var results = new SolverResultsModel();
+            Assert.True(new SolverInterop(SolverFileProvider.FromPath(null, projectPath)).Solve(solverModel, model, reference, results, true));
+
+            return new MatsReportingModel(model)
+            {
+                AnalyticalModel = analytical,
+                Results = results,
+                GeneralInfo = new GeneralInfo { ProductAndVersion = "MATS", FileName = projectPath, LicenseeName = "Test", LicenseId = "0" }
+            };
+        }
+
+        private static MatsReportGenerator Generator() =>
+            new MatsReportGenerator(new MatsReporterSettings(new LastChanceLogger(), new EmptyProvider(), new EmptyProvider()), new FileSystemService());
+
+        [Fact]
+        public void EveryRequestedReportHoldsTheModelsTables()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "reports-" + Guid.NewGuid().ToString("N"));
+            string previous = Environment.CurrentDirectory;
+            try
+            {
+                Directory.CreateDirectory(folder);
+                Environment.CurrentDirectory = folder;
+                var model = SolvedModel(folder);
+                string F(string ext) => Path.Combine(folder, "report." + ext);
+
+                Generator().Generate(model, new ReportSettings { PdfReportPath = F("pdf"), DocReportPath = F("docx"), XlsReportPath = F("xlsx"), CsvReportPath = F("csv"), TxtReportPath = F("txt") });
+
+                // The project file name is written in the project header table of every report.
+                string text = File.ReadAllText(F("txt"));
+                Assert.Contains(Strings.StringProject, text);
+                Assert.Contains(Strings.StringSumOfReactions, text);
+                Assert.Contains("mat.mats", text);
+                Assert.Contains("mat.mats", File.ReadAllText(F("csv")));
+                using (var docx = ZipFile.OpenRead(F("docx")))
+                using (var reader = new StreamReader(docx.GetEntry("word/document.xml").Open()))
+                {
+                    string xml = reader.ReadToEnd();
+                    Assert.Contains(Strings.StringProject, xml);
+                    Assert.Contains("mat.mats", xml);
+                }
+
+                using (var workbook = new XLWorkbook(F("xlsx")))
+                {
+                    Assert.Contains(workbook.Worksheets, s => s.CellsUsed().Any(c => c.GetString() == "mat.mats"));
+                }
+
+                using (var pdf = PdfReader.Open(F("pdf"), PdfDocumentOpenMode.Import))
+                {
+                    Assert.True(pdf.PageCount > 1);
+                    Assert.Contains(pdf.Outlines, o => o.Title == Strings.StringProject);
+                }
+            }
+            finally
+            {
+                Environment.CurrentDirectory = previous;
+            }
+        }
+
+        [Fact]
+        public void BlankReportPathsWriteNothingAndAMissingModelIsRefused()
+        {
+            var model = new MatsReportingModel(ModelFactory.Create(UnitSystem.USCustomary, DesignCodeId.ACI31814)) { GeneralInfo = new GeneralInfo { ProductAndVersion = "MATS" } };
+
+            // A blank or whitespace path skips its format, so nothing is opened for writing.
+            Generator().Generate(model, new ReportSettings { PdfReportPath = " ", TxtReportPath = string.Empty });
+
+            Assert.Throws<ArgumentNullException>(() => Generator().Generate(null, new ReportSettings()));
+        }
+    }
+}
