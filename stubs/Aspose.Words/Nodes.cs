@@ -166,12 +166,32 @@ namespace Aspose.Words
         public void UpdateFields()
         {
             var counters = new Dictionary<string, int>();
-            foreach (var f in GetChildNodes(NodeType.FieldStart, true).OfType<FieldStart>().Select(s => s.Field))
+            var fields = GetChildNodes(NodeType.FieldStart, true).OfType<FieldStart>().Select(s => s.Field).ToList();
+            foreach (var f in fields)
             {
                 if (f.Type != FieldType.FieldSequence) continue;
                 var id = f.Code.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries).ElementAtOrDefault(1) ?? string.Empty;
                 counters[id] = counters.TryGetValue(id, out var n) ? n + 1 : 1;
                 f.Result = counters[id].ToString();
+            }
+
+            // A TOC field lists the headings of levels 1 to 3 with their pages; the pages are
+            // taken from a layout with the list already in place, so they account for its length.
+            var tocs = fields.Where(f => f.Type == FieldType.FieldToc).ToList();
+            if (tocs.Count == 0) return;
+            var headings = GetChildNodes(NodeType.Paragraph, true).OfType<Paragraph>()
+                .Where(p => p.ParagraphFormat.StyleIdentifier >= StyleIdentifier.Heading1 && p.ParagraphFormat.StyleIdentifier <= StyleIdentifier.Heading3 && p.GetText().Trim().Length > 0 && p.GetAncestor<HeaderFooter>() == null)
+                .ToList();
+            for (int pass = 0; pass < 2; pass++)
+            {
+                var layout = pass == 0 ? null : Layout.DocumentLayout.Build(this);
+                var lines = headings.Where(h => !tocs.Any(t => t.Start.ParentNode == h)).Select(h =>
+                {
+                    int page = layout != null && layout.NodePositions.TryGetValue(h.FirstChild ?? h, out var pos) ? layout.Pages[pos.Key - 1].Number : 0;
+                    return new string(' ', 4 * (h.ParagraphFormat.StyleIdentifier - StyleIdentifier.Heading1)) + h.GetText().Trim() + " .... " + page;
+                });
+                var text = string.Join("\v", lines);
+                foreach (var t in tocs) t.Result = text;
             }
         }
 

@@ -78,7 +78,7 @@ namespace ReportsTests
                 // The project file name is written in the project header table of every report.
                 string text = File.ReadAllText(F("txt"));
                 Assert.Contains(Strings.StringProject, text);
-                Assert.Contains(Strings.StringSumOfReactions, text);
+                Assert.Contains(Strings.StringEnvelope, text);
                 Assert.Contains("mat.mats", text);
                 Assert.Contains("mat.mats", File.ReadAllText(F("csv")));
                 using (var docx = ZipFile.OpenRead(F("docx")))

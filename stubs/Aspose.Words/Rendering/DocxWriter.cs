@@ -102,7 +102,7 @@ namespace Aspose.Words.Rendering
             foreach (var child in container.ChildNodes)
             {
                 if (child is Paragraph p) yield return Paragraph(p);
-                else if (child is Table t) yield return Table(t, width);
+                else if (child is Table t && t.Rows.Count > 0) yield return Table(t, width);
             }
         }
 
@@ -126,7 +126,14 @@ namespace Aspose.Words.Rendering
                 switch (node)
                 {
                     case FieldStart fs:
-                        para.Append(new W.SimpleField(new W.Run(RunProperties(fs.Font), Text(fs.Field.Result ?? string.Empty))) { Instruction = " " + fs.Field.Code + " " });
+                        var result = new W.Run(RunProperties(fs.Font));
+                        var lines = (fs.Field.Result ?? string.Empty).Split('\v');
+                        for (int i = 0; i < lines.Length; i++)
+                        {
+                            if (i > 0) result.Append(new W.Break());
+                            result.Append(Text(lines[i]));
+                        }
+                        para.Append(new W.SimpleField(result) { Instruction = " " + fs.Field.Code + " " });
                         break;
                     case Run r:
                         var run = new W.Run(RunProperties(r.Font));

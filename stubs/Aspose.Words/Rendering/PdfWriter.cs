@@ -96,9 +96,9 @@ namespace Aspose.Words.Rendering
                         switch (item)
                         {
                             case TextItem t:
-                                using (var f = new System.Drawing.Font(FontFamily.GenericSansSerif, (float)t.Size, t.Bold || t.Font.Bold ? FontStyle.Bold : FontStyle.Regular, GraphicsUnit.Point))
+                                using (var f = new System.Drawing.Font(FontFamily.GenericSansSerif, (float)t.Size, t.Bold || t.Font.Bold ? FontStyle.Bold : FontStyle.Regular, GraphicsUnit.Pixel))
                                 using (var br = new SolidBrush(t.Font.Color.IsEmpty ? Color.Black : t.Font.Color))
-                                    g.DrawString(t.Text, f, br, (float)t.X, (float)t.Y);
+                                    g.DrawString(t.Text, f, br, (float)t.X, (float)t.Y, StringFormat.GenericTypographic);
                                 break;
                             case LineItem l:
                                 using (var pen = new Pen(l.Color.IsEmpty ? Color.Black : l.Color, (float)l.Width)) g.DrawLine(pen, (float)l.X, (float)l.Y, (float)l.X2, (float)l.Y2);

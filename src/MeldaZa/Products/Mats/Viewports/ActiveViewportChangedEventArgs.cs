@@ -27,6 +27,8 @@ namespace MeldaZa.Products.Mats.Viewports
         public ViewportCreatedEventArgs(IViewport viewport) : base(null, viewport)
         {
         }
+
+        public IModelEditorViewport EditorViewport => this.NewViewport as IModelEditorViewport;
     }
 
     /// <summary>

@@ -4,7 +4,6 @@ using System.Windows;
 using MeldaZa.CoreAssets;
 using MeldaZa.CoreAssets.AppManager.Mats.Core;
 using MeldaZa.CoreAssets.Infrastructure.Extensions;
-using MeldaZa.CoreAssets.Infrastructure.Version;
 using MeldaZa.CoreAssets.Localizer;
 using MeldaZa.Products.Mats.Core.Application.Commandline;
 

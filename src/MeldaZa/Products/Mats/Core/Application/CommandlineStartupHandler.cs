@@ -19,7 +19,7 @@ namespace MeldaZa.Products.Mats.Core.Application
         public static void Run(string[] args)
         {
             ConsoleFeedback.Active = true;
-            GuiStartupHandler.ConfigureLogging(shouldOutputToDebugWindow: false);
+            GuiStartupHandler.ConfigureLogging(logToConsole: false);
             CultureHelper.SetDefaultCulture();
 
             try

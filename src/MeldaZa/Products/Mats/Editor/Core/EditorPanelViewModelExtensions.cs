@@ -3,7 +3,7 @@ using MeldaZa.Products.Mats.Viewports.API;
 using MeldaZa.Products.Mats.ViewModels.Core;
 using MeldaZa.Products.Mats.Views.API.Core;
 
-namespace MeldaZa.Products.Mats.Editor.Core
+namespace MeldaZa.Products.Mats.Editor
 {
     /// <summary>
     /// Steps the editor panels take on the active viewport when their scope becomes active.

@@ -1,10 +1,19 @@
+using System;
+using MeldaZa.Products.Mats.Editor.Core.UI;
+
 namespace MeldaZa.Products.Mats.Editor.Core
 {
     /// <summary>
-    /// Written from its callers: the members the program calls through this interface.
+    /// The right-click menu of the active model editor viewport.
     /// </summary>
-    public interface IEditorContextMenu
+    internal interface IEditorContextMenu
     {
+        void SetupCommand(EditorContextMenuCommands command, Action<object> execute, Func<object, bool> canExecute);
 
+        void SetupContextMenu(MatsEditor editor);
+
+        void DisableContextMenu();
+
+        void SetupSelectScopeMenu(bool isSelectScope);
     }
 }

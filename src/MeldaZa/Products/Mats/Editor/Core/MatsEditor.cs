@@ -235,6 +235,50 @@ namespace MeldaZa.Products.Mats.Editor.Core
         }
 
         /// <summary>
+        /// The tool of the active scope; it gets this editor's mouse, key and overlay events.
+        /// </summary>
+        public API.IMatsEditorTool ActiveTool { get; set; }
+
+        protected override void OnMouseMove(System.Windows.Input.MouseEventArgs e)
+        {
+            base.OnMouseMove(e);
+            var screen = this.ScreenPosition(e);
+            this.ActiveTool?.HandleMouseMove(e, screen, this.ScreenToWorld(screen));
+        }
+
+        protected override void OnMouseDown(System.Windows.Input.MouseButtonEventArgs e)
+        {
+            base.OnMouseDown(e);
+            var screen = this.ScreenPosition(e);
+            this.ActiveTool?.HandleMouseDown(e, screen, this.ScreenToWorld(screen));
+        }
+
+        protected override void OnMouseUp(System.Windows.Input.MouseButtonEventArgs e)
+        {
+            base.OnMouseUp(e);
+            var screen = this.ScreenPosition(e);
+            this.ActiveTool?.HandleMouseUp(e, screen, this.ScreenToWorld(screen));
+        }
+
+        protected override void OnKeyDown(System.Windows.Input.KeyEventArgs e)
+        {
+            base.OnKeyDown(e);
+            this.ActiveTool?.HandleKeyDown(e);
+        }
+
+        protected override void OnKeyUp(System.Windows.Input.KeyEventArgs e)
+        {
+            base.OnKeyUp(e);
+            this.ActiveTool?.HandleKeyUp(e);
+        }
+
+        private System.Drawing.Point ScreenPosition(System.Windows.Input.MouseEventArgs e)
+        {
+            var position = e.GetPosition(this);
+            return new System.Drawing.Point((int)position.X, (int)position.Y);
+        }
+
+        /// <summary>
         /// Draws the overlay.
         /// </summary>
         /// <param name="data">The data.</param>
@@ -248,6 +292,14 @@ namespace MeldaZa.Products.Mats.Editor.Core
             }
 
             this.drawingHelper.DrawCoordinateOrigin();
+
+            // The active tool draws its feedback at the last mouse position.
+            if (this.DrawToolsOverlay && this.ActiveTool != null)
+            {
+                var mouse = System.Windows.Input.Mouse.GetPosition(this);
+                var screen = new System.Drawing.Point((int)mouse.X, (int)mouse.Y);
+                this.ActiveTool.HandleDrawOverlay(data, screen, this.ScreenToWorld(screen));
+            }
 
             // Draws all the overlays.
             base.DrawOverlay(data);

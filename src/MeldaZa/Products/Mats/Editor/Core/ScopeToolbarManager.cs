@@ -1,7 +1,9 @@
 using System;
+using System.Linq;
 using MeldaZa.CoreAssets.GUI.DesktopControls.Data;
 using MeldaZa.Products.Mats.Core.API;
 using MeldaZa.Products.Mats.Editor.API;
+using MeldaZa.Products.Mats.Editor.API.Tools;
 using MeldaZa.Products.Mats.Editor.Grid.Tools;
 using MeldaZa.Products.Mats.Viewports.API;
 using Telerik.Windows.Controls;
@@ -19,10 +21,7 @@ namespace MeldaZa.Products.Mats.Editor.Core
         protected ScopeToolbarManager(IViewportsManager viewports, IMessageBus messageBus)
         {
             this.Viewports = viewports ?? throw new ArgumentNullException(nameof(viewports));
-            if (messageBus == null)
-            {
-                throw new ArgumentNullException(nameof(messageBus));
-            }
+            this.MessageBus = messageBus ?? throw new ArgumentNullException(nameof(messageBus));
 
             this.ActivateToolCommand = new DelegateCommand(this.ExecuteActivateToolCommand);
         }
@@ -46,7 +45,14 @@ namespace MeldaZa.Products.Mats.Editor.Core
             }
         }
 
+        /// <summary>
+        /// The active tool is a selection tool (the grid lines or the objects selection).
+        /// </summary>
+        public bool IsInSelectMode => this.ActiveTool?.Tool is ISelectGridLineTool || this.ActiveTool?.Tool is ISelectObjectsTool;
+
         protected IViewportsManager Viewports { get; }
+
+        protected IMessageBus MessageBus { get; }
 
         protected IModelEditorViewport EditorViewport => this.Viewports.ActiveViewport as IModelEditorViewport;
 
@@ -88,7 +94,57 @@ namespace MeldaZa.Products.Mats.Editor.Core
         /// <summary>
         /// Activates the wrapper's tool; pressing the active wrapper again switches it off.
         /// </summary>
-        protected virtual void ExecuteActivateToolCommand(object parameter)
+        protected virtual void ExecuteActivateToolCommand(object parameter) => this.ActivateWrapper(parameter);
+
+        /// <summary>
+        /// Activation in a toolbar whose child tools work inside a parent tool (the select tool):
+        /// a child's button switches the child on or off while the parent stays the active tool,
+        /// and only one child is on at a time; other buttons activate as usual.
+        /// </summary>
+        protected void ExecuteActivateToolWithChildren(ToolWrapper tool, ToolWrapper[] nonDeactivateChildrenTools, ToolWrapper[] childrenTools, ToolWrapper parentTool)
+        {
+            if (!childrenTools.Contains(tool))
+            {
+                this.ActivateWrapper(tool);
+                if (this.ActiveTool != parentTool)
+                {
+                    SwitchChildren(childrenTools, null);
+                }
+
+                return;
+            }
+
+            if (this.ActiveTool != parentTool)
+            {
+                this.ActivateWrapper(parentTool);
+            }
+
+            var enable = !tool.IsSelected || nonDeactivateChildrenTools.Contains(tool);
+            SwitchChildren(childrenTools, enable ? tool : null);
+            this.OnToolActivated(new ToolEventArgs(tool));
+        }
+
+        protected virtual void RefreshToolStates()
+        {
+        }
+
+        /// <summary>
+        /// A disabled button cannot keep its tool running.
+        /// </summary>
+        protected void DisableChildIfWrapperDisabled(ToolWrapper wrapper)
+        {
+            if (wrapper != null && !wrapper.IsEnabled && wrapper == this.ActiveTool)
+            {
+                this.ExecuteActivateToolCommand(wrapper);
+            }
+        }
+
+        protected void OnToolActivated(ToolEventArgs args) => this.ToolActivated?.Invoke(this, args);
+
+        /// <summary>
+        /// Activates the wrapper's tool; pressing the active wrapper again switches it off.
+        /// </summary>
+        private void ActivateWrapper(object parameter)
         {
             if (!(parameter is ToolWrapper wrapper))
             {
@@ -120,22 +176,18 @@ namespace MeldaZa.Products.Mats.Editor.Core
             this.OnToolActivated(new ToolEventArgs(wrapper));
         }
 
-        protected virtual void RefreshToolStates()
+        private static void SwitchChildren(ToolWrapper[] childrenTools, ToolWrapper enabled)
         {
-        }
-
-        /// <summary>
-        /// A disabled button cannot keep its tool running.
-        /// </summary>
-        protected void DisableChildIfWrapperDisabled(ToolWrapper wrapper)
-        {
-            if (wrapper != null && !wrapper.IsEnabled && wrapper == this.ActiveTool)
+            foreach (var child in childrenTools)
             {
-                this.ExecuteActivateToolCommand(wrapper);
+                var on = child == enabled;
+                child.IsSelected = on;
+                if (child.Tool is IChildMatsEditorTool childTool && childTool.IsEnabled != on)
+                {
+                    childTool.IsEnabled = on;
+                }
             }
         }
-
-        protected void OnToolActivated(ToolEventArgs args) => this.ToolActivated?.Invoke(this, args);
 
         private void SetEditorTool(IMatsEditorTool tool)
         {

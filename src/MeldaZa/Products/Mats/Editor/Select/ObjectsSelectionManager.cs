@@ -58,6 +58,16 @@ namespace MeldaZa.Products.Mats.Editor.Select
             }
         }
 
+        /// <summary>
+        /// Replaces the selection with the given objects.
+        /// </summary>
+        public void SetSelection(IEnumerable<T> items)
+        {
+            SelectedObjects.Clear();
+            AddSelected(items);
+            OnChanged();
+        }
+
         public void RemoveSelected(IEnumerable<T> items)
         {
             var removed = false;

@@ -1,6 +1,10 @@
 using System;
 using System.Runtime.CompilerServices;
 using MeldaZa.CoreAssets.GUI.DesktopControls.Data;
+using MeldaZa.CoreAssets.GUI.Framework.IO;
+using MeldaZa.CoreAssets.GUI.Framework.Services;
+using MeldaZa.CoreAssets.GUI.Framework.UndoRedo.API;
+using MeldaZa.Products.Mats.Core.API;
 using MeldaZa.Products.Mats.ViewModels.Core.API;
 using MeldaZa.Products.Mats.Views.API.Core;
 
@@ -36,6 +40,17 @@ namespace MeldaZa.Products.Mats.ViewModels.Core
 		public bool IsViewCreated => this.view != null && this.view.IsValueCreated;
 
 		public IViewModelServices Services { get; }
+
+		/// <summary>
+		/// The open project.
+		/// </summary>
+		public IProjectContext Project => this.Services.ProjectContext;
+
+		protected IDialogService DialogService => this.Services.DialogService;
+
+		protected IUndoManager UndoManager => this.Services.UndoManager;
+
+		protected IFileSystemService FileSystem => this.Services.FileSystemService;
 
 		/// <summary>
 		/// No validation errors are pending.

@@ -762,9 +762,9 @@ namespace MeldaZa.Products.Mats.ViewModels.ExportCTI
             // design code picks the bar set family.
             if (!settings.IsDataInitialized)
             {
-                Fc = (currentUnitSystem == UnitSystem.English) ? this.CtiHelper.Data.DefaultEnglishFc : this.CtiHelper.Data.DefaultMetricFc;
-                Fy = (currentUnitSystem == UnitSystem.English) ? this.CtiHelper.Data.DefaultEnglishFy : this.CtiHelper.Data.DefaultMetricFy;
-                ClearCover = (currentUnitSystem == UnitSystem.English) ? this.CtiHelper.Data.DefaultEnglishClearCover : this.CtiHelper.Data.DefaultMetricClearCover;
+                Fc = (currentUnitSystem == UnitSystem.USCustomary) ? this.CtiHelper.Data.DefaultEnglishFc : this.CtiHelper.Data.DefaultMetricFc;
+                Fy = (currentUnitSystem == UnitSystem.USCustomary) ? this.CtiHelper.Data.DefaultEnglishFy : this.CtiHelper.Data.DefaultMetricFy;
+                ClearCover = (currentUnitSystem == UnitSystem.USCustomary) ? this.CtiHelper.Data.DefaultEnglishClearCover : this.CtiHelper.Data.DefaultMetricClearCover;
                 SelectSetGroup(CtiExporter.IsEuropeanCode(solverResultsService.Input.ModelInfo.DesignCode) ? BarSetGroup.PREN10080 : BarSetGroup.ASTM615);
             }
             else
@@ -785,9 +785,9 @@ namespace MeldaZa.Products.Mats.ViewModels.ExportCTI
                 // before MakeValidFc adjusts it.
                 if (currentUnitSystem != settings.LastUnit)
                 {
-                    var lastForceUnit = settings.LastUnit == UnitSystem.SIMetric ? ForcePerAreaUnit.MegaPascal : ForcePerAreaUnit.PoundsPerSquareInch;
+                    var lastForceUnit = settings.LastUnit == UnitSystem.SIMetric ? ForcePerAreaUnit.MegaPascal : ForcePerAreaUnit.PoundForcePerSquareInch;
                     var lastLengthUnit = settings.LastUnit == UnitSystem.SIMetric ? LengthUnit.Millimeter : LengthUnit.Inch;
-                    var newForceUnit = currentUnitSystem == UnitSystem.SIMetric ? ForcePerAreaUnit.MegaPascal : ForcePerAreaUnit.PoundsPerSquareInch;
+                    var newForceUnit = currentUnitSystem == UnitSystem.SIMetric ? ForcePerAreaUnit.MegaPascal : ForcePerAreaUnit.PoundForcePerSquareInch;
                     var newLengthUnit= currentUnitSystem == UnitSystem.SIMetric ? LengthUnit.Millimeter : LengthUnit.Inch;
 
                     var forceConverter = new ForcePerAreaConverter();

@@ -2,6 +2,7 @@ using System.Linq;
 using System.Windows.Controls;
 using MeldaZa.CoreAssets.AppManager.Mats.Core;
 using MeldaZa.CoreAssets.AppManager.Mats.StorageModel.Entities;
+using ColumnDefinition = MeldaZa.CoreAssets.AppManager.Mats.StorageModel.Entities.ColumnDefinition;
 using MeldaZa.CoreAssets.GUI.Framework.Collections;
 using MeldaZa.CoreAssets.Infrastructure.Helpers;
 using MeldaZa.Products.Mats.Core.API;

@@ -11,6 +11,7 @@ using MeldaZa.Products.Mats.ViewModels.ProjectData.API;
 using MeldaZa.Products.Mats.ViewModels.ProjectData.Core;
 using MeldaZa.Products.Mats.Views.API;
 using MeldaZa.Products.Mats.Core.API;
+using ConcreteDefinition = MeldaZa.CoreAssets.AppManager.Mats.StorageModel.Entities.ConcreteDefinition;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -220,7 +221,7 @@ namespace MeldaZa.Products.Mats.ViewModels.ProjectData
         {
             // The CSA formula is in metric units, so English inputs are converted to MPa and kg/m³
             // first.
-            if (unitSystem == UnitSystem.English)
+            if (unitSystem == UnitSystem.USCustomary)
             {
                 compressiveStrength = ConvertCompressiveStrengthToMetricUnit(compressiveStrength, model);
                 unitWeight = ConvertUnitWeightToMetricUnit(unitWeight, model);

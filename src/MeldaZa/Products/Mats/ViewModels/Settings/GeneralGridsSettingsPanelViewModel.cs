@@ -10,6 +10,7 @@ namespace MeldaZa.Products.Mats.ViewModels.Settings
 	using MeldaZa.CoreAssets.GUI.DesktopControls.Data;
 	using MeldaZa.CoreAssets.GUI.Framework;
 	using MeldaZa.CoreAssets.GUI.Framework.UndoRedo;
+	using UndoAction = MeldaZa.CoreAssets.GUI.Framework.UndoRedo.UndoAction;
 	using MeldaZa.CoreAssets.Localizer;
 	using MeldaZa.Products.Mats.Core.Application.Misc;
 	using MeldaZa.Products.Mats.Editor.Grid;

@@ -47,6 +47,9 @@ namespace MeldaZa.Products.Mats.Editor.Core.Tools
         protected bool HandleChildDynamicInputCoordinateValidation(DynamicInputValueValidationEventArgs args) =>
             this.ForEnabled(tool => tool.HandleDynamicInputCoordinateValidation(args));
 
+        protected bool HandlyChildDynamicInputCoordinateSnapRequested(DynamicInputCoordinateSnapEventArgs args) =>
+            this.ForEnabled(tool => tool.HandleDynamicInputCoordinateSnapRequested(args));
+
         protected bool HandleChildToolCancel() => this.ForEnabled(tool => tool.Cancel());
 
         /// <summary>

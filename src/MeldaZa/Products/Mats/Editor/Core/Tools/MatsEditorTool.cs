@@ -40,6 +40,8 @@ namespace MeldaZa.Products.Mats.Editor.Core
 
         protected MatsEditor Editor => this.ActiveViewport?.Editor;
 
+        protected Select.SelectionManager Selection => this.EditorContext?.Selection;
+
         protected IViewportsRenderer Renderer => this.Services.Renderer;
 
         protected RenderContextBase RenderContext => this.Editor?.renderContext;

@@ -12,12 +12,26 @@ namespace MeldaZa.CoreAssets.GUI.DesktopControls.Editor.Core.Entities
         {
         }
 
+        /// <summary>
+        /// A dashed line: <paramref name="stipple"/> is the 16-bit dash pattern (0: solid).
+        /// </summary>
+        public CustomLineEntity(Point3D start, Point3D end, ushort stipple) : base(start, end)
+        {
+            Stipple = stipple;
+        }
+
         protected CustomLineEntity(CustomLineEntity another) : base(another)
         {
             VisualOrder = another.VisualOrder;
+            Stipple = another.Stipple;
         }
 
         public double VisualOrder { get; set; }
+
+        /// <summary>
+        /// The 16-bit dash pattern of the line (0: solid).
+        /// </summary>
+        public ushort Stipple { get; set; }
 
         public override object Clone() => new CustomLineEntity(this);
     }
