@@ -132,9 +132,9 @@ namespace ContourDrawing
                         var ya = lines.LinesY[row];
                         var yb = lines.LinesY[row + 1];
                         var yav = 0.5 * (ya + yb);
-                        drawingData.Lines.Add(new ColoredSegment(new Point(xa, ya), new Point(xb, yb), colorLine, element));
-                        drawingData.Lines.Add(new ColoredSegment(new Point(xav, ya), new Point(xb, yav), colorLine, element));
-                        drawingData.Lines.Add(new ColoredSegment(new Point(xa, yav), new Point(xav, yb), colorLine, element));
+                        drawingData.Lines.Add(new ColoredSegment(new Point3D(xa, ya), new Point3D(xb, yb), colorLine, element));
+                        drawingData.Lines.Add(new ColoredSegment(new Point3D(xav, ya), new Point3D(xb, yav), colorLine, element));
+                        drawingData.Lines.Add(new ColoredSegment(new Point3D(xa, yav), new Point3D(xav, yb), colorLine, element));
 
                         // The flag is set on the corner values only after the nodal values have
                         // been computed, so it marks the element without changing the values used

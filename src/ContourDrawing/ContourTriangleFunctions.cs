@@ -264,14 +264,16 @@ namespace ContourDrawing
     }
 
     /// <summary>
-    /// Orders points using Point3D's own CompareTo.
+    /// Orders points by X, then Y, then Z.
     /// </summary>
     internal sealed class Point3DComparer: IComparer<Point3D>
     {
 
         public int Compare(Point3D first, Point3D second)
         {
-            return first.CompareTo(second);
+            int result = first.X.CompareTo(second.X);
+            result = result != 0 ? result : first.Y.CompareTo(second.Y);
+            return result != 0 ? result : first.Z.CompareTo(second.Z);
         }
     }
 }

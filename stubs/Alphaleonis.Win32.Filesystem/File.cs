@@ -28,6 +28,8 @@ namespace Alphaleonis.Win32.Filesystem
 
         public static FileStream Open(string path, FileMode mode, FileAccess access, FileShare share, int bufferSize) => new FileStream(path, mode, access, share, bufferSize);
 
+        public static FileStream OpenRead(string path) => System.IO.File.OpenRead(path);
+
         public static byte[] ReadAllBytes(string path) => System.IO.File.ReadAllBytes(path);
 
         public static string ReadAllText(string path) => System.IO.File.ReadAllText(path);

@@ -113,6 +113,22 @@ namespace Telerik.Windows.Controls
 
     public class RadTreeView : System.Windows.Controls.TreeView
     {
+        /// <summary>Settable (and bindable two-way), unlike the WPF tree view's.</summary>
+        public static new readonly DependencyProperty SelectedItemProperty = DependencyProperty.Register(
+            nameof(SelectedItem), typeof(object), typeof(RadTreeView), new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault));
+
+        public new object SelectedItem
+        {
+            get => GetValue(SelectedItemProperty);
+            set => SetValue(SelectedItemProperty, value);
+        }
+
+        protected override void OnSelectedItemChanged(RoutedPropertyChangedEventArgs<object> e)
+        {
+            base.OnSelectedItemChanged(e);
+            SelectedItem = e.NewValue;
+        }
+
         public void ExpandAll() => SetExpanded(this, true);
 
         public void CollapseAll() => SetExpanded(this, false);
@@ -247,6 +263,9 @@ namespace Telerik.Windows.Controls
 
         public bool IsFilterable { get; set; } = true;
 
+        /// <summary>The type of the items the column shows.</summary>
+        public Type ItemType { get; set; }
+
         public bool IsReadOnly { get; set; }
 
         public bool IsVisible { get; set; } = true;
@@ -317,6 +336,9 @@ namespace Telerik.Windows.Controls
 
     public class GridViewCellEditEndedEventArgs : RadRoutedEventArgs
     {
+        /// <summary>The row item of the edited cell.</summary>
+        public T GetDataItem<T>() where T : class => Cell?.DataContext as T;
+
         public GridView.GridViewCell Cell { get; set; }
 
         public GridViewEditAction EditAction { get; set; }
@@ -353,7 +375,7 @@ namespace Telerik.Windows.Controls
         public Docking.DockState InitialPosition { get; set; }
     }
 
-    public class RadPaneGroup : ItemsControl { }
+    public class RadPaneGroup : System.Windows.Controls.Primitives.Selector { }
 
     public class RadPane : HeaderedContentControl
     {
@@ -423,6 +445,8 @@ namespace Telerik.Windows.Controls.GridView
     public class GridViewRow : Control
     {
         public object Item => DataContext;
+
+        public IList<GridViewCell> Cells { get; } = new List<GridViewCell>();
     }
 
     public class GridViewCell : ContentControl
@@ -430,6 +454,16 @@ namespace Telerik.Windows.Controls.GridView
         public Telerik.Windows.Controls.GridViewColumn Column { get; set; }
 
         public object Value { get; set; }
+
+        public bool IsInEditMode { get; private set; }
+
+        /// <summary>Puts the cell in edit mode; true when it was not already.</summary>
+        public bool BeginEdit()
+        {
+            var wasEditing = IsInEditMode;
+            IsInEditMode = true;
+            return !wasEditing;
+        }
     }
 
     /// <summary>Arguments of the deletion of rows; setting Cancel keeps them.</summary>

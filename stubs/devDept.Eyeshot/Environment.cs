@@ -85,7 +85,8 @@ namespace devDept.Eyeshot
 
         public void EmptyTextureCache() { }
 
-        public void SetFocus() => Focus();
+        /// <summary>Gives the viewport the keyboard focus; the key event that asked for it, if any, is not needed here.</summary>
+        public void SetFocus(System.Windows.Input.KeyEventArgs e = null) => Focus();
 
         public void UpdateBoundingBox() => Entities.UpdateBoundingBox();
 

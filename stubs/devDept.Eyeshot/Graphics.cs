@@ -52,7 +52,7 @@ namespace devDept.Graphics
 
         public void SetLineSize(float size, bool checkSize = true, bool adjustForRasterization = true) => CurrentLineWidth = size;
 
-        public void SetPointSize(float size, bool adjustForRasterization = true) => CurrentPointSize = size;
+        public void SetPointSize(float size, bool checkSize = true, bool adjustForRasterization = true) => CurrentPointSize = size;
 
         public void SetState(blendStateType state) { }
 

@@ -5,6 +5,7 @@ using System.Linq;
 using System.Threading;
 using App.ModelMapping;
 using Io;
+using MeldaZa.CoreAssets.AppManager.Mats.Core;
 using MeldaZa.CoreAssets.AppManager.Mats.Geometry.Meshing;
 using MeldaZa.CoreAssets.AppManager.Mats.Solver;
 using MeldaZa.CoreAssets.AppManager.Mats.Solver.Contours;
@@ -59,19 +60,20 @@ namespace Analysis
             Assert.Contains(result.Errors, e => e.ErrorMessage.Contains(MeldaZa.CoreAssets.Localizer.Strings.StringNodeSWithAssignedPropertiesExistOutsideTheSlab));
         }
 
-        [Fact]
-        public void SolverRunIsReadBackAndContoursDrawToAnImage()
+        /// <summary>
+        /// Writes the solver input of the model, runs the solver stand-in through SolverProcessRunner as the
+        /// program does (FemAnalyzer64/symeVo.exe under the current directory) and reads the results.
+        /// </summary>
+        private static void Solve(MainStorageModel model, Action<bool, SolverInterop, SolverResultsModel, AnalyticalModel, MainStorageModel> check)
         {
             string folder = Path.Combine(Path.GetTempPath(), "analysis-" + Guid.NewGuid().ToString("N"));
-            string solverFolder = Path.Combine(folder, "FemAnalyzer64");
-            Directory.CreateDirectory(solverFolder);
-            File.Copy(Path.Combine(Path.GetDirectoryName(typeof(AnalysisTests).Assembly.Location), "symeVo.exe"), Path.Combine(solverFolder, "symeVo.exe"));
+            Directory.CreateDirectory(Path.Combine(folder, "FemAnalyzer64"));
+            File.Copy(Path.Combine(Path.GetDirectoryName(typeof(AnalysisTests).Assembly.Location), "symeVo.exe"), Path.Combine(folder, "FemAnalyzer64", "symeVo.exe"));
             string projectPath = Path.Combine(folder, "mat.mats");
             string previous = Environment.CurrentDirectory;
             try
             {
                 Environment.CurrentDirectory = folder;
-                var model = SmallMat();
                 ModelSolver.PrepareStorageModel(model, out var reference, out var modelUnit, out var solverUnit);
                 var analytical = ModelSolver.CalculateAnalyticalModel(model, DefaultCancellationToken.None);
                 var solverModel = new AnalyticalModelUnitsConverter(modelUnit, solverUnit).Convert(analytical);
@@ -85,7 +87,22 @@ namespace Analysis
 
                 var interop = new SolverInterop(SolverFileProvider.FromPath(null, projectPath));
                 var results = new SolverResultsModel();
-                Assert.True(interop.Solve(solverModel, model, reference, results, true));
+                check(interop.Solve(solverModel, model, reference, results, true), interop, results, solverModel, reference);
+            }
+            finally
+            {
+                Environment.CurrentDirectory = previous;
+                Directory.Delete(folder, true);
+            }
+        }
+
+        [Fact]
+        public void SolverRunIsReadBackAndContoursDrawToAnImage()
+        {
+            var model = SmallMat();
+            Solve(model, (solved, interop, results, solverModel, reference) =>
+            {
+                Assert.True(solved);
 
                 // Equilibrium: the soil carries the column load and the self weight of the 2 ft slab.
                 var sum = new TableSpecification { TableType = TableKind.SumOfReactions, ResultType = ResultKind.Service, CombinationIndex = 0, AffectedItem = AffectedItemKind.Node };
@@ -116,14 +133,22 @@ namespace Analysis
                         }
                     }
 
-                    image.Save(Path.Combine(folder, "contours.png"));
+                    // The settlement is deepest under the column, so centre and edge take other colours.
                     Assert.NotEqual(image.GetPixel(20, 100), image.GetPixel(100, 100));
                 }
-            }
-            finally
+            });
+        }
+
+        [Fact]
+        public void MatWithoutSupportIsReportedUnstable()
+        {
+            var model = SmallMat();
+            model.SlabDefinitions[0].Soil = null;
+            Solve(model, (solved, interop, results, solverModel, reference) =>
             {
-                Environment.CurrentDirectory = previous;
-            }
+                Assert.False(solved);
+                Assert.Contains(results.FinalSolverWarnings, w => w.Message.StartsWith("Unstable structure detected."));
+            });
         }
     }
 }

@@ -4,6 +4,7 @@ using App.ModelMapping;
 using MeldaZa.CoreAssets.AppManager.Mats.Core;
 using MeldaZa.CoreAssets.AppManager.Mats.StorageModel.Entities;
 using MeldaZa.CoreAssets.GUI.Framework.UndoRedo;
+using MeldaZa.CoreAssets.Units;
 using MeldaZa.CoreAssets.Units.Formatters;
 using MeldaZa.Products.Mats.Editor.Columns;
 using MeldaZa.Products.Mats.Editor.Grid;

@@ -6,15 +6,12 @@ using App.ModelMapping;
 using MeldaZa.CoreAssets.AppManager.Mats.Core;
 using MeldaZa.CoreAssets.AppManager.Mats.StorageModel.Entities;
 using MeldaZa.CoreAssets.GUI.Framework.UndoRedo;
-using MeldaZa.CoreAssets.Localizer;
 using MeldaZa.CoreAssets.Storage.File.Settings;
 using MeldaZa.CoreAssets.Storage.Settings;
 using MeldaZa.CoreAssets.Units;
 using MeldaZa.Products.Mats.Core.Application;
 using MeldaZa.Products.Mats.Core.Diagnostics;
 using MeldaZa.Products.Mats.Model;
-using MeldaZa.Products.Mats.Model.Entities;
-using MeldaZa.Products.Mats.Model.Validation.Definitions;
 using MeldaZa.Products.Mats.Storage;
 using StorageContracts;
 using Xunit;
@@ -35,7 +32,7 @@ namespace Program.Tests.ProductModel
 
         private StorageModelConverter Converter() => new StorageModelConverter(undoManager, facade);
 
-        private ProjectContext Project() => new ProjectContext(new EmptyProjectProvider(undoManager, Settings(), facade), Converter(), undoManager);
+        internal ProjectContext Project() => new ProjectContext(new EmptyProjectProvider(undoManager, Settings(), facade), Converter(), undoManager);
 
         [Fact]
         public void ProjectFileOpensAsTheEditableModelAndConvertsBack()
@@ -74,49 +71,6 @@ namespace Program.Tests.ProductModel
 
             var slab = model.SlabDefinitions.Single();
             Assert.Equal(new object[] { "T24", "Soil1", "Con1" }, new object[] { slab.Label, slab.Soil.Label, slab.Concrete.Label });
-        }
-
-        [Fact]
-        public void DefinitionRulesPassAValidModelAndNameTheBrokenValue()
-        {
-            var project = Project();
-            var concrete = project.Model.ConcreteDefinitions[0];
-            var validator = new ConcreteValidator(project);
-            Assert.Empty(validator.Validate(concrete));
-
-            var blank = (ConcreteDefinitionModel)concrete.ModelCopy();
-            blank.EnableAutoValidation = false;
-            blank.Label = " ";
-            Assert.Contains(Strings.StringValueCannotBeNullOrEmpty, validator.Validate(blank, concrete)["Label"]);
-
-            var duplicate = (ConcreteDefinitionModel)concrete.ModelCopy();
-            Assert.Equal(new[] { Strings.StringLabelIsNotUnique }, validator.Validate(duplicate)["Label"]);
-
-            validator.Enabled = false;
-            Assert.Empty(validator.Validate(blank, concrete));
-        }
-
-        [Fact]
-        public void SlabDimensionsStayWithinTheirLimits()
-        {
-            var validator = new SlabValidator(Project());
-
-            Assert.True(validator.ValidateDimension(0.5, false, out _));
-            Assert.False(validator.ValidateDimension(1e-8, true, out var tooSmall));
-            Assert.Equal(Strings.StringDimensionIsTooSmall, tooSmall);
-            Assert.False(validator.ValidateDimension(-0.5, false, out _));
-            Assert.False(validator.ValidatePosition(2e20, out _));
-        }
-
-        [Fact]
-        public void CombinationLabelsAreUniquePerLevel()
-        {
-            var project = Project();
-            var validator = new LoadCombinationValidator(project);
-            var label = project.Model.UltimateLoadCombinationDefinitions[0].Label;
-
-            Assert.Empty(validator.Validate(new LoadCombinationDefinitionModel(label, LoadCombinationLevel.Service, new LoadCaseCoefficientModel[0])));
-            Assert.Contains(Strings.StringLabelIsNotUnique, validator.Validate(new LoadCombinationDefinitionModel(label, LoadCombinationLevel.Ultimate, new LoadCaseCoefficientModel[0]))["Label"]);
         }
 
         [Fact]

@@ -6,6 +6,7 @@ using System.Threading;
 using App.ModelMapping;
 using ClosedXML.Excel;
 using Io;
+using MeldaZa.CoreAssets.AppManager.Mats.Core;
 using MeldaZa.CoreAssets.AppManager.Mats.Geometry.Meshing;
 using MeldaZa.CoreAssets.AppManager.Mats.Reporting.Model;
 using MeldaZa.CoreAssets.AppManager.Mats.Reporting.Model.Misc;
@@ -81,7 +82,7 @@ namespace ReportsTests
                 Assert.Contains(Strings.StringEnvelope, text);
                 Assert.Contains("mat.mats", text);
                 Assert.Contains("mat.mats", File.ReadAllText(F("csv")));
-                using (var docx = ZipFile.OpenRead(F("docx")))
+                using (var docx = new ZipArchive(File.OpenRead(F("docx"))))
                 using (var reader = new StreamReader(docx.GetEntry("word/document.xml").Open()))
                 {
                     string xml = reader.ReadToEnd();

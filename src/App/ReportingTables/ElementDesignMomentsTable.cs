@@ -4,6 +4,7 @@ using MeldaZa.CoreAssets.AppManager.Mats.Solver.Core;
 using MeldaZa.CoreAssets.AppManager.Mats.Solver.Results;
 using MeldaZa.CoreAssets.AppManager.Mats.StorageModel.Entities;
 using static MeldaZa.CoreAssets.Localizer.Strings;
+using static App.ReportingTables.ReportTableStrings;
 using System.Globalization;
 using System.Linq;
 using Aspose.Words;

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using MeldaZa.CoreAssets.AppManager.Mats.Reporting.Model;
 using MeldaZa.CoreAssets.AppManager.Mats.Solver.Core;
 using static MeldaZa.CoreAssets.Localizer.Strings;
+using static App.ReportingTables.ReportTableStrings;
 using Aspose.Words;
 using Reports.TableWriting;
 using be;

@@ -9,6 +9,7 @@ using dh;
 using ed;
 using MeldaZa.CoreAssets.GUI.Framework;
 using MeldaZa.CoreAssets.GUI.Framework.Services;
+using MeldaZa.CoreAssets.GUI.Reporter.Core.Application.API;
 using MeldaZa.CoreAssets.GUI.Reporter.Core.Data.API;
 using MeldaZa.CoreAssets.GUI.Reporter.Core.Presentation;
 using MeldaZa.CoreAssets.GUI.Reporter.Core.Printing;

@@ -16,9 +16,9 @@ namespace MeldaZa.CoreAssets.Logger
 
         /// <summary>
         /// Runs the action and ignores a <typeparamref name="TException"/> it throws; a given
-        /// logger records it at the ignored-exception level.
+        /// <paramref name="onException"/> is told of it.
         /// </summary>
-        public static void Exception<TException>(Action action, ILogger logger = null) where TException : Exception
+        public static void Exception<TException>(Action action, Action<TException> onException = null) where TException : Exception
         {
             try
             {
@@ -27,7 +27,7 @@ namespace MeldaZa.CoreAssets.Logger
             catch (TException exception)
             {
                 Exception(exception);
-                logger?.Log(LoggerHelperSingleton.IgnoredExceptionLogLevel, exception);
+                onException?.Invoke(exception);
             }
         }
 

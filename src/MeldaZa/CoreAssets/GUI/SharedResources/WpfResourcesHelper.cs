@@ -18,6 +18,28 @@ namespace MeldaZa.CoreAssets.GUI.SharedResources
         }
 
         /// <summary>
+        /// The image encoded in the bytes (PNG, JPEG, BMP...), or null for no bytes.
+        /// </summary>
+        public static ImageSource LoadImage(byte[] data)
+        {
+            if (data == null || data.Length == 0)
+            {
+                return null;
+            }
+
+            using (var stream = new System.IO.MemoryStream(data))
+            {
+                var image = new BitmapImage();
+                image.BeginInit();
+                image.StreamSource = stream;
+                image.CacheOption = BitmapCacheOption.OnLoad;
+                image.EndInit();
+                image.Freeze();
+                return image;
+            }
+        }
+
+        /// <summary>
         /// Returns the image, or null when the file is not in the assembly.
         /// </summary>
         protected static ImageSource GetSource(Type owner, Type root, string fileName)

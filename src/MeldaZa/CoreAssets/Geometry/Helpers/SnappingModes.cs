@@ -17,6 +17,12 @@ namespace MeldaZa.CoreAssets.Geometry.Helpers
         SnapMode6 = 32,
         SnapMode7 = 64,
         SnapMode8 = 128,
-        SnapMode9 = 256
+        SnapMode9 = 256,
+
+        /// <summary>Snaps to the vertices of the shapes; the name the editing tools use.</summary>
+        ShapeVertex = SnapMode1,
+
+        /// <summary>Snaps a plan point onto the nearest wall segment; the name the node tools use.</summary>
+        SnapPoint2DToWallSegment = SnapMode2
     }
 }

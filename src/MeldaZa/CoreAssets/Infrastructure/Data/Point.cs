@@ -27,6 +27,17 @@ namespace MeldaZa.CoreAssets.Infrastructure.Data
             return new Vector(point1.X - point2.X, point1.Y - point2.Y);
         }
 
+        public static Point operator +(Point point1, Point point2)
+        {
+            return new Point(point1.X + point2.X, point1.Y + point2.Y);
+        }
+
+        /// <summary>The vector from the origin to the point.</summary>
+        public Vector ToVector()
+        {
+            return new Vector(X, Y);
+        }
+
         public static Point operator +(Point point, Vector vector)
         {
             return new Point(point.X + vector.X, point.Y + vector.Y);

@@ -68,6 +68,12 @@ namespace MeldaZa.CoreAssets.Infrastructure.Data
             return (vector1.X * vector2.Y) - (vector1.Y * vector2.X);
         }
 
+        /// <summary>The point the vector reaches from the origin.</summary>
+        public Point ToPoint()
+        {
+            return new Point(X, Y);
+        }
+
         /// <summary>Scales the vector to length one; a zero vector stays zero.</summary>
         public void Normalize()
         {

@@ -160,11 +160,13 @@ namespace MeldaZa.CoreAssets.Infrastructure.Extensions
             }
         }
 
-        public static void Add(this IList<Point3D> points, double coordinateX, double coordinateY, double coordinateZ)
+        public static Point3D Add(this IList<Point3D> points, double coordinateX, double coordinateY, double coordinateZ)
         {
             ValidationHelper.IsNotNull(points, nameof(points), Component.Infrastructure, "{DDB3F886-E184-4672-B654-F418A74E2BB6}");
 
-            points.Add(new Point3D(coordinateX, coordinateY, coordinateZ));
+            var point = new Point3D(coordinateX, coordinateY, coordinateZ);
+            points.Add(point);
+            return point;
         }
 
         public static bool IsInRange<T>(this ICollection<T> collection, int index)

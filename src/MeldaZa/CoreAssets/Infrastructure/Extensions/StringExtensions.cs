@@ -32,6 +32,18 @@ namespace MeldaZa.CoreAssets.Infrastructure.Extensions
             return text + (addSpace ? ": " : ":");
         }
 
+        /// <summary>Ends the text with a semicolon.</summary>
+        public static string Semicolon(this string text)
+        {
+            return text + ";";
+        }
+
+        /// <summary>Whether both texts are equal, case ignored.</summary>
+        public static bool EqualsIC(this string text, string other)
+        {
+            return string.Equals(text, other, StringComparison.OrdinalIgnoreCase);
+        }
+
         /// <summary>Ends the text with a space.</summary>
         public static string Space(this string text)
         {

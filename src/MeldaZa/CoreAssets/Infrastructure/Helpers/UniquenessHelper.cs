@@ -77,7 +77,7 @@ namespace MeldaZa.CoreAssets.Infrastructure.Helpers
 		/// <param name="existingCodes">The existing codes.</param>
 		/// <param name="prefix">The prefix.</param>
 		/// <returns>Next label</returns>
-		public static string GetNextLabel(IList<string> existingCodes, string prefix)
+		public static string GetNextLabel(this IList<string> existingCodes, string prefix)
 		{
 			ValidationHelper.IsNotNull(existingCodes, "existingCodes", Component.Infrastructure, "{AF838302-522A-41BB-A60F-4FF89B19D702}");
 			ValidationHelper.IsNotNull(prefix, "prefix", Component.GUI, "{3FADDAE1-1DE7-485E-9373-24646BBCEF80}");

@@ -21,6 +21,12 @@ namespace MeldaZa.CoreAssets.Units.Formatters
             return Round(value).ToString(Precision.AsFloatingPointFormat(), CultureInfo.CurrentCulture);
         }
 
+        public string CreateDisplayValue(string value)
+        {
+            var bound = CreateBoundValue(value);
+            return bound == null ? value : CreateDisplayValue(double.Parse(bound, CultureInfo.InvariantCulture));
+        }
+
         public string CreateBoundValue(string text)
         {
             if (string.IsNullOrWhiteSpace(text))

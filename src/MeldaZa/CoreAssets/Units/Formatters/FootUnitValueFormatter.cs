@@ -24,6 +24,12 @@ namespace MeldaZa.CoreAssets.Units.Formatters
         /// <summary>
         /// Feet-and-inch text is read as feet; a plain number is taken as feet too.
         /// </summary>
+        public string CreateDisplayValue(string value)
+        {
+            var bound = CreateBoundValue(value);
+            return bound == null ? value : CreateDisplayValue(double.Parse(bound, CultureInfo.InvariantCulture));
+        }
+
         public string CreateBoundValue(string text)
         {
             if (string.IsNullOrWhiteSpace(text))

@@ -16,6 +16,9 @@ namespace MeldaZa.CoreAssets.Units.Formatters
         /// <summary>The text shown for the value.</summary>
         string CreateDisplayValue(double value);
 
+        /// <summary>The text shown for a value given as text; text that is no number stays as it is.</summary>
+        string CreateDisplayValue(string value);
+
         /// <summary>
         /// The number in the user's text as invariant text, or null when the text holds no
         /// number in this formatter's notation.

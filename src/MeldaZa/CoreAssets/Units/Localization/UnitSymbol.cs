@@ -22,6 +22,11 @@ namespace MeldaZa.CoreAssets.Units.Localization
             get { return "[" + Symbol + "]"; }
         }
 
+        public string RoundFormattedSymbol
+        {
+            get { return "(" + Symbol + ")"; }
+        }
+
         public override string ToString()
         {
             return Symbol;

@@ -13,5 +13,8 @@ namespace MeldaZa.CoreAssets.Units.UnitSets
 
         /// <summary>The symbol in square brackets, for example [mm].</summary>
         string SquareFormattedSymbol { get; }
+
+        /// <summary>The symbol in round brackets, for example (mm).</summary>
+        string RoundFormattedSymbol { get; }
     }
 }

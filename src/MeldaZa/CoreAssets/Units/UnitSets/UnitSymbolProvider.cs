@@ -149,10 +149,6 @@ namespace MeldaZa.CoreAssets.Units.UnitSets
 
         public static readonly IUnitSymbol PoundPerLinearFoot = new UnitSymbol("PoundPerLinearFoot", "lb/ft");
 
-        public static readonly IUnitSymbol DensityKilogramPerCubicMeter = new UnitSymbol("DensityKilogramPerCubicMeter", "kg/m³");
-
-        public static readonly IUnitSymbol DensityPoundForcePerCubicFoot = new UnitSymbol("DensityPoundForcePerCubicFoot", "pcf");
-
         public static readonly IUnitSymbol MillimetersDoubleSquared = new UnitSymbol("MillimetersDoubleSquared", "mm⁴");
 
         public static readonly IUnitSymbol InchesDoubleSquared = new UnitSymbol("InchesDoubleSquared", "in⁴");
@@ -228,8 +224,8 @@ namespace MeldaZa.CoreAssets.Units.UnitSets
                 { MomentPerLengthUnit.KiloPoundForce, MomentPerLengthKilopoundForce },
                 { MassPerLengthUnit.KilogramPerMeter, KilogramPerMeter },
                 { MassPerLengthUnit.PoundPerLinearFoot, PoundPerLinearFoot },
-                { DensityAndUnitWeightUnit.KilogramPerCubicMeter, DensityKilogramPerCubicMeter },
-                { DensityAndUnitWeightUnit.PoundForcePerCubicFoot, DensityPoundForcePerCubicFoot },
+                { DensityAndUnitWeightUnit.KilogramPerCubicMeter, KilogramPerCubicMeter },
+                { DensityAndUnitWeightUnit.PoundForcePerCubicFoot, PoundForcePerCubicFoot },
                 { AreaMomentOfInertiaUnit.MilimetersDoubleSquared, MillimetersDoubleSquared },
                 { AreaMomentOfInertiaUnit.InchesDoubleSquared, InchesDoubleSquared },
             };

@@ -11,10 +11,22 @@ namespace MeldaZa.CoreAssets.Units.Validation
     public sealed class GenericRangeValidator : IValidator
     {
         public GenericRangeValidator(double? minValue, double? maxValue)
+            : this(minValue, maxValue, true, true)
+        {
+        }
+
+        /// <summary>A bound that is not inclusive refuses the bound's own value.</summary>
+        public GenericRangeValidator(double? minValue, double? maxValue, bool minInclusive, bool maxInclusive)
         {
             MinValue = minValue;
             MaxValue = maxValue;
+            MinInclusive = minInclusive;
+            MaxInclusive = maxInclusive;
         }
+
+        public bool MinInclusive { get; }
+
+        public bool MaxInclusive { get; }
 
         public double? MinValue { get; }
 
@@ -22,8 +34,8 @@ namespace MeldaZa.CoreAssets.Units.Validation
 
         public ValidationResult Validate(IUnitValueFormatter unitValueFormatter, double value, string unitSymbol)
         {
-            var tooSmall = MinValue.HasValue && value < MinValue.Value;
-            var tooLarge = MaxValue.HasValue && value > MaxValue.Value;
+            var tooSmall = MinValue.HasValue && (MinInclusive ? value < MinValue.Value : value <= MinValue.Value);
+            var tooLarge = MaxValue.HasValue && (MaxInclusive ? value > MaxValue.Value : value >= MaxValue.Value);
             if (!tooSmall && !tooLarge)
             {
                 return ValidationResult.Success;
@@ -32,6 +44,11 @@ namespace MeldaZa.CoreAssets.Units.Validation
             if (MinValue.HasValue && MaxValue.HasValue)
             {
                 return new ValidationResult(Strings.StringTheValueShallBeGreaterOrEqualToXAndSmallerOrEqualToY.FormatText(MyShow(unitValueFormatter, MinValue.Value, unitSymbol), MyShow(unitValueFormatter, MaxValue.Value, unitSymbol)).Dot());
+            }
+
+            if (tooSmall && !MinInclusive)
+            {
+                return new ValidationResult(Strings.StringTheValueShallBeGreaterThanX.FormatText(MyShow(unitValueFormatter, MinValue.Value, unitSymbol)).Dot());
             }
 
             return tooSmall

@@ -262,7 +262,7 @@ namespace MeldaZa.Products.Mats.Model
         public static IList<AttributePrecision> GetAllowedFootPrecisions() =>
             new[] { 2, 4, 8, 16 }.Select(item => new AttributePrecision(item, $"1/{item}\"")).ToList();
 
-        public static IList<AttributePrecision> GetAllowedPrecisions(IUnitValueFormatter formatter, int floatingCount)
+        public static IList<AttributePrecision> GetAllowedPrecisions(this IUnitValueFormatter formatter, int floatingCount)
         {
             // The exact type is checked, so a class derived from FootUnitValueFormatter gets
             // decimal precisions.
@@ -502,7 +502,7 @@ namespace MeldaZa.Products.Mats.Model
         /// <param name="model"> Model to look for nodes. </param>
         /// <param name="point"> Point to look for. </param>
         /// <returns> <see cref="NodeModel"/> that has exactly the same location or <c>null</c> if it is not found. </returns>
-        public static NodeModel FindNode(MatsModel model, Point3D point)
+        public static NodeModel FindNode(this MatsModel model, Point3D point)
         {
             if (point != null)
             {
@@ -513,7 +513,7 @@ namespace MeldaZa.Products.Mats.Model
             return null;
         }
 
-        public static NodeModel FindNode(MatsModel model, Infrastructure.Data.Point point)
+        public static NodeModel FindNode(this MatsModel model, Infrastructure.Data.Point point)
         {
             var retVal = Find(model.Nodes, point.X, point.Y);
             return retVal?.FirstOrDefault();
@@ -662,7 +662,7 @@ namespace MeldaZa.Products.Mats.Model
         /// </summary>
         /// <param name="model"> The model. </param>
         /// <param name="renderer"> Renderer data, optional. </param>
-        public static void PostModelChangeAction(MatsModel model, IViewportsRenderer renderer)
+        public static void PostModelChangeAction(this MatsModel model, IViewportsRenderer renderer)
         {
             model.ModelBoundingBox.UpdateBoundingBox();
             model.RaiseModelChanged();

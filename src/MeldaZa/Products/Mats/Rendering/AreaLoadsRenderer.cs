@@ -467,7 +467,7 @@ namespace MeldaZa.Products.Mats.Rendering
                 // count, so arrow spacing follows the configured circle resolution.
                 if (geometryHelper.NumberOfPointsForCircle.Contains(polygonPoints.Count) &&
                     CircleHelper.IsCircularPointSet(shapeData.Points2D) &&
-                    geometry.AnalyticalShapeData.ybo.PolygonType == CoreAssets.AppManager.Mats.StorageModel.Entities.PolygonType.Circle)
+                    geometry.AnalyticalShapeData.ShapeEntity.PolygonType == CoreAssets.AppManager.Mats.StorageModel.Entities.PolygonType.Circle)
                 {
                     var circle = CircleHelper.CircleFromCentroid(shapeData.Points2D);
                     if (circle != null)

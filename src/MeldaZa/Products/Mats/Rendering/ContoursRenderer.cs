@@ -154,7 +154,7 @@ namespace MeldaZa.Products.Mats.Rendering
 
         private void RenderEmptyContours(AnalyticalModel analyticalModel)
         {
-            var mesh = AnalyticalModelRenderer.CreateMesh(analyticalModel, Model, Settings, renderRebars: false);
+            var mesh = AnalyticalModelRenderer.CreateMesh(analyticalModel, Model, Settings, false);
             if (mesh != null)
             {
                 entities2D.Add(mesh);

@@ -415,7 +415,7 @@ namespace MeldaZa.Products.Mats.Rendering
 
             foreach (PileDefinitionModel currentPileModelToRegenrate in pileModelsToRegeneratePiles.Where(item => item != null))
             {
-                PolyConstraints dimensions = MatsPilesHelper.GetUniformDimensions(EditorContext, currentPileModelToRegenrate);
+                var dimensions = MatsPilesHelper.GetUniformDimensions(EditorContext, currentPileModelToRegenrate);
                 List<Point3D> newGeometry = MatsPilesHelper.GetPilePoints(new Point3D(), dimensions);
                 string block2d_Name = GetPileBlockName(currentPileModelToRegenrate, false);
                 double lengthInCurrentUnit = ConvertPileLengthToStructureUnit(currentPileModelToRegenrate.Length);
@@ -471,7 +471,7 @@ namespace MeldaZa.Products.Mats.Rendering
                 //Prepare 3d block:
                 string block3d_name = GetPileBlockName(currentPileModelToRegenrate, true);
                 pileBlockModel = new Block(block3d_name);
-                CustomMeshEntity pile3D = new CustomMeshEntity(pileRegion.Vertices.Clone(), pileRegion.Triangles);
+                CustomMeshEntity pile3D = new CustomMeshEntity((Point3D[])pileRegion.Vertices.Clone(), pileRegion.Triangles);
 
                 pile3D.MaterialName = PilesMaterial;
                 pile3D.ColorMethod = colorMethodType.byEntity;
@@ -804,7 +804,7 @@ namespace MeldaZa.Products.Mats.Rendering
                 //Prepare 3d block:
                 string block3d_name = GetColumnBlockName(currentColumnModelToRegenrate, true);
                 columnBlockModel = new Block(block3d_name);
-                CustomMeshEntity column3D = new CustomMeshEntity(columnRegion.Vertices.Clone(), columnRegion.Triangles);
+                CustomMeshEntity column3D = new CustomMeshEntity((Point3D[])columnRegion.Vertices.Clone(), columnRegion.Triangles);
 
                 column3D.MaterialName = ColumnsMaterial;
                 column3D.ColorMethod = colorMethodType.byEntity;

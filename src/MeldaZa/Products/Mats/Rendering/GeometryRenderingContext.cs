@@ -76,7 +76,7 @@ namespace MeldaZa.Products.Mats.Rendering
             Update(Model.Shapes, null);
         }
 
-        public void Update(IEnumerable<ShapeModel> toUpdate, IEnumerable<ShapeModel> toRemove)
+        public void Update(IEnumerable<ShapeModel> toUpdate, IEnumerable<ShapeModel> toRemove = null)
         {
             var updateList = toUpdate?.ToList() ?? new List<ShapeModel>();
             var removeList = toRemove?.ToList() ?? new List<ShapeModel>();
@@ -181,7 +181,7 @@ namespace MeldaZa.Products.Mats.Rendering
                                    .OfType<ShapeData>()
                                    .ToList();
 
-            var calculator = new MatsGeometryHelper(renderingOptimization: true, settings.NumberOfPointInCircleRendering);
+            var calculator = new MatsGeometryHelper(true, settings.NumberOfPointInCircleRendering);
 
             return calculator.BuildShapeGeometries(
                                  allSlabs,

@@ -22,6 +22,7 @@ using MeldaZa.Products.Mats.Editor.Grid;
 using MeldaZa.Products.Mats.Model.Entities.Others;
 using MeldaZa.Products.Mats.Rendering.API;
 using Point = devDept.Geometry.Point3D;
+using Vector3D = devDept.Geometry.Vector3D;
 
 
 namespace MeldaZa.Products.Mats.Rendering

@@ -1,3 +1,6 @@
+using System;
+using System.Collections.ObjectModel;
+using System.Linq;
 using MeldaZa.CoreAssets.GUI.DesktopControls.Data;
 
 namespace MeldaZa.Products.Mats.Rendering
@@ -7,6 +10,19 @@ namespace MeldaZa.Products.Mats.Rendering
     /// </summary>
     public sealed class MatsRenderOptions : NotifyPropertyChangedObjectBase
     {
+        /// <summary>
+        /// The texts a slab, column or pile can be labelled with, for the panels' lists.
+        /// </summary>
+        public static ObservableCollection<ComboItem<ObjectTextCategory>> SlabTextCategories { get; } = Categories(
+            ObjectTextCategory.Label, ObjectTextCategory.ID, ObjectTextCategory.Thickness, ObjectTextCategory.Soil,
+            ObjectTextCategory.Concrete, ObjectTextCategory.Reinforcement, ObjectTextCategory.DesignParam);
+
+        public static ObservableCollection<ComboItem<ObjectTextCategory>> ColumnTextCategories { get; } = Categories(
+            ObjectTextCategory.Label, ObjectTextCategory.ID);
+
+        public static ObservableCollection<ComboItem<ObjectTextCategory>> PileTextCategories { get; } = Categories(
+            ObjectTextCategory.Label, ObjectTextCategory.ID, ObjectTextCategory.Material, ObjectTextCategory.Soil);
+
         private bool _showSlabs = true;
         private bool _showGrid = true;
         private bool _showNodes = true;
@@ -169,6 +185,9 @@ namespace MeldaZa.Products.Mats.Rendering
             WasContoursPreviouslyEnabled = false;
             HideModel = false;
         }
+
+        private static ObservableCollection<ComboItem<ObjectTextCategory>> Categories(params ObjectTextCategory[] categories) =>
+            new ObservableCollection<ComboItem<ObjectTextCategory>>(categories.Select(c => new ComboItem<ObjectTextCategory>(c, c.ToString())));
 
         public void CopyFrom(MatsRenderOptions other) => other?.CopyTo(this);
 

@@ -9,6 +9,7 @@ using MeldaZa.CoreAssets.Localizer;
 using MeldaZa.CoreAssets.GUI.DesktopControls.Editor.Core;
 using MeldaZa.Products.Mats.Editor.Slabs;
 using Point = MeldaZa.CoreAssets.Infrastructure.Data.Point;
+using MeldaZa.CoreAssets.AppManager.Mats.StorageModel.Entities;
 
 namespace MeldaZa.Products.Mats.Rendering
 {

@@ -6,6 +6,7 @@ using System.Windows;
 using System.Windows.Input;
 using Alphaleonis.Win32.Filesystem;
 using ch;
+using dv;
 using Io;
 using MeldaZa.CoreAssets.AppManager.Mats.Geometry.Meshing;
 using MeldaZa.CoreAssets.AppManager.Mats.Reporting.Model;

@@ -14,5 +14,7 @@ namespace MeldaZa.Products.Mats.Viewports
 		/// Overlay display mode
 		/// </summary>
 		Overlay,
+
+		Wait,
 	}
 }

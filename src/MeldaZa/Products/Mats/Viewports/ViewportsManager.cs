@@ -239,7 +239,7 @@ namespace MeldaZa.Products.Mats.Viewports
                 // until the pane has been shown.
                 LayoutHelper.BeginInvokeOnApplicationThread(() =>
                 {
-                    newViewport.Renderer.RedrawAll(refreshAnalytical: false);
+                    newViewport.Renderer.RedrawAll();
                     HandleViewportsStateChange(this.Viewports);
                 });
             }
@@ -658,7 +658,7 @@ namespace MeldaZa.Products.Mats.Viewports
                 {
                     if (viewport.Host.DiplayMode == ViewportDisplayMode.Regular)
                     {
-                        viewport.Renderer.RedrawAll(refreshAnalytical: false);
+                        viewport.Renderer.RedrawAll();
                     }
                 }
             });

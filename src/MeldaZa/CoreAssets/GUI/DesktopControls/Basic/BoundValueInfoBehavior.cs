@@ -34,6 +34,18 @@ namespace MeldaZa.CoreAssets.GUI.DesktopControls.Basic
             }
         }
 
+        /// <summary>
+        /// Removes the validation errors of the text box's Text binding (a committed value is valid).
+        /// </summary>
+        public void ClearBoundPropertyValidationErrors()
+        {
+            var expression = AssociatedObject?.GetBindingExpression(TextBox.TextProperty);
+            if (expression != null)
+            {
+                System.Windows.Controls.Validation.ClearInvalid(expression);
+            }
+        }
+
         protected override void OnAttached()
         {
             base.OnAttached();

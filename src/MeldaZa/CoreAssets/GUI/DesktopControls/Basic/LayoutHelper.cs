@@ -16,7 +16,13 @@ namespace MeldaZa.CoreAssets.GUI.DesktopControls.Basic
         /// <summary>
         /// Queues the action on the application thread and returns at once.
         /// </summary>
-        public static void BeginInvokeOnApplicationThread(Action action)
+        public static void BeginInvokeOnApplicationThread(Action action) =>
+            BeginInvokeOnApplicationThread(action, System.Windows.Threading.DispatcherPriority.Normal);
+
+        /// <summary>
+        /// Queues the action on the application thread with the priority (runs it at once when there is no application).
+        /// </summary>
+        public static void BeginInvokeOnApplicationThread(Action action, System.Windows.Threading.DispatcherPriority priority)
         {
             var dispatcher = ApplicationDispatcher;
             if (dispatcher == null)
@@ -25,7 +31,7 @@ namespace MeldaZa.CoreAssets.GUI.DesktopControls.Basic
             }
             else
             {
-                dispatcher.BeginInvoke(action);
+                dispatcher.BeginInvoke(action, priority);
             }
         }
 

@@ -54,6 +54,55 @@ namespace MeldaZa.CoreAssets.GUI.DesktopControls.Data
         }
 
         /// <summary>
+        /// True when the property has at least one error.
+        /// </summary>
+        protected bool CheckIfPropertyHasErrors(string propertyName) =>
+            propertyName != null && errors.TryGetValue(propertyName, out var list) && list.Count > 0;
+
+        /// <summary>
+        /// Replaces the errors of the property with this one (null or empty: removes them).
+        /// </summary>
+        protected void SetError(string propertyName, string error)
+        {
+            if (string.IsNullOrEmpty(error))
+            {
+                RemoveError(propertyName);
+                return;
+            }
+
+            if (errors.TryGetValue(propertyName, out var list) && list.Count == 1 && list[0] == error)
+            {
+                return;
+            }
+
+            errors[propertyName] = new List<string> { error };
+            RaiseErrorsChanged(propertyName);
+        }
+
+        /// <summary>
+        /// Records (Added) or clears (Removed) the error of a binding that could not convert the typed
+        /// text, under the name of the bound source property.
+        /// </summary>
+        public virtual void HandleBindingValidationError(System.Windows.Controls.ValidationErrorEventArgs e)
+        {
+            var expression = e?.Error?.BindingInError as System.Windows.Data.BindingExpression;
+            var propertyName = expression?.ResolvedSourcePropertyName ?? expression?.ParentBinding?.Path?.Path;
+            if (string.IsNullOrEmpty(propertyName))
+            {
+                return;
+            }
+
+            if (e.Action == System.Windows.Controls.ValidationErrorEventAction.Added)
+            {
+                SetError(propertyName, e.Error.ErrorContent?.ToString() ?? string.Empty);
+            }
+            else
+            {
+                RemoveError(propertyName);
+            }
+        }
+
+        /// <summary>
         /// Removes the errors of all properties.
         /// </summary>
         protected void ClearErrors()
@@ -70,6 +119,17 @@ namespace MeldaZa.CoreAssets.GUI.DesktopControls.Data
         /// Removes the errors of all properties (derived classes extend it with their own error state).
         /// </summary>
         public virtual void ClearValidationErrors() => ClearErrors();
+
+        /// <summary>
+        /// Tells the bindings again about the errors of every property that has some.
+        /// </summary>
+        public void RefreshErrors()
+        {
+            foreach (var name in errors.Keys.ToList())
+            {
+                RaiseErrorsChanged(name);
+            }
+        }
 
         protected void RaiseErrorsChanged(string propertyName)
         {

@@ -41,8 +41,8 @@ namespace MeldaZa.CoreAssets.GUI.DesktopControls.Editor
         {
             Is2DViewport = is2DViewport;
             IsHardwareAccelerationEnabled = enableHardwareAcceleration;
-            DynamicInput = new DynamicInputProvider(this);
-            ViewPortConfigurator = new ViewportConfigurator(this);
+            DynamicInput = new DynamicInputProvider();
+            ViewPortConfigurator = new ViewportConfigurator();
         }
 
         public bool Is2DViewport { get; }
@@ -205,6 +205,11 @@ namespace MeldaZa.CoreAssets.GUI.DesktopControls.Editor
         }
 
         /// <summary>
+        /// Gives the keyboard focus to the viewport (the key that asked for it, if any, is not used).
+        /// </summary>
+        public void SetFocus(System.Windows.Input.KeyEventArgs e) => SetFocusExt();
+
+        /// <summary>
         /// True when the mouse is over one of the visual objects drawn on the viewport (tool bar, view cube).
         /// </summary>
         public bool IsMouseWithinVisualObjects() => false;
@@ -228,7 +233,7 @@ namespace MeldaZa.CoreAssets.GUI.DesktopControls.Editor
         /// <summary>
         /// Draws text at a screen position over the scene (nothing is painted by this stand-in viewport).
         /// </summary>
-        public void DrawTextExt(int x, int y, string text, Font font, Color textColor, Color fillColor, ContentAlignment textAlign, RotateFlipType rotateFlip, bool drawBorder = false)
+        public void DrawTextExt(int x, int y, string text, Font font, Color textColor, Color fillColor, ContentAlignment textAlign, RotateFlipType rotateFlip = RotateFlipType.RotateNoneFlipNone, bool drawBorder = false)
         {
         }
 
@@ -329,27 +334,11 @@ namespace MeldaZa.CoreAssets.GUI.DesktopControls.Editor
     /// </summary>
     public class ViewportConfigurator
     {
-        private readonly EyeshotEditor editor;
-
-        public ViewportConfigurator(EyeshotEditor editor)
-        {
-            this.editor = editor;
-        }
-
         /// <summary>
-        /// The action whose toggle button is pressed (None: no button pressed).
-        /// </summary>
-        public actionType PressedButton { get; private set; }
-
-        /// <summary>
-        /// Releases the toggle button of the action.
+        /// Releases the toggle button of the action (the tool bar is not shown by this stand-in viewport).
         /// </summary>
         public void DisableToggleButton(actionType action)
         {
-            if (PressedButton == action || action == actionType.None)
-            {
-                PressedButton = actionType.None;
-            }
         }
     }
 }

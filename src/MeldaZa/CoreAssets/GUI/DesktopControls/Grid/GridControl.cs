@@ -8,6 +8,6 @@ namespace MeldaZa.CoreAssets.GUI.DesktopControls.Grid
     /// </summary>
     public class GridControl : RadGridView, IGridControl
     {
-        public bool HasValidationErrors => Validation.GetHasError(this);
+        public bool HasValidationErrors() => Validation.GetHasError(this);
     }
 }

@@ -7,6 +7,6 @@ namespace MeldaZa.CoreAssets.GUI.DesktopControls.Grid
     {
         object SelectedItem { get; set; }
 
-        bool HasValidationErrors { get; }
+        bool HasValidationErrors();
     }
 }

@@ -90,6 +90,38 @@ namespace MeldaZa.CoreAssets.GUI.Framework.Collections
         }
 
         /// <summary>
+        /// The index of the first item matching the predicate (-1 when none).
+        /// </summary>
+        public int FindIndex(Predicate<T> match)
+        {
+            for (int i = 0; i < Count; i++)
+            {
+                if (match(this[i]))
+                {
+                    return i;
+                }
+            }
+
+            return -1;
+        }
+
+        /// <summary>
+        /// Removes the items matching the predicate; <paramref name="removed"/> runs for each removed item.
+        /// </summary>
+        public void RemoveWhere(Predicate<T> match, Action<T> removed = null)
+        {
+            for (int i = Count - 1; i >= 0; i--)
+            {
+                var item = this[i];
+                if (match(item))
+                {
+                    RemoveAt(i);
+                    removed?.Invoke(item);
+                }
+            }
+        }
+
+        /// <summary>
         /// Moves an item of the collection to the given index.
         /// </summary>
         public void MoveItem(int index, T item)

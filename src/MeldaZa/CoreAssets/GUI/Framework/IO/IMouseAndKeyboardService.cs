@@ -30,11 +30,11 @@ namespace MeldaZa.CoreAssets.GUI.Framework.IO
 
         void RemoveFocusFromGrid(object focusScope, object fallbackScopeElement);
 
-        void CancelEdition(object viewObject, bool checkParentsVisibility = true);
+        void CancelEdition(object viewObject, bool forceLostFocusBinding = true);
 
         void CommmitEdition(object viewObject, bool checkParentsVisibility = true);
 
-        void CommitOrCancelEdition(object viewObject, bool checkParentsVisibility = true);
+        void CommitOrCancelEdition(object viewObject, bool checkAllErrorsByDefault = true);
 
         void CommitOrCancelEditionInApplication();
 

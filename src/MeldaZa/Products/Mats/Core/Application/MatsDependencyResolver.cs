@@ -83,6 +83,7 @@ namespace MeldaZa.Products.Mats.Core.Application
     using MeldaZa.Products.Mats.ViewModels.ProjectData;
     using MeldaZa.Products.Mats.ViewModels.ProjectData.API;
     using MeldaZa.Products.Mats.ViewModels.ProjectData.Core;
+    using MeldaZa.Products.Mats.ViewModels.ProjectData.Settings;
     using MeldaZa.Products.Mats.ViewModels.Reporting;
     using MeldaZa.Products.Mats.ViewModels.Reporting.API;
     using MeldaZa.Products.Mats.ViewModels.Settings;

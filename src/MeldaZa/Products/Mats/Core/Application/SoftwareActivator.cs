@@ -48,12 +48,20 @@ namespace MeldaZa.Products.Mats.Core.Application
             activated = license != null;
             if (!activated && !echoConsole)
             {
-                // The windowed program has nothing to show without a licence: it says so and ends.
-                MessageBox.Show(Strings.StringNoLicenseFound.Dot(), MatsGlobalInfo.ShortName, MessageBoxButton.OK, MessageBoxImage.Hand);
-                System.Windows.Application.Current?.Shutdown(2);
+                ShowNoLicenseAndShutdown();
             }
 
             return activated;
+        }
+
+        /// <summary>
+        /// The windowed program has nothing to show without a licence: it says so and ends. Kept
+        /// apart from <see cref="Activate"/> so the command-line program never loads WPF.
+        /// </summary>
+        private static void ShowNoLicenseAndShutdown()
+        {
+            MessageBox.Show(Strings.StringNoLicenseFound.Dot(), MatsGlobalInfo.ShortName, MessageBoxButton.OK, MessageBoxImage.Hand);
+            System.Windows.Application.Current?.Shutdown(2);
         }
 
         /// <summary>

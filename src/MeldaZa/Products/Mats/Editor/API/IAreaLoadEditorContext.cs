@@ -26,7 +26,7 @@ namespace MeldaZa.Products.Mats.Editor.API
     /// <summary>
     /// Written from its callers: the members the program calls through this interface.
     /// </summary>
-    internal interface IAreaLoadEditorContext
+    internal interface IAreaLoadEditorContext : System.ComponentModel.INotifyPropertyChanged
     {
         event EventHandler EditionCompleted;
         event EventHandler AssignedInvalidLoad;

@@ -28,9 +28,9 @@ namespace MeldaZa.Products.Mats.Editor.API
     /// <summary>
     /// Written from its callers: the members the program calls through this interface.
     /// </summary>
-    internal interface ICopyModelTool : IMatsEditorTool
+    internal interface ICopyModelTool : IChildMatsEditorTool
     {
         bool IsEnabled { get; set; }
-        bool PerformCopyPasteObjects( Point3D startPos, Point3D destination, List<NodeModel> nodes, List<NodeModel> piles, List<NodeModel> columns, List<ShapeModel> slabs, bool isPreciseInput);
+        bool PerformCopyPasteObjects( Point3D startPos, Point3D destination, List<NodeModel> nodes, List<NodeModel> piles, List<NodeModel> columns, List<ShapeModel> slabs, bool isPreciseInput = false);
     }
 }

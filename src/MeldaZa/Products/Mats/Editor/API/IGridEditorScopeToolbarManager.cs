@@ -16,6 +16,7 @@ namespace MeldaZa.Products.Mats.Editor.API
     /// </summary>
     internal interface IGridEditorScopeToolbarManager : System.ComponentModel.INotifyPropertyChanged
     {
+        bool IsInSelectMode { get; }
         ToolWrapper ActiveTool { get; }
         void ActivateTool(ToolWrapper wrapper);
         void CancelTool();

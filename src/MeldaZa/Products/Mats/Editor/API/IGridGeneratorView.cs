@@ -16,6 +16,13 @@ namespace MeldaZa.Products.Mats.Editor.API
     /// </summary>
     public interface IGridGeneratorView : MeldaZa.Products.Mats.Views.API.Core.IView
     {
+        System.Windows.Visibility Visibility { get; set; }
+
+        void Close();
+
+        bool? ShowDialog();
+
+        void SetOwner(object owner);
         void ValidateControls();
     }
 }

@@ -25,7 +25,7 @@ namespace MeldaZa.Products.Mats.Editor.API
     /// <summary>
     /// Written from its callers: the members the program calls through this interface.
     /// </summary>
-    internal interface IPointLoadEditorContext
+    internal interface IPointLoadEditorContext : System.ComponentModel.INotifyPropertyChanged
     {
         bool IsValid { get; }
         IReadOnlyList<NodeModel> CurrentSelection { get; }

@@ -22,7 +22,7 @@ namespace MeldaZa.Products.Mats.Editor.API
     /// <summary>
     /// Written from its callers: the members the program calls through this interface.
     /// </summary>
-    internal interface IRestraintsEditorContext
+    internal interface IRestraintsEditorContext : System.ComponentModel.INotifyPropertyChanged
     {
         event EventHandler EditionCompleted;
         IReadOnlyList<NodeModel> SelectedNodes { get; }

@@ -9,6 +9,13 @@ namespace MeldaZa.Products.Mats.Editor.API
     /// </summary>
     public interface ISolverProcessingWindowView : MeldaZa.Products.Mats.Views.API.Core.IView
     {
+        System.Windows.Visibility Visibility { get; set; }
+
+        void Close();
+
+        bool? ShowDialog();
+
+        void SetOwner(object owner);
 
     }
 }

@@ -169,8 +169,7 @@ namespace MeldaZa.Products.Mats.Editor.Columns
 
     public override void ChangeControlsVisibility(bool shouldHideControls)
     {
-      // The argument means hide, so controls are enabled when it is false.
-      AreControlsEnabled = shouldHideControls == false;
+      // The editor forms keep their controls: they edit the selected objects, not a list.
     }
   }
 }

@@ -16,6 +16,7 @@ using devDept.Eyeshot;
 using devDept.Geometry;
 using devDept.Graphics;
 using Point3D = devDept.Geometry.Point3D;
+using Vector3D = devDept.Geometry.Vector3D;
 
 namespace MeldaZa.Products.Mats.Editor.Columns
 {

@@ -70,7 +70,7 @@ sealed class ContoursWorkUnit : global::devDept.Eyeshot.WorkUnit {
 						}
 					}
 					viewport.UpdateTitle();
-					viewport.Renderer?.RedrawAll( refreshView: true, redrawColorsBar: false );
+					viewport.Renderer?.RedrawAll();
 					viewport.Renderer?.Invalidate();
 					// The base work runs inside the queued delegate, so it executes after the
 					// redraw on the application thread, not on the worker.

@@ -66,7 +66,7 @@ namespace MeldaZa.Products.Mats.Editor.Core
         public void Dispose()
         {
             this.Selection.Dispose();
-            (this.editor as System.IDisposable)?.Dispose();
+            ((object)this.editor as System.IDisposable)?.Dispose();
         }
     }
 }

@@ -199,14 +199,14 @@ namespace MeldaZa.Products.Mats.Editor.Core
             // Returns an empty list until the panel view exists, so expand and collapse can be
             // called before the view is created.
             return this.IsPanelViewCreated ?
-                    this.PanelView.ChildrenOfType<RadExpander>().ToList() :
+                    ((System.Windows.DependencyObject)this.PanelView).ChildrenOfType<RadExpander>().ToList() :
                         new List<RadExpander>();
         }
 
         protected List<RadTreeView> GetTrees()
         {
             return this.IsPanelViewCreated ?
-                    this.PanelView.ChildrenOfType<RadTreeView>().ToList() :
+                    ((System.Windows.DependencyObject)this.PanelView).ChildrenOfType<RadTreeView>().ToList() :
                         new List<RadTreeView>();
         }
 

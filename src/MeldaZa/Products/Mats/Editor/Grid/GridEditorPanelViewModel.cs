@@ -269,8 +269,8 @@ namespace MeldaZa.Products.Mats.Editor.Grid
 
         private void ActivateSelectedPanel()
         {
-            VerticalGridEditor.ActivatePanel(canExecuteZoom: true);
-            HorizontalGridEditor.ActivatePanel(canExecuteZoom: true);
+            VerticalGridEditor.ActivatePanel(true);
+            HorizontalGridEditor.ActivatePanel(true);
         }
 
         private void MyExecuteOpenSettingsCommand(object parameter)

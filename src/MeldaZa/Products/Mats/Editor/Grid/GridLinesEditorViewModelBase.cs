@@ -148,7 +148,7 @@ namespace MeldaZa.Products.Mats.Editor.Grid
             }
             // The index is read before removal so the row that slides into the same place is
             // selected next, or the last row when the removed line was the last one.
-            var index = this.ItemsData.IndexOf(this.Grid.SelectedItem);
+            var index = this.ItemsData.IndexOf((GridLineModel)this.Grid.SelectedItem);
             var gridLine = (GridLineModel)this.Grid.SelectedItem;
             // The direction is read from the line itself because the line is gone from the model
             // after the undoable remove.

@@ -100,7 +100,7 @@ namespace MeldaZa.Products.Mats.Editor.Grid
 			}
 			else
 			{
-				model.GridLines.Remove( otherOrientation );
+				model.GridLines.Remove( otherOrientation, null );
 			}
 
 			//get old labels, we need them to calculate labels of new gridlines
@@ -128,7 +128,7 @@ namespace MeldaZa.Products.Mats.Editor.Grid
 			model.GridLines.SuspendNotifications();
 			foreach( var gridLine in gridLines )
 			{
-				MatsModelHelper.PutAtRightPosition( model, gridLine, putNear: true );
+				MatsModelHelper.PutAtRightPosition( model, gridLine, true );
 			}
 			// Labels are renumbered by location while notifications are still suspended, so
 			// listeners see only the final state.

@@ -19,6 +19,7 @@ using MeldaZa.CoreAssets.Infrastructure;
 using MeldaZa.CoreAssets.Infrastructure.Extensions;
 using MeldaZa.CoreAssets.AppManager.Mats.StorageModel.Entities;
 using MeldaZa.CoreAssets.GUI.DesktopControls.Basic;
+using UndoAction = MeldaZa.CoreAssets.GUI.Framework.UndoRedo.UndoAction;
 
 namespace MeldaZa.Products.Mats.Editor.Loads
 {

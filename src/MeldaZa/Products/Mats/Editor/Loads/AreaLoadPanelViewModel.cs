@@ -140,7 +140,7 @@ namespace MeldaZa.Products.Mats.Editor.Loads
             if (e.IsUndoRedo == false)
             {
                 AreaLoadContext.ReplaceExistingLoad = true;
-                AreaLoadContext.ResetLoadValues(forceRefresh: false);
+                AreaLoadContext.ResetLoadValues(false);
             }
         }
 

@@ -13,6 +13,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
 using Telerik.Windows.Controls;
+using UndoAction = MeldaZa.CoreAssets.GUI.Framework.UndoRedo.UndoAction;
 
 namespace MeldaZa.Products.Mats.Editor.Loads
 {
@@ -239,7 +240,7 @@ namespace MeldaZa.Products.Mats.Editor.Loads
                     {
                         slab.Assignments.RemoveSurfaceLoad(AreaLoadContext.SelectedLoadCase?.Case);
                     });
-                    AreaLoadContext.ResetLoadValues(silently: true);
+                    AreaLoadContext.ResetLoadValues(true);
                 });
                 Render();
             }

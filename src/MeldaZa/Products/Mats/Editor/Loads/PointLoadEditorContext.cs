@@ -14,6 +14,7 @@ using System.Globalization;
 using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Windows.Controls;
+using UndoAction = MeldaZa.CoreAssets.GUI.Framework.UndoRedo.UndoAction;
 
 namespace MeldaZa.Products.Mats.Editor.Loads
 {

@@ -142,7 +142,7 @@ namespace MeldaZa.Products.Mats.Editor.Loads
             if (e.IsUndoRedo == false)
             {
                 PointLoadContext.ReplaceExistingLoad = true;
-                PointLoadContext.ResetLoadValues(forceRefresh: false);
+                PointLoadContext.ResetLoadValues(false);
             }
         }
 

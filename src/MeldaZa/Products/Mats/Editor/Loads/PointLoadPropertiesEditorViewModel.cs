@@ -289,7 +289,7 @@ namespace MeldaZa.Products.Mats.Editor.Loads
                             }
                         }
 
-                        PointLoadContext.ResetLoadValues(forceRefresh: true);
+                        PointLoadContext.ResetLoadValues(true);
 
                         return anyRemoved;
                     });
@@ -334,7 +334,7 @@ namespace MeldaZa.Products.Mats.Editor.Loads
             }
             else
             {
-                PointLoadContext.ResetLoadValues(forceRefresh: false);
+                PointLoadContext.ResetLoadValues(false);
             }
         }
     }

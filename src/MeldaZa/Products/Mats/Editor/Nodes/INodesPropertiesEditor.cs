@@ -9,7 +9,7 @@ namespace MeldaZa.Products.Mats.Editor.Nodes
     /// <summary>
     /// Written from its callers: the members the program calls through this interface.
     /// </summary>
-    public interface INodesPropertiesEditor
+    public interface INodesPropertiesEditor : MeldaZa.Products.Mats.Views.API.Core.IView
     {
         IRestraintsPropertiesEditor RestraintsPropertiesEditor { get; }
     }

@@ -234,7 +234,7 @@ namespace MeldaZa.Products.Mats.Editor.Nodes
                 // listeners are notified.
                 if (map.Any(item => item.Key != item.Value))
                 {
-                    contextsSelectStateInvalidator.Invalidate(EditorContext, removeSelection: false);
+                    contextsSelectStateInvalidator.Invalidate(EditorContext, false);
                     Services.MessageBus.NotifyEditorNodesSelectionChanged();
                     Services.MessageBus.NotifyEditorColumnsSelectionChanged();
                     Services.MessageBus.NotifyEditorPilesSelectionChanged();

@@ -62,6 +62,30 @@ namespace MeldaZa.Products.Mats.Editor.Piles
         /// Builds the outline points for the pile type around the center from dimensions A to D.
         /// Pass geometry already in structure units, such as from GetUniformDimensions.
         /// </summary>
+        /// <summary>
+        /// Draws a pile's outline at a point while it is added, moved or hovered, in the colours
+        /// the columns use for the same states.
+        /// </summary>
+        public static void DrawPile( Point3D center, PileDefinitionModel pile, IEditorContext editorContext, MatsEditor editor,
+            devDept.Graphics.RenderContextBase renderContext, CoreAssets.GUI.DesktopControls.Editor.Core.ObjectDrawContext drawContext )
+        {
+            if( center == null || pile == null || editorContext == null || editor == null || renderContext == null )
+            {
+                return;
+            }
+
+            var points = GetPilePoints( center, GetUniformDimensions( editorContext, pile ) );
+            renderContext.SetColorWireframe( drawContext == CoreAssets.GUI.DesktopControls.Editor.Core.ObjectDrawContext.Moving
+                ? RendererConstants.MoveColumnBorderColor
+                : drawContext == CoreAssets.GUI.DesktopControls.Editor.Core.ObjectDrawContext.Adding
+                    ? RendererConstants.AddColumnBorderColor
+                    : RendererConstants.HoveredColumnBorderColor, false );
+            for( var i = 0; i < points.Count; i++ )
+            {
+                renderContext.DrawLine( editor.WorldToScreen( points[i] ), editor.WorldToScreen( points[( i + 1 ) % points.Count] ) );
+            }
+        }
+
         public static List<Point3D> GetPilePoints( Point3D center, PileDefinition2 geometry )
         {
             return PilePointFactory.GetPilePoints( geometry.PileType, center,

@@ -1,3 +1,4 @@
+using ai;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -649,7 +650,7 @@ namespace MeldaZa.Products.Mats.Editor.Piles
         private void RefreshPileDefinitions(bool forceRefresh = false)
         {
             UnsubcribeItems();
-            var currentCollection =
+            IList<PileDefinitionModel> currentCollection =
                 PileDefinitions.Select(item => item.CurrentDefinition).ToList();
 
             // The view models are rebuilt only when forced or when the current definitions differ

@@ -147,7 +147,7 @@ namespace MeldaZa.Products.Mats.Editor.Project
                         // Name, description and date are not analytical data, so change detection
                         // is turned off while they are written; otherwise they could mark results
                         // as out of date.
-                        using (Services.UndoManagerScopeService.BeginDisableAnalyticalChangesDetectionScope(throwException: false))
+                        using (Services.UndoManagerScopeService.BeginDisableAnalyticalChangesDetectionScope(false))
                             UndoAction.Run(UndoManager, () => { Project.Model.ProjectInfo.ProjectName = value; });
                     }
 
@@ -166,7 +166,7 @@ namespace MeldaZa.Products.Mats.Editor.Project
                     projectDescription = value;
                     if (value != Project.Model.ModelInfo.ProjectDesscription)
                     {
-                        using (Services.UndoManagerScopeService.BeginDisableAnalyticalChangesDetectionScope(throwException: false))
+                        using (Services.UndoManagerScopeService.BeginDisableAnalyticalChangesDetectionScope(false))
                             UndoAction.Run(UndoManager, () =>
                             {
                                 Project.Model.ModelInfo.ProjectDesscription = value;
@@ -265,7 +265,7 @@ namespace MeldaZa.Products.Mats.Editor.Project
             DateTime selectedDateTime = SelectedDate.Add(SelectedTime);
             if (selectedDateTime != modelInfo.UserDateTime)
             {
-                using (Services.UndoManagerScopeService.BeginDisableAnalyticalChangesDetectionScope(throwException: false))
+                using (Services.UndoManagerScopeService.BeginDisableAnalyticalChangesDetectionScope(false))
                     UndoAction.Run(UndoManager, () => { modelInfo.UserDateTime = selectedDateTime; });
             }
         }

@@ -15,6 +15,7 @@ using MeldaZa.Products.Mats.Model.Entities.Others;
 using MeldaZa.Products.Mats.Storage;
 using Telerik.Windows.Controls;
 using Telerik.Windows.Data;
+using UndoAction = MeldaZa.CoreAssets.GUI.Framework.UndoRedo.UndoAction;
 
 namespace MeldaZa.Products.Mats.Editor.Restraints
 {

@@ -6,6 +6,7 @@ using MeldaZa.Products.Mats.Editor.Core;
 using MeldaZa.Products.Mats.Views.API.Core;
 using IProjectContext = MeldaZa.Products.Mats.Core.API.IProjectContext;
 using IViewportsManager = MeldaZa.Products.Mats.Viewports.API.IViewportsManager;
+using MeldaZa.Products.Mats.Viewports.API;
 
 namespace MeldaZa.Products.Mats.Editor.Restraints
 {

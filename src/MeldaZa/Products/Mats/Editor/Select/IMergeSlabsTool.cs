@@ -31,7 +31,7 @@ namespace MeldaZa.Products.Mats.Editor.Select
     /// <summary>
     /// Written from its callers: the members the program calls through this interface.
     /// </summary>
-    internal interface IMergeSlabsTool : IMatsEditorTool
+    internal interface IMergeSlabsTool : IChildMatsEditorTool
     {
         bool IsEnabled { get; set; }
     }

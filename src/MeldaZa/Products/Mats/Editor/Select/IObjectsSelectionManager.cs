@@ -9,7 +9,7 @@ namespace MeldaZa.Products.Mats.Editor.Select
 
         int NoOfSelectedObjects { get; }
 
-        void ClearAll();
+        bool ClearAll();
 
         void ClearHovered();
 

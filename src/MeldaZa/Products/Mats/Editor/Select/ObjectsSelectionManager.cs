@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using MeldaZa.CoreAssets.GUI.Framework.Collections;
 
 namespace MeldaZa.Products.Mats.Editor.Select
 {
@@ -14,7 +15,7 @@ namespace MeldaZa.Products.Mats.Editor.Select
 
         public event EventHandler ObjectsSelectionCleared;
 
-        public List<T> SelectedObjects { get; } = new List<T>();
+        public SelectedList<T> SelectedObjects { get; } = new SelectedList<T>();
 
         public List<T> Hovered { get; } = new List<T>();
 
@@ -46,6 +47,10 @@ namespace MeldaZa.Products.Mats.Editor.Select
                 SelectionAdded?.Invoke(this, EventArgs.Empty);
             }
         }
+
+        public void AddSelected(T item) => AddSelected(new[] { item });
+
+        public void RemoveSelected(T item) => RemoveSelected(new[] { item });
 
         public void AddHovered(IEnumerable<T> items)
         {
@@ -149,7 +154,10 @@ namespace MeldaZa.Products.Mats.Editor.Select
 
         public void ClearHovered() => Hovered.Clear();
 
-        public void ClearAll()
+        /// <summary>
+        /// Clears the selection and the hover; true when something was selected.
+        /// </summary>
+        public bool ClearAll()
         {
             var hadSelection = Any;
             Hovered.Clear();
@@ -159,6 +167,8 @@ namespace MeldaZa.Products.Mats.Editor.Select
             {
                 ObjectsSelectionCleared?.Invoke(this, EventArgs.Empty);
             }
+
+            return hadSelection;
         }
 
         public string GetDesription() => $"{SelectedObjects.Count} selected, {Hovered.Count} hovered";
@@ -172,5 +182,12 @@ namespace MeldaZa.Products.Mats.Editor.Select
         protected virtual void OnChanged()
         {
         }
+    }
+
+    /// <summary>
+    /// The selected objects in selection order; the manager keeps them free of duplicates.
+    /// </summary>
+    public sealed class SelectedList<T> : List<T>, IReadOnlyOrderedSet<T>
+    {
     }
 }

@@ -404,7 +404,7 @@ namespace MeldaZa.Products.Mats.Editor.Slabs
             return pointsToDraw;
         }
         
-        public static void DrawSlab(IEnumerable<Point3D> vertices, IEditorContext editorContext, ObjectDrawContext drawContext, ShapeType shapeType)
+        public static void DrawSlab(IEnumerable<Point3D> vertices, IEditorContext editorContext, ObjectDrawContext drawContext, ShapeType shapeType = ShapeType.Solid)
         {
             var verticesArray = vertices as Point3D[] ?? vertices.ToArray();
 

@@ -164,9 +164,8 @@ namespace MeldaZa.Products.Mats.Editor.Slabs {
         private bool changingSelectedItem;
 
         public override void ChangeControlsVisibility(bool shouldHideControls)
-        {
-            // The argument means hide, so controls are enabled when it is false.
-            AreControlsEnabled = shouldHideControls == false;
-        }
+    {
+      // The editor forms keep their controls: they edit the selected objects, not a list.
+    }
     }
 }

@@ -1,3 +1,4 @@
+using ai;
 using MeldaZa.Products.Mats.Core.Application;
 using MeldaZa.CoreAssets.AppManager.Mats.StorageModel.Entities;
 using MeldaZa.CoreAssets.Geometry.Data;

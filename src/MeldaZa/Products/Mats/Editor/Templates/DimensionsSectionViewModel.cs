@@ -13,7 +13,7 @@ namespace MeldaZa.Products.Mats.Editor.Templates
     {
         public Telerik.Windows.Data.ObservableItemCollection<DimensionParameterViewModel> Parameters { get; } = new Telerik.Windows.Data.ObservableItemCollection<DimensionParameterViewModel>();
 
-        public DimensionsSectionViewModel(IDimensionParametersEditorView view, IViewModelServices services) : base(view, services, needsValueConverter: false)
+        public DimensionsSectionViewModel(IDimensionParametersEditorView view, IViewModelServices services) : base(view, services, false)
         {
             view.BindingValidationOccurred += View_BindingValidationOccurred;
             Parameters.ItemChanged += Parameters_ItemChanged;

@@ -453,9 +453,9 @@ namespace MeldaZa.Products.Mats.Editor.Templates
                 {
                     MatsModel model = this.Services.StorageModelConverter.Convert(this.currentEngine.Execute());
 
-                    template.Project.SetModel(model, keepResults: false);
+                    template.Project.SetModel(model, false);
                     template.RefreshAfterTemplateParameterChange();
-                    template.Renderer.RedrawAll(fit: true);
+                    template.Renderer.RedrawAll();
                     // A change in dimensions can alter the model's extent, so the view is refitted
                     // and repainted as well.
                     if (sender == Dimensions)
@@ -589,7 +589,7 @@ namespace MeldaZa.Products.Mats.Editor.Templates
         {
             if (this.Services.Viewports.ActiveViewport is ITemplateEditorViewport viewport)
             {
-                viewport.Renderer.RedrawAll(fit: true);
+                viewport.Renderer.RedrawAll();
             }
         }
 

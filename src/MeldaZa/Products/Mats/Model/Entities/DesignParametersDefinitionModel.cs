@@ -20,7 +20,7 @@ namespace MeldaZa.Products.Mats.Model.Entities
     [ValidatorSource(typeof(IDesignParametersValidator), false)]
     public sealed class DesignParametersDefinitionModel : ValidatableDefinitionBase,
         INotifyPropertyChanged,
-        IDesignParametersDefinitionGridRow
+        IDesignParametersDefinitionGridRow, IDefinitionWithLabel
     {
         #region Fields
 

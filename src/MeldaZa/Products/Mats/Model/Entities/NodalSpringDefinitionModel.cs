@@ -12,7 +12,7 @@ namespace MeldaZa.Products.Mats.Model.Entities
     /// exactly as it is in the pile form.
     /// </summary>
     [ValidatorSource(typeof(INodalSpringValidator), false)]
-    public sealed class NodalSpringDefinitionModel : ValidatableDefinitionBase, INodalSpringDefinitionGridRow
+    public sealed class NodalSpringDefinitionModel : ValidatableDefinitionBase, INodalSpringDefinitionGridRow, IDefinitionWithLabel
     {
         private string label;
         private double springConstant;

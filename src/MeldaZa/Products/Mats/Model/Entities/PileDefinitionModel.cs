@@ -14,7 +14,7 @@ namespace MeldaZa.Products.Mats.Model.Entities
     ///     Represents a pile Definition.
     /// </summary>
     [ValidatorSource(typeof(IPileValidator), false)]
-    public sealed class PileDefinitionModel : ValidatableDefinitionBase, IPileDefinitionGridRow
+    public sealed class PileDefinitionModel : ValidatableDefinitionBase, IPileDefinitionGridRow, IDefinitionWithLabel
     {
         #region Fields
 

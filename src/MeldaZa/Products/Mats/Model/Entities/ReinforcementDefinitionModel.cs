@@ -11,7 +11,7 @@ namespace MeldaZa.Products.Mats.Model.Entities
     /// ReinforcementDefinitionModel model
     /// </summary>
     [ValidatorSource(typeof(IReinforcementValidator), false)]
-    public sealed class ReinforcementDefinitionModel : ValidatableDefinitionBase, INotifyPropertyChanged, IReinforcementDefinitionModel, ISlabMaterial
+    public sealed class ReinforcementDefinitionModel : ValidatableDefinitionBase, INotifyPropertyChanged, IReinforcementDefinitionModel, ISlabMaterial, IDefinitionWithLabel
     {
         private string label;
         private double yieldStrength;

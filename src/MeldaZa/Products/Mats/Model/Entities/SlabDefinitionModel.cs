@@ -11,7 +11,7 @@ namespace MeldaZa.Products.Mats.Model.Entities
     /// Slab type row, validated through ISlabValidator.
     /// </summary>
     [ValidatorSource(typeof(ISlabValidator))]
-    public sealed class SlabDefinitionModel : ValidatableDefinitionBase, ISlabDefinitionGridRow
+    public sealed class SlabDefinitionModel : ValidatableDefinitionBase, ISlabDefinitionGridRow, IDefinitionWithLabel
     {
         #region Constructor
 

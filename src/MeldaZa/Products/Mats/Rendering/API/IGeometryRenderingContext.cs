@@ -17,7 +17,7 @@ namespace MeldaZa.Products.Mats.Rendering.API
         /// <summary>
         /// Batch update and removal in one call, so the cache changes once rather than per shape.
         /// </summary>
-        void Update(IEnumerable<ShapeModel> toUpdate, IEnumerable<ShapeModel> toRemove);        
+        void Update(IEnumerable<ShapeModel> toUpdate, IEnumerable<ShapeModel> toRemove = null);        
         void Remove(IEnumerable<ShapeModel> shapes);
         ShapeGeometry Get(ShapeModel shape);
         /// <summary>

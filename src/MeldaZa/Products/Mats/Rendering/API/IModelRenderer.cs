@@ -28,8 +28,8 @@ namespace MeldaZa.Products.Mats.Rendering.API
         /// <summary>
         /// invalidateSelection also refreshes how selection is shown.
         /// </summary>
-        void RedrawColumns(bool invalidateSelection);
-        void RedrawPiles(bool invalidateSelection);
+        void RedrawColumns(bool invalidateSelection = true);
+        void RedrawPiles(bool invalidateSelection = true);
         void Invalidate();
         void InvalidateLight();
         void RedrawNodesAndAssignments();

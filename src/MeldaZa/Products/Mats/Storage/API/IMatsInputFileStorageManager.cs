@@ -14,7 +14,7 @@ namespace MeldaZa.Products.Mats.Storage.API
         /// first.
         /// </summary>
         bool? LoadProject(string path, bool checkForExistingChanges);
-        bool? ExecuteOpenProject(string initialDirectory);
+        bool? ExecuteOpenProject(string initialDirectory = null);
         bool? SaveProject();
         bool? SaveAsProject();
         bool? CreateNewProject();

@@ -166,7 +166,7 @@ namespace MeldaZa.Products.Mats.ViewModels.Core
 			set => SetProperty(ref isClosing, value);
 		}
 
-		public virtual void OpenDialog(ProjectDataType projectDataType, object definition)
+		public virtual void OpenDialog(ProjectDataType projectDataType, object definition = null)
 		{
 			try
 			{

@@ -53,11 +53,6 @@ namespace MeldaZa.Products.Mats.ViewModels.Core
 		protected IFileSystemService FileSystem => this.Services.FileSystemService;
 
 		/// <summary>
-		/// No validation errors are pending.
-		/// </summary>
-		public bool IsValid => !this.HasErrors;
-
-		/// <summary>
 		/// When set, binding errors of the view are marked handled so they do not bubble further.
 		/// </summary>
 		protected bool SetBindingValidationErrorsAsHandled { get; set; }
@@ -99,6 +94,24 @@ namespace MeldaZa.Products.Mats.ViewModels.Core
 		{
 			base.RaisePropertyChanged(propertyName);
 			this.OnPropertyChanged(propertyName);
+		}
+
+		/// <summary>
+		/// Validates one property of this view model with the given rules and keeps its errors;
+		/// returns whether it is valid.
+		/// </summary>
+		protected bool ValidateViewModelProperty<T>(FluentValidation.IValidator<T> validator, [CallerMemberName] string propertyName = null)
+		{
+			var context = new FluentValidation.ValidationContext<T>((T)(object)this, new FluentValidation.Internal.PropertyChain(),
+				new FluentValidation.Internal.MemberNameValidatorSelector(new[] { propertyName }));
+			var result = validator.Validate(context);
+			this.RemoveError(propertyName);
+			foreach (var failure in result.Errors)
+			{
+				this.AddError(propertyName, failure.ErrorMessage);
+			}
+
+			return result.IsValid;
 		}
 
 		/// <summary>

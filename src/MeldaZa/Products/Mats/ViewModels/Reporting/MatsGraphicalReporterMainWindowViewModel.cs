@@ -16,6 +16,7 @@ using MeldaZa.CoreAssets.Infrastructure.Extensions;
 using MeldaZa.CoreAssets.Logger;
 using MeldaZa.CoreAssets.Units;
 using Strings = MeldaZa.CoreAssets.Localizer.Strings;
+using Localization = MeldaZa.CoreAssets.GUI.Reporter.Core.Resources.Localization;
 
 namespace MeldaZa.Products.Mats.ViewModels.Reporting
 {

@@ -10,6 +10,7 @@ using ReportContent;
 using ReportFormatting;
 using ReportHelpers;
 using MeldaZa.CoreAssets;
+using Logger = MeldaZa.CoreAssets.Logger;
 using MeldaZa.CoreAssets.AppManager.Mats.Reporting;
 using MeldaZa.CoreAssets.AppManager.Mats.Reporting.API;
 using MeldaZa.CoreAssets.AppManager.Mats.Reporting.Documents.Paged;

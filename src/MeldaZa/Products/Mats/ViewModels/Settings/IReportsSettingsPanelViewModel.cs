@@ -1,6 +1,7 @@
 using MeldaZa.Products.Mats.ViewModels.Core.API;
 using MeldaZa.Products.Mats.ViewModels.ProjectData.API;
 using MeldaZa.Products.Mats.Views.Settings;
+
 namespace MeldaZa.Products.Mats.ViewModels.Settings
 {
 	/// <summary>

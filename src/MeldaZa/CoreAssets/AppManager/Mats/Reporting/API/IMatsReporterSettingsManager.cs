@@ -16,6 +16,12 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Reporting.API
 
         string ReporterExplorerConfiguration { get; set; }
 
+        bool KeepResultsExplorerConfiguration { get; set; }
+
+        bool ResultsExplorerHideInactiveItems { get; set; }
+
+        string ResultsExplorerConfiguration { get; set; }
+
         int ReporterMaxNumberOfTextReportPreviewPages { get; set; }
 
         int ReporterMaxNumberOfLazyRowsToKeep { get; set; }

@@ -55,4 +55,12 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Solver.Contours
         StressMr1 = 4,
         StressMr2 = 5,
     }
+
+    /// <summary>
+    /// The rebar layer a reinforcement cover contour shows, compared with Selected.
+    /// </summary>
+    public enum CoverSelection
+    {
+        TOP_REBAR = 0,
+    }
 }

@@ -1,3 +1,4 @@
+using devDept.Eyeshot;
 using devDept.Eyeshot.Entities;
 using devDept.Geometry;
 
@@ -29,6 +30,20 @@ namespace MeldaZa.CoreAssets.GUI.DesktopControls.Editor.Core
         public double OffsetHorizontal { get; set; }
 
         public double OffsetVertical { get; set; }
+
+        /// <summary>
+        /// The text height of the dimension.
+        /// </summary>
+        public double Height
+        {
+            get => TextHeight;
+            set => TextHeight = value;
+        }
+
+        /// <summary>
+        /// Makes the dimension rebuild its geometry at the next redraw.
+        /// </summary>
+        public void MarkForRegen() => RegenMode = regenType.RegenAndCompile;
 
         public override object Clone() => new CustomLinearDim(this);
     }

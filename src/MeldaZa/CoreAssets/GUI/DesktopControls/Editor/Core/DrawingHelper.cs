@@ -16,12 +16,12 @@ namespace MeldaZa.CoreAssets.GUI.DesktopControls.Editor.Core
             Editor = editor ?? throw new ArgumentNullException(nameof(editor));
         }
 
-        public EyeshotEditor Editor { get; }
+        private EyeshotEditor Editor { get; }
 
         /// <summary>
         /// Length (pixels) of the axes of the coordinate origin symbol.
         /// </summary>
-        public double CoordinateOriginSize { get; set; } = 40;
+        private const double CoordinateOriginSize = 40;
 
         /// <summary>
         /// Draws the X (red) and Y (green) axes at the world origin.
@@ -87,15 +87,9 @@ namespace MeldaZa.CoreAssets.GUI.DesktopControls.Editor.Core
         }
 
         /// <summary>
-        /// Draws the text in a box with a 2 pixel padding.
-        /// </summary>
-        public void DrawTextInBorder(Point3D position, string text, ContentAlignment alignment, Color background, Color foreground, Color border, Font font) =>
-            DrawTextInBorder(position, text, alignment, new Thickness(2), background, foreground, border, font);
-
-        /// <summary>
         /// The two ends of the arrow head at <paramref name="to"/> (wings at 30 degrees), null for a zero-length line.
         /// </summary>
-        public static Tuple<Point3D, Point3D> GetArrowHead(Point3D from, Point3D to, double size)
+        private static Tuple<Point3D, Point3D> GetArrowHead(Point3D from, Point3D to, double size)
         {
             var dx = from.X - to.X;
             var dy = from.Y - to.Y;
@@ -118,7 +112,7 @@ namespace MeldaZa.CoreAssets.GUI.DesktopControls.Editor.Core
         /// <summary>
         /// The screen rectangle of a text box of the given text size placed by the alignment at the position.
         /// </summary>
-        public static RectangleF GetTextBox(Point3D position, SizeF textSize, ContentAlignment alignment, Thickness padding)
+        private static RectangleF GetTextBox(Point3D position, SizeF textSize, ContentAlignment alignment, Thickness padding)
         {
             var width = (float)(textSize.Width + padding.Left + padding.Right);
             var height = (float)(textSize.Height + padding.Top + padding.Bottom);

@@ -1,4 +1,3 @@
-using System;
 using devDept.Geometry;
 
 namespace MeldaZa.CoreAssets.GUI.DesktopControls.Editor.Core
@@ -20,8 +19,7 @@ namespace MeldaZa.CoreAssets.GUI.DesktopControls.Editor.Core
     public enum DynamicInputResultState
     {
         None,
-        Commited,
-        Canceled
+        Commited
     }
 
     /// <summary>
@@ -69,18 +67,10 @@ namespace MeldaZa.CoreAssets.GUI.DesktopControls.Editor.Core
 
     /// <summary>
     /// The fields typed next to the cursor: keeps the prompt, the typed values and where the box is
-    /// drawn, turns typed values into points (absolute or relative to the last input point) and raises
-    /// the coordinate events the tools handle.
+    /// drawn, and turns typed values into points (absolute or relative to the last input point).
     /// </summary>
     public class DynamicInputProvider
     {
-        public DynamicInputProvider(EyeshotEditor editor)
-        {
-            Editor = editor;
-        }
-
-        public EyeshotEditor Editor { get; }
-
         public DynamicInputConfig Config { get; } = new DynamicInputConfig();
 
         /// <summary>
@@ -99,14 +89,6 @@ namespace MeldaZa.CoreAssets.GUI.DesktopControls.Editor.Core
         /// True while the input box is open for typing.
         /// </summary>
         public bool IsOpen { get; private set; }
-
-        public event EventHandler<DynamicInputCoordinateEventArgs> CoordinateChanged;
-
-        public event EventHandler<DynamicInputCoordinateEventArgs> CoordinateCommited;
-
-        public event EventHandler<DynamicInputValueValidationEventArgs> ValueValidation;
-
-        public event EventHandler<DynamicInputCoordinateSnapEventArgs> SnapRequested;
 
         public void SetPrompt(string prompt) => Prompt = prompt;
 
@@ -156,48 +138,21 @@ namespace MeldaZa.CoreAssets.GUI.DesktopControls.Editor.Core
         }
 
         /// <summary>
-        /// Opens the input with the point as the typed value and commits it at once (no typing box here).
+        /// Opens the input with the point as the typed values and commits it at once (no typing box here).
         /// </summary>
         public DynamicInputResultState OpenInputDirectly(Point3D initialValue)
         {
-            SetInputValue(initialValue);
+            Config.XValue.Value = initialValue?.X;
+            Config.YValue.Value = initialValue?.Y;
             IsOpen = true;
             return Commit();
         }
 
         /// <summary>
-        /// The point the typed fields give (a missing field keeps 0, or the base coordinate in the relative modes).
+        /// Closes the input and takes the typed point (relative to the last input point in the relative
+        /// modes) as the new last input point.
         /// </summary>
-        public Point3D GetTypedPoint()
-        {
-            var basePoint = Config.Mode != DynamicInputMode.Regular ? Config.LastInputPoint ?? new Point3D() : new Point3D();
-            return new Point3D(basePoint.X + (Config.XValue.Value ?? 0), basePoint.Y + (Config.YValue.Value ?? 0), basePoint.Z);
-        }
-
-        /// <summary>
-        /// Types one coordinate: validates it with the tools and reports the new point.
-        /// </summary>
-        public bool TypeValue(DynamicInputCoordinateType coordinateType, double? value)
-        {
-            var x = coordinateType == DynamicInputCoordinateType.CoordinateX ? value : Config.XValue.Value;
-            var y = coordinateType == DynamicInputCoordinateType.CoordinateY ? value : Config.YValue.Value;
-            var validation = new DynamicInputValueValidationEventArgs(coordinateType, x, y, new Point3D(x ?? 0, y ?? 0));
-            ValueValidation?.Invoke(this, validation);
-            if (!string.IsNullOrEmpty(validation.ErrorMessage))
-            {
-                return false;
-            }
-
-            Config.XValue.Value = x;
-            Config.YValue.Value = y;
-            CoordinateChanged?.Invoke(this, new DynamicInputCoordinateEventArgs(GetTypedPoint()));
-            return true;
-        }
-
-        /// <summary>
-        /// Commits the typed point: it is snapped by the tools, then reported, and becomes the last input point.
-        /// </summary>
-        public DynamicInputResultState Commit()
+        private DynamicInputResultState Commit()
         {
             if (!IsOpen)
             {
@@ -205,22 +160,9 @@ namespace MeldaZa.CoreAssets.GUI.DesktopControls.Editor.Core
             }
 
             IsOpen = false;
-            var point = GetTypedPoint();
-            var snap = new DynamicInputCoordinateSnapEventArgs(point);
-            SnapRequested?.Invoke(this, snap);
-            point = snap.SnappedPoint ?? point;
-            CoordinateCommited?.Invoke(this, new DynamicInputCoordinateEventArgs(point));
-            Config.LastInputPoint = point;
+            var basePoint = Config.Mode != DynamicInputMode.Regular ? Config.LastInputPoint ?? new Point3D() : new Point3D();
+            Config.LastInputPoint = new Point3D(basePoint.X + (Config.XValue.Value ?? 0), basePoint.Y + (Config.YValue.Value ?? 0), basePoint.Z);
             return DynamicInputResultState.Commited;
-        }
-
-        /// <summary>
-        /// Closes the input box without a point.
-        /// </summary>
-        public DynamicInputResultState Cancel()
-        {
-            IsOpen = false;
-            return DynamicInputResultState.Canceled;
         }
     }
 }

@@ -3,11 +3,12 @@ using System.Collections.Generic;
 namespace MeldaZa.CoreAssets.GUI.DesktopControls.Editor.Core
 {
     /// <summary>
-    /// Remembers values by key (with the given key comparer) to find duplicates quickly.
+    /// Remembers values by key, ordered by the given key comparer (keys the comparer finds equal are
+    /// duplicates), to find duplicates quickly.
     /// </summary>
-    public sealed class FastDuplicateCache<TKey, TValue> : Dictionary<TKey, TValue>
+    public sealed class FastDuplicateCache<TKey, TValue> : SortedDictionary<TKey, TValue>
     {
-        public FastDuplicateCache(IEqualityComparer<TKey> comparer)
+        public FastDuplicateCache(IComparer<TKey> comparer)
             : base(comparer)
         {
         }

@@ -53,7 +53,7 @@ namespace MeldaZa.CoreAssets.GUI.DesktopControls.Editor.Tools
         /// <summary>
         /// The corners, counter-clockwise from the lower-left one of the unrotated box.
         /// </summary>
-        public IReadOnlyList<Point3D> Corners
+        private IReadOnlyList<Point3D> Corners
         {
             get
             {
@@ -70,19 +70,6 @@ namespace MeldaZa.CoreAssets.GUI.DesktopControls.Editor.Tools
         public double MinY => Corners.Min(item => item.Y);
 
         public double MaxY => Corners.Max(item => item.Y);
-
-        /// <summary>
-        /// True when the point lies in the box (borders included, within the tolerance).
-        /// </summary>
-        public bool Contains(Point2D point, double tolerance = 1e-9)
-        {
-            var radians = -Angle * Math.PI / 180;
-            var dx = point.X - Center.X;
-            var dy = point.Y - Center.Y;
-            var x = dx * Math.Cos(radians) - dy * Math.Sin(radians);
-            var y = dx * Math.Sin(radians) + dy * Math.Cos(radians);
-            return Math.Abs(x) <= Width / 2 + tolerance && Math.Abs(y) <= Height / 2 + tolerance;
-        }
 
         public OrientedBoundingBox Clone() => new OrientedBoundingBox(new Point3D(Center.X, Center.Y, Center.Z), Width, Height, Angle);
 

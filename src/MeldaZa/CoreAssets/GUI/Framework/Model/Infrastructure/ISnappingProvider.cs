@@ -16,6 +16,9 @@ namespace MeldaZa.CoreAssets.GUI.Framework.Model.Infrastructure
 
         SnapResult PerformSnap(SnappingModes snappingModes, Point3D position);
 
+        /// <summary>Snaps within <paramref name="maxDistance"/> of the position.</summary>
+        SnapResult PerformSnap(SnappingModes snappingModes, Point3D position, double maxDistance);
+
         Point3D? PerformSnap(IList<Point> points, Point3D position, double maxDistance);
 
         Point3D? PerformSnapInOrthogonalMode(IList<Point> sortedPoints, Point3D position, double maxDistance, Point3D startPoint, BoundingBoxData workspace);

@@ -65,6 +65,24 @@ namespace MeldaZa.CoreAssets.GUI.Reporter.Core.Application
             set => Write(UserSettingProvider, value ?? string.Empty, "ReporterExplorerConfiguration");
         }
 
+        public bool KeepResultsExplorerConfiguration
+        {
+            get => ReadBool(UserSettingProvider, DefaultKeepReporterExplorerConfiguration, "KeepResultsExplorerConfiguration");
+            set => Write(UserSettingProvider, value.ToString(), "KeepResultsExplorerConfiguration");
+        }
+
+        public bool ResultsExplorerHideInactiveItems
+        {
+            get => ReadBool(UserSettingProvider, false, "ResultsExplorerHideInactiveItems");
+            set => Write(UserSettingProvider, value.ToString(), "ResultsExplorerHideInactiveItems");
+        }
+
+        public string ResultsExplorerConfiguration
+        {
+            get => UserSettingProvider.Load("ResultsExplorerConfiguration", string.Empty, out var v) ? v : string.Empty;
+            set => Write(UserSettingProvider, value ?? string.Empty, "ResultsExplorerConfiguration");
+        }
+
         public GraphicalReporterResultActionType GraphicalReporterResultActionType
         {
             get => ReadEnum(UserSettingProvider, GraphicalReporterResultActionType.AddToReport, "GraphicalReporterResultActionType");

@@ -1,4 +1,6 @@
 using System;
+using System.Windows;
+using MeldaZa.CoreAssets.GUI.Framework.Services;
 using MeldaZa.CoreAssets.GUI.Reporter.Core.Data;
 using ReporterState;
 
@@ -59,6 +61,15 @@ namespace MeldaZa.CoreAssets.GUI.Reporter.Core.Printing
         /// <summary>True when a printer is installed to print on.</summary>
         public bool IsRealPrinterDevice => System.Drawing.Printing.PrinterSettings.InstalledPrinters.Count > 0;
 
+        /// <summary>Name of the length unit the margins are shown in.</summary>
+        public string UnitString { get; set; }
+
+        /// <summary>Whether the print dialog offers a page range.</summary>
+        public Visibility PageRangeOptionsVisibility { get; set; } = Visibility.Visible;
+
+        /// <summary>Shows the print dialog's messages.</summary>
+        public IDialogService DialogService { get; set; }
+
         /// <summary>Lines per page of the text report; zero keeps the default.</summary>
         public int NumberOfLinesPerPage { get; set; }
 
@@ -75,14 +86,5 @@ namespace MeldaZa.CoreAssets.GUI.Reporter.Core.Printing
             copy.Margins = Margins.Clone(true);
             return copy;
         }
-    }
-
-    /// <summary>What a report's print options are asked for.</summary>
-    [Flags]
-    public enum PrintOptionsFlag
-    {
-        None = 0,
-        Word_Overhang = 1,
-        Graphical = 2
     }
 }

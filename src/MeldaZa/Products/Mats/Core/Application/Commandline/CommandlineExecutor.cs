@@ -12,7 +12,6 @@ namespace MeldaZa.Products.Mats.Core.Application.Commandline {
   using CoreAssets.GUI.Framework.IO;
   using CoreAssets.GUI.Framework.UndoRedo.API;
   using CoreAssets.Infrastructure;
-  using CoreAssets.Infrastructure.Collections;
   using CoreAssets.Infrastructure.Helpers;
   using CoreAssets.Localizer;
   using CoreAssets.Logger;
@@ -28,17 +27,8 @@ namespace MeldaZa.Products.Mats.Core.Application.Commandline {
   using CoreAssets.Infrastructure.Extensions;
   using CoreAssets.Infrastructure.FileExtensions;
   using Core.Services;
-  using CoreAssets.Infrastructure.Serialization;
   using Editor.Execute.SolverProcessingWindow;
   using MeldaZa.CoreAssets.AppManager.Mats.Facade.API;
-  using MeldaZa.CoreAssets.AppManager.Mats.StorageModel.AdditionalMemberConnections;
-  using MeldaZa.CoreAssets.AppManager.Mats.StorageModel.AdditionalMemberEccentricities;
-  using MeldaZa.CoreAssets.AppManager.Mats.StorageModel.AdditionalMemberIptSections;
-  using MeldaZa.CoreAssets.AppManager.Mats.StorageModel.ConcreteBeam;
-  using MeldaZa.CoreAssets.AppManager.Mats.StorageModel.FloorType;
-  using MeldaZa.CoreAssets.AppManager.Mats.StorageModel.LoadPatterns;
-  using MeldaZa.CoreAssets.AppManager.Mats.StorageModel.Loads;
-  using MeldaZa.CoreAssets.AppManager.Mats.StorageModel.NodesAndSpans;
   using MeldaZa.Products.Mats.Model;
   using MeldaZa.Products.Mats.Storage;
   using MeldaZa.Products.Mats.Storage.API;

@@ -5,6 +5,7 @@ namespace MeldaZa.Products.Mats.Editor.API.Tools
     /// </summary>
     internal interface IAddSlabCircleTool : IMatsEditorTool
     {
+        void SilentlySwitchToDefaultTool();
 
     }
 }

@@ -3,7 +3,7 @@ namespace MeldaZa.Products.Mats.Editor.API.Tools
     /// <summary>
     /// Written from its callers: the members the program calls through this interface.
     /// </summary>
-    internal interface IHorizontalNodesAlignmentTool : IMatsEditorTool
+    internal interface IHorizontalNodesAlignmentTool : IChildMatsEditorTool
     {
 
     }

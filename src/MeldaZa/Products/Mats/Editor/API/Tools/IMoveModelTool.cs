@@ -21,7 +21,7 @@ namespace MeldaZa.Products.Mats.Editor.API.Tools
     /// <summary>
     /// Written from its callers: the members the program calls through this interface.
     /// </summary>
-    internal interface IMoveModelTool : IMatsEditorTool
+    internal interface IMoveModelTool : IChildMatsEditorTool
     {
         bool IsEnabled { get; set; }
     }

@@ -8,7 +8,7 @@ namespace MeldaZa.Products.Mats.Editor.API.Tools
     /// <summary>
     /// Written from its callers: the members the program calls through this interface.
     /// </summary>
-    internal interface IVerticalNodesAlignmentTool : IMatsEditorTool
+    internal interface IVerticalNodesAlignmentTool : IChildMatsEditorTool
     {
 
     }

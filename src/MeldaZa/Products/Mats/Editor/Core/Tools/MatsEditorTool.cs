@@ -156,11 +156,13 @@ namespace MeldaZa.Products.Mats.Editor.Core
         }
 
         /// <summary>
-        /// Input is taken only in an active model editor viewport, and not while the model is
-        /// being changed.
+        /// Input is taken only in an active model editor viewport and not while the model is being
+        /// changed; while a point is being typed in the dynamic input, only the calls that allow
+        /// it (clicks) go on.
         /// </summary>
-        protected bool CanHandleUserInput(bool checkModelChanging = true) =>
-            this.EditorContext != null && (!checkModelChanging || !this.Project.IsModelBeingChanged());
+        protected bool CanHandleUserInput(bool allowWhenAnotherPointIsBeingInput = true, bool handleDynamicInput = true) =>
+            this.EditorContext != null && !this.Project.IsModelBeingChanged()
+            && (allowWhenAnotherPointIsBeingInput || !handleDynamicInput || this.Editor?.DynamicInput.Config.Active != true);
 
         /// <summary>
         /// The snap point near the point among the requested kinds, or the point itself.
@@ -184,7 +186,7 @@ namespace MeldaZa.Products.Mats.Editor.Core
             var snapped = this.PerformSnap(types, point);
             if (snapped != null && !ReferenceEquals(snapped, point))
             {
-                this.DrawPoint(snapped, this.Settings.ObjectsSettings.NodesColor.Convert(), 9);
+                this.DrawPoint(snapped, EyeshotHelper.Convert(this.Settings.ObjectsSettings.NodesColor), 9);
             }
 
             return snapped;
@@ -195,6 +197,12 @@ namespace MeldaZa.Products.Mats.Editor.Core
 
         protected void SetupDynamicInputRelative(string prompt, bool enabled = true, bool active = false, bool shouldFollowInsertionPoint = false) =>
             this.SetupDynamicInput(DynamicInputMode.Relative, prompt, enabled, active, shouldFollowInsertionPoint);
+
+        /// <summary>
+        /// Relative input of a rectangle's opposite corner (width and height from the first one).
+        /// </summary>
+        protected void SetupDynamicInputRelativeRectangle(string prompt, bool enabled = true, bool active = false, bool shouldFollowInsertionPoint = false) =>
+            this.SetupDynamicInput(DynamicInputMode.RelativeRectangle, prompt, enabled, active, shouldFollowInsertionPoint);
 
         protected void DeactivateDynamicInput()
         {
@@ -213,7 +221,12 @@ namespace MeldaZa.Products.Mats.Editor.Core
             from != null && to != null && from.DistanceTo(to) > distance;
 
         /// <summary>
-        /// As <see cref="HasUserMovedMouse"/>, ignoring Z.
+        /// The same test on one coordinate (e.g. a grid line's location).
+        /// </summary>
+        protected bool HasUserMovedMouse(double from, double to, double distance = 0) => Math.Abs(from - to) > distance;
+
+        /// <summary>
+        /// As <see cref="HasUserMovedMouse(Point3D, Point3D, double)"/>, ignoring Z.
         /// </summary>
         protected bool HasUserMovedMouseOnXYPlane(Point3D from, Point3D to, double distance = 0) =>
             from != null && to != null && Math.Sqrt((from.X - to.X) * (from.X - to.X) + (from.Y - to.Y) * (from.Y - to.Y)) > distance;
@@ -221,10 +234,10 @@ namespace MeldaZa.Products.Mats.Editor.Core
         protected bool IsControlKeyPressed() => Keyboard.IsKeyDown(Key.LeftCtrl) || Keyboard.IsKeyDown(Key.RightCtrl);
 
         protected void DrawInsertionPoint(Point3D point) =>
-            this.DrawPoint(point, this.Settings.ObjectsSettings.NodesColor.Convert(), 7);
+            this.DrawPoint(point, EyeshotHelper.Convert(this.Settings.ObjectsSettings.NodesColor), 7);
 
         protected void DrawSingleNode(Point3D point) =>
-            this.DrawPoint(point, this.Settings.ObjectsSettings.NodesColor.Convert(), 5);
+            this.DrawPoint(point, EyeshotHelper.Convert(this.Settings.ObjectsSettings.NodesColor), 5);
 
         /// <summary>
         /// The rubber line from the base point to the current point.

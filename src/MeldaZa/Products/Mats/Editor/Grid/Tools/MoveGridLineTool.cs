@@ -272,7 +272,7 @@ namespace MeldaZa.Products.Mats.Editor.Grid.Tools
                         // until the move is committed.
                         var movingGridLine = (GridLineModel)gridLine.ModelCopy();
                         movingGridLine.Location = gridCoordinate.Value;
-                        var gridSegment    = this.Renderer.Grid.GetGridSegment(movingGridLine);
+                        CoreAssets.Geometry.Data.SegmentData gridSegment = this.Renderer.Grid.GetGridSegment(movingGridLine);
 
                         if (!this.GridSelection.IsInOneDirection)
                         {

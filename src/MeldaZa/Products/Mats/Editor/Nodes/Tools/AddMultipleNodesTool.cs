@@ -23,6 +23,7 @@ using MeldaZa.Products.Mats.Editor.Slabs;
 using MeldaZa.Products.Mats.Model;
 using MeldaZa.Products.Mats.Model.Entities.Others;
 using Point3D = devDept.Geometry.Point3D;
+using Vector3D = devDept.Geometry.Vector3D;
 
 namespace MeldaZa.Products.Mats.Editor.Nodes.Tools
 {

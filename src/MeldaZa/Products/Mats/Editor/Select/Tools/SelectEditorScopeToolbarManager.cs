@@ -277,7 +277,7 @@ namespace MeldaZa.Products.Mats.Editor.Select.Tools
             });
 
             // Redraw and notifications follow the edit, so listeners see the model after deletion.
-            this.Viewports.Renderer.RedrawAll(onlyModified: true);
+            this.Viewports.Renderer.RedrawAll();
             // Toolbar states are refreshed directly, and the notifications below trigger further
             // refreshes through the selection-changed handler.
             this.RefreshToolStates();

@@ -63,8 +63,8 @@ namespace MeldaZa.Products.Mats.Editor.Select.Tools
             // The selection implementation is the base tool; the vertex and edge tools are
             // children under it.
             manager = new MultiToolManager(
-                baseTool: selectObjectsToolImpl, 
-                childTools: new IMultiToolChild[] { moveVertexToolImpl,  offsetSlabEdgeToolImpl});
+                selectObjectsToolImpl, 
+                new IMultiToolChild[] { moveVertexToolImpl,  offsetSlabEdgeToolImpl});
 
             // Any undo manager property change invalidates the sub-tool contexts, so the tools
             // never work on selection data from before an undo or redo.
@@ -154,7 +154,7 @@ namespace MeldaZa.Products.Mats.Editor.Select.Tools
                     Services.MessageBus.NotifyEditorSlabsSelectionChanged();
                     Services.MessageBus.NotifyEditorColumnsSelectionChanged();
                     Services.MessageBus.NotifyEditorPilesSelectionChanged();
-                    Renderer.RedrawAll(onlyModified: true);
+                    Renderer.RedrawAll();
                 });
                 return;
             }

@@ -1,4 +1,3 @@
-
 namespace MeldaZa.Products.Mats.ViewModels.ProjectData.API
 {
 	/// <summary>

@@ -1,6 +1,7 @@
 using MeldaZa.Products.Mats.ViewModels.Core.API;
 using MeldaZa.Products.Mats.ViewModels.ProjectData.API;
 using MeldaZa.Products.Mats.Views.API;
+
 namespace MeldaZa.Products.Mats.ViewModels.ProjectData.API
 {
 	/// <summary>

@@ -13,6 +13,7 @@ using MeldaZa.CoreAssets.Infrastructure.Extensions;
 using MeldaZa.CoreAssets.Units;
 
 using MeldaZa.Products.Mats.Core;
+using bu;
 using MeldaZa.Products.Mats.Core.API;
 using MeldaZa.Products.Mats.Model.Entities.Others;
 using MeldaZa.Products.Mats.Storage;
@@ -159,7 +160,7 @@ namespace MeldaZa.Products.Mats.ViewModels.ProjectData.Settings
         /// </summary>
         private void MyExecuteSetDefaultUnitsCommand(object parameter)
         {
-            UnitDefinitions attributeCollection = this.facade.LocalizationFacade.GetUnitDefinitions(this.editionContext.CurrentUnitsystem);
+            UnitDefinitions attributeCollection = this.facade.LocalizationFacade.GetUnitSystemSettings(this.editionContext.CurrentUnitsystem);
             this.Attributes.LoadAttributes(attributeCollection);
         }
 
@@ -226,7 +227,7 @@ namespace MeldaZa.Products.Mats.ViewModels.ProjectData.Settings
         /// </summary>
         private void ChangeUnitSystem(UnitSystem unitSystem)
         {
-            var temp = this.facade.LocalizationFacade.GetUnitDefinitions(unitSystem);
+            var temp = this.facade.LocalizationFacade.GetUnitSystemSettings(unitSystem);
             this.Attributes.LoadAttributes(temp);
 
             if (unitSystem == UnitSystem.SIMetric)
@@ -243,7 +244,7 @@ namespace MeldaZa.Products.Mats.ViewModels.ProjectData.Settings
             // First throws if the model's unit system is not in the available list.
             this.SelectedUnitSystem = this.UnitSystems.First(item => item.Value == modelInfo.UnitSystem);
 
-            var temp = this.facade.LocalizationFacade.GetUnitDefinitions(modelInfo.UnitSystem);
+            var temp = this.facade.LocalizationFacade.GetUnitSystemSettings(modelInfo.UnitSystem);
             this.Attributes.LoadAttributes(temp);
 
             MeldaZa.CoreAssets.AppManager.Mats.StorageModel.Entities.ModelAttributes storageModelAttributes

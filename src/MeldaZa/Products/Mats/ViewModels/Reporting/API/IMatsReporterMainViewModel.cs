@@ -1,5 +1,5 @@
 using System;
-using MeldaZa.Products.Mats.Views.API.Core;
+using MeldaZa.CoreAssets.GUI.Reporter.Core.Presentation.Views;
 
 namespace MeldaZa.Products.Mats.ViewModels.Reporting.API
 {
@@ -12,7 +12,7 @@ namespace MeldaZa.Products.Mats.ViewModels.Reporting.API
 
 		event EventHandler ReportGenerated;
 
-		IApplicationWindow View { get; }
+		ReporterMainWindow View { get; }
 
 		void Show();
 

@@ -15,6 +15,8 @@ namespace MeldaZa.Products.Mats.Views.API.Core
 
 		event RoutedEventHandler Loaded;
 
+		event KeyEventHandler KeyDown;
+
 		/// <summary>
 		/// Raised for each binding validation error inside the view.
 		/// </summary>

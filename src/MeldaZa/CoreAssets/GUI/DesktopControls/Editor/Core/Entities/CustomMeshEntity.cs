@@ -20,9 +20,21 @@ namespace MeldaZa.CoreAssets.GUI.DesktopControls.Editor.Core.Entities
         protected CustomMeshEntity(CustomMeshEntity another) : base(another)
         {
             VisualOrder = another.VisualOrder;
+            WireframeColor = another.WireframeColor;
+            Blend = another.Blend;
         }
 
         public double VisualOrder { get; set; }
+
+        /// <summary>
+        /// The colour of the triangle edges (null: not drawn).
+        /// </summary>
+        public System.Drawing.Color? WireframeColor { get; set; }
+
+        /// <summary>
+        /// The mesh is drawn blended with what is behind it (for transparent colours).
+        /// </summary>
+        public bool Blend { get; set; }
 
         public override object Clone() => new CustomMeshEntity(this);
     }

@@ -14,8 +14,9 @@ namespace MeldaZa.CoreAssets.GUI.Reporter.Core.Presentation.Navigation
     {
         private bool isExpanded;
 
-        public ReportContentVisibilityOption(Option documentOption, string title, ReportContentVisibilityOption parent)
+        public ReportContentVisibilityOption(Option documentOption, string title, ReportContentVisibilityOption parent, bool isHeader = false)
         {
+            IsHeader = isHeader;
             DocumentOption = documentOption;
             Title = title;
             Parent = parent;
@@ -23,6 +24,9 @@ namespace MeldaZa.CoreAssets.GUI.Reporter.Core.Presentation.Navigation
         }
 
         public Option DocumentOption { get; }
+
+        /// <summary>A group heading of the tree.</summary>
+        public bool IsHeader { get; }
 
         public string Title { get; }
 

@@ -50,6 +50,17 @@ namespace MeldaZa.CoreAssets.GUI.Reporter.Core.Rendering.Tabular.TelerikGrid
 
         internal string CurrentTitle { get; set; }
 
+        /// <summary>Whether the user may sort the grid's columns.</summary>
+        public bool IsGridSortable { get; set; } = true;
+
+        public Utils.RenderMode RenderMode { get; set; } = Utils.RenderMode.Final;
+
+        /// <summary>Width of each grid column, 0 for automatic.</summary>
+        public double ColumnWidth { get; set; }
+
+        /// <summary>Forgets the column widths the user set.</summary>
+        public void ResetColumnsLayout() => ColumnWidth = 0;
+
         public ITableWriter Create(int headerRowsCount, params double[] columnWidths)
         {
             var table = new GridTable(CurrentTitle, columnWidths.Length, headerRowsCount);
@@ -92,6 +103,11 @@ namespace MeldaZa.CoreAssets.GUI.Reporter.Core.Rendering.Tabular.TelerikGrid
         public TelerikGridRenderer Renderer { get; }
 
         public List<Page> Pages { get; } = new List<Page>();
+
+        public Utils.CriticalItemsHighlightOptions CriticalItemsOptions { get; set; } = new Utils.CriticalItemsHighlightOptions();
+
+        /// <summary>Builds the outline of the sections without writing any table.</summary>
+        public void GenerateReportModel() => Definition.EnsureGlobalHeadersGenerated();
 
         public void Generate()
         {

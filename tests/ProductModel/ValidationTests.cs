@@ -1,0 +1,59 @@
+using MeldaZa.CoreAssets.AppManager.Mats.StorageModel.Entities;
+using MeldaZa.CoreAssets.Localizer;
+using MeldaZa.Products.Mats.Model.Entities;
+using MeldaZa.Products.Mats.Model.Validation.Definitions;
+using Xunit;
+
+namespace Program.Tests.ProductModel
+{
+    /// <summary>
+    /// The model's validation rules. The validators implement IValidator&lt;T&gt;, whose
+    /// HandleBindingValidationError takes a WPF type, so they load only where WPF is present.
+    /// </summary>
+    public class ValidationTests
+    {
+        [Fact]
+        public void DefinitionRulesPassAValidModelAndNameTheBrokenValue()
+        {
+            var project = new ProductModelTests().Project();
+            var concrete = project.Model.ConcreteDefinitions[0];
+            var validator = new ConcreteValidator(project);
+            Assert.Empty(validator.Validate(concrete));
+
+            var blank = (ConcreteDefinitionModel)concrete.ModelCopy();
+            blank.EnableAutoValidation = false;
+            blank.Label = " ";
+            Assert.Contains(Strings.StringValueCannotBeNullOrEmpty, validator.Validate(blank, concrete)["Label"]);
+
+            var duplicate = (ConcreteDefinitionModel)concrete.ModelCopy();
+            Assert.Equal(new[] { Strings.StringLabelIsNotUnique }, validator.Validate(duplicate)["Label"]);
+
+            validator.Enabled = false;
+            Assert.Empty(validator.Validate(blank, concrete));
+        }
+
+        [Fact]
+        public void SlabDimensionsStayWithinTheirLimits()
+        {
+            var validator = new SlabValidator(new ProductModelTests().Project());
+
+            Assert.True(validator.ValidateDimension(0.5, false, out _));
+            Assert.False(validator.ValidateDimension(1e-8, true, out var tooSmall));
+            Assert.Equal(Strings.StringDimensionIsTooSmall, tooSmall);
+            Assert.False(validator.ValidateDimension(-0.5, false, out _));
+            Assert.False(validator.ValidatePosition(2e20, out _));
+        }
+
+        [Fact]
+        public void CombinationLabelsAreUniquePerLevel()
+        {
+            var project = new ProductModelTests().Project();
+            var validator = new LoadCombinationValidator(project);
+            var label = project.Model.UltimateLoadCombinationDefinitions[0].Label;
+
+            Assert.Empty(validator.Validate(new LoadCombinationDefinitionModel(label, LoadCombinationLevel.Service, new LoadCaseCoefficientModel[0])));
+            Assert.Contains(Strings.StringLabelIsNotUnique, validator.Validate(new LoadCombinationDefinitionModel(label, LoadCombinationLevel.Ultimate, new LoadCaseCoefficientModel[0]))["Label"]);
+        }
+
+    }
+}

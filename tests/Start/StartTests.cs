@@ -1,0 +1,134 @@
+using System;
+using System.IO;
+using App.Factories;
+using MeldaZa.CoreAssets.AppManager.Mats.Core;
+using MeldaZa.CoreAssets.GUI.Framework.IO;
+using MeldaZa.CoreAssets.GUI.Framework.UndoRedo;
+using MeldaZa.CoreAssets.Infrastructure.Helpers;
+using MeldaZa.Products.Mats.Core;
+using MeldaZa.Products.Mats.Core.Application;
+using MeldaZa.Products.Mats.Core.Application.Commandline;
+using MeldaZa.Products.Mats.Core.Diagnostics;
+using MeldaZa.Products.Mats.Core.Services;
+using MeldaZa.Products.Mats.Storage;
+using MeldaZa.Products.Mats.ViewModels.Reporting;
+using Xunit;
+
+namespace Start
+{
+    public class CommandlineParsingTests
+    {
+        internal static readonly string Folder = Path.GetDirectoryName(typeof(CommandlineParsingTests).Assembly.Location);
+        private static readonly string Input = Path.Combine(Folder, "ProjectData", "Data", "Small.ma8");
+
+        [Fact]
+        public void InputOutputAndReportSwitchesAreRead()
+        {
+            Assert.True(CommandlineParametersParser.Parse(new[] { "-i", Input, "-o", "out.txt", "-e", "--rpdf", "--RXLS", "r.xlsx" }, out var parameters));
+
+            Assert.Equal(Input, parameters.InputPath);
+            Assert.Equal("out.txt", parameters.OutputPath);
+            Assert.True(parameters.UseExistingSolverResults);
+            Assert.True(parameters.PdfReportRequested);
+            Assert.Null(parameters.PdfReport);
+            Assert.True(parameters.ExcelReportRequested);
+            Assert.Equal("r.xlsx", parameters.ExcelReport);
+            Assert.False(parameters.WordReportRequested);
+            Assert.False(parameters.XmlTestRequested);
+        }
+
+        [Theory]
+        [InlineData("-o", "out.txt")]
+        [InlineData("-i", "missing.mats")]
+        public void MissingInputFails(string option, string value)
+        {
+            Assert.False(CommandlineParametersParser.Parse(new[] { option, value }, out _));
+        }
+
+        [Fact]
+        public void HelpAndStrayArguments()
+        {
+            Assert.True(CommandlineParametersParser.IsCallingHelp(new[] { " -H " }));
+            Assert.False(CommandlineParametersParser.IsCallingHelp(new[] { "-h", "-i", Input }));
+            Assert.False(CommandlineParametersParser.Parse(new[] { "-i", Input, "extra" }, out _));
+            Assert.True(CommandlineParametersParser.IsXmlTest(new[] { "-i", Input, "--XmlTest" }));
+        }
+    }
+
+    public class LicenceTests
+    {
+        /// <summary>The Sentinel client library is absent here, so no licence is found.</summary>
+        [Fact]
+        public void ActivationIsRefusedOnThisMachine()
+        {
+            Assert.False(SoftwareActivatorProxy.DoActivate());
+            SoftwareActivatorProxy.Initialize(echoConsole: true);
+            try
+            {
+                Assert.False(SoftwareActivatorProxy.DoActivate());
+            }
+            finally
+            {
+                SoftwareActivatorProxy.Release();
+            }
+        }
+    }
+
+    public class CommandlineExecutorTests
+    {
+        /// <summary>
+        /// The executor as the command-line program's resolver builds it (behind the licence),
+        /// with settings that store nothing.
+        /// </summary>
+        private static ICommandlineExecutor CreateExecutor()
+        {
+            var logger = Logger.Instance;
+            var settingsProvider = new EmptyProvider();
+            var settings = new SettingsManager(logger, settingsProvider, settingsProvider);
+            settings.RuntimeSettings.IsCommandline = true;
+            var undo = new DefaultUndoManager();
+            UndoManagerProvider.UndoManager = undo;
+            var reportSettings = new ReportHelpers.MatsReporterSettings(logger, settingsProvider, settingsProvider);
+            reportSettings.InitializeAllSettings();
+            var facade = new ApplicationFacade();
+            var converter = new StorageModelConverter(undo, facade);
+            var project = new ProjectContext(new EmptyProjectProvider(undo, settings, facade), converter, undo);
+            var solverResults = new SolverResultsService(undo, new UndoManagerScopeService(), project, reportSettings);
+            var reporting = new MatsReportingApplicationContext(new bq.ReporterCommands());
+            var reporterData = new ReporterDataProvider(reporting, project, converter, new ProjectChangesTracker(undo), solverResults, settings);
+            return new CommandlineExecutor(reporterData, solverResults, logger, reporting, reportSettings, new FileSystemService(), facade, settings,
+                                           converter, project, undo, new UserDefaultUnitsHelper(settings), new MatsLimits(), new SystemInfoService());
+        }
+
+        [Fact]
+        public void ProjectFileIsSolvedAndItsReportsWritten()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "start-" + Guid.NewGuid().ToString("N"));
+            string solver = Path.Combine(CommandlineParsingTests.Folder, "symeVo.exe");
+            foreach (var bits in new[] { "FemAnalyzer32", "FemAnalyzer64" })
+            {
+                Directory.CreateDirectory(Path.Combine(folder, bits));
+                File.Copy(solver, Path.Combine(folder, bits, "symeVo.exe"));
+            }
+
+            string input = Path.Combine(folder, "small.ma8");
+            File.Copy(Path.Combine(CommandlineParsingTests.Folder, "ProjectData", "Data", "Small.ma8"), input);
+            string previous = Environment.CurrentDirectory;
+            try
+            {
+                Environment.CurrentDirectory = folder;
+                Assert.True(CommandlineParametersParser.Parse(new[] { "-i", input, "--rcsv" }, out var parameters));
+
+                CreateExecutor().Execute(parameters);
+
+                Assert.True(new FileInfo(Path.Combine(folder, "small.txt")).Length > 0);
+                Assert.True(new FileInfo(Path.Combine(folder, "small.csv")).Length > 0);
+            }
+            finally
+            {
+                Environment.CurrentDirectory = previous;
+                Directory.Delete(folder, true);
+            }
+        }
+    }
+}
