@@ -289,7 +289,20 @@ namespace Telerik.Windows.Controls
         public Telerik.Windows.Data.RadObservableCollection<GridViewColumnGroup> ChildGroups { get; } = new Telerik.Windows.Data.RadObservableCollection<GridViewColumnGroup>();
     }
 
-    public class RadGridView : MultiSelector
+    /// <summary>Base of the Telerik data controls: carries the current item.</summary>
+    public abstract class DataControl : MultiSelector
+    {
+        public static readonly DependencyProperty CurrentItemProperty = DependencyProperty.Register(
+            nameof(CurrentItem), typeof(object), typeof(DataControl));
+
+        public object CurrentItem
+        {
+            get => GetValue(CurrentItemProperty);
+            set => SetValue(CurrentItemProperty, value);
+        }
+    }
+
+    public class RadGridView : DataControl
     {
         public Telerik.Windows.Data.RadObservableCollection<GridViewColumn> Columns { get; } = new Telerik.Windows.Data.RadObservableCollection<GridViewColumn>();
 

@@ -16,9 +16,9 @@ namespace MeldaZa.CoreAssets.Logger
 
         /// <summary>
         /// Runs the action and ignores a <typeparamref name="TException"/> it throws; a given
-        /// <paramref name="onException"/> is told of it.
+        /// logger records it at the ignored-exception level.
         /// </summary>
-        public static void Exception<TException>(Action action, Action<TException> onException = null) where TException : Exception
+        public static void Exception<TException>(Action action, ILogger logger = null) where TException : Exception
         {
             try
             {
@@ -27,8 +27,19 @@ namespace MeldaZa.CoreAssets.Logger
             catch (TException exception)
             {
                 Exception(exception);
-                onException?.Invoke(exception);
+                logger?.Log(LoggerHelperSingleton.IgnoredExceptionLogLevel, exception);
             }
+        }
+
+        /// <summary>
+        /// Runs the function; when it throws <typeparamref name="TException"/>, the result is
+        /// the default and a given logger records the exception.
+        /// </summary>
+        public static void Exception<TException, TResult>(Func<TResult> func, out TResult result, ILogger logger) where TException : Exception
+        {
+            TResult value = default(TResult);
+            Exception<TException>(() => value = func(), logger);
+            result = value;
         }
 
         private static void TraceWrite(Func<string> messageProvider, LoggingLevel level)

@@ -34,7 +34,9 @@ namespace MeldaZa.CoreAssets.Geometry.Data
         /// <summary>
         /// Whether the point is inside the box or on its border.
         /// </summary>
-        public bool IsInside(Point point) => point.X >= MinX && point.X <= MaxX && point.Y >= MinY && point.Y <= MaxY;
+        public bool IsInside(Point point) => IsInside(point.X, point.Y);
+
+        public bool IsInside(double x, double y) => x >= MinX && x <= MaxX && y >= MinY && y <= MaxY;
 
         /// <summary>
         /// Whether the boxes share any point, borders included.
@@ -112,6 +114,38 @@ namespace MeldaZa.CoreAssets.Geometry.Data
         public bool HasIntersection(BoundingBoxDataLight other) => Overlaps(other);
 
         public bool IntersectsWith(BoundingBoxDataLight other) => Overlaps(other);
+
+        /// <summary>The box around this box and the other.</summary>
+        public BoundingBoxData Union(BoundingBoxData other) =>
+            new BoundingBoxData(System.Math.Min(MinX, other.MinX), System.Math.Max(MaxX, other.MaxX), System.Math.Min(MinY, other.MinY), System.Math.Max(MaxY, other.MaxY));
+
+        public BoundingBoxData Clone() => new BoundingBoxData(MinX, MaxX, MinY, MaxY);
+
+        /// <summary>The four corners.</summary>
+        public IEnumerable<Point> Points => new[] { BottomLeft, BottomRight, TopRight, TopLeft };
+
+        /// <summary>Moves the sides outwards by the given amounts.</summary>
+        public void Expand(double left, double right, double bottom, double top)
+        {
+            MinX -= left;
+            MaxX += right;
+            MinY -= bottom;
+            MaxY += top;
+        }
+
+        /// <summary>Grows the box in Y to include <paramref name="y"/>.</summary>
+        public void ido(double y)
+        {
+            MinY = System.Math.Min(MinY, y);
+            MaxY = System.Math.Max(MaxY, y);
+        }
+
+        /// <summary>Grows the box in X to include <paramref name="x"/>.</summary>
+        public void idp(double x)
+        {
+            MinX = System.Math.Min(MinX, x);
+            MaxX = System.Math.Max(MaxX, x);
+        }
 
         /// <summary>
         /// Grows the box by the given margins.

@@ -98,6 +98,21 @@ namespace MeldaZa.CoreAssets.Geometry.Data
         /// </summary>
         public void Reconstruct(IEnumerable<Point> points) => SetPoints(PointsConverter.ToPoints3D(points), true);
 
+        public void Reconstruct(IEnumerable<Point3D> points) => SetPoints(points.ToList(), true);
+
+        /// <summary>A copy moved by the vector.</summary>
+        public PolygonData Translate(Vector change) => Translate(change.X, change.Y);
+
+        /// <summary>A copy moved by the point's coordinates.</summary>
+        public PolygonData Translate(Point change) => Translate(change.X, change.Y);
+
+        public PolygonData Translate(double dx, double dy) =>
+            new PolygonData(points3D.Select(p => new Point3D(p.X + dx, p.Y + dy, p.Z)), PolygonType) { IsOpening = IsOpening };
+
+        /// <summary>A copy scaled about the origin.</summary>
+        public PolygonData Scale(double sx, double sy) =>
+            new PolygonData(points3D.Select(p => new Point3D(p.X * sx, p.Y * sy, p.Z)), PolygonType) { IsOpening = IsOpening };
+
         /// <summary>
         /// Whether the point is inside the polygon or on one of its segments.
         /// </summary>

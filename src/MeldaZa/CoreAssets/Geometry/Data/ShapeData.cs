@@ -95,6 +95,99 @@ namespace MeldaZa.CoreAssets.Geometry.Data
             AddRange(newPolygons, false);
         }
 
-        public IEnumerable<Point3D> GetAllPoints() => polygons.SelectMany(p => p.Points3D);
+        public IEnumerable<Point> GetAllPoints() => polygons.SelectMany(p => p.Points2D);
+
+        /// <summary>The outer polygon; setting it makes it the shape's only polygon.</summary>
+        public PolygonData Polygon
+        {
+            get => Outer;
+            set => SetPolygons(new[] { value });
+        }
+
+        /// <summary>The first polygon; setting it replaces that polygon.</summary>
+        public PolygonData StartPolygon
+        {
+            get => polygons.FirstOrDefault();
+            set
+            {
+                var rest = polygons.Skip(1).ToList();
+                rest.Insert(0, value);
+                SetPolygons(rest);
+            }
+        }
+
+        /// <summary>The shape's geometry: the shape itself; setting it takes over the given polygons.</summary>
+        public ShapeData Geometry
+        {
+            get => this;
+            set => SetPolygons(value.Polygons.ToList());
+        }
+
+        /// <summary>A single polygon is a shape of one polygon.</summary>
+        public static implicit operator ShapeData(PolygonData polygon) => new ShapeData(polygon);
+
+        public void UpdatePolygons(PolygonData polygon) => SetPolygons(new[] { polygon });
+
+        public void UpdatePolygons(IEnumerable<PolygonData> newPolygons) => SetPolygons(newPolygons.ToList());
+
+        /// <summary>The area of the outer polygons less the openings.</summary>
+        public double Area => polygons.Sum(p => p.IsOpening ? -p.Area : p.Area);
+
+        /// <summary>The centroid of the outer polygon, or null for a shape without area.</summary>
+        public Point? GetCentroid() => CalculateCentroid();
+
+        public Point? CalculateCentroid()
+        {
+            var outer = Outer;
+            if (outer == null)
+            {
+                return null;
+            }
+
+            double area = 0, cx = 0, cy = 0;
+            foreach (var s in outer.Segments)
+            {
+                var cross = (s.StartPoint.X * s.EndPoint.Y) - (s.EndPoint.X * s.StartPoint.Y);
+                area += cross;
+                cx += (s.StartPoint.X + s.EndPoint.X) * cross;
+                cy += (s.StartPoint.Y + s.EndPoint.Y) * cross;
+            }
+
+            if (System.Math.Abs(area) < 1e-12)
+            {
+                return null;
+            }
+
+            return new Point(cx / (3 * area), cy / (3 * area));
+        }
+
+        /// <summary>Whether the point lies in the outer polygon or on its edge; openings are not considered.</summary>
+        public bool IsInsideOrOnEdge(Point point) => Outer != null && Outer.IsInsideOrOnEdge(point);
+
+        /// <summary>A point inside the shape (openings left out), as NetTopologySuite finds it, for a label.</summary>
+        public IEnumerable<Point> GetInternalPointsNetTopology()
+        {
+            var outer = Outer;
+            if (outer == null)
+            {
+                yield break;
+            }
+
+            var factory = new NetTopologySuite.Geometries.GeometryFactory();
+            NetTopologySuite.Geometries.LinearRing Ring(PolygonData p) =>
+                factory.CreateLinearRing(p.Points2D.Select(q => new NetTopologySuite.Geometries.Coordinate(q.X, q.Y)).ToArray());
+            var holes = polygons.Where(p => p.IsOpening).Select(Ring).ToArray();
+            var interior = factory.CreatePolygon(Ring(outer), holes).InteriorPoint;
+            if (interior != null && !interior.IsEmpty)
+            {
+                yield return new Point(interior.X, interior.Y);
+            }
+        }
+
+        /// <summary>The polygon at the given index.</summary>
+        public PolygonData GetPolygonDataForLevel(int level) => polygons[level];
+
+        /// <summary>The plan points of the polygon at the given index, in their order.</summary>
+        public IList<Point> GetOrderedPoints(int polygonIndex) => polygons[polygonIndex].Points2D.ToList();
     }
 }

@@ -1163,6 +1163,11 @@ namespace MeldaZa.CoreAssets.Geometry.Helpers
         [SuppressMessage(
             "Microsoft.Design",
             "CA1002:DoNotExposeGenericLists")]
+        public static List<Point3D> ConstructRegularPolygon(Point3D center, double r, int numberOfSegmentsPerSide)
+        {
+            return ConstructRegularPolygon(center, r, numberOfSegmentsPerSide, 0, true);
+        }
+
         public static List<Point3D> ConstructCircle(Point3D center, double r, int numberOfSegmentsPerSide, bool isClosed)
         {
             return ConstructRegularPolygon(center, r, numberOfSegmentsPerSide, 0, isClosed);

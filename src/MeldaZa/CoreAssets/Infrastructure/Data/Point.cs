@@ -6,7 +6,7 @@ namespace MeldaZa.CoreAssets.Infrastructure.Data
     /// <summary>
     /// A point in the plane of the slab.
     /// </summary>
-    public struct Point : IEquatable<Point>
+    public struct Point : IEquatable<Point>, IComparable<Point>
     {
         public Point(double x, double y)
         {
@@ -74,6 +74,13 @@ namespace MeldaZa.CoreAssets.Infrastructure.Data
             var dx = X - other.X;
             var dy = Y - other.Y;
             return Math.Sqrt((dx * dx) + (dy * dy));
+        }
+
+        /// <summary>Orders by X, then by Y.</summary>
+        public int CompareTo(Point other)
+        {
+            var byX = X.CompareTo(other.X);
+            return byX != 0 ? byX : Y.CompareTo(other.Y);
         }
 
         public bool Equals(Point other)

@@ -169,6 +169,15 @@ namespace MeldaZa.CoreAssets.Infrastructure.Extensions
             return point;
         }
 
+        /// <summary>Grows the list's capacity to at least <paramref name="capacity"/>.</summary>
+        public static void EnsureCapacity<T>(this List<T> list, int capacity)
+        {
+            if (list.Capacity < capacity)
+            {
+                list.Capacity = capacity;
+            }
+        }
+
         public static bool IsInRange<T>(this ICollection<T> collection, int index)
         {
             ValidationHelper.IsNotNull(collection, nameof(collection), Component.Infrastructure, "{CE23346D-B9FE-4447-A9D0-C137AEAB394D}");

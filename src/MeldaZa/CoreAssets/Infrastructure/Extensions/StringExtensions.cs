@@ -32,10 +32,10 @@ namespace MeldaZa.CoreAssets.Infrastructure.Extensions
             return text + (addSpace ? ": " : ":");
         }
 
-        /// <summary>Ends the text with a semicolon.</summary>
-        public static string Semicolon(this string text)
+        /// <summary>Ends the text with a semicolon, and a space when <paramref name="addSpace"/> is set.</summary>
+        public static string Semicolon(this string text, bool addSpace = false)
         {
-            return text + ";";
+            return text + (addSpace ? "; " : ";");
         }
 
         /// <summary>Whether both texts are equal, case ignored.</summary>

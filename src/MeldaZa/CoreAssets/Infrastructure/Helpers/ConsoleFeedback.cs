@@ -10,7 +10,7 @@ namespace MeldaZa.CoreAssets.Infrastructure.Helpers
     {
         public static bool Active { get; set; }
 
-        public static void Info(string message = null, bool format = true)
+        public static void Info(string message = null, bool writeLine = true)
         {
             if (!Active)
             {
@@ -20,11 +20,11 @@ namespace MeldaZa.CoreAssets.Infrastructure.Helpers
             using (new ConsoleColorScope(ConsoleColor.Gray))
             {
                 // Null becomes empty, so Info() with no text prints a blank line.
-                WriteLine(message ?? string.Empty, format);
+                WriteLine(message ?? string.Empty, writeLine);
             }
         }
 
-        public static void Warn(string message, bool format = true)
+        public static void Warn(string message, bool writeLine = true)
         {
             if (!Active)
             {
@@ -33,11 +33,11 @@ namespace MeldaZa.CoreAssets.Infrastructure.Helpers
 
             using (new ConsoleColorScope(ConsoleColor.Yellow))
             {
-                WriteLine(message, format);
+                WriteLine(message, writeLine);
             }
         }
 
-        public static void Error(string message, bool format = true)
+        public static void Error(string message, bool writeLine = true)
         {
             if (!Active)
             {
@@ -46,7 +46,7 @@ namespace MeldaZa.CoreAssets.Infrastructure.Helpers
 
             using (new ConsoleColorScope(ConsoleColor.Red))
             {
-                WriteLine(message, format);
+                WriteLine(message, writeLine);
             }
         }
 

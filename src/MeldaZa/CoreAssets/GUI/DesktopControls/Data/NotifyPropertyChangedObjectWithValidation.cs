@@ -18,6 +18,11 @@ namespace MeldaZa.CoreAssets.GUI.DesktopControls.Data
         public virtual bool HasErrors => errors.Any();
 
         /// <summary>
+        /// When set, the binding errors passed to <see cref="HandleBindingValidationError"/> are marked handled.
+        /// </summary>
+        protected bool SetBindingValidationErrorsAsHandled { get; set; }
+
+        /// <summary>
         /// True when no property has an error.
         /// </summary>
         public bool IsValid => !HasErrors;
@@ -85,6 +90,11 @@ namespace MeldaZa.CoreAssets.GUI.DesktopControls.Data
         /// </summary>
         public virtual void HandleBindingValidationError(System.Windows.Controls.ValidationErrorEventArgs e)
         {
+            if (e != null && SetBindingValidationErrorsAsHandled)
+            {
+                e.Handled = true;
+            }
+
             var expression = e?.Error?.BindingInError as System.Windows.Data.BindingExpression;
             var propertyName = expression?.ResolvedSourcePropertyName ?? expression?.ParentBinding?.Path?.Path;
             if (string.IsNullOrEmpty(propertyName))
@@ -105,7 +115,7 @@ namespace MeldaZa.CoreAssets.GUI.DesktopControls.Data
         /// <summary>
         /// Removes the errors of all properties.
         /// </summary>
-        protected void ClearErrors()
+        public void ClearErrors()
         {
             var names = errors.Keys.ToList();
             errors.Clear();

@@ -125,7 +125,7 @@ namespace MeldaZa.CoreAssets.GUI.Framework.Services
 		}
 
 		public MessageBoxResult Show(Window owner, string messageBoxText, string caption,
-			MessageBoxButton button, MessageBoxImage icon, MessageBoxResult defaultResult,
+			MessageBoxButton button, MessageBoxImage icon = MessageBoxImage.None, MessageBoxResult defaultResult = MessageBoxResult.None,
 			MessageBoxOptions options = MessageBoxOptions.None)
 		{
 			if (!Enabled)

@@ -204,7 +204,7 @@ namespace MeldaZa.Products.Mats.Editor.Grid
 			ReApplySpacing( model, gridLine.IsHorizontal );
 		}
 
-		public static void ReApplySpacing( MatsModel model, bool horizontal )
+		public static void ReApplySpacing( this MatsModel model, bool horizontal )
 		{
 			var gridLines = model.GridLines
 				.Where( item => item.IsHorizontal == horizontal )

@@ -54,6 +54,31 @@ namespace MeldaZa.CoreAssets.GUI.DesktopControls.Editor.Core
         }
 
         /// <summary>
+        /// Rotates the points in place about the axis through the origin (degrees, right-hand rule).
+        /// </summary>
+        public static void Rotate(this IList<Point3D> points, Vector3D axis, double degrees)
+        {
+            var length = Math.Sqrt(axis.X * axis.X + axis.Y * axis.Y + axis.Z * axis.Z);
+            if (length == 0)
+            {
+                return;
+            }
+
+            double ux = axis.X / length, uy = axis.Y / length, uz = axis.Z / length;
+            var radians = degrees * Math.PI / 180;
+            var cos = Math.Cos(radians);
+            var sin = Math.Sin(radians);
+            foreach (var point in points)
+            {
+                double x = point.X, y = point.Y, z = point.Z;
+                var dot = ux * x + uy * y + uz * z;
+                point.X = x * cos + (uy * z - uz * y) * sin + ux * dot * (1 - cos);
+                point.Y = y * cos + (uz * x - ux * z) * sin + uy * dot * (1 - cos);
+                point.Z = z * cos + (ux * y - uy * x) * sin + uz * dot * (1 - cos);
+            }
+        }
+
+        /// <summary>
         /// Moves the points in place by the offset.
         /// </summary>
         public static void Translate(this IList<Point3D> points, double dx, double dy, double dz = 0)

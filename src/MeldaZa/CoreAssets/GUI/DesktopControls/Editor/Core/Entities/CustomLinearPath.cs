@@ -13,6 +13,10 @@ namespace MeldaZa.CoreAssets.GUI.DesktopControls.Editor.Core.Entities
         {
         }
 
+        public CustomLinearPath(params Point3D[] points) : base(points)
+        {
+        }
+
         protected CustomLinearPath(CustomLinearPath another) : base(another)
         {
             VisualOrder = another.VisualOrder;

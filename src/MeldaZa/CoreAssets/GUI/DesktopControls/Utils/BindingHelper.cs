@@ -2,8 +2,9 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Interactivity;
+using MeldaZa.CoreAssets.GUI.DesktopControls.Basic;
 
-namespace MeldaZa.CoreAssets.GUI.DesktopControls.Basic
+namespace MeldaZa.CoreAssets.GUI.DesktopControls.Utils
 {
     public static class BindingHelper
     {
