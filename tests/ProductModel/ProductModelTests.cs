@@ -39,7 +39,10 @@ namespace Program.Tests.ProductModel
         {
             var path = Path.Combine(folder, "Project.mats");
             var saved = ModelFactory.Create(UnitSystem.SIMetric, DesignCodeId.ACI31814);
-            Assert.True(facade.StorageFacade.Save(new InputStorageProviderFactory().Create(path), new EmptyMatsStorageCallback(), saved, new WriteOptions(false)).Success);
+            using (var provider = new InputStorageProviderFactory().Create(path))
+            {
+                Assert.True(facade.StorageFacade.Save(provider, new EmptyMatsStorageCallback(), saved, new WriteOptions(false)).Success);
+            }
 
             MatsModel model;
             using (var loader = new DefaultProjectLoader(facade.StorageFacade, new EmptyMatsStorageCallback(), new InputStorageProviderFactory().Create(path)))
@@ -63,7 +66,7 @@ namespace Program.Tests.ProductModel
             var callback = new EmptyMatsStorageCallback();
             callback.LegacyImportOptions.LargeNumberOfElementsThreshold = int.MaxValue;
             MatsModel model;
-            using (var loader = new LegacyProjectLoader(facade.StorageFacade, callback, File.OpenRead(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "ProjectData", "Data", "Small.ma8"))))
+            using (var loader = new LegacyProjectLoader(facade.StorageFacade, callback, File.OpenRead(Path.Combine(Path.GetDirectoryName(typeof(ProductModelTests).Assembly.Location), "ProjectData", "Data", "Small.ma8"))))
             {
                 Assert.True(loader.TreatAsNewProject);
                 model = Converter().Convert(loader.Load().MainStorageModel);

@@ -5,6 +5,8 @@ using MeldaZa.CoreAssets.AppManager.Mats.Core;
 using MeldaZa.CoreAssets.GUI.Framework.IO;
 using MeldaZa.CoreAssets.GUI.Framework.UndoRedo;
 using MeldaZa.CoreAssets.Infrastructure.Helpers;
+using MeldaZa.CoreAssets.Storage.File.Settings;
+using MeldaZa.CoreAssets.Storage.Settings;
 using MeldaZa.Products.Mats.Core;
 using MeldaZa.Products.Mats.Core.Application;
 using MeldaZa.Products.Mats.Core.Application.Commandline;
@@ -78,13 +80,14 @@ namespace Start
     {
         /// <summary>
         /// The executor as the command-line program's resolver builds it (behind the licence),
-        /// with settings that store nothing.
+        /// with its settings file in <paramref name="folder"/>. The 32-bit solver setting spares
+        /// the processor query, which needs WMI (not in Mono).
         /// </summary>
-        private static ICommandlineExecutor CreateExecutor()
+        private static ICommandlineExecutor CreateExecutor(string folder)
         {
             var logger = Logger.Instance;
-            var settingsProvider = new EmptyProvider();
-            var settings = new SettingsManager(logger, settingsProvider, settingsProvider);
+            var settingsProvider = new XMLSettingsProvider(Path.Combine(folder, "settings.xml"), new LocalCacheProvider());
+            var settings = new SettingsManager(logger, settingsProvider, settingsProvider) { Force32BitSolver = true };
             settings.RuntimeSettings.IsCommandline = true;
             var undo = new DefaultUndoManager();
             UndoManagerProvider.UndoManager = undo;
@@ -119,7 +122,7 @@ namespace Start
                 Environment.CurrentDirectory = folder;
                 Assert.True(CommandlineParametersParser.Parse(new[] { "-i", input, "--rcsv" }, out var parameters));
 
-                CreateExecutor().Execute(parameters);
+                CreateExecutor(folder).Execute(parameters);
 
                 Assert.True(new FileInfo(Path.Combine(folder, "small.txt")).Length > 0);
                 Assert.True(new FileInfo(Path.Combine(folder, "small.csv")).Length > 0);

@@ -23,6 +23,16 @@ namespace MeldaZa.Products.Mats.Rendering
         public static ObservableCollection<ComboItem<ObjectTextCategory>> PileTextCategories { get; } = Categories(
             ObjectTextCategory.Label, ObjectTextCategory.ID, ObjectTextCategory.Material, ObjectTextCategory.Soil);
 
+        public static ObservableCollection<ComboItem<ObjectTextCategory>> NodeTextCategories { get; } = Categories(
+            ObjectTextCategory.Label, ObjectTextCategory.ID);
+
+        /// <summary>
+        /// Where slabs sit on their level in the extruded view, for the display options' list.
+        /// </summary>
+        public static ObservableCollection<ComboItem<SlabsAlignmentInExtrudeView>> SlabAlignments { get; } =
+            new ObservableCollection<ComboItem<SlabsAlignmentInExtrudeView>>(
+                ((SlabsAlignmentInExtrudeView[])Enum.GetValues(typeof(SlabsAlignmentInExtrudeView))).Select(a => new ComboItem<SlabsAlignmentInExtrudeView>(a, a.ToString())));
+
         private bool _showSlabs = true;
         private bool _showGrid = true;
         private bool _showNodes = true;
@@ -147,6 +157,11 @@ namespace MeldaZa.Products.Mats.Rendering
         public ObjectTextCategory SelectedPileTextCategory { get => _selectedPileTextCategory; set => SetProperty(ref _selectedPileTextCategory, value); }
 
         public ObjectTextCategory SelectedNodeTextCategory { get => _selectedNodeTextCategory; set => SetProperty(ref _selectedNodeTextCategory, value); }
+
+        /// <summary>
+        /// The user's values of the options the current scope forces, put back when the scope changes.
+        /// </summary>
+        public System.Collections.Generic.Dictionary<ViewModels.DisplayOptions.ForcedOption, bool> RenderOptionsCache { get; set; }
 
         public SlabsAlignmentInExtrudeView SlabsAlignmentInExtrudeView { get => _slabsAlignmentInExtrudeView; set => SetProperty(ref _slabsAlignmentInExtrudeView, value); }
 

@@ -312,6 +312,8 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Geometry
                     && CircleHelper.IsCircularPointSet(points);
         }
 
+        public bool IsCircularPolygon(IList<Point> points) => IsCircularPolygon(new PolygonData(points.Select(point => new Point3D(point))));
+
         #region Private Static Methods
 
         private static List<Point3D> ConstructRegularPolygon(Point3D center, double radius, int sidesCount)

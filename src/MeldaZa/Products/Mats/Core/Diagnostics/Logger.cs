@@ -19,6 +19,11 @@ namespace MeldaZa.Products.Mats.Core.Diagnostics
             Instance = logProvider ?? throw new ArgumentNullException(nameof(logProvider));
         }
 
+        /// <summary>
+        /// Installs the extension on the current logger; a later Configure does not carry it over.
+        /// </summary>
+        public static void InstallExtension(ILoggerExtension extension) => Instance.InstallExtension(extension);
+
         public static void Warning(string message, Exception exception)
         {
             // String overloads wrap the text in a lambda. Func overloads defer building the text

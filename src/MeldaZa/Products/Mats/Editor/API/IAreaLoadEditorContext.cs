@@ -37,7 +37,7 @@ namespace MeldaZa.Products.Mats.Editor.API
         LoadCaseDefinitionModel SelectedLoadCase { get; set; }
         bool ReplaceExistingLoad { get; set; }
         bool DisableKeyboardEvents { get; set; }
-        void UpdateSelectedLoadCase(LoadCaseDefinitionModel loadCase, bool silently);
+        void UpdateSelectedLoadCase(LoadCaseDefinitionModel loadCase, bool silently = false);
         bool IsNonZero();
         void SetSelection(IList<ShapeModel> slabs, bool force = false);
         void SetSelectionMode(bool enable);

@@ -42,7 +42,7 @@ namespace MeldaZa.Products.Mats.Editor.API
         event EventHandler<SelectedLoadCaseChangedEventArgs> SelectedLoadCaseChanged;
         bool IsNonZero();
         void RefreshLoadValues();
-        void UpdateSelectedLoadCase(LoadCaseDefinitionModel loadCase, bool silentChange);
+        void UpdateSelectedLoadCase(LoadCaseDefinitionModel loadCase, bool silentChange = false);
         void SetSelection(IList<NodeModel> nodes, bool force = false);
         void SetSelectionMode(bool enable);
         bool ApplyLoadTo(IList<NodeModel> nodes);

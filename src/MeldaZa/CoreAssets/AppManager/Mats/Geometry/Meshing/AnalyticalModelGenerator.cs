@@ -83,7 +83,6 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Geometry.Meshing
             // circle without a radius has no polygon points worth forcing.
             var meshNodes = analyticalModelShapesData.Where(shapeData => shapeData.ShapeEntity.PolygonType != PolygonType.Circle)
                 .SelectMany(shapeData => shapeData.ShapeData.GetAllPoints())
-                .Select(point => new Point(point.X, point.Y))
                 .ToList();
             parameters.MeshNodes.AddRange(meshNodes);
             // Add the circle's polygon points as mesh points to force them.
@@ -92,7 +91,7 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Geometry.Meshing
             {
                 if (shapeData.ShapeEntity.PolygonType == PolygonType.Circle && shapeData.ShapeEntity.CircleRadius > 0)
                 {
-                    parameters.MeshNodes.AddRange(shapeData.ShapeData.GetAllPoints().Select(point => new Point(point.X, point.Y)));
+                    parameters.MeshNodes.AddRange(shapeData.ShapeData.GetAllPoints());
                     // Checked per circle, because a fine circle segmentation can add many points.
                     cancellationToken.ThrowIfCancellationRequested();
                 }

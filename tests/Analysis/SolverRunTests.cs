@@ -3,63 +3,24 @@ using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Threading;
-using App.ModelMapping;
 using Io;
-using MeldaZa.CoreAssets.AppManager.Mats.Core;
 using MeldaZa.CoreAssets.AppManager.Mats.Geometry.Meshing;
 using MeldaZa.CoreAssets.AppManager.Mats.Solver;
 using MeldaZa.CoreAssets.AppManager.Mats.Solver.Contours;
 using MeldaZa.CoreAssets.AppManager.Mats.Solver.Core;
 using MeldaZa.CoreAssets.AppManager.Mats.Solver.Results;
 using MeldaZa.CoreAssets.AppManager.Mats.StorageModel;
-using MeldaZa.CoreAssets.AppManager.Mats.StorageModel.Entities;
 using MeldaZa.CoreAssets.Infrastructure;
 using MeldaZa.CoreAssets.Units;
 using MeldaZa.Products.Mats.Editor.Execute.SolverProcessingWindow;
 using ResultTables;
 using Xunit;
-using Point = MeldaZa.CoreAssets.Infrastructure.Data.Point;
 
 namespace Analysis
 {
-    public class AnalysisTests
+    /// <summary>Runs through ModelSolver and SolverProcessRunner, so it builds once Products/Mats is in.</summary>
+    public class SolverRunTests
     {
-        /// <summary>A 20 ft square slab of the default US model with a 100 kip column load at (at, at), its centre by default.</summary>
-        private static MainStorageModel SmallMat(double at = 10)
-        {
-            var model = ModelFactory.Create(UnitSystem.USCustomary, DesignCodeId.ACI31814);
-            var outline = new[] { new Point(0, 0), new Point(20, 0), new Point(20, 20), new Point(0, 20) };
-            model.Shapes.Add(new Shape(new[] { new PolygonGeometry(outline, false) }, "Slab1", null) { SlabId = 1 });
-            var column = new Node(new Point(at, at), NodeType.Free);
-            column.ConcentratedLoads.Add(new PointLoadAssignment { LoadCase = "A", Pz = 100 });
-            model.Nodes.Add(column);
-            return model;
-        }
-
-        [Fact]
-        public void AnalyticalModelCoversTheSlabAndPassesValidation()
-        {
-            var model = SmallMat();
-            var analytical = ModelSolver.CalculateAnalyticalModel(model, DefaultCancellationToken.None);
-
-            Assert.True(analytical.NumberOfElements > 1);
-            Assert.Equal(400, analytical.Elements.Where(e => e?.ModelShape != null).Sum(e => e.Width * e.Height), 6);
-            Assert.NotNull(analytical.FindJointIdForNode(model.Nodes[0]));
-            Assert.True(new AnalyticalModelValidator(model).Validate(analytical).IsValid);
-        }
-
-        [Fact]
-        public void LoadedNodeOutsideTheSlabIsRefused()
-        {
-            var model = SmallMat(at: 30);
-            var analytical = ModelSolver.CalculateAnalyticalModel(model, DefaultCancellationToken.None);
-
-            var result = new AnalyticalModelValidator(model).Validate(analytical);
-
-            Assert.False(result.IsValid);
-            Assert.Contains(result.Errors, e => e.ErrorMessage.Contains(MeldaZa.CoreAssets.Localizer.Strings.StringNodeSWithAssignedPropertiesExistOutsideTheSlab));
-        }
-
         /// <summary>
         /// Writes the solver input of the model, runs the solver stand-in through SolverProcessRunner as the
         /// program does (FemAnalyzer64/symeVo.exe under the current directory) and reads the results.
@@ -68,7 +29,7 @@ namespace Analysis
         {
             string folder = Path.Combine(Path.GetTempPath(), "analysis-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(Path.Combine(folder, "FemAnalyzer64"));
-            File.Copy(Path.Combine(Path.GetDirectoryName(typeof(AnalysisTests).Assembly.Location), "symeVo.exe"), Path.Combine(folder, "FemAnalyzer64", "symeVo.exe"));
+            File.Copy(Path.Combine(Path.GetDirectoryName(typeof(SolverRunTests).Assembly.Location), "symeVo.exe"), Path.Combine(folder, "FemAnalyzer64", "symeVo.exe"));
             string projectPath = Path.Combine(folder, "mat.mats");
             string previous = Environment.CurrentDirectory;
             try
@@ -99,7 +60,7 @@ namespace Analysis
         [Fact]
         public void SolverRunIsReadBackAndContoursDrawToAnImage()
         {
-            var model = SmallMat();
+            var model = AnalyticalModelTests.SmallMat();
             Solve(model, (solved, interop, results, solverModel, reference) =>
             {
                 Assert.True(solved);
@@ -142,7 +103,7 @@ namespace Analysis
         [Fact]
         public void MatWithoutSupportIsReportedUnstable()
         {
-            var model = SmallMat();
+            var model = AnalyticalModelTests.SmallMat();
             model.SlabDefinitions[0].Soil = null;
             Solve(model, (solved, interop, results, solverModel, reference) =>
             {
