@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
@@ -33,6 +34,15 @@ namespace CtiExport
         private readonly INodeLoadCalculator nodeLoadCalculator;
         private readonly DesignCodeFormulas formulas = new DesignCodeFormulas();
         private readonly DesignCodeFactors factors = new DesignCodeFactors();
+
+        /// <summary>
+        /// Whether the design code takes the European bar sizes (prEN 10080). The codes the
+        /// program offers are American (ACI 318) and Canadian (CSA A23.3), so none does.
+        /// </summary>
+        public static bool IsEuropeanCode(DesignCodeId designCode)
+        {
+            return !designCode.ToString().StartsWith("ACI", StringComparison.Ordinal) && !designCode.ToString().StartsWith("CSA", StringComparison.Ordinal);
+        }
 
         public CtiExporter(MainStorageModel storageModel, RebarDesignSettings settings, SolverInterop solverInterop, AnalyticalModel analyticalModel,
             SolverResultsModel solverResultsModel, INodeLoadCalculator nodeLoadCalculator)

@@ -30,13 +30,15 @@ namespace devDept.Eyeshot
                 Add(entity, layerName);
         }
 
-        public void RemoveFast(IEnumerable<Entity> entities)
+        /// <summary>Removes the given entities; true when any was in the list.</summary>
+        public bool RemoveFast(IEnumerable<Entity> entities)
         {
             var set = new HashSet<Entity>(entities);
-            RemoveAll(set.Contains);
+            return RemoveAll(set.Contains) > 0;
         }
 
-        public void RemoveFast(Predicate<Entity> match) => RemoveAll(match);
+        /// <summary>Removes the matching entities; true when any matched.</summary>
+        public bool RemoveFast(Predicate<Entity> match) => RemoveAll(match) > 0;
 
         /// <summary>Regenerates every entity that asks for it, then the scene bounds.</summary>
         public void Regen(RegenParams options = null)

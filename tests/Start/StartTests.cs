@@ -1,12 +1,18 @@
 using System;
 using System.IO;
 using App.Factories;
+using App.ModelMapping;
 using MeldaZa.CoreAssets.AppManager.Mats.Core;
+using MeldaZa.CoreAssets.AppManager.Mats.StorageModel;
+using MeldaZa.CoreAssets.AppManager.Mats.StorageModel.Entities;
 using MeldaZa.CoreAssets.GUI.Framework.IO;
 using MeldaZa.CoreAssets.GUI.Framework.UndoRedo;
 using MeldaZa.CoreAssets.Infrastructure.Helpers;
+using MeldaZa.CoreAssets.Storage;
+using MeldaZa.CoreAssets.Storage.File.Input;
 using MeldaZa.CoreAssets.Storage.File.Settings;
 using MeldaZa.CoreAssets.Storage.Settings;
+using MeldaZa.CoreAssets.Units;
 using MeldaZa.Products.Mats.Core;
 using MeldaZa.Products.Mats.Core.Application;
 using MeldaZa.Products.Mats.Core.Application.Commandline;
@@ -14,7 +20,9 @@ using MeldaZa.Products.Mats.Core.Diagnostics;
 using MeldaZa.Products.Mats.Core.Services;
 using MeldaZa.Products.Mats.Storage;
 using MeldaZa.Products.Mats.ViewModels.Reporting;
+using StorageContracts;
 using Xunit;
+using Point = MeldaZa.CoreAssets.Infrastructure.Data.Point;
 
 namespace Start
 {
@@ -103,6 +111,21 @@ namespace Start
                                            converter, project, undo, new UserDefaultUnitsHelper(settings), new MatsLimits(), new SystemInfoService());
         }
 
+        /// <summary>A 20 ft square slab of the default US model with a 100 kip column load at its centre, saved as a project file.</summary>
+        private static void SaveSmallProject(string path)
+        {
+            var model = ModelFactory.Create(UnitSystem.USCustomary, DesignCodeId.ACI31814);
+            var outline = new[] { new Point(0, 0), new Point(20, 0), new Point(20, 20), new Point(0, 20), new Point(0, 0) };
+            model.Shapes.Add(new Shape(new[] { new PolygonGeometry(outline, false) }, "Slab1", null) { SlabId = 1 });
+            var column = new Node(new Point(10, 10), NodeType.Free);
+            column.ConcentratedLoads.Add(new PointLoadAssignment { LoadCase = "A", Pz = 100 });
+            model.Nodes.Add(column);
+            using (var provider = new FileInputStorageProvider(path))
+            {
+                Assert.True(new ApplicationFacade().StorageFacade.Save(provider, new EmptyMatsStorageCallback(), model, new WriteOptions(false)).Success);
+            }
+        }
+
         [Fact]
         public void ProjectFileIsSolvedAndItsReportsWritten()
         {
@@ -114,8 +137,8 @@ namespace Start
                 File.Copy(solver, Path.Combine(folder, bits, "symeVo.exe"));
             }
 
-            string input = Path.Combine(folder, "small.ma8");
-            File.Copy(Path.Combine(CommandlineParsingTests.Folder, "ProjectData", "Data", "Small.ma8"), input);
+            string input = Path.Combine(folder, "mat.mats");
+            SaveSmallProject(input);
             string previous = Environment.CurrentDirectory;
             try
             {
@@ -124,8 +147,8 @@ namespace Start
 
                 CreateExecutor(folder).Execute(parameters);
 
-                Assert.True(new FileInfo(Path.Combine(folder, "small.txt")).Length > 0);
-                Assert.True(new FileInfo(Path.Combine(folder, "small.csv")).Length > 0);
+                Assert.True(new FileInfo(Path.Combine(folder, "mat.txt")).Length > 0);
+                Assert.True(new FileInfo(Path.Combine(folder, "mat.csv")).Length > 0);
             }
             finally
             {

@@ -20,7 +20,7 @@ namespace MeldaZa.CoreAssets.GUI.SharedResources
         /// <summary>
         /// The image encoded in the bytes (PNG, JPEG, BMP...), or null for no bytes.
         /// </summary>
-        public static ImageSource LoadImage(byte[] data)
+        public static BitmapImage LoadImage(byte[] data)
         {
             if (data == null || data.Length == 0)
             {

@@ -121,6 +121,10 @@ namespace MeldaZa.CoreAssets.Geometry.Data
 
         public BoundingBoxData Clone() => new BoundingBoxData(MinX, MaxX, MinY, MaxY);
 
+        /// <summary>Whether the other box lies wholly inside this one, borders included.</summary>
+        public bool Contains(BoundingBoxDataLight other) =>
+            other.MinX >= MinX && other.MaxX <= MaxX && other.MinY >= MinY && other.MaxY <= MaxY;
+
         /// <summary>The four corners.</summary>
         public IEnumerable<Point> Points => new[] { BottomLeft, BottomRight, TopRight, TopLeft };
 

@@ -97,6 +97,15 @@ namespace MeldaZa.CoreAssets.Geometry.Data
 
         public IEnumerable<Point> GetAllPoints() => polygons.SelectMany(p => p.Points2D);
 
+        /// <summary>The vertices of all the polygons.</summary>
+        public IEnumerable<Point> GetVertices() => GetAllPoints();
+
+        /// <summary>The plan points of the outer polygon.</summary>
+        public IEnumerable<Point> GetPointsFromBoundary() => Outer?.Points2D ?? Enumerable.Empty<Point>();
+
+        /// <summary>Replaces the shape's polygons.</summary>
+        public void SetBoundary(IEnumerable<PolygonData> newPolygons) => SetPolygons(newPolygons.ToList());
+
         /// <summary>The outer polygon; setting it makes it the shape's only polygon.</summary>
         public PolygonData Polygon
         {

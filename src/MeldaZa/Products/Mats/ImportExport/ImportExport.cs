@@ -240,7 +240,7 @@ namespace MeldaZa.Products.Mats.ImportExport
         private CustomPromptOptions CreateImportPointLoadsPromptOptions()
         {
             MatsModel model = projectContext.Model;
-            AttributeData currentUnit = model.Units.GeometryDimension;
+            MeldaZa.Products.Mats.Model.Entities.Others.AttributeData currentUnit = model.Units.GeometryDimension;
             MergingToleranceValidator validator= new MergingToleranceValidator(currentUnit, model);
             string informationMessage = ProvidePointLoadsImportMessage();
             LengthUnit currentUnitEnum = (LengthUnit) currentUnit.SelectedUnit.UnitCode;
@@ -249,7 +249,7 @@ namespace MeldaZa.Products.Mats.ImportExport
             // converted into the current geometry unit, so 0.01 m becomes 10 mm.
             double toleranceValueInMeters = (int) projectContext.Model.ModelInfo.UnitSystem == 0 ? 0.01 : 0.001;
             LengthUnit toleranceUnit = (int) projectContext.Model.ModelInfo.UnitSystem == 0 ? LengthUnit.Meter : LengthUnit.Millimeter;
-            var lengthConverter = new LengthConverter();
+            var lengthConverter = new MeldaZa.CoreAssets.Units.LengthConverter();
             double valueInAttributeUnits = lengthConverter.Convert(toleranceUnit, currentUnitEnum, toleranceValueInMeters);
             return new CustomPromptOptions
             {

@@ -7,6 +7,7 @@ using System.Windows.Input;
 using Alphaleonis.Win32.Filesystem;
 using ch;
 using dv;
+using ReporterStrings = MeldaZa.CoreAssets.GUI.Reporter.Core.Resources.Localization;
 using Io;
 using MeldaZa.CoreAssets.AppManager.Mats.Geometry.Meshing;
 using MeldaZa.CoreAssets.AppManager.Mats.Reporting.Model;
@@ -734,7 +735,7 @@ namespace MeldaZa.Products.Mats.ViewModels
                     var changedViewports = this.DisableEnableDynamicInput(this.Services.Viewports.Viewports.OfType<IModelEditorViewport>(), false);
 
                     this.Services.Renderer.ClearLabelTextureCache();
-                    ((IModelRenderer)this.Services.Renderer).RedrawAll(isDynamicDrawingNeeded: true, redrawReporter: false);
+                    ((IModelRenderer)this.Services.Renderer).RedrawAll(true, false);
                     this.Services.Renderer.DynamicDimensionsRenderer.Invalidate();
 
                     // Updating Restraint and Point loads Camera position
@@ -774,7 +775,7 @@ namespace MeldaZa.Products.Mats.ViewModels
 
                 this.Services.ProjectContext.IsChangingModelExtended = false;
                 this.Services.Renderer.ClearLabelTextureCache();
-                ((IModelRenderer)this.Services.Renderer).RedrawAll(isDynamicDrawingNeeded: false, redrawReporter: false);
+                ((IModelRenderer)this.Services.Renderer).RedrawAll(false, false);
                 this.Services.Renderer.DynamicDimensionsRenderer.Invalidate();
 
                 this.InvalidateLater(null);

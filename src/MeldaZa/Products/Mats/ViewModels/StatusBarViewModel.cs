@@ -196,7 +196,7 @@ namespace MeldaZa.Products.Mats.ViewModels
 			// current before its scope ends.
 			using (reportAvailabilityChecker.Disable())
 			{
-				using (undoManagerScopeService.BeginDisableAnalyticalChangesDetectionScope(analyticalModelChanges: false))
+				using (undoManagerScopeService.BeginDisableAnalyticalChangesDetectionScope(false))
 				{
 					Services.Editor.Edit(() =>
 					{

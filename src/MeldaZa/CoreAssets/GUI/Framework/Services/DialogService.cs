@@ -234,8 +234,8 @@ namespace MeldaZa.CoreAssets.GUI.Framework.Services
 		/// false.
 		/// </summary>
 		public MessageBoxResult Show(TimeSpan timeout, Window parent, string messageBoxText, string caption,
-			MessageBoxButton button, MessageBoxImage icon, MessageBoxResult defaultResult,
-			MessageBoxOptions options)
+			MessageBoxButton button, MessageBoxImage icon, MessageBoxResult defaultResult = MessageBoxResult.None,
+			MessageBoxOptions options = MessageBoxOptions.None)
 		{
 			return Invoke(() =>
 				AutoClosingMessageBox.Show(timeout, parent, messageBoxText, caption,

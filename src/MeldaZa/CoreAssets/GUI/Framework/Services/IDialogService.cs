@@ -45,7 +45,7 @@ namespace MeldaZa.CoreAssets.GUI.Framework.Services
 
         void Error(Window owner, string messageBoxText);
 
-        MessageBoxResult Show(TimeSpan timeout, Window parent, string messageBoxText, string caption, MessageBoxButton button, MessageBoxImage icon, MessageBoxResult defaultResult, MessageBoxOptions options);
+        MessageBoxResult Show(TimeSpan timeout, Window parent, string messageBoxText, string caption, MessageBoxButton button, MessageBoxImage icon, MessageBoxResult defaultResult = MessageBoxResult.None, MessageBoxOptions options = MessageBoxOptions.None);
 
         MessageBoxResult Show(TimeSpan timeout, string messageBoxText, string caption, MessageBoxButton button, MessageBoxImage icon, MessageBoxResult defaultResult, MessageBoxOptions options);
 

@@ -8,5 +8,8 @@ namespace MeldaZa.Products.Mats.ImportExport.API
         bool PerformImport();
 
         bool PerformExport();
+
+        /// <summary>Whether the import goes on without asking the user to confirm it.</summary>
+        bool SkipConfirmation { get; set; }
     }
 }

@@ -6,6 +6,8 @@ using MeldaZa.CoreAssets.GUI.Framework.Services;
 using MeldaZa.CoreAssets.GUI.Framework.UndoRedo.API;
 using MeldaZa.Products.Mats.Core.API;
 using MeldaZa.Products.Mats.ViewModels.Core.API;
+using MeldaZa.Products.Mats.Viewports;
+using MeldaZa.Products.Mats.Viewports.API;
 using MeldaZa.Products.Mats.Views.API.Core;
 
 namespace MeldaZa.Products.Mats.ViewModels.Core
@@ -94,6 +96,28 @@ namespace MeldaZa.Products.Mats.ViewModels.Core
 		{
 			base.RaisePropertyChanged(propertyName);
 			this.OnPropertyChanged(propertyName);
+		}
+
+		/// <summary>
+		/// Shows the active model editor viewport in its regular (non-maximized) layout.
+		/// </summary>
+		protected void SetActiveViewportToRegularView()
+		{
+			if (this.Services.Viewports.ActiveViewport is IModelEditorViewport viewport)
+			{
+				viewport.Host.DiplayMode = ViewportDisplayMode.Regular;
+			}
+		}
+
+		/// <summary>
+		/// Stops the viewport's own tool (zoom, pan, rotate) of the active model editor.
+		/// </summary>
+		protected void TurnOffActiveViewportBuiltInTool()
+		{
+			if (this.Services.Viewports.ActiveViewport is IModelEditorViewport viewport)
+			{
+				viewport.Editor.ActionMode = devDept.Eyeshot.actionType.None;
+			}
 		}
 
 		/// <summary>

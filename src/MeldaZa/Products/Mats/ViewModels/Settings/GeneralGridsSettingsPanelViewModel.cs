@@ -260,13 +260,13 @@ namespace MeldaZa.Products.Mats.ViewModels.Settings
 				{
 					MatsGridHelper.ReorderLabels(this.Project.Model, !verticalDirection);
 				});
-				this.Services.Renderer.RedrawAll(redrawModel: true, redrawResults: true);
+				this.Services.Renderer.RedrawAll(true, true);
 			}
 		}
 
 		private void RefreshGrid()
 		{
-			this.Services.Renderer.RedrawAll(redrawModel: true, redrawResults: true);
+			this.Services.Renderer.RedrawAll(true, true);
 		}
 
 		private void Init()

@@ -22,6 +22,21 @@ namespace MeldaZa.Products.Mats.Views.Core
 		public bool CloseWithEscape { get; set; }
 
 		/// <summary>
+		/// Without maximizing the window keeps its size; without minimizing it cannot be resized.
+		/// </summary>
+		public bool CanMaximize
+		{
+			get => this.ResizeMode == ResizeMode.CanResize || this.ResizeMode == ResizeMode.CanResizeWithGrip;
+			set => this.ResizeMode = value ? ResizeMode.CanResize : (this.CanMinimize ? ResizeMode.CanMinimize : ResizeMode.NoResize);
+		}
+
+		public bool CanMinimize
+		{
+			get => this.ResizeMode != ResizeMode.NoResize;
+			set => this.ResizeMode = value ? (this.CanMaximize ? ResizeMode.CanResize : ResizeMode.CanMinimize) : ResizeMode.NoResize;
+		}
+
+		/// <summary>
 		/// A window owner is taken as is; any other element lends the window it sits in.
 		/// </summary>
 		public void SetOwner(object owner)

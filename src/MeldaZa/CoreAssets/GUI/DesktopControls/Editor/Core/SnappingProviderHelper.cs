@@ -18,6 +18,12 @@ namespace MeldaZa.CoreAssets.GUI.DesktopControls.Editor.Core
             FindNearest(sortedPoints?.Count ?? 0, i => sortedPoints[i].X, i => sortedPoints[i].Y, point, distance);
 
         /// <summary>
+        /// The point of the sorted list nearest to <paramref name="point"/> within <paramref name="distance"/> (null when none).
+        /// </summary>
+        public static DataPoint3D? FindPointOnAnyRouting(List<DataPoint> sortedPoints, DataPoint3D point, double distance) =>
+            FindNearest(sortedPoints?.Count ?? 0, i => sortedPoints[i].X, i => sortedPoints[i].Y, point, distance);
+
+        /// <summary>
         /// The vertex of the sorted list nearest to <paramref name="point"/> within <paramref name="distance"/> (null when none).
         /// </summary>
         public static DataPoint3D? hos(List<DataPoint> sortedPoints, DataPoint3D point, double distance) =>

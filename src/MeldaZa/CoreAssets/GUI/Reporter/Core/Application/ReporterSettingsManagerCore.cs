@@ -1,6 +1,7 @@
 using System;
 using System.ComponentModel;
 using System.Globalization;
+using System.Linq;
 using System.Runtime.CompilerServices;
 using MeldaZa.CoreAssets.GUI.Reporter.Core.Application.API;
 using MeldaZa.CoreAssets.GUI.Reporter.Core.Data;
@@ -30,6 +31,29 @@ namespace MeldaZa.CoreAssets.GUI.Reporter.Core.Application
         protected ISettingsProvider ApplicationSettingProvider { get; }
 
         protected ISettingsProvider UserSettingProvider { get; }
+
+        /// <summary>
+        /// Reads every setting once, so missing ones are written with their defaults; false when
+        /// a setting could not be read.
+        /// </summary>
+        public bool InitializeAllSettings()
+        {
+            var isValid = true;
+            foreach (var property in GetType().GetProperties(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public).Where(p => p.CanRead && p.GetIndexParameters().Length == 0))
+            {
+                try
+                {
+                    property.GetValue(this, null);
+                }
+                catch (Exception exception)
+                {
+                    isValid = false;
+                    Logger?.Log(LoggingLevel.Warning, exception);
+                }
+            }
+
+            return isValid;
+        }
 
         protected abstract ReportFontSizes DefaultReporterFontSize { get; }
 
