@@ -25,5 +25,7 @@ namespace ReporterState
         public static bool IsWordOrRtfFormat(this ReportFileFormat format) => format == ReportFileFormat.Word || format == ReportFileFormat.OpenXmlWord;
 
         public static bool IsExcelFormat(this ReportFileFormat format) => format == ReportFileFormat.Excel;
+
+        public static bool IsPdfFormat(this ReportFileFormat format) => format == ReportFileFormat.Pdf;
     }
 }

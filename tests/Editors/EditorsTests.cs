@@ -10,7 +10,6 @@ using MeldaZa.Products.Mats.Editor.Columns;
 using MeldaZa.Products.Mats.Editor.Grid;
 using MeldaZa.Products.Mats.Editor.Grid.Generator;
 using MeldaZa.Products.Mats.Editor.Select.Tools;
-using MeldaZa.Products.Mats.Editor.Select.Tools.Select;
 using MeldaZa.Products.Mats.Editor.Slabs;
 using MeldaZa.Products.Mats.Model;
 using MeldaZa.Products.Mats.Model.Entities.Others;
@@ -53,13 +52,18 @@ namespace Program.Tests.Editors
             Assert.Null(new SpacingParser().Parse(new FloatingPointUnitValueFormatter(3), text));
         }
 
+        // The model's validators cannot load under Mono (they take WPF types), so the grid lines
+        // here are built with validation off.
+        private static GridLineModel Line(double location, double spacing, bool horizontal, string label) =>
+            new GridLineModel(location, spacing, horizontal, label) { EnableAutoValidation = false };
+
         // Grid scope: changing one spacing moves that line and every later one, and spacings are
         // recomputed from the locations.
         [Fact]
         public void GridSpacingChangeMovesLaterLines()
         {
             var model = NewModel();
-            var lines = new[] { 0d, 3, 6 }.Select((x, i) => new GridLineModel(x, 3, false, ((char)('A' + i)).ToString())).ToList();
+            var lines = new[] { 0d, 3, 6 }.Select((x, i) => Line(x, 3, false, ((char)('A' + i)).ToString())).ToList();
             lines.ForEach(model.GridLines.Add);
 
             MatsGridHelper.HandleSpacingChange(model, lines[1], 3, 5);
@@ -72,9 +76,9 @@ namespace Program.Tests.Editors
         public void GridLabelsFollowLocationsAndDashIsEmpty()
         {
             var model = NewModel();
-            model.GridLines.Add(new GridLineModel(9, 3, true, "X"));
-            model.GridLines.Add(new GridLineModel(2, 2, true, "Y"));
-            model.GridLines.Add(new GridLineModel(5, 3, true, "-"));
+            model.GridLines.Add(Line(9, 3, true, "X"));
+            model.GridLines.Add(Line(2, 2, true, "Y"));
+            model.GridLines.Add(Line(5, 3, true, "-"));
 
             MatsGridHelper.ReorderLabels(model, true);
 
@@ -114,8 +118,8 @@ namespace Program.Tests.Editors
         {
             var square = new PolygonData(new[] { 0d, 4, 4, 0, 0 }.Zip(new[] { 0d, 0, 4, 4, 0 }, (px, py) => new MeldaZa.CoreAssets.Infrastructure.Data.Point3D(px, py, 0)));
 
-            Assert.Equal(offset, OffsetSlabsTool.GetOffset(square, new DataPoint(x, y)), 6);
-            var outline = OffsetSlabsTool.GetOffsetOutline(square, offset);
+            Assert.Equal(offset, SlabOffsetHelper.GetOffset(square, new DataPoint(x, y)), 6);
+            var outline = SlabOffsetHelper.GetOffsetOutline(square, offset);
             Assert.Equal(min, outline.Min(p => p.X), 6);
             Assert.Equal(max, outline.Max(p => p.Y), 6);
             Assert.Equal(outline.First(), outline.Last());
@@ -128,7 +132,7 @@ namespace Program.Tests.Editors
         {
             var square = new[] { new Point3D(0, 0), new Point3D(4, 0), new Point3D(4, 4), new Point3D(0, 4), new Point3D(0, 0) };
 
-            var moved = OffsetSlabEdgeToolImpl.OffsetEdge(square, 0, 5, -1);
+            var moved = SlabOffsetHelper.OffsetEdge(square, 0, 5, -1);
 
             Assert.Equal(new[] { "0,-1", "4,-1", "4,4", "0,4", "0,-1" }, moved.Select(p => p.X + "," + p.Y));
         }

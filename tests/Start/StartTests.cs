@@ -28,8 +28,8 @@ namespace Start
 {
     public class CommandlineParsingTests
     {
-        internal static readonly string Folder = Path.GetDirectoryName(typeof(CommandlineParsingTests).Assembly.Location);
-        private static readonly string Input = Path.Combine(Folder, "ProjectData", "Data", "Small.ma8");
+        /// <summary>Any existing file will do as the input here; the parser only checks that it exists.</summary>
+        private static readonly string Input = typeof(CommandlineParsingTests).Assembly.Location;
 
         [Fact]
         public void InputOutputAndReportSwitchesAreRead()
@@ -130,12 +130,9 @@ namespace Start
         public void ProjectFileIsSolvedAndItsReportsWritten()
         {
             string folder = Path.Combine(Path.GetTempPath(), "start-" + Guid.NewGuid().ToString("N"));
-            string solver = Path.Combine(CommandlineParsingTests.Folder, "symeVo.exe");
-            foreach (var bits in new[] { "FemAnalyzer32", "FemAnalyzer64" })
-            {
-                Directory.CreateDirectory(Path.Combine(folder, bits));
-                File.Copy(solver, Path.Combine(folder, bits, "symeVo.exe"));
-            }
+            string solver = Path.Combine(Path.GetDirectoryName(typeof(CommandlineExecutorTests).Assembly.Location), "symeVo.exe");
+            Directory.CreateDirectory(Path.Combine(folder, "FemAnalyzer32"));
+            File.Copy(solver, Path.Combine(folder, "FemAnalyzer32", "symeVo.exe"));
 
             string input = Path.Combine(folder, "mat.mats");
             SaveSmallProject(input);
@@ -147,8 +144,8 @@ namespace Start
 
                 CreateExecutor(folder).Execute(parameters);
 
-                Assert.True(new FileInfo(Path.Combine(folder, "mat.txt")).Length > 0);
-                Assert.True(new FileInfo(Path.Combine(folder, "mat.csv")).Length > 0);
+                Assert.Contains("mat.mats", File.ReadAllText(Path.Combine(folder, "mat.txt")));
+                Assert.Contains("Slab1", File.ReadAllText(Path.Combine(folder, "mat.csv")));
             }
             finally
             {

@@ -33,6 +33,13 @@ namespace MeldaZa.CoreAssets.GUI.Reporter.Core.Data
         /// <summary>Set by the user's choice in the report explorer.</summary>
         public bool IsSelected { get; set; } = true;
 
+        /// <summary>The user's choice, as the report explorer reads and restores it.</summary>
+        public bool? Value
+        {
+            get => IsSelected;
+            set => IsSelected = value ?? true;
+        }
+
         /// <summary>Writes the section's extra (verbose) data, as the test-tag reports do.</summary>
         public bool IsVerbose { get; private set; }
 

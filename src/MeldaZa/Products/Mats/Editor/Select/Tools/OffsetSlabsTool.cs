@@ -60,35 +60,6 @@ namespace MeldaZa.Products.Mats.Editor.Select.Tools
             ? EditorContext.Selection.Slabs.SelectedObjects.FirstOrDefault(item => item.PolygonsCount == 1)
             : null;
 
-        /// <summary>
-        /// The signed distance from the slab's outline to the point: positive outside, negative inside.
-        /// </summary>
-        public static double GetOffset(CoreAssets.Geometry.Data.PolygonData polygon, DataPoint point)
-        {
-            var distance = polygon.Segments.Min(segment => GeometryHelper.Distance(point,
-                GeometryHelper.ProjectPointOnSegmentClamped(segment.StartPoint, segment.EndPoint, point) ?? segment.StartPoint));
-            return polygon.IsInsideOrOnEdge(point) ? -distance : distance;
-        }
-
-        /// <summary>
-        /// The closed outline offset by the distance, or null when the offset leaves no single outline.
-        /// </summary>
-        public static List<DataPoint> GetOffsetOutline(CoreAssets.Geometry.Data.PolygonData polygon, double offset)
-        {
-            var points = BooleanOperationsHelper.OffsetPoints(polygon.Points2D.ToList(), offset)?.ToList();
-            if (points == null || points.Count < 3)
-            {
-                return null;
-            }
-
-            if (!points[0].Equals(points[points.Count - 1]))
-            {
-                points.Add(points[0]);
-            }
-
-            return points;
-        }
-
         public override void Cancel()
         {
             base.Cancel();
@@ -125,7 +96,7 @@ namespace MeldaZa.Products.Mats.Editor.Select.Tools
             }
 
             var point = PerformSnapOverlay(SnapItemType.All, planePosition).ConvertToIPoint();
-            var outline = GetOffsetOutline(slab.Polygons[0], GetOffset(slab.Polygons[0], point));
+            var outline = SlabOffsetHelper.GetOffsetOutline(slab.Polygons[0], SlabOffsetHelper.GetOffset(slab.Polygons[0], point));
             if (outline != null)
             {
                 var points = outline.Select(item => item.Convert()).ToList();
@@ -152,8 +123,8 @@ namespace MeldaZa.Products.Mats.Editor.Select.Tools
             }
 
             var polygon = slab.Polygons[0];
-            var offset = GetOffset(polygon, point.ConvertToIPoint());
-            var outline = GetOffsetOutline(polygon, offset);
+            var offset = SlabOffsetHelper.GetOffset(polygon, point.ConvertToIPoint());
+            var outline = SlabOffsetHelper.GetOffsetOutline(polygon, offset);
             if (GeometryUtilities.Tolerance.AreEqualFine(offset, 0) || outline == null || !MatsModelHelper.ValidatePolygon(outline.Select(item => item.Convert())))
             {
                 return false;

@@ -40,7 +40,26 @@ namespace MeldaZa.CoreAssets.GUI.Reporter.Core.Presentation.Navigation
 
         public bool IsLinkedOptionsParent { get; set; }
 
-        public bool IsEnabled => DocumentOption == null || DocumentOption.IsEnabled;
+        private bool isEnabledWithoutOption = true;
+
+        /// <summary>Whether the node can be chosen; a node over an option follows the option.</summary>
+        public bool IsEnabled
+        {
+            get => DocumentOption?.IsEnabled ?? isEnabledWithoutOption;
+            set
+            {
+                if (DocumentOption != null)
+                {
+                    DocumentOption.IsEnabled = value;
+                }
+                else
+                {
+                    isEnabledWithoutOption = value;
+                }
+
+                RaisePropertyChanged(nameof(IsEnabled));
+            }
+        }
 
         public bool IsExpanded
         {
@@ -101,6 +120,23 @@ namespace MeldaZa.CoreAssets.GUI.Reporter.Core.Presentation.Navigation
             PropagateIsCheckedToLinkedOptions = false;
             IsChecked = isChecked;
             PropagateIsCheckedToLinkedOptions = propagate;
+        }
+
+        /// <summary>
+        /// Sets the node's check and expansion without passing the check to linked options, and
+        /// the same for the nodes below it when <paramref name="includeChildren"/> is set.
+        /// </summary>
+        public void RefreshEnabled(bool isChecked, bool isExpanded, bool includeChildren)
+        {
+            OnIsChecked(isChecked);
+            IsExpanded = isExpanded;
+            if (includeChildren)
+            {
+                foreach (var child in Children)
+                {
+                    child.RefreshEnabled(isChecked, isExpanded, true);
+                }
+            }
         }
 
         /// <summary>Tells the view that the enabled state of this node and its children may have changed.</summary>

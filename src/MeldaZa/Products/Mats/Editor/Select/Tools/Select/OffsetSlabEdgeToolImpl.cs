@@ -8,6 +8,7 @@ namespace MeldaZa.Products.Mats.Editor.Select.Tools.Select
     using MeldaZa.Products.Mats.Editor.API.Tools;
     using MeldaZa.Products.Mats.Editor.Core;
     using MeldaZa.Products.Mats.Editor.Slabs;
+    using MeldaZa.Products.Mats.Editor.Select.Tools;
     using MeldaZa.Products.Mats.Model;
     using static devDept.Eyeshot.Environment;
     using System;
@@ -39,42 +40,6 @@ namespace MeldaZa.Products.Mats.Editor.Select.Tools.Select
         }
 
         public bool IsWorking => this.selectedEdgeIndex >= 0;
-
-        /// <summary>
-        /// Moves both corners of edge <paramref name="edgeIndex"/> of the closed outline by the
-        /// part of <paramref name="change"/> across the edge; the closing corner follows the first.
-        /// </summary>
-        public static List<Point3D> OffsetEdge(IList<Point3D> points, int edgeIndex, double dx, double dy)
-        {
-            var result = points.Select(item => new Point3D(item.X, item.Y, item.Z)).ToList();
-            var start = points[edgeIndex];
-            var end = points[edgeIndex + 1];
-            var length = Math.Sqrt(Math.Pow(end.X - start.X, 2) + Math.Pow(end.Y - start.Y, 2));
-            if (length <= 0)
-            {
-                return result;
-            }
-
-            var nx = -(end.Y - start.Y) / length;
-            var ny = (end.X - start.X) / length;
-            var offset = dx * nx + dy * ny;
-            foreach (var index in new[] { edgeIndex, edgeIndex + 1 })
-            {
-                result[index] = new Point3D(points[index].X + nx * offset, points[index].Y + ny * offset);
-            }
-
-            var last = result.Count - 1;
-            if (edgeIndex == 0)
-            {
-                result[last] = result[0];
-            }
-            else if (edgeIndex + 1 == last)
-            {
-                result[0] = result[last];
-            }
-
-            return result;
-        }
 
         public void InvalidateContext()
         {
@@ -219,7 +184,7 @@ namespace MeldaZa.Products.Mats.Editor.Select.Tools.Select
         }
 
         private List<Point3D> GetModifiedPoints(Point3D point) =>
-            OffsetEdge(this.polygonPoints, this.selectedEdgeIndex, point.X - this.basePoint.X, point.Y - this.basePoint.Y);
+            SlabOffsetHelper.OffsetEdge(this.polygonPoints, this.selectedEdgeIndex, point.X - this.basePoint.X, point.Y - this.basePoint.Y);
 
         /// <summary>
         /// Valid only when one non-circular slab alone is selected and the model move tool is off;
