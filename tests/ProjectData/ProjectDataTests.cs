@@ -78,7 +78,7 @@ namespace ProjectData
             var callback = new EmptyMatsStorageCallback();
             callback.LegacyImportOptions.LargeNumberOfElementsThreshold = int.MaxValue;
             LoadResult loaded;
-            using (var stream = File.OpenRead(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "ProjectData", "Data", "Small.ma8")))
+            using (var stream = File.OpenRead(Path.Combine(Path.GetDirectoryName(typeof(ProjectDataTests).Assembly.Location), "ProjectData", "Data", "Small.ma8")))
             {
                 loaded = new ApplicationFacade().StorageFacade.LoadLegacy(stream, callback);
             }
@@ -102,7 +102,7 @@ namespace ProjectData
         [Fact]
         public void DamagedLegacyFileIsRejected()
         {
-            var bytes = File.ReadAllBytes(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "ProjectData", "Data", "Small.ma8"));
+            var bytes = File.ReadAllBytes(Path.Combine(Path.GetDirectoryName(typeof(ProjectDataTests).Assembly.Location), "ProjectData", "Data", "Small.ma8"));
 
             Assert.ThrowsAny<Exception>(() => new ApplicationFacade().StorageFacade.LoadLegacy(new MemoryStream(bytes, 0, bytes.Length / 2), new EmptyMatsStorageCallback()));
         }
