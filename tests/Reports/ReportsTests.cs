@@ -38,7 +38,7 @@ namespace ReportsTests
             File.Copy(Path.Combine(Path.GetDirectoryName(typeof(ReportsTests).Assembly.Location), "symeVo.exe"), Path.Combine(solverFolder, "symeVo.exe"));
             string projectPath = Path.Combine(folder, "mat.mats");
             var model = ModelFactory.Create(UnitSystem.USCustomary, DesignCodeId.ACI31814);
-            model.Shapes.Add(new Shape(new[] { new PolygonGeometry(new[] { new Point(0, 0), new Point(20, 0), new Point(20, 20), new Point(0, 20) }, false) }, "Slab1", null) { SlabId = 1 });
+            model.Shapes.Add(new Shape(new[] { new PolygonGeometry(new[] { new Point(0, 0), new Point(20, 0), new Point(20, 20), new Point(0, 20), new Point(0, 0) }, false) }, "Slab1", null) { SlabId = 1 });
             var column = new Node(new Point(10, 10), NodeType.Free);
             column.ConcentratedLoads.Add(new PointLoadAssignment { LoadCase = "A", Pz = 100 });
             model.Nodes.Add(column);
@@ -62,7 +62,7 @@ namespace ReportsTests
         private static MatsReportGenerator Generator() =>
             new MatsReportGenerator(new MatsReporterSettings(new LastChanceLogger(), new EmptyProvider(), new EmptyProvider()), new FileSystemService());
 
-        [Fact(Skip = "Under Mono the classes on this path cannot load: their signatures use WPF types (PresentationFramework), which Mono lacks.")]
+        [Fact]
         public void EveryRequestedReportHoldsTheModelsTables()
         {
             string folder = Path.Combine(Path.GetTempPath(), "reports-" + Guid.NewGuid().ToString("N"));
@@ -107,7 +107,7 @@ namespace ReportsTests
             }
         }
 
-        [Fact(Skip = "Under Mono the classes on this path cannot load: their signatures use WPF types (PresentationFramework), which Mono lacks.")]
+        [Fact]
         public void BlankReportPathsWriteNothingAndAMissingModelIsRefused()
         {
             var model = new MatsReportingModel(ModelFactory.Create(UnitSystem.USCustomary, DesignCodeId.ACI31814)) { GeneralInfo = new GeneralInfo { ProductAndVersion = "MATS" } };

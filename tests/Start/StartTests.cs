@@ -126,7 +126,7 @@ namespace Start
             }
         }
 
-        [Fact(Skip = "Under Mono the classes on this path cannot load: their signatures use WPF types (PresentationFramework), which Mono lacks.")]
+        [Fact]
         public void ProjectFileIsSolvedAndItsReportsWritten()
         {
             string folder = Path.Combine(Path.GetTempPath(), "start-" + Guid.NewGuid().ToString("N"));

@@ -28,8 +28,6 @@ namespace MeldaZa.CoreAssets.GUI.Framework.IO
 
         bool DirectoryExists(string path);
 
-        string BrowseDirectoryDialogAsFile(Window owner, Environment.SpecialFolder rootFolder = Environment.SpecialFolder.MyComputer, string initialPath = null);
-
         string BrowseDirectoryDialog(Environment.SpecialFolder rootFolder = Environment.SpecialFolder.MyComputer, string initialPath = null);
 
         string ExecuteFileSaveDialog(SaveFileDialogOptions saveFileDialogOptions, out FileExtensionFilter selectedFilter);

@@ -65,7 +65,17 @@ namespace MeldaZa.CoreAssets.GUI.Reporter.Core.Printing
         public string UnitString { get; set; }
 
         /// <summary>Whether the print dialog offers a page range.</summary>
-        public Visibility PageRangeOptionsVisibility { get; set; } = Visibility.Visible;
+        private bool pageRangeOptionsVisible = true;
+
+        /// <summary>
+        /// Whether the print dialog shows the page range options; kept as a flag, so the options
+        /// can be used where WPF is not loaded.
+        /// </summary>
+        public Visibility PageRangeOptionsVisibility
+        {
+            get => pageRangeOptionsVisible ? Visibility.Visible : Visibility.Collapsed;
+            set => pageRangeOptionsVisible = value == Visibility.Visible;
+        }
 
         /// <summary>Shows the print dialog's messages.</summary>
         public IDialogService DialogService { get; set; }
