@@ -21,7 +21,7 @@ namespace Program.Tests.ViewModels
 
         [Theory]
         [InlineData(UnitSystem.USCustomary)]
-        [InlineData(UnitSystem.SIMetric, Skip = "Open: the SI pile dimension unit set holds no metre, so the calculator's SI path throws.")]
+        [InlineData(UnitSystem.SIMetric)]
         public void PileSpringConstantIsCalculatedInTheModelUnitsAndRounded(UnitSystem unitSystem)
         {
             var model = Model(unitSystem);

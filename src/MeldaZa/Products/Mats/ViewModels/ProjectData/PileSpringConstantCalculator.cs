@@ -51,7 +51,7 @@ namespace MeldaZa.Products.Mats.ViewModels.ProjectData
       IUnit metricUnit = model.Units.PilesDimensions.SelectedUnit;
       // The common length unit is meter in SI and inch otherwise.
       IUnit commonUnitsUnit = imperialUnits.GetUnit(model.ModelInfo.UnitSystem == UnitSystem.SIMetric
-        ? LengthUnit.Meter
+        ? LengthUnit.Centimeter
         : LengthUnit.Inch);
 
       if (model.ModelInfo.UnitSystem == UnitSystem.SIMetric)
