@@ -27,7 +27,7 @@ namespace MeldaZa.Products.Mats.Editor.Slabs.Tools
     /// <seealso cref="MeldaZa.Products.Mats.Editor.API.IMatsEditorTool" />
     /// <seealso cref="MeldaZa.Products.Mats.Editor.API.Tools.IAddCircleToolCore" />
     /// <seealso cref="MeldaZa.Products.Mats.Editor.API.IChildMatsEditorTool" />
-    internal sealed class AddSlabCircleByDiameterTool : BaseAddTool, IMatsEditorTool, IAddSlabCircleDiameterTool, IAddCircleToolCore, IChildMatsEditorTool
+    internal class AddSlabCircleByDiameterTool : BaseAddTool, IMatsEditorTool, IAddSlabCircleDiameterTool, IAddCircleToolCore, IChildMatsEditorTool
     {
         /// <summary>
         /// Provides additional state of the tool.
@@ -326,10 +326,7 @@ namespace MeldaZa.Products.Mats.Editor.Slabs.Tools
             if (this.state == ToolState.SelectEndPoint)
             {
                 var endPoint = this.insertionPoint ?? planePosition;
-                // The two points are ends of a diameter: points (0,0) and (4,0) give radius 2 and
-                // centre (2,0).
-                var radius = System.Math.Abs(selectedStartPoint.DistanceTo(endPoint)) / 2;
-                var center = selectedStartPoint + ((endPoint - selectedStartPoint) / 2);
+                GetCircle(selectedStartPoint, endPoint, out var center, out var radius);
                 // The preview uses the rendering point count from settings, while the saved slab
                 // uses the model's segment count, so preview and result can differ in smoothness.
                 Point3D[] points = EyeshotHelper.ConstructRegularPolygon(center, radius, Settings.NumberOfPointInCircleRendering, 0, true).ToArray();
@@ -341,6 +338,16 @@ namespace MeldaZa.Products.Mats.Editor.Slabs.Tools
             {
                 DrawInsertionPoint(this.insertionPoint);
             }
+        }
+
+        /// <summary>
+        /// The circle the two picked points give. The two points are ends of a diameter: points
+        /// (0,0) and (4,0) give radius 2 and centre (2,0).
+        /// </summary>
+        protected virtual void GetCircle(Point3D startPoint, Point3D endPoint, out Point3D center, out double radius)
+        {
+            radius = System.Math.Abs(startPoint.DistanceTo(endPoint)) / 2;
+            center = startPoint + ((endPoint - startPoint) / 2);
         }
 
         /// <inheritdoc />
@@ -362,8 +369,7 @@ namespace MeldaZa.Products.Mats.Editor.Slabs.Tools
         {
             if (this.state == ToolState.SelectEndPoint)
             {
-                var radius = System.Math.Abs(selectedStartPoint.DistanceTo(point)) / 2;
-                var center = selectedStartPoint + ((point - selectedStartPoint) / 2);
+                GetCircle(selectedStartPoint, point, out var center, out var radius);
                 // The stored polygon uses the model's segment count, and the shape also keeps
                 // centre and radius alongside that polygon.
                 Point3D[] points = EyeshotHelper.ConstructRegularPolygon(center, radius, Project.Model.ModelInfo.NumberOfSegmentsInCircle, 0, true).ToArray();
