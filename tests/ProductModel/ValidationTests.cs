@@ -7,12 +7,11 @@ using Xunit;
 namespace Program.Tests.ProductModel
 {
     /// <summary>
-    /// The model's validation rules. The validators implement IValidator&lt;T&gt;, whose
-    /// HandleBindingValidationError takes a WPF type, so they load only where WPF is present.
+    /// The model's validation rules.
     /// </summary>
     public class ValidationTests
     {
-        [Fact(Skip = "Under Mono the classes on this path cannot load: their signatures use WPF types (PresentationFramework), which Mono lacks.")]
+        [Fact]
         public void DefinitionRulesPassAValidModelAndNameTheBrokenValue()
         {
             var project = new ProductModelTests().Project();
@@ -32,7 +31,7 @@ namespace Program.Tests.ProductModel
             Assert.Empty(validator.Validate(blank, concrete));
         }
 
-        [Fact(Skip = "Under Mono the classes on this path cannot load: their signatures use WPF types (PresentationFramework), which Mono lacks.")]
+        [Fact]
         public void SlabDimensionsStayWithinTheirLimits()
         {
             var validator = new SlabValidator(new ProductModelTests().Project());
@@ -44,7 +43,7 @@ namespace Program.Tests.ProductModel
             Assert.False(validator.ValidatePosition(2e20, out _));
         }
 
-        [Fact(Skip = "Under Mono the classes on this path cannot load: their signatures use WPF types (PresentationFramework), which Mono lacks.")]
+        [Fact]
         public void CombinationLabelsAreUniquePerLevel()
         {
             var project = new ProductModelTests().Project();

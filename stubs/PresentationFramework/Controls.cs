@@ -1,0 +1,106 @@
+// Stand-in for WPF types under Mono (see PresentationFramework.csproj): the types that signatures and
+// base classes on the tested paths name, with the members those paths call. Nothing is shown on a
+// screen, so no window is ever open.
+namespace System.Windows
+{
+    public class FrameworkElement : UIElement
+    {
+        public event RoutedEventHandler Loaded;
+
+        /// <summary>The logical parent; no element is placed in a tree here.</summary>
+        public DependencyObject Parent => null;
+    }
+
+    public static class LogicalTreeHelper
+    {
+        public static DependencyObject GetParent(DependencyObject current) => null;
+    }
+
+    public class FrameworkContentElement : ContentElement
+    {
+    }
+
+    public class Style
+    {
+    }
+
+    public class Window : Controls.ContentControl
+    {
+        public WindowState WindowState { get; set; }
+    }
+
+    public enum WindowState { Normal = 0, Minimized = 1, Maximized = 2 }
+
+    public sealed class WindowCollection : Collections.Generic.List<Window>
+    {
+    }
+
+    public class Application : Threading.DispatcherObject
+    {
+        public Application() => Current = this;
+
+        public static Application Current { get; private set; }
+
+        public Window MainWindow { get; set; }
+
+        public WindowCollection Windows { get; } = new WindowCollection();
+    }
+
+    public enum MessageBoxButton { OK = 0, OKCancel = 1, YesNoCancel = 3, YesNo = 4 }
+
+    public enum MessageBoxResult { None = 0, OK = 1, Cancel = 2, Yes = 6, No = 7 }
+
+    public enum MessageBoxImage { None = 0, Hand = 16, Question = 32, Exclamation = 48, Asterisk = 64, Stop = 16, Error = 16, Warning = 48, Information = 64 }
+
+    public enum MessageBoxOptions { None = 0, ServiceNotification = 2097152, DefaultDesktopOnly = 131072, RightAlign = 524288, RtlReading = 1048576 }
+}
+
+namespace System.Windows.Interop
+{
+    /// <summary>No native window stands behind a window of this stand-in: its handle is zero.</summary>
+    public sealed class WindowInteropHelper
+    {
+        public WindowInteropHelper(Window window)
+        {
+        }
+
+        public IntPtr Handle => IntPtr.Zero;
+
+        public IntPtr EnsureHandle() => IntPtr.Zero;
+    }
+}
+
+namespace System.Windows.Controls
+{
+    /// <summary>The argument of a binding's validation error event.</summary>
+    public class ValidationErrorEventArgs : RoutedEventArgs
+    {
+    }
+
+    public class Control : FrameworkElement
+    {
+    }
+
+    public class ItemsControl : Control
+    {
+    }
+
+    public class ContentControl : Control
+    {
+    }
+
+    public class ScrollViewer : ContentControl
+    {
+    }
+}
+
+namespace System.Windows.Controls.Primitives
+{
+    public abstract class Selector : ItemsControl
+    {
+    }
+
+    public abstract class MultiSelector : Selector
+    {
+    }
+}

@@ -1,0 +1,66 @@
+using System;
+using System.Linq;
+using MeldaZa.CoreAssets.AppManager.Mats.Core;
+using MeldaZa.CoreAssets.GUI.Framework.Services;
+using MeldaZa.Products.Mats.Core.Application;
+using MeldaZa.Products.Mats.Model.Localization;
+using MeldaZa.Products.Mats.ViewModels.ProjectData;
+using MeldaZa.Products.Mats.Core.API;
+using MeldaZa.Products.Mats.Model.Validation.API;
+using MeldaZa.Products.Mats.Model.Validation.Core;
+using MeldaZa.Products.Mats.Model.Validation.Definitions;
+using Xunit;
+
+namespace Program.Tests.ViewModels
+{
+    /// <summary>The project data definition panels, each driven as its window drives it: activated, then edited.</summary>
+    public class DefinitionPanelsTests
+    {
+        // One project context for all panels, as in the program: the validators that the
+        // definitions look up keep the context they were made with.
+        private static readonly ProjectContext Project = new ProductModel.ProductModelTests().Project();
+
+        private readonly PanelServices services;
+        private readonly PanelView view = new PanelView();
+
+        static DefinitionPanelsTests()
+        {
+            var container = new SimpleInjector.Container();
+            container.RegisterInstance<IProjectContext>(Project);
+            container.Register<IConcreteValidator, ConcreteValidator>(SimpleInjector.Lifestyle.Singleton);
+            ValidatorProvider.Container = container;
+        }
+
+        public DefinitionPanelsTests()
+        {
+            var project = Project;
+            project.SetModel(new ProductModel.ProductModelTests().Project().Model, false);
+            services = new PanelServices
+            {
+                ProjectContext = project,
+                MessageBus = new MessageBus(),
+                DefaultDefinitions = new DefaultDefinitionsProvider(project),
+                DialogService = new DialogService(null) { Enabled = false },
+            };
+        }
+
+        private Lazy<T> View<T>() => new Lazy<T>(() => (T)(object)view);
+
+        [Fact]
+        public void ConcreteStrengthEditRecalculatesTheYoungModulus()
+        {
+            var panel = new DefineConcretePanelViewModel(View<MeldaZa.Products.Mats.Views.API.IDefineConcretePanelView>(), services, new MatsLimits());
+            panel.OnPanelActivated();
+            var concrete = panel.SelectedItem;
+
+            // ACI in US units: E = 0.033 w^1.5 sqrt(f'c), with w in pcf and f'c in psi, given in ksi to one decimal.
+            concrete.DensityAndUnitWeight = 150;
+            concrete.CompressiveStrength = 4;
+            Assert.Equal(0.033 * Math.Pow(150, 1.5) * Math.Sqrt(4000), concrete.YoungModulus, 1);
+
+            // Out of the formula's range, the modulus is left as it was.
+            concrete.CompressiveStrength = 100;
+            Assert.Equal(0.033 * Math.Pow(150, 1.5) * Math.Sqrt(4000), concrete.YoungModulus, 1);
+        }
+    }
+}
