@@ -14,7 +14,7 @@ using Xunit;
 namespace Program.Tests.ViewModels
 {
     /// <summary>The project data definition panels, each driven as its window drives it: activated, then edited.</summary>
-    public class DefinitionPanelsTests
+    public partial class DefinitionPanelsTests
     {
         // One project context for all panels, as in the program: the validators that the
         // definitions look up keep the context they were made with.
@@ -26,8 +26,20 @@ namespace Program.Tests.ViewModels
         static DefinitionPanelsTests()
         {
             var container = new SimpleInjector.Container();
+            container.Options.DefaultLifestyle = SimpleInjector.Lifestyle.Singleton;
             container.RegisterInstance<IProjectContext>(Project);
-            container.Register<IConcreteValidator, ConcreteValidator>(SimpleInjector.Lifestyle.Singleton);
+            // The validators the program's resolver registers (MatsDependencyResolver.Validators).
+            container.Register<IColumnValidator, ColumnValidator>();
+            container.Register<IDesignParametersValidator, DesignParametersValidator>();
+            container.Register<ISoilValidator, SoilValidator>();
+            container.Register<IConcreteValidator, ConcreteValidator>();
+            container.Register<IReinforcementValidator, ReinforcementValidator>();
+            container.Register<INodalSpringValidator, NodalSpringValidator>();
+            container.Register<ISlavedNodeValidator, SlavedNodeValidator>();
+            container.Register<ISlabValidator, SlabValidator>();
+            container.Register<ILoadCaseValidator, LoadCaseValidator>();
+            container.Register<ILoadCombinationValidator, LoadCombinationValidator>();
+            container.Register<IPileValidator, PileValidator>();
             ValidatorProvider.Container = container;
         }
 
