@@ -77,6 +77,10 @@ namespace System.Windows.Controls
     {
     }
 
+    public class ValidationError
+    {
+    }
+
     public class Control : FrameworkElement
     {
     }
@@ -89,8 +93,16 @@ namespace System.Windows.Controls
     {
     }
 
+    /// <summary>Nothing is laid out: the offset and the viewport stay zero, and scrolling does nothing.</summary>
     public class ScrollViewer : ContentControl
     {
+        public double VerticalOffset => 0;
+
+        public double ViewportHeight => 0;
+
+        public void ScrollToVerticalOffset(double offset)
+        {
+        }
     }
 }
 
