@@ -77,6 +77,10 @@ namespace System.Windows.Controls
     {
     }
 
+    public class ValidationError
+    {
+    }
+
     public class Control : FrameworkElement
     {
     }
@@ -89,8 +93,22 @@ namespace System.Windows.Controls
     {
     }
 
+    public class HeaderedContentControl : ContentControl
+    {
+    }
+
+    public enum Orientation { Horizontal = 0, Vertical = 1 }
+
+    /// <summary>Nothing is laid out, so the content never scrolls: offsets and sizes stay zero.</summary>
     public class ScrollViewer : ContentControl
     {
+        public double VerticalOffset => 0;
+
+        public double ViewportHeight => 0;
+
+        public void ScrollToVerticalOffset(double offset)
+        {
+        }
     }
 }
 
