@@ -93,7 +93,13 @@ namespace System.Windows.Controls
     {
     }
 
-    /// <summary>Nothing is laid out: the offset and the viewport stay zero, and scrolling does nothing.</summary>
+    public class HeaderedContentControl : ContentControl
+    {
+    }
+
+    public enum Orientation { Horizontal = 0, Vertical = 1 }
+
+    /// <summary>Nothing is laid out, so the content never scrolls: offsets and sizes stay zero.</summary>
     public class ScrollViewer : ContentControl
     {
         public double VerticalOffset => 0;
