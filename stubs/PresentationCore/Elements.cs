@@ -6,6 +6,10 @@ namespace System.Windows.Media
     {
     }
 
+    public abstract class ImageSource : Animation.Animatable
+    {
+    }
+
     /// <summary>Nothing is ever laid out by this stand-in, so no element has a visual parent or child.</summary>
     public static class VisualTreeHelper
     {
@@ -14,6 +18,38 @@ namespace System.Windows.Media
         public static int GetChildrenCount(DependencyObject reference) => 0;
 
         public static DependencyObject GetChild(DependencyObject reference, int childIndex) => throw new ArgumentOutOfRangeException(nameof(childIndex));
+    }
+}
+
+namespace System.Windows.Media.Animation
+{
+    public abstract class Animatable : Freezable
+    {
+    }
+}
+
+namespace System.Windows.Media.Imaging
+{
+    public enum BitmapCacheOption { Default = 0, OnDemand = 0, OnLoad = 1, None = 2 }
+
+    public abstract class BitmapSource : ImageSource
+    {
+    }
+
+    public sealed class BitmapImage : BitmapSource
+    {
+        public Uri UriSource { get; set; }
+
+        public BitmapCacheOption CacheOption { get; set; }
+
+        public void BeginInit()
+        {
+        }
+
+        /// <summary>No image is ever decoded here: as WPF does for a resource it cannot locate, loading throws.</summary>
+        public void EndInit() => throw new IO.IOException("Cannot locate resource '" + UriSource + "'.");
+
+        protected override Freezable CreateInstanceCore() => new BitmapImage();
     }
 }
 
@@ -26,6 +62,8 @@ namespace System.Windows.Media.Media3D
 
 namespace System.Windows
 {
+    public enum Visibility { Visible = 0, Hidden = 1, Collapsed = 2 }
+
     public class UIElement : Media.Visual
     {
         /// <summary>No element takes the keyboard focus without a window.</summary>

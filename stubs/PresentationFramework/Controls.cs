@@ -77,6 +77,16 @@ namespace System.Windows.Controls
     {
     }
 
+    public class ValidationError
+    {
+    }
+
+    /// <summary>No binding is validated here, so no element holds a validation error.</summary>
+    public static class Validation
+    {
+        public static bool GetHasError(DependencyObject element) => false;
+    }
+
     public class Control : FrameworkElement
     {
     }
@@ -89,8 +99,16 @@ namespace System.Windows.Controls
     {
     }
 
+    /// <summary>Nothing is laid out, so there is nothing to scroll: the offsets stay zero.</summary>
     public class ScrollViewer : ContentControl
     {
+        public double VerticalOffset => 0;
+
+        public double ViewportHeight => 0;
+
+        public void ScrollToVerticalOffset(double offset)
+        {
+        }
     }
 }
 

@@ -21,7 +21,7 @@ namespace MeldaZa.Products.Mats.ViewModels.ProjectData
     /// </summary>
     [ValidatorSource(typeof(IPileValidator), false)]
     internal sealed class DefinePilePanelFormViewModel : DefinitionFormViewModelBase<DefinePilePanelViewModel>,
-        IDefinePilePanelFormViewModel
+        IDefinePilePanelFormViewModel, IPileDefinitionGridRow
     {
         public DefinePilePanelFormViewModel(DefinePilePanelViewModel viewModel, IView view)
             : base(viewModel, view)
