@@ -81,6 +81,12 @@ namespace System.Windows.Controls
     {
     }
 
+    /// <summary>No binding is validated here, so no element holds a validation error.</summary>
+    public static class Validation
+    {
+        public static bool GetHasError(DependencyObject element) => false;
+    }
+
     public class Control : FrameworkElement
     {
     }
