@@ -77,6 +77,11 @@ namespace System.Windows.Controls
     {
     }
 
+    /// <summary>An error a binding reports.</summary>
+    public class ValidationError
+    {
+    }
+
     public class Control : FrameworkElement
     {
     }
@@ -89,8 +94,16 @@ namespace System.Windows.Controls
     {
     }
 
+    /// <summary>Nothing is laid out, so there is nothing to scroll: the offset and the viewport stay zero.</summary>
     public class ScrollViewer : ContentControl
     {
+        public double VerticalOffset => 0;
+
+        public double ViewportHeight => 0;
+
+        public void ScrollToVerticalOffset(double offset)
+        {
+        }
     }
 }
 
