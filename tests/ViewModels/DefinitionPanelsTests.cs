@@ -53,6 +53,7 @@ namespace Program.Tests.ViewModels
                 MessageBus = new MessageBus(),
                 DefaultDefinitions = new DefaultDefinitionsProvider(project),
                 DialogService = new DialogService(null) { Enabled = false },
+                ApplicationInfo = new AppInfoProvider(),
             };
         }
 

@@ -118,7 +118,6 @@ namespace Program.Tests.ViewModels
         [Fact]
         public void ColumnsAreAddedUpToTheLimitAndOneInUseOrTheLastIsNotRemoved()
         {
-            services.ApplicationInfo = new AppInfoProvider();
             var used = Project.Model.ColumnDefinitions.Single();
             AssignToANode(column: used);
             var panel = ColumnPanel();
@@ -251,7 +250,6 @@ namespace Program.Tests.ViewModels
         [Fact]
         public void PilesAreAddedUpToTheLimitAndOneInUseOrTheLastIsNotRemoved()
         {
-            services.ApplicationInfo = new AppInfoProvider();
             var used = Project.Model.PileDefinitions.Single();
             AssignToANode(pile: used);
             var panel = PilePanel();
@@ -305,7 +303,6 @@ namespace Program.Tests.ViewModels
         [Fact]
         public void DesignParametersAreAddedUpToTheLimitAndOneUsedBySlabsIsNotRemoved()
         {
-            services.ApplicationInfo = new AppInfoProvider();
             var panel = DesignParametersPanel();
             var used = panel.SelectedItem;
             Assert.False(panel.RemoveRowCommand.CanExecute(null));

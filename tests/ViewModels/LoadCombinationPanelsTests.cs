@@ -18,14 +18,6 @@ namespace Program.Tests.ViewModels
 {
     public partial class DefinitionPanelsTests
     {
-        /// <summary>The window the combination panels' messages are shown over: none is open.</summary>
-        private sealed class NoCombinationMessageWindow : IWindowLocator
-        {
-            public object FindMainWindow() => null;
-
-            public Window GetActiveWindow() => null;
-        }
-
         /// <summary>Stands for the user: keeps each message shown, and answers each question with Answer.</summary>
         private sealed class CombinationDialogs : IDialogService
         {
@@ -88,7 +80,7 @@ namespace Program.Tests.ViewModels
 
         private DefineServiceLoadCombinationPanelViewModel ServiceCombinationPanel(ILoadCasesContext context = null)
         {
-            services.WindowLocator = new NoCombinationMessageWindow();
+            services.WindowLocator = new ServiceRecorder<IWindowLocator>().Object;
             var panel = new DefineServiceLoadCombinationPanelViewModel(View<IDefineServiceLoadCombinationPanelView>(), services, new MatsLimits(), context ?? new LoadCasesContext());
             panel.OnPanelActivated();
             return panel;
@@ -96,7 +88,7 @@ namespace Program.Tests.ViewModels
 
         private DefineUltimateLoadCombinationPanelViewModel UltimateCombinationPanel(ILoadCasesContext context = null)
         {
-            services.WindowLocator = new NoCombinationMessageWindow();
+            services.WindowLocator = new ServiceRecorder<IWindowLocator>().Object;
             var panel = new DefineUltimateLoadCombinationPanelViewModel(View<IDefineUltimateLoadCombinationPanelView>(), services, new MatsLimits(), context ?? new LoadCasesContext());
             panel.OnPanelActivated();
             return panel;

@@ -57,7 +57,6 @@ namespace Program.Tests.ViewModels
         [Fact]
         public void ReinforcementInUseBySlabDefinitionIsKeptAndARemovedRowHandsTheSelectionOn()
         {
-            services.ApplicationInfo = new AppInfoProvider();
             var panel = ReinforcementPanel();
             panel.OnPanelActivated();
             panel.AddNewRowCommand.Execute(null);
@@ -125,7 +124,6 @@ namespace Program.Tests.ViewModels
         [Fact]
         public void SoilUsedByASlabDefinitionOrAPileIsKeptUntilAnActivationFindsItUnused()
         {
-            services.ApplicationInfo = new AppInfoProvider();
             var panel = SoilPanel();
             panel.OnPanelActivated();
             panel.AddNewRowCommand.Execute(null);
@@ -175,7 +173,6 @@ namespace Program.Tests.ViewModels
         [Fact]
         public void SlabAssignedToAShapeIsFlaggedAndKept()
         {
-            services.ApplicationInfo = new AppInfoProvider();
             var panel = SlabPanel();
             panel.OnPanelActivated();
             panel.AddNewRowCommand.Execute(null);

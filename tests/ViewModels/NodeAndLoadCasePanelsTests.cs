@@ -71,8 +71,8 @@ namespace Program.Tests.ViewModels
         [Fact]
         public void RenamingANodalSpringRelabelsTheNodesThatUseItAndRedraws()
         {
-            var renderer = new CountingRenderer();
-            services.Renderer = renderer;
+            var renderer = new ServiceRecorder<IViewportsRenderer>();
+            services.Renderer = renderer.Object;
             var user = Node(1);
             user.Assignments.NodalSpringLabel = "Spr1";
             var other = Node(2);
@@ -82,7 +82,7 @@ namespace Program.Tests.ViewModels
             panel.SelectedItem.Label = "Soft";
             Assert.Equal("Soft", user.Assignments.NodalSpringLabel);
             Assert.Equal("Spr9", other.Assignments.NodalSpringLabel);
-            Assert.Equal(1, renderer.Invalidations);
+            Assert.Equal(new[] { "Invalidate" }, renderer.Calls);
 
             // The second rename finds the nodes by the label of the first one.
             panel.SelectedItem.Label = "Stiff";
@@ -90,13 +90,12 @@ namespace Program.Tests.ViewModels
 
             // Nodes refer to springs by label: a new constant changes no node and redraws nothing.
             panel.SelectedItem.SpringConstant = 7;
-            Assert.Equal(2, renderer.Invalidations);
+            Assert.Equal(new[] { "Invalidate", "Invalidate" }, renderer.Calls);
         }
 
         [Fact]
         public void NodalSpringInUseIsFlaggedAndNotRemoved()
         {
-            services.ApplicationInfo = new AppInfoProvider();
             var used = Project.Model.NodalSpringDefinitions.Single();
             var unused = new NodalSpringDefinitionModel("Spr2", 50) { IsAssigned = true };
             Project.Model.NodalSpringDefinitions.Add(unused);
@@ -173,7 +172,6 @@ namespace Program.Tests.ViewModels
         [Fact]
         public void SlavedNodeInUseIsFlaggedAndNotRemoved()
         {
-            services.ApplicationInfo = new AppInfoProvider();
             var definitions = Project.Model.SlavedNodeDefinitions;
             var used = definitions.Single(s => s.Slave == DegreeOfFreedom.RY);
             var stale = definitions.Single(s => s.Slave == DegreeOfFreedom.DZ);
@@ -228,6 +226,10 @@ namespace Program.Tests.ViewModels
             var load = new ConcentratedLoadAssignmentModel(cases[3], 5, 0, 0);
             var node = Node(1);
             node.Assignments.AddConcentratedLoad(load);
+            var areaLoad = new SurfaceLoadAssignmentModel(cases[3]);
+            var shape = new ShapeModel();
+            shape.Assignments.AddSurfaceLoad(areaLoad);
+            Project.Model.Shapes.Add(shape);
             context.Reset();
 
             panel.SelectedItem = cases[1];
@@ -239,9 +241,11 @@ namespace Program.Tests.ViewModels
             Assert.Same(cases[2], panel.SelectedItem);
             Assert.All(Project.Model.ServiceLoadCombinationDefinitions.Concat(Project.Model.UltimateLoadCombinationDefinitions),
                 c => Assert.Equal(new[] { cases[0], cases[2], cases[3] }, c.LoadCaseCoefficients.Select(k => k.LoadCase)));
-            // The node's loads are found under the new letters.
+            // The node's and the shape's loads are found under the new letters.
             Assert.Same(load, node.Assignments.GetPointLoad("C"));
             Assert.Null(node.Assignments.GetPointLoad("D"));
+            Assert.Same(areaLoad, shape.Assignments.GetSurfaceLoad("C"));
+            Assert.Null(shape.Assignments.GetSurfaceLoad("D"));
             Assert.True(context.LoadCasesModified);
         }
 
@@ -272,7 +276,6 @@ namespace Program.Tests.ViewModels
         [Fact]
         public void LoadCaseInUseIsFlaggedAndNotRemoved()
         {
-            services.ApplicationInfo = new AppInfoProvider();
             var context = new LoadCasesContext();
             var panel = LoadCasePanel(context);
             panel.AddNewRowCommand.Execute(null);
@@ -343,45 +346,6 @@ namespace Program.Tests.ViewModels
             services.MessageBus.NotifyProjectLoaded(Project.Model, isNewProject: true);
             Assert.True(spring.HasErrors);
             Assert.True(loadCase.HasErrors);
-        }
-
-        /// <summary>A renderer with no viewports that counts the redraws asked of it.</summary>
-        private sealed class CountingRenderer : IViewportsRenderer
-        {
-            public int Invalidations { get; private set; }
-
-            public void Invalidate() => Invalidations++;
-
-            public MatsRenderOptions Options => null;
-            public IGridRenderer Grid => null;
-            public IColumnsRenderer ColumnsRenderer => null;
-            public INodesRenderer NodesRenderer => null;
-            public IPointLoadsRenderer PointLoadsRenderer => null;
-            public IAreaLoadsRenderer AreaLoadsRenderer => null;
-            public ISlabsRenderer SlabsRenderer => null;
-            public IPilesRenderer PilesRenderer => null;
-            public IExtrudedModelRenderer ExtrudedModelRenderer => null;
-            public IRestraintsRenderer RestraintsRenderer => null;
-            public IAnalyticalModelRenderer AnalyticalModelRenderer => null;
-            public IDynamicDimensionsRenderer DynamicDimensionsRenderer => null;
-            public IContoursRenderer ContoursRenderer => null;
-            public void InvalidateCurrent() { }
-            public void RedrawAll(bool redrawSilently = false, bool keepSelection = false) { }
-            public void RedrawGrid() { }
-            public void RedrawColumns(bool invalidateSelection = true) { }
-            public void RedrawPiles(bool invalidateSelection = true) { }
-            public void InvalidateLight() { }
-            public void RedrawNodesAndAssignments() { }
-            public void RedrawSlabs() { }
-            public void Focus() { }
-            public void ZoomFitExt() { }
-            public void ClearSelection() { }
-            public void RedrawExtruded() { }
-            public void RedrawSlabsAndDependencies() { }
-            public void RedrawGridAndDependencies() { }
-            public void FitModelIfNeeded() { }
-            public void ClearLabelTextureCache() { }
-            public void Dispose() { }
         }
     }
 }

@@ -264,12 +264,17 @@ namespace MeldaZa.Products.Mats.ViewModels.ProjectData
                 loadCasesWithGreaterCase[index].Case = newCase;
             }
 
-            // Node point loads are rebuilt only when some case letter changed.
+            // Node point loads and shape surface loads are re-keyed only when some case letter changed.
             if (loadCasesWithGreaterCase.Any())
             {
                 foreach (var node in this.Project.Model.Nodes)
                 {
                     node.Assignments.RebuildPointLoads();
+                }
+
+                foreach (var shape in this.Project.Model.Shapes)
+                {
+                    shape.Assignments.UpdateDictionary();
                 }
             }
         }
