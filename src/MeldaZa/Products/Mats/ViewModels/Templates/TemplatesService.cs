@@ -28,7 +28,7 @@ namespace MeldaZa.Products.Mats.ViewModels.Templates
 		{
 			var resourcePath = this.fileSystemService.ResolveApplicationRelativePath(@".\Templates");
 			TemplatePackageReader reader = new TemplatePackageReader(this.logger, this.fileSystemService);
-			IList<TemplatePackageItemGroup> items = reader.Read(resourcePath, this.ToString());
+			IList<TemplatePackageItemGroup> items = reader.Read(resourcePath, LanguageCode);
 			// Each package group becomes one group view model holding its templates in package
 			// order. Templates have no preview image until the group is filtered.
 			return items.Select(item => new TemplatePackageGroupViewModel(item.TemplateDefinitions.Select(template => new TemplateViewModel(template.Definition, template.Name)).ToList())
