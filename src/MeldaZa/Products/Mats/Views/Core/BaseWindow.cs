@@ -1,4 +1,5 @@
 using System;
+using System.ComponentModel;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
@@ -42,6 +43,20 @@ namespace MeldaZa.Products.Mats.Views.Core
 		public void SetOwner(object owner)
 		{
 			this.Owner = owner as Window ?? (owner is DependencyObject element ? Window.GetWindow(element) : null);
+		}
+
+		/// <summary>
+		/// Each view is made once and shown again on every open (the container's RegisterView), so a
+		/// window other than the main one is hidden instead of closed.
+		/// </summary>
+		protected override void OnClosing(CancelEventArgs e)
+		{
+			base.OnClosing(e);
+			if (!e.Cancel && this != Application.Current?.MainWindow)
+			{
+				e.Cancel = true;
+				this.Hide();
+			}
 		}
 
 		private void OnPreviewKeyDown(object sender, KeyEventArgs e)
