@@ -204,6 +204,11 @@ namespace MeldaZa.Products.Mats.Storage
                     RaiseImportProgress(string.Empty, args.Progress);
                     break;
 
+                case ImportProgress.ExceededComponentLimitSuggestion:
+                    // The reader forces merging of a large model; the window words this notice itself.
+                    RaiseImportProgress(string.Empty, args.Progress);
+                    break;
+
                 case ImportProgress.MergingCompleted:
                     RaiseImportProgress(Strings.StringMergingCompleted, args.Progress);
                     break;

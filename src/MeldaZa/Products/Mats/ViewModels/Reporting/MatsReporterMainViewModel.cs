@@ -10,6 +10,7 @@ using MeldaZa.CoreAssets.GUI.Reporter.Core.Data;
 using MeldaZa.CoreAssets.GUI.Reporter.Core.Data.API;
 using MeldaZa.CoreAssets.GUI.Reporter.Core.Presentation.Views;
 using MeldaZa.CoreAssets.Logger;
+using MeldaZa.CoreAssets.Units;
 using MeldaZa.Products.Mats.Core.Services;
 using MeldaZa.Products.Mats.ViewModels.Misc;
 using MeldaZa.Products.Mats.ViewModels.Reporting.API;
@@ -23,6 +24,7 @@ namespace MeldaZa.Products.Mats.ViewModels.Reporting
 	internal sealed class MatsReporterMainViewModel : BaseViewModel<ReporterMainWindow>, IMatsReporterMainViewModel
 	{
 		private readonly IMatsReportingApplicationContext applicationContext;
+		private readonly IReportAvailabilityChecker availabilityChecker;
 		private bool hasGeneratedReport;
 
 		public MatsReporterMainViewModel(IDependencyResolver dependencyResolver, IReporterFeaturesDescriptor featuresDescriptor,
@@ -38,6 +40,15 @@ namespace MeldaZa.Products.Mats.ViewModels.Reporting
 			this.SettingsWindowViewModel = settingsWindowViewModel;
 			this.OptionsPanel = panelViewModel;
 			this.Explorer = new MatsReportExplorerViewModel(featuresDescriptor, exceptionHandler, applicationContext, reporterSettings, viewItemsFactory);
+			// The explorer sizes the report with the print options the report generator uses.
+			this.Explorer.PrintOptionsFactory = () =>
+			{
+				var unitSystem = this.applicationContext.Model.Input.ModelInfo.UnitSystem;
+				return reporterSettings.GetPrintOptions((ReporterUnitsSystem)unitSystem, PrintOptionsFlag.Word_Overhang)
+					.SetPrintUSletters(unitSystem == UnitSystem.USCustomary);
+			};
+			this.Explorer.SubscribeLeftPanel();
+			this.availabilityChecker = availabilityChecker;
 
 			// A report built from results that are no longer current is outdated.
 			availabilityChecker.ReportSourceBecameInvalid += (s, e) => this.applicationContext.IsDirty = true;
@@ -62,6 +73,9 @@ namespace MeldaZa.Products.Mats.ViewModels.Reporting
 			this.applicationContext.ClearCanceledFormats();
 			this.Explorer.Refresh(this.applicationContext.Model);
 			this.applicationContext.IsDirty = false;
+			// Changes made after this point mark the report outdated.
+			this.availabilityChecker.MarkCurrent();
+			this.availabilityChecker.IsEnabled = true;
 			this.hasGeneratedReport = true;
 			this.View.Show();
 			this.ReportGenerated?.Invoke(this, EventArgs.Empty);

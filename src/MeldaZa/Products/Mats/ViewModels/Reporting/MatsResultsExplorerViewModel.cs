@@ -102,6 +102,9 @@ namespace MeldaZa.Products.Mats.ViewModels.Reporting
             ConfigureExplorer();
 
             InvalidateCommands();
+
+            // Shows the default section; the end of its render clears IsRefreshing.
+            Navigate(null);
         }
 
         protected override void DoExport(ResultsContentOption option, ReportFileFormat format, string path)

@@ -9,24 +9,17 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.DataProviders.Legacy
     {
         BuildingConnectivityHierarchies,
         BuildingUsedPointsCollections,
-        CancelCompleted,
         Completed,
-        Error,
         ExceededComponentLimitSuggestion,
         Failed,
         FilteringOpeningsCompleted,
-        ImportCompleted,
         ImportStart,
         ImportingCancelled,
         ImportingCompleted,
         ImportingError,
-        Merging,
         MergingCompleted,
         MergingElementsByTraversingConnectivityHierarchies,
-        MergingFasterThanNotMerging,
         NormalizingCoordinates,
-        OpeningMatFile,
-        ParsingMatFile,
         RemappingReferences,
         RemovingDuplicatedZinterfaces,
         StartedConstructionGridOfCells,
@@ -40,9 +33,19 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.DataProviders.Legacy
         StartedSearchingForEmptyCells,
         StartedSearchingForSolidCells,
         StartedValidatingConvertedModel,
-        ValidatingImportedModel,
         VerifyingMergeDestination,
-        VerifyingRangeOfMergeability
+        VerifyingRangeOfMergeability,
+
+        // The reader and the import window name some steps differently from the loader that
+        // relays them: these are the loader's steps under the reader's and the window's names.
+        OpeningMatFile = StartedReadingInputFile,
+        ParsingMatFile = StartedConvertingModel,
+        ValidatingImportedModel = StartedValidatingConvertedModel,
+        Merging = StartedMergingSimilarSlabs,
+        MergingFasterThanNotMerging = ExceededComponentLimitSuggestion,
+        ImportCompleted = ImportingCompleted,
+        Error = ImportingError,
+        CancelCompleted = ImportingCancelled
     }
 
     /// <summary>

@@ -81,6 +81,22 @@ namespace MeldaZa.CoreAssets.GUI.Reporter.Core.Presentation.Views
             var panel = new DockPanel();
             DockPanel.SetDock(printOptions, Dock.Left);
             panel.Children.Add(printOptions);
+
+            // The view model's title, result action and print and export commands.
+            SetBinding(TitleProperty, "WindowTitle");
+            var action = new ComboBox { ItemsSource = Enum.GetValues(typeof(GraphicalReporterResultActionType)) };
+            action.SetBinding(System.Windows.Controls.Primitives.Selector.SelectedItemProperty, "SelectedAction");
+            var print = new Button { Content = "Print" };
+            print.SetBinding(Button.CommandProperty, "PrintCommand");
+            var export = new Button { Content = "Export" };
+            export.SetBinding(Button.CommandProperty, "ExportCommand");
+            var actions = new StackPanel { Orientation = Orientation.Horizontal, HorizontalAlignment = HorizontalAlignment.Right };
+            actions.Children.Add(action);
+            actions.Children.Add(export);
+            actions.Children.Add(print);
+            DockPanel.SetDock(actions, Dock.Bottom);
+            panel.Children.Add(actions);
+
             panel.Children.Add(page);
             Content = panel;
         }
