@@ -13,6 +13,7 @@ namespace ImportExport.Tests
         public static MainStorageModel WithLoadCases(bool withCases = true)
         {
             var model = new MainStorageModel();
+            model.ModelInfo.UnitSystem = MeldaZa.CoreAssets.Units.UnitSystem.SIMetric;
             model.SIMetricModelAttributes.GeometryDimension = new AttributeData("m", 3);
             model.SIMetricModelAttributes.InternalForceForce = new AttributeData("kN", 2);
             model.SIMetricModelAttributes.InternalForceMoment = new AttributeData("kNm", 2);

@@ -4,15 +4,16 @@ namespace MeldaZa.CoreAssets.Units
 
 	/// <summary>
 	/// 1 m is 1000 mm or 100 cm; 1 ft is 12 in and 1 yd is 3 ft. FootInch is a foot shown as feet and inches; Point is 1/72 in.
+	/// Millimeter is 2 and Inch is 5, the numbers the minimum mesh size check casts.
 	/// </summary>
 	public enum LengthUnit
 	{
-		Millimeter,
-		Centimeter,
 		Meter,
-		Inch,
-		Foot,
+		Centimeter,
+		Millimeter,
 		FootInch,
+		Foot,
+		Inch,
 		Yard,
 		Point
 	}
