@@ -1,14 +1,7 @@
 using System;
-using System.Collections.Generic;
-using System.Globalization;
 using System.IO;
-using System.Linq;
-using System.Text;
 using ab;
-using Aspose.Words;
-using l;
 using MeldaZa.CoreAssets.GUI.Reporter.Core.Printing;
-using Reports.TableWriting;
 using ReporterState;
 using MeldaZa.CoreAssets.GUI.Reporter.Core.Rendering.Paged.Text;
 

@@ -1,4 +1,3 @@
-using Aspose.Words;
 using Reports.TableWriting;
 
 namespace l

@@ -1,6 +1,5 @@
 using GeometryUtilities;
 using MeldaZa.CoreAssets.Geometry.Data;
-using MeldaZa.CoreAssets.Geometry.Helpers;
 using MeldaZa.CoreAssets.GUI.DesktopControls.Data;
 
 namespace MeldaZa.CoreAssets.GUI.Framework

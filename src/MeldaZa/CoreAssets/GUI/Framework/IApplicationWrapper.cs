@@ -1,12 +1,7 @@
 using System;
 using System.Collections.Generic;
-using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
-using System.Windows;
-using MeldaZa.CoreAssets.GUI.FailureSurfaceVisualization;
-using MeldaZa.CoreAssets.Infrastructure.Exceptions;
-using MeldaZa.CoreAssets.Infrastructure.Helpers;
 
 namespace MeldaZa.CoreAssets.GUI.Framework
 {

@@ -1,6 +1,3 @@
-using MeldaZa.CoreAssets.Infrastructure.Helpers;
-using MeldaZa.CoreAssets.Infrastructure.Exceptions;
-
 namespace MeldaZa.CoreAssets.GUI.Framework
 {
     public interface IDependencyResolver

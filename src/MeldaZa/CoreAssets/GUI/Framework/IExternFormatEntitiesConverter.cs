@@ -1,14 +1,5 @@
 using System.Collections.Generic;
-using System.Linq;
-using System.Windows;
-using System.Windows.Media;
 using MeldaZa.CoreAssets.DataExchange.ExternFormat;
-using MeldaZa.CoreAssets.GUI.DesktopControls.Data;
-using MeldaZa.CoreAssets.GUI.Framework.Tools;
-using MeldaZa.CoreAssets.Geometry.Helpers;
-using MeldaZa.CoreAssets.Infrastructure.Data;
-using MeldaZa.CoreAssets.Infrastructure.Exceptions;
-using MeldaZa.CoreAssets.Infrastructure.Helpers;
 
 namespace MeldaZa.CoreAssets.GUI.Framework
 {

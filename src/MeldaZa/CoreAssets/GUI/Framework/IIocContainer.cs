@@ -1,9 +1,4 @@
 using System;
-using System.Diagnostics.CodeAnalysis;
-using Unity;
-using Unity.Lifetime;
-using MeldaZa.CoreAssets.Infrastructure.Exceptions;
-using MeldaZa.CoreAssets.Infrastructure.Helpers;
 
 namespace MeldaZa.CoreAssets.GUI.Framework
 {

@@ -7,7 +7,6 @@ using MeldaZa.CoreAssets.GUI.DesktopControls.Editor.Core;
 using MeldaZa.Products.Mats.Core.API;
 using MeldaZa.Products.Mats.Editor.API;
 using MeldaZa.Products.Mats.Rendering.API;
-using Point3D = devDept.Geometry.Point3D;
 using Region = devDept.Eyeshot.Entities.Region;
 
 namespace MeldaZa.Products.Mats.Rendering

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Windows;
 using System.Windows.Input;
 using MeldaZa.CoreAssets.Geometry.Data;
 using MeldaZa.CoreAssets.GUI.Framework;

@@ -1,5 +1,3 @@
-using System;
-
 namespace MeldaZa.CoreAssets.GUI.DesktopControls.ModelEditor
 {
     /// <summary>

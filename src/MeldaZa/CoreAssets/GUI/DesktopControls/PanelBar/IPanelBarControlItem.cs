@@ -1,7 +1,4 @@
-using MeldaZa.CoreAssets.GUI.DesktopControls.Data;
-using MeldaZa.CoreAssets.GUI.DesktopControls.PanelBar;
 using System.Collections.Generic;
-using System.Collections.ObjectModel;
 using System.Windows.Input;
 
 namespace MeldaZa.CoreAssets.GUI.DesktopControls.PanelBar

@@ -1,7 +1,3 @@
-using MeldaZa.CoreAssets.GUI.DesktopControls.Tree;
-using System.ComponentModel;
-using System.Diagnostics.CodeAnalysis;
-
 namespace MeldaZa.CoreAssets.GUI.DesktopControls.Tree
 {
     public interface IHideableTreeItemData : ITreeItemData

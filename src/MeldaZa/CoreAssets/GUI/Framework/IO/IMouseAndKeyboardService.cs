@@ -1,16 +1,5 @@
-using System;
-using System.Collections.Generic;
-using System.Linq;
 using System.Windows;
-using System.Windows.Controls;
-using System.Windows.Controls.Primitives;
 using System.Windows.Input;
-using System.Windows.Interactivity;
-using MeldaZa.CoreAssets.GUI.DesktopControls.Basic;
-using MeldaZa.CoreAssets.GUI.DesktopControls.Grid;
-using MeldaZa.CoreAssets.GUI.DesktopControls.Utils;
-using Telerik.Windows.Controls;
-using Telerik.Windows.Controls.GridView;
 
 namespace MeldaZa.CoreAssets.GUI.Framework.IO
 {

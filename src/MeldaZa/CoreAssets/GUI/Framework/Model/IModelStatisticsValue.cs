@@ -1,5 +1,3 @@
-using MeldaZa.CoreAssets.GUI.DesktopControls.Data;
-
 namespace MeldaZa.CoreAssets.GUI.Framework.Model
 {
     public interface IModelStatisticsValue

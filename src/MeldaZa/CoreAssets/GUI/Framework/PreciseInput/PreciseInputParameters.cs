@@ -1,6 +1,5 @@
 using System.Windows;
 using MeldaZa.CoreAssets.GUI.Framework.Tools;
-using MeldaZa.CoreAssets.Infrastructure.Data;
 using Point = MeldaZa.CoreAssets.Infrastructure.Data.Point;
 using MeldaZa.CoreAssets.Units.Formatters;
 

@@ -1,11 +1,5 @@
-using System.Reflection;
-using Alphaleonis.Win32.Filesystem;
 using MeldaZa.CoreAssets.GUI.DesktopControls;
-using MeldaZa.CoreAssets.GUI.Framework.ContextualHelp;
 using MeldaZa.CoreAssets.GUI.Framework.IO;
-using MeldaZa.CoreAssets.Infrastructure.Exceptions;
-using MeldaZa.CoreAssets.Infrastructure.Extensions;
-using MeldaZa.CoreAssets.Infrastructure.Helpers;
 
 namespace MeldaZa.CoreAssets.GUI.Framework.Services
 {

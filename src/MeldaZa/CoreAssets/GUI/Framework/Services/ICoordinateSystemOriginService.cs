@@ -1,12 +1,4 @@
-using System.Diagnostics.CodeAnalysis;
-using System.Diagnostics.Contracts;
-using System.Windows.Media;
-using MeldaZa.CoreAssets.GUI.DesktopControls.Data;
 using MeldaZa.CoreAssets.GUI.DesktopControls.ModelEditor;
-using MeldaZa.CoreAssets.Infrastructure.Data;
-using MeldaZa.CoreAssets.Infrastructure.Exceptions;
-using MeldaZa.CoreAssets.Infrastructure.Helpers;
-using MeldaZa.CoreAssets.Localizer;
 
 namespace MeldaZa.CoreAssets.GUI.Framework.Services
 {

@@ -1,13 +1,5 @@
 using System;
-using System.Diagnostics;
-using System.Linq;
-using System.Threading;
 using System.Windows;
-using System.Windows.Interop;
-using MeldaZa.CoreAssets.GUI.DesktopControls.Basic;
-using MeldaZa.CoreAssets.Infrastructure.Extensions;
-using MeldaZa.CoreAssets.Localizer;
-using Vanara.PInvoke;
 
 namespace MeldaZa.CoreAssets.GUI.Framework.Services
 {

@@ -1,14 +1,7 @@
-using System;
-using System.Windows;
 using System.Windows.Media;
-using MeldaZa.CoreAssets.GUI.DesktopControls.Data;
 using MeldaZa.CoreAssets.GUI.DesktopControls.ModelEditor;
 using MeldaZa.CoreAssets.Infrastructure.Data;
-using MeldaZa.CoreAssets.Infrastructure.Exceptions;
-using MeldaZa.CoreAssets.Infrastructure.Helpers;
-using MeldaZa.CoreAssets.Geometry.Helpers;
 using Point = MeldaZa.CoreAssets.Infrastructure.Data.Point;
-using PointsConverter = MeldaZa.CoreAssets.Geometry.Helpers.PointsConverter;
 
 namespace MeldaZa.CoreAssets.GUI.Framework.Services
 {

@@ -1,7 +1,4 @@
 using System;
-using System.Linq;
-using System.Windows;
-using MeldaZa.CoreAssets.GUI.DesktopControls.Basic;
 
 namespace MeldaZa.CoreAssets.GUI.Framework.Services
 {

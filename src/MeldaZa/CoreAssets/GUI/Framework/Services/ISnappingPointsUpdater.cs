@@ -1,11 +1,5 @@
 using System.Collections.Generic;
-using System.Linq;
-using GeometryUtilities;
-using MeldaZa.CoreAssets.Geometry.Helpers;
-using MeldaZa.CoreAssets.GUI.Framework.Model.Entities;
 using MeldaZa.CoreAssets.GUI.Framework.Model.Infrastructure;
-using MeldaZa.CoreAssets.Infrastructure.Exceptions;
-using MeldaZa.CoreAssets.Infrastructure.Helpers;
 
 namespace MeldaZa.CoreAssets.GUI.Framework.Services
 {

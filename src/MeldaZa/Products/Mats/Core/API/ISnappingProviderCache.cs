@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using devDept.Geometry;
 using MeldaZa.Products.Mats.Editor.Core;
 using MeldaZa.Products.Mats.Model;
-using MeldaZa.Products.Mats.Model.Entities.Others;
 
 namespace MeldaZa.Products.Mats.Core.API
 {

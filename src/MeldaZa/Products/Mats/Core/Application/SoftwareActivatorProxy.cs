@@ -1,5 +1,4 @@
 using System;
-using MeldaZa.CoreAssets.Infrastructure.Helpers;
 
 namespace MeldaZa.Products.Mats.Core.Application
 {

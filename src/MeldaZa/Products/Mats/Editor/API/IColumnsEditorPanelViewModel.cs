@@ -1,18 +1,10 @@
 namespace MeldaZa.Products.Mats.Editor.API
 {
     using MeldaZa.Products.Mats.Editor.Columns;
-    using System;
     using System.Collections.ObjectModel;
-    using System.Linq;
     using MeldaZa.CoreAssets.GUI.DesktopControls.Data;
     using MeldaZa.Products.Mats.Rendering;
-    using MeldaZa.Products.Mats.ViewModels;
     using MeldaZa.Products.Mats.ViewModels.API;
-    using MeldaZa.Products.Mats.ViewModels.Core;
-    using MeldaZa.Products.Mats.ViewModels.Core.API;
-    using MeldaZa.Products.Mats.ViewModels.DisplayOptions;
-    using MeldaZa.Products.Mats.ViewModels.ProjectData.API;
-    using MeldaZa.Products.Mats.Viewports.API;
     using Telerik.Windows.Controls;
 
     /// <summary>

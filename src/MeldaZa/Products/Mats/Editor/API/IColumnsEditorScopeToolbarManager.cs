@@ -1,10 +1,6 @@
 namespace MeldaZa.Products.Mats.Editor.API
 {
-    using MeldaZa.Products.Mats.Editor.Columns.Tools;
-    using MeldaZa.Products.Mats.Editor.API;
-    using MeldaZa.Products.Mats.Editor.API.Tools;
     using MeldaZa.Products.Mats.Editor.Core;
-    using System;
 
     /// <summary>
     /// Written from its callers: the members the program calls through this interface.

@@ -2,7 +2,6 @@ namespace MeldaZa.Products.Mats.Editor.API
 {
     using MeldaZa.CoreAssets.AppManager.Mats.Geometry.Meshing;
     using MeldaZa.CoreAssets.AppManager.Mats.Solver.Contours;
-    using MeldaZa.CoreAssets.GUI.Framework.Model;
 
     /// <summary>
     /// Written from its callers: the members the program calls through this interface.

@@ -1,9 +1,5 @@
 namespace MeldaZa.Products.Mats.Editor.API
 {
-    using MeldaZa.Products.Mats.Editor.ExportCTI;
-    using MeldaZa.Products.Mats.Editor.API;
-    using MeldaZa.Products.Mats.Views.Core;
-
     /// <summary>
     /// Written from its callers: the members the program calls through this interface.
     /// </summary>

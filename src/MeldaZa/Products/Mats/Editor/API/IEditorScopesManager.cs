@@ -1,16 +1,5 @@
 namespace MeldaZa.Products.Mats.Editor.API
 {
-    using MeldaZa.Products.Mats.Editor.Core;
-    using System;
-    using System.Collections.Generic;
-    using API;
-    using CoreAssets.GUI.DesktopControls.Basic;
-    using CoreAssets.GUI.DesktopControls.Data;
-    using CoreAssets.Logger;
-    using ModelDisplay;
-    using Viewports;
-    using Viewports.API;
-
     /// <summary>
     /// Written from its callers: the members the program calls through this interface.
     /// </summary>

@@ -1,9 +1,6 @@
 namespace MeldaZa.Products.Mats.Editor.API
 {
-    using MeldaZa.Products.Mats.Editor.Execute.Tools;
-    using MeldaZa.Products.Mats.Editor.API;
     using MeldaZa.Products.Mats.Editor.Core;
-    using MeldaZa.Products.Mats.Editor.Core.Tools;
 
     /// <summary>
     /// Written from its callers: the members the program calls through this interface.

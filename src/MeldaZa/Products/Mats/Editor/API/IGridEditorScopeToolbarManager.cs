@@ -1,12 +1,5 @@
 namespace MeldaZa.Products.Mats.Editor.API
 {
-    using MeldaZa.Products.Mats.Editor.Grid.Tools;
-    using System;
-    using System.Linq;
-    using System.Windows;
-    using MeldaZa.Products.Mats.Core.API;
-    using MeldaZa.Products.Mats.Core.Application.Misc;
-    using MeldaZa.Products.Mats.Editor.API;
     using MeldaZa.Products.Mats.Editor.API.Tools;
     using MeldaZa.Products.Mats.Editor.Core;
     using Telerik.Windows.Controls;

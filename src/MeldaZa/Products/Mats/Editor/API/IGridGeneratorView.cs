@@ -1,16 +1,5 @@
 namespace MeldaZa.Products.Mats.Editor.API
 {
-    using MeldaZa.Products.Mats.Editor.Grid.Generator;
-    using System.Linq;
-    using System.Windows;
-    using System.Windows.Controls;
-    using System.Windows.Input;
-    using MeldaZa.CoreAssets.GUI.DesktopControls.Utils;
-    using MeldaZa.CoreAssets.Infrastructure.Extensions;
-    using MeldaZa.Products.Mats.Editor.API;
-    using MeldaZa.Products.Mats.Views.Core;
-    using Telerik.Windows.Controls;
-
     /// <summary>
     /// Written from its callers: the members the program calls through this interface.
     /// </summary>

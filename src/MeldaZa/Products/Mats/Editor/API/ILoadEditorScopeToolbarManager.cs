@@ -1,12 +1,6 @@
 namespace MeldaZa.Products.Mats.Editor.API
 {
-    using MeldaZa.Products.Mats.Editor.Loads.Tools;
-    using Telerik.Windows.Controls;
-    using JetBrains.Annotations;
-    using MeldaZa.Products.Mats.Core.API;
-    using MeldaZa.Products.Mats.Editor.API;
     using MeldaZa.Products.Mats.Editor.Core;
-    using MeldaZa.Products.Mats.Viewports.API;
 
     /// <summary>
     /// Written from its callers: the members the program calls through this interface.

@@ -1,10 +1,6 @@
 namespace MeldaZa.Products.Mats.Editor.API
 {
     using MeldaZa.Products.Mats.Editor.Piles;
-    using System.Windows;
-    using MeldaZa.Products.Mats.Editor.API;
-    using MeldaZa.Products.Mats.Views.Core;
-    using MeldaZa.Products.Mats.Editor.Loads;
 
     /// <summary>
     /// Written from its callers: the members the program calls through this interface.

@@ -1,10 +1,6 @@
 namespace MeldaZa.Products.Mats.Editor.API
 {
-    using MeldaZa.Products.Mats.Editor.Piles.Tools;
-    using System;
     using MeldaZa.Products.Mats.Editor.Core;
-    using MeldaZa.Products.Mats.Editor.Core.Tools;
-    using MeldaZa.Products.Mats.Editor.API;
 
     /// <summary>
     /// Written from its callers: the members the program calls through this interface.

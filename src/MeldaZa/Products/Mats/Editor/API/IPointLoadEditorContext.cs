@@ -1,26 +1,10 @@
 namespace MeldaZa.Products.Mats.Editor.API
 {
-    using MeldaZa.Products.Mats.Editor.Loads;
-    using MeldaZa.CoreAssets.GUI.DesktopControls.Basic;
-    using MeldaZa.CoreAssets.GUI.DesktopControls.Data;
-    using MeldaZa.CoreAssets.GUI.Framework.UndoRedo;
-    using MeldaZa.CoreAssets.GUI.Framework.UndoRedo.API;
-    using MeldaZa.CoreAssets.Infrastructure.Extensions;
-    using MeldaZa.Products.Mats.Editor.API;
     using MeldaZa.Products.Mats.Model.Entities;
     using MeldaZa.Products.Mats.Model.Entities.Others;
-    using MeldaZa.Products.Mats.Model.Validation.API;
-    using MeldaZa.Products.Mats.Viewports.API;
     using System;
     using System.Collections.Generic;
-    using System.Globalization;
-    using System.Linq;
-    using System.Runtime.CompilerServices;
     using System.Windows.Controls;
-    using Telerik.Windows.Controls;
-    using System.ComponentModel;
-    using MeldaZa.Products.Mats.Core.API;
-    using SimpleInjector;
 
     /// <summary>
     /// Written from its callers: the members the program calls through this interface.

@@ -1,28 +1,8 @@
 namespace MeldaZa.Products.Mats.Editor.API
 {
-    using MeldaZa.Products.Mats.Editor.Project;
-    using System;
-    using System.ComponentModel;
-    using System.Diagnostics.CodeAnalysis;
-    using System.Linq;
     using MeldaZa.CoreAssets.AppManager.Mats.Core;
-    using MeldaZa.CoreAssets.AppManager.Mats.Facade.API;
     using MeldaZa.CoreAssets.GUI.DesktopControls.Data;
-    using MeldaZa.CoreAssets.GUI.Framework.Tools;
-    using MeldaZa.CoreAssets.GUI.Framework.UndoRedo;
-    using MeldaZa.CoreAssets.Infrastructure.Extensions;
-    using MeldaZa.CoreAssets.Localizer;
     using MeldaZa.CoreAssets.Units;
-    using MeldaZa.Products.Mats.Core.API;
-    using MeldaZa.Products.Mats.Core.Application;
-    using MeldaZa.Products.Mats.Editor.API;
-    using MeldaZa.Products.Mats.Model.Entities.Others;
-    using MeldaZa.Products.Mats.Viewports.API;
-    using MeldaZa.Products.Mats.ViewModels.API;
-    using MeldaZa.Products.Mats.ViewModels.Core;
-    using MeldaZa.Products.Mats.ViewModels.Core.API;
-    using MeldaZa.Products.Mats.ViewModels.DisplayOptions;
-    using Telerik.Windows.Controls;
     using Telerik.Windows.Data;
 
     /// <summary>

@@ -1,12 +1,5 @@
 namespace MeldaZa.Products.Mats.Editor.API
 {
-    using MeldaZa.Products.Mats.Editor.Project;
-    using MeldaZa.CoreAssets.Localizer;
-    using MeldaZa.Products.Mats.Core.API;
-    using MeldaZa.Products.Mats.Editor.API;
-    using MeldaZa.Products.Mats.Editor.Core;
-    using MeldaZa.Products.Mats.Views.API.Core;
-
     /// <summary>
     /// Written from its callers: the members the program calls through this interface.
     /// </summary>

@@ -1,7 +1,5 @@
 namespace MeldaZa.Products.Mats.Editor.API
 {
-    using MeldaZa.Products.Mats.Editor.Project.Tools;
-    using MeldaZa.Products.Mats.Editor.API;
     using MeldaZa.Products.Mats.Editor.Core;
 
     /// <summary>

@@ -1,22 +1,11 @@
 namespace MeldaZa.Products.Mats.Editor.API
 {
-    using MeldaZa.Products.Mats.Editor.Restraints;
     using System;
     using System.Collections.Generic;
-    using System.ComponentModel;
-    using System.Linq;
     using System.Windows.Controls;
     using MeldaZa.CoreAssets.AppManager.Mats.StorageModel.Entities;
-    using MeldaZa.CoreAssets.GUI.DesktopControls.Data;
-    using MeldaZa.CoreAssets.GUI.Framework.UndoRedo;
-    using MeldaZa.CoreAssets.GUI.Framework.UndoRedo.API;
-    using MeldaZa.CoreAssets.Infrastructure.Extensions;
-    using MeldaZa.Products.Mats.Editor.API;
-    using MeldaZa.Products.Mats.Core.API;
     using MeldaZa.Products.Mats.Model.Entities;
     using MeldaZa.Products.Mats.Model.Entities.Others;
-    using MeldaZa.Products.Mats.Storage;
-    using Telerik.Windows.Controls;
     using Telerik.Windows.Data;
 
     /// <summary>

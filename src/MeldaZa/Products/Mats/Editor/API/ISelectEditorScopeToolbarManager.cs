@@ -1,16 +1,7 @@
 namespace MeldaZa.Products.Mats.Editor.API
 {
-    using MeldaZa.Products.Mats.Editor.Select.Tools;
-    using System.Linq;
     using Telerik.Windows.Controls;
-    using MeldaZa.Products.Mats.Core.API;
-    using MeldaZa.Products.Mats.Editor.API;
-    using MeldaZa.Products.Mats.Editor.API.Tools;
     using MeldaZa.Products.Mats.Editor.Core;
-    using MeldaZa.Products.Mats.Editor.Select.Tools.Select;
-    using MeldaZa.Products.Mats.Model.Entities.Others;
-    using MeldaZa.Products.Mats.Model;
-    using MeldaZa.Products.Mats.Viewports.API;
 
     /// <summary>
     /// Written from its callers: the members the program calls through this interface.

@@ -1,12 +1,5 @@
 namespace MeldaZa.Products.Mats.Editor.API
 {
-    using MeldaZa.Products.Mats.Editor.Slabs.Tools;
-    using System;
-    using System.Diagnostics.CodeAnalysis;
-    using System.Linq;
-    using MeldaZa.Products.Mats.Core.API;
-    using MeldaZa.Products.Mats.Core.Application;
-    using MeldaZa.Products.Mats.Editor.API;
     using MeldaZa.Products.Mats.Editor.API.Tools;
     using MeldaZa.Products.Mats.Editor.Core;
 

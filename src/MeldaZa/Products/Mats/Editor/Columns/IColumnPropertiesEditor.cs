@@ -1,7 +1,5 @@
 namespace MeldaZa.Products.Mats.Editor.Columns
 {
-    using MeldaZa.Products.Mats.Views.Core;
-
     /// <summary>
     /// Written from its callers: the members the program calls through this interface.
     /// </summary>

@@ -1,11 +1,6 @@
 namespace MeldaZa.Products.Mats.Editor.Loads
 {
     using System;
-    using System.Windows;
-    using System.Windows.Input;
-    using MeldaZa.Products.Mats.Editor.API;
-    using MeldaZa.Products.Mats.Views.API.Core;
-    using MeldaZa.Products.Mats.Views.Core;
 
     /// <summary>
     /// Written from its callers: the members the program calls through this interface.

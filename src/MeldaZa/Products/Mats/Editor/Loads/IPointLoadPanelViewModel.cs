@@ -1,19 +1,7 @@
 namespace MeldaZa.Products.Mats.Editor.Loads
 {
-    using System;
-    using System.ComponentModel;
-    using System.Linq;
-    using CoreAssets.GUI.DesktopControls.Basic;
-    using CoreAssets.Localizer;
-    using API;
-    using Editor.Select.Tools.Select;
-    using Model.Entities.Others;
     using Telerik.Windows.Controls;
-    using ViewModels;
     using ViewModels.API;
-    using ViewModels.Core;
-    using ViewModels.Core.API;
-    using ViewportInterface = Viewports.API.IModelEditorViewport;
 
     /// <summary>
     /// Written from its callers: the members the program calls through this interface.

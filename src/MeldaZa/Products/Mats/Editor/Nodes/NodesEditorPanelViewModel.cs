@@ -1,6 +1,5 @@
 using System;
 using MeldaZa.Products.Mats.Editor.API;
-using MeldaZa.Products.Mats.Editor.Core;
 using MeldaZa.Products.Mats.ViewModels.API;
 using MeldaZa.Products.Mats.ViewModels.Core;
 using MeldaZa.Products.Mats.ViewModels.Core.API;

@@ -1,9 +1,5 @@
 namespace MeldaZa.Products.Mats.Editor.Select
 {
-    using MeldaZa.Products.Mats.Views.API.Core;
-    using MeldaZa.Products.Mats.Views.Core;
-    using System.Windows;
-
     /// <summary>
     /// Written from its callers: the members the program calls through this interface.
     /// </summary>

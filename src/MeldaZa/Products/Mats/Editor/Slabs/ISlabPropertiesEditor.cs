@@ -1,9 +1,5 @@
 namespace MeldaZa.Products.Mats.Editor.Slabs
 {
-    using MeldaZa.Products.Mats.Views.Core;
-    using System.Windows;
-    using System.Windows.Controls;
-
     /// <summary>
     /// Written from its callers: the members the program calls through this interface.
     /// </summary>

@@ -1,27 +1,9 @@
 namespace MeldaZa.Products.Mats.Editor.Templates
 {
     using MeldaZa.Products.Mats.Editor.API;
-    using System;
-    using System.Collections.Generic;
-    using System.ComponentModel;
-    using System.Linq;
     using System.Windows.Media;
-    using System.Windows.Media.Imaging;
     using MeldaZa.CoreAssets.AppManager.Mats.Templates.Engine;
-    using MeldaZa.CoreAssets.GUI.DesktopControls.Basic;
-    using MeldaZa.CoreAssets.GUI.DesktopControls.Data;
-    using MeldaZa.CoreAssets.GUI.Framework.Tools;
-    using MeldaZa.CoreAssets.GUI.SharedResources;
-    using MeldaZa.CoreAssets.Infrastructure.Extensions;
-    using MeldaZa.CoreAssets.Localizer;
-    using MeldaZa.CoreAssets.Logger;
-    using MeldaZa.Products.Mats.Core.Application.Misc;
-    using MeldaZa.Products.Mats.Model;
     using MeldaZa.Products.Mats.Model.Entities;
-    using MeldaZa.Products.Mats.Rendering;
-    using MeldaZa.Products.Mats.Viewports.API;
-    using MeldaZa.Products.Mats.ViewModels.Core;
-    using MeldaZa.Products.Mats.ViewModels.Core.API;
     using Telerik.Windows.Controls;
     using Telerik.Windows.Data;
 

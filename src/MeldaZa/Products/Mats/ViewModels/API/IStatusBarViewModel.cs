@@ -1,6 +1,5 @@
 using MeldaZa.Products.Mats.ViewModels.Core.API;
 using MeldaZa.Products.Mats.Views;
-using MeldaZa.Products.Mats.Views.API;
 
 namespace MeldaZa.Products.Mats.ViewModels.API
 {

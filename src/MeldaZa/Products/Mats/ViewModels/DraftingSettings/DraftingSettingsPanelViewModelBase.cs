@@ -1,5 +1,4 @@
 using System;
-using MeldaZa.Products.Mats.Model;
 using MeldaZa.Products.Mats.ViewModels.Core;
 using MeldaZa.Products.Mats.ViewModels.Core.API;
 using MeldaZa.Products.Mats.ViewModels.Misc;

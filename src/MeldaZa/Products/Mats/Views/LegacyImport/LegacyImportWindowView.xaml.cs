@@ -1,4 +1,3 @@
-using MeldaZa.Products.Mats.Views.API;
 using MeldaZa.Products.Mats.Views.API.Core;
 using MeldaZa.Products.Mats.Views.Core;
 

@@ -1,5 +1,4 @@
 using MeldaZa.Products.Mats.Views.API;
-using MeldaZa.Products.Mats.Views.API.Core;
 using MeldaZa.Products.Mats.Views.Core;
 
 namespace MeldaZa.Products.Mats.Views.ProjectData

@@ -1,16 +1,10 @@
 using System;
 using System.Collections.Generic;
-using System.Linq;
-using GeometryUtilities;
-using MeldaZa.CoreAssets.GUI.Framework.UndoRedo.API;
 using MeldaZa.CoreAssets.GUI.Framework.Collections;
 using MeldaZa.CoreAssets.GUI.Framework.Model.Entities;
-using MeldaZa.CoreAssets.GUI.Framework.UndoRedo.Model;
 using MeldaZa.CoreAssets.Geometry.Data;
 using MeldaZa.CoreAssets.Geometry.Helpers;
 using MeldaZa.CoreAssets.Infrastructure.Data;
-using MeldaZa.CoreAssets.Infrastructure.Extensions;
-using MeldaZa.CoreAssets.Infrastructure.Helpers;
 
 namespace MeldaZa.CoreAssets.GUI.Framework.Model.Infrastructure
 {

@@ -1,7 +1,5 @@
-using System;
 using System.Windows;
 using MeldaZa.CoreAssets.GUI.Framework.Services;
-using MeldaZa.CoreAssets.GUI.Reporter.Core.Data;
 using ReporterState;
 
 namespace MeldaZa.CoreAssets.GUI.Reporter.Core.Printing

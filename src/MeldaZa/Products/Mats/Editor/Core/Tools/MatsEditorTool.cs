@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Input;
-using devDept.Geometry;
 using devDept.Graphics;
 using MeldaZa.CoreAssets.GUI.DesktopControls.Data;
 using MeldaZa.CoreAssets.GUI.DesktopControls.Editor.Core;

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using MeldaZa.Products.Mats.Core.API;
 using MeldaZa.Products.Mats.Editor.Slabs;
-using MeldaZa.Products.Mats.Model;
 using MeldaZa.Products.Mats.Model.Entities.Others;
 
 namespace MeldaZa.Products.Mats.Editor.Select.Tools

@@ -1,20 +1,15 @@
-using System;
-using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Input;
 using devDept.Geometry;
 using MeldaZa.CoreAssets.AppManager.Mats.StorageModel.Entities;
 using MeldaZa.CoreAssets.GUI.DesktopControls.Editor.Core;
-using MeldaZa.CoreAssets.Geometry.Helpers;
 using MeldaZa.CoreAssets.Localizer;
 using MeldaZa.Products.Mats.Editor.API.Tools;
 using MeldaZa.Products.Mats.Editor.Core;
-using MeldaZa.Products.Mats.Editor.Core.Tools;
 using MeldaZa.Products.Mats.Editor.Slabs;
 using MeldaZa.Products.Mats.Model;
 using MeldaZa.Products.Mats.Model.Entities.Others;
 using static devDept.Eyeshot.Environment;
-using DataPoint = MeldaZa.CoreAssets.Infrastructure.Data.Point;
 using Point = System.Drawing.Point;
 
 namespace MeldaZa.Products.Mats.Editor.Select.Tools

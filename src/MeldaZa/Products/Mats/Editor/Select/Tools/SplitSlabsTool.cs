@@ -7,7 +7,6 @@ using MeldaZa.CoreAssets.Geometry.Helpers;
 using MeldaZa.CoreAssets.Localizer;
 using MeldaZa.Products.Mats.Editor.API.Tools;
 using MeldaZa.Products.Mats.Editor.Core;
-using MeldaZa.Products.Mats.Editor.Core.Tools;
 using MeldaZa.Products.Mats.Editor.Select.Tools.Select;
 using MeldaZa.Products.Mats.Editor.Slabs;
 using MeldaZa.Products.Mats.Model.Entities.Others;

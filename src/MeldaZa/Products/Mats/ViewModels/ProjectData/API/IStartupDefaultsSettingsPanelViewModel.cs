@@ -1,5 +1,4 @@
 using MeldaZa.Products.Mats.ViewModels.Core.API;
-using MeldaZa.Products.Mats.ViewModels.ProjectData.API;
 using MeldaZa.Products.Mats.Views.API;
 
 namespace MeldaZa.Products.Mats.ViewModels.ProjectData.API

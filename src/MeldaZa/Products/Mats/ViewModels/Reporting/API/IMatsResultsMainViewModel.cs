@@ -1,5 +1,4 @@
 using System;
-using MeldaZa.CoreAssets.GUI.Reporter.Core.Presentation.Utils;
 using MeldaZa.CoreAssets.GUI.Reporter.Core.Presentation.ViewModels;
 
 namespace MeldaZa.Products.Mats.ViewModels.Reporting.API

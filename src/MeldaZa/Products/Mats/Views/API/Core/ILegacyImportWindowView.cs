@@ -1,5 +1,3 @@
-using MeldaZa.Products.Mats.Views.API.Core;
-
 namespace MeldaZa.Products.Mats.Views.API.Core
 {
 	/// <summary>

@@ -1,5 +1,4 @@
 using StorageContracts;
-using MeldaZa.CoreAssets.AppManager.Mats.DataProviders;
 using MeldaZa.CoreAssets.Storage;
 using MeldaZa.CoreAssets.Storage.Input;
 

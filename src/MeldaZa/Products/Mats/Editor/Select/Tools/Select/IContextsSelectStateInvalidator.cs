@@ -1,13 +1,6 @@
 namespace MeldaZa.Products.Mats.Editor.Select.Tools.Select
 {
-    using MeldaZa.Products.Mats.Core.API;
     using MeldaZa.Products.Mats.Editor.API;
-    using MeldaZa.Products.Mats.Model.Entities;
-    using MeldaZa.Products.Mats.Model.Entities.Others;
-    using MeldaZa.Products.Mats.Rendering;
-    using System;
-    using System.Collections.Generic;
-    using System.Linq;
 
     /// <summary>
     /// Written from its callers: the members the program calls through this interface.

@@ -1,11 +1,6 @@
 namespace MeldaZa.Products.Mats.Editor.Select.Tools.Select
 {
     using System.Collections.Generic;
-    using System.Linq;
-    using MeldaZa.CoreAssets.AppManager.Mats.StorageModel.Entities;
-    using MeldaZa.CoreAssets.GUI.Framework.UndoRedo.API;
-    using MeldaZa.Products.Mats.Core.Application.Misc;
-    using MeldaZa.Products.Mats.Model.Entities;
     using MeldaZa.Products.Mats.Model.Entities.Others;
     using devDept.Geometry;
 

@@ -11,7 +11,6 @@ namespace MeldaZa.Products.Mats.Editor.Select.Tools.Select
     using MeldaZa.Products.Mats.Editor.Select.Tools;
     using MeldaZa.Products.Mats.Model;
     using static devDept.Eyeshot.Environment;
-    using System;
     using System.Collections.Generic;
     using System.Linq;
     using System.Windows.Input;

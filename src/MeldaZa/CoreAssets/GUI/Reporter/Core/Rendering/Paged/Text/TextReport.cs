@@ -1,10 +1,8 @@
 using System;
 using System.Collections.Generic;
-using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Text;
-using ab;
 using Aspose.Words;
 using l;
 using MeldaZa.CoreAssets.GUI.Reporter.Core.Printing;
