@@ -111,42 +111,73 @@ namespace Telerik.Windows.Controls
 
     public class RadExpander : Expander { }
 
-    public class RadTreeView : System.Windows.Controls.TreeView
+    /// <summary>As the real control, an items control (not a WPF tree view) whose containers are <see cref="RadTreeViewItem"/>s.</summary>
+    public class RadTreeView : System.Windows.Controls.ItemsControl
     {
-        /// <summary>Settable (and bindable two-way), unlike the WPF tree view's.</summary>
-        public static new readonly DependencyProperty SelectedItemProperty = DependencyProperty.Register(
-            nameof(SelectedItem), typeof(object), typeof(RadTreeView), new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault));
+        public static readonly DependencyProperty SelectedItemProperty = DependencyProperty.Register(
+            nameof(SelectedItem), typeof(object), typeof(RadTreeView), new FrameworkPropertyMetadata(null));
 
-        public new object SelectedItem
+        public object SelectedItem
         {
             get => GetValue(SelectedItemProperty);
             set => SetValue(SelectedItemProperty, value);
         }
 
-        protected override void OnSelectedItemChanged(RoutedPropertyChangedEventArgs<object> e)
+        public void ExpandAll() => RadTreeViewItem.SetExpanded(this, true);
+
+        public void CollapseAll() => RadTreeViewItem.SetExpanded(this, false);
+
+        protected override DependencyObject GetContainerForItemOverride() => new RadTreeViewItem();
+
+        protected override bool IsItemItsOwnContainerOverride(object item) => item is RadTreeViewItem;
+    }
+
+    public class RadTreeViewItem : HeaderedItemsControl
+    {
+        public static readonly DependencyProperty IsSelectedProperty = DependencyProperty.Register(
+            nameof(IsSelected), typeof(bool), typeof(RadTreeViewItem), new FrameworkPropertyMetadata(false, OnIsSelectedChanged));
+
+        public static readonly DependencyProperty IsExpandedProperty = DependencyProperty.Register(
+            nameof(IsExpanded), typeof(bool), typeof(RadTreeViewItem), new FrameworkPropertyMetadata(false));
+
+        public bool IsSelected
         {
-            base.OnSelectedItemChanged(e);
-            SelectedItem = e.NewValue;
+            get => (bool)GetValue(IsSelectedProperty);
+            set => SetValue(IsSelectedProperty, value);
         }
 
-        public void ExpandAll() => SetExpanded(this, true);
+        public bool IsExpanded
+        {
+            get => (bool)GetValue(IsExpandedProperty);
+            set => SetValue(IsExpandedProperty, value);
+        }
 
-        public void CollapseAll() => SetExpanded(this, false);
-
-        private static void SetExpanded(ItemsControl parent, bool expanded)
+        internal static void SetExpanded(System.Windows.Controls.ItemsControl parent, bool expanded)
         {
             foreach (var item in parent.Items)
             {
-                if (parent.ItemContainerGenerator.ContainerFromItem(item) is TreeViewItem container)
+                if (parent.ItemContainerGenerator.ContainerFromItem(item) is RadTreeViewItem container)
                 {
                     container.IsExpanded = expanded;
                     SetExpanded(container, expanded);
                 }
             }
         }
-    }
 
-    public class RadTreeViewItem : TreeViewItem { }
+        protected override DependencyObject GetContainerForItemOverride() => new RadTreeViewItem();
+
+        protected override bool IsItemItsOwnContainerOverride(object item) => item is RadTreeViewItem;
+
+        private static void OnIsSelectedChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            var item = (RadTreeViewItem)d;
+            var tree = item.ParentOfType<RadTreeView>();
+            if ((bool)e.NewValue && tree != null)
+            {
+                tree.SelectedItem = ItemsControlFromItemContainer(item)?.ItemContainerGenerator.ItemFromContainer(item) ?? item;
+            }
+        }
+    }
 
     public class RadWatermarkTextBox : TextBox
     {
