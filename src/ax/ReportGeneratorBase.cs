@@ -120,6 +120,8 @@ namespace ax
     /// <summary>Writes the sections of a content definition into a data report.</summary>
     public abstract class ReportGeneratorBase
     {
+        private ReportSection currentSection;
+
         protected ContentDefinition Definition { get; private set; }
 
         protected void Initialize(ContentDefinition definition)
@@ -144,8 +146,12 @@ namespace ax
             PrepareDocument();
             foreach (var section in Definition.Sections)
             {
-                WriteSection(section);
-                if (!section.IsNoteOnly)
+                currentSection = section;
+                if (section.IsNoteOnly)
+                {
+                    WriteSection(section);
+                }
+                else
                 {
                     DoOnTableCreated(section.Header.Number, section.Table);
                 }
@@ -165,10 +171,11 @@ namespace ax
         {
         }
 
-        /// <summary>Called after a section's table was written.</summary>
-        protected virtual void DoOnTableCreated(string name, ReportElement tableData)
-        {
-        }
+        /// <summary>
+        /// Writes the section of a table; an override loads the table's results before calling the
+        /// base and frees them after.
+        /// </summary>
+        protected virtual void DoOnTableCreated(string name, ReportElement tableData) => WriteSection(currentSection);
 
         protected virtual int[] GetBreakRows(ReportElement dataSheet) => null;
 

@@ -12,8 +12,8 @@ namespace l
 
         private static bool IsText(object writer) => writer is ITextLayout;
 
-        /// <summary>True for the text report, whose tables follow its fixed-width layout rules.</summary>
-        public static bool IsEnabledFor(ITableWriter writer) => IsText(writer);
+        /// <summary>True for the results explorer's grid, whose tables show the results limits.</summary>
+        public static bool IsEnabledFor(ITableWriter writer) => writer is IGridLayout;
 
         /// <summary>True for a paged document, whose tables take forced and reference widths.</summary>
         public static bool jkn(ITableWriter writer) => IsPaged(writer);
@@ -42,6 +42,11 @@ namespace l
     public interface IPagedLayout
     {
         bool IsLandscape { get; }
+    }
+
+    /// <summary>Marks the writers of the results explorer's grid.</summary>
+    public interface IGridLayout
+    {
     }
 
     /// <summary>Marks the writers of the fixed-width text report.</summary>

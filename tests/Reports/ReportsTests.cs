@@ -6,6 +6,7 @@ using System.Threading;
 using App.ModelMapping;
 using ClosedXML.Excel;
 using Io;
+using Limits;
 using MeldaZa.CoreAssets.AppManager.Mats.Core;
 using MeldaZa.CoreAssets.AppManager.Mats.Geometry.Meshing;
 using MeldaZa.CoreAssets.AppManager.Mats.Reporting.Model;
@@ -21,6 +22,8 @@ using MeldaZa.CoreAssets.Units;
 using MeldaZa.Products.Mats.Core.Application;
 using MeldaZa.Products.Mats.Core.Diagnostics;
 using MeldaZa.Products.Mats.Editor.Execute.SolverProcessingWindow;
+using PdfSharp.Pdf;
+using PdfSharp.Pdf.Content;
 using PdfSharp.Pdf.IO;
 using ReportHelpers;
 using Xunit;
@@ -30,7 +33,10 @@ namespace ReportsTests
 {
     public class ReportsTests
     {
-        /// <summary>A 20 ft square slab with a 100 kip column load, meshed and solved by the solver stand-in.</summary>
+        /// <summary>
+        /// A 20 ft square slab with a 100 kip column load, meshed and solved by the solver stand-in;
+        /// its reports list nodes and elements 1 to 100, as the command line's default caps give.
+        /// </summary>
         private static MatsReportingModel SolvedModel(string folder)
         {
             string solverFolder = Path.Combine(folder, "FemAnalyzer64");
@@ -55,6 +61,7 @@ namespace ReportsTests
             {
                 AnalyticalModel = analytical,
                 Results = results,
+                ReporterLimits = new LimitRange(1, 100, 1, 100),
                 GeneralInfo = new GeneralInfo { ProductAndVersion = "MATS", FileName = projectPath, LicenseeName = "Test", LicenseId = "0" }
             };
         }
@@ -76,29 +83,36 @@ namespace ReportsTests
 
                 Generator().Generate(model, new ReportSettings { PdfReportPath = F("pdf"), DocReportPath = F("docx"), XlsReportPath = F("xlsx"), CsvReportPath = F("csv"), TxtReportPath = F("txt") });
 
-                // The project file name is written in the project header table of every report.
+                // The project file name is written in the project header table of every report,
+                // and node 1's row of the nodal displacement envelopes in its results.
                 string text = File.ReadAllText(F("txt"));
                 Assert.Contains(Strings.StringProject, text);
                 Assert.Contains(Strings.StringEnvelope, text);
                 Assert.Contains("mat.mats", text);
-                Assert.Contains("mat.mats", File.ReadAllText(F("csv")));
+                Assert.Matches(@"\n +1 +-0\.07920 +S1 +-0\.07920 +S1", text);
+                string csv = File.ReadAllText(F("csv"));
+                Assert.Contains("mat.mats", csv);
+                Assert.Contains("\n1,-0.07920,S1,-0.07920,S1", csv);
                 using (var docx = new ZipArchive(File.OpenRead(F("docx"))))
                 using (var reader = new StreamReader(docx.GetEntry("word/document.xml").Open()))
                 {
                     string xml = reader.ReadToEnd();
                     Assert.Contains(Strings.StringProject, xml);
                     Assert.Contains("mat.mats", xml);
+                    Assert.Contains("-0.07920", xml);
                 }
 
                 using (var workbook = new XLWorkbook(F("xlsx")))
                 {
                     Assert.Contains(workbook.Worksheets, s => s.CellsUsed().Any(c => c.GetString() == "mat.mats"));
+                    Assert.Contains(workbook.Worksheets, s => s.RowsUsed().Any(r => string.Join(",", r.Cells(1, 5).Select(c => c.GetString())) == "1,-0.0792,S1,-0.0792,S1"));
                 }
 
                 using (var pdf = PdfReader.Open(F("pdf"), PdfDocumentOpenMode.Import))
                 {
                     Assert.True(pdf.PageCount > 1);
                     Assert.Contains(pdf.Outlines, o => o.Title == Strings.StringProject);
+                    Assert.Contains(pdf.Pages.Cast<PdfPage>(), p => System.Text.Encoding.ASCII.GetString(ContentReader.ReadContent(p).ToContent()).Contains("(-0.07920)"));
                 }
             }
             finally

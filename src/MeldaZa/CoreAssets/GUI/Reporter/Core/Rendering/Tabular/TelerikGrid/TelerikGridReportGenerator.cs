@@ -69,7 +69,7 @@ namespace MeldaZa.CoreAssets.GUI.Reporter.Core.Rendering.Tabular.TelerikGrid
 
         public void Clear() => Tables.Clear();
 
-        private sealed class GridTableWriter : TableWriterBase
+        private sealed class GridTableWriter : TableWriterBase, l.IGridLayout
         {
             private readonly GridTable table;
 
