@@ -309,6 +309,23 @@ namespace Telerik.Windows.Controls
 
     public class GridViewDataColumn : GridViewBoundColumnBase { }
 
+    /// <summary>Column whose cells pick their value from ItemsSource (the item itself, or its SelectedValueMemberPath), shown by DisplayMemberPath.</summary>
+    public class GridViewComboBoxColumn : GridViewBoundColumnBase
+    {
+        public static readonly DependencyProperty ItemsSourceProperty = DependencyProperty.Register(
+            nameof(ItemsSource), typeof(System.Collections.IEnumerable), typeof(GridViewComboBoxColumn));
+
+        public System.Collections.IEnumerable ItemsSource
+        {
+            get => (System.Collections.IEnumerable)GetValue(ItemsSourceProperty);
+            set => SetValue(ItemsSourceProperty, value);
+        }
+
+        public string DisplayMemberPath { get; set; }
+
+        public string SelectedValueMemberPath { get; set; }
+    }
+
     public class GridViewColumnGroup
     {
         public string Name { get; set; }
@@ -320,11 +337,29 @@ namespace Telerik.Windows.Controls
         public Telerik.Windows.Data.RadObservableCollection<GridViewColumnGroup> ChildGroups { get; } = new Telerik.Windows.Data.RadObservableCollection<GridViewColumnGroup>();
     }
 
-    /// <summary>Base of the Telerik data controls: carries the current item.</summary>
-    public abstract class DataControl : MultiSelector
+    /// <summary>Base of the Telerik data controls (as the real one, a control, not a WPF items control): carries the items source, the selected and the current item.</summary>
+    public abstract class DataControl : Control
     {
+        public static readonly DependencyProperty ItemsSourceProperty = DependencyProperty.Register(
+            nameof(ItemsSource), typeof(object), typeof(DataControl));
+
+        public static readonly DependencyProperty SelectedItemProperty = DependencyProperty.Register(
+            nameof(SelectedItem), typeof(object), typeof(DataControl));
+
         public static readonly DependencyProperty CurrentItemProperty = DependencyProperty.Register(
             nameof(CurrentItem), typeof(object), typeof(DataControl));
+
+        public object ItemsSource
+        {
+            get => GetValue(ItemsSourceProperty);
+            set => SetValue(ItemsSourceProperty, value);
+        }
+
+        public object SelectedItem
+        {
+            get => GetValue(SelectedItemProperty);
+            set => SetValue(SelectedItemProperty, value);
+        }
 
         public object CurrentItem
         {
@@ -341,13 +376,15 @@ namespace Telerik.Windows.Controls
 
         public GridView.GridViewRow RowInEditMode { get; protected set; }
 
+        public bool AutoGenerateColumns { get; set; } = true;
+
         public event EventHandler<GridView.GridViewDeletingEventArgs> Deleting;
 
         public event EventHandler<GridViewCellValidatingEventArgs> CellValidating;
 
         public event EventHandler<GridViewCellEditEndedEventArgs> CellEditEnded;
 
-        public new event EventHandler<SelectionChangeEventArgs> SelectionChanged;
+        public event EventHandler<SelectionChangeEventArgs> SelectionChanged;
 
         public event EventHandler<SelectionChangingEventArgs> SelectionChanging;
 

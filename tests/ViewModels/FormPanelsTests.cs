@@ -5,6 +5,7 @@ using MeldaZa.CoreAssets.AppManager.Mats.StorageModel.Entities;
 using MeldaZa.Products.Mats.Core.Application;
 using MeldaZa.Products.Mats.Model.Entities;
 using MeldaZa.Products.Mats.ViewModels.ProjectData;
+using MeldaZa.Products.Mats.ViewModels.ProjectData.API;
 using MeldaZa.Products.Mats.Views.API;
 using Telerik.Windows.Controls;
 using Xunit;
@@ -94,6 +95,25 @@ namespace Program.Tests.ViewModels
 
             form.XDimension = 30;
             Assert.Equal(30, column.XDimension);
+        }
+
+        [Fact]
+        public void FormPanelsAnswerTheirViewWithTheFormErrorsOfAField()
+        {
+            // BaseDefinitionView keeps the focus in a form field while the panel, as a panel with a form, reports its property in error.
+            var column = ColumnPanel();
+            ((DefineColumnPanelFormViewModel)column.FormViewModel).XDimension = 0.5;
+            var pile = PilePanel();
+            ((DefinePilePanelFormViewModel)pile.FormViewModel).Length = -1;
+            var designParameters = DesignParametersPanel();
+            ((DefineDesignParametersPanelFormViewModel)designParameters.FormViewModel).Ratio = -1;
+
+            foreach (var (panel, property) in new (object, string)[] { (column, "XDimension"), (pile, "Length"), (designParameters, "Ratio") })
+            {
+                var form = Assert.IsAssignableFrom<IDefinitionPanelWithFormViewModel>(panel).FormViewModel;
+                Assert.NotEmpty(form.GetErrors(property));
+                Assert.Empty(form.GetErrors("Label"));
+            }
         }
 
         [Fact]

@@ -173,7 +173,14 @@ namespace MeldaZa.Products.Mats.Editor.Templates
 				return;
 			}
 
-			Engine.Model.SelectedSoilDefinition = soilDefinition.Convert();
+			if (definitionSource == SoilDefinitionSource.SoilAtPileBase)
+			{
+				Engine.Model.SelectedSoilAtPileBaseDefinition = soilDefinition.Convert();
+			}
+			else
+			{
+				Engine.Model.SelectedSoilDefinition = soilDefinition.Convert();
+			}
 			base.OnParameterChanged();
 		}
 

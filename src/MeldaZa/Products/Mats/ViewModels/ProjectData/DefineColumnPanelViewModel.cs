@@ -18,7 +18,7 @@ using Telerik.Windows.Controls;
 namespace MeldaZa.Products.Mats.ViewModels.ProjectData
 {
 	internal sealed class DefineColumnPanelViewModel : DefinitionViewModelBase<ColumnDefinitionModel, IDefineColumnPanelView>,
-				IDefineColumnPanelViewModel
+				IDefineColumnPanelViewModel, IDefinitionPanelWithFormViewModel
 	{
 		#region Fields
 		private IFormViewModel formViewModel;

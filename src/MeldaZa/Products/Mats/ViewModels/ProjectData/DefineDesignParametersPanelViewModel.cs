@@ -25,7 +25,7 @@ namespace MeldaZa.Products.Mats.ViewModels.ProjectData
     /// <seealso cref="T:MeldaZa.Products.Mats.ViewModels.ProjectData.Core.DefinitionViewModelBase{MeldaZa.Products.Mats.Model.Entities.DesignParametersDefinitionModel, MeldaZa.Products.Mats.Views.API.IDefineDesignParametersPanelView}" />
     /// <seealso cref="T:MeldaZa.Products.Mats.ViewModels.ProjectData.API.IDefineDesignParametersPanelViewModel" />
     internal sealed class DefineDesignParametersPanelViewModel : DefinitionViewModelBase<DesignParametersDefinitionModel, IDefineDesignParametersPanelView>,
-                                                                 IDefineDesignParametersPanelViewModel
+                                                                 IDefineDesignParametersPanelViewModel, IDefinitionPanelWithFormViewModel
     {
         #region Fields
 

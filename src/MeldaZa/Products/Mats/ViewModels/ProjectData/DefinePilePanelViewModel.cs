@@ -23,7 +23,7 @@ namespace MeldaZa.Products.Mats.ViewModels.ProjectData
     /// View model for the pile definition panel: the grid lists the project's pile definitions and
     /// a form view model edits the selected row.
     /// </summary>
-    internal sealed class DefinePilePanelViewModel : DefinitionViewModelBase<PileDefinitionModel, IDefinePilePanelView>, IDefinePilePanelViewModel
+    internal sealed class DefinePilePanelViewModel : DefinitionViewModelBase<PileDefinitionModel, IDefinePilePanelView>, IDefinePilePanelViewModel, IDefinitionPanelWithFormViewModel
     {
         #region Fields
 
