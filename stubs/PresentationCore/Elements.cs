@@ -10,6 +10,10 @@ namespace System.Windows.Media
     {
     }
 
+    public abstract class Brush : Animation.Animatable
+    {
+    }
+
     /// <summary>Nothing is ever laid out by this stand-in, so no element has a visual parent or child.</summary>
     public static class VisualTreeHelper
     {
@@ -84,7 +88,15 @@ namespace System.Windows
 
 namespace System.Windows.Input
 {
-    public class MouseButtonEventArgs : RoutedEventArgs
+    public class InputEventArgs : RoutedEventArgs
+    {
+    }
+
+    public class MouseEventArgs : InputEventArgs
+    {
+    }
+
+    public class MouseButtonEventArgs : MouseEventArgs
     {
     }
 
@@ -95,6 +107,14 @@ namespace System.Windows.Input
     }
 
     public delegate void KeyEventHandler(object sender, KeyEventArgs e);
+
+    /// <summary>A cursor read from .cur data; nothing is shown here.</summary>
+    public sealed class Cursor
+    {
+        public Cursor(IO.Stream cursorStream)
+        {
+        }
+    }
 
     public sealed class CommandBindingCollection
     {

@@ -9,6 +9,17 @@ namespace System.Windows
 
         /// <summary>The logical parent; no element is placed in a tree here.</summary>
         public DependencyObject Parent => null;
+
+        // Nothing is laid out: an element's actual size is the size it is given (none: zero).
+        public double Width { get; set; } = double.NaN;
+
+        public double Height { get; set; } = double.NaN;
+
+        public double ActualWidth => double.IsNaN(Width) ? 0 : Width;
+
+        public double ActualHeight => double.IsNaN(Height) ? 0 : Height;
+
+        public Input.Cursor Cursor { get; set; }
     }
 
     public static class LogicalTreeHelper

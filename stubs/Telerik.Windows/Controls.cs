@@ -341,6 +341,9 @@ namespace Telerik.Windows.Controls
 
         public GridView.GridViewRow RowInEditMode { get; protected set; }
 
+        /// <summary>False: only the columns given are shown.</summary>
+        public bool AutoGenerateColumns { get; set; } = true;
+
         public event EventHandler<GridView.GridViewDeletingEventArgs> Deleting;
 
         public event EventHandler<GridViewCellValidatingEventArgs> CellValidating;

@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using MeldaZa.CoreAssets.GUI.Framework.Services;
 
@@ -5,26 +6,35 @@ namespace MeldaZa.Products.Mats.Resources
 {
 	/// <summary>
 	/// The program's cursors and splash window. The cursor files are missing, so each cursor is a
-	/// blank 32x32 placeholder (.cur data with a fully transparent mask).
+	/// plain 32x32 black-and-white placeholder drawn here (.cur data): an arrow pointing at its
+	/// top-left hot spot, or a cross centred on it, with a small plus for the adding cursors.
 	/// </summary>
 	internal static class MatsResources
 	{
-		public static byte[] Black_Arrow_CursorData { get; } = BlankCursor();
+		public static byte[] Black_Arrow_CursorData { get; } = Cursor(0, 0, Arrow);
 
-		public static byte[] Black_Arrow_Add_CursorData { get; } = BlankCursor();
+		public static byte[] Black_Arrow_Add_CursorData { get; } = Cursor(0, 0, (x, y) => Arrow(x, y) || Plus(x, y));
 
-		public static byte[] Cross_Add_CursorData { get; } = BlankCursor();
+		public static byte[] Cross_Add_CursorData { get; } = Cursor(15, 15, (x, y) => Cross(x, y) || Plus(x, y));
 
 		/// <summary>
 		/// The window shown while the program starts.
 		/// </summary>
 		public static IGenericLoaderWindow CreateSplashScreen() => new GenericLoaderWindow();
 
+		// The shapes, x to the right and y down from the top-left pixel.
+		private static bool Arrow(int x, int y) => y < 16 && x <= y * 2 / 3;
+
+		private static bool Cross(int x, int y) => (x == 15 && y >= 5 && y <= 25) || (y == 15 && x >= 5 && x <= 25);
+
+		private static bool Plus(int x, int y) => (x == 26 && y >= 22 && y <= 30) || (y == 26 && x >= 22 && x <= 30);
+
 		/// <summary>
-		/// A 32x32 monochrome .cur file: header, one directory entry, the bitmap header, a
-		/// two-colour palette, an empty XOR mask and an all-set (transparent) AND mask.
+		/// A 32x32 monochrome .cur file: header, one directory entry (with the hot spot), the bitmap
+		/// header, a two-colour palette, an empty XOR mask and the AND mask, clear (black) where the
+		/// shape is and set (transparent) elsewhere; the rows run from the bottom up.
 		/// </summary>
-		private static byte[] BlankCursor()
+		private static byte[] Cursor(short hotSpotX, short hotSpotY, Func<int, int, bool> shape)
 		{
 			const int MaskSize = 32 * 32 / 8;
 			const int ImageSize = 40 + 8 + MaskSize * 2;
@@ -38,8 +48,8 @@ namespace MeldaZa.Products.Mats.Resources
 				writer.Write((byte)32);
 				writer.Write((byte)0);
 				writer.Write((byte)0);
-				writer.Write((short)0);
-				writer.Write((short)0);
+				writer.Write(hotSpotX);
+				writer.Write(hotSpotY);
 				writer.Write(ImageSize);
 				writer.Write(22);
 				writer.Write(40);
@@ -57,9 +67,13 @@ namespace MeldaZa.Products.Mats.Resources
 				writer.Write(0xFFFFFF);
 				writer.Write(new byte[MaskSize]);
 				var andMask = new byte[MaskSize];
-				for (var i = 0; i < MaskSize; i++)
+				for (var i = 0; i < MaskSize * 8; i++)
 				{
-					andMask[i] = 0xFF;
+					int x = i % 32, y = 31 - i / 32;
+					if (!shape(x, y))
+					{
+						andMask[i / 8] |= (byte)(0x80 >> (i % 8));
+					}
 				}
 
 				writer.Write(andMask);

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
 using System.Windows;
+using System.Windows.Input;
 using Telerik.Windows.Controls;
 using Telerik.Windows.Controls.Docking;
 
@@ -75,6 +76,18 @@ namespace MeldaZa.Products.Mats.Viewports
             this.undoManagerScopeService = undoManagerScopeService;
             this.solverResults = solverResults;
             Renderer = new ViewportsRenderer(this);
+
+            // The view and mode buttons beside the viewports act on the active editor.
+            CommandManager.RegisterClassCommandBinding(typeof(Window), new CommandBinding(ViewportCommands.SetView, (s, e) => ActiveEditor?.Editor.ZoomFit3D((viewType)e.Parameter)));
+            CommandManager.RegisterClassCommandBinding(typeof(Window), new CommandBinding(ViewportCommands.SetMode, (s, e) => SetActionMode((actionType)e.Parameter)));
+        }
+
+        private void SetActionMode(actionType mode)
+        {
+            if (ActiveEditor != null)
+            {
+                ActiveEditor.Editor.ActionMode = mode;
+            }
         }
 
         public event EventHandler<ActiveViewportChangedEventArgs>? ActiveViewportChanged;

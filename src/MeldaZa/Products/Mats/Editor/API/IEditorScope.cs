@@ -10,6 +10,7 @@ namespace MeldaZa.Products.Mats.Editor.API
     internal interface IEditorScope : System.ComponentModel.INotifyPropertyChanged
     {
         IView PanelView { get; }
+        IView ToolBarView { get; }
         bool IsPanelViewCreated { get; }
         bool CanActivate();
         void Activate();

@@ -32,7 +32,7 @@ namespace MeldaZa.Products.Mats.Editor.Core
             this.editor.SetContext(this);
             this.editor.SetAnalyticalModelCalculator(analyticalModelCalculator);
             this.Snapping = new SnappingProvider(snappingCache, settings, this.editor);
-            this.Selection = new SelectionManager(new ObjectsSelector(project, this.RenderOptions, () => this.Snapping.GetDistance()));
+            this.Selection = new SelectionManager(new ObjectsSelector(project, this.RenderOptions, () => this.Snapping.GetDistance(), this.editor.WorldToScreen));
         }
 
         public EyeshotEditor Editor => this.editor;

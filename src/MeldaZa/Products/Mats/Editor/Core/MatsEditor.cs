@@ -155,6 +155,12 @@ namespace MeldaZa.Products.Mats.Editor.Core
         {
             this.editorContext = context;
             this.CoreRenderers.ForEach(item => item.SetContext(context));
+
+            // Typed coordinates reach the active tool as the mouse does.
+            this.DynamicInput.ValueValidation += (s, e) => this.ActiveTool?.HandleDynamicInputCoordinateValidation(e);
+            this.DynamicInput.CoordinateChanged += (s, e) => this.ActiveTool?.HandleDynamicInputCoordinateChange(e);
+            this.DynamicInput.SnapRequested += (s, e) => this.ActiveTool?.HandleDynamicInputCoordinateSnapRequested(e);
+            this.DynamicInput.CoordinateCommited += (s, e) => this.ActiveTool?.HandleDynamicInputCoordinateCommited(e);
         }
 
         /// <summary>
@@ -239,11 +245,21 @@ namespace MeldaZa.Products.Mats.Editor.Core
         /// </summary>
         public API.IMatsEditorTool ActiveTool { get; set; }
 
+        private System.Windows.Input.Key? keyTakenByInput;
+
         protected override void OnMouseMove(System.Windows.Input.MouseEventArgs e)
         {
             base.OnMouseMove(e);
             var screen = this.ScreenPosition(e);
-            this.ActiveTool?.HandleMouseMove(e, screen, this.ScreenToWorld(screen));
+            var world = this.ScreenToWorld(screen);
+
+            // The typed fields show where the cursor is, unless the tool moves them to its insertion point.
+            if (!this.DynamicInput.ShouldFollowInsertionPoint)
+            {
+                this.DynamicInput.HandleEditorMousePositionChanged(world);
+            }
+
+            this.ActiveTool?.HandleMouseMove(e, screen, world);
         }
 
         protected override void OnMouseDown(System.Windows.Input.MouseButtonEventArgs e)
@@ -263,12 +279,29 @@ namespace MeldaZa.Products.Mats.Editor.Core
         protected override void OnKeyDown(System.Windows.Input.KeyEventArgs e)
         {
             base.OnKeyDown(e);
+
+            // While coordinates are typed, the keys go to the dynamic input (their release too, so
+            // that e.g. the Escape that drops the input does not also cancel the tool).
+            if (this.DynamicInput.HandleKey(e.Key))
+            {
+                this.keyTakenByInput = e.Key;
+                e.Handled = true;
+                return;
+            }
+
             this.ActiveTool?.HandleKeyDown(e);
         }
 
         protected override void OnKeyUp(System.Windows.Input.KeyEventArgs e)
         {
             base.OnKeyUp(e);
+            if (this.keyTakenByInput == e.Key)
+            {
+                this.keyTakenByInput = null;
+                e.Handled = true;
+                return;
+            }
+
             this.ActiveTool?.HandleKeyUp(e);
         }
 

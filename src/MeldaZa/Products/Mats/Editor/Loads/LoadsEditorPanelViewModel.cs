@@ -165,6 +165,12 @@ namespace MeldaZa.Products.Mats.Editor.Loads
             {
                 // Before the other panel activates, any edit still open in the panel being left is
                 // committed, so it cannot act on the wrong load type.
+                // The viewport keeps the load type, so the scope comes back to it.
+                if (Toolbar.ActiveTool != null && Services.Viewports.ActiveViewport != null)
+                {
+                    Services.Viewports.ActiveViewport.ScopeSettings.IsPointLoadTabActive = Toolbar.ActiveTool == Toolbar.PointLoadWrapper;
+                }
+
                 if (Toolbar.ActiveTool == Toolbar.AreaLoadWrapper)
                 {
                     Services.MouseAndKeyboard.CommitOrCancelEdition(PointLoadPanel.View, true);

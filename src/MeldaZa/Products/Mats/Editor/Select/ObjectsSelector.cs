@@ -17,12 +17,14 @@ namespace MeldaZa.Products.Mats.Editor.Select
     public sealed class ObjectsSelector
     {
         private readonly Func<double> pickDistance;
+        private readonly Func<Point3D, Point3D> worldToScreen;
 
-        internal ObjectsSelector(IProjectContext project, MatsRenderOptions renderOptions, Func<double> pickDistance)
+        internal ObjectsSelector(IProjectContext project, MatsRenderOptions renderOptions, Func<double> pickDistance, Func<Point3D, Point3D> worldToScreen)
         {
             this.Project = project;
             this.RenderOptions = renderOptions;
             this.pickDistance = pickDistance;
+            this.worldToScreen = worldToScreen;
         }
 
         internal IProjectContext Project { get; }
@@ -58,11 +60,17 @@ namespace MeldaZa.Products.Mats.Editor.Select
         }
 
         /// <summary>
-        /// The objects that lie wholly inside a box.
+        /// The objects that lie wholly inside a box given in the editor's screen pixels (Y up, as
+        /// the selection box is drawn): each point is taken to the screen first.
         /// </summary>
         public ObjectsSelection GetBy(RectangleF box)
         {
-            bool Inside(InfraPoint p) => p.X >= box.Left && p.X <= box.Right && p.Y >= box.Top && p.Y <= box.Bottom;
+            bool Inside(InfraPoint p)
+            {
+                var s = this.worldToScreen(new Point3D(p.X, p.Y));
+                return s.X >= box.Left && s.X <= box.Right && s.Y >= box.Top && s.Y <= box.Bottom;
+            }
+
             return this.Collect(n => Inside(n.Location), s => s.Polygons.All(poly => poly.Points2D.All(Inside)), false);
         }
 

@@ -1,3 +1,6 @@
+using System;
+using System.Globalization;
+using System.Windows.Input;
 using devDept.Geometry;
 
 namespace MeldaZa.CoreAssets.GUI.DesktopControls.Editor.Core
@@ -68,9 +71,33 @@ namespace MeldaZa.CoreAssets.GUI.DesktopControls.Editor.Core
     /// <summary>
     /// The fields typed next to the cursor: keeps the prompt, the typed values and where the box is
     /// drawn, and turns typed values into points (absolute or relative to the last input point).
+    /// Typing a number starts the input in the X field, Tab moves to the other field, Enter commits
+    /// the point and Escape drops it; the editor's tool hears of each step through the events.
     /// </summary>
     public class DynamicInputProvider
     {
+        private string text = string.Empty;
+
+        /// <summary>
+        /// A typed value is checked; the handler sets ErrorMessage when it is not valid.
+        /// </summary>
+        public event EventHandler<DynamicInputValueValidationEventArgs> ValueValidation;
+
+        /// <summary>
+        /// The typed point changed (it is not taken yet).
+        /// </summary>
+        public event EventHandler<DynamicInputCoordinateEventArgs> CoordinateChanged;
+
+        /// <summary>
+        /// Where the followed point snaps to (the fields show the snapped one); the handler sets SnappedPoint.
+        /// </summary>
+        public event EventHandler<DynamicInputCoordinateSnapEventArgs> SnapRequested;
+
+        /// <summary>
+        /// The typed point is taken.
+        /// </summary>
+        public event EventHandler<DynamicInputCoordinateEventArgs> CoordinateCommited;
+
         public DynamicInputConfig Config { get; } = new DynamicInputConfig();
 
         /// <summary>
@@ -89,6 +116,16 @@ namespace MeldaZa.CoreAssets.GUI.DesktopControls.Editor.Core
         /// True while the input box is open for typing.
         /// </summary>
         public bool IsOpen { get; private set; }
+
+        /// <summary>
+        /// The field being typed in.
+        /// </summary>
+        public DynamicInputCoordinateType ActiveCoordinate { get; private set; }
+
+        /// <summary>
+        /// Why the typed value is refused (null: it is valid).
+        /// </summary>
+        public string ErrorMessage { get; private set; }
 
         public void SetPrompt(string prompt) => Prompt = prompt;
 
@@ -109,7 +146,8 @@ namespace MeldaZa.CoreAssets.GUI.DesktopControls.Editor.Core
         }
 
         /// <summary>
-        /// Follows the cursor (or insertion point): the fields show its coordinates and the box moves to it.
+        /// Follows the cursor (or insertion point): the fields show its coordinates, snapped as the
+        /// tool asks, and the box moves to it.
         /// </summary>
         public void HandleEditorMousePositionChanged(Point3D point)
         {
@@ -120,20 +158,24 @@ namespace MeldaZa.CoreAssets.GUI.DesktopControls.Editor.Core
 
             if (!IsOpen)
             {
-                SetInputValue(point);
+                var snap = new DynamicInputCoordinateSnapEventArgs(point);
+                SnapRequested?.Invoke(this, snap);
+                SetInputValue(snap.SnappedPoint ?? point);
             }
 
             DrawLocation = point;
         }
 
         /// <summary>
-        /// Opens the input box for typing.
+        /// Opens the input box for typing, in the X field.
         /// </summary>
         public void OpenInput()
         {
             if (Config.EnabledAndActive && !Config.EnableDisplayOnly)
             {
                 IsOpen = true;
+                ActiveCoordinate = DynamicInputCoordinateType.CoordinateX;
+                text = string.Empty;
             }
         }
 
@@ -145,14 +187,135 @@ namespace MeldaZa.CoreAssets.GUI.DesktopControls.Editor.Core
             Config.XValue.Value = initialValue?.X;
             Config.YValue.Value = initialValue?.Y;
             IsOpen = true;
-            return Commit();
+            return Commit(GetTypedPoint());
         }
 
         /// <summary>
-        /// Closes the input and takes the typed point (relative to the last input point in the relative
-        /// modes) as the new last input point.
+        /// A key pressed in the editor: digits, sign and decimal point type into the active field
+        /// (a first digit opens the input), Back erases, Tab moves to the other field, Enter takes
+        /// the point and Escape drops the input. True when the key was used.
         /// </summary>
-        private DynamicInputResultState Commit()
+        public bool HandleKey(Key key)
+        {
+            if (!Config.Enabled || Config.EnableDisplayOnly)
+            {
+                return false;
+            }
+
+            var typed = GetTypedCharacter(key);
+            if (typed != null && !IsOpen)
+            {
+                Config.Active = true;
+                OpenInput();
+            }
+
+            if (!IsOpen)
+            {
+                return false;
+            }
+
+            switch (key)
+            {
+                case Key.Back:
+                    Type(text.Length > 0 ? text.Substring(0, text.Length - 1) : text);
+                    return true;
+                case Key.Tab:
+                    ActiveCoordinate = ActiveCoordinate == DynamicInputCoordinateType.CoordinateX ? DynamicInputCoordinateType.CoordinateY : DynamicInputCoordinateType.CoordinateX;
+                    text = string.Empty;
+                    return true;
+                case Key.Enter:
+                    CommitTypedPoint();
+                    return true;
+                case Key.Escape:
+                    IsOpen = false;
+                    Config.Active = false;
+                    ErrorMessage = null;
+                    return true;
+                default:
+                    if (typed == null)
+                    {
+                        return false;
+                    }
+
+                    Type(text + typed);
+                    return true;
+            }
+        }
+
+        private static string GetTypedCharacter(Key key)
+        {
+            if (key >= Key.D0 && key <= Key.D9)
+            {
+                return ((int)(key - Key.D0)).ToString(CultureInfo.InvariantCulture);
+            }
+
+            if (key >= Key.NumPad0 && key <= Key.NumPad9)
+            {
+                return ((int)(key - Key.NumPad0)).ToString(CultureInfo.InvariantCulture);
+            }
+
+            switch (key)
+            {
+                case Key.OemMinus:
+                case Key.Subtract:
+                    return "-";
+                case Key.OemPeriod:
+                case Key.OemComma:
+                case Key.Decimal:
+                    return ".";
+                default:
+                    return null;
+            }
+        }
+
+        /// <summary>
+        /// The active field now holds the text: the tool checks the value, and a valid one moves the
+        /// typed point.
+        /// </summary>
+        private void Type(string newText)
+        {
+            text = newText;
+            var field = ActiveCoordinate == DynamicInputCoordinateType.CoordinateX ? Config.XValue : Config.YValue;
+            field.Value = double.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out var value) ? value : (double?)null;
+
+            var validation = new DynamicInputValueValidationEventArgs(ActiveCoordinate, Config.XValue.Value, Config.YValue.Value, GetTypedPoint());
+            ValueValidation?.Invoke(this, validation);
+            ErrorMessage = validation.ErrorMessage;
+            if (ErrorMessage == null)
+            {
+                CoordinateChanged?.Invoke(this, new DynamicInputCoordinateEventArgs(GetTypedPoint()));
+            }
+        }
+
+        /// <summary>
+        /// Takes the typed point as it is, unless a value was refused.
+        /// </summary>
+        private void CommitTypedPoint()
+        {
+            if (ErrorMessage != null)
+            {
+                return;
+            }
+
+            var point = GetTypedPoint();
+            Commit(point);
+            Config.Active = false;
+            CoordinateCommited?.Invoke(this, new DynamicInputCoordinateEventArgs(point));
+        }
+
+        /// <summary>
+        /// The point the fields give (relative to the last input point in the relative modes).
+        /// </summary>
+        private Point3D GetTypedPoint()
+        {
+            var basePoint = Config.Mode != DynamicInputMode.Regular ? Config.LastInputPoint ?? new Point3D() : new Point3D();
+            return new Point3D(basePoint.X + (Config.XValue.Value ?? 0), basePoint.Y + (Config.YValue.Value ?? 0), basePoint.Z);
+        }
+
+        /// <summary>
+        /// Closes the input and takes the point as the new last input point.
+        /// </summary>
+        private DynamicInputResultState Commit(Point3D point)
         {
             if (!IsOpen)
             {
@@ -160,8 +323,7 @@ namespace MeldaZa.CoreAssets.GUI.DesktopControls.Editor.Core
             }
 
             IsOpen = false;
-            var basePoint = Config.Mode != DynamicInputMode.Regular ? Config.LastInputPoint ?? new Point3D() : new Point3D();
-            Config.LastInputPoint = new Point3D(basePoint.X + (Config.XValue.Value ?? 0), basePoint.Y + (Config.YValue.Value ?? 0), basePoint.Z);
+            Config.LastInputPoint = point;
             return DynamicInputResultState.Commited;
         }
     }

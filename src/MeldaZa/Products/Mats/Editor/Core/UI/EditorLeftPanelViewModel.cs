@@ -8,7 +8,7 @@ using MeldaZa.Products.Mats.Views.API.Core;
 namespace MeldaZa.Products.Mats.Editor.Core.UI
 {
     /// <summary>
-    /// The main window's left column: the panel of the active editor scope.
+    /// The main window's left column: the tool bar and panel of the active editor scope.
     /// </summary>
     internal interface IEditorLeftPanelViewModel : IViewModel<IEditorLeftPanelView>
     {
@@ -16,6 +16,11 @@ namespace MeldaZa.Products.Mats.Editor.Core.UI
         /// The panel view of the active scope, or null.
         /// </summary>
         IView Content { get; }
+
+        /// <summary>
+        /// The tool bar view of the active scope, or null (scopes without one have their tools in the panel).
+        /// </summary>
+        IView ToolBar { get; }
 
         bool IsContentVisible { get; }
     }
@@ -28,7 +33,7 @@ namespace MeldaZa.Products.Mats.Editor.Core.UI
     }
 
     /// <summary>
-    /// Follows the active scope and shows its panel; the column is hidden while no scope has one.
+    /// Follows the active scope and shows its tool bar and panel; the column is hidden while no scope has a panel.
     /// </summary>
     internal sealed class EditorLeftPanelViewModel : MatsViewModelBase<IEditorLeftPanelView>, IEditorLeftPanelViewModel
     {
@@ -43,12 +48,15 @@ namespace MeldaZa.Products.Mats.Editor.Core.UI
 
         public IView Content => this.scopes.ActiveScope?.PanelView;
 
+        public IView ToolBar => this.scopes.ActiveScope?.ToolBarView;
+
         public bool IsContentVisible => this.Content != null;
 
         private void ScopesPropertyChanged(object sender, PropertyChangedEventArgs e)
         {
             if (string.IsNullOrEmpty(e.PropertyName) || e.PropertyName == nameof(IEditorScopesManager.ActiveScope))
             {
+                this.RaisePropertyChanged(nameof(this.ToolBar));
                 this.RaisePropertyChanged(nameof(this.Content));
                 this.RaisePropertyChanged(nameof(this.IsContentVisible));
             }

@@ -15,6 +15,8 @@ namespace MeldaZa.Products.Mats.Editor.Slabs.Tools
         {
         }
 
+        public override string ToString() => "By radius";
+
         /// <summary>
         /// The first point is the centre and the second a point of the circle: points (0,0) and
         /// (4,0) give radius 4 and centre (0,0).

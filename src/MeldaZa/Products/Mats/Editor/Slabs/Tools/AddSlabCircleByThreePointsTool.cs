@@ -99,6 +99,11 @@ namespace MeldaZa.Products.Mats.Editor.Slabs.Tools
 
         public ISlabsEditorScopeToolbarManager Toolbar { get; set; }
 
+        /// <summary>
+        /// The name shown in the circle tools' list.
+        /// </summary>
+        public override string ToString() => "By three points";
+
         public override void Cancel()
         {
             base.Cancel();

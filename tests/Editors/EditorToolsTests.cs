@@ -1,0 +1,127 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.Remoting.Messaging;
+using System.Runtime.Remoting.Proxies;
+using System.Windows.Input;
+using MeldaZa.CoreAssets.AppManager.Mats.Core;
+using MeldaZa.CoreAssets.Storage.File.Settings;
+using MeldaZa.CoreAssets.Storage.Settings;
+using MeldaZa.Products.Mats.Core.Application;
+using MeldaZa.Products.Mats.Core.Diagnostics;
+using MeldaZa.Products.Mats.Core.Services;
+using MeldaZa.Products.Mats.Editor.Core;
+using MeldaZa.Products.Mats.Editor.Nodes.Tools;
+using MeldaZa.Products.Mats.Model.Entities.Others;
+using MeldaZa.Products.Mats.Viewports.API;
+using Xunit;
+using DataPoint = MeldaZa.CoreAssets.Infrastructure.Data.Point;
+using DrawingPoint = System.Drawing.Point;
+using Point3D = MeldaZa.CoreAssets.Infrastructure.Data.Point3D;
+
+namespace Program.Tests.Editors
+{
+    /// <summary>
+    /// The editor's tools in a 200 x 100 pixel viewport whose camera looks at (5, 5) from 10 units
+    /// away, so that one unit is 10 pixels and the world point (5, 5) is at the centre.
+    /// </summary>
+    public class EditorToolsTests
+    {
+        private readonly ProjectContext project = new ProductModel.ProductModelTests().Project();
+        private readonly EditorContext context;
+        private readonly MatsEditor editor;
+        private readonly IViewportsRenderer renderer = new Fake<IViewportsRenderer>().Object;
+
+        public EditorToolsTests()
+        {
+            var folder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString())).FullName;
+            var provider = new XMLSettingsProvider(Path.Combine(folder, "settings.xml"), new LocalCacheProvider());
+            var settings = new SettingsManager(Logger.Instance, provider, provider);
+            context = new EditorContext(settings, project, project.UndoManager, new SnappingProviderCache(settings), new Fake<MeldaZa.Products.Mats.Rendering.API.IModelRenderingContext>().Object, null, false, false);
+            editor = (MatsEditor)context.Editor;
+            editor.Width = 200;
+            editor.Height = 100;
+            editor.Camera.Target = new devDept.Geometry.Point3D(5, 5);
+            editor.Camera.Distance = 10;
+            editor.UpdateExtremeCoordinates();
+        }
+
+        // Select scope: the box dragged with the mouse (screen pixels, Y down) is drawn by the
+        // tools' helper in the viewport's pixels (Y up), and the objects wholly inside it are picked.
+        [Fact]
+        public void BoxDraggedOnScreenPicksTheObjectsInsideIt()
+        {
+            var inside = Node(1, 1);
+            Node(8, 8);
+            var slab = new ShapeModel(new MeldaZa.CoreAssets.Geometry.Data.PolygonData(new[] { new Point3D(0.5, 0.5, 0), new Point3D(2.5, 0.5, 0), new Point3D(2.5, 2.5, 0), new Point3D(0.5, 2.5, 0), new Point3D(0.5, 0.5, 0) }));
+            project.Model.Shapes.Add(slab);
+
+            // From (0, 0.1) to (4, 3) in the world.
+            var box = ToolsHelper.DrawSelectionBox(new DrawingPoint(50, 99), new DrawingPoint(90, 70), editor, editor.renderContext, renderer);
+            var picked = context.Selection.Selector.GetBy(box);
+
+            Assert.Equal(new[] { inside }, picked.Nodes);
+            Assert.Equal(new[] { slab }, picked.Slabs);
+        }
+
+        // Nodes scope: with the scope's default tool on, coordinates typed in the viewport (3, Tab,
+        // 4, Enter) place a node there.
+        [Fact]
+        public void TypedCoordinatesReachTheActiveToolAndPlaceANode()
+        {
+            var viewport = new Fake<IModelEditorViewport>(("get_Editor", editor), ("get_EditorContext", context)).Object;
+            var services = new Fake<IToolServices>(
+                ("get_Viewports", new Fake<IViewportsManager>(("get_ActiveViewport", viewport), ("get_Renderer", renderer)).Object),
+                ("get_ProjectContext", project), ("get_UndoManager", project.UndoManager), ("get_SettingsManager", context.Settings),
+                ("get_Renderer", renderer), ("get_MessageBus", new MessageBus())).Object;
+            var limits = new MatsLimitsService(project, new MatsLimits(), null, null);
+            var toolbar = new NodesEditorScopeToolbarManager(services, new AddSingleNodeTool(services, limits),
+                new AddMultipleNodesTool(services, new MatsLimits(), limits), new AddCircularNodesTool(services, limits));
+            toolbar.Activate();
+
+            foreach (var key in new[] { Key.D3, Key.Tab, Key.D4, Key.Enter })
+            {
+                Assert.True(editor.DynamicInput.HandleKey(key));
+            }
+
+            Assert.Equal(new[] { "3,4" }, project.Model.Nodes.Select(n => n.Location.X + "," + n.Location.Y));
+            Assert.False(editor.DynamicInput.IsOpen);
+        }
+
+        private NodeModel Node(double x, double y)
+        {
+            var node = project.Model.CreateNewNodeWithId();
+            node.Location = new DataPoint(x, y);
+            project.Model.Nodes.Add(node);
+            return node;
+        }
+
+        /// <summary>A service the test needs only a few values of: members answer from those, or with their type's default.</summary>
+        private sealed class Fake<T> : RealProxy where T : class
+        {
+            private readonly Dictionary<string, object> values;
+
+            public Fake(params (string Member, object Value)[] values) : base(typeof(T))
+            {
+                this.values = values.ToDictionary(v => v.Member, v => v.Value);
+                Object = (T)GetTransparentProxy();
+            }
+
+            public T Object { get; }
+
+            public override IMessage Invoke(IMessage message)
+            {
+                var call = (IMethodCallMessage)message;
+                var method = (MethodInfo)call.MethodBase;
+                if (!values.TryGetValue(method.Name, out var value) && method.ReturnType.IsValueType && method.ReturnType != typeof(void))
+                {
+                    value = Activator.CreateInstance(method.ReturnType);
+                }
+
+                return new ReturnMessage(value, null, 0, call.LogicalCallContext, call);
+            }
+        }
+    }
+}
