@@ -195,10 +195,49 @@ namespace Telerik.Windows.Controls
 
     public class RadSlider : Slider { }
 
-    public class RadMenuItem : MenuItem
+    /// <summary>As the real item, a headered items control and a command source (not a WPF menu item).</summary>
+    public class RadMenuItem : HeaderedItemsControl, System.Windows.Input.ICommandSource
     {
         public static readonly DependencyProperty IsSeparatorProperty =
             DependencyProperty.Register(nameof(IsSeparator), typeof(bool), typeof(RadMenuItem));
+
+        public static readonly DependencyProperty CommandProperty =
+            DependencyProperty.Register(nameof(Command), typeof(System.Windows.Input.ICommand), typeof(RadMenuItem));
+
+        public static readonly DependencyProperty CommandParameterProperty =
+            DependencyProperty.Register(nameof(CommandParameter), typeof(object), typeof(RadMenuItem));
+
+        public static readonly DependencyProperty IsCheckableProperty =
+            DependencyProperty.Register(nameof(IsCheckable), typeof(bool), typeof(RadMenuItem));
+
+        public static readonly DependencyProperty IsCheckedProperty =
+            DependencyProperty.Register(nameof(IsChecked), typeof(bool), typeof(RadMenuItem));
+
+        public System.Windows.Input.ICommand Command
+        {
+            get => (System.Windows.Input.ICommand)GetValue(CommandProperty);
+            set => SetValue(CommandProperty, value);
+        }
+
+        public object CommandParameter
+        {
+            get => GetValue(CommandParameterProperty);
+            set => SetValue(CommandParameterProperty, value);
+        }
+
+        public IInputElement CommandTarget => null;
+
+        public bool IsCheckable
+        {
+            get => (bool)GetValue(IsCheckableProperty);
+            set => SetValue(IsCheckableProperty, value);
+        }
+
+        public bool IsChecked
+        {
+            get => (bool)GetValue(IsCheckedProperty);
+            set => SetValue(IsCheckedProperty, value);
+        }
 
         public bool IsSeparator
         {

@@ -179,6 +179,9 @@ namespace MeldaZa.Products.Mats.ViewModels
         public void Show(IGenericLoaderWindow loader)
         {
             this.splashScreen = loader;
+            // The splash, made first, was the application's main window; this window takes over
+            // before the splash closes, so closing it ends the program and dialogs find their owner.
+            System.Windows.Application.Current.MainWindow = (Window)this.View;
             this.View.Show();
         }
 

@@ -83,6 +83,16 @@ namespace MeldaZa.Products.Mats.ViewModels.Settings
 		}
 
 		/// <summary>
+		/// The title-bar close counts as Cancel, as in the definitions window.
+		/// </summary>
+		protected override void OnViewInitialized(ISettingsWindow view)
+		{
+			base.OnViewInitialized(view);
+
+			view.Closing += HandleViewClosing;
+		}
+
+		/// <summary>
 		/// Three group nodes carry no panel; only their children do, so Reset is disabled while a
 		/// group node is selected.
 		/// </summary>
