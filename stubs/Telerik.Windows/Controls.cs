@@ -76,7 +76,7 @@ namespace Telerik.Windows.Controls
 
     public class RadRadioButton : RadioButton { }
 
-    public class RadDropDownButton : ContentControl
+    public class RadDropDownButton : RadButton
     {
         public static readonly DependencyProperty DropDownContentProperty =
             DependencyProperty.Register(nameof(DropDownContent), typeof(object), typeof(RadDropDownButton));
@@ -276,7 +276,14 @@ namespace Telerik.Windows.Controls
 
     public class GridViewColumn : FrameworkContentElement
     {
-        public object Header { get; set; }
+        public static readonly DependencyProperty HeaderProperty = DependencyProperty.Register(
+            nameof(Header), typeof(object), typeof(GridViewColumn));
+
+        public object Header
+        {
+            get => GetValue(HeaderProperty);
+            set => SetValue(HeaderProperty, value);
+        }
 
         public Style HeaderCellStyle { get; set; }
 
