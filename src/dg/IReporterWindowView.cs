@@ -1,6 +1,6 @@
 using System;
 using MeldaZa.CoreAssets.GUI.Reporter.Core.Printing;
-using Telerik.Windows.Documents.Fixed.UI;
+using Telerik.Windows.Controls;
 
 namespace dg
 {

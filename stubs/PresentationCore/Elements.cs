@@ -10,6 +10,28 @@ namespace System.Windows.Media
     {
     }
 
+    public abstract class Brush : Animation.Animatable
+    {
+    }
+
+    public struct Color
+    {
+        public byte A { get; set; }
+
+        public byte R { get; set; }
+
+        public byte G { get; set; }
+
+        public byte B { get; set; }
+
+        public static Color FromArgb(byte a, byte r, byte g, byte b) => new Color { A = a, R = r, G = g, B = b };
+    }
+
+    public sealed class Colors
+    {
+        public static Color Transparent => Color.FromArgb(0, 255, 255, 255);
+    }
+
     /// <summary>Nothing is ever laid out by this stand-in, so no element has a visual parent or child.</summary>
     public static class VisualTreeHelper
     {

@@ -24,6 +24,29 @@ namespace System.Windows
     {
     }
 
+    public struct Thickness
+    {
+        public Thickness(double left, double top, double right, double bottom)
+        {
+            Left = left;
+            Top = top;
+            Right = right;
+            Bottom = bottom;
+        }
+
+        public double Left { get; set; }
+
+        public double Top { get; set; }
+
+        public double Right { get; set; }
+
+        public double Bottom { get; set; }
+
+        public static bool operator ==(Thickness left, Thickness right) => left.Equals(right);
+
+        public static bool operator !=(Thickness left, Thickness right) => !left.Equals(right);
+    }
+
     public class Window : Controls.ContentControl
     {
         public WindowState WindowState { get; set; }

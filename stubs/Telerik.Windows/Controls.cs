@@ -127,6 +127,11 @@ namespace Telerik.Windows.Controls
 
         public void CollapseAll() => RadTreeViewItem.SetExpanded(this, false);
 
+        /// <summary>The tree's own key handling, which the contours panel calls by name for the arrow keys; this stand-in's keys move nothing.</summary>
+        protected virtual void HandleKeyDown(System.Windows.Input.KeyEventArgs e)
+        {
+        }
+
         protected override DependencyObject GetContainerForItemOverride() => new RadTreeViewItem();
 
         protected override bool IsItemItsOwnContainerOverride(object item) => item is RadTreeViewItem;
@@ -340,6 +345,12 @@ namespace Telerik.Windows.Controls
         public Telerik.Windows.Data.RadObservableCollection<GridViewColumnGroup> ColumnGroups { get; } = new Telerik.Windows.Data.RadObservableCollection<GridViewColumnGroup>();
 
         public GridView.GridViewRow RowInEditMode { get; protected set; }
+
+        public bool AutoGenerateColumns { get; set; } = true;
+
+        public bool IsReadOnly { get; set; }
+
+        public bool ShowColumnHeaders { get; set; } = true;
 
         public event EventHandler<GridView.GridViewDeletingEventArgs> Deleting;
 

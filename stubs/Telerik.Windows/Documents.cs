@@ -75,6 +75,7 @@ namespace Telerik.Windows.Documents.Fixed.UI
     using Telerik.Windows.Documents.Fixed;
     using Telerik.Windows.Documents.Fixed.Model;
     using Telerik.Windows.Documents.Fixed.Model.Navigation;
+    using Telerik.Windows.Controls;
 
     public enum ScaleMode
     {
@@ -111,12 +112,19 @@ namespace Telerik.Windows.Documents.Fixed.UI
 
         public FixedDocumentViewerCommandDescriptor FitToWidthFixedDocumentPagesPresenterCommandDescriptor { get; }
     }
+}
+
+namespace Telerik.Windows.Controls
+{
+    using Telerik.Windows.Documents.Fixed;
+    using Telerik.Windows.Documents.Fixed.Model;
+    using Telerik.Windows.Documents.Fixed.Model.Navigation;
+    using Telerik.Windows.Documents.Fixed.UI;
 
     /// <summary>Plain stand-in of the PDF viewer: it keeps its document, source, scale and current page but draws nothing.</summary>
     public class RadPdfViewer : Control
     {
         private RadFixedDocument document;
-        private PdfDocumentSource documentSource;
         private ScaleMode scaleMode;
 
         public RadPdfViewer()
@@ -159,14 +167,15 @@ namespace Telerik.Windows.Documents.Fixed.UI
             }
         }
 
+        /// <summary>As the real viewer's, a dependency property, so that a view can bind it.</summary>
+        public static readonly DependencyProperty DocumentSourceProperty = DependencyProperty.Register(
+            nameof(DocumentSource), typeof(PdfDocumentSource), typeof(RadPdfViewer),
+            new PropertyMetadata(null, (d, e) => ((RadPdfViewer)d).Document = e.NewValue == null ? null : new RadFixedDocument()));
+
         public PdfDocumentSource DocumentSource
         {
-            get => documentSource;
-            set
-            {
-                documentSource = value;
-                Document = value == null ? null : new RadFixedDocument();
-            }
+            get => (PdfDocumentSource)GetValue(DocumentSourceProperty);
+            set => SetValue(DocumentSourceProperty, value);
         }
 
         public IFixedDocumentPresenter GetRegisteredPresenter(string presenterName) => FixedDocumentPresenter;

@@ -1,6 +1,9 @@
 using System;
+using System.IO;
 using System.Windows;
 using ch;
+using cx;
+using MeldaZa.CoreAssets.AppManager.Mats.Reporting;
 using MeldaZa.CoreAssets.AppManager.Mats.Reporting.API;
 using MeldaZa.CoreAssets.GUI.Framework;
 using MeldaZa.CoreAssets.GUI.Framework.IO;
@@ -9,11 +12,14 @@ using MeldaZa.CoreAssets.GUI.Reporter.Core.Application.API;
 using MeldaZa.CoreAssets.GUI.Reporter.Core.Data;
 using MeldaZa.CoreAssets.GUI.Reporter.Core.Data.API;
 using MeldaZa.CoreAssets.GUI.Reporter.Core.Presentation.Views;
+using MeldaZa.CoreAssets.GUI.Reporter.Core.Printing;
 using MeldaZa.CoreAssets.Logger;
 using MeldaZa.CoreAssets.Units;
 using MeldaZa.Products.Mats.Core.Services;
 using MeldaZa.Products.Mats.ViewModels.Misc;
 using MeldaZa.Products.Mats.ViewModels.Reporting.API;
+using Telerik.Windows.Controls;
+using Telerik.Windows.Documents.Fixed;
 
 namespace MeldaZa.Products.Mats.ViewModels.Reporting
 {
@@ -25,6 +31,10 @@ namespace MeldaZa.Products.Mats.ViewModels.Reporting
 	{
 		private readonly IMatsReportingApplicationContext applicationContext;
 		private readonly IReportAvailabilityChecker availabilityChecker;
+		private readonly IFileSystemService fileSystemService;
+		private readonly IExceptionHandler exceptionHandler;
+		private readonly MatsReportsGenerator generator;
+		private readonly Func<PrintOptions> printOptions;
 		private bool hasGeneratedReport;
 
 		public MatsReporterMainViewModel(IDependencyResolver dependencyResolver, IReporterFeaturesDescriptor featuresDescriptor,
@@ -49,6 +59,24 @@ namespace MeldaZa.Products.Mats.ViewModels.Reporting
 			};
 			this.Explorer.SubscribeLeftPanel();
 			this.availabilityChecker = availabilityChecker;
+			this.fileSystemService = fileSystemService;
+			this.exceptionHandler = exceptionHandler;
+
+			// The report of the explorer's choice, in the format of the options panel, laid out with
+			// the explorer's print options and the reporter's font size.
+			this.generator = new MatsReportsGenerator(reporterSettings);
+			this.generator.Update(this.applicationContext.DocumentOptions);
+			this.printOptions = () =>
+			{
+				var options = this.Explorer.PrintOptionsFactory();
+				options.FontInfo = fontSizeInfoProvider.Get(reporterSettings.ReportFontSize);
+				return options;
+			};
+			this.GenerateCommand = new DelegateCommand(_ => this.Generate());
+			this.SaveCommand = new DelegateCommand(_ => this.Save());
+			this.RebuildCommand = new DelegateCommand(_ => this.RequestRebuild());
+			var printViewModel = new MatsPrintViewModel(new PrintWindow(), reporterSettings, logger, fontSizeInfoProvider, dialogService);
+			this.PrintCommand = new DelegateCommand(_ => printViewModel.Show(null));
 
 			// A report built from results that are no longer current is outdated.
 			availabilityChecker.ReportSourceBecameInvalid += (s, e) => this.applicationContext.IsDirty = true;
@@ -64,6 +92,24 @@ namespace MeldaZa.Products.Mats.ViewModels.Reporting
 
 		public OptionsPanelViewModel2 OptionsPanel { get; }
 
+		/// <summary>Generates the report again from the explorer's current choice.</summary>
+		public DelegateCommand GenerateCommand { get; }
+
+		/// <summary>Writes the report into a file the user chooses.</summary>
+		public DelegateCommand SaveCommand { get; }
+
+		/// <summary>Opens the print dialog.</summary>
+		public DelegateCommand PrintCommand { get; }
+
+		/// <summary>Asks for the outdated report to be rebuilt from the current results.</summary>
+		public DelegateCommand RebuildCommand { get; }
+
+		/// <summary>
+		/// The preview of the last generated report: its PDF for PDF and Word, its page preview for
+		/// text; none for the spreadsheet formats.
+		/// </summary>
+		public PdfDocumentSource Preview { get; private set; }
+
 		/// <summary>
 		/// Fills the explorer with the current results and shows the window.
 		/// </summary>
@@ -76,9 +122,8 @@ namespace MeldaZa.Products.Mats.ViewModels.Reporting
 			// Changes made after this point mark the report outdated.
 			this.availabilityChecker.MarkCurrent();
 			this.availabilityChecker.IsEnabled = true;
-			this.hasGeneratedReport = true;
+			this.Generate();
 			this.View.Show();
-			this.ReportGenerated?.Invoke(this, EventArgs.Empty);
 		}
 
 		public void BringToFront()
@@ -128,5 +173,76 @@ namespace MeldaZa.Products.Mats.ViewModels.Reporting
 		/// Asks the owner to rebuild the outdated report.
 		/// </summary>
 		public void RequestRebuild() => this.OutdatedReportRebuildRequested?.Invoke(this, EventArgs.Empty);
+
+		/// <summary>
+		/// Generates the report of the selected format from the current model and explorer choice,
+		/// and shows its preview.
+		/// </summary>
+		private void Generate()
+		{
+			var format = this.applicationContext.Options.SelectedFileFormat;
+			try
+			{
+				var report = this.GenerateReport(format);
+				var preview = format == ReportFileFormat.Text ? (report.IsDisplayContentAvailable ? report.DisplayContent : null)
+					: format == ReportFileFormat.Pdf || format == ReportFileFormat.Word ? report.ReportContent : null;
+				this.Preview = preview == null ? null : new PdfDocumentSource(preview);
+				this.applicationContext.ShowNoPreviewAvailableMessage = preview == null;
+				this.RaisePropertyChanged(nameof(this.Preview));
+				this.hasGeneratedReport = true;
+				this.ReportGenerated?.Invoke(this, EventArgs.Empty);
+			}
+			catch (Exception exception)
+			{
+				this.exceptionHandler.Handle(this.applicationContext.Model?.GeneralInfo?.FileName, exception);
+			}
+		}
+
+		/// <summary>
+		/// Writes the report of the selected format, generated anew, into a file the user chooses
+		/// (offered beside the project, under its name).
+		/// </summary>
+		private void Save()
+		{
+			var format = this.applicationContext.Options.SelectedFileFormat;
+			string extension = format == ReportFileFormat.Word ? "docx" : format == ReportFileFormat.Text ? "txt" : format == ReportFileFormat.Excel ? "xlsx" : format == ReportFileFormat.Csv ? "csv" : "pdf";
+			string project = this.applicationContext.Model?.GeneralInfo?.FileName;
+			string path = this.fileSystemService.ExecuteFileSaveDialog(new SaveFileDialogOptions(new[] { new FileExtensionFilter(format.ToString(), extension) }, extension,
+				string.IsNullOrWhiteSpace(project) ? null : Path.GetDirectoryName(project)) { InitialFileName = Path.GetFileNameWithoutExtension(project) });
+			if (string.IsNullOrWhiteSpace(path))
+			{
+				return;
+			}
+
+			try
+			{
+				this.GenerateReport(format);
+				using (var stream = this.fileSystemService.OpenWrite(path))
+				{
+					this.generator.Save(format, stream);
+				}
+			}
+			catch (Exception exception)
+			{
+				this.exceptionHandler.Handle(path, exception);
+			}
+		}
+
+		private ReportDataBase GenerateReport(ReportFileFormat format)
+		{
+			this.applicationContext.IsCurrentlyGeneratingReport = true;
+			try
+			{
+				this.generator.Update(this.applicationContext.Model);
+				this.generator.Update(this.printOptions());
+				this.generator.ResetGeneration();
+				this.generator.IsReportAvailable(format);
+				return (ReportDataBase)this.generator.GetReportData(format);
+			}
+			finally
+			{
+				this.applicationContext.IsCurrentlyGeneratingReport = false;
+			}
+		}
 	}
 }

@@ -163,6 +163,9 @@ namespace MeldaZa.Products.Mats.ViewModels.Reporting
                 IsBusy = true;
                 FilterResults(contentOption);
                 var reportOptions = (MatsDocumentContentOptions) contentOption.Options;
+                // The section's own options are enabled for the model as the explorer's are
+                // (RefreshDisabledEnabledStates); the export writes them too.
+                new DocumentContentOptionsHelper(reportOptions, reportingModel).ApplyOptions();
                 var reportModelProvider = new DocumentContentBuilder(reportOptions, reportingModel);
 
                 contentOption.Renderer.RequiresRefresh = contentOption.Renderer.RequiresRefresh || force;

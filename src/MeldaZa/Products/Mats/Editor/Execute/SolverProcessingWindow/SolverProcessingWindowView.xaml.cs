@@ -1,3 +1,4 @@
+using System.ComponentModel;
 using MeldaZa.Products.Mats.Editor.API;
 using MeldaZa.Products.Mats.Views.Core;
 
@@ -12,6 +13,16 @@ namespace MeldaZa.Products.Mats.Editor.Execute.SolverProcessingWindow
         {
             InitializeComponent();
             Setup();
+        }
+
+        /// <summary>
+        /// The window's own close button (the red X) runs the view model's HandleCloseButtonCommand,
+        /// which cancels an unfinished solve; the base window then hides instead of closing.
+        /// </summary>
+        protected override void OnClosing(CancelEventArgs e)
+        {
+            (DataContext as SolverProcessingWindowViewModel)?.HandleCloseButtonCommand.Execute(null);
+            base.OnClosing(e);
         }
 
         /// <summary>

@@ -129,8 +129,9 @@ namespace MeldaZa.Products.Mats.Editor.Execute.SolverProcessingWindow
                 {
                     try
                     {
-                        // A hidden view is skipped, but the finally still frees the lock.
-                        if (View.Visibility != Visibility.Hidden)
+                        // A view already shown is skipped, but the finally still frees the lock. A
+                        // closed view is only hidden (BaseWindow), so it is shown again.
+                        if (View.Visibility != Visibility.Visible)
                         {
                             // ShowDialog blocks until the window closes, so OnOpen has to start
                             // the solver before it and OnClose runs only after the close.
@@ -313,6 +314,8 @@ namespace MeldaZa.Products.Mats.Editor.Execute.SolverProcessingWindow
             {
                 RaisePropertyChanged(nameof(AnalysisReport));
                 RaisePropertyChanged(nameof(ProcessingState));
+                RaisePropertyChanged(nameof(ProcessingStateMsg));
+                RaisePropertyChanged(nameof(Progress));
                 RaisePropertyChanged(nameof(ProcessingCompleted));
             });
         }

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Collections.ObjectModel;
 using System.Linq;
 using MeldaZa.CoreAssets.GUI.DesktopControls.Data;
 using MeldaZa.CoreAssets.GUI.Reporter.Core.Data;
@@ -32,7 +33,8 @@ namespace MeldaZa.CoreAssets.GUI.Reporter.Core.Presentation.Navigation
 
         public ReportContentVisibilityOption Parent { get; }
 
-        public List<ReportContentVisibilityOption> Children { get; } = new List<ReportContentVisibilityOption>();
+        /// <summary>Observable, as the explorer's tree shows them while they are made again on each refresh.</summary>
+        public ObservableCollection<ReportContentVisibilityOption> Children { get; } = new ObservableCollection<ReportContentVisibilityOption>();
 
         public List<ReportContentVisibilityOption> LinkedOptions { get; } = new List<ReportContentVisibilityOption>();
 

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using MeldaZa.CoreAssets.AppManager.Mats.Reporting.API;
 using MeldaZa.CoreAssets.GUI.DesktopControls.Data;
@@ -7,6 +8,7 @@ using MeldaZa.CoreAssets.GUI.Framework.IO;
 using MeldaZa.CoreAssets.GUI.Reporter.Core.Application.API;
 using MeldaZa.CoreAssets.GUI.Reporter.Core.Data;
 using MeldaZa.CoreAssets.GUI.Reporter.Core.Rendering.Utils;
+using Telerik.Windows.Controls;
 using Telerik.Windows.Data;
 
 namespace MeldaZa.CoreAssets.GUI.Reporter.Core.Presentation.ViewModels
@@ -29,6 +31,7 @@ namespace MeldaZa.CoreAssets.GUI.Reporter.Core.Presentation.ViewModels
             SettingsManager = settingsManager ?? throw new ArgumentNullException(nameof(settingsManager));
             FileSystemService = fileSystemService;
             ExceptionHandler = exceptionHandler;
+            ExportCommand = new DelegateCommand(ExecuteExportCommand, CanExecuteExportCommand);
         }
 
         public event EventHandler NavigationOptionResultsDataLimitsChanged;
@@ -71,7 +74,11 @@ namespace MeldaZa.CoreAssets.GUI.Reporter.Core.Presentation.ViewModels
         public bool IsNavigationEnabled
         {
             get => isNavigationEnabled;
-            set => Set(ref isNavigationEnabled, value, nameof(IsNavigationEnabled));
+            set
+            {
+                Set(ref isNavigationEnabled, value, nameof(IsNavigationEnabled));
+                ExportCommand.InvalidateCanExecute();
+            }
         }
 
         public bool IsBusy
@@ -83,8 +90,22 @@ namespace MeldaZa.CoreAssets.GUI.Reporter.Core.Presentation.ViewModels
         public ResultsContentOption ShownContentOption
         {
             get => shownContentOption;
-            set => Set(ref shownContentOption, value, nameof(ShownContentOption));
+            set
+            {
+                Set(ref shownContentOption, value, nameof(ShownContentOption));
+                ExportCommand.InvalidateCanExecute();
+            }
         }
+
+        /// <summary>The node chosen in the tree: choosing one shows its section.</summary>
+        public ResultsContentOption SelectedOption
+        {
+            get => ShownContentOption;
+            set => Navigate(value);
+        }
+
+        /// <summary>Asks for a file of the format given as parameter (text, Excel or CSV) and writes the shown section into it.</summary>
+        public DelegateCommand ExportCommand { get; }
 
         public TabularRenderer SelectedRenderer
         {
@@ -108,6 +129,29 @@ namespace MeldaZa.CoreAssets.GUI.Reporter.Core.Presentation.ViewModels
         }
 
         protected abstract void DoExport(ResultsContentOption option, ReportFileFormat format, string path);
+
+        /// <summary>The file is offered in the folder and under the name of the project.</summary>
+        private void ExecuteExportCommand(object parameter)
+        {
+            var format = (ReportFileFormat)parameter;
+            string extension = format == ReportFileFormat.Text ? "txt" : format == ReportFileFormat.Excel ? "xlsx" : "csv";
+            string project = GetInputFileName();
+            string path = FileSystemService.ExecuteFileSaveDialog(new SaveFileDialogOptions(new[] { new FileExtensionFilter(format.ToString(), extension) }, extension,
+                string.IsNullOrWhiteSpace(project) ? null : Path.GetDirectoryName(project)) { InitialFileName = Path.GetFileNameWithoutExtension(project) });
+            if (string.IsNullOrWhiteSpace(path))
+            {
+                return;
+            }
+
+            try
+            {
+                Export(ShownContentOption, format, path);
+            }
+            catch (Exception e)
+            {
+                ExceptionHandler.Handle(path, e);
+            }
+        }
 
         protected virtual bool CanExecuteExportCommand(object parameter) => ShownContentOption != null;
 
@@ -144,7 +188,11 @@ namespace MeldaZa.CoreAssets.GUI.Reporter.Core.Presentation.ViewModels
 
         protected void FilterResults(ResultsContentOption option) => TableTitle = option?.Name;
 
-        protected void InvalidateCommands() => RaisePropertyChanged(nameof(ShownContentOption));
+        protected void InvalidateCommands()
+        {
+            RaisePropertyChanged(nameof(ShownContentOption));
+            ExportCommand.InvalidateCanExecute();
+        }
 
         /// <summary>Expands the nodes saved in the user's results explorer configuration (names separated by ';').</summary>
         protected void LoadLastExplorerConfiguration()

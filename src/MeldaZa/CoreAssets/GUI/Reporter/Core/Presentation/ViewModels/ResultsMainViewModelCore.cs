@@ -8,6 +8,7 @@ using MeldaZa.CoreAssets.GUI.Framework.IO;
 using MeldaZa.CoreAssets.GUI.Framework.Services;
 using MeldaZa.CoreAssets.GUI.Reporter.Core.Application.API;
 using MeldaZa.CoreAssets.Logger;
+using Telerik.Windows.Controls;
 
 namespace MeldaZa.CoreAssets.GUI.Reporter.Core.Presentation.ViewModels
 {
@@ -35,7 +36,16 @@ namespace MeldaZa.CoreAssets.GUI.Reporter.Core.Presentation.ViewModels
         public ResultsSettingsWindowViewModel(IDependencyResolver dependencyResolver, object view, ILogger logger)
             : base(dependencyResolver, view, logger)
         {
+            if (view is FrameworkElement element)
+            {
+                element.DataContext = this;
+            }
+
+            ShowCommand = new DelegateCommand(_ => ((Window)View).ShowDialog());
         }
+
+        /// <summary>Shows the settings window until it is closed.</summary>
+        public DelegateCommand ShowCommand { get; }
     }
 
     /// <summary>
@@ -58,6 +68,7 @@ namespace MeldaZa.CoreAssets.GUI.Reporter.Core.Presentation.ViewModels
             ExceptionHandler = exceptionHandler;
             ReporterSettings = reporterSettings;
             FeaturesDescriptor = featuresDescriptor;
+            RebuildCommand = new DelegateCommand(_ => RequestRebuild());
         }
 
         /// <summary>Raised when the user asks to rebuild outdated tables.</summary>
@@ -65,7 +76,7 @@ namespace MeldaZa.CoreAssets.GUI.Reporter.Core.Presentation.ViewModels
 
         protected IFileSystemService FileSystemService { get; }
 
-        protected ResultsSettingsWindowViewModel SettingsWindowViewModel { get; }
+        public ResultsSettingsWindowViewModel SettingsWindowViewModel { get; }
 
         protected IExceptionHandler ExceptionHandler { get; }
 
@@ -131,6 +142,9 @@ namespace MeldaZa.CoreAssets.GUI.Reporter.Core.Presentation.ViewModels
             loaderWindow?.Close();
             View.Show();
         }
+
+        /// <summary>The button of the outdated tables' message: asks for the rebuild.</summary>
+        public DelegateCommand RebuildCommand { get; }
 
         /// <summary>Asks the owner to rebuild the outdated tables.</summary>
         public void RequestRebuild() => OutdatedReportRebuildRequested?.Invoke(this, EventArgs.Empty);

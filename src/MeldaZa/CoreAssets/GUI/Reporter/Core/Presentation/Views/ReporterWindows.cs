@@ -1,26 +1,32 @@
 using System;
+using System.ComponentModel;
+using System.Globalization;
 using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Controls.Primitives;
+using System.Windows.Data;
 using ch;
 using dg;
+using dh;
 using MeldaZa.CoreAssets.AppManager.Mats.Reporting.API;
 using MeldaZa.CoreAssets.GUI.DesktopControls;
 using MeldaZa.CoreAssets.GUI.Framework;
+using MeldaZa.CoreAssets.GUI.Framework.Services;
 using MeldaZa.CoreAssets.GUI.Reporter.Core.Application.API;
 using MeldaZa.CoreAssets.GUI.Reporter.Core.Presentation.ViewModels;
 using MeldaZa.CoreAssets.GUI.Reporter.Core.Printing;
+using MeldaZa.CoreAssets.GUI.Reporter.Core.Rendering.Utils;
 using MeldaZa.CoreAssets.Logger;
-using Telerik.Windows.Documents.Fixed.UI;
+using Telerik.Windows.Controls;
 
 namespace MeldaZa.CoreAssets.GUI.Reporter.Core.Presentation.Views
 {
-    /// <summary>A reporter window laid out in code: its content is bound to the view model set on it.</summary>
+    /// <summary>A reporter window: its content is bound to the view model set on it.</summary>
     public abstract class ReporterWindowBase : Window
     {
         protected ReporterWindowBase()
         {
             WindowStartupLocation = WindowStartupLocation.CenterOwner;
-            Content = new ContentControl();
         }
 
         public void SetViewModel(object viewModel) => DataContext = viewModel;
@@ -34,12 +40,52 @@ namespace MeldaZa.CoreAssets.GUI.Reporter.Core.Presentation.Views
         }
 
         public void BringToFront() => Activate();
+
+        /// <summary>
+        /// Each window is made once and shown again on every open (ReporterRunner keeps its view
+        /// models), so closing collapses it, as it is before its first show: a dialog's ShowDialog
+        /// returns, and the update-only refresh (MatsResultsMainViewModel.CanShow) leaves a closed
+        /// window closed.
+        /// </summary>
+        protected override void OnClosing(CancelEventArgs e)
+        {
+            base.OnClosing(e);
+            if (!e.Cancel)
+            {
+                e.Cancel = true;
+                Visibility = Visibility.Collapsed;
+            }
+        }
     }
 
-    /// <summary>The print options panel of the graphical reporter: keeps the options it was given.</summary>
+    /// <summary>
+    /// The print options panel of the graphical reporter: the paper and orientation of the options
+    /// it was given; a change sets the page up again.
+    /// </summary>
     public sealed class PrintOptionsPanel : UserControl, IPrintOptionsControl
     {
         private PrintOptions options = new PrintOptions();
+
+        public PrintOptionsPanel()
+        {
+            var usLetter = new CheckBox { Content = "US letter" };
+            usLetter.SetBinding(ToggleButton.IsCheckedProperty, nameof(PrintOptions.UsLetter));
+            usLetter.Click += (s, e) => PageSetupChanged?.Invoke(this, EventArgs.Empty);
+            var orientation = new ComboBox { ItemsSource = Enum.GetValues(typeof(PaperOrientation)) };
+            orientation.SetBinding(Selector.SelectedItemProperty, nameof(PrintOptions.Orientation));
+            orientation.SelectionChanged += (s, e) =>
+            {
+                // Not when the first options are shown: Initialize sets the page up itself.
+                if (e.RemovedItems.Count > 0)
+                {
+                    PageSetupChanged?.Invoke(this, EventArgs.Empty);
+                }
+            };
+            var panel = new StackPanel();
+            panel.Children.Add(usLetter);
+            panel.Children.Add(orientation);
+            Content = panel;
+        }
 
         public event EventHandler PageSetupChanged;
 
@@ -48,6 +94,7 @@ namespace MeldaZa.CoreAssets.GUI.Reporter.Core.Presentation.Views
         public void Initialize(PrintOptions printOptions)
         {
             options = printOptions ?? new PrintOptions();
+            DataContext = options;
             PageSetupChanged?.Invoke(this, EventArgs.Empty);
         }
 
@@ -105,25 +152,102 @@ namespace MeldaZa.CoreAssets.GUI.Reporter.Core.Presentation.Views
         public IWordAndPdfReportPage WordAndPdfReportPage => page;
     }
 
-    public sealed class ResultsMainWindow : ReporterWindowBase, ResultsView
+    public sealed partial class ResultsMainWindow : ReporterWindowBase, ResultsView
     {
-        public Size MainContentGridSize => RenderSize;
+        public ResultsMainWindow()
+        {
+            InitializeComponent();
+        }
+
+        public Size MainContentGridSize => MainContentGrid.RenderSize;
     }
 
-    public sealed class ResultsSettingsWindow : ReporterWindowBase
+    public sealed partial class ResultsSettingsWindow : ReporterWindowBase
     {
+        public ResultsSettingsWindow()
+        {
+            InitializeComponent();
+        }
     }
 
-    public sealed class ReporterSettingsWindow : ReporterWindowBase
+    public sealed partial class ReporterSettingsWindow : ReporterWindowBase
     {
+        public ReporterSettingsWindow()
+        {
+            InitializeComponent();
+        }
     }
 
-    public sealed class ReporterMainWindow : ReporterWindowBase
+    public sealed partial class ReporterMainWindow : ReporterWindowBase
     {
+        public ReporterMainWindow()
+        {
+            InitializeComponent();
+        }
     }
 
-    public sealed class OptionsPanelView : UserControl
+    public sealed partial class OptionsPanelView : UserControl
     {
+        public OptionsPanelView()
+        {
+            InitializeComponent();
+        }
+    }
+
+    /// <summary>The print dialog of the reporter (MatsPrintViewModel).</summary>
+    public sealed partial class PrintWindow : ReporterWindowBase, IPrintView
+    {
+        public PrintWindow()
+        {
+            InitializeComponent();
+        }
+
+        public IGenericLoaderWindow AssociatedLoaderWindow { get; set; }
+    }
+
+    /// <summary>
+    /// Shows the tables of a results explorer node as its renderer made them: a grid of the
+    /// table's columns per table (the rows' ColumnText00, ColumnText01, ...), header rows first.
+    /// The view is made anew each time the node is shown, and handed to the renderer.
+    /// </summary>
+    public sealed class ResultsTablesConverter : IValueConverter
+    {
+        public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            var renderer = (value as ResultsContentOption)?.Renderer;
+            if (renderer == null)
+            {
+                return null;
+            }
+
+            var panel = new StackPanel();
+            foreach (var table in renderer.GridRenderer.Tables)
+            {
+                panel.Children.Add(new TextBlock { Text = table.Title });
+                var grid = new RadGridView { ItemsSource = table.Rows, AutoGenerateColumns = false, IsReadOnly = true, ShowColumnHeaders = false };
+                for (int column = 0; column < table.ColumnCount; column++)
+                {
+                    var gridColumn = new GridViewDataColumn
+                    {
+                        DataMemberBinding = new Binding("ColumnText" + column.ToString("00", CultureInfo.InvariantCulture)),
+                        IsSortable = renderer.GridRenderer.IsGridSortable
+                    };
+                    if (renderer.GridRenderer.ColumnWidth > 0)
+                    {
+                        gridColumn.Width = renderer.GridRenderer.ColumnWidth;
+                    }
+
+                    grid.Columns.Add(gridColumn);
+                }
+
+                panel.Children.Add(grid);
+            }
+
+            renderer.View = panel;
+            return panel;
+        }
+
+        public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture) => throw new NotSupportedException();
     }
 
     /// <summary>The results window's settings: hiding inactive items and keeping the explorer layout.</summary>
@@ -167,7 +291,16 @@ namespace MeldaZa.CoreAssets.GUI.Reporter.Core.Presentation.Views
             Settings = settings ?? throw new ArgumentNullException(nameof(settings));
             FeaturesDescriptor = featuresDescriptor;
             CommandFactory = commandFactory;
+            if (view is FrameworkElement element)
+            {
+                element.DataContext = this;
+            }
+
+            ShowCommand = new DelegateCommand(_ => ((Window)View).ShowDialog());
         }
+
+        /// <summary>Shows the settings window until it is closed.</summary>
+        public DelegateCommand ShowCommand { get; }
 
         public IMatsReporterSettingsManager Settings { get; }
 
@@ -195,6 +328,10 @@ namespace MeldaZa.CoreAssets.GUI.Reporter.Core.Presentation.Views
             : base(dependencyResolver, view, logger)
         {
             ReportingState = reportingState ?? throw new ArgumentNullException(nameof(reportingState));
+            if (view is FrameworkElement element)
+            {
+                element.DataContext = this;
+            }
         }
 
         public IReportingState ReportingState { get; }
