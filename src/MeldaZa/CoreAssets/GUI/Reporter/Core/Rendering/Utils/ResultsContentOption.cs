@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Collections.ObjectModel;
 using System.Linq;
 using System.Windows;
 using MeldaZa.CoreAssets.GUI.DesktopControls.Data;
@@ -100,7 +101,7 @@ namespace MeldaZa.CoreAssets.GUI.Reporter.Core.Rendering.Utils
 
         public ResultsContentOption Parent { get; }
 
-        public List<ResultsContentOption> Children { get; } = new List<ResultsContentOption>();
+        public ObservableCollection<ResultsContentOption> Children { get; } = new ObservableCollection<ResultsContentOption>();
 
         /// <summary>The options the section's tables are generated with.</summary>
         public DocumentContentOptionsCore Options { get; set; }
