@@ -14,6 +14,27 @@ namespace System.Windows.Media
     {
     }
 
+    public struct Color
+    {
+        public byte A, R, G, B;
+
+        public static Color FromArgb(byte a, byte r, byte g, byte b) => new Color { A = a, R = r, G = g, B = b };
+    }
+
+    public sealed class SolidColorBrush : Brush
+    {
+        public SolidColorBrush(Color color) => Color = color;
+
+        public Color Color { get; }
+
+        protected override Freezable CreateInstanceCore() => new SolidColorBrush(Color);
+    }
+
+    public static class Brushes
+    {
+        public static SolidColorBrush Black => new SolidColorBrush(Color.FromArgb(255, 0, 0, 0));
+    }
+
     /// <summary>Nothing is ever laid out by this stand-in, so no element has a visual parent or child.</summary>
     public static class VisualTreeHelper
     {
@@ -84,6 +105,35 @@ namespace System.Windows
     }
 
     public delegate void RoutedEventHandler(object sender, RoutedEventArgs e);
+
+    /// <summary>A font's weight, by its OpenType number, as the real struct.</summary>
+    public struct FontWeight
+    {
+        private readonly int weight;
+
+        internal FontWeight(int weight) => this.weight = weight;
+    }
+
+    public static class FontWeights
+    {
+        public static FontWeight Normal => new FontWeight(400);
+
+        public static FontWeight SemiBold => new FontWeight(600);
+    }
+
+    public struct FontStyle
+    {
+        private readonly int style;
+
+        internal FontStyle(int style) => this.style = style;
+    }
+
+    public static class FontStyles
+    {
+        public static FontStyle Normal => new FontStyle(0);
+
+        public static FontStyle Italic => new FontStyle(2);
+    }
 }
 
 namespace System.Windows.Input

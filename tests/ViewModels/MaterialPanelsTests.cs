@@ -307,6 +307,12 @@ namespace Program.Tests.ViewModels
                 var call = (IMethodCallMessage)message;
                 var method = (MethodInfo)call.MethodBase;
                 Calls.Add(method.Name);
+                if (method.Name.StartsWith("add_"))
+                {
+                    // An event's handler, for the test to raise it as the real object would.
+                    Values[method.Name.Substring(4)] = call.Args[0];
+                }
+
                 if (!Values.TryGetValue(method.Name, out var value) && method.ReturnType.IsValueType && method.ReturnType != typeof(void))
                 {
                     value = Activator.CreateInstance(method.ReturnType);

@@ -1,3 +1,4 @@
+using System.Collections.Specialized;
 using MeldaZa.CoreAssets.AppManager.Mats.Core;
 using MeldaZa.CoreAssets.Units;
 using MeldaZa.Products.Mats.Editor.Templates;
@@ -30,6 +31,25 @@ namespace Program.Tests.ViewModels
 
             Assert.Equal(("Soil2", 80.0), (engine.Model.SelectedSoilAtPileBaseDefinition.Label, engine.Model.SelectedSoilAtPileBaseDefinition.SubgradeModulus));
             Assert.Equal(("Soil1", 10.0), (engine.Model.SelectedSoilDefinition.Label, engine.Model.SelectedSoilDefinition.AllowablePressure));
+        }
+
+        /// <summary>On Windows a combo box whose list is cleared writes null into its selected item: Load clears the list under the new template, which keeps its definitions.</summary>
+        [Fact]
+        public void ColumnAndPileSectionsKeepTheTemplatesDefinitionsWhileTheirListsAreRefilled()
+        {
+            var engine = TemplateEngineFactory.Create(OctagonalTemplateFactory.CreateOctagonalTemplate(), null, UnitSystem.USCustomary, DesignCodeId.ACI31814, null);
+            var (column, pile) = (engine.Model.SelectedColumnDefinition, engine.Model.SelectedPileDefinition);
+            services.Viewports = new ServiceRecorder<IViewportsManager>().Object;
+            var columns = new ColumnParametersEditorViewModel(new ServiceRecorder<IColumnParametersEditorView>().Object, services);
+            var piles = new PileParametersEditorViewModel(new ServiceRecorder<IPileParametersEditorView>().Object, services);
+            columns.Definitions.CollectionChanged += (s, e) => { if (e.Action == NotifyCollectionChangedAction.Reset) columns.SelectedDefinition = null; };
+            piles.Definitions.CollectionChanged += (s, e) => { if (e.Action == NotifyCollectionChangedAction.Reset) piles.SelectedDefinition = null; };
+
+            columns.Load(engine);
+            piles.Load(engine);
+
+            Assert.True(columns.CheckIsValid() && piles.CheckIsValid());
+            Assert.Equal((column, pile), (columns.SelectedDefinition, piles.SelectedDefinition));
         }
     }
 }

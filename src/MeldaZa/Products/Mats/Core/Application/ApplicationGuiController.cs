@@ -297,6 +297,7 @@ namespace MeldaZa.Products.Mats.Core.Application
 
         public void UpdateStatusBarMessage(string message)
         {
+            StatusBar.Message.Value = message;
         }
 
         private void UndoManager_PropertyChanged(object sender, PropertyChangedEventArgs e)

@@ -24,7 +24,8 @@ namespace MeldaZa.Products.Mats.Editor.Templates
       get => this.Engine?.Model.SelectedPileDefinition;
       set
       {
-        if (this.Engine == null || this.Engine.Model.SelectedPileDefinition == value)
+        // The combo box writes null back while Load refills its list; a shown section keeps a definition.
+        if (value == null || this.Engine == null || this.Engine.Model.SelectedPileDefinition == value)
         {
           return;
         }

@@ -258,9 +258,11 @@ namespace MeldaZa.Products.Mats.ViewModels.Core
 		protected virtual void HandleViewClosing(object sender, CancelEventArgs e)
 		{
 			// A window closed by its own chrome counts as Cancel. Paths that close the view
-			// themselves clear the flag first.
+			// themselves clear the flag first. Clearing it here too keeps the closing of the
+			// application, which closes the hidden dialog again, from cancelling twice.
 			if (handleViewClosing)
 			{
+				handleViewClosing = false;
 				DoCancel();
 			}
 		}

@@ -27,12 +27,37 @@ namespace MeldaZa.Products.Mats.Model.Entities.Others
             get => this.attributes.FirstOrDefault()?.SelectedUnit;
             set
             {
+                // A combo box whose unit list was reloaded writes null back; the set keeps its units.
+                if (value == null)
+                {
+                    return;
+                }
+
                 foreach (var attribute in this.attributes)
                 {
                     attribute.SelectedUnit = attribute.UnitSet?.Units.FirstOrDefault(unit => Equals(unit.UnitCode, value?.UnitCode)) ?? value;
                 }
 
                 this.SignalAttributeDataChange();
+            }
+        }
+
+        /// <summary>
+        /// The decimals the set's values are shown with, 0 to MaxPrecision.
+        /// </summary>
+        public IEnumerable<int> Precisions => Enumerable.Range(0, this.MaxPrecision + 1);
+
+        public int Precision
+        {
+            get => this.attributes.FirstOrDefault()?.Precision ?? 0;
+            set
+            {
+                foreach (var attribute in this.attributes)
+                {
+                    attribute.Precision = value;
+                }
+
+                this.RaisePropertyChanged(nameof(this.Precision));
             }
         }
 
@@ -45,6 +70,7 @@ namespace MeldaZa.Products.Mats.Model.Entities.Others
         {
             this.RaisePropertyChanged(nameof(this.UnitSet));
             this.RaisePropertyChanged(nameof(this.SelectedUnit));
+            this.RaisePropertyChanged(nameof(this.Precision));
             this.RaisePropertyChanged(nameof(this.UnitValueFormatter));
         }
     }

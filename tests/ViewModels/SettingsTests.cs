@@ -1,0 +1,69 @@
+using System;
+using System.ComponentModel;
+using System.Linq;
+using App.Factories;
+using MeldaZa.CoreAssets.GUI.Framework.IO;
+using MeldaZa.Products.Mats.Core;
+using MeldaZa.Products.Mats.Core.API;
+using MeldaZa.Products.Mats.Core.Services;
+using MeldaZa.Products.Mats.Storage;
+using MeldaZa.Products.Mats.Storage.API;
+using MeldaZa.Products.Mats.ViewModels.API;
+using MeldaZa.Products.Mats.ViewModels.ProjectData.API;
+using MeldaZa.Products.Mats.ViewModels.ProjectData.Core;
+using MeldaZa.Products.Mats.ViewModels.ProjectData.Settings;
+using MeldaZa.Products.Mats.ViewModels.Settings;
+using MeldaZa.Products.Mats.Views.API;
+using Xunit;
+
+namespace Program.Tests.ViewModels
+{
+    /// <summary>The settings window and its units panel.</summary>
+    public partial class DefinitionPanelsTests
+    {
+        /// <summary>
+        /// On Windows each unit combo box, its list reloaded by SetDefaultUnits, writes null into its
+        /// set; the set keeps its unit, and its precision is saved for all its quantities.
+        /// </summary>
+        [Fact]
+        public void UnitsPanelKeepsTheDefaultUnitsAndSavesTheSetsPrecision()
+        {
+            var panel = new UnitsSettingsPanelViewModel(new Lazy<IUnitsSettingsPanelView>(() => new ServiceRecorder<IUnitsSettingsPanelView>().Object), services,
+                new ApplicationFacade(), new ProjectDataEditionContext(), new ServiceRecorder<IUnitsChangeHelper>().Object);
+            panel.InitializeData();
+            var force = panel.Attributes.ForceAttributeSet;
+
+            panel.SetDefaultUnitsCommand.Execute(null);
+            force.SelectedUnit = null;
+            force.Precision = 3;
+            var saved = StorageConversionHelper.Convert(panel.Attributes);
+
+            Assert.Equal((force.SelectedUnit.UnitSymbol.Name, 3), (saved.ReactionForce.UnitName, saved.ReactionForce.Precision));
+            Assert.Equal(3, saved.LoadsConcentratedPz.Precision);
+        }
+
+        /// <summary>The title-bar close cancels the settings once: the program's end closes the hidden window again.</summary>
+        [Fact]
+        public void TitleBarCloseCancelsTheSettingsOnce()
+        {
+            T Stub<T>() where T : class => new ServiceRecorder<T>().Object;
+            var view = new ServiceRecorder<ISettingsWindow>();
+            var mouse = new ServiceRecorder<IMouseAndKeyboardService>();
+            services.MouseAndKeyboard = mouse.Object;
+            services.AnalyticalModelCalculator = Stub<IAnalyticalModelCalculator>();
+            services.WindowLocator = Stub<IWindowLocator>();
+            var settings = new SettingsWindowViewModel(new Lazy<ISettingsWindow>(() => view.Object), services, Stub<IGeneralSettingsPanelViewModel>(),
+                Stub<IGeneralGridsSettingsPanelViewModel>(), Stub<IGridSettingsPanelViewModel>(), Stub<IObjectsSettingsPanelViewModel>(), Stub<IUnitsSettingsPanelViewModel>(),
+                Stub<IStartupDefaultsSettingsPanelViewModel>(), Stub<IReportsSettingsPanelViewModel>(), Stub<IStorageModelConverter>(), null, Stub<ISolverResultsService>());
+            settings.Show(ProjectDataType.ApplicationSettingsUnits);
+            var close = (CancelEventHandler)view.Values["Closing"];
+
+            close(view.Object, new CancelEventArgs());
+            int cancelEditions = mouse.Calls.Count(call => call == "CancelEdition");
+            close(view.Object, new CancelEventArgs());
+
+            Assert.Equal(false, settings.DialogResult);
+            Assert.Equal(cancelEditions, mouse.Calls.Count(call => call == "CancelEdition"));
+        }
+    }
+}
