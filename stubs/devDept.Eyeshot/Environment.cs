@@ -68,6 +68,7 @@ namespace devDept.Eyeshot
         public bool IsBusy { get; private set; }
         public bool IsHardwareAccelerated => false;
         public Size Size => ActiveViewport.Size;
+        public double DpiScaleX { get; set; } = 1;
         public double DpiScaleY { get; set; } = 1;
 
         public event EventHandler<CameraMoveEventArgs> CameraMoveBegin;

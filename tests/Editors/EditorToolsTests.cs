@@ -13,6 +13,7 @@ using MeldaZa.Products.Mats.Core.Application;
 using MeldaZa.Products.Mats.Core.Diagnostics;
 using MeldaZa.Products.Mats.Core.Services;
 using MeldaZa.Products.Mats.Editor.Core;
+using MeldaZa.Products.Mats.Editor.Nodes;
 using MeldaZa.Products.Mats.Editor.Nodes.Tools;
 using MeldaZa.Products.Mats.Model.Entities.Others;
 using MeldaZa.Products.Mats.Viewports.API;
@@ -66,27 +67,30 @@ namespace Program.Tests.Editors
             Assert.Equal(new[] { slab }, picked.Slabs);
         }
 
-        // Nodes scope: with the scope's default tool on, coordinates typed in the viewport (3, Tab,
-        // 4, Enter) place a node there.
+        // Nodes scope, nodes along a line (3 of them): the start and end points typed in the
+        // viewport (1, Tab, 1, Enter, then 5, Tab, 1, Enter) are each taken once.
         [Fact]
-        public void TypedCoordinatesReachTheActiveToolAndPlaceANode()
+        public void TypedCoordinatesReachTheActiveToolAndPlaceNodesAlongALine()
         {
             var viewport = new Fake<IModelEditorViewport>(("get_Editor", editor), ("get_EditorContext", context)).Object;
+            var bus = new MessageBus();
             var services = new Fake<IToolServices>(
                 ("get_Viewports", new Fake<IViewportsManager>(("get_ActiveViewport", viewport), ("get_Renderer", renderer)).Object),
                 ("get_ProjectContext", project), ("get_UndoManager", project.UndoManager), ("get_SettingsManager", context.Settings),
-                ("get_Renderer", renderer), ("get_MessageBus", new MessageBus())).Object;
+                ("get_Renderer", renderer), ("get_MessageBus", bus)).Object;
             var limits = new MatsLimitsService(project, new MatsLimits(), null, null);
             var toolbar = new NodesEditorScopeToolbarManager(services, new AddSingleNodeTool(services, limits),
                 new AddMultipleNodesTool(services, new MatsLimits(), limits), new AddCircularNodesTool(services, limits));
             toolbar.Activate();
+            toolbar.ActivateTool(toolbar.AddMultipleNodesWrapper);
+            bus.NotifyMultipleNodesParametersChanged(MultipleNodesType.NumberOfNodes, 3, 0);
 
-            foreach (var key in new[] { Key.D3, Key.Tab, Key.D4, Key.Enter })
+            foreach (var key in new[] { Key.D1, Key.Tab, Key.D1, Key.Enter, Key.D5, Key.Tab, Key.D1, Key.Enter })
             {
                 Assert.True(editor.DynamicInput.HandleKey(key));
             }
 
-            Assert.Equal(new[] { "3,4" }, project.Model.Nodes.Select(n => n.Location.X + "," + n.Location.Y));
+            Assert.Equal(new[] { "1,1", "3,1", "5,1" }, project.Model.Nodes.Select(n => n.Location.X + "," + n.Location.Y));
             Assert.False(editor.DynamicInput.IsOpen);
         }
 

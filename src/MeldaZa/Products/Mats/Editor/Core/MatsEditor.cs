@@ -250,7 +250,7 @@ namespace MeldaZa.Products.Mats.Editor.Core
         protected override void OnMouseMove(System.Windows.Input.MouseEventArgs e)
         {
             base.OnMouseMove(e);
-            var screen = this.ScreenPosition(e);
+            var screen = this.ScreenPosition(e.GetPosition(this));
             var world = this.ScreenToWorld(screen);
 
             // The typed fields show where the cursor is, unless the tool moves them to its insertion point.
@@ -260,19 +260,25 @@ namespace MeldaZa.Products.Mats.Editor.Core
             }
 
             this.ActiveTool?.HandleMouseMove(e, screen, world);
+
+            // With dynamic input on, the tools leave the redraw to it: its box follows the cursor.
+            if (this.editorContext?.Settings.DynamicInput.Enabled == true)
+            {
+                this.Invalidate();
+            }
         }
 
         protected override void OnMouseDown(System.Windows.Input.MouseButtonEventArgs e)
         {
             base.OnMouseDown(e);
-            var screen = this.ScreenPosition(e);
+            var screen = this.ScreenPosition(e.GetPosition(this));
             this.ActiveTool?.HandleMouseDown(e, screen, this.ScreenToWorld(screen));
         }
 
         protected override void OnMouseUp(System.Windows.Input.MouseButtonEventArgs e)
         {
             base.OnMouseUp(e);
-            var screen = this.ScreenPosition(e);
+            var screen = this.ScreenPosition(e.GetPosition(this));
             this.ActiveTool?.HandleMouseUp(e, screen, this.ScreenToWorld(screen));
         }
 
@@ -305,11 +311,11 @@ namespace MeldaZa.Products.Mats.Editor.Core
             this.ActiveTool?.HandleKeyUp(e);
         }
 
-        private System.Drawing.Point ScreenPosition(System.Windows.Input.MouseEventArgs e)
-        {
-            var position = e.GetPosition(this);
-            return new System.Drawing.Point((int)position.X, (int)position.Y);
-        }
+        /// <summary>
+        /// WPF gives the pointer in device-independent units; the viewport works in device pixels.
+        /// </summary>
+        private System.Drawing.Point ScreenPosition(System.Windows.Point position) =>
+            new System.Drawing.Point((int)(position.X * this.DpiScaleX), (int)(position.Y * this.DpiScaleY));
 
         /// <summary>
         /// Draws the overlay.
@@ -329,9 +335,19 @@ namespace MeldaZa.Products.Mats.Editor.Core
             // The active tool draws its feedback at the last mouse position.
             if (this.DrawToolsOverlay && this.ActiveTool != null)
             {
-                var mouse = System.Windows.Input.Mouse.GetPosition(this);
-                var screen = new System.Drawing.Point((int)mouse.X, (int)mouse.Y);
+                var screen = this.ScreenPosition(System.Windows.Input.Mouse.GetPosition(this));
                 this.ActiveTool.HandleDrawOverlay(data, screen, this.ScreenToWorld(screen));
+            }
+
+            // The dynamic input's prompt and typed values (or why a value is refused) beside the point it follows.
+            var input = this.DynamicInput;
+            if (this.DrawToolsOverlay && input.Config.Enabled && input.DrawLocation != null)
+            {
+                var at = this.WorldToScreen(input.DrawLocation);
+                var text = input.ErrorMessage ?? $"{input.Prompt}  X: {input.Config.XValue.Value:0.###} {input.Config.XValue.Unit}  Y: {input.Config.YValue.Value:0.###} {input.Config.YValue.Unit}";
+                this.drawingHelper.DrawTextInBorder(new devDept.Geometry.Point3D(at.X + 15, at.Y - 15), text, System.Drawing.ContentAlignment.TopLeft, new Thickness(4, 2, 3, 2),
+                    RendererConstants.CursorTextBoxBackgroundColor, System.Drawing.Color.Black, RendererConstants.CursorTextBoxBorderColor,
+                    FontsCache.GetOrCreate(RendererConstants.DefaultFontName, RendererConstants.ContoursLegendItemFontSize));
             }
 
             // Draws all the overlays.

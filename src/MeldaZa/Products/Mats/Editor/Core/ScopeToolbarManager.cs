@@ -66,13 +66,13 @@ namespace MeldaZa.Products.Mats.Editor.Core
 
         public virtual void Deactivate()
         {
-            // The active tool is switched off with the scope.
+            // The active tool is switched off with the scope (even one its button cannot switch off),
+            // and an inactive scope takes up no default tool in its place.
+            this.IsActive = false;
             if (this.ActiveTool != null)
             {
                 this.ExecuteActivateToolCommand(this.ActiveTool);
             }
-
-            this.IsActive = false;
         }
 
         /// <summary>
@@ -152,7 +152,7 @@ namespace MeldaZa.Products.Mats.Editor.Core
             }
 
             var previous = this.ActiveTool;
-            if (previous == wrapper && !wrapper.CanDeactivateFromUI)
+            if (previous == wrapper && !wrapper.CanDeactivateFromUI && this.IsActive)
             {
                 return;
             }

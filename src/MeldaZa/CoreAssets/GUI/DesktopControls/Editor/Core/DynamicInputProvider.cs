@@ -71,8 +71,9 @@ namespace MeldaZa.CoreAssets.GUI.DesktopControls.Editor.Core
     /// <summary>
     /// The fields typed next to the cursor: keeps the prompt, the typed values and where the box is
     /// drawn, and turns typed values into points (absolute or relative to the last input point).
-    /// Typing a number starts the input in the X field, Tab moves to the other field, Enter commits
-    /// the point and Escape drops it; the editor's tool hears of each step through the events.
+    /// Typing a number starts the input in the X field (Y when X is disabled), Tab moves to the other
+    /// field if it is enabled, Enter commits the point and Escape drops it; the editor's tool hears
+    /// of each step through the events.
     /// </summary>
     public class DynamicInputProvider
     {
@@ -167,14 +168,14 @@ namespace MeldaZa.CoreAssets.GUI.DesktopControls.Editor.Core
         }
 
         /// <summary>
-        /// Opens the input box for typing, in the X field.
+        /// Opens the input box for typing, in the X field (the Y field when X is disabled).
         /// </summary>
         public void OpenInput()
         {
             if (Config.EnabledAndActive && !Config.EnableDisplayOnly)
             {
                 IsOpen = true;
-                ActiveCoordinate = DynamicInputCoordinateType.CoordinateX;
+                ActiveCoordinate = Config.XValue.Enabled ? DynamicInputCoordinateType.CoordinateX : DynamicInputCoordinateType.CoordinateY;
                 text = string.Empty;
             }
         }
@@ -220,8 +221,13 @@ namespace MeldaZa.CoreAssets.GUI.DesktopControls.Editor.Core
                     Type(text.Length > 0 ? text.Substring(0, text.Length - 1) : text);
                     return true;
                 case Key.Tab:
-                    ActiveCoordinate = ActiveCoordinate == DynamicInputCoordinateType.CoordinateX ? DynamicInputCoordinateType.CoordinateY : DynamicInputCoordinateType.CoordinateX;
-                    text = string.Empty;
+                    var other = ActiveCoordinate == DynamicInputCoordinateType.CoordinateX ? DynamicInputCoordinateType.CoordinateY : DynamicInputCoordinateType.CoordinateX;
+                    if (GetField(other).Enabled)
+                    {
+                        ActiveCoordinate = other;
+                        text = string.Empty;
+                    }
+
                     return true;
                 case Key.Enter:
                     CommitTypedPoint();
@@ -275,10 +281,11 @@ namespace MeldaZa.CoreAssets.GUI.DesktopControls.Editor.Core
         private void Type(string newText)
         {
             text = newText;
-            var field = ActiveCoordinate == DynamicInputCoordinateType.CoordinateX ? Config.XValue : Config.YValue;
-            field.Value = double.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out var value) ? value : (double?)null;
+            GetField(ActiveCoordinate).Value = double.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out var value) ? value : (double?)null;
 
-            var validation = new DynamicInputValueValidationEventArgs(ActiveCoordinate, Config.XValue.Value, Config.YValue.Value, GetTypedPoint());
+            // The validation gets the typed values as they are (offsets in the relative modes).
+            var typed = new Point3D(Config.XValue.Value ?? 0, Config.YValue.Value ?? 0);
+            var validation = new DynamicInputValueValidationEventArgs(ActiveCoordinate, Config.XValue.Value, Config.YValue.Value, typed);
             ValueValidation?.Invoke(this, validation);
             ErrorMessage = validation.ErrorMessage;
             if (ErrorMessage == null)
@@ -286,6 +293,9 @@ namespace MeldaZa.CoreAssets.GUI.DesktopControls.Editor.Core
                 CoordinateChanged?.Invoke(this, new DynamicInputCoordinateEventArgs(GetTypedPoint()));
             }
         }
+
+        private DynamicInputValueConfig GetField(DynamicInputCoordinateType coordinate) =>
+            coordinate == DynamicInputCoordinateType.CoordinateX ? Config.XValue : Config.YValue;
 
         /// <summary>
         /// Takes the typed point as it is, unless a value was refused.

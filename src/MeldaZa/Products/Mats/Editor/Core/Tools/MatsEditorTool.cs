@@ -59,10 +59,23 @@ namespace MeldaZa.Products.Mats.Editor.Core
         protected bool IsStructuralGridVisible =>
             this.EditorContext?.RenderOptions.ShowGrid == true && this.Project.Model.GridLines.Any();
 
+        private Point3D lastInputPoint;
+
         /// <summary>
-        /// The last point the tool took, the base of relative input.
+        /// The last point the tool took, the base of relative input (the editor's dynamic input reads it too).
         /// </summary>
-        protected Point3D LastInputPoint { get; set; }
+        protected Point3D LastInputPoint
+        {
+            get => this.lastInputPoint;
+            set
+            {
+                this.lastInputPoint = value;
+                if (this.Editor != null)
+                {
+                    this.Editor.DynamicInput.Config.LastInputPoint = value;
+                }
+            }
+        }
 
         /// <summary>
         /// Turns the orthogonal constraint off while the tool needs free input.
@@ -118,12 +131,8 @@ namespace MeldaZa.Products.Mats.Editor.Core
         {
         }
 
-        /// <summary>
-        /// A typed point is taken as a precise input point.
-        /// </summary>
         public virtual void HandleDynamicInputCoordinateCommited(DynamicInputCoordinateEventArgs args)
         {
-            args.Handled = this.HandleInputPoint(args.Point, true);
         }
 
         public virtual void HandleDynamicInputCoordinateValidation(DynamicInputValueValidationEventArgs args)
@@ -136,9 +145,14 @@ namespace MeldaZa.Products.Mats.Editor.Core
         }
 
         /// <summary>
-        /// Takes one input point (a click or a typed point); true when the tool used it.
+        /// Takes one input point (a click or a typed point); true when the tool used it. Here the
+        /// point only becomes the last input point, the base of relative input.
         /// </summary>
-        public virtual bool HandleInputPoint(Point3D point, bool isPreciseInput = false) => false;
+        public virtual bool HandleInputPoint(Point3D point, bool isPreciseInput = false)
+        {
+            this.LastInputPoint = point;
+            return false;
+        }
 
         /// <summary>
         /// A right click cancels the tool's current step.
@@ -292,6 +306,7 @@ namespace MeldaZa.Products.Mats.Editor.Core
 
             input.Config.Mode = mode;
             input.Config.Enabled = enabled;
+            input.Config.XValue.Enabled = input.Config.YValue.Enabled = true;
             input.Config.Active = active;
             input.ShouldFollowInsertionPoint = shouldFollowInsertionPoint;
             input.SetPrompt(prompt);

@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using System.Windows.Input;
+using MeldaZa.CoreAssets.GUI.DesktopControls.Editor.Core;
 using MeldaZa.CoreAssets.GUI.Framework.UndoRedo;
 using MeldaZa.Products.Mats.Core.API;
 using MeldaZa.Products.Mats.Core.Application.Misc;
@@ -67,6 +68,9 @@ namespace MeldaZa.Products.Mats.Editor.Nodes.Tools
                 this.DrawSingleNode(point);
             }
         }
+
+        public override void HandleDynamicInputCoordinateCommited(DynamicInputCoordinateEventArgs args) =>
+            args.Handled = this.HandleInputPoint(args.Point, true);
 
         public override bool HandleInputPoint(Point3D point, bool isPreciseInput = false)
         {

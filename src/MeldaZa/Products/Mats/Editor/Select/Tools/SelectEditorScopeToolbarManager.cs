@@ -62,7 +62,7 @@ namespace MeldaZa.Products.Mats.Editor.Select.Tools
             this.MergeWrapper = new ToolWrapper(mergeSlabsTool);
             this.SplitWrapper = new ToolWrapper(splitSlabsTool);
             this.OffsetWrapper = new ToolWrapper(offsetSlabsTool);
-            this.SelectWrapper = new ToolWrapper(selectObjectsTool);
+            this.SelectWrapper = new ToolWrapper(selectObjectsTool) { CanDeactivateFromUI = false };
             this.MoveWrapper = new ToolWrapper(moveModelTool);
             this.CopyWrapper = new ToolWrapper(copyModelTool);
             // Every selection-changed event refreshes all button states, so each enable rule below
