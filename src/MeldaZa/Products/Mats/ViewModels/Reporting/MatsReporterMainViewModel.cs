@@ -115,6 +115,13 @@ namespace MeldaZa.Products.Mats.ViewModels.Reporting
 		/// </summary>
 		public void Show()
 		{
+			// An update leaves a window that was never shown, or was closed, closed (as the results
+			// window's CanShow does).
+			if (this.applicationContext.DisplayOptions.UpdateOnly && this.View.Visibility == Visibility.Collapsed)
+			{
+				return;
+			}
+
 			this.View.SetViewModel(this);
 			this.applicationContext.ClearCanceledFormats();
 			this.Explorer.Refresh(this.applicationContext.Model);
@@ -186,7 +193,17 @@ namespace MeldaZa.Products.Mats.ViewModels.Reporting
 				var report = this.GenerateReport(format);
 				var preview = format == ReportFileFormat.Text ? (report.IsDisplayContentAvailable ? report.DisplayContent : null)
 					: format == ReportFileFormat.Pdf || format == ReportFileFormat.Word ? report.ReportContent : null;
-				this.Preview = preview == null ? null : new PdfDocumentSource(preview);
+				// The viewer reads its stream on demand, and a later generation (Save) rewrites the
+				// generator's buffer, so the preview gets its own copy.
+				var copy = preview == null ? null : new MemoryStream();
+				if (copy != null)
+				{
+					preview.Position = 0;
+					preview.CopyTo(copy);
+					copy.Position = 0;
+				}
+
+				this.Preview = copy == null ? null : new PdfDocumentSource(copy);
 				this.applicationContext.ShowNoPreviewAvailableMessage = preview == null;
 				this.RaisePropertyChanged(nameof(this.Preview));
 				this.hasGeneratedReport = true;

@@ -228,6 +228,10 @@ namespace MeldaZa.Products.Mats.ViewModels.Reporting
                             if (AutoAdjustColumnWidth)
                                 contentOption.Renderer.AdjustColumnWidth(CurrentAvailableWidth);
 
+                            // Raised only while this option is still the shown one: another one
+                            // chosen since may be filling its tables on a worker thread.
+                            if (ShownContentOption != contentOption)
+                                return;
                             RaisePropertyChanged(nameof(ShownContentOption));
                             // The property is raised once now and again after the dispatcher
                             // drains pending layout work, so bindings that read it before layout

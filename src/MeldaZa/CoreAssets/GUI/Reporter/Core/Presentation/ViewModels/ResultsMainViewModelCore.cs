@@ -41,7 +41,12 @@ namespace MeldaZa.CoreAssets.GUI.Reporter.Core.Presentation.ViewModels
                 element.DataContext = this;
             }
 
-            ShowCommand = new DelegateCommand(_ => ((Window)View).ShowDialog());
+            // The window shows the settings as they are now (they are read anew on each show).
+            ShowCommand = new DelegateCommand(_ =>
+            {
+                RefreshAllProperties();
+                ((Window)View).ShowDialog();
+            });
         }
 
         /// <summary>Shows the settings window until it is closed.</summary>

@@ -225,6 +225,12 @@ namespace MeldaZa.CoreAssets.GUI.Reporter.Core.Presentation.Views
             {
                 panel.Children.Add(new TextBlock { Text = table.Title });
                 var grid = new RadGridView { ItemsSource = table.Rows, AutoGenerateColumns = false, IsReadOnly = true, ShowColumnHeaders = false };
+                // At most as high as the window's scroll viewer shows, so a long table scrolls its
+                // own rows, which stay virtualized (the scroll viewer measures without a limit).
+                grid.SetBinding(FrameworkElement.MaxHeightProperty, new Binding(nameof(ScrollViewer.ViewportHeight))
+                {
+                    RelativeSource = new RelativeSource(RelativeSourceMode.FindAncestor, typeof(ScrollViewer), 1)
+                });
                 for (int column = 0; column < table.ColumnCount; column++)
                 {
                     var gridColumn = new GridViewDataColumn
@@ -296,7 +302,12 @@ namespace MeldaZa.CoreAssets.GUI.Reporter.Core.Presentation.Views
                 element.DataContext = this;
             }
 
-            ShowCommand = new DelegateCommand(_ => ((Window)View).ShowDialog());
+            // The window shows the settings as they are now (they are read anew on each show).
+            ShowCommand = new DelegateCommand(_ =>
+            {
+                RefreshAllProperties();
+                ((Window)View).ShowDialog();
+            });
         }
 
         /// <summary>Shows the settings window until it is closed.</summary>
