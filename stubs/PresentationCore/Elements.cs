@@ -169,6 +169,12 @@ namespace System.Windows.Input
 
     public delegate void KeyEventHandler(object sender, KeyEventArgs e);
 
+    /// <summary>The keyboard; no key is held down here.</summary>
+    public static class Keyboard
+    {
+        public static bool IsKeyDown(Key key) => false;
+    }
+
     /// <summary>A cursor read from .cur data; nothing is shown here.</summary>
     public sealed class Cursor
     {

@@ -15,6 +15,9 @@ using MeldaZa.Products.Mats.Core.Services;
 using MeldaZa.Products.Mats.Editor.Core;
 using MeldaZa.Products.Mats.Editor.Nodes;
 using MeldaZa.Products.Mats.Editor.Nodes.Tools;
+using MeldaZa.Products.Mats.Editor.Slabs.Tools;
+using MeldaZa.Products.Mats.Model.Validation.API;
+using MeldaZa.Products.Mats.Model.Validation.Definitions;
 using MeldaZa.Products.Mats.Model.Entities.Others;
 using MeldaZa.Products.Mats.Viewports.API;
 using Xunit;
@@ -72,12 +75,8 @@ namespace Program.Tests.Editors
         [Fact]
         public void TypedCoordinatesReachTheActiveToolAndPlaceNodesAlongALine()
         {
-            var viewport = new Fake<IModelEditorViewport>(("get_Editor", editor), ("get_EditorContext", context)).Object;
             var bus = new MessageBus();
-            var services = new Fake<IToolServices>(
-                ("get_Viewports", new Fake<IViewportsManager>(("get_ActiveViewport", viewport), ("get_Renderer", renderer)).Object),
-                ("get_ProjectContext", project), ("get_UndoManager", project.UndoManager), ("get_SettingsManager", context.Settings),
-                ("get_Renderer", renderer), ("get_MessageBus", bus)).Object;
+            var services = Services(bus);
             var limits = new MatsLimitsService(project, new MatsLimits(), null, null);
             var toolbar = new NodesEditorScopeToolbarManager(services, new AddSingleNodeTool(services, limits),
                 new AddMultipleNodesTool(services, new MatsLimits(), limits), new AddCircularNodesTool(services, limits));
@@ -92,6 +91,38 @@ namespace Program.Tests.Editors
 
             Assert.Equal(new[] { "1,1", "3,1", "5,1" }, project.Model.Nodes.Select(n => n.Location.X + "," + n.Location.Y));
             Assert.False(editor.DynamicInput.IsOpen);
+        }
+
+        // Slabs scope, rectangle: after the corner (1, Tab, 1, Enter), the width 0 is refused
+        // ("dimension is too small"); a valid height typed after it (Tab, 3) does not let Enter
+        // take the zero-width slab, and the input stays open with the error shown.
+        [Fact]
+        public void RefusedTypedValueIsNotTakenAfterAnotherFieldIsTyped()
+        {
+            var tool = new AddRectangleSlabTool(Services(new MessageBus(), ("get_Validators", new Fake<IModelValidators>(("get_SlabValidator", new SlabValidator(project))).Object)));
+            editor.ActiveTool = tool;
+            tool.OnActivated();
+
+            foreach (var key in new[] { Key.D1, Key.Tab, Key.D1, Key.Enter, Key.D0, Key.Tab, Key.D3, Key.Enter })
+            {
+                Assert.True(editor.DynamicInput.HandleKey(key));
+            }
+
+            Assert.Empty(project.Model.Shapes);
+            Assert.True(editor.DynamicInput.IsOpen);
+            Assert.NotNull(editor.DynamicInput.ErrorMessage);
+        }
+
+        /// <summary>The tools' services over this viewport, as the editor's tools get them.</summary>
+        private IToolServices Services(MessageBus bus, params (string Member, object Value)[] more)
+        {
+            var viewport = new Fake<IModelEditorViewport>(("get_Editor", editor), ("get_EditorContext", context)).Object;
+            return new Fake<IToolServices>(new[]
+            {
+                ("get_Viewports", (object)new Fake<IViewportsManager>(("get_ActiveViewport", viewport), ("get_Renderer", renderer)).Object),
+                ("get_ProjectContext", project), ("get_UndoManager", project.UndoManager), ("get_SettingsManager", context.Settings),
+                ("get_Renderer", renderer), ("get_MessageBus", bus)
+            }.Concat(more).ToArray()).Object;
         }
 
         private NodeModel Node(double x, double y)

@@ -292,6 +292,7 @@ namespace MeldaZa.Products.Mats.Editor.Core
             {
                 this.keyTakenByInput = e.Key;
                 e.Handled = true;
+                this.Invalidate();
                 return;
             }
 

@@ -214,6 +214,12 @@ namespace MeldaZa.Products.Mats.ViewModels.Reporting
                     {
                         try
                         {
+                            // Rendered, titled and announced only while this option is still the
+                            // shown one: another one chosen since may be filling its tables on a
+                            // worker thread. The finally below still runs, as it always did.
+                            if (ShownContentOption != contentOption)
+                                return;
+
                             // The worker pass may clear the refresh flag, so the value captured
                             // before the task started is put back; the final render then sees the
                             // same refresh state as the background render.
@@ -228,10 +234,6 @@ namespace MeldaZa.Products.Mats.ViewModels.Reporting
                             if (AutoAdjustColumnWidth)
                                 contentOption.Renderer.AdjustColumnWidth(CurrentAvailableWidth);
 
-                            // Raised only while this option is still the shown one: another one
-                            // chosen since may be filling its tables on a worker thread.
-                            if (ShownContentOption != contentOption)
-                                return;
                             RaisePropertyChanged(nameof(ShownContentOption));
                             // The property is raised once now and again after the dispatcher
                             // drains pending layout work, so bindings that read it before layout

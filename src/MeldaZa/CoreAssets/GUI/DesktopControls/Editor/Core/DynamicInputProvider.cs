@@ -282,26 +282,40 @@ namespace MeldaZa.CoreAssets.GUI.DesktopControls.Editor.Core
         {
             text = newText;
             GetField(ActiveCoordinate).Value = double.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out var value) ? value : (double?)null;
-
-            // The validation gets the typed values as they are (offsets in the relative modes).
-            var typed = new Point3D(Config.XValue.Value ?? 0, Config.YValue.Value ?? 0);
-            var validation = new DynamicInputValueValidationEventArgs(ActiveCoordinate, Config.XValue.Value, Config.YValue.Value, typed);
-            ValueValidation?.Invoke(this, validation);
-            ErrorMessage = validation.ErrorMessage;
+            ErrorMessage = Validate(ActiveCoordinate);
             if (ErrorMessage == null)
             {
                 CoordinateChanged?.Invoke(this, new DynamicInputCoordinateEventArgs(GetTypedPoint()));
             }
         }
 
+        /// <summary>
+        /// The tool checks the field with the values now typed; null when it is valid.
+        /// </summary>
+        private string Validate(DynamicInputCoordinateType coordinate)
+        {
+            if (!GetField(coordinate).Enabled)
+            {
+                return null;
+            }
+
+            // The validation gets the typed values as they are (offsets in the relative modes).
+            var typed = new Point3D(Config.XValue.Value ?? 0, Config.YValue.Value ?? 0);
+            var validation = new DynamicInputValueValidationEventArgs(coordinate, Config.XValue.Value, Config.YValue.Value, typed);
+            ValueValidation?.Invoke(this, validation);
+            return validation.ErrorMessage;
+        }
+
         private DynamicInputValueConfig GetField(DynamicInputCoordinateType coordinate) =>
             coordinate == DynamicInputCoordinateType.CoordinateX ? Config.XValue : Config.YValue;
 
         /// <summary>
-        /// Takes the typed point as it is, unless a value was refused.
+        /// Takes the typed point as it is, unless a value is refused: each field is checked again with
+        /// the values now typed, as a field typed earlier or never typed was checked with others.
         /// </summary>
         private void CommitTypedPoint()
         {
+            ErrorMessage = Validate(DynamicInputCoordinateType.CoordinateX) ?? Validate(DynamicInputCoordinateType.CoordinateY);
             if (ErrorMessage != null)
             {
                 return;

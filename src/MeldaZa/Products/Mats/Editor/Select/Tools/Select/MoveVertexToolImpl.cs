@@ -304,9 +304,10 @@ namespace MeldaZa.Products.Mats.Editor.Select.Tools.Select
                 var points = this.GetModifiedPoints(point);
 
                 // An invalid outline is refused and the tool stays in Moving, so the user can keep
-                // dragging.
+                // dragging; typed offsets stay measured from the picked corner.
                 if (!MatsModelHelper.ValidatePolygon(points))
                 {
+                    this.LastInputPoint = this.basePoint;
                     return false;
                 }
 

@@ -143,6 +143,8 @@ namespace MeldaZa.Products.Mats.Editor.Select.Tools.Select
             var points = this.GetModifiedPoints(point);
             if (!MatsModelHelper.ValidatePolygon(points))
             {
+                // Refused: typed offsets stay measured from the picked point of the edge.
+                this.LastInputPoint = this.basePoint;
                 return false;
             }
 
