@@ -26,7 +26,7 @@ namespace Program.Tests.Execute
             public string ExecuteFileSaveDialog(SaveFileDialogOptions options)
             {
                 Offered.Add(options);
-                return Path.Combine(Folder, options.InitialFileName + "." + options.DefaultExtension);
+                return Path.Combine(Folder, options.InitialFileName);
             }
 
             public Stream OpenWrite(string path) => File.Create(path);

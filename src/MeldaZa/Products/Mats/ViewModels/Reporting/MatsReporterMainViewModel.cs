@@ -18,6 +18,7 @@ using MeldaZa.CoreAssets.Units;
 using MeldaZa.Products.Mats.Core.Services;
 using MeldaZa.Products.Mats.ViewModels.Misc;
 using MeldaZa.Products.Mats.ViewModels.Reporting.API;
+using ReporterState;
 using Telerik.Windows.Controls;
 using Telerik.Windows.Documents.Fixed;
 
@@ -222,10 +223,9 @@ namespace MeldaZa.Products.Mats.ViewModels.Reporting
 		private void Save()
 		{
 			var format = this.applicationContext.Options.SelectedFileFormat;
-			string extension = format == ReportFileFormat.Word ? "docx" : format == ReportFileFormat.Text ? "txt" : format == ReportFileFormat.Excel ? "xlsx" : format == ReportFileFormat.Csv ? "csv" : "pdf";
 			string project = this.applicationContext.Model?.GeneralInfo?.FileName;
-			string path = this.fileSystemService.ExecuteFileSaveDialog(new SaveFileDialogOptions(new[] { new FileExtensionFilter(format.ToString(), extension) }, extension,
-				string.IsNullOrWhiteSpace(project) ? null : Path.GetDirectoryName(project)) { InitialFileName = Path.GetFileNameWithoutExtension(project) });
+			string path = this.fileSystemService.ExecuteFileSaveDialog(SaveDialogFactory.Create(
+				string.IsNullOrWhiteSpace(project) ? null : Path.GetDirectoryName(project), Path.GetFileNameWithoutExtension(project), format));
 			if (string.IsNullOrWhiteSpace(path))
 			{
 				return;

@@ -8,6 +8,7 @@ using MeldaZa.CoreAssets.GUI.Framework.IO;
 using MeldaZa.CoreAssets.GUI.Reporter.Core.Application.API;
 using MeldaZa.CoreAssets.GUI.Reporter.Core.Data;
 using MeldaZa.CoreAssets.GUI.Reporter.Core.Rendering.Utils;
+using ReporterState;
 using Telerik.Windows.Controls;
 using Telerik.Windows.Data;
 
@@ -134,10 +135,9 @@ namespace MeldaZa.CoreAssets.GUI.Reporter.Core.Presentation.ViewModels
         private void ExecuteExportCommand(object parameter)
         {
             var format = (ReportFileFormat)parameter;
-            string extension = format == ReportFileFormat.Text ? "txt" : format == ReportFileFormat.Excel ? "xlsx" : "csv";
             string project = GetInputFileName();
-            string path = FileSystemService.ExecuteFileSaveDialog(new SaveFileDialogOptions(new[] { new FileExtensionFilter(format.ToString(), extension) }, extension,
-                string.IsNullOrWhiteSpace(project) ? null : Path.GetDirectoryName(project)) { InitialFileName = Path.GetFileNameWithoutExtension(project) });
+            string path = FileSystemService.ExecuteFileSaveDialog(SaveDialogFactory.Create(
+                string.IsNullOrWhiteSpace(project) ? null : Path.GetDirectoryName(project), Path.GetFileNameWithoutExtension(project), format));
             if (string.IsNullOrWhiteSpace(path))
             {
                 return;
