@@ -104,6 +104,13 @@ namespace System.Windows
     {
         /// <summary>No element takes the keyboard focus without a window.</summary>
         public bool Focus() => false;
+
+        public Visibility Visibility { get; set; }
+
+        /// <summary>As the real property: false when the element's own state says so (IsEnabledCore).</summary>
+        public bool IsEnabled => IsEnabledCore;
+
+        protected virtual bool IsEnabledCore => true;
     }
 
     public class ContentElement : DependencyObject

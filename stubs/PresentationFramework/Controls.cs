@@ -20,6 +20,8 @@ namespace System.Windows
         public double ActualHeight => double.IsNaN(Height) ? 0 : Height;
 
         public Input.Cursor Cursor { get; set; }
+
+        public Controls.ContextMenu ContextMenu { get; set; }
     }
 
     public static class LogicalTreeHelper
@@ -127,6 +129,86 @@ namespace System.Windows.Controls
 
     public class ItemsControl : Control
     {
+        public ItemCollection Items { get; } = new ItemCollection();
+    }
+
+    /// <summary>The items of an items control, in the order they were added.</summary>
+    public sealed class ItemCollection : System.Collections.ObjectModel.Collection<object>
+    {
+        public new int Add(object newItem)
+        {
+            base.Add(newItem);
+            return Count - 1;
+        }
+    }
+
+    public class HeaderedItemsControl : ItemsControl
+    {
+        public object Header { get; set; }
+    }
+
+    /// <summary>
+    /// As the real item of a context menu (or of an open submenu), it asks its command whether it can
+    /// execute when another command is set and when the command raises CanExecuteChanged, and is
+    /// enabled as the command answers.
+    /// </summary>
+    public class MenuItem : HeaderedItemsControl
+    {
+        private Input.ICommand command;
+        private bool canExecute = true;
+
+        public Input.ICommand Command
+        {
+            get => command;
+            set
+            {
+                if (command == value)
+                {
+                    return;
+                }
+
+                if (command != null)
+                {
+                    command.CanExecuteChanged -= OnCanExecuteChanged;
+                }
+
+                command = value;
+                if (command != null)
+                {
+                    command.CanExecuteChanged += OnCanExecuteChanged;
+                }
+
+                OnCanExecuteChanged(this, EventArgs.Empty);
+            }
+        }
+
+        protected override bool IsEnabledCore => base.IsEnabledCore && canExecute;
+
+        private void OnCanExecuteChanged(object sender, EventArgs e) => canExecute = command == null || command.CanExecute(null);
+    }
+
+    /// <summary>Nothing is shown here: opening the menu only raises Opened.</summary>
+    public class ContextMenu : Primitives.MenuBase
+    {
+        private bool isOpen;
+
+        public event RoutedEventHandler Opened;
+
+        public bool IsOpen
+        {
+            get => isOpen;
+            set
+            {
+                if (isOpen != value)
+                {
+                    isOpen = value;
+                    if (value)
+                    {
+                        Opened?.Invoke(this, new RoutedEventArgs());
+                    }
+                }
+            }
+        }
     }
 
     public class ContentControl : Control
@@ -159,6 +241,10 @@ namespace System.Windows.Controls.Primitives
     }
 
     public abstract class MultiSelector : Selector
+    {
+    }
+
+    public abstract class MenuBase : ItemsControl
     {
     }
 }

@@ -46,9 +46,15 @@ namespace MeldaZa.Products.Mats.Editor.Core.UI
         };
 
         private readonly Dictionary<EditorContextMenuCommands, MenuItem> items = new Dictionary<EditorContextMenuCommands, MenuItem>();
+        private readonly Dictionary<EditorContextMenuCommands, DelegateCommand> commands = new Dictionary<EditorContextMenuCommands, DelegateCommand>();
         private readonly ContextMenu menu = new ContextMenu();
         private MatsEditor editor;
         private bool isSelectScope;
+
+        public EditorContextMenu()
+        {
+            this.menu.Opened += this.Menu_Opened;
+        }
 
         public void SetupCommand(EditorContextMenuCommands command, Action<object> execute, Func<object, bool> canExecute)
         {
@@ -60,7 +66,7 @@ namespace MeldaZa.Products.Mats.Editor.Core.UI
                 this.menu.Items.Add(item);
             }
 
-            item.Command = new DelegateCommand(execute, canExecute == null ? null : new Predicate<object>(canExecute));
+            this.commands[command] = new DelegateCommand(execute, canExecute == null ? null : new Predicate<object>(canExecute));
             this.UpdateVisibility();
         }
 
@@ -87,6 +93,20 @@ namespace MeldaZa.Products.Mats.Editor.Core.UI
         {
             this.isSelectScope = isSelectScope;
             this.UpdateVisibility();
+        }
+
+        /// <summary>
+        /// An item of a context menu asks its command whether it can execute when the command is set
+        /// and when the command raises CanExecuteChanged; the commands read the active editor, so the
+        /// items get them only when the menu opens on an editor, and are asked again at each opening.
+        /// </summary>
+        private void Menu_Opened(object sender, RoutedEventArgs e)
+        {
+            foreach (var pair in this.items)
+            {
+                pair.Value.Command = this.commands[pair.Key];
+                this.commands[pair.Key].InvalidateCanExecute();
+            }
         }
 
         private void UpdateVisibility()
