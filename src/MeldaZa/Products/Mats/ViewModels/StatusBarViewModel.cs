@@ -56,6 +56,10 @@ namespace MeldaZa.Products.Mats.ViewModels
 			this.Services.UndoManager.PropertyChanged += this.UndoManager_PropertyChanged;
 			this.Services.MessageBus.ProjectLoaded += this.MessageBus_ProjectLoaded;
 			this.Services.ProjectContext.ModelChanged += this.ProjectContext_ModelChanged;
+			this.Snap.PopupClosed += this.DraftingSettingsPopup_PopupClosed;
+			this.ObjectSnap.PopupClosed += this.DraftingSettingsPopup_PopupClosed;
+			this.DrawingGrid.PopupClosed += this.DraftingSettingsPopup_PopupClosed;
+			this.DynamicInput.PopupClosed += this.DraftingSettingsPopup_PopupClosed;
 		}
 
 		public IDraftingSettingsCoordinatesViewModel Coordinates { get; }
@@ -112,6 +116,13 @@ namespace MeldaZa.Products.Mats.ViewModels
 			// A new model may carry a different unit system and different drafting settings, so
 			// both are refreshed.
 			UpdateUnitSystemContent();
+			ReadDraftingFeatures();
+		}
+
+		private void DraftingSettingsPopup_PopupClosed(object sender, EventArgs e)
+		{
+			// A pop-up writes the same flags as the toggles into the model, so the toggles are
+			// read again from it.
 			ReadDraftingFeatures();
 		}
 

@@ -9,7 +9,7 @@ namespace MeldaZa.Products.Mats.Editor.Project
 	public sealed partial class ProjectEditorPanelView : BaseView, IView, IProjectEditorPanelView
 	{
 		/// <summary>
-		/// Empty panel view; the XAML holds no content.
+		/// The project's name, description, design code, unit system and date, bound in the XAML.
 		/// </summary>
 		public ProjectEditorPanelView()
 		{

@@ -21,13 +21,13 @@ namespace MeldaZa.Products.Mats.ViewModels.DraftingSettings
 		protected override DrawingGridSettings Copy(Model.DraftingSettings model) =>
 			DrawingGridSettings.FromStorageModel(model.DrawingGridSettings.ToStorageModel());
 
-		protected override bool Apply(DrawingGridSettings edited, Model.DraftingSettings model)
+		protected override bool Apply(DrawingGridSettings edited, DrawingGridSettings opened, Model.DraftingSettings model)
 		{
 			var target = model.DrawingGridSettings;
-			return Assign(edited.SpacingX, target.SpacingX, v => target.SpacingX = v)
-				| Assign(edited.SpacingY, target.SpacingY, v => target.SpacingY = v)
-				| Assign(edited.EqualXAndYSpacing, target.EqualXAndYSpacing, v => target.EqualXAndYSpacing = v)
-				| Assign(edited.GridEnabled, target.GridEnabled, v => target.GridEnabled = v);
+			return Assign(edited.SpacingX, opened.SpacingX, v => target.SpacingX = v)
+				| Assign(edited.SpacingY, opened.SpacingY, v => target.SpacingY = v)
+				| Assign(edited.EqualXAndYSpacing, opened.EqualXAndYSpacing, v => target.EqualXAndYSpacing = v)
+				| Assign(edited.GridEnabled, opened.GridEnabled, v => target.GridEnabled = v);
 		}
 
 		bool IPopupPanel<IDraftingSettingsDrawingGridView>.IsValid => this.IsValid;

@@ -21,13 +21,13 @@ namespace MeldaZa.Products.Mats.ViewModels.DraftingSettings
 		protected override SnappingSettings Copy(Model.DraftingSettings model) =>
 			SnappingSettings.FromStorageModel(model.SnappingSettings.ToStorageModel());
 
-		protected override bool Apply(SnappingSettings edited, Model.DraftingSettings model)
+		protected override bool Apply(SnappingSettings edited, SnappingSettings opened, Model.DraftingSettings model)
 		{
 			var target = model.SnappingSettings;
-			return Assign(edited.SnapObjects, target.SnapObjects, v => target.SnapObjects = v)
-				| Assign(edited.SnapObjectsCentroid, target.SnapObjectsCentroid, v => target.SnapObjectsCentroid = v)
-				| Assign(edited.SnapIntersection, target.SnapIntersection, v => target.SnapIntersection = v)
-				| Assign(edited.ObjectSnappingEnabled, target.ObjectSnappingEnabled, v => target.ObjectSnappingEnabled = v);
+			return Assign(edited.SnapObjects, opened.SnapObjects, v => target.SnapObjects = v)
+				| Assign(edited.SnapObjectsCentroid, opened.SnapObjectsCentroid, v => target.SnapObjectsCentroid = v)
+				| Assign(edited.SnapIntersection, opened.SnapIntersection, v => target.SnapIntersection = v)
+				| Assign(edited.ObjectSnappingEnabled, opened.ObjectSnappingEnabled, v => target.ObjectSnappingEnabled = v);
 		}
 
 		bool IPopupPanel<IDraftingSettingsObjectSnapView>.IsValid => this.IsValid;

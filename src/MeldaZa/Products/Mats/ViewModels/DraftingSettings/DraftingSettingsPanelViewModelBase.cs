@@ -8,7 +8,7 @@ namespace MeldaZa.Products.Mats.ViewModels.DraftingSettings
 {
 	/// <summary>
 	/// Drafting settings pop-up of the status bar: it edits a copy of the model's settings while
-	/// open and writes the copy back as one undoable edit when it closes.
+	/// open and writes what was edited in it back as one undoable edit when it closes.
 	/// </summary>
 	internal abstract class DraftingSettingsPanelViewModelBase<TView, TSettings> : MatsPopupPanelViewModelBase<TView>
 		where TView : class, IView
@@ -16,6 +16,7 @@ namespace MeldaZa.Products.Mats.ViewModels.DraftingSettings
 	{
 		private readonly IReportAvailabilityChecker reportAvailabilityChecker;
 		private TSettings settings;
+		private TSettings opened;
 
 		protected DraftingSettingsPanelViewModelBase(Lazy<TView> view, IViewModelServices services, IReportAvailabilityChecker reportAvailabilityChecker, string title)
 			: base(view, services, title)
@@ -37,27 +38,31 @@ namespace MeldaZa.Products.Mats.ViewModels.DraftingSettings
 		protected abstract TSettings Copy(Model.DraftingSettings model);
 
 		/// <summary>
-		/// Copies the edited values into the model's settings; returns whether any differed.
+		/// Copies into the model's settings the values edited in the panel, those that differ from
+		/// the copy taken when it opened, so a flag the status bar toggled meanwhile is kept;
+		/// returns whether any was edited.
 		/// </summary>
-		protected abstract bool Apply(TSettings edited, Model.DraftingSettings model);
+		protected abstract bool Apply(TSettings edited, TSettings opened, Model.DraftingSettings model);
 
 		protected override void OnOpen()
 		{
 			base.OnOpen();
+			this.opened = this.Copy(this.ModelSettings);
 			this.Settings = this.Copy(this.ModelSettings);
 		}
 
 		/// <summary>
 		/// A display setting only: neither the analytical model nor the reports become outdated.
+		/// PopupClosed is raised last, once the model holds the panel's values, for the status bar
+		/// to read its toggles again.
 		/// </summary>
 		protected override void OnClose()
 		{
-			base.OnClose();
 			using (this.Services.UndoManagerScopeService.BeginDisableAnalyticalChangesDetectionScope(false))
 			{
 				using (this.reportAvailabilityChecker.Disable())
 				{
-					this.Services.Editor.Edit(() => this.Apply(this.Settings, this.ModelSettings));
+					this.Services.Editor.Edit(() => this.Apply(this.Settings, this.opened, this.ModelSettings));
 					this.reportAvailabilityChecker.MarkCurrent();
 				}
 			}
@@ -68,14 +73,15 @@ namespace MeldaZa.Products.Mats.ViewModels.DraftingSettings
 			this.Services.SettingsManager.SnappingSettings = model.SnappingSettings;
 			this.Services.Viewports.Renderer.Invalidate();
 			this.FocusActiveEditor();
+			base.OnClose();
 		}
 
 		/// <summary>
-		/// Sets the target through the setter only when the value differs.
+		/// Sets the target through the setter only when the edited value differs from the opened one.
 		/// </summary>
-		protected static bool Assign<T>(T value, T current, Action<T> set)
+		protected static bool Assign<T>(T value, T opened, Action<T> set)
 		{
-			if (Equals(value, current))
+			if (Equals(value, opened))
 			{
 				return false;
 			}

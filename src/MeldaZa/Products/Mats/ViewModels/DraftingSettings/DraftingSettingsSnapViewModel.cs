@@ -21,15 +21,15 @@ namespace MeldaZa.Products.Mats.ViewModels.DraftingSettings
 		protected override SnappingSettings Copy(Model.DraftingSettings model) =>
 			SnappingSettings.FromStorageModel(model.SnappingSettings.ToStorageModel());
 
-		protected override bool Apply(SnappingSettings edited, Model.DraftingSettings model)
+		protected override bool Apply(SnappingSettings edited, SnappingSettings opened, Model.DraftingSettings model)
 		{
 			var target = model.SnappingSettings;
-			return Assign(edited.SnapSpacingX, target.SnapSpacingX, v => target.SnapSpacingX = v)
-				| Assign(edited.SnapSpacingY, target.SnapSpacingY, v => target.SnapSpacingY = v)
-				| Assign(edited.EqualXAndYSpacing, target.EqualXAndYSpacing, v => target.EqualXAndYSpacing = v)
-				| Assign(edited.SnapStructuralGrid, target.SnapStructuralGrid, v => target.SnapStructuralGrid = v)
-				| Assign(edited.SnapDrawingGrid, target.SnapDrawingGrid, v => target.SnapDrawingGrid = v)
-				| Assign(edited.SnappingGridEnabled, target.SnappingGridEnabled, v => target.SnappingGridEnabled = v);
+			return Assign(edited.SnapSpacingX, opened.SnapSpacingX, v => target.SnapSpacingX = v)
+				| Assign(edited.SnapSpacingY, opened.SnapSpacingY, v => target.SnapSpacingY = v)
+				| Assign(edited.EqualXAndYSpacing, opened.EqualXAndYSpacing, v => target.EqualXAndYSpacing = v)
+				| Assign(edited.SnapStructuralGrid, opened.SnapStructuralGrid, v => target.SnapStructuralGrid = v)
+				| Assign(edited.SnapDrawingGrid, opened.SnapDrawingGrid, v => target.SnapDrawingGrid = v)
+				| Assign(edited.SnappingGridEnabled, opened.SnappingGridEnabled, v => target.SnappingGridEnabled = v);
 		}
 
 		bool IPopupPanel<IDraftingSettingsSnapView>.IsValid => this.IsValid;

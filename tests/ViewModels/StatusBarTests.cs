@@ -1,0 +1,65 @@
+using System;
+using App.Factories;
+using MeldaZa.CoreAssets.GUI.Framework.UndoRedo;
+using MeldaZa.Products.Mats.Core;
+using MeldaZa.Products.Mats.Core.API;
+using MeldaZa.Products.Mats.Editor.API;
+using MeldaZa.Products.Mats.ViewModels;
+using MeldaZa.Products.Mats.ViewModels.DraftingSettings;
+using MeldaZa.Products.Mats.ViewModels.Dto;
+using MeldaZa.Products.Mats.ViewModels.Misc;
+using MeldaZa.Products.Mats.Viewports.API;
+using Xunit;
+
+namespace Program.Tests.ViewModels
+{
+    public partial class DefinitionPanelsTests
+    {
+        /// <summary>
+        /// The status bar's drawing grid toggle and its pop-up write one flag of the model: the toggle
+        /// shows what the pop-up wrote, and a pop-up left open keeps what the toggle wrote meanwhile.
+        /// </summary>
+        [Fact]
+        public void DraftingPopupAndStatusBarToggleShareTheFlag()
+        {
+            T Stub<T>() where T : class => new ServiceRecorder<T>().Object;
+            var viewports = new ServiceRecorder<IViewportsManager>();
+            viewports.Values["get_Viewports"] = Array.Empty<IViewport>();
+            viewports.Values["get_Renderer"] = Stub<IViewportsRenderer>();
+            var undo = new DefaultUndoManager();
+            services.ProjectContext = new ProductModel.ProductModelTests().Project();
+            services.UndoManager = undo;
+            services.Viewports = viewports.Object;
+            services.GuiController = Stub<IApplicationGuiController>();
+            services.Localization = new ApplicationFacade().LocalizationFacade;
+            services.SettingsManager = Stub<ISettingsManager>();
+            services.UndoManagerScopeService = new UndoManagerScopeService();
+            services.Editor = new EditorService(undo, null, null, null, services.ApplicationInfo, services.ProjectContext, viewports.Object);
+            var checker = Stub<IReportAvailabilityChecker>();
+            var grid = new DraftingSettingsDrawingGridViewModel(null, services, checker);
+            var statusBar = new StatusBarViewModel(null, services, new DraftingSettingsCoordinatesViewModel(null, services, checker),
+                new DraftingSettingsObjectSnapViewModel(null, services, checker), new DraftingSettingsDynamicInputViewModel(null, services, checker),
+                new DraftingSettingsSnapViewModel(null, services, checker), grid, services.UndoManagerScopeService, checker, Stub<IEditorScopesManager>());
+            var settings = services.ProjectContext.Model.DraftingSettings.DrawingGridSettings;
+
+            void Toggle(bool on)
+            {
+                statusBar.DraftingFeatures.IsDrawingGridChecked = on;
+                statusBar.DisableEnableDraftingSettingCommand.Execute(DraftingFeature.DrawingGrid);
+            }
+
+            Toggle(true);
+            grid.IsOpened = true;
+            grid.Settings.GridEnabled = false;
+            grid.IsOpened = false;
+            Assert.False(settings.GridEnabled);
+            Assert.False(statusBar.DraftingFeatures.IsDrawingGridChecked);
+
+            grid.IsOpened = true;
+            Toggle(true);
+            grid.IsOpened = false;
+            Assert.True(settings.GridEnabled);
+            Assert.True(statusBar.DraftingFeatures.IsDrawingGridChecked);
+        }
+    }
+}
