@@ -151,14 +151,46 @@ namespace System.Windows.Input
 {
     public class InputEventArgs : RoutedEventArgs
     {
+        public InputEventArgs(InputDevice inputDevice, int timestamp)
+        {
+        }
     }
 
     public class MouseEventArgs : InputEventArgs
     {
+        public MouseEventArgs(MouseDevice mouse, int timestamp) : base(mouse, timestamp)
+        {
+        }
     }
 
     public class MouseButtonEventArgs : MouseEventArgs
     {
+        public MouseButtonEventArgs(MouseDevice mouse, int timestamp, MouseButton button) : base(mouse, timestamp) => ChangedButton = button;
+
+        public MouseButton ChangedButton { get; }
+    }
+
+    public enum MouseButton
+    {
+        Left,
+        Middle,
+        Right,
+        XButton1,
+        XButton2
+    }
+
+    public abstract class InputDevice : Threading.DispatcherObject
+    {
+    }
+
+    public abstract class MouseDevice : InputDevice
+    {
+    }
+
+    /// <summary>The mouse; there is no device here.</summary>
+    public static class Mouse
+    {
+        public static MouseDevice PrimaryDevice => null;
     }
 
     public delegate void MouseButtonEventHandler(object sender, MouseButtonEventArgs e);

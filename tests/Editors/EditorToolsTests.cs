@@ -9,12 +9,15 @@ using System.Windows.Input;
 using MeldaZa.CoreAssets.AppManager.Mats.Core;
 using MeldaZa.CoreAssets.Storage.File.Settings;
 using MeldaZa.CoreAssets.Storage.Settings;
+using MeldaZa.Products.Mats.Core;
 using MeldaZa.Products.Mats.Core.Application;
 using MeldaZa.Products.Mats.Core.Diagnostics;
 using MeldaZa.Products.Mats.Core.Services;
 using MeldaZa.Products.Mats.Editor.Core;
 using MeldaZa.Products.Mats.Editor.Nodes;
 using MeldaZa.Products.Mats.Editor.Nodes.Tools;
+using MeldaZa.Products.Mats.Editor.Select.Tools;
+using MeldaZa.Products.Mats.Editor.Select.Tools.Select;
 using MeldaZa.Products.Mats.Editor.Slabs.Tools;
 using MeldaZa.Products.Mats.Model.Validation.API;
 using MeldaZa.Products.Mats.Model.Validation.Definitions;
@@ -113,13 +116,86 @@ namespace Program.Tests.Editors
             Assert.NotNull(editor.DynamicInput.ErrorMessage);
         }
 
+        // Select scope, clicks without Ctrl: a click on a node selects it in place of what was
+        // selected, and a click on empty space clears the selection.
+        [Fact]
+        public void PlainClickReplacesTheSelectionAndEmptySpaceClearsIt()
+        {
+            Node(2, 5);
+            var second = Node(8, 5);
+            SelectScope(new MessageBus());
+
+            Click(2, 5);
+            Click(8, 5);
+            Assert.Equal(new[] { second }, context.Selection.Nodes.SelectedObjects);
+
+            Click(5, 8);
+            Assert.Empty(context.Selection.Nodes.SelectedObjects);
+        }
+
+        // Select scope, offsetting the slab (4 x 4 at the origin) selected with a click: its bottom
+        // edge dragged down by 2, then the offset tool through the typed point (6, 2), 2 outside it.
+        [Fact]
+        public void SelectedSlabEdgeDragAndOffsetThroughAPointReshapeIt()
+        {
+            var slab = new ShapeModel(new MeldaZa.CoreAssets.Geometry.Data.PolygonData(new[] { new Point3D(0, 0, 0), new Point3D(4, 0, 0), new Point3D(4, 4, 0), new Point3D(0, 4, 0), new Point3D(0, 0, 0) }));
+            project.Model.Shapes.Add(slab);
+            var toolbar = SelectScope(new MessageBus());
+            Click(2, 2);
+
+            Click(2, 0, 2, -2);
+            Assert.Equal(new[] { "0,-2", "4,-2", "4,4", "0,4", "0,-2" }, slab.Polygons[0].Points2D.Select(p => p.X + "," + p.Y));
+
+            toolbar.ActivateToolCommand.Execute(toolbar.OffsetWrapper);
+            foreach (var key in new[] { Key.D6, Key.Tab, Key.D2, Key.Enter })
+            {
+                Assert.True(editor.DynamicInput.HandleKey(key));
+            }
+
+            var points = slab.Polygons[0].Points2D.ToList();
+            Assert.Equal(new[] { -2d, 6, -4, 6 }, new[] { points.Min(p => p.X), points.Max(p => p.X), points.Min(p => p.Y), points.Max(p => p.Y) }.Select(v => Math.Round(v, 6)));
+        }
+
+        /// <summary>The select scope's tool bar and tools, as the program joins them, with Select on.</summary>
+        private SelectEditorScopeToolbarManager SelectScope(MessageBus bus)
+        {
+            var editing = new EditorService(project.UndoManager, null, null, null, null, project, new Fake<IViewportsManager>(("get_Renderer", renderer)).Object);
+            var services = Services(bus, ("get_Editor", editing), ("get_SnappingCache", context.SnappingCache));
+            var invalidator = new Fake<IContextsSelectStateInvalidator>().Object;
+            var limits = new MatsLimitsService(project, new MatsLimits(), null, null);
+            var (vertical, horizontal) = (new VerticalNodesAlignmentTool(services, invalidator), new HorizontalNodesAlignmentTool(services, invalidator));
+            var (merge, split, offset) = (new MergeSlabsTool(services, invalidator), new SplitSlabsTool(services, invalidator), new OffsetSlabsTool(services));
+            var (copy, move) = (new CopyModelTool(services, invalidator, limits), new MoveModelTool(services));
+            var tool = new SelectObjectsTool(services, merge, split, offset, vertical, horizontal, copy, move, invalidator, new ModelClipboardService(project.UndoManager), limits);
+            var toolbar = new SelectEditorScopeToolbarManager(services.Viewports, bus, vertical, editing, horizontal, merge, split, offset, tool, move, copy, invalidator);
+            toolbar.Activate();
+            context.RenderOptions.NodesLoadCasePointLoadColorFilter = project.Model.LoadCaseDefinitions.First().Case;
+            return toolbar;
+        }
+
+        /// <summary>The mouse moved to the world point and pressed, moved to the second point if one is given, and released, as the editor hands it to its active tool.</summary>
+        private void Click(double x, double y, double? toX = null, double? toY = null)
+        {
+            DrawingPoint Screen(double px, double py) => new DrawingPoint((int)(100 + (px - 5) * 10), (int)(50 - (py - 5) * 10));
+            var (from, to) = (new devDept.Geometry.Point3D(x, y), new devDept.Geometry.Point3D(toX ?? x, toY ?? y));
+            var tool = editor.ActiveTool;
+            tool.HandleMouseMove(new MouseEventArgs(Mouse.PrimaryDevice, 0), Screen(x, y), from);
+            tool.HandleMouseDown(new MouseButtonEventArgs(Mouse.PrimaryDevice, 0, MouseButton.Left), Screen(x, y), from);
+            if (toX != null)
+            {
+                tool.HandleMouseMove(new MouseEventArgs(Mouse.PrimaryDevice, 0), Screen(to.X, to.Y), to);
+            }
+
+            tool.HandleMouseUp(new MouseButtonEventArgs(Mouse.PrimaryDevice, 0, MouseButton.Left), Screen(to.X, to.Y), to);
+        }
+
         /// <summary>The tools' services over this viewport, as the editor's tools get them.</summary>
         private IToolServices Services(MessageBus bus, params (string Member, object Value)[] more)
         {
             var viewport = new Fake<IModelEditorViewport>(("get_Editor", editor), ("get_EditorContext", context)).Object;
             return new Fake<IToolServices>(new[]
             {
-                ("get_Viewports", (object)new Fake<IViewportsManager>(("get_ActiveViewport", viewport), ("get_Renderer", renderer)).Object),
+                ("get_Viewports", (object)new Fake<IViewportsManager>(("get_ActiveViewport", viewport), ("get_ActiveEditor", viewport), ("get_Renderer", renderer)).Object),
                 ("get_ProjectContext", project), ("get_UndoManager", project.UndoManager), ("get_SettingsManager", context.Settings),
                 ("get_Renderer", renderer), ("get_MessageBus", bus)
             }.Concat(more).ToArray()).Object;
@@ -153,6 +229,12 @@ namespace Program.Tests.Editors
                 if (!values.TryGetValue(method.Name, out var value) && method.ReturnType.IsValueType && method.ReturnType != typeof(void))
                 {
                     value = Activator.CreateInstance(method.ReturnType);
+                }
+                else if (value == null && method.ReturnType.IsInterface)
+                {
+                    // A service of a service answers the same way (e.g. the renderers' parts).
+                    var fake = (RealProxy)Activator.CreateInstance(typeof(Fake<>).MakeGenericType(method.ReturnType), new object[] { new (string, object)[0] });
+                    value = values[method.Name] = fake.GetTransparentProxy();
                 }
 
                 return new ReturnMessage(value, null, 0, call.LogicalCallContext, call);

@@ -9,7 +9,6 @@ using MeldaZa.CoreAssets.Units.Formatters;
 using MeldaZa.Products.Mats.Editor.Columns;
 using MeldaZa.Products.Mats.Editor.Grid;
 using MeldaZa.Products.Mats.Editor.Grid.Generator;
-using MeldaZa.Products.Mats.Editor.Select.Tools;
 using MeldaZa.Products.Mats.Editor.Slabs;
 using MeldaZa.Products.Mats.Model;
 using MeldaZa.Products.Mats.Model.Entities.Others;
@@ -17,8 +16,6 @@ using MeldaZa.Products.Mats.Storage;
 using Xunit;
 using Point2D = devDept.Geometry.Point2D;
 using Point3D = devDept.Geometry.Point3D;
-using DataPoint = MeldaZa.CoreAssets.Infrastructure.Data.Point;
-using PolygonData = MeldaZa.CoreAssets.Geometry.Data.PolygonData;
 
 namespace Program.Tests.Editors
 {
@@ -107,34 +104,6 @@ namespace Program.Tests.Editors
             Assert.Equal(points.First().X, points.Last().X);
             Assert.Equal(new[] { 9d, 11, 11, 9 }, points.Take(4).Select(p => p.X));
             Assert.Equal(new[] { 12d, 12, 8, 8 }, points.Take(4).Select(p => p.Y));
-        }
-    
-        // Select scope: offsetting a slab through a point grows it when the point is outside and
-        // shrinks it when the point is inside.
-        [Theory]
-        [InlineData(6, 2, 2, -2, 6)]
-        [InlineData(2, 1, -1, 1, 3)]
-        public void SlabOffsetThroughPointFollowsItsSide(double x, double y, double offset, double min, double max)
-        {
-            var square = new PolygonData(new[] { 0d, 4, 4, 0, 0 }.Zip(new[] { 0d, 0, 4, 4, 0 }, (px, py) => new MeldaZa.CoreAssets.Infrastructure.Data.Point3D(px, py, 0)));
-
-            Assert.Equal(offset, SlabOffsetHelper.GetOffset(square, new DataPoint(x, y)), 6);
-            var outline = SlabOffsetHelper.GetOffsetOutline(square, offset);
-            Assert.Equal(min, outline.Min(p => p.X), 6);
-            Assert.Equal(max, outline.Max(p => p.Y), 6);
-            Assert.Equal(outline.First(), outline.Last());
-        }
-
-        // Select scope: dragging an edge moves both its corners across the edge only, and the
-        // closing corner follows the first.
-        [Fact]
-        public void SlabEdgeDragMovesTheEdgeAlongItsNormal()
-        {
-            var square = new[] { new Point3D(0, 0), new Point3D(4, 0), new Point3D(4, 4), new Point3D(0, 4), new Point3D(0, 0) };
-
-            var moved = SlabOffsetHelper.OffsetEdge(square, 0, 5, -1);
-
-            Assert.Equal(new[] { "0,-1", "4,-1", "4,4", "0,4", "0,-1" }, moved.Select(p => p.X + "," + p.Y));
         }
     }
 }

@@ -116,8 +116,9 @@ namespace MeldaZa.Products.Mats.Editor.Select
 
         public void UpdateSelectedObjects(bool isControlKeyPressed, bool isMultiSelectEnabled)
         {
-            // A plain click replaces the selection; Ctrl toggles the hovered objects in and out.
-            if (!isControlKeyPressed && !isMultiSelectEnabled)
+            // Without Ctrl the hovered objects (under the click or the box) replace the selection,
+            // so a click on empty space clears it; Ctrl toggles the hovered objects in and out.
+            if (!isControlKeyPressed)
             {
                 SelectedObjects.Clear();
             }
