@@ -76,7 +76,7 @@ namespace MeldaZa.Products.Mats.Editor.Slabs
         /// </summary>
         public static bool CanBringSlabToTheFront(IEditorContext editorContext)
         {
-            if (!editorContext.ProjectContext.Model.Shapes.Any())
+            if (!editorContext.ProjectContext.Model.Shapes.Any(item => item.Assignments.Type == ShapeType.Solid))
             {
                 return false;
             }
@@ -94,7 +94,7 @@ namespace MeldaZa.Products.Mats.Editor.Slabs
         /// </summary>
         public static bool CanSendSlabToTheBack(IEditorContext editorContext)
         {
-            if (!editorContext.ProjectContext.Model.Shapes.Any())
+            if (!editorContext.ProjectContext.Model.Shapes.Any(item => item.Assignments.Type == ShapeType.Solid))
             {
                 return false;
             }
