@@ -5,7 +5,7 @@ namespace Io
     internal static class SolverFileNames
     {
         /// <summary>
-        /// Relative paths, resolved against the current directory when used.
+        /// Relative paths, resolved against the program's folder when used.
         /// </summary>
         public static readonly string Fem32ExecutablePath =
             string.Format(CultureInfo.InvariantCulture, @"FemAnalyzer32/symeVo.exe");

@@ -29,7 +29,7 @@ namespace Program.Tests.Execute
 {
     /// <summary>
     /// The solve the execute panel starts: the solver window's view model runs the solver stand-in on the
-    /// project (as the program does, FemAnalyzer32/symeVo.exe under the current directory, the 32-bit setting
+    /// project (as the program does, FemAnalyzer32/symeVo.exe beside the program, the 32-bit setting
     /// sparing the processor query) and closes its window once the results are in.
     /// </summary>
     public sealed class ExecuteTests : IDisposable
@@ -91,8 +91,7 @@ namespace Program.Tests.Execute
 
         public ExecuteTests()
         {
-            Directory.CreateDirectory(Path.Combine(folder, "FemAnalyzer32"));
-            File.Copy(Path.Combine(Path.GetDirectoryName(typeof(ExecuteTests).Assembly.Location), "symeVo.exe"), Path.Combine(folder, "FemAnalyzer32", "symeVo.exe"));
+            // The project's folder, which holds no solver, is the current directory, as after the open dialog.
             Environment.CurrentDirectory = folder;
 
             var undo = new DefaultUndoManager();

@@ -8,6 +8,7 @@ using ClosedXML.Excel;
 using Io;
 using Limits;
 using MeldaZa.CoreAssets.AppManager.Mats.Core;
+using MeldaZa.CoreAssets.AppManager.Mats.Reporting;
 using MeldaZa.CoreAssets.AppManager.Mats.Geometry.Meshing;
 using MeldaZa.CoreAssets.AppManager.Mats.Reporting.Model;
 using MeldaZa.CoreAssets.AppManager.Mats.Reporting.Model.Misc;
@@ -16,15 +17,22 @@ using MeldaZa.CoreAssets.AppManager.Mats.Solver.Results;
 using MeldaZa.CoreAssets.AppManager.Mats.StorageModel;
 using MeldaZa.CoreAssets.AppManager.Mats.StorageModel.Entities;
 using MeldaZa.CoreAssets.GUI.Framework.IO;
+using MeldaZa.CoreAssets.GUI.Reporter.Core.Application.API;
+using MeldaZa.CoreAssets.GUI.Reporter.Core.Data;
 using MeldaZa.CoreAssets.Infrastructure;
 using MeldaZa.CoreAssets.Localizer;
+using MeldaZa.CoreAssets.Storage.File.Settings;
+using MeldaZa.CoreAssets.Storage.Settings;
 using MeldaZa.CoreAssets.Units;
 using MeldaZa.Products.Mats.Core.Application;
 using MeldaZa.Products.Mats.Core.Diagnostics;
 using MeldaZa.Products.Mats.Editor.Execute.SolverProcessingWindow;
+using MeldaZa.Products.Mats.ViewModels.Misc;
+using MeldaZa.Products.Mats.ViewModels.Reporting;
 using PdfSharp.Pdf;
 using PdfSharp.Pdf.Content;
 using PdfSharp.Pdf.IO;
+using Program.Tests.ViewModels;
 using ReportHelpers;
 using Xunit;
 using Point = MeldaZa.CoreAssets.Infrastructure.Data.Point;
@@ -39,9 +47,6 @@ namespace ReportsTests
         /// </summary>
         private static MatsReportingModel SolvedModel(string folder)
         {
-            string solverFolder = Path.Combine(folder, "FemAnalyzer64");
-            Directory.CreateDirectory(solverFolder);
-            File.Copy(Path.Combine(Path.GetDirectoryName(typeof(ReportsTests).Assembly.Location), "symeVo.exe"), Path.Combine(solverFolder, "symeVo.exe"));
             string projectPath = Path.Combine(folder, "mat.mats");
             var model = ModelFactory.Create(UnitSystem.USCustomary, DesignCodeId.ACI31814);
             model.Shapes.Add(new Shape(new[] { new PolygonGeometry(new[] { new Point(0, 0), new Point(20, 0), new Point(20, 20), new Point(0, 20), new Point(0, 0) }, false) }, "Slab1", null) { SlabId = 1 });
@@ -119,6 +124,39 @@ namespace ReportsTests
             {
                 Environment.CurrentDirectory = previous;
             }
+        }
+
+        // The reporter's "Split long tables" setting off: the explorer hands it to the options the reporter
+        // generates from, so the envelope's 100 node rows run over the text pages under one header.
+        [Fact]
+        public void WithSplitLongTablesOffTheReportersLongTableRunsOnUnderOneHeader()
+        {
+            string folder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "split-" + Guid.NewGuid().ToString("N"))).FullName;
+            var model = SolvedModel(folder);
+            var settings = new MatsReporterSettings(new LastChanceLogger(), new EmptyProvider(), new XMLSettingsProvider(Path.Combine(folder, "settings.xml"), new LocalCacheProvider()));
+            settings.ReporterSplitLongTables = false;
+            var context = new MatsReportingApplicationContext(new bq.ReporterCommands());
+            var explorer = new MatsReportExplorerViewModel(new MatsReporterFeatureDescriptor(), new co.ExceptionHandler2(new LastChanceLogger()), context, settings, new ViewItemsFactory(new PanelServices()));
+            explorer.PrintOptionsFactory = () => settings.GetPrintOptions(ReporterUnitsSystem.English, PrintOptionsFlag.Word_Overhang).SetPrintUSletters(true);
+            explorer.Refresh(model);
+            explorer.ContentItems.ResultsEnvelopeNodalDisplacements.OnIsChecked(true);
+
+            // As the reporter window generates its report.
+            var generator = new MatsReportsGenerator(settings);
+            generator.Update(context.DocumentOptions);
+            generator.Update(model);
+            generator.Update(explorer.PrintOptionsFactory());
+            generator.ResetGeneration();
+            Assert.True(generator.IsReportAvailable(ReportFileFormat.Text));
+            var text = new MemoryStream();
+            generator.Save(ReportFileFormat.Text, text);
+            var lines = System.Text.Encoding.UTF8.GetString(text.ToArray()).Split('\n');
+
+            // Node 1's row follows the header (column names, units, rule); the rows run over pages under it alone.
+            int first = Array.FindIndex(lines, l => System.Text.RegularExpressions.Regex.IsMatch(l, @"^ +1 +-0\.07920 +S1"));
+            int last = Array.FindIndex(lines, l => l.StartsWith(" 100 "));
+            Assert.Contains(lines.Skip(first).Take(last - first), l => l.Contains('\f'));
+            Assert.Single(lines, lines[first - 3]);
         }
 
         [Fact]

@@ -57,6 +57,8 @@ public sealed class MatsReportExplorerViewModel : ReportExplorerViewModelBase
         // The cached flag lets the settings handler raise HideInactiveItems only when the value
         // actually changes.
         hideInactiveItems = this.reporterSettings.ReporterExplorerHideInactiveItems;
+        // The reports are generated from these options, so they split long tables as the setting says.
+        SplitLongTables = this.reporterSettings.ReporterSplitLongTables;
 
         ElementsAndJointsRangeViewModel = viewItemsFactory.CreateElementsAndJointsRangeViewModel();
         ElementsAndJointsRangeViewModel.Margin = new(-3, 0, 0, 15);
@@ -157,6 +159,7 @@ public sealed class MatsReportExplorerViewModel : ReportExplorerViewModelBase
 
     private void ReporterSettings_PropertyChanged(object sender, PropertyChangedEventArgs e)
     {
+        SplitLongTables = reporterSettings.ReporterSplitLongTables;
         var newValue = reporterSettings.ReporterExplorerHideInactiveItems;
 
         if (newValue != hideInactiveItems)

@@ -19,20 +19,11 @@ namespace MeldaZa.CoreAssets.GUI.Reporter.Core.Printing
 
         public double Bottom { get; set; } = 1;
 
-        /// <summary>A copy; with <paramref name="inches"/> false the values are converted to centimetres.</summary>
-        public PageMarginsSpecification Clone(bool inches)
-        {
-            var copy = (PageMarginsSpecification)MemberwiseClone();
-            if (!inches)
-            {
-                copy.Left *= 2.54;
-                copy.Top *= 2.54;
-                copy.Right *= 2.54;
-                copy.Bottom *= 2.54;
-            }
-
-            return copy;
-        }
+        /// <summary>
+        /// A copy, in inches for either unit system (<paramref name="inches"/> names the report's):
+        /// the print options panel, the stored settings and the page layout all hold inches.
+        /// </summary>
+        public PageMarginsSpecification Clone(bool inches) => (PageMarginsSpecification)MemberwiseClone();
 
         public void CopyFrom(PageMarginsSpecification other)
         {

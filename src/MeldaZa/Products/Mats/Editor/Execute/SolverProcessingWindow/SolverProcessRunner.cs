@@ -31,7 +31,10 @@ namespace MeldaZa.Products.Mats.Editor.Execute.SolverProcessingWindow
 		/// </summary>
 		public void RunSolver()
 		{
-			string executable = Path.GetFullPath(this.use32Bit ? SolverFileNames.Fem32ExecutablePath : SolverFileNames.Fem64ExecutablePath);
+			// The solver is installed beside the program, not in the current directory, which the
+			// open and save dialogs move.
+			string executable = Path.GetFullPath(Path.Combine(Path.GetDirectoryName(typeof(SolverProcessRunner).Assembly.Location),
+				this.use32Bit ? SolverFileNames.Fem32ExecutablePath : SolverFileNames.Fem64ExecutablePath));
 			if (!File.Exists(executable))
 			{
 				throw new FileNotFoundException("Solver program not found.", executable);

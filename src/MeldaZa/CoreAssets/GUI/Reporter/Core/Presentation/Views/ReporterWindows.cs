@@ -75,7 +75,7 @@ namespace MeldaZa.CoreAssets.GUI.Reporter.Core.Presentation.Views
             orientation.SetBinding(Selector.SelectedItemProperty, nameof(PrintOptions.Orientation));
             orientation.SelectionChanged += (s, e) =>
             {
-                // Not when the first options are shown: Initialize sets the page up itself.
+                // Not when the first options are shown: the opening dialog sets the page up itself.
                 if (e.RemovedItems.Count > 0)
                 {
                     PageSetupChanged?.Invoke(this, EventArgs.Empty);
@@ -91,11 +91,14 @@ namespace MeldaZa.CoreAssets.GUI.Reporter.Core.Presentation.Views
 
         public PrintOptions GetOptions() => options.Clone();
 
+        /// <summary>
+        /// Shows the options the dialog opens with; the dialog then lays the page out itself
+        /// (ReporterWindowViewModelBase.Execute), so a second layout does not run alongside it.
+        /// </summary>
         public void Initialize(PrintOptions printOptions)
         {
             options = printOptions ?? new PrintOptions();
             DataContext = options;
-            PageSetupChanged?.Invoke(this, EventArgs.Empty);
         }
 
         public void Update(PrintOptionsSetup setup)

@@ -66,6 +66,9 @@ namespace MeldaZa.CoreAssets.GUI.Reporter.Core.Rendering.Paged.Text
 
         public int PageNumber { get; private set; }
 
+        /// <summary>True when the next line starts a new page.</summary>
+        public bool IsPageFull => started && lineOnPage >= PageSize;
+
         /// <summary>Writes the text (which may hold several lines); with <paramref name="paginate"/> a full page starts a new one.</summary>
         public void WriteLine(string text, bool paginate)
         {
@@ -221,12 +224,28 @@ namespace MeldaZa.CoreAssets.GUI.Reporter.Core.Rendering.Paged.Text
         {
         }
 
-        internal void WriteTableLines(IEnumerable<string> lines)
+        /// <summary>
+        /// Writes a table's lines, its header lines first; with SplitLongTables a table that runs
+        /// over a page goes on under its header lines again.
+        /// </summary>
+        internal void WriteTableLines(IList<string> lines, int headerLines)
         {
-            foreach (var line in lines)
+            var paginator = ContextCore.Paginator;
+            for (int i = 0; i < lines.Count; i++)
             {
-                ContextCore.Paginator.WriteLine(line, true);
+                if (ContextCore.SplitLongTables && i >= headerLines && headerLines > 0 && paginator.IsPageFull)
+                {
+                    paginator.NewPage();
+                    foreach (var header in lines.Take(headerLines))
+                    {
+                        paginator.WriteLine(header, true);
+                    }
+                }
+
+                paginator.WriteLine(lines[i], true);
             }
+
+            paginator.WriteLine(string.Empty, true);
         }
     }
 
@@ -293,8 +312,7 @@ namespace MeldaZa.CoreAssets.GUI.Reporter.Core.Rendering.Paged.Text
                 }
             }
 
-            lines.Add(string.Empty);
-            renderer.WriteTableLines(lines);
+            renderer.WriteTableLines(lines, jyt > 0 ? jyt + 1 : 0);
         }
     }
 

@@ -101,7 +101,10 @@ namespace MeldaZa.CoreAssets.GUI.Reporter.Core.Rendering.Paged.WordPdf
         }
     }
 
-    /// <summary>A report table written as an Aspose table; header rows repeat on each page.</summary>
+    /// <summary>
+    /// A report table written as an Aspose table; with SplitLongTables its header rows repeat on
+    /// each page it runs over.
+    /// </summary>
     internal sealed class AsposeTableWriter : TableWriterBase, IWidthForceable, IReferenceWidth, IPagedLayout
     {
         private readonly PagedRenderer renderer;
@@ -141,7 +144,7 @@ namespace MeldaZa.CoreAssets.GUI.Reporter.Core.Rendering.Paged.WordPdf
         protected override void EndRow()
         {
             var row = Builder.EndRow();
-            row.RowFormat.HeadingFormat = CurrentRowIndex <= jyt;
+            row.RowFormat.HeadingFormat = CurrentRowIndex <= jyt && renderer.ContextCore.SplitLongTables;
             rowOpen = false;
         }
 
