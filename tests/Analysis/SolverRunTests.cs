@@ -23,18 +23,15 @@ namespace Analysis
     {
         /// <summary>
         /// Writes the solver input of the model, runs the solver stand-in through SolverProcessRunner as the
-        /// program does (FemAnalyzer64/symeVo.exe under the current directory) and reads the results.
+        /// program does (FemAnalyzer64/symeVo.exe beside the program) and reads the results.
         /// </summary>
         private static void Solve(MainStorageModel model, Action<bool, SolverInterop, SolverResultsModel, AnalyticalModel, MainStorageModel> check)
         {
             string folder = Path.Combine(Path.GetTempPath(), "analysis-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(Path.Combine(folder, "FemAnalyzer64"));
-            File.Copy(Path.Combine(Path.GetDirectoryName(typeof(SolverRunTests).Assembly.Location), "symeVo.exe"), Path.Combine(folder, "FemAnalyzer64", "symeVo.exe"));
+            Directory.CreateDirectory(folder);
             string projectPath = Path.Combine(folder, "mat.mats");
-            string previous = Environment.CurrentDirectory;
             try
             {
-                Environment.CurrentDirectory = folder;
                 ModelSolver.PrepareStorageModel(model, out var reference, out var modelUnit, out var solverUnit);
                 var analytical = ModelSolver.CalculateAnalyticalModel(model, DefaultCancellationToken.None);
                 var solverModel = new AnalyticalModelUnitsConverter(modelUnit, solverUnit).Convert(analytical);
@@ -52,7 +49,6 @@ namespace Analysis
             }
             finally
             {
-                Environment.CurrentDirectory = previous;
                 Directory.Delete(folder, true);
             }
         }

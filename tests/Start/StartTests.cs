@@ -130,16 +130,12 @@ namespace Start
         public void ProjectFileIsSolvedAndItsReportsWritten()
         {
             string folder = Path.Combine(Path.GetTempPath(), "start-" + Guid.NewGuid().ToString("N"));
-            string solver = Path.Combine(Path.GetDirectoryName(typeof(CommandlineExecutorTests).Assembly.Location), "symeVo.exe");
-            Directory.CreateDirectory(Path.Combine(folder, "FemAnalyzer32"));
-            File.Copy(solver, Path.Combine(folder, "FemAnalyzer32", "symeVo.exe"));
+            Directory.CreateDirectory(folder);
 
             string input = Path.Combine(folder, "mat.mats");
             SaveSmallProject(input);
-            string previous = Environment.CurrentDirectory;
             try
             {
-                Environment.CurrentDirectory = folder;
                 Assert.True(CommandlineParametersParser.Parse(new[] { "-i", input, "--rcsv" }, out var parameters));
 
                 CreateExecutor(folder).Execute(parameters);
@@ -149,7 +145,6 @@ namespace Start
             }
             finally
             {
-                Environment.CurrentDirectory = previous;
                 Directory.Delete(folder, true);
             }
         }
