@@ -277,7 +277,7 @@ namespace MeldaZa.Products.Mats.Editor.Select.Tools.Select
                     this.state = ToolState.MultiSelectBoxEnabled;
                     this.buttonIsPressed = true;
                     this.initialPosition = screenPosition;
-                    ToolsHelper.DrawSelectionBox(this.initialPosition, this.currentPosition, this.Editor, this.RenderContext, this.Renderer);
+                    this.selectionBox = ToolsHelper.DrawSelectionBox(this.initialPosition, this.currentPosition, this.Editor, this.RenderContext, this.Renderer);
 
                     if (!this.IsControlKeyPressed())
                     {
