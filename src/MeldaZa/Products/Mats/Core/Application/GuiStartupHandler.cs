@@ -54,7 +54,7 @@ namespace MeldaZa.Products.Mats.Core.Application
             {
                 IMatsInputFileStorageManager manager = resolver.Resolve<IMatsInputFileStorageManager>();
                 // Only an explicit false counts as a failure; a null result produces no message.
-                bool? openResult = manager.LoadProject(filePath, false);
+                bool? openResult = manager.LoadProject(Path.GetFullPath(filePath), false);
 
                 if (openResult.HasValue && !openResult.Value)
                 {
