@@ -41,6 +41,11 @@ namespace System.Windows.Media
         protected override Freezable CreateInstanceCore() => new SolidColorBrush(Color);
     }
 
+    /// <summary>Named in the signature of an element's drawing pass, which never runs here.</summary>
+    public abstract class DrawingContext
+    {
+    }
+
     public static class Brushes
     {
         public static SolidColorBrush Black => new SolidColorBrush(Color.FromArgb(255, 0, 0, 0));
@@ -104,6 +109,9 @@ namespace System.Windows
     {
         /// <summary>No element takes the keyboard focus without a window.</summary>
         public bool Focus() => false;
+
+        /// <summary>Nothing is drawn here, so a new pass is never run.</summary>
+        public void InvalidateVisual() { }
 
         public Visibility Visibility { get; set; }
 

@@ -75,8 +75,41 @@ namespace devDept.Eyeshot
         public event EventHandler<CameraMoveEventArgs> CameraMoveEnd;
         public event EventHandler ViewFitted;
 
-        /// <summary>Nothing is painted here, so a redraw request does nothing.</summary>
-        public virtual void Invalidate() { }
+        private bool drawing;
+
+        /// <summary>Asks WPF for a new pass, which runs the code's background and overlay drawing.</summary>
+        public virtual void Invalidate()
+        {
+            if (!drawing)
+                InvalidateVisual();
+        }
+
+        /// <summary>
+        /// Paints nothing but a transparent fill, so the viewport takes the mouse as the real control does, and
+        /// runs the background and overlay drawing (the tools work out their boxes there).
+        /// </summary>
+        protected override void OnRender(System.Windows.Media.DrawingContext drawingContext)
+        {
+            drawingContext.DrawRectangle(System.Windows.Media.Brushes.Transparent, null, new System.Windows.Rect(RenderSize));
+            drawing = true;
+            try
+            {
+                var data = new DrawSceneParams { RenderContext = renderContext, Viewport = ActiveViewport };
+                DrawViewportBackground(data);
+                DrawOverlay(data);
+            }
+            finally
+            {
+                drawing = false;
+            }
+        }
+
+        /// <summary>A click gives the viewport the keyboard focus, so the tools get their keys.</summary>
+        protected override void OnMouseDown(System.Windows.Input.MouseButtonEventArgs e)
+        {
+            base.OnMouseDown(e);
+            Focus();
+        }
 
         public void PaintBackBufferAndSwapBuffers() { }
 

@@ -87,32 +87,56 @@ namespace Aspose.Words.Rendering
             float scale = options.Resolution / 72f * options.Scale;
             using (var bmp = new Bitmap(Math.Max(1, (int)(lp.Setup.PageWidth * scale)), Math.Max(1, (int)(lp.Setup.PageHeight * scale))))
             {
-                using (var g = Graphics.FromImage(bmp))
+                if (options.SaveFormat == SaveFormat.Emf)
                 {
-                    g.Clear(Color.White);
-                    g.ScaleTransform(scale, scale);
-                    foreach (var item in lp.Items)
+                    // An EMF is recorded against a device context (GDI+ on Windows records it; libgdiplus writes nothing).
+                    using (var reference = Graphics.FromImage(bmp))
                     {
-                        switch (item)
+                        var hdc = reference.GetHdc();
+                        try
                         {
-                            case TextItem t:
-                                using (var f = new System.Drawing.Font(FontFamily.GenericSansSerif, (float)t.Size, t.Bold || t.Font.Bold ? FontStyle.Bold : FontStyle.Regular, GraphicsUnit.Pixel))
-                                using (var br = new SolidBrush(t.Font.Color.IsEmpty ? Color.Black : t.Font.Color))
-                                    g.DrawString(t.Text, f, br, (float)t.X, (float)t.Y, StringFormat.GenericTypographic);
-                                break;
-                            case LineItem l:
-                                using (var pen = new Pen(l.Color.IsEmpty ? Color.Black : l.Color, (float)l.Width)) g.DrawLine(pen, (float)l.X, (float)l.Y, (float)l.X2, (float)l.Y2);
-                                break;
-                            case BoxItem b when b.Image != null:
-                                using (var img = Image.FromStream(new MemoryStream(b.Image))) g.DrawImage(img, (float)b.X, (float)b.Y, (float)b.W, (float)b.H);
-                                break;
-                            case BoxItem b:
-                                using (var br = new SolidBrush(b.Fill)) g.FillRectangle(br, (float)b.X, (float)b.Y, (float)b.W, (float)b.H);
-                                break;
+                            using (var emf = new Metafile(stream, hdc, new RectangleF(0, 0, bmp.Width, bmp.Height), MetafileFrameUnit.Pixel, EmfType.EmfPlusDual))
+                            using (var g = Graphics.FromImage(emf))
+                                Draw(g);
+                        }
+                        finally
+                        {
+                            reference.ReleaseHdc(hdc);
                         }
                     }
+
+                    return;
                 }
+
+                using (var g = Graphics.FromImage(bmp))
+                    Draw(g);
                 bmp.Save(stream, options.SaveFormat == SaveFormat.Bmp ? ImageFormat.Bmp : options.SaveFormat == SaveFormat.Jpeg ? ImageFormat.Jpeg : ImageFormat.Png);
+            }
+
+            void Draw(Graphics g)
+            {
+                g.Clear(Color.White);
+                g.ScaleTransform(scale, scale);
+                foreach (var item in lp.Items)
+                {
+                    switch (item)
+                    {
+                        case TextItem t:
+                            using (var f = new System.Drawing.Font(FontFamily.GenericSansSerif, (float)t.Size, t.Bold || t.Font.Bold ? FontStyle.Bold : FontStyle.Regular, GraphicsUnit.Pixel))
+                            using (var br = new SolidBrush(t.Font.Color.IsEmpty ? Color.Black : t.Font.Color))
+                                g.DrawString(t.Text, f, br, (float)t.X, (float)t.Y, StringFormat.GenericTypographic);
+                            break;
+                        case LineItem l:
+                            using (var pen = new Pen(l.Color.IsEmpty ? Color.Black : l.Color, (float)l.Width)) g.DrawLine(pen, (float)l.X, (float)l.Y, (float)l.X2, (float)l.Y2);
+                            break;
+                        case BoxItem b when b.Image != null:
+                            using (var img = Image.FromStream(new MemoryStream(b.Image))) g.DrawImage(img, (float)b.X, (float)b.Y, (float)b.W, (float)b.H);
+                            break;
+                        case BoxItem b:
+                            using (var br = new SolidBrush(b.Fill)) g.FillRectangle(br, (float)b.X, (float)b.Y, (float)b.W, (float)b.H);
+                            break;
+                    }
+                }
             }
         }
     }

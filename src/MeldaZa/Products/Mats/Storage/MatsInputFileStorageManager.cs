@@ -211,7 +211,7 @@ namespace MeldaZa.Products.Mats.Storage
                         }
 
                         var extension = Alphaleonis.Win32.Filesystem.Path.GetExtension(path) ?? string.Empty.Space();
-                        extension = extension.Substring(1);
+                        extension = extension.TrimStart('.');
                         // A legacy file is recorded as the imported path so a later save can offer
                         // its name. The loaded path stays null, so saving never writes back into
                         // the legacy format.

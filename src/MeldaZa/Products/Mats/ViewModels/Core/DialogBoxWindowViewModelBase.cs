@@ -495,9 +495,11 @@ namespace MeldaZa.Products.Mats.ViewModels.Core
 
 		private void CommitEditionInUI()
 		{
+			// OK taken by Enter leaves the focus in the box typed last: its value is pushed first.
+			Services.MouseAndKeyboard.CommitEditionOfFocusedInputElement();
 			foreach (var panel in panels)
 			{
-				Services.MouseAndKeyboard.CommmitEdition(panel, false);
+				Services.MouseAndKeyboard.CommmitEdition(panel.ViewObject, false);
 			}
 		}
 
