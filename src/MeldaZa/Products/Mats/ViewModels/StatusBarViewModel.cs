@@ -122,8 +122,13 @@ namespace MeldaZa.Products.Mats.ViewModels
 		private void DraftingSettingsPopup_PopupClosed(object sender, EventArgs e)
 		{
 			// A pop-up writes the same flags as the toggles into the model, so the toggles are
-			// read again from it.
+			// read again from it; a dynamic input flag it changed reaches the editors as the toggle's does.
+			var dynamicInput = DraftingFeatures.IsDynamicInputChecked;
 			ReadDraftingFeatures();
+			if (DraftingFeatures.IsDynamicInputChecked != dynamicInput)
+			{
+				PushDynamicInput(DraftingFeatures.IsDynamicInputChecked);
+			}
 		}
 
 		private void UndoManager_PropertyChanged(object sender, PropertyChangedEventArgs e)
@@ -250,12 +255,7 @@ namespace MeldaZa.Products.Mats.ViewModels
 						// change so both stay in step.
 						CopyDraftingSettingsFromModelToSettingsManager(Services.ProjectContext.Model);
 
-						// Dynamic input is also pushed into every open model editor, since each
-						// editor holds its own config.
-						foreach (var modelEditorViewport in Services.Viewports.Viewports.OfType<IModelEditorViewport>())
-						{
-							modelEditorViewport.Editor.DynamicInput.Config.Enabled = settings.DynamicInputSettings.Enabled;
-						}
+						PushDynamicInput(settings.DynamicInputSettings.Enabled);
 					});
 				}
 
@@ -266,6 +266,16 @@ namespace MeldaZa.Products.Mats.ViewModels
 			Services.Viewports.Renderer.Invalidate();
 
 			(this.Services.Viewports.ActiveViewport as IModelEditorViewport)?.Editor.SetFocus();
+		}
+
+		private void PushDynamicInput(bool enabled)
+		{
+			// Dynamic input is also pushed into every open model editor, since each
+			// editor holds its own config.
+			foreach (var modelEditorViewport in Services.Viewports.Viewports.OfType<IModelEditorViewport>())
+			{
+				modelEditorViewport.Editor.DynamicInput.Config.Enabled = enabled;
+			}
 		}
 
 		private void CopyDraftingSettingsFromModelToSettingsManager(MatsModel model)

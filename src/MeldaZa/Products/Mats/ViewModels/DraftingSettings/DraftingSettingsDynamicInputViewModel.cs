@@ -1,11 +1,9 @@
 using System;
-using System.Linq;
 using MeldaZa.Products.Mats.Model.Entities.Others;
 using MeldaZa.Products.Mats.ViewModels.API;
 using MeldaZa.Products.Mats.ViewModels.Core.API;
 using MeldaZa.Products.Mats.ViewModels.Dto;
 using MeldaZa.Products.Mats.ViewModels.Misc;
-using MeldaZa.Products.Mats.Viewports.API;
 using MeldaZa.Products.Mats.Views.API;
 
 namespace MeldaZa.Products.Mats.ViewModels.DraftingSettings
@@ -30,23 +28,6 @@ namespace MeldaZa.Products.Mats.ViewModels.DraftingSettings
 				| Assign(edited.ShowInputBoxes, opened.ShowInputBoxes, v => target.ShowInputBoxes = v)
 				| Assign(edited.ShowPrompt, opened.ShowPrompt, v => target.ShowPrompt = v)
 				| Assign(edited.Precision, opened.Precision, v => target.Precision = v);
-		}
-
-		/// <summary>
-		/// As the status bar's toggle does, a change of the flag is pushed into every open model
-		/// editor, since each editor holds its own config.
-		/// </summary>
-		protected override void OnClose()
-		{
-			var enabled = this.ModelSettings.DynamicInputSettings.Enabled;
-			base.OnClose();
-			if (this.ModelSettings.DynamicInputSettings.Enabled != enabled)
-			{
-				foreach (var modelEditorViewport in this.Services.Viewports.Viewports.OfType<IModelEditorViewport>())
-				{
-					modelEditorViewport.Editor.DynamicInput.Config.Enabled = this.ModelSettings.DynamicInputSettings.Enabled;
-				}
-			}
 		}
 
 		bool IPopupPanel<IDraftingSettingsDynamicInputView>.IsValid => this.IsValid;
