@@ -4,6 +4,7 @@ using MeldaZa.CoreAssets.GUI.Framework.UndoRedo;
 using MeldaZa.Products.Mats.Core;
 using MeldaZa.Products.Mats.Core.API;
 using MeldaZa.Products.Mats.Editor.API;
+using MeldaZa.Products.Mats.Storage;
 using MeldaZa.Products.Mats.ViewModels;
 using MeldaZa.Products.Mats.ViewModels.DraftingSettings;
 using MeldaZa.Products.Mats.ViewModels.Dto;
@@ -18,6 +19,8 @@ namespace Program.Tests.ViewModels
         /// <summary>
         /// The status bar's drawing grid toggle and its pop-up write one flag of the model: the toggle
         /// shows what the pop-up wrote, and a pop-up left open keeps what the toggle wrote meanwhile.
+        /// Opening and closing a pop-up without editing in it leaves the undo and redo steps and the
+        /// modified flag as they were.
         /// </summary>
         [Fact]
         public void DraftingPopupAndStatusBarToggleShareTheFlag()
@@ -37,9 +40,11 @@ namespace Program.Tests.ViewModels
             services.Editor = new EditorService(undo, null, null, null, services.ApplicationInfo, services.ProjectContext, viewports.Object);
             var checker = Stub<IReportAvailabilityChecker>();
             var grid = new DraftingSettingsDrawingGridViewModel(null, services, checker);
+            var objectSnap = new DraftingSettingsObjectSnapViewModel(null, services, checker);
+            var dynamicInput = new DraftingSettingsDynamicInputViewModel(null, services, checker);
+            var snap = new DraftingSettingsSnapViewModel(null, services, checker);
             var statusBar = new StatusBarViewModel(null, services, new DraftingSettingsCoordinatesViewModel(null, services, checker),
-                new DraftingSettingsObjectSnapViewModel(null, services, checker), new DraftingSettingsDynamicInputViewModel(null, services, checker),
-                new DraftingSettingsSnapViewModel(null, services, checker), grid, services.UndoManagerScopeService, checker, Stub<IEditorScopesManager>());
+                objectSnap, dynamicInput, snap, grid, services.UndoManagerScopeService, checker, Stub<IEditorScopesManager>());
             var settings = services.ProjectContext.Model.DraftingSettings.DrawingGridSettings;
 
             void Toggle(bool on)
@@ -60,6 +65,22 @@ namespace Program.Tests.ViewModels
             grid.IsOpened = false;
             Assert.True(settings.GridEnabled);
             Assert.True(statusBar.DraftingFeatures.IsDrawingGridChecked);
+
+            var tracker = new ProjectChangesTracker(undo);
+            undo.Undo(true);
+            tracker.MarkNoChanges();
+            var undoSteps = undo.UndoActions.Count;
+            snap.IsOpened = true;
+            snap.IsOpened = false;
+            objectSnap.IsOpened = true;
+            objectSnap.IsOpened = false;
+            grid.IsOpened = true;
+            grid.IsOpened = false;
+            dynamicInput.IsOpened = true;
+            dynamicInput.IsOpened = false;
+            Assert.Equal(undoSteps, undo.UndoActions.Count);
+            Assert.True(undo.CanRedo);
+            Assert.False(tracker.HasChanges);
         }
     }
 }

@@ -54,16 +54,20 @@ namespace MeldaZa.Products.Mats.ViewModels.DraftingSettings
 		/// <summary>
 		/// A display setting only: neither the analytical model nor the reports become outdated.
 		/// PopupClosed is raised last, once the model holds the panel's values, for the status bar
-		/// to read its toggles again.
+		/// to read its toggles again. As in the coordinates pop-up, nothing edited records no edit:
+		/// Apply tried on a copy of the model's settings tells whether anything was.
 		/// </summary>
 		protected override void OnClose()
 		{
-			using (this.Services.UndoManagerScopeService.BeginDisableAnalyticalChangesDetectionScope(false))
+			if (this.Apply(this.Settings, this.opened, Model.DraftingSettings.FromStorageModel(this.ModelSettings.ToStorageModel())))
 			{
-				using (this.reportAvailabilityChecker.Disable())
+				using (this.Services.UndoManagerScopeService.BeginDisableAnalyticalChangesDetectionScope(false))
 				{
-					this.Services.Editor.Edit(() => this.Apply(this.Settings, this.opened, this.ModelSettings));
-					this.reportAvailabilityChecker.MarkCurrent();
+					using (this.reportAvailabilityChecker.Disable())
+					{
+						this.Services.Editor.Edit(() => this.Apply(this.Settings, this.opened, this.ModelSettings));
+						this.reportAvailabilityChecker.MarkCurrent();
+					}
 				}
 			}
 
