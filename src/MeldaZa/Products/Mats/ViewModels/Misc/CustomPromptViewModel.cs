@@ -116,6 +116,8 @@ namespace MeldaZa.Products.Mats.ViewModels.Misc
                 return;
             }
 
+            // OK taken by Enter leaves the focus in the box: its value typed last is pushed first.
+            Services.MouseAndKeyboard.CommitEditionOfFocusedInputElement();
             if (HasErrors)
             {
                 return;
