@@ -1,26 +1,60 @@
 // Stand-in for Telerik's docking (Telerik.Windows.Controls.Docking): RadDocking, its split containers, pane groups and panes.
 using System;
 using System.Collections.Generic;
+using System.Collections.Specialized;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
-using System.Windows.Markup;
-using System.Windows.Media;
+using System.Windows.Data;
+using System.Windows.Input;
 
 namespace Telerik.Windows.Controls
 {
+    /// <summary>
+    /// As the real control, an items control of split containers; here they lie side by side over its whole area (no
+    /// floating windows or document host). It keeps the active pane: setting ActivePane (as a pane made active does)
+    /// deactivates the previous pane and raises ActivePaneChanged.
+    /// </summary>
     public class RadDocking : ItemsControl
     {
-        public RadPane ActivePane { get; set; }
+        public static readonly DependencyProperty ActivePaneProperty = DependencyProperty.Register(
+            nameof(ActivePane), typeof(RadPane), typeof(RadDocking), new FrameworkPropertyMetadata(null, OnActivePaneChanged));
+
+        public RadDocking()
+        {
+            ItemsPanel = Docking.SplitPanel.CreateTemplate(false);
+        }
+
+        public RadPane ActivePane
+        {
+            get => (RadPane)GetValue(ActivePaneProperty);
+            set => SetValue(ActivePaneProperty, value);
+        }
 
         public RetainSizeMode RetainPaneSizeMode { get; set; }
 
         public event EventHandler<Docking.ActivePangeChangedEventArgs> ActivePaneChanged;
 
+        /// <summary>Raised when a pane is hidden or shown again; the pane is the arguments' OriginalSource.</summary>
         public event EventHandler<RadRoutedEventArgs> PaneStateChange;
 
+        /// <summary>Raised when the user closes a pane with its close button (the pane is hidden first).</summary>
         public event EventHandler<Docking.StateChangeEventArgs> Close;
+
+        internal void OnPaneStateChange(RadPane pane) => PaneStateChange?.Invoke(this, new RadRoutedEventArgs(null, pane));
+
+        internal void OnClose(RadPane pane) => Close?.Invoke(this, new Docking.StateChangeEventArgs(new[] { pane }));
+
+        private static void OnActivePaneChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            var docking = (RadDocking)d;
+            var oldPane = (RadPane)e.OldValue;
+            var newPane = (RadPane)e.NewValue;
+            if (oldPane != null) oldPane.IsActive = false;
+            if (newPane != null) newPane.IsActive = true;
+            docking.ActivePaneChanged?.Invoke(docking, new Docking.ActivePangeChangedEventArgs(oldPane, newPane));
+        }
     }
 
     public enum RetainSizeMode
@@ -30,26 +64,109 @@ namespace Telerik.Windows.Controls
         DockingAndFloating
     }
 
+    /// <summary>
+    /// As the real control, an items control of pane groups and split containers; it splits its area between them in
+    /// equal parts along <see cref="Orientation"/> (Horizontal: side by side), and is hidden while none of them is shown.
+    /// </summary>
     public class RadSplitContainer : ItemsControl
     {
-        public Orientation Orientation { get; set; }
+        public static readonly DependencyProperty OrientationProperty = DependencyProperty.Register(
+            nameof(Orientation), typeof(Orientation), typeof(RadSplitContainer), new FrameworkPropertyMetadata(Orientation.Horizontal));
+
+        public RadSplitContainer()
+        {
+            ItemsPanel = Docking.SplitPanel.CreateTemplate(true);
+        }
+
+        public Orientation Orientation
+        {
+            get => (Orientation)GetValue(OrientationProperty);
+            set => SetValue(OrientationProperty, value);
+        }
 
         public Docking.DockState InitialPosition { get; set; }
+
+        protected override void OnItemsChanged(NotifyCollectionChangedEventArgs e)
+        {
+            base.OnItemsChanged(e);
+            UpdateVisibility(this);
+        }
+
+        /// <summary>Shows a pane group or split container, and each one above it, while any of its items is shown.</summary>
+        internal static void UpdateVisibility(ItemsControl parent)
+        {
+            for (; parent is RadPaneGroup || parent is RadSplitContainer; parent = parent.Parent as ItemsControl)
+            {
+                parent.Visibility = parent.Items.OfType<UIElement>().Any(item => item.Visibility != Visibility.Collapsed) ? Visibility.Visible : Visibility.Collapsed;
+            }
+        }
     }
 
-    public class RadPaneGroup : System.Windows.Controls.Primitives.Selector { }
+    /// <summary>
+    /// As the real control, a selector of panes (a tab control there); here its panes fill its whole area (the code puts one
+    /// pane in each group), and it is hidden while all its panes are.
+    /// </summary>
+    public class RadPaneGroup : Selector
+    {
+        private static readonly ItemsPanelTemplate FillPanel = new ItemsPanelTemplate(new FrameworkElementFactory(typeof(Grid)));
 
+        public RadPaneGroup()
+        {
+            ItemsPanel = FillPanel;
+        }
+
+        protected override void OnItemsChanged(NotifyCollectionChangedEventArgs e)
+        {
+            base.OnItemsChanged(e);
+            RadSplitContainer.UpdateVisibility(this);
+        }
+    }
+
+    /// <summary>
+    /// As the real control, a headered content control: a header row with the Header and, while the user may close the
+    /// pane, a close button, and the content filling the rest. Pressing the mouse or moving the focus inside the pane
+    /// makes it active, as setting IsActive does: it becomes its docking's ActivePane. The close button hides the pane
+    /// and raises its docking's Close; a hidden pane is not shown.
+    /// </summary>
     public class RadPane : HeaderedContentControl
     {
+        public static readonly DependencyProperty IsActiveProperty = DependencyProperty.Register(
+            nameof(IsActive), typeof(bool), typeof(RadPane), new FrameworkPropertyMetadata(false, OnIsActiveChanged));
+
+        public static readonly DependencyProperty IsHiddenProperty = DependencyProperty.Register(
+            nameof(IsHidden), typeof(bool), typeof(RadPane), new FrameworkPropertyMetadata(false, OnIsHiddenChanged));
+
+        public static readonly DependencyProperty CanUserCloseProperty = DependencyProperty.Register(
+            nameof(CanUserClose), typeof(bool), typeof(RadPane), new FrameworkPropertyMetadata(true));
+
+        private static readonly ControlTemplate PaneTemplate = CreateTemplate();
+
+        public RadPane()
+        {
+            Template = PaneTemplate;
+        }
+
         public bool IsFloating { get; set; }
 
-        public bool IsActive { get; set; }
+        public bool IsActive
+        {
+            get => (bool)GetValue(IsActiveProperty);
+            set => SetValue(IsActiveProperty, value);
+        }
 
-        public bool IsHidden { get; set; }
+        public bool IsHidden
+        {
+            get => (bool)GetValue(IsHiddenProperty);
+            set => SetValue(IsHiddenProperty, value);
+        }
 
         public bool IsPinned { get; set; } = true;
 
-        public bool CanUserClose { get; set; } = true;
+        public bool CanUserClose
+        {
+            get => (bool)GetValue(CanUserCloseProperty);
+            set => SetValue(CanUserCloseProperty, value);
+        }
 
         public bool CanFloat { get; set; } = true;
 
@@ -60,6 +177,69 @@ namespace Telerik.Windows.Controls
         public void RemoveFromParent()
         {
             if (Parent is ItemsControl parent) parent.Items.Remove(this);
+        }
+
+        protected override void OnPreviewMouseDown(MouseButtonEventArgs e)
+        {
+            base.OnPreviewMouseDown(e);
+            IsActive = true;
+        }
+
+        protected override void OnIsKeyboardFocusWithinChanged(DependencyPropertyChangedEventArgs e)
+        {
+            base.OnIsKeyboardFocusWithinChanged(e);
+            if ((bool)e.NewValue) IsActive = true;
+        }
+
+        private static void OnIsActiveChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            var pane = (RadPane)d;
+            var docking = pane.ParentOfType<RadDocking>();
+            if (pane.IsActive && docking != null) docking.ActivePane = pane;
+        }
+
+        private static void OnIsHiddenChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            var pane = (RadPane)d;
+            pane.Visibility = pane.IsHidden ? Visibility.Collapsed : Visibility.Visible;
+            RadSplitContainer.UpdateVisibility(pane.Parent as ItemsControl);
+            pane.ParentOfType<RadDocking>()?.OnPaneStateChange(pane);
+        }
+
+        private static void OnCloseClick(object sender, RoutedEventArgs e)
+        {
+            if (((FrameworkElement)sender).TemplatedParent is RadPane pane)
+            {
+                var docking = pane.ParentOfType<RadDocking>();
+                pane.IsHidden = true;
+                docking?.OnClose(pane);
+                e.Handled = true;
+            }
+        }
+
+        private static ControlTemplate CreateTemplate()
+        {
+            var closeButton = new FrameworkElementFactory(typeof(Button));
+            closeButton.SetValue(DockPanel.DockProperty, Dock.Right);
+            closeButton.SetValue(ContentControl.ContentProperty, "x");
+            closeButton.SetBinding(VisibilityProperty, new Binding(nameof(CanUserClose)) { RelativeSource = RelativeSource.TemplatedParent, Converter = new BooleanToVisibilityConverter() });
+            closeButton.AddHandler(ButtonBase.ClickEvent, new RoutedEventHandler(OnCloseClick));
+
+            var header = new FrameworkElementFactory(typeof(ContentPresenter));
+            header.SetBinding(ContentPresenter.ContentProperty, new Binding(nameof(Header)) { RelativeSource = RelativeSource.TemplatedParent });
+
+            var headerRow = new FrameworkElementFactory(typeof(DockPanel));
+            headerRow.SetValue(DockPanel.DockProperty, Dock.Top);
+            headerRow.AppendChild(closeButton);
+            headerRow.AppendChild(header);
+
+            var content = new FrameworkElementFactory(typeof(ContentPresenter));
+            content.SetBinding(ContentPresenter.ContentProperty, new Binding(nameof(Content)) { RelativeSource = RelativeSource.TemplatedParent });
+
+            var root = new FrameworkElementFactory(typeof(DockPanel));
+            root.AppendChild(headerRow);
+            root.AppendChild(content);
+            return new ControlTemplate(typeof(RadPane)) { VisualTree = root };
         }
     }
 }
@@ -73,6 +253,70 @@ namespace Telerik.Windows.Controls.Docking
         DockedRight,
         DockedTop,
         Floating
+    }
+
+    /// <summary>
+    /// The items panel of the docking and of the split containers: each shown child gets an equal part of the area, the
+    /// parts side by side along <see cref="Orientation"/>.
+    /// </summary>
+    public class SplitPanel : Panel
+    {
+        public static readonly DependencyProperty OrientationProperty = DependencyProperty.Register(
+            nameof(Orientation), typeof(Orientation), typeof(SplitPanel), new FrameworkPropertyMetadata(Orientation.Horizontal, FrameworkPropertyMetadataOptions.AffectsMeasure));
+
+        public Orientation Orientation
+        {
+            get => (Orientation)GetValue(OrientationProperty);
+            set => SetValue(OrientationProperty, value);
+        }
+
+        /// <summary>The panel template; a split container's panel follows the container's Orientation.</summary>
+        internal static ItemsPanelTemplate CreateTemplate(bool followsSplitContainer)
+        {
+            var panel = new FrameworkElementFactory(typeof(SplitPanel));
+            if (followsSplitContainer)
+            {
+                panel.SetBinding(OrientationProperty, new Binding(nameof(RadSplitContainer.Orientation))
+                {
+                    RelativeSource = new RelativeSource(RelativeSourceMode.FindAncestor, typeof(RadSplitContainer), 1)
+                });
+            }
+
+            return new ItemsPanelTemplate(panel);
+        }
+
+        protected override Size MeasureOverride(Size availableSize)
+        {
+            var shown = ShownChildren();
+            var part = Part(availableSize, shown.Count);
+            double along = 0, across = 0;
+            foreach (var child in shown)
+            {
+                child.Measure(part);
+                along += Orientation == Orientation.Horizontal ? child.DesiredSize.Width : child.DesiredSize.Height;
+                across = Math.Max(across, Orientation == Orientation.Horizontal ? child.DesiredSize.Height : child.DesiredSize.Width);
+            }
+
+            return Orientation == Orientation.Horizontal ? new Size(along, across) : new Size(across, along);
+        }
+
+        protected override Size ArrangeOverride(Size finalSize)
+        {
+            var shown = ShownChildren();
+            var part = Part(finalSize, shown.Count);
+            for (var i = 0; i < shown.Count; i++)
+            {
+                var origin = Orientation == Orientation.Horizontal ? new Point(i * part.Width, 0) : new Point(0, i * part.Height);
+                shown[i].Arrange(new Rect(origin, part));
+            }
+
+            return finalSize;
+        }
+
+        private List<UIElement> ShownChildren() => InternalChildren.OfType<UIElement>().Where(child => child.Visibility != Visibility.Collapsed).ToList();
+
+        private Size Part(Size size, int count) => count == 0 ? size
+            : Orientation == Orientation.Horizontal ? new Size(size.Width / count, size.Height) : new Size(size.Width, size.Height / count);
     }
 
     public class ActivePangeChangedEventArgs : RadRoutedEventArgs
