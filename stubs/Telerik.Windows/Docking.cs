@@ -39,7 +39,7 @@ namespace Telerik.Windows.Controls
         /// <summary>Raised when a pane is hidden or shown again; the pane is the arguments' OriginalSource.</summary>
         public event EventHandler<RadRoutedEventArgs> PaneStateChange;
 
-        /// <summary>Raised when the user closes a pane with its close button (the pane is hidden first).</summary>
+        /// <summary>Raised when a pane is closed: hidden by its close button or by setting its IsHidden.</summary>
         public event EventHandler<Docking.StateChangeEventArgs> Close;
 
         internal void OnPaneStateChange(RadPane pane) => PaneStateChange?.Invoke(this, new RadRoutedEventArgs(null, pane));
@@ -125,8 +125,8 @@ namespace Telerik.Windows.Controls
     /// <summary>
     /// As the real control, a headered content control: a header row with the Header and, while the user may close the
     /// pane, a close button, and the content filling the rest. Pressing the mouse or moving the focus inside the pane
-    /// makes it active, as setting IsActive does: it becomes its docking's ActivePane. The close button hides the pane
-    /// and raises its docking's Close; a hidden pane is not shown.
+    /// makes it active, as setting IsActive does: it becomes its docking's ActivePane. The close button hides the pane;
+    /// a hidden pane is closed (its docking raises Close) and is not shown.
     /// </summary>
     public class RadPane : HeaderedContentControl
     {
@@ -201,18 +201,18 @@ namespace Telerik.Windows.Controls
         private static void OnIsHiddenChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
             var pane = (RadPane)d;
+            var docking = pane.ParentOfType<RadDocking>();
             pane.Visibility = pane.IsHidden ? Visibility.Collapsed : Visibility.Visible;
             RadSplitContainer.UpdateVisibility(pane.Parent as ItemsControl);
-            pane.ParentOfType<RadDocking>()?.OnPaneStateChange(pane);
+            docking?.OnPaneStateChange(pane);
+            if (pane.IsHidden) docking?.OnClose(pane);
         }
 
         private static void OnCloseClick(object sender, RoutedEventArgs e)
         {
             if (((FrameworkElement)sender).TemplatedParent is RadPane pane)
             {
-                var docking = pane.ParentOfType<RadDocking>();
                 pane.IsHidden = true;
-                docking?.OnClose(pane);
                 e.Handled = true;
             }
         }
