@@ -1,6 +1,10 @@
 // Stand-in for Telerik's drop-down button, menu and colour picker controls: plain WPF controls with the members the XAML uses, deriving as the real ones do.
 using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Controls.Primitives;
+using System.Windows.Data;
+using System.Windows.Input;
+using System.Windows.Markup;
 using System.Windows.Media;
 
 namespace Telerik.Windows.Controls
@@ -13,10 +17,28 @@ namespace Telerik.Windows.Controls
         protected override bool IsItemItsOwnContainerOverride(object item) => item is RadMenuItem;
     }
 
+    internal static class NavigationTemplates
+    {
+        /// <summary>A control template written in XAML (its attributes and content), whose "telerik" prefix names this library's controls.</summary>
+        public static ControlTemplate Parse(string xaml) => (ControlTemplate)XamlReader.Parse(
+            "<ControlTemplate xmlns='http://schemas.microsoft.com/winfx/2006/xaml/presentation' xmlns:x='http://schemas.microsoft.com/winfx/2006/xaml' " +
+            "xmlns:telerik='http://schemas.telerik.com/2008/xaml/presentation' " + xaml + "</ControlTemplate>");
+    }
+
+    /// <summary>The menu's items stand in a stack panel of its orientation.</summary>
     public class RadMenu : MenuBase
     {
         public static readonly DependencyProperty OrientationProperty =
             DependencyProperty.Register(nameof(Orientation), typeof(Orientation), typeof(RadMenu), new FrameworkPropertyMetadata(Orientation.Horizontal));
+
+        static RadMenu()
+        {
+            var panel = new FrameworkElementFactory(typeof(StackPanel));
+            panel.SetBinding(StackPanel.OrientationProperty, new Binding(nameof(Orientation)) { RelativeSource = new RelativeSource(RelativeSourceMode.FindAncestor, typeof(RadMenu), 1) });
+            var template = new ItemsPanelTemplate(panel);
+            template.Seal();
+            ItemsPanelProperty.OverrideMetadata(typeof(RadMenu), new FrameworkPropertyMetadata(template));
+        }
 
         public Orientation Orientation
         {
@@ -25,27 +47,96 @@ namespace Telerik.Windows.Controls
         }
     }
 
+    /// <summary>
+    /// A swatch of the selected colour; a click on it opens a palette below it, and the colour clicked there becomes the
+    /// selected colour (through a two-way binding, the bound source's) and closes the palette, as does a click elsewhere.
+    /// </summary>
     public class RadColorPicker : Control
     {
         public static readonly DependencyProperty SelectedColorProperty =
             DependencyProperty.Register(nameof(SelectedColor), typeof(Color), typeof(RadColorPicker), new FrameworkPropertyMetadata(Colors.Black));
+
+        private static readonly ControlTemplate PickerTemplate = NavigationTemplates.Parse(@"TargetType='telerik:RadColorPicker'>
+  <Grid>
+    <ToggleButton x:Name='Swatch' HorizontalAlignment='Left' Padding='2' IsChecked='{Binding IsOpen, ElementName=Palette}'>
+      <Border Width='32' Height='14' BorderBrush='Gray' BorderThickness='1'>
+        <Border.Background><SolidColorBrush Color='{Binding SelectedColor, RelativeSource={RelativeSource TemplatedParent}}' /></Border.Background>
+      </Border>
+    </ToggleButton>
+    <Popup x:Name='Palette' StaysOpen='False'>
+      <ItemsControl Background='White' BorderBrush='Gray' BorderThickness='1' Padding='2'>
+        <ItemsControl.ItemsPanel><ItemsPanelTemplate><UniformGrid Columns='8' /></ItemsPanelTemplate></ItemsControl.ItemsPanel>
+        <ItemsControl.ItemTemplate>
+          <DataTemplate>
+            <Button Padding='1'><Border Width='16' Height='16'><Border.Background><SolidColorBrush Color='{Binding}' /></Border.Background></Border></Button>
+          </DataTemplate>
+        </ItemsControl.ItemTemplate>
+        <Color>Black</Color><Color>DimGray</Color><Color>Gray</Color><Color>Silver</Color><Color>White</Color><Color>Brown</Color><Color>Red</Color><Color>Orange</Color>
+        <Color>Yellow</Color><Color>Lime</Color><Color>Green</Color><Color>Cyan</Color><Color>Blue</Color><Color>Navy</Color><Color>Magenta</Color><Color>Purple</Color>
+      </ItemsControl>
+    </Popup>
+  </Grid>");
+
+        public RadColorPicker()
+        {
+            Template = PickerTemplate;
+            // A palette button's click bubbles out of the pop-up to the picker; the swatch's own click (a toggle button) does not match.
+            AddHandler(ButtonBase.ClickEvent, new RoutedEventHandler(OnPaletteClick));
+        }
 
         public Color SelectedColor
         {
             get => (Color)GetValue(SelectedColorProperty);
             set => SetValue(SelectedColorProperty, value);
         }
+
+        private void OnPaletteClick(object sender, RoutedEventArgs e)
+        {
+            if (e.OriginalSource is Button button && button.DataContext is Color color)
+            {
+                SetCurrentValue(SelectedColorProperty, color);
+                ((Popup)GetTemplateChild("Palette")).IsOpen = false;
+                e.Handled = true;
+            }
+        }
     }
 
+    /// <summary>
+    /// A button whose click opens a pop-up below it showing <see cref="DropDownContent"/> with the button's data context
+    /// (raising DropDownOpened); a click outside the pop-up closes it, written back to <see cref="IsOpen"/>, and setting IsOpen
+    /// false closes it too.
+    /// </summary>
     public class RadDropDownButton : RadButton
     {
+        public static readonly RoutedEvent DropDownOpenedEvent =
+            EventManager.RegisterRoutedEvent(nameof(DropDownOpened), RoutingStrategy.Bubble, typeof(RoutedEventHandler), typeof(RadDropDownButton));
+
         public static readonly DependencyProperty DropDownContentProperty =
             DependencyProperty.Register(nameof(DropDownContent), typeof(object), typeof(RadDropDownButton));
 
         public static readonly DependencyProperty IsOpenProperty =
-            DependencyProperty.Register(nameof(IsOpen), typeof(bool), typeof(RadDropDownButton), new PropertyMetadata(false, OnIsOpenChanged));
+            DependencyProperty.Register(nameof(IsOpen), typeof(bool), typeof(RadDropDownButton),
+                new FrameworkPropertyMetadata(false, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault));
 
-        public event RoutedEventHandler DropDownOpened;
+        private readonly Popup popup;
+
+        public RadDropDownButton()
+        {
+            // The content control makes the drop-down content a logical child of the pop-up, so the content inherits the
+            // pop-up's data context (the button's) as soon as it is set, before the pop-up first opens.
+            var content = new ContentControl();
+            content.SetBinding(ContentProperty, new Binding(nameof(DropDownContent)) { Source = this });
+            popup = new Popup { Child = content, PlacementTarget = this, Placement = PlacementMode.Bottom, StaysOpen = false };
+            popup.SetBinding(DataContextProperty, new Binding(nameof(DataContext)) { Source = this });
+            popup.SetBinding(Popup.IsOpenProperty, new Binding(nameof(IsOpen)) { Source = this, Mode = BindingMode.TwoWay });
+            popup.Opened += (sender, e) => RaiseEvent(new RoutedEventArgs(DropDownOpenedEvent, this));
+        }
+
+        public event RoutedEventHandler DropDownOpened
+        {
+            add => AddHandler(DropDownOpenedEvent, value);
+            remove => RemoveHandler(DropDownOpenedEvent, value);
+        }
 
         public object DropDownContent
         {
@@ -59,14 +150,17 @@ namespace Telerik.Windows.Controls
             set => SetValue(IsOpenProperty, value);
         }
 
-        private static void OnIsOpenChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        protected override void OnClick()
         {
-            var button = (RadDropDownButton)d;
-            if ((bool)e.NewValue) button.DropDownOpened?.Invoke(button, new RoutedEventArgs());
+            base.OnClick();
+            SetCurrentValue(IsOpenProperty, !IsOpen);
         }
     }
 
-    /// <summary>As the real item, a headered items control and a command source (not a WPF menu item).</summary>
+    /// <summary>
+    /// As the real item, a headered items control and a command source (not a WPF menu item): it shows a check mark when
+    /// checked and its header, or a separator line; a click toggles a checkable item, then runs the command with its parameter.
+    /// </summary>
     public class RadMenuItem : HeaderedItemsControl, System.Windows.Input.ICommandSource
     {
         public static readonly DependencyProperty IsSeparatorProperty =
@@ -83,6 +177,25 @@ namespace Telerik.Windows.Controls
 
         public static readonly DependencyProperty IsCheckedProperty =
             DependencyProperty.Register(nameof(IsChecked), typeof(bool), typeof(RadMenuItem));
+
+        private static readonly ControlTemplate MenuItemTemplate = NavigationTemplates.Parse(@"TargetType='telerik:RadMenuItem'>
+  <Border Background='Transparent' Padding='{TemplateBinding Padding}'>
+    <Grid>
+      <Grid.ColumnDefinitions><ColumnDefinition Width='16' /><ColumnDefinition /></Grid.ColumnDefinitions>
+      <Path x:Name='Check' Data='M 1,5 L 4,8 L 10,1' Stroke='{TemplateBinding Foreground}' StrokeThickness='1.5' VerticalAlignment='Center' Visibility='Hidden' />
+      <ContentPresenter x:Name='Header' Grid.Column='1' ContentSource='Header' />
+      <Separator x:Name='Separator' Grid.ColumnSpan='2' Visibility='Collapsed' />
+    </Grid>
+  </Border>
+  <ControlTemplate.Triggers>
+    <Trigger Property='IsChecked' Value='True'><Setter TargetName='Check' Property='Visibility' Value='Visible' /></Trigger>
+    <Trigger Property='IsSeparator' Value='True'>
+      <Setter TargetName='Separator' Property='Visibility' Value='Visible' />
+      <Setter TargetName='Header' Property='Visibility' Value='Collapsed' />
+    </Trigger>
+  </ControlTemplate.Triggers>");
+
+        public RadMenuItem() => Template = MenuItemTemplate;
 
         public System.Windows.Input.ICommand Command
         {
@@ -114,6 +227,15 @@ namespace Telerik.Windows.Controls
         {
             get => (bool)GetValue(IsSeparatorProperty);
             set => SetValue(IsSeparatorProperty, value);
+        }
+
+        protected override void OnMouseLeftButtonUp(MouseButtonEventArgs e)
+        {
+            base.OnMouseLeftButtonUp(e);
+            if (IsSeparator) return;
+            e.Handled = true;
+            if (IsCheckable) SetCurrentValue(IsCheckedProperty, !IsChecked);
+            if (Command?.CanExecute(CommandParameter) == true) Command.Execute(CommandParameter);
         }
     }
 }
