@@ -33,6 +33,19 @@ namespace System.Windows
     {
     }
 
+    /// <summary>A template is set on a control here, but never applied: nothing is laid out.</summary>
+    public class FrameworkTemplate
+    {
+        public FrameworkElementFactory VisualTree { get; set; }
+    }
+
+    public class FrameworkElementFactory
+    {
+        public FrameworkElementFactory(Type type, string name)
+        {
+        }
+    }
+
     public class Style
     {
     }
@@ -125,6 +138,14 @@ namespace System.Windows.Controls
 
     public class Control : FrameworkElement
     {
+        public ControlTemplate Template { get; set; }
+    }
+
+    public class ControlTemplate : FrameworkTemplate
+    {
+        public ControlTemplate(Type targetType)
+        {
+        }
     }
 
     public class ItemsControl : Control
@@ -231,6 +252,11 @@ namespace System.Windows.Controls
         public void ScrollToVerticalOffset(double offset)
         {
         }
+    }
+
+    /// <summary>The body of a grid view's template, which is never applied here.</summary>
+    public class DataGrid : Primitives.MultiSelector
+    {
     }
 }
 
