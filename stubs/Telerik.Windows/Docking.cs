@@ -222,6 +222,8 @@ namespace Telerik.Windows.Controls
             var closeButton = new FrameworkElementFactory(typeof(Button));
             closeButton.SetValue(DockPanel.DockProperty, Dock.Right);
             closeButton.SetValue(ContentControl.ContentProperty, "x");
+            // Not focusable: the press activating an inactive pane moves the focus to its editor, which would otherwise un-press the button.
+            closeButton.SetValue(FocusableProperty, false);
             closeButton.SetBinding(VisibilityProperty, new Binding(nameof(CanUserClose)) { RelativeSource = RelativeSource.TemplatedParent, Converter = new BooleanToVisibilityConverter() });
             closeButton.AddHandler(ButtonBase.ClickEvent, new RoutedEventHandler(OnCloseClick));
 

@@ -75,7 +75,10 @@ namespace Telerik.Windows.Controls
         <Color>Yellow</Color><Color>Lime</Color><Color>Green</Color><Color>Cyan</Color><Color>Blue</Color><Color>Navy</Color><Color>Magenta</Color><Color>Purple</Color>
       </ItemsControl>
     </Popup>
-  </Grid>");
+  </Grid>
+  <ControlTemplate.Triggers>
+    <Trigger SourceName='Palette' Property='IsOpen' Value='True'><Setter TargetName='Swatch' Property='IsHitTestVisible' Value='False' /></Trigger>
+  </ControlTemplate.Triggers>");
 
         public RadColorPicker()
         {
@@ -130,6 +133,10 @@ namespace Telerik.Windows.Controls
             popup.SetBinding(DataContextProperty, new Binding(nameof(DataContext)) { Source = this });
             popup.SetBinding(Popup.IsOpenProperty, new Binding(nameof(IsOpen)) { Source = this, Mode = BindingMode.TwoWay });
             popup.Opened += (sender, e) => RaiseEvent(new RoutedEventArgs(DropDownOpenedEvent, this));
+
+            // While open, the button takes no click: the press outside the pop-up that closes it would reopen it on release.
+            popup.Opened += (sender, e) => IsHitTestVisible = false;
+            popup.Closed += (sender, e) => IsHitTestVisible = true;
         }
 
         public event RoutedEventHandler DropDownOpened
