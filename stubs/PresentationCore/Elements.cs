@@ -132,6 +132,27 @@ namespace System.Windows
 
     public delegate void RoutedEventHandler(object sender, RoutedEventArgs e);
 
+    /// <summary>A routed event's identity, as a control registers it (the grid view does in its static constructor).</summary>
+    public sealed class RoutedEvent
+    {
+        internal RoutedEvent(string name, Type ownerType)
+        {
+            Name = name;
+            OwnerType = ownerType;
+        }
+
+        public string Name { get; }
+
+        public Type OwnerType { get; }
+    }
+
+    public enum RoutingStrategy { Tunnel, Bubble, Direct }
+
+    public static class EventManager
+    {
+        public static RoutedEvent RegisterRoutedEvent(string name, RoutingStrategy routingStrategy, Type handlerType, Type ownerType) => new RoutedEvent(name, ownerType);
+    }
+
     /// <summary>A font's weight, by its OpenType number, as the real struct.</summary>
     public struct FontWeight
     {

@@ -4,6 +4,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Collections.Specialized;
 using System.ComponentModel;
 using System.Globalization;
 using System.Linq;
@@ -217,6 +218,18 @@ namespace Telerik.Windows.Controls
     {
         private const string PresenterName = "PART_Presenter";
 
+        private static readonly RoutedEvent BeginningEditEvent = Register<GridViewBeginningEditRoutedEventArgs>(nameof(BeginningEdit));
+
+        private static readonly RoutedEvent DeletingEvent = Register<GridViewDeletingEventArgs>(nameof(Deleting));
+
+        private static readonly RoutedEvent CellValidatingEvent = Register<GridViewCellValidatingEventArgs>(nameof(CellValidating));
+
+        private static readonly RoutedEvent CellEditEndedEvent = Register<GridViewCellEditEndedEventArgs>(nameof(CellEditEnded));
+
+        private static readonly RoutedEvent SelectionChangedEvent = Register<SelectionChangeEventArgs>(nameof(SelectionChanged));
+
+        private static readonly RoutedEvent SelectionChangingEvent = Register<SelectionChangingEventArgs>(nameof(SelectionChanging));
+
         private static readonly ControlTemplate GridViewTemplate = new ControlTemplate(typeof(RadGridView))
         {
             VisualTree = new FrameworkElementFactory(typeof(GridViewPresenter), PresenterName)
@@ -306,24 +319,31 @@ namespace Telerik.Windows.Controls
 
         internal bool BeginEdit(GridViewCell cell) => presenter?.BeginCellEdit(cell.DataContext, cell.Column) ?? false;
 
-        internal void OnBeginningEdit(GridViewBeginningEditRoutedEventArgs e) => Raise(BeginningEdit, e);
+        internal void OnBeginningEdit(GridViewBeginningEditRoutedEventArgs e) => Raise(BeginningEdit, BeginningEditEvent, e);
 
-        internal void OnDeleting(GridViewDeletingEventArgs e) => Raise(Deleting, e);
+        internal void OnDeleting(GridViewDeletingEventArgs e) => Raise(Deleting, DeletingEvent, e);
 
-        internal void OnCellValidating(GridViewCellValidatingEventArgs e) => Raise(CellValidating, e);
+        internal void OnCellValidating(GridViewCellValidatingEventArgs e) => Raise(CellValidating, CellValidatingEvent, e);
 
-        internal void OnCellEditEnded(GridViewCellEditEndedEventArgs e) => Raise(CellEditEnded, e);
+        internal void OnCellEditEnded(GridViewCellEditEndedEventArgs e) => Raise(CellEditEnded, CellEditEndedEvent, e);
 
-        internal void OnSelectionChanged(SelectionChangeEventArgs e) => Raise(SelectionChanged, e);
+        internal void OnSelectionChanged(SelectionChangeEventArgs e) => Raise(SelectionChanged, SelectionChangedEvent, e);
 
-        internal void OnSelectionChanging(SelectionChangingEventArgs e) => Raise(SelectionChanging, e);
+        internal void OnSelectionChanging(SelectionChangingEventArgs e) => Raise(SelectionChanging, SelectionChangingEvent, e);
 
         private protected override void OnItemPropertyChanged(DependencyPropertyChangedEventArgs e) =>
             presenter?.ShowOwnerItem(e.Property == SelectedItemProperty, e.NewValue);
 
-        /// <summary>Raises one of the grid's events as the routed event it stands for: once a handler marks the arguments handled, the later handlers are skipped.</summary>
-        private void Raise<T>(EventHandler<T> handlers, T e) where T : RoutedEventArgs
+        private static RoutedEvent Register<T>(string name) =>
+            EventManager.RegisterRoutedEvent(name, RoutingStrategy.Bubble, typeof(EventHandler<T>), typeof(RadGridView));
+
+        /// <summary>
+        /// Raises one of the grid's events as the routed event it stands for (the arguments carry it, so that a handler may set
+        /// Handled): once a handler marks the arguments handled, the later handlers are skipped.
+        /// </summary>
+        private void Raise<T>(EventHandler<T> handlers, RoutedEvent routedEvent, T e) where T : RoutedEventArgs
         {
+            e.RoutedEvent = e.RoutedEvent ?? routedEvent;
             foreach (var handler in handlers?.GetInvocationList().Cast<EventHandler<T>>() ?? Enumerable.Empty<EventHandler<T>>())
             {
                 if (e.Handled)
@@ -444,6 +464,11 @@ namespace Telerik.Windows.Controls.GridView
 
         private RadGridView owner;
         private bool revertingSelection;
+        private DataGridCellInfo editingCell;
+        private bool writingValue;
+
+        /// <summary>The binding through which a refused cell marks the grid view invalid.</summary>
+        private BindingExpressionBase GridError => BindingOperations.GetBindingExpressionBase(owner, CellErrorProperty);
 
         internal void Attach(RadGridView gridView)
         {
@@ -464,6 +489,9 @@ namespace Telerik.Windows.Controls.GridView
             BeginningEdit += OnBeginningEdit;
             CellEditEnding += OnCellEditEnding;
             owner.PreviewKeyDown += OnPreviewKeyDown;
+
+            // While a refused cell marks the grid invalid its row is not committed: the row's binding group would write the refused value.
+            RowEditEnding += (s, e) => e.Cancel |= e.EditAction == DataGridEditAction.Commit && Validation.GetHasError(owner);
 
             // Focus given to the grid view goes to its current cell, so that the keys reach the rows.
             owner.GotKeyboardFocus += (s, e) =>
@@ -520,9 +548,17 @@ namespace Telerik.Windows.Controls.GridView
             }
         }
 
-        internal bool CommitRow() => CommitEdit(DataGridEditingUnit.Row, true);
+        internal bool CommitRow()
+        {
+            RestoreEditingCell();
+            return CommitEdit(DataGridEditingUnit.Row, true);
+        }
 
-        internal bool CancelRow() => CancelEdit(DataGridEditingUnit.Row);
+        internal bool CancelRow()
+        {
+            RestoreEditingCell();
+            return CancelEdit(DataGridEditingUnit.Row);
+        }
 
         internal void ScrollItemIntoView(object item)
         {
@@ -548,6 +584,41 @@ namespace Telerik.Windows.Controls.GridView
 
             CurrentCell = new DataGridCellInfo(item, shown);
             return BeginEdit();
+        }
+
+        /// <summary>A character typed on a cell out of edit starts its edit with that character, as a DataGrid's text column does.</summary>
+        protected override void OnTextInput(TextCompositionEventArgs e)
+        {
+            base.OnTextInput(e);
+            if (!e.Handled && !string.IsNullOrEmpty(e.Text) && e.Text != "\u001b")
+            {
+                e.Handled = BeginEdit(e);
+            }
+        }
+
+        /// <summary>
+        /// A Reset of the items rebuilds the rows and the DataGrid drops a cell in edit without CellEditEnding: the edit is reported
+        /// cancelled (unless the Reset comes from the value being written, whose end is reported by OnCellEditEnding).
+        /// </summary>
+        protected override void OnItemsChanged(NotifyCollectionChangedEventArgs e)
+        {
+            base.OnItemsChanged(e);
+            if (e.Action == NotifyCollectionChangedAction.Reset && !writingValue && owner?.RowInEditMode != null)
+            {
+                EndCellEdit(null, owner.RowInEditMode.Cells[Columns.IndexOf(editingCell.Column)], GridViewEditAction.Cancel, null, null);
+            }
+        }
+
+        /// <summary>
+        /// With the focus gone from the grid (or on another of its cells) the DataGrid's current cell is not the cell still in edit:
+        /// that cell is made current again, so that it can be committed or cancelled.
+        /// </summary>
+        private void RestoreEditingCell()
+        {
+            if (owner.RowInEditMode != null && (CurrentCell.Item != editingCell.Item || CurrentCell.Column != editingCell.Column))
+            {
+                CurrentCell = editingCell;
+            }
         }
 
         private void FocusCurrentCell()
@@ -581,20 +652,30 @@ namespace Telerik.Windows.Controls.GridView
             owner.OnSelectionChanging(changing);
             if (changing.Cancel)
             {
-                revertingSelection = true;
-                SelectedItem = removed.FirstOrDefault();
-                revertingSelection = false;
+                // The DataGrid is still updating its selected cells: the old row is selected again once it has done.
+                Dispatcher.BeginInvoke(new Action(() =>
+                {
+                    revertingSelection = true;
+                    SelectedItem = removed.FirstOrDefault();
+                    revertingSelection = false;
+                    owner.SetCurrentValue(DataControl.SelectedItemProperty, SelectedItem);
+                }));
+                return;
             }
 
             owner.SetCurrentValue(DataControl.SelectedItemProperty, SelectedItem);
-            if (!changing.Cancel)
-            {
-                owner.OnSelectionChanged(new SelectionChangeEventArgs(null, removed, added));
-            }
+            owner.OnSelectionChanged(new SelectionChangeEventArgs(null, removed, added));
         }
 
+        /// <summary>No other cell begins its edit while a refused cell marks the grid invalid.</summary>
         private void OnBeginningEdit(object sender, DataGridBeginningEditEventArgs e)
         {
+            if (Validation.GetHasError(owner))
+            {
+                e.Cancel = true;
+                return;
+            }
+
             var row = owner.CreateRow(e.Row.Item);
             var beginning = new GridViewBeginningEditRoutedEventArgs { Row = row, Cell = row.Cells[Columns.IndexOf(e.Column)] };
             owner.OnBeginningEdit(beginning);
@@ -602,6 +683,7 @@ namespace Telerik.Windows.Controls.GridView
             if (!e.Cancel)
             {
                 owner.RowInEditMode = row;
+                editingCell = new DataGridCellInfo(e.Row.Item, e.Column);
             }
         }
 
@@ -612,7 +694,7 @@ namespace Telerik.Windows.Controls.GridView
         /// </summary>
         private void OnCellEditEnding(object sender, DataGridCellEditEndingEventArgs e)
         {
-            var row = owner.RowInEditMode ?? owner.CreateRow(e.Row.Item);
+            var row = owner.RowInEditMode?.DataContext == e.Row.Item ? owner.RowInEditMode : owner.CreateRow(e.Row.Item);
             var cell = row.Cells[Columns.IndexOf(e.Column)];
             var expression = BindingOperations.GetBindingExpression(e.EditingElement, GridViewColumnPresenter.ValueProperty(e.EditingElement));
             var property = GridViewColumnPresenter.SourceProperty(expression);
@@ -639,10 +721,21 @@ namespace Telerik.Windows.Controls.GridView
             {
                 e.Cancel = true;
                 MarkInvalid(expression, validating.ErrorMessage);
+                MarkInvalid(GridError, validating.ErrorMessage);
                 return;
             }
 
+            // The row item may refuse the value itself (INotifyDataErrorInfo): the editor then shows its error and the grid is marked.
+            writingValue = true;
             expression.UpdateSource();
+            writingValue = false;
+            if (Validation.GetHasError(e.EditingElement))
+            {
+                e.Cancel = true;
+                MarkInvalid(GridError, Validation.GetErrors(e.EditingElement)[0].ErrorContent?.ToString());
+                return;
+            }
+
             EndCellEdit(expression, cell, GridViewEditAction.Commit, oldValue, validating.NewValue);
         }
 
@@ -653,18 +746,13 @@ namespace Telerik.Windows.Controls.GridView
                 Validation.ClearInvalid(expression);
             }
 
-            Validation.ClearInvalid(BindingOperations.GetBindingExpressionBase(owner, CellErrorProperty));
+            Validation.ClearInvalid(GridError);
             owner.RowInEditMode = null;
             owner.OnCellEditEnded(new GridViewCellEditEndedEventArgs { Cell = cell, EditAction = action, OldData = oldValue, NewData = newValue });
         }
 
-        private void MarkInvalid(BindingExpression expression, string message)
-        {
-            var rule = new DataErrorValidationRule();
-            Validation.MarkInvalid(expression, new ValidationError(rule, expression, message, null));
-            var gridExpression = BindingOperations.GetBindingExpressionBase(owner, CellErrorProperty);
-            Validation.MarkInvalid(gridExpression, new ValidationError(rule, gridExpression, message, null));
-        }
+        private static void MarkInvalid(BindingExpressionBase expression, string message) =>
+            Validation.MarkInvalid(expression, new ValidationError(new DataErrorValidationRule(), expression, message, null));
 
         /// <summary>Delete, out of edit, raises Deleting with the selected items; unless cancelled or handled, they are removed from ItemsSource.</summary>
         private void OnPreviewKeyDown(object sender, KeyEventArgs e)
@@ -804,10 +892,12 @@ namespace Telerik.Windows.Controls.GridView
         /// <summary>The presenter has written the value (or refused it) on CellEditEnding.</summary>
         protected override bool CommitCellEdit(FrameworkElement editingElement) => true;
 
-        /// <summary>Nothing was written to the row item, so it keeps its value.</summary>
-        protected override void CancelCellEdit(FrameworkElement editingElement, object uneditedValue)
-        {
-        }
+        /// <summary>
+        /// Nothing was written to the row item; the editor takes its value back, so that the row's binding group keeps no typed
+        /// value to write at the row's commit.
+        /// </summary>
+        protected override void CancelCellEdit(FrameworkElement editingElement, object uneditedValue) =>
+            BindingOperations.GetBindingExpression(editingElement, ValueProperty(editingElement))?.UpdateTarget();
 
         private FrameworkElement CreateElement(object dataItem, bool editing)
         {
