@@ -334,8 +334,13 @@ namespace Telerik.Windows.Controls
         private protected override void OnItemPropertyChanged(DependencyPropertyChangedEventArgs e) =>
             presenter?.ShowOwnerItem(e.Property == SelectedItemProperty, e.NewValue);
 
+        /// <summary>Owned by a class of their own, not the grid view: XAML would hook a handler named in markup to a routed event of the grid view's, which Raise does not route.</summary>
         private static RoutedEvent Register<T>(string name) =>
-            EventManager.RegisterRoutedEvent(name, RoutingStrategy.Bubble, typeof(EventHandler<T>), typeof(RadGridView));
+            EventManager.RegisterRoutedEvent(name, RoutingStrategy.Bubble, typeof(EventHandler<T>), typeof(EventOwner));
+
+        private static class EventOwner
+        {
+        }
 
         /// <summary>
         /// Raises one of the grid's events as the routed event it stands for (the arguments carry it, so that a handler may set
@@ -470,6 +475,9 @@ namespace Telerik.Windows.Controls.GridView
         /// <summary>The binding through which a refused cell marks the grid view invalid.</summary>
         private BindingExpressionBase GridError => BindingOperations.GetBindingExpressionBase(owner, CellErrorProperty);
 
+        /// <summary>A refused cell has marked the grid (its other bindings' errors, such as the selected item's, do not count).</summary>
+        private bool IsLocked => Validation.GetErrors(owner).Any(error => error.BindingInError == GridError);
+
         internal void Attach(RadGridView gridView)
         {
             owner = gridView;
@@ -491,7 +499,7 @@ namespace Telerik.Windows.Controls.GridView
             owner.PreviewKeyDown += OnPreviewKeyDown;
 
             // While a refused cell marks the grid invalid its row is not committed: the row's binding group would write the refused value.
-            RowEditEnding += (s, e) => e.Cancel |= e.EditAction == DataGridEditAction.Commit && Validation.GetHasError(owner);
+            RowEditEnding += (s, e) => e.Cancel |= e.EditAction == DataGridEditAction.Commit && IsLocked;
 
             // Focus given to the grid view goes to its current cell, so that the keys reach the rows.
             owner.GotKeyboardFocus += (s, e) =>
@@ -550,13 +558,14 @@ namespace Telerik.Windows.Controls.GridView
 
         internal bool CommitRow()
         {
-            RestoreEditingCell();
+            // Not while the DataGrid's own commit writes the value (a view model may call CommitEdit or CancelEdit from the setter).
+            if (!writingValue) RestoreEditingCell();
             return CommitEdit(DataGridEditingUnit.Row, true);
         }
 
         internal bool CancelRow()
         {
-            RestoreEditingCell();
+            if (!writingValue) RestoreEditingCell();
             return CancelEdit(DataGridEditingUnit.Row);
         }
 
@@ -597,13 +606,14 @@ namespace Telerik.Windows.Controls.GridView
         }
 
         /// <summary>
-        /// A Reset of the items rebuilds the rows and the DataGrid drops a cell in edit without CellEditEnding: the edit is reported
-        /// cancelled (unless the Reset comes from the value being written, whose end is reported by OnCellEditEnding).
+        /// A Reset of the items, or the removal of the row in edit, drops a cell in edit without CellEditEnding: the edit is reported
+        /// cancelled (unless the change comes from the value being written, whose end is reported by OnCellEditEnding).
         /// </summary>
         protected override void OnItemsChanged(NotifyCollectionChangedEventArgs e)
         {
             base.OnItemsChanged(e);
-            if (e.Action == NotifyCollectionChangedAction.Reset && !writingValue && owner?.RowInEditMode != null)
+            var dropped = e.Action == NotifyCollectionChangedAction.Reset || (e.OldItems?.Contains(editingCell.Item) ?? false);
+            if (dropped && !writingValue && owner?.RowInEditMode != null)
             {
                 EndCellEdit(null, owner.RowInEditMode.Cells[Columns.IndexOf(editingCell.Column)], GridViewEditAction.Cancel, null, null);
             }
@@ -670,7 +680,7 @@ namespace Telerik.Windows.Controls.GridView
         /// <summary>No other cell begins its edit while a refused cell marks the grid invalid.</summary>
         private void OnBeginningEdit(object sender, DataGridBeginningEditEventArgs e)
         {
-            if (Validation.GetHasError(owner))
+            if (IsLocked)
             {
                 e.Cancel = true;
                 return;
@@ -725,11 +735,11 @@ namespace Telerik.Windows.Controls.GridView
                 return;
             }
 
-            // The row item may refuse the value itself (INotifyDataErrorInfo): the editor then shows its error and the grid is marked.
+            // The row item may refuse the value itself (INotifyDataErrorInfo): when it did not take it, the editor shows its error and the grid is marked.
             writingValue = true;
             expression.UpdateSource();
             writingValue = false;
-            if (Validation.GetHasError(e.EditingElement))
+            if (Validation.GetHasError(e.EditingElement) && !Equals(property?.GetValue(expression.ResolvedSource), validating.NewValue))
             {
                 e.Cancel = true;
                 MarkInvalid(GridError, Validation.GetErrors(e.EditingElement)[0].ErrorContent?.ToString());
@@ -872,7 +882,7 @@ namespace Telerik.Windows.Controls.GridView
             switch (editingElement)
             {
                 case TextBox textBox when editingEventArgs is TextCompositionEventArgs typed:
-                    textBox.Text = typed.Text;
+                    textBox.Text = typed.Text == "\b" ? string.Empty : typed.Text;
                     textBox.CaretIndex = textBox.Text.Length;
                     break;
                 case TextBox textBox:
