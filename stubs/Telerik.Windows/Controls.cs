@@ -70,6 +70,15 @@ namespace Telerik.Windows.Controls
         }
     }
 
+    /// <summary>The stand-in's control templates, written in XAML.</summary>
+    internal static class ControlTemplates
+    {
+        /// <summary>A control template from its attributes and content, whose "telerik" prefix names this library's controls.</summary>
+        public static ControlTemplate Parse(string xaml) => (ControlTemplate)XamlReader.Parse(
+            "<ControlTemplate xmlns='http://schemas.microsoft.com/winfx/2006/xaml/presentation' xmlns:x='http://schemas.microsoft.com/winfx/2006/xaml' " +
+            "xmlns:telerik='http://schemas.telerik.com/2008/xaml/presentation' " + xaml + "</ControlTemplate>");
+    }
+
     public class RadButton : Button { }
 
     public class RadToggleButton : ToggleButton { }

@@ -23,7 +23,7 @@ namespace Telerik.Windows.Controls
 
         public RadDocking()
         {
-            ItemsPanel = Docking.SplitPanel.CreateTemplate(false);
+            ItemsPanel = RadSplitContainer.SideBySide;
         }
 
         public RadPane ActivePane
@@ -71,11 +71,16 @@ namespace Telerik.Windows.Controls
     public class RadSplitContainer : ItemsControl
     {
         public static readonly DependencyProperty OrientationProperty = DependencyProperty.Register(
-            nameof(Orientation), typeof(Orientation), typeof(RadSplitContainer), new FrameworkPropertyMetadata(Orientation.Horizontal));
+            nameof(Orientation), typeof(Orientation), typeof(RadSplitContainer), new FrameworkPropertyMetadata(Orientation.Horizontal, OnOrientationChanged));
+
+        /// <summary>The items panels: a uniform grid of one row or one column, which gives each shown item an equal part and collapsed ones none.</summary>
+        internal static readonly ItemsPanelTemplate SideBySide = UniformPanel(UniformGrid.RowsProperty);
+
+        private static readonly ItemsPanelTemplate Stacked = UniformPanel(UniformGrid.ColumnsProperty);
 
         public RadSplitContainer()
         {
-            ItemsPanel = Docking.SplitPanel.CreateTemplate(true);
+            ItemsPanel = SideBySide;
         }
 
         public Orientation Orientation
@@ -85,6 +90,16 @@ namespace Telerik.Windows.Controls
         }
 
         public Docking.DockState InitialPosition { get; set; }
+
+        private static ItemsPanelTemplate UniformPanel(DependencyProperty single)
+        {
+            var panel = new FrameworkElementFactory(typeof(UniformGrid));
+            panel.SetValue(single, 1);
+            return new ItemsPanelTemplate(panel);
+        }
+
+        private static void OnOrientationChanged(DependencyObject d, DependencyPropertyChangedEventArgs e) =>
+            ((RadSplitContainer)d).ItemsPanel = (Orientation)e.NewValue == Orientation.Vertical ? Stacked : SideBySide;
 
         protected override void OnItemsChanged(NotifyCollectionChangedEventArgs e)
         {
@@ -255,70 +270,6 @@ namespace Telerik.Windows.Controls.Docking
         DockedRight,
         DockedTop,
         Floating
-    }
-
-    /// <summary>
-    /// The items panel of the docking and of the split containers: each shown child gets an equal part of the area, the
-    /// parts side by side along <see cref="Orientation"/>.
-    /// </summary>
-    public class SplitPanel : Panel
-    {
-        public static readonly DependencyProperty OrientationProperty = DependencyProperty.Register(
-            nameof(Orientation), typeof(Orientation), typeof(SplitPanel), new FrameworkPropertyMetadata(Orientation.Horizontal, FrameworkPropertyMetadataOptions.AffectsMeasure));
-
-        public Orientation Orientation
-        {
-            get => (Orientation)GetValue(OrientationProperty);
-            set => SetValue(OrientationProperty, value);
-        }
-
-        /// <summary>The panel template; a split container's panel follows the container's Orientation.</summary>
-        internal static ItemsPanelTemplate CreateTemplate(bool followsSplitContainer)
-        {
-            var panel = new FrameworkElementFactory(typeof(SplitPanel));
-            if (followsSplitContainer)
-            {
-                panel.SetBinding(OrientationProperty, new Binding(nameof(RadSplitContainer.Orientation))
-                {
-                    RelativeSource = new RelativeSource(RelativeSourceMode.FindAncestor, typeof(RadSplitContainer), 1)
-                });
-            }
-
-            return new ItemsPanelTemplate(panel);
-        }
-
-        protected override Size MeasureOverride(Size availableSize)
-        {
-            var shown = ShownChildren();
-            var part = Part(availableSize, shown.Count);
-            double along = 0, across = 0;
-            foreach (var child in shown)
-            {
-                child.Measure(part);
-                along += Orientation == Orientation.Horizontal ? child.DesiredSize.Width : child.DesiredSize.Height;
-                across = Math.Max(across, Orientation == Orientation.Horizontal ? child.DesiredSize.Height : child.DesiredSize.Width);
-            }
-
-            return Orientation == Orientation.Horizontal ? new Size(along, across) : new Size(across, along);
-        }
-
-        protected override Size ArrangeOverride(Size finalSize)
-        {
-            var shown = ShownChildren();
-            var part = Part(finalSize, shown.Count);
-            for (var i = 0; i < shown.Count; i++)
-            {
-                var origin = Orientation == Orientation.Horizontal ? new Point(i * part.Width, 0) : new Point(0, i * part.Height);
-                shown[i].Arrange(new Rect(origin, part));
-            }
-
-            return finalSize;
-        }
-
-        private List<UIElement> ShownChildren() => InternalChildren.OfType<UIElement>().Where(child => child.Visibility != Visibility.Collapsed).ToList();
-
-        private Size Part(Size size, int count) => count == 0 ? size
-            : Orientation == Orientation.Horizontal ? new Size(size.Width / count, size.Height) : new Size(size.Width, size.Height / count);
     }
 
     public class ActivePangeChangedEventArgs : RadRoutedEventArgs

@@ -13,7 +13,6 @@ using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Data;
 using System.Windows.Input;
-using System.Windows.Markup;
 using System.Windows.Threading;
 using Telerik.Windows.Controls.GridView;
 
@@ -797,11 +796,11 @@ namespace Telerik.Windows.Controls.GridView
     /// </summary>
     internal sealed class GridViewColumnPresenter : DataGridColumn
     {
-        private static readonly ControlTemplate ErrorTemplate = (ControlTemplate)XamlReader.Parse(
-            "<ControlTemplate xmlns='http://schemas.microsoft.com/winfx/2006/xaml/presentation'><StackPanel>" +
+        private static readonly ControlTemplate ErrorTemplate = ControlTemplates.Parse(
+            "><StackPanel>" +
             "<Border BorderBrush='Red' BorderThickness='1'><AdornedElementPlaceholder Name='Editor' /></Border>" +
             "<TextBlock Foreground='Red' Background='White' Text='{Binding ElementName=Editor, Path=AdornedElement.(Validation.Errors)[0].ErrorContent}' />" +
-            "</StackPanel></ControlTemplate>");
+            "</StackPanel>");
 
         private Type dataType;
 

@@ -4,7 +4,6 @@ using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Data;
 using System.Windows.Input;
-using System.Windows.Markup;
 using System.Windows.Media;
 
 namespace Telerik.Windows.Controls
@@ -15,14 +14,6 @@ namespace Telerik.Windows.Controls
         protected override DependencyObject GetContainerForItemOverride() => new RadMenuItem();
 
         protected override bool IsItemItsOwnContainerOverride(object item) => item is RadMenuItem;
-    }
-
-    internal static class NavigationTemplates
-    {
-        /// <summary>A control template written in XAML (its attributes and content), whose "telerik" prefix names this library's controls.</summary>
-        public static ControlTemplate Parse(string xaml) => (ControlTemplate)XamlReader.Parse(
-            "<ControlTemplate xmlns='http://schemas.microsoft.com/winfx/2006/xaml/presentation' xmlns:x='http://schemas.microsoft.com/winfx/2006/xaml' " +
-            "xmlns:telerik='http://schemas.telerik.com/2008/xaml/presentation' " + xaml + "</ControlTemplate>");
     }
 
     /// <summary>The menu's items stand in a stack panel of its orientation.</summary>
@@ -56,7 +47,7 @@ namespace Telerik.Windows.Controls
         public static readonly DependencyProperty SelectedColorProperty =
             DependencyProperty.Register(nameof(SelectedColor), typeof(Color), typeof(RadColorPicker), new FrameworkPropertyMetadata(Colors.Black));
 
-        private static readonly ControlTemplate PickerTemplate = NavigationTemplates.Parse(@"TargetType='telerik:RadColorPicker'>
+        private static readonly ControlTemplate PickerTemplate = ControlTemplates.Parse(@"TargetType='telerik:RadColorPicker'>
   <Grid>
     <ToggleButton x:Name='Swatch' HorizontalAlignment='Left' Padding='2' IsChecked='{Binding IsOpen, ElementName=Palette}'>
       <Border Width='32' Height='14' BorderBrush='Gray' BorderThickness='1'>
@@ -185,7 +176,7 @@ namespace Telerik.Windows.Controls
         public static readonly DependencyProperty IsCheckedProperty =
             DependencyProperty.Register(nameof(IsChecked), typeof(bool), typeof(RadMenuItem));
 
-        private static readonly ControlTemplate MenuItemTemplate = NavigationTemplates.Parse(@"TargetType='telerik:RadMenuItem'>
+        private static readonly ControlTemplate MenuItemTemplate = ControlTemplates.Parse(@"TargetType='telerik:RadMenuItem'>
   <Border Background='Transparent' Padding='{TemplateBinding Padding}'>
     <Grid>
       <Grid.ColumnDefinitions><ColumnDefinition Width='16' /><ColumnDefinition /></Grid.ColumnDefinitions>

@@ -4,7 +4,6 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using System.Windows.Markup;
 
 namespace Telerik.Windows.Controls
 {
@@ -19,12 +18,11 @@ namespace Telerik.Windows.Controls
             nameof(SelectedItem), typeof(object), typeof(RadTreeView), new FrameworkPropertyMetadata(null, OnSelectedItemChanged));
 
         /// <summary>The items scroll; the items panel is the items control's own stack panel.</summary>
-        private static readonly ControlTemplate TreeTemplate = (ControlTemplate)XamlReader.Parse(
-            @"<ControlTemplate xmlns=""http://schemas.microsoft.com/winfx/2006/xaml/presentation"" TargetType=""ItemsControl"">
+        private static readonly ControlTemplate TreeTemplate = ControlTemplates.Parse(
+            @"TargetType=""ItemsControl"">
                 <ScrollViewer Focusable=""False"" HorizontalScrollBarVisibility=""Auto"" VerticalScrollBarVisibility=""Auto"">
                   <ItemsPresenter />
-                </ScrollViewer>
-              </ControlTemplate>");
+                </ScrollViewer>");
 
         /// <summary>The item the arrow keys moved to last when the bound selection refused it (a header in the contours tree): the next key moves on from there.</summary>
         private RadTreeViewItem current;
@@ -148,9 +146,8 @@ namespace Telerik.Windows.Controls
             nameof(IsExpanded), typeof(bool), typeof(RadTreeViewItem), new FrameworkPropertyMetadata(false));
 
         /// <summary>The header row (toggle, then the header highlighted while selected) over the children, indented and shown while expanded.</summary>
-        private static readonly ControlTemplate ContainerTemplate = (ControlTemplate)XamlReader.Parse(
-            @"<ControlTemplate xmlns=""http://schemas.microsoft.com/winfx/2006/xaml/presentation"" xmlns:x=""http://schemas.microsoft.com/winfx/2006/xaml""
-                               TargetType=""HeaderedItemsControl"">
+        private static readonly ControlTemplate ContainerTemplate = ControlTemplates.Parse(
+            @"TargetType=""HeaderedItemsControl"">
                 <ControlTemplate.Resources>
                   <BooleanToVisibilityConverter x:Key=""VisibleWhenTrue"" />
                 </ControlTemplate.Resources>
@@ -170,8 +167,7 @@ namespace Telerik.Windows.Controls
                   </DockPanel>
                   <ItemsPresenter Margin=""16,0,0,0""
                                   Visibility=""{Binding IsExpanded, RelativeSource={RelativeSource TemplatedParent}, Converter={StaticResource VisibleWhenTrue}}"" />
-                </StackPanel>
-              </ControlTemplate>");
+                </StackPanel>");
 
         public RadTreeViewItem() => Template = ContainerTemplate;
 
