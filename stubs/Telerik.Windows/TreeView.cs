@@ -152,7 +152,7 @@ namespace Telerik.Windows.Controls
                   <BooleanToVisibilityConverter x:Key=""VisibleWhenTrue"" />
                 </ControlTemplate.Resources>
                 <StackPanel>
-                  <DockPanel Background=""Transparent"">
+                  <DockPanel x:Name=""HeaderRow"" Background=""Transparent"">
                     <Grid DockPanel.Dock=""Left"" Width=""16"">
                       <ToggleButton Content=""+"" Focusable=""False""
                                     IsChecked=""{Binding IsExpanded, RelativeSource={RelativeSource TemplatedParent}, Mode=TwoWay}""
@@ -197,11 +197,11 @@ namespace Telerik.Windows.Controls
             SetCurrentValue(IsSelectedProperty, Equals(item, tree.SelectedItem));
         }
 
-        /// <summary>A press on the header (the toggle and check boxes take their own) focuses the tree, for the arrow keys, and selects the item.</summary>
+        /// <summary>A press on the header row (the toggle and check boxes take their own; a disabled child's reaches its enabled parent) focuses the tree, for the arrow keys, and selects the item.</summary>
         protected override void OnMouseLeftButtonDown(MouseButtonEventArgs e)
         {
             base.OnMouseLeftButtonDown(e);
-            if (e.Handled || Tree == null) return;
+            if (e.Handled || Tree == null || !(GetTemplateChild("HeaderRow") is FrameworkElement row && new Rect(row.RenderSize).Contains(e.GetPosition(row)))) return;
             Tree.Focus();
             SetCurrentValue(IsSelectedProperty, true);
             e.Handled = true;
@@ -217,12 +217,14 @@ namespace Telerik.Windows.Controls
             if (Tree != null) (element as RadTreeViewItem)?.Prepare(Tree, item);
         }
 
+        /// <summary>A container whose item the tree's SelectedItem did not take (its binding refused it: WPF restores the value unchanged) is unselected again.</summary>
         private static void OnIsSelectedChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
             var item = (RadTreeViewItem)d;
             if ((bool)e.NewValue && item.Tree != null)
             {
                 item.Tree.SetCurrentValue(RadTreeView.SelectedItemProperty, item.Item);
+                if (!Equals(item.Tree.SelectedItem, item.Item)) item.SetCurrentValue(IsSelectedProperty, false);
             }
         }
     }

@@ -94,6 +94,7 @@ namespace MeldaZa.CoreAssets.GUI.Reporter.Core.Presentation.ViewModels
             set
             {
                 Set(ref shownContentOption, value, nameof(ShownContentOption));
+                RaisePropertyChanged(nameof(SelectedOption));
                 ExportCommand.InvalidateCanExecute();
             }
         }
