@@ -53,14 +53,12 @@ namespace Telerik.Windows.Controls
             var newPane = (RadPane)e.NewValue;
             if (oldPane != null) oldPane.IsActive = false;
             if (newPane != null) newPane.IsActive = true;
-            docking.ActivePaneChanged?.Invoke(docking, new Docking.ActivePangeChangedEventArgs(oldPane, newPane));
+            docking.ActivePaneChanged?.Invoke(docking, new Docking.ActivePangeChangedEventArgs(newPane));
         }
     }
 
     public enum RetainSizeMode
     {
-        None,
-        Floating,
         DockingAndFloating
     }
 
@@ -139,9 +137,9 @@ namespace Telerik.Windows.Controls
 
     /// <summary>
     /// As the real control, a headered content control: a header row with the Header and, while the user may close the
-    /// pane, a close button, and the content filling the rest. Pressing the mouse or moving the focus inside the pane
-    /// makes it active, as setting IsActive does: it becomes its docking's ActivePane. The close button hides the pane;
-    /// a hidden pane is closed (its docking raises Close) and is not shown.
+    /// pane, a close button, and the content filling the rest. Pressing the mouse inside the pane makes it active, as
+    /// setting IsActive does: it becomes its docking's ActivePane. The close button hides the pane; a hidden pane leaves
+    /// its group (so the layout no longer holds it) and is closed (its docking raises Close).
     /// </summary>
     public class RadPane : HeaderedContentControl
     {
@@ -175,8 +173,6 @@ namespace Telerik.Windows.Controls
             set => SetValue(IsHiddenProperty, value);
         }
 
-        public bool IsPinned { get; set; } = true;
-
         public bool CanUserClose
         {
             get => (bool)GetValue(CanUserCloseProperty);
@@ -200,12 +196,6 @@ namespace Telerik.Windows.Controls
             IsActive = true;
         }
 
-        protected override void OnIsKeyboardFocusWithinChanged(DependencyPropertyChangedEventArgs e)
-        {
-            base.OnIsKeyboardFocusWithinChanged(e);
-            if ((bool)e.NewValue) IsActive = true;
-        }
-
         private static void OnIsActiveChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
             var pane = (RadPane)d;
@@ -219,6 +209,8 @@ namespace Telerik.Windows.Controls
             var docking = pane.ParentOfType<RadDocking>();
             pane.Visibility = pane.IsHidden ? Visibility.Collapsed : Visibility.Visible;
             RadSplitContainer.UpdateVisibility(pane.Parent as ItemsControl);
+            // Out of its group before Close, so that the closing viewport's layout removal finds nothing above the pane to climb.
+            if (pane.IsHidden) pane.RemoveFromParent();
             docking?.OnPaneStateChange(pane);
             if (pane.IsHidden) docking?.OnClose(pane);
         }
@@ -265,22 +257,15 @@ namespace Telerik.Windows.Controls.Docking
 {
     public enum DockState
     {
-        DockedLeft,
-        DockedBottom,
-        DockedRight,
-        DockedTop,
         Floating
     }
 
     public class ActivePangeChangedEventArgs : RadRoutedEventArgs
     {
-        public ActivePangeChangedEventArgs(Telerik.Windows.Controls.RadPane oldPane, Telerik.Windows.Controls.RadPane newPane)
+        public ActivePangeChangedEventArgs(Telerik.Windows.Controls.RadPane newPane)
         {
-            OldPane = oldPane;
             NewPane = newPane;
         }
-
-        public Telerik.Windows.Controls.RadPane OldPane { get; }
 
         public Telerik.Windows.Controls.RadPane NewPane { get; }
     }
