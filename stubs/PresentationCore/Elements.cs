@@ -135,22 +135,16 @@ namespace System.Windows
     /// <summary>A routed event's identity, as a control registers it (the grid view does in its static constructor).</summary>
     public sealed class RoutedEvent
     {
-        internal RoutedEvent(string name, Type ownerType)
+        internal RoutedEvent()
         {
-            Name = name;
-            OwnerType = ownerType;
         }
-
-        public string Name { get; }
-
-        public Type OwnerType { get; }
     }
 
-    public enum RoutingStrategy { Tunnel, Bubble, Direct }
+    public enum RoutingStrategy { Bubble = 1 }
 
     public static class EventManager
     {
-        public static RoutedEvent RegisterRoutedEvent(string name, RoutingStrategy routingStrategy, Type handlerType, Type ownerType) => new RoutedEvent(name, ownerType);
+        public static RoutedEvent RegisterRoutedEvent(string name, RoutingStrategy routingStrategy, Type handlerType, Type ownerType) => new RoutedEvent();
     }
 
     /// <summary>A font's weight, by its OpenType number, as the real struct.</summary>

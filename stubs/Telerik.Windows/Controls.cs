@@ -60,8 +60,6 @@ namespace Telerik.Windows.Controls
             }
         }
 
-        public static T GetVisualParent<T>(this DependencyObject element) where T : DependencyObject => element.ParentOfType<T>();
-
         private static DependencyObject GetParent(DependencyObject element)
         {
             if (element == null) return null;
@@ -91,17 +89,7 @@ namespace Telerik.Windows.Controls
 
     public class RadExpander : Expander { }
 
-    public class RadWatermarkTextBox : TextBox
-    {
-        public static readonly DependencyProperty WatermarkContentProperty =
-            DependencyProperty.Register(nameof(WatermarkContent), typeof(object), typeof(RadWatermarkTextBox));
-
-        public object WatermarkContent
-        {
-            get => GetValue(WatermarkContentProperty);
-            set => SetValue(WatermarkContentProperty, value);
-        }
-    }
+    public class RadWatermarkTextBox : TextBox { }
 
     public class RadNumericUpDown : RangeBase { }
 

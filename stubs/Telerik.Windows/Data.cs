@@ -27,14 +27,6 @@ namespace Telerik.Windows.Data
             finally { ResumeNotifications(); }
         }
 
-        public virtual void RemoveRange(IEnumerable<T> items)
-        {
-            if (items == null) throw new ArgumentNullException(nameof(items));
-            SuspendNotifications();
-            try { foreach (var item in new List<T>(items)) Remove(item); }
-            finally { ResumeNotifications(); }
-        }
-
         public void SuspendNotifications() => suspendCount++;
 
         public void ResumeNotifications()
@@ -60,16 +52,13 @@ namespace Telerik.Windows.Data
         }
     }
 
-    /// <summary>Arguments of <see cref="ObservableItemCollection{T}.ItemChanged"/>: the item and the property that changed.</summary>
+    /// <summary>Arguments of <see cref="ObservableItemCollection{T}.ItemChanged"/>: the property that changed.</summary>
     public class ItemChangedEventArgs<T> : EventArgs
     {
-        public ItemChangedEventArgs(T item, string propertyName)
+        public ItemChangedEventArgs(string propertyName)
         {
-            Item = item;
             PropertyName = propertyName;
         }
-
-        public T Item { get; }
 
         public string PropertyName { get; }
     }
@@ -108,6 +97,6 @@ namespace Telerik.Windows.Data
         }
 
         private void OnItemPropertyChanged(object sender, PropertyChangedEventArgs e) =>
-            ItemChanged?.Invoke(this, new ItemChangedEventArgs<T>((T)sender, e.PropertyName));
+            ItemChanged?.Invoke(this, new ItemChangedEventArgs<T>(e.PropertyName));
     }
 }

@@ -29,8 +29,6 @@ namespace Telerik.Windows.Documents.Fixed.Model.Navigation
         public Telerik.Windows.Documents.Fixed.Model.RadFixedPage Page { get; set; }
 
         public double? Top { get; set; }
-
-        public double? Left { get; set; }
     }
 }
 
@@ -40,33 +38,18 @@ namespace Telerik.Windows.Documents.Fixed
 
     public class DocumentChangedEventArgs : EventArgs
     {
-        public DocumentChangedEventArgs(RadFixedDocument oldDocument, RadFixedDocument newDocument)
+        public DocumentChangedEventArgs(RadFixedDocument newDocument)
         {
-            OldDocument = oldDocument;
             NewDocument = newDocument;
         }
-
-        public RadFixedDocument OldDocument { get; }
 
         public RadFixedDocument NewDocument { get; }
     }
 
-    /// <summary>The source of the PDF shown by the viewer: the stream of the document.</summary>
+    /// <summary>The source of the PDF shown by the viewer, made from the stream of the document (which the stand-in does not read).</summary>
     public class PdfDocumentSource
     {
-        public PdfDocumentSource(Stream stream)
-        {
-            Stream = stream;
-        }
-
-        public PdfDocumentSource(Uri uri)
-        {
-            Uri = uri;
-        }
-
-        public Stream Stream { get; }
-
-        public Uri Uri { get; }
+        public PdfDocumentSource(Stream stream) { }
     }
 }
 
@@ -121,7 +104,7 @@ namespace Telerik.Windows.Controls
     using Telerik.Windows.Documents.Fixed.Model.Navigation;
     using Telerik.Windows.Documents.Fixed.UI;
 
-    /// <summary>Plain stand-in of the PDF viewer: it keeps its document, source, scale and current page but draws nothing.</summary>
+    /// <summary>Plain stand-in of the PDF viewer: it keeps its document, source and scale but draws nothing.</summary>
     public class RadPdfViewer : Control
     {
         private RadFixedDocument document;
@@ -142,10 +125,6 @@ namespace Telerik.Windows.Controls
 
         public double ScaleFactor { get; set; } = 1;
 
-        public int CurrentPageNumber { get; private set; }
-
-        public Location CurrentLocation { get; private set; }
-
         public ScaleMode ScaleMode
         {
             get => scaleMode;
@@ -161,9 +140,8 @@ namespace Telerik.Windows.Controls
             get => document;
             set
             {
-                var old = document;
                 document = value;
-                DocumentChanged?.Invoke(this, new DocumentChangedEventArgs(old, value));
+                DocumentChanged?.Invoke(this, new DocumentChangedEventArgs(value));
             }
         }
 
@@ -180,13 +158,9 @@ namespace Telerik.Windows.Controls
 
         public IFixedDocumentPresenter GetRegisteredPresenter(string presenterName) => FixedDocumentPresenter;
 
-        public void GoToPage(int pageNo) => CurrentPageNumber = pageNo;
+        public void GoToPage(int pageNo) { }
 
-        public void GoToDestination(Location location)
-        {
-            CurrentLocation = location;
-            CurrentPageNumber = location?.Page?.PageNo ?? CurrentPageNumber;
-        }
+        public void GoToDestination(Location location) { }
     }
 }
 
@@ -200,29 +174,15 @@ namespace Telerik.Windows.Controls.Animation
 
 namespace Telerik.Windows.Controls.TreeView
 {
-    public enum DropPosition
-    {
-        Before,
-        Inside,
-        After
-    }
+    public enum DropPosition { }
 }
 
 namespace Telerik.Windows.Controls.RibbonView
 {
-    public enum RibbonGroupVariant
-    {
-        Collapsed,
-        Small,
-        Medium,
-        Large
-    }
+    public enum RibbonGroupVariant { }
 }
 
 namespace Telerik.Windows.Documents.Spreadsheet.Expressions.Functions
 {
-    public abstract class FunctionBase
-    {
-        public abstract string Name { get; }
-    }
+    public abstract class FunctionBase { }
 }

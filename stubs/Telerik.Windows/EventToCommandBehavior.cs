@@ -32,19 +32,14 @@ namespace Telerik.Windows.Controls
         protected override Freezable CreateInstanceCore() => new EventBindingCollection();
     }
 
-    /// <summary>Runs Command with CommandParameter, or with the event's arguments when PassEventArgsToCommand is set.</summary>
-    public class EventBinding : Freezable, ICommandSource
+    /// <summary>Runs Command without a parameter, or with the event's arguments when PassEventArgsToCommand is set.</summary>
+    public class EventBinding : Freezable
     {
         public static readonly DependencyProperty CommandProperty = DependencyProperty.Register(nameof(Command), typeof(ICommand), typeof(EventBinding));
-        public static readonly DependencyProperty CommandParameterProperty = DependencyProperty.Register(nameof(CommandParameter), typeof(object), typeof(EventBinding));
         public static readonly DependencyProperty EventNameProperty = DependencyProperty.Register(nameof(EventName), typeof(string), typeof(EventBinding));
         public static readonly DependencyProperty PassEventArgsToCommandProperty = DependencyProperty.Register(nameof(PassEventArgsToCommand), typeof(bool), typeof(EventBinding));
 
         public ICommand Command { get => (ICommand)GetValue(CommandProperty); set => SetValue(CommandProperty, value); }
-
-        public object CommandParameter { get => GetValue(CommandParameterProperty); set => SetValue(CommandParameterProperty, value); }
-
-        public IInputElement CommandTarget => null;
 
         public string EventName { get => (string)GetValue(EventNameProperty); set => SetValue(EventNameProperty, value); }
 
@@ -59,7 +54,7 @@ namespace Telerik.Windows.Controls
 
         private void OnEvent(object sender, EventArgs e)
         {
-            var parameter = PassEventArgsToCommand ? e : CommandParameter;
+            var parameter = PassEventArgsToCommand ? e : null;
             if (Command?.CanExecute(parameter) == true)
                 Command.Execute(parameter);
         }

@@ -1,4 +1,4 @@
-// Stand-in for Telerik's drop-down button, menu and colour picker controls: plain WPF controls with the members the XAML uses, deriving as the real ones do.
+// Stand-in for Telerik's drop-down button, menu and colour picker controls: plain WPF controls with the members the XAML uses, deriving from the WPF classes the real ones do.
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
@@ -8,16 +8,8 @@ using System.Windows.Media;
 
 namespace Telerik.Windows.Controls
 {
-    /// <summary>As the real class, an items control whose containers are <see cref="RadMenuItem"/>s.</summary>
-    public abstract class MenuBase : System.Windows.Controls.ItemsControl
-    {
-        protected override DependencyObject GetContainerForItemOverride() => new RadMenuItem();
-
-        protected override bool IsItemItsOwnContainerOverride(object item) => item is RadMenuItem;
-    }
-
-    /// <summary>The menu's items stand in a stack panel of its orientation.</summary>
-    public class RadMenu : MenuBase
+    /// <summary>An items control whose containers are <see cref="RadMenuItem"/>s, standing in a stack panel of its orientation.</summary>
+    public class RadMenu : System.Windows.Controls.ItemsControl
     {
         public static readonly DependencyProperty OrientationProperty =
             DependencyProperty.Register(nameof(Orientation), typeof(Orientation), typeof(RadMenu), new FrameworkPropertyMetadata(Orientation.Horizontal));
@@ -36,6 +28,10 @@ namespace Telerik.Windows.Controls
             get => (Orientation)GetValue(OrientationProperty);
             set => SetValue(OrientationProperty, value);
         }
+
+        protected override DependencyObject GetContainerForItemOverride() => new RadMenuItem();
+
+        protected override bool IsItemItsOwnContainerOverride(object item) => item is RadMenuItem;
     }
 
     /// <summary>
@@ -156,10 +152,10 @@ namespace Telerik.Windows.Controls
     }
 
     /// <summary>
-    /// As the real item, a headered items control and a command source (not a WPF menu item): it shows a check mark when
+    /// As the real item, a headered items control with a command (not a WPF menu item): it shows a check mark when
     /// checked and its header, or a separator line; a click toggles a checkable item, then runs the command with its parameter.
     /// </summary>
-    public class RadMenuItem : HeaderedItemsControl, System.Windows.Input.ICommandSource
+    public class RadMenuItem : HeaderedItemsControl
     {
         public static readonly DependencyProperty IsSeparatorProperty =
             DependencyProperty.Register(nameof(IsSeparator), typeof(bool), typeof(RadMenuItem));
@@ -206,8 +202,6 @@ namespace Telerik.Windows.Controls
             get => GetValue(CommandParameterProperty);
             set => SetValue(CommandParameterProperty, value);
         }
-
-        public IInputElement CommandTarget => null;
 
         public bool IsCheckable
         {
