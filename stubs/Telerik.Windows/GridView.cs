@@ -18,35 +18,14 @@ using Telerik.Windows.Controls.GridView;
 
 namespace Telerik.Windows.Controls
 {
-    /// <summary>Arguments of a selection change: the items added to and removed from the selection.</summary>
+    /// <summary>Arguments of a selection change.</summary>
     public class SelectionChangeEventArgs : RadRoutedEventArgs
     {
-        public SelectionChangeEventArgs(RoutedEvent routedEvent, IList<object> removedItems, IList<object> addedItems)
-            : base(routedEvent, null)
-        {
-            RemovedItems = removedItems;
-            AddedItems = addedItems;
-        }
-
-        public IList<object> AddedItems { get; }
-
-        public IList<object> RemovedItems { get; }
     }
 
     /// <summary>Arguments of a selection about to change; setting Cancel keeps the old selection.</summary>
     public class SelectionChangingEventArgs : RadRoutedEventArgs
     {
-        public SelectionChangingEventArgs(RoutedEvent routedEvent, IList<object> removedItems, IList<object> addedItems)
-            : base(routedEvent, null)
-        {
-            RemovedItems = removedItems;
-            AddedItems = addedItems;
-        }
-
-        public IList<object> AddedItems { get; }
-
-        public IList<object> RemovedItems { get; }
-
         public bool Cancel { get; set; }
     }
 
@@ -54,8 +33,6 @@ namespace Telerik.Windows.Controls
     {
         Auto,
         Pixel,
-        SizeToCells,
-        SizeToHeader,
         Star
     }
 
@@ -93,6 +70,8 @@ namespace Telerik.Windows.Controls
 
         private GridViewLength width;
 
+        private string uniqueName;
+
         public object Header
         {
             get => GetValue(HeaderProperty);
@@ -103,7 +82,12 @@ namespace Telerik.Windows.Controls
 
         public Style CellStyle { get; set; }
 
-        public string UniqueName { get; set; }
+        /// <summary>The name the column is known by; when none is set, a bound column's is its DataMemberBinding's path (e.g. "LoadCaseCoefficients[0].Coefficient").</summary>
+        public string UniqueName
+        {
+            get => uniqueName ?? ((this as GridViewBoundColumnBase)?.DataMemberBinding as Binding)?.Path?.Path;
+            set => uniqueName = value;
+        }
 
         public string ColumnGroupName { get; set; }
 
@@ -124,12 +108,11 @@ namespace Telerik.Windows.Controls
 
         public bool IsFilterable { get; set; } = true;
 
-        /// <summary>The type of the items the column shows.</summary>
-        public Type ItemType { get; set; }
+        /// <summary>The type of the items the column shows: the element type of its grid's ItemsSource (the column is the grid's logical child).</summary>
+        public Type ItemType => (Parent as DataControl)?.ItemsSource?.GetType().GetInterfaces()
+            .FirstOrDefault(type => type.IsGenericType && type.GetGenericTypeDefinition() == typeof(IEnumerable<>))?.GetGenericArguments()[0];
 
         public bool IsReadOnly { get; set; }
-
-        public bool IsVisible { get; set; } = true;
 
         internal event EventHandler WidthChanged;
     }
@@ -377,14 +360,9 @@ namespace Telerik.Windows.Controls
         }
     }
 
-    /// <summary>Arguments of the start of a cell's edit; setting Cancel keeps the cell as it is.</summary>
+    /// <summary>Arguments of the start of a cell's edit.</summary>
     public class GridViewBeginningEditRoutedEventArgs : RadRoutedEventArgs
     {
-        public GridViewCell Cell { get; set; }
-
-        public GridViewRow Row { get; set; }
-
-        public bool Cancel { get; set; }
     }
 
     /// <summary>Arguments of the validation of an edited cell; IsValid and ErrorMessage give the result back.</summary>
@@ -395,8 +373,6 @@ namespace Telerik.Windows.Controls
         public GridViewRow Row { get; set; }
 
         public FrameworkElement EditingElement { get; set; }
-
-        public object OldValue { get; set; }
 
         public object NewValue { get; set; }
 
@@ -656,8 +632,7 @@ namespace Telerik.Windows.Controls.GridView
             }
 
             var removed = e.RemovedItems.Cast<object>().ToList();
-            var added = e.AddedItems.Cast<object>().ToList();
-            var changing = new SelectionChangingEventArgs(null, removed, added);
+            var changing = new SelectionChangingEventArgs();
             owner.OnSelectionChanging(changing);
             if (changing.Cancel)
             {
@@ -673,7 +648,7 @@ namespace Telerik.Windows.Controls.GridView
             }
 
             owner.SetCurrentValue(DataControl.SelectedItemProperty, SelectedItem);
-            owner.OnSelectionChanged(new SelectionChangeEventArgs(null, removed, added));
+            owner.OnSelectionChanged(new SelectionChangeEventArgs());
         }
 
         /// <summary>No other cell begins its edit while a refused cell marks the grid invalid.</summary>
@@ -685,15 +660,9 @@ namespace Telerik.Windows.Controls.GridView
                 return;
             }
 
-            var row = owner.CreateRow(e.Row.Item);
-            var beginning = new GridViewBeginningEditRoutedEventArgs { Row = row, Cell = row.Cells[Columns.IndexOf(e.Column)] };
-            owner.OnBeginningEdit(beginning);
-            e.Cancel = beginning.Cancel;
-            if (!e.Cancel)
-            {
-                owner.RowInEditMode = row;
-                editingCell = new DataGridCellInfo(e.Row.Item, e.Column);
-            }
+            owner.OnBeginningEdit(new GridViewBeginningEditRoutedEventArgs());
+            owner.RowInEditMode = owner.CreateRow(e.Row.Item);
+            editingCell = new DataGridCellInfo(e.Row.Item, e.Column);
         }
 
         /// <summary>
@@ -714,7 +683,7 @@ namespace Telerik.Windows.Controls.GridView
                 return;
             }
 
-            var validating = new GridViewCellValidatingEventArgs { Cell = cell, Row = row, EditingElement = e.EditingElement, OldValue = oldValue };
+            var validating = new GridViewCellValidatingEventArgs { Cell = cell, Row = row, EditingElement = e.EditingElement };
             if (GridViewColumnPresenter.TryGetValue(e.EditingElement, expression, property?.PropertyType, out var newValue))
             {
                 validating.NewValue = newValue;
@@ -811,7 +780,6 @@ namespace Telerik.Windows.Controls.GridView
             IsReadOnly = column.IsReadOnly || DataMemberBinding == null;
             CanUserSort = column.IsSortable && DataMemberBinding != null;
             SortMemberPath = DataMemberBinding?.Path?.Path;
-            Visibility = column.IsVisible ? Visibility.Visible : Visibility.Collapsed;
             if (column.MinWidth > 0)
             {
                 MinWidth = column.MinWidth;
@@ -975,8 +943,6 @@ namespace Telerik.Windows.Controls.GridView
             {
                 GridViewLengthUnitType.Pixel => new DataGridLength(width.Value),
                 GridViewLengthUnitType.Star => new DataGridLength(width.Value, DataGridLengthUnitType.Star),
-                GridViewLengthUnitType.SizeToCells => DataGridLength.SizeToCells,
-                GridViewLengthUnitType.SizeToHeader => DataGridLength.SizeToHeader,
                 _ => DataGridLength.Auto,
             };
         }

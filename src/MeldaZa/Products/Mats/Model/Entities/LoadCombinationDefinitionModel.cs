@@ -218,12 +218,12 @@ namespace MeldaZa.Products.Mats.Model.Entities
         #endregion
 
         /// <summary>
-        /// Shallow copy: the new combination gets its own list but shares the coefficient objects
-        /// with this one.
+        /// The new combination gets its own list and its own coefficient objects, so that a value
+        /// set on the copy (the grid's cell validation) does not reach this one.
         /// </summary>
         public override object ModelCopy()
         {
-            return new LoadCombinationDefinitionModel(this.Label, this.LoadCombinationLevel, this.LoadCaseCoefficients);
+            return new LoadCombinationDefinitionModel(this.Label, this.LoadCombinationLevel, this.LoadCaseCoefficients.Select(item => new LoadCaseCoefficientModel(item.LoadCase, item.Coefficient)));
         }
     }
 }

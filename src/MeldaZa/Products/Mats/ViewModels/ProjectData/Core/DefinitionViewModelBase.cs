@@ -551,6 +551,14 @@ namespace MeldaZa.Products.Mats.ViewModels.ProjectData.Core
                                           : e.Cell.Column.UniqueName)
                                ?.OfType<string>()
                                .ToList();
+                // A value of a collection item, such as "LoadCaseCoefficients[0].Coefficient", is
+                // validated by that item, which reports its errors under its own property name.
+                var itemPathEnd = e.Cell.Column.UniqueName.LastIndexOf('.');
+                if (errors?.Count == 0 && CheckIfPropertyIsItemFromCollection(e.Cell.Column.UniqueName) && itemPathEnd > e.Cell.Column.UniqueName.IndexOf(']'))
+                {
+                    errors = (ReflectionHelper.GetPropertyValue(definition, e.Cell.Column.UniqueName.Substring(0, itemPathEnd), true) as System.ComponentModel.INotifyDataErrorInfo)
+                        ?.GetErrors(e.Cell.Column.UniqueName.Substring(itemPathEnd + 1))?.OfType<string>().ToList();
+                }
                 if (errors != null && errors.Count > 0)
                 {
                     e.IsValid = false;
