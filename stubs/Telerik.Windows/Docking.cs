@@ -36,7 +36,7 @@ namespace Telerik.Windows.Controls
 
         public event EventHandler<Docking.ActivePangeChangedEventArgs> ActivePaneChanged;
 
-        /// <summary>Raised when a pane is hidden or shown again; the pane is the arguments' OriginalSource.</summary>
+        /// <summary>Raised when a pane in the layout is hidden (a hidden pane leaves its group, so showing it again raises nothing); the pane is the arguments' OriginalSource.</summary>
         public event EventHandler<RadRoutedEventArgs> PaneStateChange;
 
         /// <summary>Raised when a pane is closed: hidden by its close button or by setting its IsHidden.</summary>

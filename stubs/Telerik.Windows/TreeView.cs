@@ -24,8 +24,8 @@ namespace Telerik.Windows.Controls
                   <ItemsPresenter />
                 </ScrollViewer>");
 
-        /// <summary>The item the arrow keys moved to last when the bound selection refused it (a header in the contours tree): the next key moves on from there.</summary>
-        private RadTreeViewItem current;
+        /// <summary>The item the arrow keys or a press moved to last when the bound selection refused it (a header in the contours tree): the next key moves on from there.</summary>
+        internal RadTreeViewItem current;
 
         public RadTreeView() => Template = TreeTemplate;
 
@@ -197,13 +197,18 @@ namespace Telerik.Windows.Controls
             SetCurrentValue(IsSelectedProperty, Equals(item, tree.SelectedItem));
         }
 
-        /// <summary>A press on the header row (the toggle and check boxes take their own; a disabled child's reaches its enabled parent) focuses the tree, for the arrow keys, and selects the item.</summary>
+        /// <summary>
+        /// A press on the header row (the toggle and check boxes take their own) focuses the tree, for the arrow keys, selects the item
+        /// and makes it the one the keys start from. A disabled child's press, which WPF hands to its enabled parent, is outside the
+        /// parent's header row and selects nothing.
+        /// </summary>
         protected override void OnMouseLeftButtonDown(MouseButtonEventArgs e)
         {
             base.OnMouseLeftButtonDown(e);
             if (e.Handled || Tree == null || !(GetTemplateChild("HeaderRow") is FrameworkElement row && new Rect(row.RenderSize).Contains(e.GetPosition(row)))) return;
             Tree.Focus();
             SetCurrentValue(IsSelectedProperty, true);
+            Tree.current = IsSelected ? null : this;
             e.Handled = true;
         }
 

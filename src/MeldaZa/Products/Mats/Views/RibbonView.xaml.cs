@@ -1,3 +1,4 @@
+using System.Windows;
 using MeldaZa.Products.Mats.Views.API;
 using MeldaZa.Products.Mats.Views.Core;
 
@@ -11,6 +12,11 @@ namespace MeldaZa.Products.Mats.Views
 		public RibbonView()
 		{
 			this.InitializeComponent();
+		}
+
+		private void ReporterList_OnClick(object sender, RoutedEventArgs e)
+		{
+			this.ReporterDropDown.IsChecked = false;
 		}
 	}
 }
