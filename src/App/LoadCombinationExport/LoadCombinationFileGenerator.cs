@@ -79,9 +79,9 @@ namespace App.LoadCombinationExport
             char name = 'A';
             for (int i = 0; i < caseTypes.LoadCaseTypes.Count; i++)
             {
-                // The sum is an int, so ToString gives its numeric code rather than a letter: the
-                // first case becomes "65", the second "66".
-                int letter = name + i;
+                // The sum is an int, so it is cast back to a character to give a letter: the
+                // first case becomes "A", the second "B".
+                char letter = (char)(name + i);
                 string letterStr = letter.ToString(CultureInfo.InvariantCulture);
                 LoadCaseType type = caseTypes.LoadCaseTypes[i];
                 result.LoadCaseDefinitions.Add(new LoadCaseDefinition(letterStr, "", false, type));
