@@ -37,9 +37,9 @@ namespace App.LoadCombinationExport
         {
             _input = input ?? throw new ArgumentNullException(nameof(input));
             _lines = getLines(input);
-            _currentLineIndex = 0;
+            _currentLineIndex = -1;
             // Fields are read from RemainingLinePart, which shrinks as each field is used.
-            RemainingLinePart = _lines.FirstOrDefault() ?? string.Empty;
+            AdvanceLine();
         }
 
         // ----- Properties
