@@ -101,11 +101,11 @@ namespace App.Units
             PoissonRatio.AddUnits(new IUnit[] {
                 new Unit(DimensionlessUnit.ConstantValue, ThreeDecimalDigitsUnitValueFormatter)
             });
-            // Reinforcement areas show no decimal places in either unit, so a bar area of 3.14 cm²
-            // or 314.16 mm² appears without its fractional digits.
+            // Reinforcement areas show two decimal places in either unit, so a bar area of 3.14 cm²
+            // or 314.16 mm² keeps its fractional digits.
             ReinforcementArea.AddUnits(new IUnit[] {
-                new Unit(AreaUnit.CentimeterSquared, ZeroDecimalDigitUnitValueFormatter),
-                new Unit(AreaUnit.MillimeterSquared, ZeroDecimalDigitUnitValueFormatter)
+                new Unit(AreaUnit.CentimeterSquared, TwoDecimalDigitsUnitValueFormatter),
+                new Unit(AreaUnit.MillimeterSquared, TwoDecimalDigitsUnitValueFormatter)
             });
             ReinforcementAreaPerUnitLength.AddUnits(new IUnit[] {
                 new Unit(AreaPerLengthUnit.CentimeterSquaredPerMeter, ZeroDecimalDigitUnitValueFormatter),
