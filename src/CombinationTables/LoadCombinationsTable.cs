@@ -66,7 +66,7 @@ namespace CombinationTables
             {
                 // A range that starts past the last defined case would hold only dashes, so no
                 // table is written for it.
-                if (loadCases.Count < tablePlan.AbsoluteStart)
+                if (loadCases.Count <= tablePlan.AbsoluteStart)
                 {
                     continue;
                 }
