@@ -173,10 +173,10 @@ namespace ContourDrawing
 
         static Point Interpolate(Point from, Point to, double fromValue, double toValue, double level, double? midValue, Point? midPoint)
         {
-            // A level above the intermediate value is placed on the intermediate-to-`to` half,
-            // otherwise on the `from`-to-intermediate half. A null midValue makes the lifted
-            // comparison false, so the first branch is skipped.
-            if (level > midValue && midValue != null && midPoint != null)
+            // A level on the same side of the intermediate value as `to` is placed on the
+            // intermediate-to-`to` half, otherwise on the `from`-to-intermediate half. A null
+            // midValue or midPoint skips the first branch.
+            if (midValue != null && midPoint != null && (level > midValue.Value) == (toValue > midValue.Value))
                 return Interpolate(midPoint.Value, to, midValue.Value, toValue, level);
             if (midPoint != null && midValue != null)
                 return Interpolate(from, midPoint.Value, fromValue, midValue.Value, level);
