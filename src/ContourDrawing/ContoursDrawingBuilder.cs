@@ -960,7 +960,7 @@ namespace ContourDrawing
 										int bottomCount = col * ((col > 0) ? 1 : -1);
 										int limit = Math.Min(wwdth - score - 1, end * ((end > 0) ? 1 : -1));
 										cSet = 0;
-										for (; score < limit; score++)
+										for (score = 0; score < limit; score++)
 										{
 											if (score == 0 && abcl[ovw - 1][1] == btn[0][1])
 											{
