@@ -51,8 +51,8 @@ namespace Elements
 				SymbolText.BSymbol,
 				Strings.StringAssigned
 			});
-			// Both dimension units are labelled separately, but WriteData formats both values with
-			// the ColumnXDim formatter.
+			// Both dimension units are labelled separately, and WriteData formats each value with
+			// the formatter of its own dimension.
 			writer.AppendHeaderCells(new string[]
 			{
 				string.Empty,
@@ -79,7 +79,7 @@ namespace Elements
 				// The D header shows the Y dimension.
 				writer.AppendCells(new string[]
 				{
-					unitValueFormatter.CreateDisplayValue(columnDefinition.YDimension)
+					base.Model.Units.ColumnYDim.DefaultUnit.UnitValueFormatter.CreateDisplayValue(columnDefinition.YDimension)
 				});
 				// Only rectangular columns show B; other types get an empty cell so that the row
 				// still has five cells.
