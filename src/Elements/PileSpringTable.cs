@@ -54,15 +54,15 @@ namespace Elements
 				Strings.StringSoil,
 				Strings.StringAssigned
 			});
-			// The E header takes its unit from the concrete Young's modulus, while the values are
-			// formatted with the pile Young's modulus unit.
+			// The E header takes its unit from the pile Young's modulus, matching the unit the
+			// values are formatted with.
 			writer.AppendHeaderCells(new string[]
 			{
 				string.Empty,
 				string.Empty,
 				this.GetUnitSymbol(Units.PilesSpringConstant),
 				string.Empty,
-				this.GetUnitSymbol(Units.ConcreteYoungsModulus),
+				this.GetUnitSymbol(Units.PilesYoungModulus),
 				string.Empty,
 				string.Empty
 			});
