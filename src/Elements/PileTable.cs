@@ -68,9 +68,9 @@ namespace Elements
 
 		private void WriteData(ITableWriter writer)
 		{
-			// Length uses the general geometry formatter while its header shows the PilesLength
-			// unit; embedment and the dimensions use the PilesDimensions formatter.
-			IUnitValueFormatter unitValueFormatter = base.Model.Units.GeometryDimension.DefaultUnit.UnitValueFormatter;
+			// Length uses the PilesLength formatter, matching its header unit; embedment and the
+			// dimensions use the PilesDimensions formatter.
+			IUnitValueFormatter unitValueFormatter = base.Model.Units.PilesLength.DefaultUnit.UnitValueFormatter;
 			IUnitValueFormatter unitValueFormatter2 = base.Model.Units.PilesDimensions.DefaultUnit.UnitValueFormatter;
 			foreach (PileDefinition pileDefinition in base.Model.Input.PileDefinitions)
 			{
