@@ -243,9 +243,10 @@ namespace GeometryUtilities
 
         public static Vector3D GetDirectionFromAngle(double angle)
         {
-            // The remainder keeps the sign of the input, so -90 stays -90 and is not caught by the
-            // 270 case.
+            // The remainder keeps the sign of the input, so a negative result is shifted into
+            // [0, 360), e.g. -90 becomes 270.
             angle = angle % 360;
+            if (angle < 0) angle += 360;
 
             // 90 and 270 are handled exactly because tan is unbounded there.
             if (angle == 90)
