@@ -255,14 +255,14 @@ namespace GeometryUtilities {
 		private static bool IsStartPointInside( SegmentData segment1, SegmentData segment2 ) {
 			var point = segment2.StartPoint;
 			if( point.X > segment1.StartPoint.X && !Tolerance.AreEqualCoarse( point.X, segment1.StartPoint.X ) &&
-				point.X < segment1.EndPoint.X && !Tolerance.AreEqualCoarse( point.X, segment1.EndPoint.X ) &&
+				point.X < segment1.EndPoint.X && !Tolerance.AreEqualCoarse( point.X, segment1.EndPoint.X ) ||
 				point.Y > segment1.StartPoint.Y && !Tolerance.AreEqualCoarse( point.Y, segment1.StartPoint.Y ) &&
 				point.Y < segment1.EndPoint.Y && !Tolerance.AreEqualCoarse( point.Y, segment1.EndPoint.Y ) ) {
 				return true;
 			}
 
 			return point.X < segment1.StartPoint.X && !Tolerance.AreEqualCoarse( point.X, segment1.StartPoint.X ) &&
-				point.X > segment1.EndPoint.X && !Tolerance.AreEqualCoarse( point.X, segment1.EndPoint.X ) &&
+				point.X > segment1.EndPoint.X && !Tolerance.AreEqualCoarse( point.X, segment1.EndPoint.X ) ||
 				point.Y < segment1.StartPoint.Y && !Tolerance.AreEqualCoarse( point.Y, segment1.StartPoint.Y ) &&
 				point.Y > segment1.EndPoint.Y && !Tolerance.AreEqualCoarse( point.Y, segment1.EndPoint.Y );
 		}
@@ -270,14 +270,14 @@ namespace GeometryUtilities {
 		private static bool IsEndPointInside( SegmentData segment1, SegmentData segment2 ) {
 			var point = segment2.EndPoint;
 			if( point.X > segment1.StartPoint.X && !Tolerance.AreEqualCoarse( point.X, segment1.StartPoint.X ) &&
-				point.X < segment1.EndPoint.X && !Tolerance.AreEqualCoarse( point.X, segment1.EndPoint.X ) &&
+				point.X < segment1.EndPoint.X && !Tolerance.AreEqualCoarse( point.X, segment1.EndPoint.X ) ||
 				point.Y > segment1.StartPoint.Y && !Tolerance.AreEqualCoarse( point.Y, segment1.StartPoint.Y ) &&
 				point.Y < segment1.EndPoint.Y && !Tolerance.AreEqualCoarse( point.Y, segment1.EndPoint.Y ) ) {
 				return true;
 			}
 
 			return point.X < segment1.StartPoint.X && !Tolerance.AreEqualCoarse( point.X, segment1.StartPoint.X ) &&
-				point.X > segment1.EndPoint.X && !Tolerance.AreEqualCoarse( point.X, segment1.EndPoint.X ) &&
+				point.X > segment1.EndPoint.X && !Tolerance.AreEqualCoarse( point.X, segment1.EndPoint.X ) ||
 				point.Y < segment1.StartPoint.Y && !Tolerance.AreEqualCoarse( point.Y, segment1.StartPoint.Y ) &&
 				point.Y > segment1.EndPoint.Y && !Tolerance.AreEqualCoarse( point.Y, segment1.EndPoint.Y );
 		}
@@ -632,6 +632,12 @@ namespace GeometryUtilities {
 
 						//Increase the distance for two points
 						segmentVector += stepV * 2;
+
+						//The covered length reached the end - add the end point
+						if( segmentVector.Length >= segmentLength ) {
+							result.Add( end );
+							break;
+						}
 
 						//Continue with while loop
 						continue;
