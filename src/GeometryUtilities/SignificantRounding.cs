@@ -67,9 +67,8 @@ namespace GeometryUtilities
 
             // Double rounding requires special handling
             d = Math.Pow(10, c);
-            // The fallback result is narrowed to float, so it keeps only about 7 significant
-            // digits and values beyond float range become infinity.
-            return (float) (d*Math.Round(value/d, digits));
+            // The fallback result is computed and returned in double precision.
+            return d*Math.Round(value/d, digits);
         }
     }
 }
