@@ -20,14 +20,14 @@ namespace GeometryUtilities {
 	internal static class SqlGeometryHelper {
 		public static bool? IsValidAreaGeometry(SqlGeometry geometry) {
 			// Invalid input is repaired first so STArea has a value. Returns true when the area is
-			// near zero, and null only for null input.
+			// not near zero, and null only for null input.
 			geometry = !(geometry is null) && !geometry.STIsValid().Value ? geometry.MakeValid() : geometry;
 
 			if (geometry is null) {
 				return null;
 			}
 
-			return Tolerance.IsNearZeroCoarse(geometry.STArea().Value);
+			return !Tolerance.IsNearZeroCoarse(geometry.STArea().Value);
 		}
 
 		public static bool Contains(SqlGeometry firstGeometry, SqlGeometry secondGeometry) {
