@@ -117,7 +117,7 @@ namespace Io
 
                 var mode = truncate ? FileMode.Create : FileMode.Append;
 
-                var result = File.Open(path, mode, FileAccess.ReadWrite,
+                var result = File.Open(path, mode, truncate ? FileAccess.ReadWrite : FileAccess.Write,
                     FileShare.None);
 
                 return result;
