@@ -233,7 +233,7 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.DataProviders.Legacy
                     GridElement element = grid.Elements[ToLinearIndex(grid, j, i)];
                     // Intersections with no column, pile, spring, slave, nodal load or restraint
                     // are skipped.
-                    if (NeedNode(element))
+                    if (element != null && NeedNode(element))
                     {
                         LegacyGridLine x = grid.XGridLines[j];
                         Node node = CreateNode(model, x, y, element);
