@@ -338,6 +338,10 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.DataProviders.Legacy
 
             emptyShapes.Clear();
 
+            nonEmptyCells.Clear();
+
+            newShapes.Clear();
+
             OnMergeProgressUpdated(MergeProgressEventArgs.Start);
 
             cancellationToken.ThrowIfCancellationRequested();
