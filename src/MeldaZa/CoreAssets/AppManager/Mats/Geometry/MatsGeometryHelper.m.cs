@@ -268,7 +268,7 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Geometry
             var tPolygon = new TriangleNet.Geometry.Polygon();
             var tMesher = new GenericMesher();
 
-            foreach (var polygon in FindShapeData(geometry).SelectMany(s => s.Polygons))
+            foreach (var polygon in FindShapeData(geometry).Where(s => s != null).SelectMany(s => s.Polygons))
             {
                 MyAddRing(tPolygon, MyConvertPoints(polygon.Points2D), polygon.IsOpening);
             }
