@@ -96,7 +96,6 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Geometry.Meshing
                     cancellationToken.ThrowIfCancellationRequested();
                 }
             }
-            parameters.MeshNodes.AddRange(meshNodes);
 
             return parameters;
         }
