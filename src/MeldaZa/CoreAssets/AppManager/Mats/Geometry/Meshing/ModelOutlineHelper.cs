@@ -154,6 +154,10 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Geometry.Meshing
                 obstructedMeshElements.Add(me);
 
                 // Flushes a run that reaches the end of the column.
+                if (outlinePoints.Any() && me != null)
+                {
+                    outlinePoints.Add(me.TopLeftJoint.Location3D);
+                }
                 AddOutlineToModel(model, outlinePoints);
             }
             // Joins the last cells of consecutive columns into lines along their top edges.
@@ -186,6 +190,10 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Geometry.Meshing
 
                 horizontalModelMeshElements.Add(me);
 
+                if (outlinePoints.Any() && me != null)
+                {
+                    outlinePoints.Add(me.BottomRightJoint.Location3D);
+                }
                 AddOutlineToModel(model, outlinePoints);
             }
             // Joins the last cells of consecutive rows into lines along their right edges.
