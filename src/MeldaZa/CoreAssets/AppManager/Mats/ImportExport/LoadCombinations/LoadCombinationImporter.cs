@@ -45,12 +45,21 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.ImportExport.LoadCombinations
             r.ExpectEndOfLine();
             r.AdvanceLine(true);
 
-            ImportLoadCombinations(r, serviceLoadCombinations, m.LoadCaseDefinitions, LoadCombinationLevel.Service);
-            ImportLoadCombinations(r, ultimateLoadCombinations, m.LoadCaseDefinitions, LoadCombinationLevel.Ultimate);
+            var loadCaseCountBeforeImport = m.LoadCaseDefinitions.Count;
+            try
+            {
+                ImportLoadCombinations(r, serviceLoadCombinations, m.LoadCaseDefinitions, LoadCombinationLevel.Service);
+                ImportLoadCombinations(r, ultimateLoadCombinations, m.LoadCaseDefinitions, LoadCombinationLevel.Ultimate);
 
-            // Both levels need at least one combination. GenerationException is how callers tell
-            // "nothing to import" apart from other failures.
-            if (!serviceLoadCombinations.Any() || !ultimateLoadCombinations.Any()) throw new GenerationException();
+                // Both levels need at least one combination. GenerationException is how callers tell
+                // "nothing to import" apart from other failures.
+                if (!serviceLoadCombinations.Any() || !ultimateLoadCombinations.Any()) throw new GenerationException();
+            }
+            catch
+            {
+                m.LoadCaseDefinitions.RemoveRange(loadCaseCountBeforeImport, m.LoadCaseDefinitions.Count - loadCaseCountBeforeImport);
+                throw;
+            }
 
             // Runs after both levels are read, so load cases created while reading combinations
             // also get the self-weight rule.
