@@ -32,7 +32,7 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.ImportExport.Loads
                 }
 
                 int startIndex = i + 1;
-                List<Node> nodesWithinTolerance = originalNodes.Skip(startIndex).Where(n => IsWithinTolerance(n, currentNode)).ToList();
+                List<Node> nodesWithinTolerance = originalNodes.Skip(startIndex).Where(n => !removedNodes.Contains(n) && IsWithinTolerance(n, currentNode)).ToList();
                 IEnumerable<PointLoadAssignment> pointLoadAssignments = nodesWithinTolerance.SelectMany(n => n.ConcentratedLoads).Concat(currentNode.ConcentratedLoads);
 
                 List<PointLoadAssignment> mergedPointLoadAssignments = SumPointLoadValuesWithinLoadCase(pointLoadAssignments);
