@@ -52,13 +52,13 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Reporting.Documents.Tables.Assignme
             foreach (var node in nodes)
             {
                 // The label match is ordinal and case-sensitive; a node whose label has no
-                // definition makes pileDefinition null and the Type read below throws.
+                // definition makes pileDefinition null and is listed with an empty type.
                 var pileDefinition = pileDefinitions.Find(_ => string.Equals(_.Label, node.PileLabel));
 
                 var id = FormatPileId(node.PileId);
                 var x = formatter.CreateDisplayValue(node.Location.X);
                 var y = formatter.CreateDisplayValue(node.Location.Y);
-                var type = GetPileTypeLabel(pileDefinition.Type);
+                var type = pileDefinition != null ? GetPileTypeLabel(pileDefinition.Type) : string.Empty;
 
                 table.__nc0ce33dda0437ac1df6a311a(new string[] { id, node.PileLabel, type, x, y });
             }
