@@ -13,8 +13,8 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Reporting.Documents.Tables.Assignme
 
         public override void Write(DocumentBuilder2 writer)
         {
-            // Mx and My both use the Mx formatter, so My values are formatted in the Mx unit even
-            // though the My header shows its own unit symbol.
+            // Mx and My are each formatted in their own unit, matching the unit symbols shown
+            // in the header.
             var pzFormatter = this.Units.LoadsConcentratedPz.DefaultUnit.UnitValueFormatter;
             var mFormatter = this.Units.LoadsConcentratedMx.DefaultUnit.UnitValueFormatter;
             var columnRatios = new be.ColumnWidths(1, 1, 1, 1, 1).jnl();
@@ -50,7 +50,7 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Reporting.Documents.Tables.Assignme
                         // Zero components print "-" instead of a formatted zero.
                         table.__n56c32b3d990c901c1f5427c4(load.Pz != 0 ? pzFormatter.CreateDisplayValue(load.Pz) : "-");
                         table.__n56c32b3d990c901c1f5427c4(load.Mx != 0 ? mFormatter.CreateDisplayValue(load.Mx) : "-");
-                        table.__n56c32b3d990c901c1f5427c4(load.My != 0 ? mFormatter.CreateDisplayValue(load.My) : "-");
+                        table.__n56c32b3d990c901c1f5427c4(load.My != 0 ? this.Units.LoadsConcentratedMy.DefaultUnit.UnitValueFormatter.CreateDisplayValue(load.My) : "-");
                         firstLoad = false;
                     }
                 }
