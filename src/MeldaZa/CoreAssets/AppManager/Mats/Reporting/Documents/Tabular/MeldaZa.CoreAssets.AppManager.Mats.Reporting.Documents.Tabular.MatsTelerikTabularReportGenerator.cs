@@ -36,8 +36,7 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Reporting.Documents.Tabular
                 throw new ArgumentNullException(nameof(gridRenderer));
             }
             contentBuilder = definition ?? throw new ArgumentNullException(nameof(definition));
-            // settings may be null here, but RenderPage reads it whenever a page resolves to a
-            // result table.
+            // settings may be null here, in which case RenderPage tracks no result tables.
             settingsManager = settings;
 
             // Initialize runs before rowIndices is set, so nothing reached from Initialize can use
@@ -83,7 +82,7 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Reporting.Documents.Tabular
 
             // A table is tracked only if it has more rows than the configured maximum of lazy rows
             // to keep. Tables at or below that limit are not tracked.
-            if (tableResult != null && tableResult.NumOfRows > settingsManager.ReporterMaxNumberOfLazyRowsToKeep)
+            if (tableResult != null && settingsManager != null && tableResult.NumOfRows > settingsManager.ReporterMaxNumberOfLazyRowsToKeep)
             {
                 LoadedTables.Add(table.Specification);
             }
