@@ -205,8 +205,8 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Reporting
 					WordPdfReportImpl.ReportContent = pdfBuffer.Stream;
 					WordPdfReportImpl.Builder = wordPdfReportDocumentGenerator.Builder;
 				}
-				WordPdfReportImpl.NotifyReportChanged();
 				WordPdfReportImpl.IsValid = true;
+				WordPdfReportImpl.NotifyReportChanged();
 				benchmarkSink.Add(benchmark);
 				WriteBenchmarkLog();
 			}
@@ -255,6 +255,7 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Reporting
 			CsvReportImpl.ReportContent = csvBuffer.Stream;
 			CsvReportImpl.IsEmpty = false;
 			CsvReportImpl.IsValid = true;
+			CsvReportImpl.NotifyReportChanged();
 			benchmarkSink.Add(benchmark);
 		}
 
