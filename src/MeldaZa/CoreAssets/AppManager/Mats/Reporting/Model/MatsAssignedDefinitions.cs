@@ -92,7 +92,7 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Reporting.Model
         private void CollectSoil()
         {
             // GetSlabSoil and GetPileSoil use List.Find, which returns null when no definition has
-            // the label, so the .Soil access then throws NullReferenceException. This query is
+            // the label, so they then return a null soil for that label. This query is
             // lazy, so it runs only at Soil.AddRange.
             IEnumerable<string> v1 =
                 storageModel.Shapes.Where(a => !string.IsNullOrEmpty(a.SlabLabel)).Select(GetSlabSoil);
@@ -174,11 +174,11 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Reporting.Model
         }
         private string GetSlabSoil(Shape a)
         {
-            return storageModel.SlabDefinitions.Find(s => s.Label == a.SlabLabel).Soil;
+            return storageModel.SlabDefinitions.Find(s => s.Label == a.SlabLabel)?.Soil;
         }
         private string GetPileSoil(Node a)
         {
-            return storageModel.PileDefinitions.Find(s => s.Label == a.PileLabel).Soil;
+            return storageModel.PileDefinitions.Find(s => s.Label == a.PileLabel)?.Soil;
         }
         private bool IsConcreteDefined(string a)
         {
