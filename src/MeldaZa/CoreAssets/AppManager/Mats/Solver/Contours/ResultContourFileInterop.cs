@@ -137,9 +137,9 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Solver.Contours
                             {
                                 if (jointIds[slot * 2] > 0)
                                     elementJoints[slot % 4][index] = jointIds[slot * 2];
-                                // Joint ids are 1-based in the file; a zero id wraps to 65535 here
-                                // as an unsigned value, so it is still counted into that slot's
-                                // page.
+                                // Joint ids are 1-based in the file; a zero id marks an empty
+                                // corner and is not counted.
+                                if (jointIds[slot * 2] == 0) continue;
                                 jointIds[slot * 2]--;
                                 // Joint arrays are split into pages of 65535 readings so a large
                                 // joint count never needs a single oversized array; joint 70000
@@ -169,8 +169,9 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Solver.Contours
                             page = index / 65535;
                             entry = index % 65535;
                             // Averages the summed corner values over the elements sharing the
-                            // joint. A joint with count zero divides by zero and gives NaN, not an
-                            // exception, because these are floats.
+                            // joint. A joint with count zero keeps value 0 and stays out of the
+                            // range.
+                            if (readings[slot][page][entry].count == 0) continue;
                             readings[slot][page][entry].value /= readings[slot][page][entry].count;
                             // The first joint seeds both max and min; later joints widen them.
                             // Index 0 holds the maximum and index 1 the minimum.
