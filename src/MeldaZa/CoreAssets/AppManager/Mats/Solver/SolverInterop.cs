@@ -1064,9 +1064,9 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Solver
 
             for (int index = fromNode; index <= toNode; index++)
             {
-                // Element ids are 1-based here, and ids past the element count end the loop. A
-                // failed read of either file also stops the loop without returning failure.
-                if (index > numberOfElements ||
+                // Element ids are 1-based here, and ids below 1 or past the element count end the
+                // loop. A failed read of either file also stops the loop without returning failure.
+                if (index > numberOfElements || index < 1 ||
                     !this.ReadElementMomentRecord(localContext, fileMoments, localContext.Results.ResultInfo.npatn, loadCombinationIndex, (ushort)(index - 1), nodesArrayBuffer, resultArray, 6) ||
                     !this.ReadElementMomentRecord(localContext, fileDesignMoments, localContext.Results.ResultInfo.npatn, loadCombinationIndex, (ushort)(index - 1), nodesArrayBuffer, resultArray2, 4))
                 {
@@ -1524,11 +1524,11 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Solver
                 // unit factors, which PerformPreSolverActions sets.
                 if (direction == 0)
                 {
-                    valueInBase = valueInBase * internalForceForceUnit;
+                    valueInBase = valueInBase * reactionForceUnit;
                 }
                 else
                 {
-                    valueInBase = valueInBase * internalForceMomentUnit;
+                    valueInBase = valueInBase * reactionMomentUnit;
                 }
 
                 found = true;
