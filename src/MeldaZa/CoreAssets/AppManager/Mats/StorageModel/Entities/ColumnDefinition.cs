@@ -6,7 +6,7 @@ using Base;
 namespace MeldaZa.CoreAssets.AppManager.Mats.StorageModel.Entities
 {
     /// <summary>
-    /// Type and IsDefault are get-only, so they can change only by building a new instance, as
+    /// Type and IsDefault have private setters, so they can change only by building a new instance, as
     /// Clone does.
     /// </summary>
     [DataContract(Namespace = "https://mats.example/schemas/xml/mats/model/common/201807")]
@@ -25,7 +25,7 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.StorageModel.Entities
         public string Label { get; set; }
 
         [DataMember]
-        public ColumnType Type { get; }
+        public ColumnType Type { get; private set; }
 
         [DataMember]
         public double XDimension { get; set; }
@@ -34,11 +34,11 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.StorageModel.Entities
         public double YDimension { get; set; }
 
         [DataMember]
-        public bool IsDefault { get; }
+        public bool IsDefault { get; private set; }
 
         /// <summary>
-        /// Rebuilds through the constructor, because get-only Type and IsDefault cannot be set
-        /// after construction.
+        /// Rebuilds through the constructor, because Type and IsDefault have private setters and
+        /// cannot be set from outside after construction.
         /// </summary>
         public ColumnDefinition Clone() => new ColumnDefinition(Label, Type, XDimension, YDimension, IsDefault);
 
