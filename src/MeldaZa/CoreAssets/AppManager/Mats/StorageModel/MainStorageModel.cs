@@ -108,11 +108,11 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.StorageModel
         #region Public Properties
 
         [DataMember]
-        public List<GridLine> GridLines { get; }
+        public List<GridLine> GridLines { get; private set; }
         [DataMember]
-        public List<Shape> Shapes { get; }
+        public List<Shape> Shapes { get; private set; }
         [DataMember]
-        public ModelInfo ModelInfo { get; }
+        public ModelInfo ModelInfo { get; private set; }
         [DataMember]
         public ProjectInfo ProjectInfo { get; set; }
         /// <summary>
@@ -161,35 +161,35 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.StorageModel
         [DataMember]
         public ModelAttributes USCustomaryModelAttributes { get; set; }
         [DataMember]
-        public List<SlabDefinition> SlabDefinitions { get; }
+        public List<SlabDefinition> SlabDefinitions { get; private set; }
         [DataMember]
-        public List<Node> Nodes { get; }
+        public List<Node> Nodes { get; private set; }
         [DataMember]
-        public List<SoilDefinition> SoilDefinitions { get; }
+        public List<SoilDefinition> SoilDefinitions { get; private set; }
         [DataMember]
-        public List<ConcreteDefinition> ConcreteDefinitions { get; }
+        public List<ConcreteDefinition> ConcreteDefinitions { get; private set; }
         [DataMember]
-        public List<ReinforcementDefinition> ReinforcementDefinitions { get; }
+        public List<ReinforcementDefinition> ReinforcementDefinitions { get; private set; }
         [DataMember]
-        public List<DesignParametersDefinition> DesignParametersDefinitions { get; }
+        public List<DesignParametersDefinition> DesignParametersDefinitions { get; private set; }
         [DataMember]
-        public List<ColumnDefinition> ColumnDefinitions { get; }
+        public List<ColumnDefinition> ColumnDefinitions { get; private set; }
         [DataMember]
-        public List<NodalSpringDefinition> NodalSpringDefinitions { get; }
+        public List<NodalSpringDefinition> NodalSpringDefinitions { get; private set; }
         [DataMember]
-        public List<SlavedNodeDefinition> SlavedNodeDefinitions { get; }
+        public List<SlavedNodeDefinition> SlavedNodeDefinitions { get; private set; }
         [DataMember]
-        public List<PileDefinition> PileDefinitions { get; }
+        public List<PileDefinition> PileDefinitions { get; private set; }
         [DataMember]
-        public List<LoadCaseDefinition> LoadCaseDefinitions { get; }
+        public List<LoadCaseDefinition> LoadCaseDefinitions { get; private set; }
         [DataMember]
-        public List<LoadCombinationDefinition> ServiceLoadCombinationDefinitions { get; }
+        public List<LoadCombinationDefinition> ServiceLoadCombinationDefinitions { get; private set; }
         [DataMember]
-        public List<LoadCombinationDefinition> UltimateLoadCombinationDefinitions { get; }
+        public List<LoadCombinationDefinition> UltimateLoadCombinationDefinitions { get; private set; }
         [DataMember]
-        public List<RestraintDefinition> RestraintDefinitions { get; }
+        public List<RestraintDefinition> RestraintDefinitions { get; private set; }
         [DataMember]
-        public SolverParameters SolverParameters { get; }
+        public SolverParameters SolverParameters { get; private set; }
         [DataMember]
         public DraftingSettings DraftingSettings { get; set; }
         #endregion
