@@ -191,6 +191,10 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Templates.Engine
             if (templateParameter.Type == ParameterType.SelectInteger)
             {
                 var options = TemplateFilters.FindBestMatch(templateParameter.SelectOptions, unit, designCode);
+                if (options == null)
+                    throw new ScriptException(
+                        Strings.StringCouldNotFindDefaultTemplateParameterValueForUnitSystem0AndDesingCode1.FormatText(
+                            unit, designCode).Dot());
                 parameter.SelectOptions.AddRange(
                     options.Options.Select(
                         o =>
