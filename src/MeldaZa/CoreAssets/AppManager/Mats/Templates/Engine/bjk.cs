@@ -268,11 +268,11 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Templates.Engine
                 return;
             }
 
-            var lastLetter = extractedLetters.Last();
+            var lastLetter = extractedLetters.Max(t => char.ToUpperInvariant(t));
             // Every letter from 'A' up to the highest first letter in use gets a load case, so the
             // case list has no gaps. Example: cases starting with 'A' and 'D' add plain cases "B"
-            // and "C". The loop runs on char values, so lowercase first letters also pull in
-            // everything between 'Z' and them.
+            // and "C". First letters are compared as uppercase, so lowercase ones count as their
+            // uppercase letter.
             for (char letter = 'A'; letter <= lastLetter; letter++)
             {
                 if (!mainStorageModel.LoadCaseDefinitions.Any(t => !string.IsNullOrWhiteSpace(t.Case) && t.Case.StartsWith(letter.ToString(), StringComparison.OrdinalIgnoreCase)))
