@@ -46,8 +46,10 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Templates.Models
 			// Stops when the reader reaches the property's end element, runs out of input, or ends
 			// up on an end element after skipping whitespace. An empty element such as <Name/>
 			// yields no values.
-			while (reader.NodeType != XmlNodeType.EndElement && reader.Read() && reader.NodeType != XmlNodeType.EndElement && reader.MoveToContent() != XmlNodeType.EndElement)
+			bool positioned = false;
+			while (reader.NodeType != XmlNodeType.EndElement && (positioned || reader.Read()) && reader.NodeType != XmlNodeType.EndElement && reader.MoveToContent() != XmlNodeType.EndElement)
 			{
+				positioned = false;
 				switch (reader.Name)
 				{
 					case "Value":
@@ -55,6 +57,7 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Templates.Models
 						var value = new LocalizableString();
 						value.ReadXml(reader);
 						Values.Add(value);
+						positioned = true;
 						break;
 					}
 					// An unknown child element ends reading early, and the trailing Read is
