@@ -72,7 +72,7 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Templates.Models
 			// Throws when TemplateVersion is missing or cannot be parsed as a version; the string
 			// form must have two to four numeric parts.
 			get { return Version.Parse(VersionXml); }
-			set { VersionXml = value.ToString(3); }
+			set { VersionXml = value.ToString(value.Build < 0 ? 2 : 3); }
 		}
 
 		[XmlAttribute("EngineVersion")]
@@ -83,7 +83,7 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Templates.Models
 		{
 			// Same parsing rules as Version, applied to EngineVersion.
 			get { return Version.Parse(EngineVersionXml); }
-			set { EngineVersionXml = value.ToString(3); }
+			set { EngineVersionXml = value.ToString(value.Build < 0 ? 2 : 3); }
 		}
 
 		/// <summary>
