@@ -42,12 +42,12 @@ namespace MeldaZa.CoreAssets.GUI.DesktopControls.ModelEditor.ViewCubeControl.Cam
             double mainBank = MainTargetPositionCamera.Bank;
             double mainHeading = MainTargetPositionCamera.Heading;
 
-            // Bank compares 90 with -90, 180 degrees apart rather than 360. Example: bank 10 gives
-            // distances 80 and 100, so 90 is used.
+            // Bank compares 90 with -270, 360 degrees apart like the heading. Example: bank 10 gives
+            // distances 80 and 280, so 90 is used.
             if (MainTargetPositionCamera.MainAxis == Axis.z)
                 SetMainCameraPosition(
                     0,
-                    Math.Abs(mainBank - 90) < Math.Abs(mainBank - -90) ? 90 : -90,
+                    Math.Abs(mainBank - 90) < Math.Abs(mainBank - -270) ? 90 : -270,
                     Math.Abs(mainHeading - 90) < Math.Abs(mainHeading - -270) ? 90 : -270,
                     mainRect,
                     animationDuration);
@@ -67,7 +67,7 @@ namespace MeldaZa.CoreAssets.GUI.DesktopControls.ModelEditor.ViewCubeControl.Cam
             // example 90 with -270.
             if (ViewCubeTargetPositionCamera.MainAxis == Axis.z)
                 base.SetViewCubeCameraPosition(0,
-                Math.Abs(bank - 90) < Math.Abs(bank - -90) ? 90 : -90,
+                Math.Abs(bank - 90) < Math.Abs(bank - -270) ? 90 : -270,
                 Math.Abs(heading - 90) < Math.Abs(heading - -270) ? 90 : -270,
                 animationDuration);
             else
