@@ -47,10 +47,12 @@ namespace MeldaZa.CoreAssets.GUI.Framework.Collections
                         break;
                     }
 
+                case NotifyCollectionChangedAction.Replace:
+                case NotifyCollectionChangedAction.Move:
                 case NotifyCollectionChangedAction.Reset:
                     {
-                        // A reset of either sub collection rebuilds the whole view from both sub
-                        // collections.
+                        // A reset, replace or move in either sub collection rebuilds the whole view
+                        // from both sub collections.
                         this.Clear();
                         this.MyAddSubCollections();
 
