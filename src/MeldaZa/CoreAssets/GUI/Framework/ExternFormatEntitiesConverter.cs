@@ -271,14 +271,15 @@ namespace MeldaZa.CoreAssets.GUI.Framework
         private static IEnumerable<Point3D> MyGetVertexesFrom(IEllipse ellipse, int numberOfSides)
         {
             var points = new List<Point3D>();
-            double sweepAngle = System.Math.Abs(ellipse.StartAngle - ellipse.EndAngle);
+            double sweepAngle = ellipse.EndAngle - ellipse.StartAngle;
+            if (sweepAngle < 0)
+                sweepAngle += ConstDegreesCountForCircle;
             // The point count is scaled by the swept fraction of a full turn and truncated; 36
-            // sides over 90° gives 9 segments. A sweep under 10° at 36 sides gives 0, and dividing
-            // by it yields NaN coordinates.
-            int numberOfPoints = (int)(numberOfSides * (sweepAngle/ConstDegreesCountForCircle));
-            // Start and end angles are in degrees. The sweep always runs from StartAngle toward
-            // EndAngle, whichever is larger.
-            int coefficient = ellipse.StartAngle < ellipse.EndAngle ? +1 : -1;
+            // sides over 90° gives 9 segments. At least one segment is always used.
+            int numberOfPoints = System.Math.Max(1, (int)(numberOfSides * (sweepAngle/ConstDegreesCountForCircle)));
+            // Start and end angles are in degrees. The sweep always runs counter-clockwise from
+            // StartAngle to EndAngle.
+            int coefficient = +1;
             double majorAxisAngelInRadians = ellipse.MajorAxisAngle * System.Math.PI / ConstHalfOfCircleDegreesCount;
             for (int i = 0; i <= numberOfPoints; i++)
             {
@@ -311,8 +312,10 @@ namespace MeldaZa.CoreAssets.GUI.Framework
             if (arc == null || arc.Radius == ConstCircleRadiusForNoCircle)
                 return points;
             double radius = arc.Radius;
-            double sweepAngle = System.Math.Abs(arc.StartAngle - arc.EndAngle);
-            int coefficient = arc.StartAngle < arc.EndAngle ? +1 : -1;
+            double sweepAngle = arc.EndAngle - arc.StartAngle;
+            if (sweepAngle < 0)
+                sweepAngle += ConstDegreesCountForCircle;
+            int coefficient = +1;
             // Arcs use the full side count whatever the sweep, so numberOfSides + 1 points are
             // produced for any angle.
             for (int i = 0; i <= numberOfSides; i++)
