@@ -125,11 +125,12 @@ namespace MeldaZa.CoreAssets.GUI.Framework.ModelEditor
 
                 var yLinesRightFromZero = yAxisParallelGridLines.Where(item => item.LogicalX >= 0.0).ToList();
                 // The vertical lines are only split around zero when a horizontal line sits at
-                // zero; the presence of a vertical line at LogicalX 0 is never checked.
+                // zero; the first left line is skipped only when it sits at LogicalX 0.
                 var yLinesLeftFromZero = yAxisParallelGridLines.Where(item => item.LogicalX <= 0.0).OrderByDescending(item => item.LogicalX).ToList();
 
                 MyRegroupOneTypeOfGridLines(yLinesRightFromZero, darkerGridLines, otherGridLines, false);
-                MyRegroupOneTypeOfGridLines(yLinesLeftFromZero, darkerGridLines, otherGridLines, true);
+                MyRegroupOneTypeOfGridLines(yLinesLeftFromZero, darkerGridLines, otherGridLines,
+                    yLinesLeftFromZero.Any(item => item.LogicalX == 0.0));
             }
         }
 
