@@ -63,6 +63,7 @@ namespace MeldaZa.CoreAssets.GUI.Framework
             // replacing the pending action.
             if (IsExecuting)
                 throw new InvalidOperationException();
+            IsExecuting = true;
             actionToExecute = action;
             // Idle is reset before the job event is set, so a WaitForIdle that follows Execute
             // cannot slip through before the job starts.
