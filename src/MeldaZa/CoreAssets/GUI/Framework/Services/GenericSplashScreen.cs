@@ -126,7 +126,7 @@ namespace MeldaZa.CoreAssets.GUI.Framework.Services
             closed = true;
 
             // If Close runs before the queued show has created the window, nothing is closed here,
-            // and the window queued later will still appear.
+            // and the queued show sees the closed flag and does not create the window.
             if (tempWindow == null)
             {
                 return;
@@ -162,6 +162,11 @@ namespace MeldaZa.CoreAssets.GUI.Framework.Services
 
         private void ShowImpl()
         {
+            if (closed)
+            {
+                return;
+            }
+
             try
             {
                 InitWindow();
