@@ -54,9 +54,12 @@ namespace MeldaZa.CoreAssets.GUI.Framework.Services
                 if (markerColor != value)
                 {
                     markerColor = value;
-                    // Because it redraws immediately, setting this before Configure finds no
-                    // editor to draw in.
-                    MyRedraw();
+                    // It redraws immediately once configured; before Configure the colour is
+                    // only stored.
+                    if (isConfigured)
+                    {
+                        MyRedraw();
+                    }
                 }
             }
         }
