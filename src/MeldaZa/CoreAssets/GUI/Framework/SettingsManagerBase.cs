@@ -474,13 +474,13 @@ namespace MeldaZa.CoreAssets.GUI.Framework
             {
                 string defaultString = defaultValue.ToString(CultureInfo.InvariantCulture);
                 string stringResult;
-                this.ReadString(key, defaultString, settingsProvider, out stringResult);
+                bool isValueFound = this.ReadString(key, defaultString, settingsProvider, out stringResult);
 
                 // bool.TryParse accepts "True" or "False" in any letter case, with surrounding
                 // white space. Any other text gives defaultValue and false.
                 if (bool.TryParse(stringResult, out resultValue))
                 {
-                    return true;
+                    return isValueFound;
                 }
                 resultValue = defaultValue;
                 return false;
