@@ -330,17 +330,19 @@ namespace MeldaZa.CoreAssets.GUI.Framework.Tools.Geometry.DrawLinearObject
                 return false;
             }
 
-            var isExistingLineStartPointInEnteredLine = SegmentGeometry.DoesLieOnSegment(linearObject.StartPoint, linearObject.EndPoint, logicalStartPoint);
-            var isExistingLineEndPointInEnteredLine = SegmentGeometry.DoesLieOnSegment(linearObject.StartPoint, linearObject.EndPoint, logicalEndPoint);
+            var isExistingLineStartPointInEnteredLine = SegmentGeometry.DoesLieOnSegment(logicalStartPoint, logicalEndPoint, linearObject.StartPoint);
+            var isExistingLineEndPointInEnteredLine = SegmentGeometry.DoesLieOnSegment(logicalStartPoint, logicalEndPoint, linearObject.EndPoint);
             // An entered endpoint that coincides with an existing endpoint only touches it; such a
             // line extends or joins the existing one rather than overlapping.
             var hasEnteredLineExtendingExistingStartPoint = PointsConverter.AreEqual(logicalStartPoint, linearObject.StartPoint) || PointsConverter.AreEqual(logicalStartPoint, linearObject.EndPoint);
             var hasEnteredLineExtendingExistingEndPoint = PointsConverter.AreEqual(logicalEndPoint, linearObject.StartPoint) || PointsConverter.AreEqual(logicalEndPoint, linearObject.EndPoint);
             // Overlap is rejected when an entered endpoint lies strictly inside the existing
-            // segment and the existing line's opposite endpoint lies inside the entered line, e.g.
-            // existing 0..10, entered 5..15 is rejected while 10..15 is allowed.
-            if (!((isStartPointInEnteredLine && !hasEnteredLineExtendingExistingStartPoint) && isExistingLineEndPointInEnteredLine)
-                && !((isEndPointInEnteredLine && !hasEnteredLineExtendingExistingEndPoint) && isExistingLineStartPointInEnteredLine))
+            // segment and either the other entered endpoint lies on the existing segment or an
+            // existing endpoint lies inside the entered line, e.g. existing 0..10, entered 5..15,
+            // 5..-5 or 2..8 is rejected while 10..15 is allowed.
+            var isExistingLinePointInEnteredLine = isExistingLineStartPointInEnteredLine || isExistingLineEndPointInEnteredLine;
+            if (!((isStartPointInEnteredLine && !hasEnteredLineExtendingExistingStartPoint) && (isEndPointInEnteredLine || isExistingLinePointInEnteredLine))
+                && !((isEndPointInEnteredLine && !hasEnteredLineExtendingExistingEndPoint) && (isStartPointInEnteredLine || isExistingLinePointInEnteredLine)))
             {
                 return false;
             }
