@@ -382,10 +382,20 @@ namespace MeldaZa.CoreAssets.GUI.Framework.Tools.Geometry.InsertCustomNode
 				}
 
 				// If every location already holds a node nothing is inserted and no undo step is
-				// opened.
+				// opened; the tool still returns to the start point step.
 				if (nodesToInsert.Any())
 				{
 					MyHandleEditingAction(nodesToInsert, isPreciseInput, point3D);
+				}
+				else
+				{
+					Cancel();
+					if (isPreciseInput)
+					{
+						PreciseInputProvider.Update(MyPrepareParameters(false, point3D));
+					}
+
+					IsWorking = false;
 				}
 			}
 		}
