@@ -225,8 +225,10 @@ namespace MeldaZa.CoreAssets.GUI.Framework.Tools.Grid.InsertDiagonalGridLine {
 			var newGridLineDefinition = new GridLineDefinitionModel(newGridLineData);
 
 			// A definition the model already contains is ignored, and no undo step is opened.
-			if (ProjectContext.MainModel.ContainsGridLineDefinition(newGridLineDefinition))
+			if (ProjectContext.MainModel.ContainsGridLineDefinition(newGridLineDefinition)) {
+				Cancel();
 				return;
+			}
 
 			try {
 				IsWorking = true;
