@@ -674,7 +674,7 @@ namespace MeldaZa.CoreAssets.GUI.Framework.Tools.Grid.ModifyGridLine
             GridLineData gridLineData,
             bool useHighlightSettings)
         {
-            this.MySelectGridLine(gridLineDefinitionModel, gridLineData.LineSegment, useHighlightSettings);
+            this.MySelectGridLine(gridLineDefinitionModel, gridLineData?.LineSegment, useHighlightSettings);
         }
 
         protected void Dispose(bool disposing)
