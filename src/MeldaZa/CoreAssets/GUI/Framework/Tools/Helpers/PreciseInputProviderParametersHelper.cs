@@ -17,10 +17,9 @@ namespace MeldaZa.CoreAssets.GUI.Framework.Tools.Helpers
         {
             ValidationHelper.IsNotNull(prepareInitializeInputParametersData, "prepareInitializeInputParametersData", Component.GUIFramework, "{94AA8C36-5E7F-4671-965A-AD9003990769}");
 
-            // A missing visual coordinate becomes a default Point rather than null, so Coordinate
-            // is never null. A present coordinate is converted to 2D with
-            // PointsConverter.ToPoint2D.
-            Point? coordinate = prepareInitializeInputParametersData.VisualCoordinate == null ? new Point() : (Point?)PointsConverter.ToPoint2D(prepareInitializeInputParametersData.VisualCoordinate.Value);
+            // A missing visual coordinate is passed on as null. A present coordinate is converted
+            // to 2D with PointsConverter.ToPoint2D.
+            Point? coordinate = prepareInitializeInputParametersData.VisualCoordinate == null ? null : (Point?)PointsConverter.ToPoint2D(prepareInitializeInputParametersData.VisualCoordinate.Value);
             // Without a project context, the length formatter and both unit symbols are passed on
             // as null.
             IUnitValueFormatter geometryDimensionUnitValueFormatter = prepareInitializeInputParametersData.ProjectContext == null ? null : prepareInitializeInputParametersData.ProjectContext.GeometryDimensionUnitValueFormatter;
