@@ -434,7 +434,7 @@ namespace MeldaZa.CoreAssets.Geometry.Helpers
         {
             // The returned value is driven by IsValidAreaGeometry, and a null result counts as
             // false.
-            return polygon != null && SqlGeometryHelper.IsValidAreaGeometry(polygon.SqlGeometry).GetValueOrDefault();
+            return polygon != null && SqlGeometryHelper.IsValidAreaGeometry(polygon.SqlGeometry) == false;
         }
 
         /// <summary>
@@ -794,11 +794,11 @@ namespace MeldaZa.CoreAssets.Geometry.Helpers
                 // a zero-width spike. Both the tip and the following point are removed.
                 if (AreEqual(previousPoint, nextPoint, 1))
                 {
-                    // The higher index is removed first where possible so the other index stays
-                    // valid. If the next index wraps to 0, removing it shifts the current index
-                    // down by one.
-                    points.RemoveAt(nextIndex);
-                    points.RemoveAt(index);
+                    // The higher index is removed first so the other index stays valid, and the
+                    // loop index is kept within the shortened list.
+                    points.RemoveAt(Math.Max(index, nextIndex));
+                    points.RemoveAt(Math.Min(index, nextIndex));
+                    index = Math.Min(index, points.Count);
                 }
 
                 if (points.Count < 3)
