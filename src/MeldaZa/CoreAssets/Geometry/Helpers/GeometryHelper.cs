@@ -1466,9 +1466,9 @@ namespace MeldaZa.CoreAssets.Geometry.Helpers
             {
                 result.Add(p1);
                 result.Add(new Point3D(p1.X + delta, p1.Y, p1.Z));
-                // This point takes p1's Y but p2's Z, so in the vertical case the offset edge does
-                // not run back along Y to p2.
-                result.Add(new Point3D(p1.X + delta, p1.Y, p2.Z));
+                // This point takes p2's Y and Z, so the offset edge runs along Y beside the line
+                // back toward p2.
+                result.Add(new Point3D(p1.X + delta, p2.Y, p2.Z));
                 result.Add(p2);
                 result.Add(p1);
             }
