@@ -91,7 +91,7 @@ namespace TriangleNet.Meshing
     public class QualityOptions
     {
         /// <summary>Not applied here; only the area limit refines the mesh.</summary>
-        public double MaximumAngle { get; set; }
+        public double MinimumAngle { get; set; }
 
         /// <summary>Largest triangle area; 0 for no limit.</summary>
         public double MaximumArea { get; set; }

@@ -193,7 +193,7 @@ namespace MeldaZa.CoreAssets.Geometry.Helpers
 			var mesher = new GenericMesher();
 			// Quality limits refine the mesh, so the result can hold more triangles and vertices
 			// than the input points.
-			var options = new QualityOptions {MaximumAngle = 30, MaximumArea = 4, VariableArea = true };
+			var options = new QualityOptions {MinimumAngle = 30, MaximumArea = 4, VariableArea = true };
 			var constraint = new ConstraintOptions { ConformingDelaunay = true, Convex = true };
 			var polygon = mesher.Triangulate((IPolygon) pol, constraint, options);
 
