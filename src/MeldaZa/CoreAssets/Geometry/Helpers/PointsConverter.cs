@@ -405,8 +405,8 @@ namespace MeldaZa.CoreAssets.Geometry.Helpers
             var clipperIntPoints = new List<IntPoint>(points.Count);
             foreach (var p in points)
             {
-                // Both coordinates go through the same truncating scaling, so a coordinate smaller
-                // in magnitude than InverseScaleFactor becomes 0.
+                // Both coordinates go through the same rounding scaling, so a coordinate smaller
+                // in magnitude than half of InverseScaleFactor becomes 0.
                 clipperIntPoints.Add(new IntPoint(Convert(p.X), Convert(p.Y)));
             }
 
@@ -477,11 +477,11 @@ namespace MeldaZa.CoreAssets.Geometry.Helpers
         /// <returns>The converted value.</returns>
         public static long Convert(double value)
         {
-            // The cast truncates toward zero and does not round. With 4 decimal places, 1.23456
-            // scales to 12345.6 and becomes 12345, and -1.23456 becomes -12345. Values too large
-            // for a long do not give a reliable result, so inputs must stay well inside long range
-            // divided by ScaleFactor.
-            return (long)(value * ScaleFactor);
+            // The scaled value is rounded to the nearest integer before the cast. With 4 decimal
+            // places, 1.23456 scales to 12345.6 and becomes 12346, and -1.23456 becomes -12346.
+            // Values too large for a long do not give a reliable result, so inputs must stay well
+            // inside long range divided by ScaleFactor.
+            return (long)Math.Round(value * ScaleFactor);
         }
 
         /// <summary>
@@ -491,9 +491,9 @@ namespace MeldaZa.CoreAssets.Geometry.Helpers
         /// <returns>Double converted number.</returns>
         public static double Convert(long value)
         {
-            // Reverses the scaling, but digits dropped by the truncating cast in Convert(double)
-            // are lost. With 4 decimal places, 12345 gives 1.2345, so 1.23456 comes back as
-            // 1.2345.
+            // Reverses the scaling, but digits dropped by the rounding in Convert(double)
+            // are lost. With 4 decimal places, 12346 gives 1.2346, so 1.23456 comes back as
+            // 1.2346.
             return value / ScaleFactor;
         }
 
