@@ -566,8 +566,7 @@ namespace MeldaZa.CoreAssets.Infrastructure.Helpers
                 bool error = false;
                 foreach (T e in v)
                 {
-                    // MyEnumToLong unboxes as int, so this step fails for enums whose underlying
-                    // type is not int.
+                    // MyEnumToLong fails only for values that do not fit in a long.
                     if (MyEnumToLong(e, out long l))
                     {
                         // Duplicate numeric values, from aliased members, are added only once.
@@ -786,8 +785,7 @@ namespace MeldaZa.CoreAssets.Infrastructure.Helpers
             outValue = 0;
             if (MyStringToEnum(enumValues, inputValue, ignoreCase, out T e))
             {
-                // This goes through MyEnumToLong, which unboxes as int, so enums backed by long or
-                // other types return false.
+                // This goes through MyEnumToLong, which widens the underlying value to long.
                 outcome = MyEnumToLong(e, out outValue);
             }
             return outcome;
@@ -818,9 +816,9 @@ namespace MeldaZa.CoreAssets.Infrastructure.Helpers
             outValue = 0;
             try
             {
-                // This unboxes as int before widening to long, so only int-backed enums succeed.
-                // The others fail through the catch with an output of 0.
-                outValue = (int)(object)inputValue;
+                // The boxed enum is widened through its underlying type. Values that do not fit
+                // in a long fail through the catch with an output of 0.
+                outValue = Convert.ToInt64(inputValue, CultureInfo.InvariantCulture);
                 outcome = true;
             }
             catch
@@ -968,7 +966,7 @@ namespace MeldaZa.CoreAssets.Infrastructure.Helpers
             for (int i = 0; i < enumValues.GetLength(0); i++)
             {
                 // We know this is a value type
-                longs.Add((long)(int)(object)enumValues[i]);
+                longs.Add(Convert.ToInt64(enumValues[i], CultureInfo.InvariantCulture));
             }
             return longs.ToArray();
         }
