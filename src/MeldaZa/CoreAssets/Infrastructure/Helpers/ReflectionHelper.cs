@@ -366,14 +366,18 @@ namespace MeldaZa.CoreAssets.Infrastructure.Helpers
 				PropertyInfo property = null;
 
 				// For an indexed last segment, the property found is the collection property
-				// itself, so the set replaces the whole collection on lastItem, not the list
-				// element.
+				// itself, so the value is stored in the list element rather than through the
+				// property setter.
 				if (shouldCheckIfCollection && CheckIfPropertyIsItemFromCollection(propertyName))
 				{
 					int itemIndex = GetPropertyIndex(propertyName);
 					string collectionName = GetPropertyNameBeforeIndex(propertyName);
 					property = itemType.GetProperty(collectionName);
 					item = property.GetValue(item, null);
+					if (propertyName == propertyNames.Last())
+					{
+						((IList) item)[itemIndex] = value;
+					}
 					item = ((IList) item)[itemIndex];
 				}
 				else
@@ -382,7 +386,7 @@ namespace MeldaZa.CoreAssets.Infrastructure.Helpers
 					item = property.GetValue(item, null);
 				}
 
-				if (propertyName == propertyNames.Last())
+				if (propertyName == propertyNames.Last() && !(shouldCheckIfCollection && CheckIfPropertyIsItemFromCollection(propertyName)))
 				{
 					property.SetValue(lastItem, value, null);
 				}
@@ -445,8 +449,8 @@ namespace MeldaZa.CoreAssets.Infrastructure.Helpers
 				throw new ArgumentNullException("methodName");
 			}
 
-			// GetMethod(string) throws AmbiguousMatchException when the name is overloaded.
-			return item.GetType().GetMethod(methodName) != null;
+			// Overloaded names are matched by name alone, so any overload counts.
+			return item.GetType().GetMethods().Any(m => m.Name == methodName);
 		}
 
 		/// <summary>
