@@ -190,9 +190,13 @@ namespace MeldaZa.CoreAssets.Units
                 valueInFeetIntegerPart = valueSign * (long)Math.Floor(Math.Abs(value));
 
                 // The result is the non-negative fractional foot, which is later converted to
-                // inches in the range 0 to under 12.
+                // inches. With no whole feet, a negative value keeps its sign on the inches.
                 valueInFeet = Math.Abs(value) - Math.Abs(valueInFeetIntegerPart);
                 valueInInches = LengthConverter.Convert(LengthUnit.Foot, LengthUnit.Inch, valueInFeet);
+                if (valueInFeetIntegerPart == 0 && valueSign < 0)
+                {
+                    valueInInches = -valueInInches;
+                }
             }
 
             // For inch input the floor applies to the signed value. For example, -2.25 in gives an
@@ -224,7 +228,7 @@ namespace MeldaZa.CoreAssets.Units
                 // numerator hides it in the output.
                 if (lengthUnit == LengthUnit.Foot && valueInInchesIntegerPart == 12)
                 {
-                    valueInFeetIntegerPart = valueInFeetIntegerPart + 1;
+                    valueInFeetIntegerPart = valueInFeetIntegerPart + (value < 0 ? -1 : 1);
                     valueInInchesIntegerPart = 0;
                 }
             }
@@ -419,10 +423,9 @@ namespace MeldaZa.CoreAssets.Units
                 var valueInFeets = LengthConverter.Convert(LengthUnit.Inch, LengthUnit.Foot, valueInInches);
                 var footsSign = Math.Sign(footsInteger);
                 // The feet sign is applied to the absolute sum, so the inches always add to the
-                // magnitude. For example, -5' 6" gives -(5 + 0.5) = -5.5 ft. With zero feet, a
-                // negative inch part such as -6" becomes +0.5 ft, because the sign comes only from
-                // the feet.
-                return (footsSign == 0 ? 1 : footsSign) * (Math.Abs(footsInteger) + Math.Abs(valueInFeets));
+                // magnitude. For example, -5' 6" gives -(5 + 0.5) = -5.5 ft. With zero feet, the
+                // signed inch part is used, so -6" becomes -0.5 ft.
+                return footsSign == 0 ? valueInFeets : footsSign * (Math.Abs(footsInteger) + Math.Abs(valueInFeets));
             }
 
             // This is reached only for a LengthUnit other than Inch or Foot, and it returns 0
