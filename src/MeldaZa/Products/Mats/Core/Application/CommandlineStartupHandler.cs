@@ -22,6 +22,8 @@ namespace MeldaZa.Products.Mats.Core.Application
             GuiStartupHandler.ConfigureLogging(logToConsole: false);
             CultureHelper.SetDefaultCulture();
 
+            var exitCode = 0;
+
             try
             {
                 var app = new ConsoleApp();
@@ -42,7 +44,8 @@ namespace MeldaZa.Products.Mats.Core.Application
                 CommandlineParametersParser.WriteApplicationHeader();
                 ConsoleFeedback.Info();
 
-                // When parsing fails nothing runs, and the finally block exits with 0.
+                // When parsing fails nothing runs, and the finally block exits with a failure code,
+                // unless only help was asked for.
                 if (CommandlineParametersParser.Parse(args, out var commandlineParameters))
                 {
                     // The resolver is built only after licensing and parsing succeed.
@@ -51,17 +54,22 @@ namespace MeldaZa.Products.Mats.Core.Application
                     var executor = resolver.Resolve<ICommandlineExecutor>();
                     executor.Execute(commandlineParameters);
                 }
+                else if (!CommandlineParametersParser.IsCallingHelp(args))
+                {
+                    exitCode = 1;
+                }
             }
             catch (Exception exception)
             {
-                // Exceptions are logged and echoed to the console, and the exit code from the
-                // finally block is still 0.
+                // Exceptions are logged and echoed to the console, and the finally block exits
+                // with a failure code.
                 Logger.Error(exception);
                 ConsoleFeedback.Error(Strings.StringFailedToExecuteProject.Dot() + ExceptionHelper.GetExceptionMessage(exception));
+                exitCode = 1;
             }
             finally
             {
-                SoftwareActivatorProxy.ExitAppFast(0);
+                SoftwareActivatorProxy.ExitAppFast(exitCode);
             }
         }
     }
