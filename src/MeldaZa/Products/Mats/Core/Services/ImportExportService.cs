@@ -210,15 +210,19 @@ namespace MeldaZa.Products.Mats.Core.Services
         }
 
         /// <summary>
-        /// Expects an active model editor viewport. The snapping cache and geometry are rebuilt
-        /// from the model before the redraw so the imported shapes appear, and zoom-fit runs last
-        /// so it frames them.
+        /// The snapping cache and geometry are rebuilt from the model before the redraw so the
+        /// imported shapes appear, and zoom-fit runs last so it frames them. Without an active
+        /// model editor viewport only the redraw and zoom-fit run.
         /// </summary>
         private void RefreshEditor()
         {
             var model = this.services.ProjectContext.Model;
-            this.EditorContext.SnappingCache.UpdateSnappingCache(model);
-            this.EditorContext.ModelContext.Geometry.Update(model.Shapes, null);
+            var editorContext = this.EditorContext;
+            if (editorContext != null)
+            {
+                editorContext.SnappingCache.UpdateSnappingCache(model);
+                editorContext.ModelContext.Geometry.Update(model.Shapes, null);
+            }
             this.services.Renderer.RedrawAll();
             this.services.Renderer.ZoomFitExt();
         }
