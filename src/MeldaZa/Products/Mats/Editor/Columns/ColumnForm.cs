@@ -103,9 +103,9 @@ namespace MeldaZa.Products.Mats.Editor.Columns
         // A copy that equals an existing definition is always allowed. Otherwise a new definition
         // is refused once the count reaches the limit; with a limit of 10 and 10 definitions, a
         // new shape is an error.
-        if (!ViewModel.Project.Model.ColumnDefinitions.Any(item => item.IsEqual(model)) && ViewModel.Project.Model.ColumnDefinitions.Count >= limits.SlabDefinitions)
+        if (!ViewModel.Project.Model.ColumnDefinitions.Any(item => item.IsEqual(model)) && ViewModel.Project.Model.ColumnDefinitions.Count >= limits.ColumnDefinitions)
         {
-          Validator.AddError(propertyName, Strings.StringNoOfColumnDefinitionsShouldBeLessOrEqualToX.FormatText(limits.SlabDefinitions));
+          Validator.AddError(propertyName, Strings.StringNoOfColumnDefinitionsShouldBeLessOrEqualToX.FormatText(limits.ColumnDefinitions));
         }
         else
         {
