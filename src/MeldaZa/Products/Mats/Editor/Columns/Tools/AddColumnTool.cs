@@ -259,7 +259,12 @@ namespace MeldaZa.Products.Mats.Editor.Columns.Tools
                                     // A rebuild is needed when any node changes label; once this
                                     // is true, it stays true for the rest of the batch.
                                     isRebuildNeeded = isRebuildNeeded || existingNode.Assignments.ColumnLabel != this.currentColumn.Label;
+                                    var hasColumnAssignmentLabel = !string.IsNullOrWhiteSpace(existingNode.Assignments.ColumnLabel);
                                     existingNode.Assignments.ColumnDefinition = this.currentColumn;
+                                    if (!hasColumnAssignmentLabel)
+                                    {
+                                        existingNode.Assignments.ColumnId = columnId++;
+                                    }
                                 }
                             }
                         }
@@ -307,6 +312,12 @@ namespace MeldaZa.Products.Mats.Editor.Columns.Tools
         /// </summary>
         public override bool HandleInputPoint(Point3D point, bool isPreciseInput = false)
         {
+            if (this.currentColumn == null)
+            {
+                this.DoCancel();
+                return false;
+            }
+
             // The point is matched to an existing node through snapping, so a click close to a
             // node reassigns that node instead of stacking a new one.
             var snappedNode = this.EditorContext.Snapping.SnapToNode(point);
