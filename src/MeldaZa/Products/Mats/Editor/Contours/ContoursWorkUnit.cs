@@ -85,6 +85,7 @@ sealed class ContoursWorkUnit : global::devDept.Eyeshot.WorkUnit {
 				}
 			} );
 		} catch( Exception ex ) {
+			busyText.Cencel();
 			LayoutHelper.BeginInvokeOnApplicationThread(
 				() => services.ErrorsHandler.HandleUnexpectedException( Strings.StringAnUnknownErrorOccrued.Dot(), ex, new OperationSourceInfo( Strings.StringContours ) ) );
 		} finally {
