@@ -639,8 +639,8 @@ namespace MeldaZa.Products.Mats.Editor.Core
 
                 if (viewport != null)
                 {
-                    // Mesh is restored from its earlier state here; extrudeChanged stays false in
-                    // this branch, so turning extrusion off alone never triggers a redraw.
+                    // Mesh is restored from its earlier state here; extrusion is read before being
+                    // cleared, so turning it off triggers a redraw.
                     viewport.EditorContext.RenderOptions.ShowMesh = viewport.EditorContext.RenderOptions.WasMeshPreviousleEnabled;
 
                     // This need to be stored as the two variables below may change in the following step.
@@ -648,6 +648,7 @@ namespace MeldaZa.Products.Mats.Editor.Core
                     contoursChanged = viewport.EditorContext.RenderOptions.ShowContours;
 
                     // Do not show extrude or countours when in the execution state.
+                    extrudeChanged = viewport.EditorContext.RenderOptions.Extrude;
                     viewport.EditorContext.RenderOptions.Extrude = false;
                     viewport.EditorContext.RenderOptions.ShowContours = false;
                 }
@@ -669,6 +670,7 @@ namespace MeldaZa.Products.Mats.Editor.Core
                     contoursChanged = viewport.EditorContext.RenderOptions.ShowContours;
 
                     // Do not show extrude or mesh when in Contours mode.
+                    extrudeChanged = viewport.EditorContext.RenderOptions.Extrude;
                     viewport.EditorContext.RenderOptions.Extrude = false;
                     viewport.EditorContext.RenderOptions.ShowMesh = false;
                 }
@@ -681,8 +683,7 @@ namespace MeldaZa.Products.Mats.Editor.Core
 
                 if (vp != null)
                 {
-                    // Only this branch reports an extrusion change, because only here is extrusion
-                    // read before being cleared.
+                    // Extrusion is read before being cleared, so that a change is reported.
                     extrudeChanged = vp.EditorContext.RenderOptions.Extrude;
                     vp.EditorContext.RenderOptions.Extrude = false;
 
