@@ -318,15 +318,16 @@ namespace MeldaZa.Products.Mats.Editor.Execute
 				var oldValue = MaxMeshSize;
 				Project.Model.SolverParameters.MaxMeshSize = value;
 
-				if (!ValidateProperty())
+				var isValid = ValidateProperty();
+				Project.Model.SolverParameters.MaxMeshSize = oldValue;
+
+				if (!isValid)
 				{
-					Project.Model.SolverParameters.MaxMeshSize = oldValue;
 					return;
 				}
 
 				// Changes of 0.001 or less are ignored. For example, 1.0005 after 1.0 leaves the
-				// mesh and undo stack untouched, though the model already holds 1.0005 from the
-				// write above.
+				// mesh, undo stack and model untouched.
 				if (Math.Abs(oldValue - value) > 0.001)
 				{
 					using (Services.UndoManagerScopeService
@@ -341,9 +342,9 @@ namespace MeldaZa.Products.Mats.Editor.Execute
 							UpdateAnalyticalModel(true, true);
 						});
 					}
-
-					RaisePropertyChanged(nameof(MaxMeshSize));
 				}
+
+				RaisePropertyChanged(nameof(MaxMeshSize));
 			}
 		}
 
