@@ -602,6 +602,10 @@ namespace MeldaZa.Products.Mats.ViewModels
                         this.solverResultsService.AnalyticalModel = analyticalModel;
                         this.solverResultsService.Input = storageModel;
                     }
+                    else
+                    {
+                        interop.ReleaseStreams();
+                    }
 
                     // If we cannot read results the state remains as NotSolved.
                     this.solverResultsService.State = isCorrect ? SolverStateEnum.Solved : SolverStateEnum.NotSolved;

@@ -278,10 +278,13 @@ namespace MeldaZa.Products.Mats.Core.Application.Commandline {
       SolverInterop solverInterop = new SolverInterop(fileAdapter);
       CoreAssets.AppManager.Mats.Solver.Results.SolverResultsModel solverResultsModel = new CoreAssets.AppManager.Mats.Solver.Results.SolverResultsModel();
       bool processed = solverInterop.Solve(solverAnalyticalModel, originalModel, referenceModel, solverResultsModel, true);
-      // Results are stored even when processing failed, but Interop is only replaced on success.
+      // Results are stored even when processing failed, but Interop is only replaced on success;
+      // on failure its streams are released.
       solverResultsService.Results = solverResultsModel;
       if (processed) {
         solverResultsService.Interop = solverInterop;
+      } else {
+        solverInterop.ReleaseStreams();
       }
 
       return processed;

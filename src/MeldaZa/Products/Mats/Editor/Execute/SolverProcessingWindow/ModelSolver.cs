@@ -195,10 +195,18 @@ namespace MeldaZa.Products.Mats.Editor.Execute.SolverProcessingWindow
 				solverResultsService.Results = results;
 
 				// The interop is kept only after a successful solve. On failure the results are
-				// still stored, but the state becomes NotSolved.
+				// still stored, the solver streams and the file provider are released, and the
+				// state becomes NotSolved.
 				if (success)
 				{
 					solverResultsService.Interop = solver;
+				}
+				else
+				{
+					solver.ReleaseStreams();
+					solver = null;
+					fileProvider.Dispose();
+					fileProvider = null;
 				}
 
 				solverResultsService.State = success ? SolverStateEnum.Solved : SolverStateEnum.NotSolved;
@@ -206,7 +214,7 @@ namespace MeldaZa.Products.Mats.Editor.Execute.SolverProcessingWindow
 			}
 			catch (OperationCanceledException)
 			{
-				// Both failure paths release the solver streams and the file provider. The success
+				// Both exception paths release the solver streams and the file provider. The success
 				// path hands the interop over to the results service instead.
 				solver?.ReleaseStreams();
 				fileProvider?.Dispose();
