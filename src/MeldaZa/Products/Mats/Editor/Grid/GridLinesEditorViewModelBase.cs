@@ -153,9 +153,12 @@ namespace MeldaZa.Products.Mats.Editor.Grid
             // The direction is read from the line itself because the line is gone from the model
             // after the undoable remove.
             var horizontal = gridLine.IsHorizontal; // keep before deletion
-            UndoAction.Run(this.UndoManager, () => this.Project.Model.GridLines.Remove((GridLineModel)this.Grid.SelectedItem));
-            // Spacing is recomputed after removal, outside the undo action.
-            MatsGridHelper.ReApplySpacing(this.Project.Model, horizontal);
+            // Spacing is recomputed after removal, inside the same undo action.
+            UndoAction.Run(this.UndoManager, () =>
+            {
+                this.Project.Model.GridLines.Remove(gridLine);
+                MatsGridHelper.ReApplySpacing(this.Project.Model, horizontal);
+            });
             this.SelectedItem = index < this.ItemsData.Count ? this.ItemsData[index] : this.ItemsData.LastOrDefault();
             if (this.SelectedItem != null)
             {
