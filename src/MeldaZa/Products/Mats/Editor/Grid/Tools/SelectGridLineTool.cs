@@ -381,13 +381,13 @@ namespace MeldaZa.Products.Mats.Editor.Grid.Tools
 					var gridElement = Renderer.Grid.GetGridSegment(item);
 					if (gridElement == null)
 					{
-						return;
+						continue;
 					}
 
 					var vertices = this.Editor.GetVisualLineEnds(gridElement);
 					if (vertices == null)
 					{
-						return;
+						continue;
 					}
 
 					if (selectionBox.Contains((float)vertices.Item1.X, (float)vertices.Item1.Y)
