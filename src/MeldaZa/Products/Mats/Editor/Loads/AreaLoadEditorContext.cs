@@ -225,8 +225,8 @@ namespace MeldaZa.Products.Mats.Editor.Loads
             return;
           }
 
-          // Unlike the one-slab branch, this dereferences SelectedLoadCase without a null check.
-          var items = slabs.Select(item => item.Assignments.GetSurfaceLoad(SelectedLoadCase.Case)).ToList();
+          // As in the one-slab branch, a missing load case is passed on as null.
+          var items = slabs.Select(item => item.Assignments.GetSurfaceLoad(SelectedLoadCase?.Case)).ToList();
           
           // Slabs without a load count as 0 when the shared value is chosen.
           Wz = PointLoadEditorContext.GetSelectedValue(items.Select(item => item?.Wz ?? 0.0).ToList());
