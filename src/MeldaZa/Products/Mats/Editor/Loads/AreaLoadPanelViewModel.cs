@@ -91,9 +91,9 @@ namespace MeldaZa.Products.Mats.Editor.Loads
         public void OnActivated()
         {
             InitializeView();
-            // ActiveEditor and ActiveViewport are dereferenced without null checks, so activating
-            // with cases but no editor viewport throws.
-            if (this.Project.Model.LoadCaseDefinitions.Any())
+            // The selection is invalidated and redrawn only when load cases exist and the active
+            // viewport is a model editor viewport.
+            if (this.Project.Model.LoadCaseDefinitions.Any() && this.Services.Viewports.ActiveEditor != null)
             {
                 // Unlike the point load panel this invalidates the whole select state and forces a
                 // node and assignment redraw.
