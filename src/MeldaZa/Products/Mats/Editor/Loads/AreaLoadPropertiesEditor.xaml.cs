@@ -47,7 +47,7 @@ namespace MeldaZa.Products.Mats.Editor.Loads
         {
             get
             {
-                return ((IModelEditorViewport)Services.Viewports.ActiveViewport)?.EditorContext.RenderOptions;
+                return (Services.Viewports.ActiveViewport as IModelEditorViewport)?.EditorContext.RenderOptions;
             }
         }
 
