@@ -124,8 +124,9 @@ namespace MeldaZa.Products.Mats.Editor.Loads.Tools
                 DoCancel();
             }
 
-            // The press anchor is always reset, so the next press starts a fresh gesture.
-            firstPoint = null;
+            // The press anchor and drag state are always reset, so the next press starts a fresh
+            // gesture.
+            DoCancel();
         }
 
         public override void HandleMouseMove(MouseEventArgs args, Point screenPosition, Point3D planePosition)
@@ -182,7 +183,7 @@ namespace MeldaZa.Products.Mats.Editor.Loads.Tools
                 Services.GuiController.StatusBar.UpdateCurrentCoordinates(planePosition);
 
                 // Single node mouse indicator
-                DrawSingleNode(insertionPoint);
+                DrawSingleNode(insertionPoint ?? planePosition);
 
                 if (insertionPoint != null)
                 {

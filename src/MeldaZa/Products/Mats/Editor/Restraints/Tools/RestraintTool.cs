@@ -215,7 +215,7 @@ namespace MeldaZa.Products.Mats.Editor.Restraints.Tools
 					case ToolState.Iddle:
 						planePosition = PerformSnapOverlay(SnapItemType.All, planePosition);
 						Services.GuiController.StatusBar.UpdateCurrentCoordinates(planePosition);
-						DrawSingleNode(insertionPoint);
+						DrawSingleNode(insertionPoint ?? planePosition);
 						if (insertionPoint != null)
 						{
 							DrawInsertionPoint(insertionPoint);
