@@ -190,8 +190,13 @@ namespace MeldaZa.Products.Mats.Editor.Nodes
 
         private void HandleNodesSelectionChanged()
         {
-            // Reads the selection through EditorContext, so an active editor must exist when the
-            // model or selection changes.
+            // Reads the selection through EditorContext; without an active editor there is
+            // nothing to show.
+            if (EditorContext == null)
+            {
+                return;
+            }
+
             var nodes = EditorContext.Selection.Nodes.SelectedObjects;
             AreAnyNodesSelected = nodes.Any();
             ResetPositionData();
