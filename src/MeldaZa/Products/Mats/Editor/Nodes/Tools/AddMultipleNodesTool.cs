@@ -397,7 +397,7 @@ namespace MeldaZa.Products.Mats.Editor.Nodes.Tools
             if (addType == MultipleNodesType.NumberOfNodes)
             {
                 var generatedPoints = Enumerable.Range(0, nodesCount)
-                    .Select(index => index * (1.0 / (nodesCount - 1)))
+                    .Select(index => nodesCount > 1 ? index * (1.0 / (nodesCount - 1)) : 0.0)
                     .Select(t => InterpolateBetweenPoints(from, to, t))
                     .ToList();
 
