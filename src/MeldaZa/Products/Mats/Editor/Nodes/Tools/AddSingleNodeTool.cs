@@ -131,7 +131,7 @@ namespace MeldaZa.Products.Mats.Editor.Nodes.Tools
 
             if (state == ToolState.Iddle)
             {
-                DrawSingleNode(insertionPoint);
+                DrawSingleNode(insertionPoint ?? planePosition);
                 if (insertionPoint != null)
                 {
                     DrawInsertionPoint(insertionPoint);
