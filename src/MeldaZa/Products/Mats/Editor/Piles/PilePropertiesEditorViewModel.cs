@@ -546,7 +546,7 @@ namespace MeldaZa.Products.Mats.Editor.Piles
 
         private void Select(PileDefinitionModel pileDefinition)
         {
-            SelectedItem = PileDefinitions.FirstOrDefault(item => ai.LabelComparer.AreEqual(item.Label, pileDefinition.Label));
+            SelectedItem = PileDefinitions.FirstOrDefault(item => ai.LabelComparer.AreEqual(item.Label, pileDefinition?.Label));
         }
 
         private void HandlePilesSelectionChanged()
@@ -709,7 +709,7 @@ namespace MeldaZa.Products.Mats.Editor.Piles
                 // For one pile the command is enabled when its assignment differs from the
                 // original definition; for several, when any differs from the current values.
                 if (selectedItems.Count == 1 &&
-                    !selectedItems.First().Assignments.PileDefinition.Equals(SelectedItem.OriginalDefinition))
+                    selectedItems.First().Assignments.PileDefinition?.Equals(SelectedItem.OriginalDefinition) != true)
                 {
                     return true;
                 }
