@@ -360,7 +360,9 @@ namespace MeldaZa.Products.Mats.Editor.Restraints
 
         private void MyExecuteClearSpringCommand(object parameter)
         {
+            selectedNodalSpring = null;
             TryEditSpringForSelectedNodes();
+            RaisePropertyChanged(nameof(SelectedNodalSpring));
             SpringEmptyText = NoneText;
         }
         #endregion
