@@ -226,7 +226,7 @@ namespace MeldaZa.Products.Mats.Editor.Select
             // the selection.
             RefreshAllProperties();
 
-            if(!e.IsUndoRedo)
+            if(!e.IsUndoRedo || EditorContext == null)
                 return;
 
             // Each kind is cleared separately and its notification sent only if that kind had a
