@@ -92,6 +92,11 @@ namespace MeldaZa.Products.Mats.Editor.Select
                 EditorContext = activeViewport.EditorContext;
             }
 
+            if (ViewportRenderOptions == null)
+            {
+                return;
+            }
+
             // Only an empty filter gets a default: the context's selected case, otherwise the
             // first defined case.
             if (string.IsNullOrWhiteSpace(ViewportRenderOptions.NodesLoadCasePointLoadColorFilter))
