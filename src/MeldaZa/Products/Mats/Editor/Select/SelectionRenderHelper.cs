@@ -23,12 +23,11 @@ namespace MeldaZa.Products.Mats.Editor.Select
             
             activeEditor?.EditorContext.Selection.Verify();
 
-            // Unlike the lines around it, these calls need an active editor and throw when none
-            // exists.
-            services.Viewports.ActiveEditor.Renderer.RedrawColumns();
-            services.Viewports.ActiveEditor.Renderer.RedrawPiles();
-            services.Viewports.ActiveEditor.Renderer.NodesRenderer.Render();
-            services.Viewports.ActiveEditor.Renderer.Invalidate();
+            // Like the lines around it, these calls are skipped when no editor is active.
+            activeEditor?.Renderer.RedrawColumns();
+            activeEditor?.Renderer.RedrawPiles();
+            activeEditor?.Renderer.NodesRenderer.Render();
+            activeEditor?.Renderer.Invalidate();
 
             // Each notification precedes the matching renderer invalidation so listeners see the
             // new selection before the redraw.
