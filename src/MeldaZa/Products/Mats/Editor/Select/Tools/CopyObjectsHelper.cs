@@ -91,27 +91,29 @@ namespace MeldaZa.Products.Mats.Editor.Select.Tools
 			var model = editorContext.ProjectContext.Model;
 			var result = new Dictionary<NodeModel, NodeModel>();
 			var newNodes = new List<NodeModel>();
+			// Every node is cloned before any copy lands, so a selected node that absorbs another
+			// node's copy is still copied with its own assignments.
+			var clones = nodes.Distinct().ToDictionary(x => x, x => x.Clone());
 			foreach (var item in nodes)
 			{
-				var newNode = item.Clone();
+				var newNode = clones[item];
 				// Cloning copies the source Id, so a fresh one is assigned before the node can be
 				// added to the model.
 				newNode.Id = model.GetNewNodeId();
 				VerifyAssignments(model, newNode);
 
 				// Update the pile/column reference to one from the model, otherwise snapping will cause problems
-				newNode.Assignments.PileDefinition = item.Assignments.PileDefinition != null ? FindPileDefinitions(model.PileDefinitions, item.Assignments.PileDefinition, true) : null;
-				newNode.Assignments.ColumnDefinition = item.Assignments.ColumnDefinition != null ? FindColumnDefinitions(model.ColumnDefinitions, item.Assignments.ColumnDefinition, true) : null;
+				newNode.Assignments.PileDefinition = newNode.Assignments.PileDefinition != null ? FindPileDefinitions(model.PileDefinitions, newNode.Assignments.PileDefinition, true) : null;
+				newNode.Assignments.ColumnDefinition = newNode.Assignments.ColumnDefinition != null ? FindColumnDefinitions(model.ColumnDefinitions, newNode.Assignments.ColumnDefinition, true) : null;
 
 				// Calculate new location
 				var location = new Point(newNode.Location.X + change.X, newNode.Location.Y + change.Y);
 
 				// Check to see if a node exists
 				var modelNode = MatsModelHelper.FindNode(model, location.Convert());
-				// A target node that is itself being copied is not reused, because its own copy
-				// will land elsewhere; any other node already at the target absorbs the
-				// assignments instead of a duplicate node being created.
-				if (modelNode != null && !nodes.Contains(modelNode))
+				// Any node already at the target, including one that is itself being copied,
+				// absorbs the assignments instead of a duplicate node being created.
+				if (modelNode != null)
 				{
 					// Just add the assignments to the existing node
 					modelNode.Assignments.UnionWith(newNode.Assignments);
