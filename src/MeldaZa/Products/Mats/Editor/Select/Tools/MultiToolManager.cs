@@ -109,6 +109,7 @@ namespace MeldaZa.Products.Mats.Editor.Select.Tools
 
                 // A tool is considered "working" if it's explicitly working or if it's the special SelectObjectsToolImpl
                 var isToolEffectivelyWorking = tool.IsWorking || isSelectObjectsTool;
+                var wasWorking = tool.IsWorking;
 
                 // Execute the action if the tool meets the criteria
                 if (!mustBeWorking || isToolEffectivelyWorking)
@@ -120,9 +121,9 @@ namespace MeldaZa.Products.Mats.Editor.Select.Tools
                     // Optionally check if the tool's working state has changed
                     if (!ignoreChecks)
                     {
-                        // The state before the call is the effective one, so an idle select tool
-                        // that starts working, or any working tool that stops, counts as a change.
-                        var stateChanged = isToolEffectivelyWorking != tool.IsWorking;
+                        // The actual state before the call is compared, so a tool that starts
+                        // working, or a working tool that stops, counts as a change.
+                        var stateChanged = wasWorking != tool.IsWorking;
                         // Once a tool is working after handling the event, or its state changed,
                         // it takes the event and later tools never see it.
                         if (tool.IsWorking || stateChanged)
