@@ -138,6 +138,7 @@ namespace MeldaZa.Products.Mats.Editor.Slabs {
             Validator.Enabled = false;
             changingSelectedItem = true;
             Thickness = ViewModel.SelectedItem.Thickness;
+            Offset = ViewModel.SelectedItem.Offset;
             Concrete = ViewModel.SelectedItem.Concrete;
             DesignParameters = ViewModel.SelectedItem.DesignParameters;
             Reinforcement = ViewModel.SelectedItem.Reinforcement;
