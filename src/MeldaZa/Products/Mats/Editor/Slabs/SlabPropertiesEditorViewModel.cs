@@ -714,6 +714,18 @@ namespace MeldaZa.Products.Mats.Editor.Slabs
             var lastSelected = SelectedItem;
             RefreshSlabDefinitions(forceRefreshDefinitions);
 
+            // In select mode the panel shows the selected slabs, so it is re-read from them.
+            if (IsInSelectMode)
+            {
+                if (IsActive)
+                {
+                    HandleSlabsSelectionChanged();
+                }
+
+                InvalidateCommands();
+                return;
+            }
+
             // Both flags suppress side effects while the selection is restored: no writes to the
             // slabs, and no assignment through SelectionChangedCommand.
             changingSlabDefinitionAndType = true;
