@@ -82,12 +82,12 @@ namespace MeldaZa.Products.Mats.Editor.Templates
     public bool CheckIsValid()
     {
       // Re-validates the current Wz so a stale error state cannot report valid.
-      return this.IsValid && this.Validate(this.Wz);
+      return this.IsValid && this.Validate(this.Wz, nameof(this.Wz));
     }
 
     /// <summary>
-    /// CallerMemberName makes the error key the calling member, so from the Wz setter and
-    /// CheckIsValid errors are filed under the corresponding name.
+    /// CallerMemberName makes the error key the calling member unless one is passed, so errors from
+    /// the Wz setter and CheckIsValid are both filed under Wz.
     /// </summary>
     private bool Validate(double value, [CallerMemberName] string propertyName = null)
     {
