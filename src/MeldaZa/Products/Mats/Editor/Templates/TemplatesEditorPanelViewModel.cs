@@ -550,6 +550,11 @@ namespace MeldaZa.Products.Mats.Editor.Templates
             // list.
             LayoutHelper.BeginInvokeOnApplicationThread(() =>
             {
+                if (this.Options == null)
+                {
+                    return;
+                }
+
                 var loadCase = this.Options.NodesLoadCasePointLoadColorFilter;
                 this.Options.NodesLoadCasePointLoadColorFilter = null;
                 this.RaisePropertyChanged(nameof(this.LoadCase));
