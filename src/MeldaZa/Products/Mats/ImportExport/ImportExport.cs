@@ -247,7 +247,7 @@ namespace MeldaZa.Products.Mats.ImportExport
             // The default tolerance is 0.01 m when the unit system is 0, and 1 mm otherwise. The
             // name says meters, but in the second case the value is in millimeters. It is
             // converted into the current geometry unit, so 0.01 m becomes 10 mm.
-            double toleranceValueInMeters = (int) projectContext.Model.ModelInfo.UnitSystem == 0 ? 0.01 : 0.001;
+            double toleranceValueInMeters = (int) projectContext.Model.ModelInfo.UnitSystem == 0 ? 0.01 : 1;
             LengthUnit toleranceUnit = (int) projectContext.Model.ModelInfo.UnitSystem == 0 ? LengthUnit.Meter : LengthUnit.Millimeter;
             var lengthConverter = new MeldaZa.CoreAssets.Units.LengthConverter();
             double valueInAttributeUnits = lengthConverter.Convert(toleranceUnit, currentUnitEnum, toleranceValueInMeters);
