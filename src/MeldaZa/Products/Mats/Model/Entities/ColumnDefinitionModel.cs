@@ -183,9 +183,10 @@ namespace MeldaZa.Products.Mats.Model.Entities
                     }
 
                     // Raised even when XDimension was not assigned, so bindings and validation on
-                    // XDimension refresh after any type change. The enabled flags are not
-                    // recomputed here, only in the constructors.
+                    // XDimension refresh after any type change. The enabled flags are
+                    // recomputed from the new type.
                     RaisePropertyChanged(() => XDimension);
+                    MyUpdateDimensionsStatus();
                 }
             }
         }
