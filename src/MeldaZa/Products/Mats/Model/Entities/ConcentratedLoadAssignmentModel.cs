@@ -165,8 +165,8 @@ namespace MeldaZa.Products.Mats.Model.Entities
             }
 
             // Compares load cases by their Case value rather than by reference, and the loads by
-            // exact double equality; a null LoadCase on either side throws NullReferenceException.
-            return string.Equals(LoadCase.Case, other.LoadCase.Case) && 
+            // exact double equality; a null LoadCase on either side is treated as having no Case value.
+            return string.Equals(LoadCase?.Case, other.LoadCase?.Case) && 
                 Mx == other.Mx && 
                 My == other.My && 
                 Pz == other.Pz;
