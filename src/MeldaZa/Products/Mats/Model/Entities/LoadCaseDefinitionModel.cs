@@ -81,7 +81,11 @@ namespace MeldaZa.Products.Mats.Model.Entities
 
             set
             {
-                SetProperty(ref this.label, value);
+                if (SetProperty(ref this.label, value))
+                {
+                    this.RaisePropertyChanged(() => this.DisplayValue);
+                    this.RaisePropertyChanged(() => this.DisplayValueWithType);
+                }
             }
         }
 
