@@ -313,8 +313,13 @@ namespace MeldaZa.Products.Mats.Model.Entities.Others
         public void UnionWith(NodeAssignmentsModel other)
         {
             // A value from other wins only when it is not null, not empty as text and not the
-            // type's default, so other's id 0 never replaces this node's id, while -1 does.
-            this.PileId = this.GetNewOrOldValue(this.PileId, other.PileId);
+            // type's default, so other's id 0 never replaces this node's id; other's pile id is
+            // taken only when other has a pile definition, while a column id of -1 still wins.
+            if (other.PileDefinition != null)
+            {
+                this.PileId = this.GetNewOrOldValue(this.PileId, other.PileId);
+            }
+
             this.ColumnId = this.GetNewOrOldValue(this.ColumnId, other.ColumnId);
 
             this.PileDefinition = this.GetNewOrOldValue(this.PileDefinition, other.PileDefinition);
