@@ -286,12 +286,16 @@ namespace MeldaZa.Products.Mats.Model
                 throw new ArgumentNullException(nameof(gridLine));
             }
 
-            // When no grid line of the same orientation exists yet, the line is appended. Lines of
-            // the other orientation are kept wherever they already are.
+            // When no grid line of the same orientation exists yet, the line is appended if adding
+            // is allowed. Lines of the other orientation are kept wherever they already are.
             if (model.GridLines.All(item => item.IsHorizontal != gridLine.IsHorizontal))
             {
                 // it is the first grid line of this type so we add it to the end into the collection.
-                model.GridLines.Add(gridLine);
+                if (shouldAddGridLineIfDoNotExist)
+                {
+                    model.GridLines.Add(gridLine);
+                }
+
                 return;
             }
 
