@@ -64,13 +64,14 @@ namespace MeldaZa.Products.Mats.Model.Validation.Definitions
 
             RuleFor(pile => pile.DimensionB)
                 .Custom((value, context) => BeInRange(value, context, nameof(IPileDefinitionData.DimensionB)));
-            // Unlike the neighbouring dimension rules, this rule has no type condition, so it runs
-            // for every pile type. That includes Square and Circular, whose DimensionB is
-            // otherwise skipped.
-            DefaultValidatorOptions.WithMessage(
-                RuleFor(pile => pile.DimensionB)
-                    .GreaterThanOrEqualTo(pile => pile.DimensionD),
-                    Strings.StringBMustBeGreaterOrEqualToTw);
+            // Like the neighbouring dimension rules, this rule applies only to H-type piles, the
+            // only shapes that use DimensionD.
+            DefaultValidatorOptions.When(
+                DefaultValidatorOptions.WithMessage(
+                    RuleFor(pile => pile.DimensionB)
+                        .GreaterThanOrEqualTo(pile => pile.DimensionD),
+                    Strings.StringBMustBeGreaterOrEqualToTw),
+                item => item.Type == PileType.HType1 || item.Type == PileType.HType2);
 
             RuleFor(pile => pile.DimensionC)
                 .Custom((value, context) => BeInRange(value, context, nameof(IPileDefinitionData.DimensionC)));
