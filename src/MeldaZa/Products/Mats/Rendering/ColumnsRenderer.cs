@@ -227,6 +227,7 @@ namespace MeldaZa.Products.Mats.Rendering
                     if (block is not null)
                     {
                         usedBlock.Add(blockName);
+                        usedBlock.Add(this.GetBlockName(column, true));
                         continue;
                     }
                 }
@@ -295,6 +296,7 @@ namespace MeldaZa.Products.Mats.Rendering
                     if (nodeReference.InsertionPoint != nodePoint.Node.Point)
                     {
                         nodeReference.InsertionPoint = nodePoint.Node.Point;
+                        nodeReference.RegenMode = regenType.RegenAndCompile;
                         changed = true;
                     }
 
