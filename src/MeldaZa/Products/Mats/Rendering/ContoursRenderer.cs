@@ -154,6 +154,11 @@ namespace MeldaZa.Products.Mats.Rendering
 
         private void RenderEmptyContours(AnalyticalModel analyticalModel)
         {
+            if (analyticalModel == null)
+            {
+                return;
+            }
+
             var mesh = AnalyticalModelRenderer.CreateMesh(analyticalModel, Model, Settings, false);
             if (mesh != null)
             {
@@ -448,10 +453,10 @@ namespace MeldaZa.Products.Mats.Rendering
         {
             var points = new Point3D[element.Points.Length];
             var option = EditorContext.Contours.SelectedItem as ContourTreeItem;
-            // Deformed heights are used only when a deformer is given, the value arrays match the
-            // point count, and the current tree item allows deforming. In every other case the
+            // Deformed heights are used only when a deformer is given, the displacement values match
+            // the point count, and the current tree item allows deforming. In every other case the
             // points stay flat at Z = 0.
-            var is3D = deformer != null && element.Points.Length == element.PointValues.Length && options.ContoursShowDeformed && (option?.AllowDeforming ?? false);
+            var is3D = deformer != null && element.Points.Length == element.DisplacementValues.Length && options.ContoursShowDeformed && (option?.AllowDeforming ?? false);
             for (int j = 0; j < element.Points.Length; j++)
             {
                 var p = element.Points[j];
