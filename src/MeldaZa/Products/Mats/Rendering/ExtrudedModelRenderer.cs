@@ -332,9 +332,11 @@ namespace MeldaZa.Products.Mats.Rendering
                         entity3D.RegenMode = regenType.RegenAndCompile;
                     }
 
-                    // Unlike columns, reused pile references are not added to rendered2DEntities
-                    // or rendered3DEntities. They therefore leave the editor at the next
-                    // visibility swap.
+                    // Reused pile references are re-listed for the visibility swap, since the
+                    // rendered lists were cleared at the start of Render.
+                    rendered2DEntities.Add(entity2D);
+                    rendered3DEntities.Add(entity3D);
+
                     renderInfo.Entity2D = entity2D;
                     renderInfo.Entity3D = entity3D;
 
@@ -430,10 +432,9 @@ namespace MeldaZa.Products.Mats.Rendering
                     oldGeometry.AreEqual(pilesGeometries[currentPileModelToRegenrate.Label].Points))
                 {
                     Editor.Blocks.TryGetValue(block2d_Name, out Block existingBlock);
-                    // The skip applies only when the block is missing from the editor. An existing
-                    // block with the same geometry and length is still rebuilt, and its name goes
-                    // into pilesUpdatedBlocks.
-                    if (existingBlock == null)
+                    // The skip applies only when the block still exists in the editor. A missing
+                    // block is rebuilt even with the same geometry and length.
+                    if (existingBlock != null)
                     {
                         // Keep both 2D and 3D blocks
                         usedBlock.Add(block2d_Name);
@@ -559,7 +560,7 @@ namespace MeldaZa.Products.Mats.Rendering
                 SlabRenderInfo renderInfo = renderCache.GetValueOrDefault(slab.Assignments.SlabId);
                 ShapeGeometry geometry = modelContext.Geometry.Get(slab);
 
-                if (geometry != null && !geometry.IsEmpty && geometry.IsTriangulated)
+                if (geometry != null && !geometry.IsEmpty && geometry.IsTriangulated && slab.Assignments.SlabDefinition != null)
                 {
                     renderedSlabs.Add(slab.Assignments.SlabId);
 
@@ -618,9 +619,9 @@ namespace MeldaZa.Products.Mats.Rendering
                 }
                 else
                 {
-                    // The slab has no usable triangulated geometry. Its old meshes are removed but
-                    // its cache entry stays, and the unused-cache sweep below does not catch it
-                    // either, because the id is not in renderedSlabs.
+                    // The slab has no usable triangulated geometry or no slab definition. Its old
+                    // meshes are removed but its cache entry stays, and the unused-cache sweep below
+                    // does not catch it either, because the id is not in renderedSlabs.
                     if (renderInfo != null)
                     {
                         entitiesForRemove.Add(renderInfo.Mesh3D);
@@ -773,7 +774,7 @@ namespace MeldaZa.Products.Mats.Rendering
                 if (!heightChanged && oldGeometry.AreEqual(columnGeometries[currentColumnModelToRegenrate.Label].Points))
                 {
                     Editor.Blocks.TryGetValue(block2d_Name, out Block existingBlock);
-                    if (existingBlock == null)
+                    if (existingBlock != null)
                     {
                         // Keep both 2D and 3D blocks
                         usedBlock.Add(block2d_Name);
