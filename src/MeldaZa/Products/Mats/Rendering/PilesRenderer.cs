@@ -41,6 +41,8 @@ namespace MeldaZa.Products.Mats.Rendering {
 
         public void ClearAll() {
             Initialize();
+            Editor.Entities.RemoveFast(item => item.LayerName == PilesLayer);
+            blockReferences.Clear();
         }
 
         public void Render() {
@@ -124,6 +126,7 @@ namespace MeldaZa.Products.Mats.Rendering {
                         var regen = false;
                         if (existingEntity.InsertionPoint != nodePoint.Node.Point) {
                             existingEntity.InsertionPoint = nodePoint.Node.Point;
+                            existingEntity.RegenMode = regenType.RegenAndCompile;
                             regen = true;
                         }
                         if (existingEntity.BlockName != blockName) {
@@ -197,11 +200,12 @@ namespace MeldaZa.Products.Mats.Rendering {
                 geometries[pileDefinitionModel.Label] = new EyeshotPolygon(pilePoints);
                 // When the outline is unchanged and the block still exists, the block is kept as
                 // it is. Nothing is marked as updated, so the references to it survive. The
-                // selected twin block is not checked on this path.
+                // selected twin block is not checked on this path, and is kept with it.
                 if (oldPoints.AreEqual(geometries[pileDefinitionModel.Label].Points)) {
                     Editor.Blocks.TryGetValue(blockName, out var blockCheck);
                     if (blockCheck != null) {
                         usedBlocks.Add(blockName);
+                        usedBlocks.Add(GetBlockName(pileDefinitionModel, true));
                         continue;
                     }
                 }
