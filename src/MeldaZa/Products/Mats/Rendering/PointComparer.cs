@@ -41,7 +41,7 @@ namespace MeldaZa.Products.Mats.Rendering
       }
       else
       {
-        return -1;
+        return x == null ? -1 : 1;
       }
     }
 
@@ -71,7 +71,7 @@ namespace MeldaZa.Products.Mats.Rendering
       }
       else
       {
-        return -1;
+        return x == null ? -1 : 1;
       }
     }
   }
