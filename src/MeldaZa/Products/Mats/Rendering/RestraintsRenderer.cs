@@ -139,6 +139,7 @@ namespace MeldaZa.Products.Mats.Rendering
                 // otherwise existing references are left where they are.
                 if (entities.Any() && CalculateSizeParameters())
                 {
+                    CreateBlocks();
                     PlaceEntities();
                     // The references are re-added so the editor picks up the new insertion points
                     // set by PlaceEntities.
