@@ -30,6 +30,8 @@ namespace MeldaZa.Products.Mats.ViewModels.DisplayOptions
         private ObjectSetting lastPileSettings;
         private ObjectSetting lastSlabSettings;
         private ObjectSetting lastNodeSettings;
+        private bool lastShowPointLoadTexts;
+        private bool lastShowRestraintLabels;
         private LoadCaseDefinitionModel selectedLoadCase;
 		private IEditorContext editorContext;
 
@@ -173,9 +175,8 @@ namespace MeldaZa.Products.Mats.ViewModels.DisplayOptions
 
 		public bool ShowLoads
 		{
-			// This reads from nodes and slabs, not from the point- and area-load flags that the
-			// setter writes. Setting it to false can therefore still read true.
-			get => this.ShowNodes || this.ShowSlabs;
+			// This reads from the point- and area-load flags that the setter writes.
+			get => this.ShowPointLoads || this.ShowAreaLoads;
 			set
 			{
 				this.ShowPointLoads = this.ShowAreaLoads = value;
@@ -770,6 +771,9 @@ namespace MeldaZa.Products.Mats.ViewModels.DisplayOptions
                 ShowObjectLabels = this.ShowNodeLabels,
                 SelectedObjectTextCategory = this.SelectedNodeTextCategory
             };
+
+            this.lastShowPointLoadTexts = this.ShowPointLoadTexts;
+            this.lastShowRestraintLabels = this.ShowRestraintLabels;
         }
 
         private void RestoreObjectsSettings()
@@ -777,7 +781,7 @@ namespace MeldaZa.Products.Mats.ViewModels.DisplayOptions
             if (this.lastColumnSettings != null && this.lastPileSettings != null && this.lastSlabSettings != null && this.lastNodeSettings != null)
             {
                 // Each setter below would otherwise redraw the whole viewport. With the flag set,
-                // RedrawAfterPropertyChange skips the redraw, so twelve assignments cost no
+                // RedrawAfterPropertyChange skips the redraw, so fourteen assignments cost no
                 // redraws here and one redraw in the caller.
                 this.disableEventHandlers = true;
 
@@ -796,6 +800,9 @@ namespace MeldaZa.Products.Mats.ViewModels.DisplayOptions
                 this.ShowNodes = this.lastNodeSettings.ShowObject;
                 this.ShowNodeLabels = this.lastNodeSettings.ShowObjectLabels;
                 this.SelectedNodeTextCategory = this.lastNodeSettings.SelectedObjectTextCategory;
+
+                this.ShowPointLoadTexts = this.lastShowPointLoadTexts;
+                this.ShowRestraintLabels = this.lastShowRestraintLabels;
 
                 // The flag must be reset before RefreshAllProperties and before the caller's
                 // RedrawAfterPropertyChange, or that final redraw would also be skipped.
