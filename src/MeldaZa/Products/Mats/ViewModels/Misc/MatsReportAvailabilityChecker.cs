@@ -36,7 +36,7 @@ namespace MeldaZa.Products.Mats.ViewModels.Misc
             this.undoManager = undoManager;
             this.projectChangesTracker = projectChangesTracker;
             // Falls back to the calling thread's dispatcher when there is no WPF application.
-            this.timer = new DispatcherTimer(DispatcherPriority.Normal, Application.Current.Dispatcher ?? Dispatcher.CurrentDispatcher);
+            this.timer = new DispatcherTimer(DispatcherPriority.Normal, Application.Current?.Dispatcher ?? Dispatcher.CurrentDispatcher);
             this.timer.Interval = TimeSpan.FromSeconds(1);
             this.timer.Tick += this.TimerCallback;
         }
