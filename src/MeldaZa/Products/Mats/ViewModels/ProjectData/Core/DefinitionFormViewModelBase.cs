@@ -23,6 +23,10 @@ namespace MeldaZa.Products.Mats.ViewModels.ProjectData.Core
 		/// repeated Added events for one property count once.
 		/// </summary>
 		private readonly HashSet<string> propertiesInError = new HashSet<string>();
+		/// <summary>
+		/// Maps each binding error currently reported by the view to its source property name.
+		/// </summary>
+		private readonly Dictionary<ValidationError, string> bindingErrorProperties = new Dictionary<ValidationError, string>();
 		private readonly IView view;
 		private bool isFormExpanded = true;
 
@@ -68,6 +72,7 @@ namespace MeldaZa.Products.Mats.ViewModels.ProjectData.Core
 			// Binding errors are dropped too, so after a clear the form reports no errors until
 			// the view raises new ones.
 			propertiesInError.Clear();
+			bindingErrorProperties.Clear();
 		}
 
 		public override void UnsubscribeAllEvents()
@@ -141,10 +146,13 @@ namespace MeldaZa.Products.Mats.ViewModels.ProjectData.Core
 			switch (e.Action)
 			{
 				case ValidationErrorEventAction.Removed:
-					propertiesInError.Remove(sourceProperty);
+					bindingErrorProperties.Remove(e.Error);
+					if (!bindingErrorProperties.ContainsValue(sourceProperty))
+						propertiesInError.Remove(sourceProperty);
 					break;
 
 				case ValidationErrorEventAction.Added:
+					bindingErrorProperties[e.Error] = sourceProperty;
 					propertiesInError.Add(sourceProperty);
 					break;
 				
