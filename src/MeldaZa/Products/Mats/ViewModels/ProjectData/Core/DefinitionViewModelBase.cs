@@ -127,8 +127,7 @@ namespace MeldaZa.Products.Mats.ViewModels.ProjectData.Core
 
         /// <summary>
         /// Load cases are matched by their Case value and all other rows by Label, each read
-        /// through reflection. If the matched value is null on a stored row, the Equals call
-        /// throws.
+        /// through reflection. A null value on a stored row matches only a null value.
         /// </summary>
         public void ScrollTo([CanBeNull] object item)
         {
@@ -139,8 +138,8 @@ namespace MeldaZa.Products.Mats.ViewModels.ProjectData.Core
             {
                 SelectedItem =
                     alwaysPickFirst
-                    ? ItemsData.FirstOrDefault(data => ReflectionHelper.GetPropertyValue(data, "Case").Equals(ReflectionHelper.GetPropertyValue(currentItem, "Case")))
-                    : ItemsData.FirstOrDefault(data => ReflectionHelper.GetPropertyValue(data, "Label").Equals(ReflectionHelper.GetPropertyValue(currentItem, "Label")));
+                    ? ItemsData.FirstOrDefault(data => object.Equals(ReflectionHelper.GetPropertyValue(data, "Case"), ReflectionHelper.GetPropertyValue(currentItem, "Case")))
+                    : ItemsData.FirstOrDefault(data => object.Equals(ReflectionHelper.GetPropertyValue(data, "Label"), ReflectionHelper.GetPropertyValue(currentItem, "Label")));
             }
 
             ScrollToRow = item as TRow;
