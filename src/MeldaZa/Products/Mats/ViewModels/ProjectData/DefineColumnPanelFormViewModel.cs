@@ -34,8 +34,8 @@ namespace MeldaZa.Products.Mats.ViewModels.ProjectData
     public DefineColumnPanelFormViewModel(DefineColumnPanelViewModel viewModel, IView view)
       : base(viewModel, view)
     {
-      // The layout is set once here so the image and width control match a selected item that
-      // already exists when the form opens.
+      // The layout is set once here so the image and width control match the form's initial
+      // type; UpdateForm copies the selected item's type into the form, which updates it again.
       ChangeLayoutOnColumnTypeChangeCommand = new DelegateCommand(ChangeLayoutOnColumnTypeChanged);
       ChangeLayoutOnColumnTypeChanged();
     }
@@ -169,13 +169,8 @@ namespace MeldaZa.Products.Mats.ViewModels.ProjectData
 
     private void ChangeLayoutOnColumnTypeChanged()
     {
-      if (ViewModel.SelectedItem == null)
-      {
-        return;
-      }
-
-      // The layout follows the stored item's type, not the form's Type field.
-      if (ViewModel.SelectedItem.Type == MeldaZa.CoreAssets.AppManager.Mats.StorageModel.Entities.ColumnType.Rectangular)
+      // The layout follows the form's Type field, not the stored item's type.
+      if (Type == MeldaZa.CoreAssets.AppManager.Mats.StorageModel.Entities.ColumnType.Rectangular)
       {
         WidthControlVisibility = Visibility.Visible;
         DisplayedImagePath = MatsImages.ColumnRectangle_100X100;
