@@ -87,11 +87,11 @@ public sealed class MatsReportExplorerViewModel : ReportExplorerViewModelBase
     internal void SubscribeLeftPanel()
     {
         // Selection changes are throttled to 500 ms so rapid clicks trigger one size estimate
-        // instead of one per change. Throttle delivers on a timer thread, not the UI thread. The
-        // subscription is held in a field so it can be disposed.
+        // instead of one per change. Throttle delivers on a timer thread, so the callback is
+        // marshalled to the UI thread. The subscription is held in a field so it can be disposed.
         observable = Observable.FromEventPattern<EventHandler<EventArgs>, EventArgs>(h => SelectionChanged += h, h => SelectionChanged -= h)
                                .Throttle(TimeSpan.FromMilliseconds(500))
-                               .Subscribe(_ => EnableDisableReportTypes());
+                               .Subscribe(_ => Application.Current.Dispatcher.Invoke(() => EnableDisableReportTypes()));
     }
 
     public void RefreshEnabledStates(MatsReportingModel model)
@@ -199,8 +199,8 @@ public sealed class MatsReportExplorerViewModel : ReportExplorerViewModelBase
                 applicationContext.Options.IsExcelFormatEnabled = isExcelRowCount;
 
                 // If the selected format has just been disabled, the selection falls back to a
-                // format without a size limit: Word or RTF to Text, Excel to CSV.
-                if (!isPdfPagesCount && applicationContext.Options.SelectedFileFormat.IsWordOrRtfFormat())
+                // format without a size limit: Word, RTF or PDF to Text, Excel to CSV.
+                if (!isPdfPagesCount && (applicationContext.Options.SelectedFileFormat.IsWordOrRtfFormat() || applicationContext.Options.SelectedFileFormat.IsPdfFormat()))
                 {
                     applicationContext.Options.SelectedFileFormat = ReportFileFormat.Text;
                 }
