@@ -179,15 +179,17 @@ namespace MeldaZa.Products.Mats.ViewModels.Reporting
 
     public void UpdateOnly()
     {
-      // Returns only when neither window exists; if just one exists, the Value reads below create
-      // the other one.
+      // Returns only when neither window exists; if just one exists, only that one is refreshed
+      // below.
       if (!(resultsMainViewModelLazy.IsValueCreated || reporterMainViewModelLazy.IsValueCreated))
         return;
-      if (reporterMainViewModelLazy.Value.TryBringReporterToFront())
+      if (reporterMainViewModelLazy.IsValueCreated && reporterMainViewModelLazy.Value.TryBringReporterToFront())
         return;
       reporterDataProvider.PrepareModelForReporter(true);
-      resultsMainViewModelLazy.Value.Show();
-      reporterMainViewModelLazy.Value.Show();
+      if (resultsMainViewModelLazy.IsValueCreated)
+        resultsMainViewModelLazy.Value.Show();
+      if (reporterMainViewModelLazy.IsValueCreated)
+        reporterMainViewModelLazy.Value.Show();
       MarkAsCurrent();
     }
 
