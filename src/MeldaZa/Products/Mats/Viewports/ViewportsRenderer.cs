@@ -154,14 +154,14 @@ namespace MeldaZa.Products.Mats.Viewports
         }
 
         /// <summary>
-        /// Forwards RedrawGridAndDependencies to each editor viewport. This method makes no fit
+        /// Forwards FitModelIfNeeded to each editor viewport. This method makes no fit
         /// check of its own.
         /// </summary>
         public void FitModelIfNeeded()
         {
             foreach (IViewport viewport in manager.Viewports)
                 if (viewport is IEditorViewportCore editorViewportCore)
-                    editorViewportCore.Renderer.RedrawGridAndDependencies();
+                    editorViewportCore.Renderer.FitModelIfNeeded();
         }
 
         public void ClearLabelTextureCache()
