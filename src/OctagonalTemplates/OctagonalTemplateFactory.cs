@@ -121,7 +121,7 @@ namespace OctagonalTemplates
             temp.PointLoads.IsVisible = true;
             var pLSet = new PointLoadsSet(DesignCodeSpecs.All, UnitSystemSpecs.USCustomary);
             pLSet.Loads.Add(new PointLoadSpecs("Dead", "A", -100, 25.0, 25.0));
-            pLSet.Loads.Add(new PointLoadSpecs("Live", "B", -50, 10.0, 25.0));
+            pLSet.Loads.Add(new PointLoadSpecs("Live", "B", -50, 10.0, 10.0));
 
             temp.PointLoads.LoadSets.Add(pLSet);
 
@@ -149,7 +149,7 @@ namespace OctagonalTemplates
 
             // Piles (SI)
             pSet = new PileSet(DesignCodeSpecs.All, UnitSystemSpecs.Metric);
-            pSet.Piles.Add(new PileSpecs("Pile1", TemplatePileType.Round, 610, 0, 0, 0, 12.2, 153, TemplatePileMaterialType.Concrete, true, soilName, 0.0, 29.7));
+            pSet.Piles.Add(new PileSpecs("Pile1", TemplatePileType.Round, 610, 0, 0, 0, 12.2, 153, TemplatePileMaterialType.Concrete, true, soilName, 0.0, 29700));
 
             temp.Piles.PilesSets.Add(pSet);
         }
