@@ -223,9 +223,8 @@ namespace ReportContent
             for (int i = 0; i < children.Count; i++)
             {
                 IdentifiedOption child = children[i];
-                // When the parent is checked, a child that is unchecked is skipped entirely and
-                // gets no header entry. This differs from AddTableSection, which would still list
-                // it.
+                // When the parent is checked, a child that is unchecked still gets a header entry,
+                // as in AddTableSection, but no table is created for it.
                 if (child.IsChecked())
                 {
                     string label = definitions[i].Label;
@@ -233,6 +232,10 @@ namespace ReportContent
                     // so each table reads the results of its own combination.
                     MatsTableBase table = createTable(combinationType, i);
                     AddTableSection(child, style, label, table);
+                }
+                else
+                {
+                    AddHeaderEntry(style, definitions[i].Label, child);
                 }
             }
         }
