@@ -48,12 +48,12 @@ namespace ReportContent
         }
 
         /// <summary>
-        /// The table of contents is prepared only when contents are switched on for Word, using its
+        /// The table of contents is prepared only when contents are switched on for Excel, using its
         /// bookmark name.
         /// </summary>
         protected override void PrepareDocument()
         {
-            if (_options.Contents.IsOnForWord())
+            if (_options.Contents.IsOnForExcel())
             {
                 TableOfContentsBookmarkName = _options.Contents.BookmarkName;
                 base.PrepareDocument();

@@ -48,7 +48,7 @@ namespace MeldaZa.CoreAssets.GUI.Reporter.Core.Data
         /// <summary>Checked, and for a group also at least one child included.</summary>
         public bool IsIncluded() => IsChecked() && (Children.Count == 0 || Children.Any(c => c.IsIncluded()));
 
-        public bool IsOnForWord() => IsChecked();
+        public bool IsOnForExcel() => IsChecked();
 
         /// <summary>The contents list is filled from fields, which must be updated once the document is built.</summary>
         public bool RequiresRelatedFieldsUpdate() => IsChecked();
