@@ -579,7 +579,7 @@ namespace ReportPrinting.ViewModels
         {
             Aspose.Words.Document document = GeneratorResult!.Document;
             // Options are read again at print time so the current control values are used.
-            PrintOptions printOptions = GetPrintOptions();
+            PrintOptions printOptions = Application.Current.Dispatcher.Invoke(() => GetPrintOptions());
             AsposeDocumentPrinter.PrintDocument(document, printOptions);
         } 
         #endregion
