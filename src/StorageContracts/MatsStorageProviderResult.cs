@@ -41,12 +41,15 @@ namespace StorageContracts
         }
 
         /// <summary>
-        /// Disposes the held provider whatever the value of disposing, so disposing this object
-        /// also ends the provider returned by InputStorageProvider.
+        /// Disposes the held provider only when disposing is true and DisposeInputStorageProvider is set,
+        /// so disposing this object then also ends the provider returned by InputStorageProvider.
         /// </summary>
         protected void Dispose(bool disposing)
         {
-            InputStorageProvider.Dispose();
+            if (disposing && disposeInputStorageProvider && inputStorageProvider != null)
+            {
+                inputStorageProvider.Dispose();
+            }
         }
 
         public void Dispose()
