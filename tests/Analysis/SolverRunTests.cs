@@ -15,6 +15,7 @@ using MeldaZa.CoreAssets.Units;
 using MeldaZa.Products.Mats.Editor.Execute.SolverProcessingWindow;
 using ResultTables;
 using Xunit;
+using DataPoint = MeldaZa.CoreAssets.Infrastructure.Data.Point;
 
 namespace Analysis
 {
@@ -94,6 +95,17 @@ namespace Analysis
                     Assert.NotEqual(image.GetPixel(20, 100), image.GetPixel(100, 100));
                 }
             });
+        }
+
+        [Fact]
+        public void ContourLevelIsPlacedAtOneSpotFromEitherEndOfAFallingEdge()
+        {
+            var cell = new ContourDrawing.ContourCell2(new DataPoint(0, 2), new DataPoint(2, 0), new DataPoint(0, 0), 0, 0, 10, "Top");
+            cell.Setup(new DataPoint(0, 1), 5, new DataPoint(1, 0), 5);
+
+            // Top 10, half-way 5, right 0: the level 7.5 lies half-way between the top and the middle.
+            Assert.Equal(0.5, cell.InterpolateTopToRight(7.5).X, 9);
+            Assert.Equal(0.5, cell.InterpolateRightToTop(7.5).X, 9);
         }
 
         [Fact]
