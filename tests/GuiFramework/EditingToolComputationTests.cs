@@ -30,6 +30,13 @@ namespace Program.Tests.GuiFramework
         }
 
         [Fact]
+        public void CollinearSegmentsOverlapWhenAnEndLiesInsideTheOther()
+        {
+            var edge = new SegmentData(new Point(0, 0), new Point(10, 0));
+            Assert.True(SegmentGeometry.AreOverlapping(edge, new SegmentData(new Point(12, 0), new Point(5, 0)), true));
+        }
+
+        [Fact]
         public void ModifyNodeFindsTheVertexAndItsNeighbours()
         {
             var square = new ShapeDataModel(null, new PolygonData(new[]
