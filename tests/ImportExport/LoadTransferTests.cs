@@ -2,6 +2,7 @@ using System.Globalization;
 using System.IO;
 using System.Linq;
 using LoadTransfer;
+using MeldaZa.CoreAssets.AppManager.Mats.ImportExport.Loads;
 using MeldaZa.CoreAssets.AppManager.Mats.StorageModel.Entities;
 using MeldaZa.CoreAssets.Infrastructure.Data;
 using Xunit;
@@ -65,6 +66,21 @@ namespace ImportExport.Tests
 
             Assert.IsType<InvalidDataException>(result.Error);
             Assert.Empty(target.Nodes);
+        }
+
+        [Fact]
+        public void NodeNearTwoMergedNodesAddsItsLoadOnlyOnce()
+        {
+            var nodes = new[] { new Point(0, 0), new Point(1.5, 0), new Point(0.9, 0) }.Select(p =>
+            {
+                var node = new Node(p, NodeType.Free);
+                node.ConcentratedLoads.Add(new PointLoadAssignment { LoadCase = "A", Pz = 1 });
+                return node;
+            }).ToList();
+
+            var merged = new PointLoadMerger(1).MergeConcentratedLoads(nodes);
+
+            Assert.Equal(new[] { 2d, 1d }, merged.Select(n => n.ConcentratedLoads.Single().Pz));
         }
     }
 }
