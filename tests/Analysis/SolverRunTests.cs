@@ -119,5 +119,21 @@ namespace Analysis
                 Assert.Contains(results.FinalSolverWarnings, w => w.Message.StartsWith("Unstable structure detected."));
             });
         }
+
+        [Fact]
+        public void NodeReactionsAreInTheReactionForceUnit()
+        {
+            var model = AnalyticalModelTests.SmallMat();
+            model.USCustomaryModelAttributes.ReactionForce.UnitName = "PoundForce";
+            Solve(model, (solved, interop, results, solverModel, reference) =>
+            {
+                Assert.True(solved);
+
+                var sum = new TableSpecification { TableType = TableKind.SumOfReactions, ResultType = ResultKind.Service, CombinationIndex = 0, AffectedItem = AffectedItemKind.Node };
+                Assert.True(results.Manager.LoadTable(new TableRanges(sum, 1, solverModel.Joints.Count, 1, 1)).Success);
+                // The node reactions come in lbf, 1000 per kip of load carried by the soil.
+                Assert.Equal(100 + 20 * 20 * 2 * 0.15, results.ServiceReactions[0].Sum(r => r.SoilFz ?? 0) / 1000, 1);
+            });
+        }
     }
 }
