@@ -70,6 +70,12 @@ namespace Program.Tests.Foundation
         }
 
         [Fact]
+        public void NegativeFeetUnderAFootAreShownNegative()
+        {
+            Assert.Equal("-3\"", new FootUnitValueFormatter(16).CreateDisplayValue(-0.25));
+        }
+
+        [Fact]
         public void DecimalsAreRoundedAndTrailingZerosCut()
         {
             Assert.Equal(1.235, new FloatingPointUnitValueFormatter(3).Round(1.23456), 12);
