@@ -76,6 +76,12 @@ namespace Program.Tests.Foundation
         }
 
         [Fact]
+        public void NegativeInchesAreReadAsNegativeFeet()
+        {
+            Assert.Equal(-0.5, double.Parse(new FootUnitValueFormatter(16).CreateBoundValue("-6\""), System.Globalization.CultureInfo.InvariantCulture), 9);
+        }
+
+        [Fact]
         public void DecimalsAreRoundedAndTrailingZerosCut()
         {
             Assert.Equal(1.235, new FloatingPointUnitValueFormatter(3).Round(1.23456), 12);
