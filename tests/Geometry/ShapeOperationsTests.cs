@@ -75,5 +75,13 @@ namespace GeometryTests
             Assert.Single(polygons);
             Assert.Empty(GridFillingEngine.TriangulateToPolygons(new[] { new Point(0, 0), new Point(1, 1), new Point(1, 1) }));
         }
+
+        [Fact]
+        public void UnionKeepsTheCornerCoordinates()
+        {
+            var united = new ShapeData(Rectangle(0, 0, 0.57, 1.13));
+            Assert.True(BooleanOperationsHelper.Union(united, new ShapeData(Rectangle(0.57, 0, 2.01, 1.13))));
+            Assert.Contains(new Point(2.01, 1.13), united.Polygons[0].Points2D);
+        }
     }
 }
