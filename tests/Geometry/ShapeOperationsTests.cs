@@ -83,5 +83,17 @@ namespace GeometryTests
             Assert.True(BooleanOperationsHelper.Union(united, new ShapeData(Rectangle(0.57, 0, 2.01, 1.13))));
             Assert.Contains(new Point(2.01, 1.13), united.Polygons[0].Points2D);
         }
+
+        [Fact]
+        public void SpikeAtTheEndOfARingIsRemoved()
+        {
+            var ring = new System.Collections.Generic.List<ClipperLib.IntPoint>
+            {
+                new ClipperLib.IntPoint(0L, 0L), new ClipperLib.IntPoint(100L, 0L), new ClipperLib.IntPoint(100L, 100L),
+                new ClipperLib.IntPoint(0L, 0L), new ClipperLib.IntPoint(-50L, -50L)
+            };
+            BooleanOperationsHelper.Cleanup(ring);
+            Assert.Equal(new[] { 100L, 100L, 0L }, ring.Select(p => p.X));
+        }
     }
 }
