@@ -9,6 +9,7 @@ using MeldaZa.CoreAssets.Units.Formatters;
 using MeldaZa.Products.Mats.Editor.Columns;
 using MeldaZa.Products.Mats.Editor.Grid;
 using MeldaZa.Products.Mats.Editor.Grid.Generator;
+using MeldaZa.Products.Mats.Editor.Loads;
 using MeldaZa.Products.Mats.Editor.Slabs;
 using MeldaZa.Products.Mats.Model;
 using MeldaZa.Products.Mats.Model.Entities.Others;
@@ -104,6 +105,18 @@ namespace Program.Tests.Editors
             Assert.Equal(points.First().X, points.Last().X);
             Assert.Equal(new[] { 9d, 11, 11, 9 }, points.Take(4).Select(p => p.X));
             Assert.Equal(new[] { 12d, 12, 8, 8 }, points.Take(4).Select(p => p.Y));
+        }
+
+        // Area loads scope: two slabs selected while no load case is chosen show a load of 0.
+        [Fact]
+        public void TwoSlabsSelectedWithoutALoadCaseShowNoLoad()
+        {
+            var context = new AreaLoadEditorContext(new DefaultUndoManager(), null, null, null);
+
+            context.SetSelection(new[] { new ShapeModel(), new ShapeModel() });
+
+            Assert.Equal(2, context.NumberOfSelectedSlabs);
+            Assert.Equal(0d, context.Wz);
         }
     }
 }
