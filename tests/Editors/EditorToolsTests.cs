@@ -13,6 +13,7 @@ using MeldaZa.Products.Mats.Core;
 using MeldaZa.Products.Mats.Core.Application;
 using MeldaZa.Products.Mats.Core.Diagnostics;
 using MeldaZa.Products.Mats.Core.Services;
+using MeldaZa.Products.Mats.Editor.Columns.Tools;
 using MeldaZa.Products.Mats.Editor.Core;
 using MeldaZa.Products.Mats.Editor.Nodes;
 using MeldaZa.Products.Mats.Editor.Nodes.Tools;
@@ -154,6 +155,19 @@ namespace Program.Tests.Editors
 
             var points = slab.Polygons[0].Points2D.ToList();
             Assert.Equal(new[] { -2d, 6, -4, 6 }, new[] { points.Min(p => p.X), points.Max(p => p.X), points.Min(p => p.Y), points.Max(p => p.Y) }.Select(v => Math.Round(v, 6)));
+        }
+
+        // Columns scope, a click on a node before any column is chosen: the node gets no column.
+        [Fact]
+        public void ClickBeforeAColumnIsChosenGivesTheNodeNoColumn()
+        {
+            var node = Node(2, 5);
+            context.SnappingCache.UpdateSnappingCache(project);
+            editor.ActiveTool = new AddColumnTool(Services(new MessageBus()), new MatsLimitsService(project, new MatsLimits(), null, null));
+
+            Click(2, 5);
+
+            Assert.Null(node.Assignments.ColumnDefinition);
         }
 
         /// <summary>The select scope's tool bar and tools, as the program joins them, with Select on.</summary>
