@@ -6,6 +6,7 @@ using System.Reflection;
 using System.Runtime.Remoting.Messaging;
 using System.Runtime.Remoting.Proxies;
 using System.Windows.Input;
+using App.Factories;
 using MeldaZa.CoreAssets.AppManager.Mats.Core;
 using MeldaZa.CoreAssets.Storage.File.Settings;
 using MeldaZa.CoreAssets.Storage.Settings;
@@ -23,6 +24,7 @@ using MeldaZa.Products.Mats.Editor.Slabs.Tools;
 using MeldaZa.Products.Mats.Model.Validation.API;
 using MeldaZa.Products.Mats.Model.Validation.Definitions;
 using MeldaZa.Products.Mats.Model.Entities.Others;
+using MeldaZa.Products.Mats.Storage;
 using MeldaZa.Products.Mats.Viewports.API;
 using Xunit;
 using DataPoint = MeldaZa.CoreAssets.Infrastructure.Data.Point;
@@ -132,6 +134,19 @@ namespace Program.Tests.Editors
 
             Click(5, 8);
             Assert.Empty(context.Selection.Nodes.SelectedObjects);
+        }
+
+        // Select scope, copying the nodes (1, 1) and (2, 1) by one unit along their row: the copy
+        // of the first lands on the second, which takes it over, so no two nodes share a place.
+        [Fact]
+        public void CopyLandingOnAnotherCopiedNodeAddsNoSecondNodeThere()
+        {
+            var nodes = new List<NodeModel> { Node(1, 1), Node(2, 1) };
+            SelectScope(new MessageBus());
+
+            CopyObjectsHelper.CopyObjects(new StorageModelConverter(project.UndoManager, new ApplicationFacade()), context, nodes, new List<NodeModel>(), new List<NodeModel>(), new List<ShapeModel>(), new DataPoint(1, 0));
+
+            Assert.Equal(new[] { 1d, 2, 3 }, project.Model.Nodes.Where(n => n.Location.Y == 1).Select(n => n.Location.X).OrderBy(x => x));
         }
 
         // Select scope, offsetting the slab (4 x 4 at the origin) selected with a click: its bottom
