@@ -54,5 +54,17 @@ namespace Program.Tests.ProductModel
             Assert.Contains(Strings.StringLabelIsNotUnique, validator.Validate(new LoadCombinationDefinitionModel(label, LoadCombinationLevel.Ultimate, new LoadCaseCoefficientModel[0]))["Label"]);
         }
 
+        [Fact]
+        public void ASquarePileIsNotRefusedForTheWebThicknessItDoesNotUse()
+        {
+            var project = new ProductModelTests().Project();
+            var pile = (PileDefinitionModel)project.Model.PileDefinitions[0].ModelCopy();
+            pile.Label = "Square";
+            pile.Type = PileType.Square;
+            pile.DimensionD = pile.DimensionB + 1;
+
+            Assert.Empty(new PileValidator(project).Validate(pile));
+        }
+
     }
 }
