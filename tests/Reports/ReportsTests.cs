@@ -159,6 +159,25 @@ namespace ReportsTests
             Assert.Single(lines, lines[first - 3]);
         }
 
+        // A report over the page limit disables PDF as it does Word: a chosen PDF falls back to text.
+        [Fact]
+        public void AChosenPdfOverThePageLimitFallsBackToText()
+        {
+            string folder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "limit-" + Guid.NewGuid().ToString("N"))).FullName;
+            var model = new MatsReportingModel(ModelFactory.Create(UnitSystem.USCustomary, DesignCodeId.ACI31814)) { GeneralInfo = new GeneralInfo { ProductAndVersion = "MATS", FileName = Path.Combine(folder, "mat.mats") } };
+            var settings = new MatsReporterSettings(new LastChanceLogger(), new EmptyProvider(), new XMLSettingsProvider(Path.Combine(folder, "settings.xml"), new LocalCacheProvider()));
+            settings.ReporterMaxNumberOfWordAndPdfPages = 0;
+            var context = new MatsReportingApplicationContext(new bq.ReporterCommands());
+            context.Options.SelectedFileFormat = ReportFileFormat.Pdf;
+            var explorer = new MatsReportExplorerViewModel(new MatsReporterFeatureDescriptor(), new co.ExceptionHandler2(new LastChanceLogger()), context, settings, new ViewItemsFactory(new PanelServices()));
+            explorer.PrintOptionsFactory = () => settings.GetPrintOptions(ReporterUnitsSystem.English, PrintOptionsFlag.Word_Overhang).SetPrintUSletters(true);
+
+            explorer.Refresh(model);
+
+            Assert.False(context.Options.IsPdfFormatEnabled);
+            Assert.Equal(ReportFileFormat.Text, context.Options.SelectedFileFormat);
+        }
+
         [Fact]
         public void BlankReportPathsWriteNothingAndAMissingModelIsRefused()
         {
