@@ -12,7 +12,6 @@ using Materials;
 using MeshReport;
 using NodalMomentTables;
 using NodeTables;
-using NodeTables2;
 using ReportHelpers;
 using MeldaZa.CoreAssets.AppManager.Mats;
 using MeldaZa.CoreAssets.GUI.Reporter.Core.Rendering.Paged.Text;

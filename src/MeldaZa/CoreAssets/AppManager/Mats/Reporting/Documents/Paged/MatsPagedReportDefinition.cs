@@ -18,7 +18,6 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Reporting.Documents.Paged
   using Materials;
   using NodeTables;
   using CombinationTables;
-  using NodeTables2;
   using MeshReport;
   using App.ReportingTables;
   using DisplacementTables;

@@ -1,4 +1,4 @@
-namespace NodeTables2
+namespace NodeTables
 {
     using System.Linq;
     using MeldaZa.CoreAssets.AppManager.Mats.Reporting.Documents;
