@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using ar;
 using MeldaZa.CoreAssets.AppManager.Mats.StorageModel.Entities;
 
 namespace ModelSupport

@@ -1,5 +1,4 @@
 using System;
-using ar;
 using MeldaZa.CoreAssets.AppManager.Mats.Core;
 using MeldaZa.CoreAssets.AppManager.Mats.Templates.Models;
 using MeldaZa.CoreAssets.Units;

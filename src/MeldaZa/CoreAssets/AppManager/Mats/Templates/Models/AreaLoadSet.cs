@@ -41,7 +41,7 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Templates.Models
 	/// entry with neither attribute applies everywhere.
 	/// </summary>
 	[XmlRoot]
-	public abstract class DependentModelBase : ar.ModelBase
+	public abstract class DependentModelBase : ModelBase
 	{
 		#region Properties
 

@@ -1,5 +1,3 @@
-using MeldaZa.CoreAssets.AppManager.Mats.Templates.Models;
-
 namespace MeldaZa.CoreAssets.AppManager.Mats.Templates.Models
 {
 	static class TemplatesNamespace
@@ -10,10 +8,7 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Templates.Models
 		/// </summary>
 		public const string NS_TEMPLATES = "http://mats-templates.example/SPL/Mats/Templates";
 	}
-}
 
-namespace ar
-{
 	interface ModelBase
 	{
 		DesignCodeSpecs DesignCodes
