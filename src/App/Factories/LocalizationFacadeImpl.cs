@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using App.Units.Attributes;
-using bu;
+using App.Units;
 using MeldaZa.CoreAssets.AppManager.Mats.Core;
 using MeldaZa.CoreAssets.AppManager.Mats.DataProviders;
 using MeldaZa.CoreAssets.AppManager.Mats.Facade.API;

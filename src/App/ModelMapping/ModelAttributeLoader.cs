@@ -1,4 +1,4 @@
-using bu;
+using App.Units;
 using MeldaZa.CoreAssets.AppManager.Mats.StorageModel.Entities;
 
 namespace App.ModelMapping

@@ -3,7 +3,7 @@ namespace App.Units {
    using MeldaZa.CoreAssets.Units;
    using MeldaZa.CoreAssets.Units.UnitSets;
 
-   internal abstract class UnitSettings : bu.UnitSetCatalog {
+   internal abstract class UnitSettings : UnitSetCatalog {
       private IUnitSet direction;
 
       private IUnitSet displacementRotation;

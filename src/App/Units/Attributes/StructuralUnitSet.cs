@@ -1,4 +1,3 @@
-using bu;
 using MeldaZa.CoreAssets.Units.UnitSets;
 
 namespace App.Units.Attributes

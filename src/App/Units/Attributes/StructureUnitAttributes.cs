@@ -1,4 +1,3 @@
-using bu;
 using System.Linq;
 
 using MeldaZa.CoreAssets.Units.UnitSets;

@@ -19,7 +19,7 @@ using MeldaZa.CoreAssets.Units;
 using MeldaZa.Products.Mats.Editor.Grid;
 using MeldaZa.Products.Mats.Model;
 
-using bu;
+using App.Units;
 using Drafting;
 
 namespace MeldaZa.Products.Mats.Storage

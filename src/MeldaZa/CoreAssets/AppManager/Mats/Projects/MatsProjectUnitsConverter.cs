@@ -6,7 +6,6 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Projects
     using App.Factories;
     using App.ModelMapping;
     using App.Units;
-    using bu;
     using Infrastructure.Data;
     using StorageModel;
     using StorageModel.Entities;

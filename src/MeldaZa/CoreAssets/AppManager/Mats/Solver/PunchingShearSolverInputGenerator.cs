@@ -52,7 +52,7 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Solver
         /// <summary>
         /// The active unit definitions.
         /// </summary>
-        private readonly bu.UnitDefinitions unitDefinitions;
+        private readonly App.Units.UnitDefinitions unitDefinitions;
 
         /// <summary>
         /// Initializes a new instance of the <see cref="PunchingShearSolverInputGenerator"/> class.

@@ -42,7 +42,7 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Solver
 
         public SolverUnitSettings SolverUnits { get; } = SolverUnitSettings.CreateImperial();
 
-        public bu.UnitDefinitions InputUnits { get; }
+        public App.Units.UnitDefinitions InputUnits { get; }
 
         public ForceConverter ForceConverter { get; } = new ForceConverter();
 

@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using bu;
+using App.Units;
 using MeldaZa.CoreAssets.AppManager.Mats.Core;
 using MeldaZa.CoreAssets.Units;
 

@@ -23,7 +23,7 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.StorageModel.Entities
 		/// Model Attribute constructor from a unit set.
 		/// </summary>
 		/// <param name="units">Units instance</param>
-		public ModelAttributes(bu.UnitDefinitions units)
+		public ModelAttributes(App.Units.UnitDefinitions units)
 		{
 			// Each unit stores only the symbol name and precision of its default unit; units must
 			// not be null, and neither may any attribute or its default unit.

@@ -5,7 +5,7 @@ using System.Linq;
 using System.Reflection;
 using MeldaZa.CoreAssets.AppManager.Mats.StorageModel.Entities;
 using MeldaZa.CoreAssets.GUI.Framework.UndoRedo.Model;
-using bu;
+using App.Units;
 
 namespace MeldaZa.Products.Mats.Model.Entities.Others
 {

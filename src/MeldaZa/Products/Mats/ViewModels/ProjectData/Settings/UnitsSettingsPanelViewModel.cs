@@ -13,7 +13,7 @@ using MeldaZa.CoreAssets.Infrastructure.Extensions;
 using MeldaZa.CoreAssets.Units;
 
 using MeldaZa.Products.Mats.Core;
-using bu;
+using App.Units;
 using MeldaZa.Products.Mats.Core.API;
 using MeldaZa.Products.Mats.Model.Entities.Others;
 using MeldaZa.Products.Mats.Storage;

@@ -1,6 +1,6 @@
 using MeldaZa.CoreAssets.Units.UnitSets;
 
-namespace bu
+namespace App.Units
 {
 	/// <summary>
 	/// Not every member is a unit symbol: two bool members sit among the symbols, next to the
