@@ -9,10 +9,10 @@ namespace Base
         /// The shape and grid-line buffers are each a single buffer, while columns and piles hold
         /// one buffer per item in a list.
         /// </summary>
-        private readonly cc.GeometryBuffer<Drafting.PointCollection> shapesGeometry;
-        private readonly cc.GeometryBuffer<MeldaZa.CoreAssets.AppManager.Mats.StorageModel.Entities.GridLine> gridLinesGeometry;
-        private readonly System.Collections.Generic.List<cc.GeometryBuffer<MeldaZa.CoreAssets.AppManager.Mats.StorageModel.Entities.PolygonGeometry>> pilesGeometry;
-        private readonly System.Collections.Generic.List<cc.GeometryBuffer<MeldaZa.CoreAssets.AppManager.Mats.StorageModel.Entities.PolygonGeometry>> columnsGeometry;
+        private readonly GeometryBuffer<Drafting.PointCollection> shapesGeometry;
+        private readonly GeometryBuffer<MeldaZa.CoreAssets.AppManager.Mats.StorageModel.Entities.GridLine> gridLinesGeometry;
+        private readonly System.Collections.Generic.List<GeometryBuffer<MeldaZa.CoreAssets.AppManager.Mats.StorageModel.Entities.PolygonGeometry>> pilesGeometry;
+        private readonly System.Collections.Generic.List<GeometryBuffer<MeldaZa.CoreAssets.AppManager.Mats.StorageModel.Entities.PolygonGeometry>> columnsGeometry;
 
         /// <summary>
         /// Initializes a new instance of the <see cref="LayoutGeometry"/> class.
@@ -21,7 +21,7 @@ namespace Base
         /// <param name="gridLinesGeometry">gridLinesGeometry</param>
         /// <param name="columnsGeometry">columnsGeometry</param>
         /// <param name="pilesGeometry">pilesGeometry</param>
-        public LayoutGeometry(cc.GeometryBuffer<Drafting.PointCollection> shapesGeometry, cc.GeometryBuffer<MeldaZa.CoreAssets.AppManager.Mats.StorageModel.Entities.GridLine> gridLinesGeometry, System.Collections.Generic.IEnumerable<cc.GeometryBuffer<MeldaZa.CoreAssets.AppManager.Mats.StorageModel.Entities.PolygonGeometry>> columnsGeometry, System.Collections.Generic.IEnumerable<cc.GeometryBuffer<MeldaZa.CoreAssets.AppManager.Mats.StorageModel.Entities.PolygonGeometry>> pilesGeometry)
+        public LayoutGeometry(GeometryBuffer<Drafting.PointCollection> shapesGeometry, GeometryBuffer<MeldaZa.CoreAssets.AppManager.Mats.StorageModel.Entities.GridLine> gridLinesGeometry, System.Collections.Generic.IEnumerable<GeometryBuffer<MeldaZa.CoreAssets.AppManager.Mats.StorageModel.Entities.PolygonGeometry>> columnsGeometry, System.Collections.Generic.IEnumerable<GeometryBuffer<MeldaZa.CoreAssets.AppManager.Mats.StorageModel.Entities.PolygonGeometry>> pilesGeometry)
         {
             // The shape and grid-line buffers are kept by reference, not copied, so the caller and
             // this object share the same instances.
@@ -30,14 +30,14 @@ namespace Base
             // Columns and piles are copied into new lists here, so later changes to the caller's
             // sequences do not reach this object. A null argument makes the List constructor throw
             // ArgumentNullException, while a null shape or grid-line buffer is stored as is.
-            this.columnsGeometry = new System.Collections.Generic.List<cc.GeometryBuffer<MeldaZa.CoreAssets.AppManager.Mats.StorageModel.Entities.PolygonGeometry>>(columnsGeometry);
-            this.pilesGeometry = new System.Collections.Generic.List<cc.GeometryBuffer<MeldaZa.CoreAssets.AppManager.Mats.StorageModel.Entities.PolygonGeometry>>(pilesGeometry);
+            this.columnsGeometry = new System.Collections.Generic.List<GeometryBuffer<MeldaZa.CoreAssets.AppManager.Mats.StorageModel.Entities.PolygonGeometry>>(columnsGeometry);
+            this.pilesGeometry = new System.Collections.Generic.List<GeometryBuffer<MeldaZa.CoreAssets.AppManager.Mats.StorageModel.Entities.PolygonGeometry>>(pilesGeometry);
         }
 
         /// <summary>
         /// Gets the shapes geometry.
         /// </summary>
-        public cc.GeometryBuffer<Drafting.PointCollection> ShapesGeometry
+        public GeometryBuffer<Drafting.PointCollection> ShapesGeometry
         {
             get
             {
@@ -48,7 +48,7 @@ namespace Base
         /// <summary>
         /// Gets the grid lines geometry.
         /// </summary>
-        public cc.GeometryBuffer<MeldaZa.CoreAssets.AppManager.Mats.StorageModel.Entities.GridLine> GridLinesGeometry
+        public GeometryBuffer<MeldaZa.CoreAssets.AppManager.Mats.StorageModel.Entities.GridLine> GridLinesGeometry
         {
             get
             {
@@ -59,7 +59,7 @@ namespace Base
         /// <summary>
         /// Gets the piles geometry.
         /// </summary>
-        public System.Collections.Generic.List<cc.GeometryBuffer<MeldaZa.CoreAssets.AppManager.Mats.StorageModel.Entities.PolygonGeometry>> PilesGeometry
+        public System.Collections.Generic.List<GeometryBuffer<MeldaZa.CoreAssets.AppManager.Mats.StorageModel.Entities.PolygonGeometry>> PilesGeometry
         {
             // This returns the internal list itself, so callers can add or remove piles even
             // though the field is readonly.
@@ -72,7 +72,7 @@ namespace Base
         /// <summary>
         /// Gets the columns geometry.
         /// </summary>
-        public System.Collections.Generic.List<cc.GeometryBuffer<MeldaZa.CoreAssets.AppManager.Mats.StorageModel.Entities.PolygonGeometry>> ColumnsGeometry
+        public System.Collections.Generic.List<GeometryBuffer<MeldaZa.CoreAssets.AppManager.Mats.StorageModel.Entities.PolygonGeometry>> ColumnsGeometry
         {
             // As with piles, the live internal list is exposed, and changes made through it are
             // seen by every reader of this object.

@@ -1,4 +1,4 @@
-namespace cc
+namespace Base
 {
     /// <summary>
     /// Written for the gap: the geometry items of one kind that LayoutGeometry hands to the
