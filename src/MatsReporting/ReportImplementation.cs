@@ -532,7 +532,7 @@ namespace MatsReporting
 
         #region Methods
 
-        protected override void BuildDocument(ab.ReportDefinitionBase definition)
+        protected override void BuildDocument(ReportSections.ReportDefinitionBase definition)
         {
             if (definition == null)
                 throw new ArgumentNullException(nameof(definition));
@@ -552,7 +552,7 @@ namespace MatsReporting
             // The running header and footer are written before any section renders, so all content
             // sections pick them up.
             HeaderFooterBuilder.WriteHeaderFooter(Builder, DocumentContext.PrintOptions, header, footer, reportFilePath);
-            foreach (ab.SectionBase pageSection in definition.Pages)
+            foreach (ReportSections.SectionBase pageSection in definition.Pages)
                 pageSection.Render();
             // This runs after all sections have rendered, so it sees every section that was
             // created.

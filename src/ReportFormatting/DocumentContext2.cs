@@ -1,5 +1,5 @@
 using System;
-using ab;
+using ReportSections;
 using l;
 using MeldaZa.CoreAssets.AppManager.Mats.Reporting;
 using MeldaZa.CoreAssets.AppManager.Mats.Reporting.API;

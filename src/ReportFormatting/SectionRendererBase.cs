@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using ab;
+using ReportSections;
 using Reports.TableWriting;
 using Aspose.Words;
 using Limits;

@@ -1,6 +1,6 @@
 using System;
 using System.IO;
-using ab;
+using ReportSections;
 using MeldaZa.CoreAssets.GUI.Reporter.Core.Printing;
 using ReporterState;
 using MeldaZa.CoreAssets.GUI.Reporter.Core.Rendering.Paged.Text;

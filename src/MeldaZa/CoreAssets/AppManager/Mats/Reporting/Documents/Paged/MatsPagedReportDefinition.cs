@@ -9,7 +9,6 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Reporting.Documents.Paged
   using MeldaZa.CoreAssets.GUI.Reporter.Core.Data;
   using MeldaZa.CoreAssets.Localizer;
   using System;
-  using ab;
   using ReportSections;
   using ReportFormatting;
   using SummaryTables;

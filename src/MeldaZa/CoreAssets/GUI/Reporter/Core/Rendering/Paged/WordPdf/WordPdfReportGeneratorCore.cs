@@ -1,7 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
-using ab;
+using ReportSections;
 using Aspose.Words;
 using Aspose.Words.Saving;
 using Aspose.Words.Tables;

@@ -5,7 +5,7 @@ using Aspose.Words;
 using l;
 using Reports.TableWriting;
 
-namespace ab
+namespace ReportSections
 {
     /// <summary>What the sections of a report write with: the renderer of the format.</summary>
     public abstract class ReportWriterBase
