@@ -1,4 +1,4 @@
-using ai;
+using MeldaZa.CoreAssets.AppManager.Mats.StorageModel;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

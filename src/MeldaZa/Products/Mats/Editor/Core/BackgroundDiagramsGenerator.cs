@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
-using ai;
+using MeldaZa.CoreAssets.AppManager.Mats.StorageModel;
 using App.Factories;
 using devDept.Eyeshot;
 using devDept.Eyeshot.Entities;

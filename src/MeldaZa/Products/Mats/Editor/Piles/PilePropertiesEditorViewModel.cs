@@ -1,4 +1,4 @@
-using ai;
+using MeldaZa.CoreAssets.AppManager.Mats.StorageModel;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -546,7 +546,7 @@ namespace MeldaZa.Products.Mats.Editor.Piles
 
         private void Select(PileDefinitionModel pileDefinition)
         {
-            SelectedItem = PileDefinitions.FirstOrDefault(item => ai.LabelComparer.AreEqual(item.Label, pileDefinition?.Label));
+            SelectedItem = PileDefinitions.FirstOrDefault(item => LabelComparer.AreEqual(item.Label, pileDefinition?.Label));
         }
 
         private void HandlePilesSelectionChanged()

@@ -1,4 +1,4 @@
-using ai;
+using MeldaZa.CoreAssets.AppManager.Mats.StorageModel;
 using MeldaZa.Products.Mats.Core.Application;
 using MeldaZa.CoreAssets.AppManager.Mats.StorageModel.Entities;
 using MeldaZa.CoreAssets.Geometry.Data;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using ai;
 using App.LoadCombinationExport;
 using dw;
 using MeldaZa.CoreAssets.AppManager.Mats.StorageModel;

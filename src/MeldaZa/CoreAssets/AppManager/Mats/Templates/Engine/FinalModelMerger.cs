@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using ai;
 using Base;
 using MeldaZa.CoreAssets.AppManager.Mats.Projects;
 using MeldaZa.CoreAssets.AppManager.Mats.StorageModel;

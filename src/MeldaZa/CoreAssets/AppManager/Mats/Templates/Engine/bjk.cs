@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text.RegularExpressions;
-using ai;
 using Drafting;
 using ModelSupport;
 using MeldaZa.CoreAssets.AppManager.Mats.Templates.Models;

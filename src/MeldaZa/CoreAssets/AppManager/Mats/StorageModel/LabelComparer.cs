@@ -3,7 +3,7 @@ using System.Linq;
 using MeldaZa.CoreAssets.AppManager.Mats.StorageModel;
 using MeldaZa.CoreAssets.AppManager.Mats.StorageModel.Entities;
 
-namespace ai
+namespace MeldaZa.CoreAssets.AppManager.Mats.StorageModel
 {
     /// <summary>
     /// Compares definition labels and load case letters, and keeps load combinations in step with
