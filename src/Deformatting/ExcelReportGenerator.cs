@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using ax;
+using MeldaZa.CoreAssets.GUI.Reporter.Core.Rendering.Tabular;
 
 using ClosedXML.Excel;
 

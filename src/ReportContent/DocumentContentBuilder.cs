@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using App.ReportingTables;
 using Aspose.Words;
-using ax;
+using MeldaZa.CoreAssets.GUI.Reporter.Core.Rendering.Tabular;
 using CombinationTables;
 using DisplacementTables;
 using Elements;

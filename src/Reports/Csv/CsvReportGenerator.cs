@@ -6,7 +6,7 @@ using TextUtilities;
 
 namespace Reports.Csv
 {
-    internal abstract class CsvReportGenerator : ax.ReportGeneratorBase
+    internal abstract class CsvReportGenerator : MeldaZa.CoreAssets.GUI.Reporter.Core.Rendering.Tabular.ReportGeneratorBase
     {
         private readonly CsvTableWriterFactory writableFactory;
         private readonly CsvWriterContext context;
@@ -65,7 +65,7 @@ namespace Reports.Csv
             Context.Sink.WriteTo(sink);
         }
 
-        protected override void WriteSection(ax.ReportSection section)
+        protected override void WriteSection(MeldaZa.CoreAssets.GUI.Reporter.Core.Rendering.Tabular.ReportSection section)
         {
             // Note-only sections write their notes with no header or table.
             if (section.IsNoteOnly)

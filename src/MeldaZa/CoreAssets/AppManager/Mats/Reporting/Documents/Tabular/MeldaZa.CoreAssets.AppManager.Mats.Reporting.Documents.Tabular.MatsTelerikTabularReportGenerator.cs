@@ -9,7 +9,6 @@ using MeldaZa.CoreAssets.AppManager.Mats.Reporting.API;
 using MeldaZa.CoreAssets.AppManager.Mats.Solver.Core;
 using l;
 using Reports.TableWriting;
-using ax;
 using Limits;
 using ReportContent;
 using ReportFormatting;

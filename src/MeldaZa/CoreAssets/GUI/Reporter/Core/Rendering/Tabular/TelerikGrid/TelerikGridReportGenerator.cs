@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using ax;
 using Aspose.Words;
 using cn;
 using Reports.TableWriting;

@@ -7,7 +7,7 @@ using Reports.TableWriting;
 using ReporterState;
 using TextUtilities;
 
-namespace ax
+namespace MeldaZa.CoreAssets.GUI.Reporter.Core.Rendering.Tabular
 {
     /// <summary>One numbered section of a data report (CSV, Excel): its heading, table and notes.</summary>
     public sealed class ReportSection
