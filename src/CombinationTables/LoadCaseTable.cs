@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Reports.TableWriting;
-using be;
 using ReportFormatting;
 using MeldaZa.CoreAssets.AppManager.Mats.Reporting.Documents;
 using MeldaZa.CoreAssets.AppManager.Mats.Reporting.Model;

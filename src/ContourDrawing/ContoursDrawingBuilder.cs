@@ -1,6 +1,6 @@
 using System;
 using Io;
-using be;
+using ReportFormatting;
 using Model;
 using MeldaZa.CoreAssets.AppManager.Mats.Geometry.Meshing;
 using MeldaZa.CoreAssets.AppManager.Mats.Solver;

@@ -19,7 +19,7 @@ namespace Deformatting
         }
     }
 
-    internal class RichTextWriter : be.SegmentTextBuilder
+    internal class RichTextWriter : ReportFormatting.SegmentTextBuilder
     {
         /// <summary>
         /// Replacements handed to the base class through GetReplacements. Keys are exact strings,

@@ -1,6 +1,5 @@
 using Aspose.Words;
 using Reports.TableWriting;
-using be;
 using Io;
 using l;
 using Model;

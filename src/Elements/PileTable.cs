@@ -1,7 +1,6 @@
 using System;
 using Aspose.Words;
 using Reports.TableWriting;
-using be;
 using ReportFormatting;
 using MeldaZa.CoreAssets.AppManager.Mats.Reporting.Documents;
 using MeldaZa.CoreAssets.AppManager.Mats.Reporting.Model;

@@ -1,7 +1,6 @@
 using System.Linq;
 using Reports.TableWriting;
 using Aspose.Words;
-using be;
 using ReportFormatting;
 using MeldaZa.CoreAssets.AppManager.Mats.Reporting.Documents;
 using MeldaZa.CoreAssets.AppManager.Mats.Reporting.Model;

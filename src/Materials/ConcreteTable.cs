@@ -1,6 +1,5 @@
 using Aspose.Words;
 using Reports.TableWriting;
-using be;
 using l;
 using ReportFormatting;
 using MeldaZa.CoreAssets.AppManager.Mats.Core;

@@ -19,7 +19,7 @@ namespace MeshReport
             }
 
             // Seven weighted columns, the element id narrower at weight 2 than the other six at 3.
-            var columnRatios = new be.ColumnWidths(2, 3, 3, 3, 3, 3, 3);
+            var columnRatios = new ReportFormatting.ColumnWidths(2, 3, 3, 3, 3, 3, 3);
             using var table = writer.Create(1, columnRatios.jnl());
             this.WriteHeaders(table);
             WriteData(table);

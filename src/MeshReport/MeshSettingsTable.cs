@@ -26,7 +26,7 @@ namespace MeshReport
             // needs exactly three WriteCells calls.
             using (var writer = renderer.Create(0, new double[] {90, 120, 20}))
             {
-                be.BorderKind.ApplyTo(writer);
+                ReportFormatting.BorderKind.ApplyTo(writer);
                 writer.SetAlignment(ParagraphAlignment.Left);
                 writer.WriteCells(Strings.StringMaxAllowedMeshSize);
                 writer.SetAlignment(ParagraphAlignment.Right);

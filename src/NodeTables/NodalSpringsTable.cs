@@ -1,4 +1,3 @@
-using be;
 using l;
 using Reports.TableWriting;
 using System;

@@ -16,7 +16,7 @@ namespace NodeTables
         {
             // Nine equal-width columns, one per header cell: id, X, Y, column, pile, spring and
             // the three restraint columns.
-            var columnRatios = new be.ColumnWidths(1, 1, 1, 1, 1, 1, 1, 1, 1);
+            var columnRatios = new ReportFormatting.ColumnWidths(1, 1, 1, 1, 1, 1, 1, 1, 1);
             // The 2 passed with the widths is kept alongside the two header rows written next; the
             // writer's meaning for it is not shown here.
             using var table = writer.Create(2, columnRatios.jnl());

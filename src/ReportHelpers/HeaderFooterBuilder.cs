@@ -1,4 +1,4 @@
-using be;
+using ReportFormatting;
 using dv;
 using System;
 using System.Drawing;

@@ -1,4 +1,4 @@
-using be;
+using ReportFormatting;
 using dv;
 using Aspose.Words;
 using MeldaZa.CoreAssets.GUI.Reporter.Core.Printing;

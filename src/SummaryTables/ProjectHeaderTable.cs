@@ -1,4 +1,4 @@
-using be;
+using ReportFormatting;
 using Reports.TableWriting;
 using System;
 using Alphaleonis.Win32.Filesystem;

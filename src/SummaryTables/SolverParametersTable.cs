@@ -1,5 +1,5 @@
 using Aspose.Words;
-using be;
+using ReportFormatting;
 using Deformatting;
 using l;
 using Reports.TableWriting;

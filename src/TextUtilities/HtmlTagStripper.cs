@@ -44,7 +44,7 @@ namespace TextUtilities {
     /// Base converter: replaces the mapped entities, marks non-blank superscript content with "^"
     /// and appends all other content as is.
     /// </summary>
-    class EntityDecoder : be.MarkupTextParser {
+    class EntityDecoder : ReportFormatting.MarkupTextParser {
         public string ConvertText(string text) {
             // The builder is reused, so it is cleared before each conversion.
             resultBuilder.Clear();

@@ -9,7 +9,6 @@ using System.Globalization;
 using System.Linq;
 using Aspose.Words;
 using Reports.TableWriting;
-using be;
 using Model;
 using ReportFormatting;
 using ResultTables;

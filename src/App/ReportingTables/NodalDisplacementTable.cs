@@ -5,7 +5,6 @@ using static MeldaZa.CoreAssets.Localizer.Strings;
 using static App.ReportingTables.ReportTableStrings;
 using Aspose.Words;
 using Reports.TableWriting;
-using be;
 using ReportFormatting;
 using ResultTables;
 

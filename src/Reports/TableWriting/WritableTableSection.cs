@@ -4,7 +4,7 @@ namespace Reports.TableWriting
     /// Sections write through DocumentBuilder2, so the same section feeds both the CSV and the
     /// deformatted table writers.
     /// </summary>
-    internal abstract class WritableTableSection : be.NumberFormatter, ReportElement
+    internal abstract class WritableTableSection : ReportFormatting.NumberFormatter, ReportElement
     {
         public abstract void Write(DocumentBuilder2 builder);
     }

@@ -1,6 +1,6 @@
 namespace MeldaZa.CoreAssets.AppManager.Mats.Solver.Contours
 {
-    using be;
+    using ReportFormatting;
     using ContourDrawing;
     using Model;
     using MeldaZa.CoreAssets.AppManager.Mats.Geometry.Meshing;

@@ -12,7 +12,7 @@ using devDept.Eyeshot;
 using devDept.Geometry;
 using MeldaZa.CoreAssets.AppManager.Mats.Solver.Contours;
 using MeldaZa.CoreAssets.GUI.DesktopControls;
-using be;
+using ReportFormatting;
 using ContourDrawing;
 using MeshUtilities;
 

@@ -1,4 +1,3 @@
-using be;
 using dv;
 using System;
 using System.Drawing;

@@ -18,7 +18,7 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Reporting.Documents.Tables.Analytic
                 return;
             }
 
-            var columnRatios = new be.ColumnWidths(4, 3, 3, 3, 3, 4, 4, 4);
+            var columnRatios = new ReportFormatting.ColumnWidths(4, 3, 3, 3, 3, 4, 4, 4);
             using var table = writer.Create(2, columnRatios.jnl());
             WriteHeaders(table);
             this.WriteData(table);

@@ -43,7 +43,7 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Reporting.Documents.Tables.Analytic
         {
             // Two header rows are written below, hence the first argument of 2; the three equal
             // ratios give equal thirds.
-            using (var table = renderer.Create(2, new be.ColumnWidths(new double[] { 1, 1, 1 }).Normalize()))
+            using (var table = renderer.Create(2, new ReportFormatting.ColumnWidths(new double[] { 1, 1, 1 }).Normalize()))
             {
                 var loadedElements = GetLoadedElements().ToList();
                 Reports.TableWriting.TableLayout.ApplyWidth(table, 50);

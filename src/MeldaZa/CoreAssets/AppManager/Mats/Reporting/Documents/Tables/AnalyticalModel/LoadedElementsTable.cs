@@ -72,7 +72,7 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Reporting.Documents.Tables.Analytic
             var columnsPerTable = limitColumns ? 9 : letterCount;
             // With limiting, the letters are split into chunks of 9 columns; int.MaxValue as chunk
             // size keeps them in a single range.
-            var ranges = be.RangeSplitter.Split(limitColumns ? columnsPerTable : int.MaxValue, letterCount);
+            var ranges = ReportFormatting.RangeSplitter.Split(limitColumns ? columnsPerTable : int.MaxValue, letterCount);
             var formatter = Units.LoadsSurfaceWz.DefaultUnit.UnitValueFormatter;
             var unitSymbol = GetUnitSymbol(Units.LoadsSurfaceWz);
             foreach (var range in ranges)
@@ -84,7 +84,7 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Reporting.Documents.Tables.Analytic
                 var ratios = Enumerable.Repeat(1.0, columnsPerTable + 1).ToArray();
                 // Only the element column plus the columns this range actually uses are kept, e.g.
                 // 10 widths taken from 10 for a full chunk of 9.
-                var widths = new be.ColumnWidths(ratios).Normalize().Take(1 + rangeLength).ToArray();
+                var widths = new ReportFormatting.ColumnWidths(ratios).Normalize().Take(1 + rangeLength).ToArray();
                 using (var table = renderer.Create(2, widths))
                 {
                     if (l.LayoutOptions.IsWideFormat(renderer))

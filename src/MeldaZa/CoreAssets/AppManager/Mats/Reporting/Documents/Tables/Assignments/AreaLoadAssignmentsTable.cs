@@ -1,7 +1,7 @@
 using System.Linq;
 using Reports.TableWriting;
 using Aspose.Words;
-using be;
+using ReportFormatting;
 using MeldaZa.CoreAssets.AppManager.Mats.Reporting.Documents;
 using MeldaZa.CoreAssets.AppManager.Mats.Reporting.Model;
 using MeldaZa.CoreAssets.Localizer;

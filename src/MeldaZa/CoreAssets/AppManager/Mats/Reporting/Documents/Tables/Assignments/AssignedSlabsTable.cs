@@ -16,7 +16,7 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Reporting.Documents.Tables.Assignme
         public override void Write(Reports.TableWriting.DocumentBuilder2 writer)
         {
             // Seven equal-width columns matching the seven header cells.
-            var columnRatios = new be.ColumnWidths(1, 1, 1, 1, 1, 1, 1);
+            var columnRatios = new ReportFormatting.ColumnWidths(1, 1, 1, 1, 1, 1, 1);
             using var table = writer.Create(2, columnRatios.jnl());
             WriteHeaders(table);
             WriteData(table);

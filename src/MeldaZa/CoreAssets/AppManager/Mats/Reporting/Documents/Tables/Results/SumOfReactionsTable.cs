@@ -1,6 +1,5 @@
 using Reports.TableWriting;
 using Aspose.Words;
-using be;
 using Io;
 using ReportFormatting;
 using ResultTables;

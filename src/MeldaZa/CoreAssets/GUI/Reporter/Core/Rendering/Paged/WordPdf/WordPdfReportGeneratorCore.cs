@@ -81,7 +81,7 @@ namespace MeldaZa.CoreAssets.GUI.Reporter.Core.Rendering.Paged.WordPdf
         public static void SetupDocumentLayout(DocumentBuilder builder, PrintOptions printOptions)
         {
             SetupPageSetup(builder, printOptions);
-            builder.Font.Name = be.BorderKind.DefaultFontName;
+            builder.Font.Name = ReportFormatting.BorderKind.DefaultFontName;
             builder.Font.Size = printOptions.FontInfo.ContentFontSize;
         }
 
@@ -159,13 +159,13 @@ namespace MeldaZa.CoreAssets.GUI.Reporter.Core.Rendering.Paged.WordPdf
             if (IsHeaderRow && CurrentRowIndex == jyt - 1 || Borders.BottomCellBorders.Contains(CurrentRowIndex))
             {
                 borders.Bottom.LineStyle = LineStyle.Single;
-                borders.Bottom.LineWidth = be.BorderKind.Thin;
+                borders.Bottom.LineWidth = ReportFormatting.BorderKind.Thin;
             }
 
             if (CellBorder != 0)
             {
                 borders.Right.LineStyle = LineStyle.Single;
-                borders.Right.LineWidth = be.BorderKind.Thin;
+                borders.Right.LineWidth = ReportFormatting.BorderKind.Thin;
             }
 
             Builder.ParagraphFormat.Alignment = alignment;

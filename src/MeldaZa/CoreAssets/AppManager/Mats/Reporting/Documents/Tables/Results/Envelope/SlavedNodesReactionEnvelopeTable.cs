@@ -5,7 +5,6 @@ using static MeldaZa.CoreAssets.Localizer.Strings;
 using System.Linq;
 using Aspose.Words;
 using Reports.TableWriting;
-using be;
 using Io;
 using ReportFormatting;
 using ResultTables;

@@ -1,4 +1,3 @@
-using be;
 using Reports.TableWriting;
 using System;
 using System.Linq;

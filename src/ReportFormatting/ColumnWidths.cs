@@ -3,7 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 
-namespace be
+namespace ReportFormatting
 {
     /// <summary>
     /// Relative column widths of a report table; Normalize scales them to fractions that add up to one.

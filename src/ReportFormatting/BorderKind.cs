@@ -1,7 +1,7 @@
 using System.Drawing;
 using Reports.TableWriting;
 
-namespace be
+namespace ReportFormatting
 {
     /// <summary>Border kinds, widths and the default font of the report tables.</summary>
     public static class BorderKind

@@ -1,6 +1,6 @@
 using System.Globalization;
 
-namespace be
+namespace ReportFormatting
 {
     /// <summary>Fixed formats for numbers written into reports and the solver input.</summary>
     public enum NativeNumberFormat

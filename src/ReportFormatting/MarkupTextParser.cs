@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.Text.RegularExpressions;
 
-namespace be
+namespace ReportFormatting
 {
     /// <summary>
     /// Walks report markup: replaces the entities of the replacement map, then hands each run of text

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 
-namespace be
+namespace ReportFormatting
 {
     /// <summary>A run of consecutive column indices, both ends inclusive.</summary>
     public sealed class LoadCaseRange
