@@ -13,7 +13,7 @@ namespace ReportHelpers
 	/// Settings for the slab reporter: per-user limits on preview size, report length and cached
 	/// data, each read with a built-in default when the user has not stored a value.
 	/// </summary>
-	internal sealed class MatsReporterSettings : ReporterSettingsManagerCore, INotifyPropertyChanged, bh.IReporterSettingsProvider, IMatsReporterSettingsManager
+	internal sealed class MatsReporterSettings : ReporterSettingsManagerCore, INotifyPropertyChanged, MeldaZa.CoreAssets.GUI.Reporter.Core.Application.API.IReporterSettingsProvider, IMatsReporterSettingsManager
 	{
 		/// <summary>
 		/// Never assigned, so the default font size is the enum's zero value.

@@ -3,7 +3,6 @@ using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Media.Imaging;
 using Alphaleonis.Win32.Filesystem;
-using bh;
 using ch;
 using co;
 using dg;

@@ -2,7 +2,6 @@ using MeldaZa.CoreAssets.AppManager.Mats.Reporting;
 using MeldaZa.CoreAssets.AppManager.Mats.Reporting.Model;
 using MeldaZa.Products.Mats.ViewModels.Reporting.API;
 using MeldaZa.CoreAssets.GUI.Reporter.Core.Application.API;
-using bh;
 using ReporterState;
 
 namespace MeldaZa.Products.Mats.ViewModels.Reporting

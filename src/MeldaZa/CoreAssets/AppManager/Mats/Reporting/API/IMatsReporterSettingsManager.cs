@@ -4,7 +4,7 @@ using MeldaZa.CoreAssets.GUI.Reporter.Core.Data;
 namespace MeldaZa.CoreAssets.AppManager.Mats.Reporting.API
 {
     /// <summary>The user's report settings: fonts, table splitting and the size limits of each report.</summary>
-    public interface IMatsReporterSettingsManager : INotifyPropertyChanged, bh.IReporterSettingsProvider
+    public interface IMatsReporterSettingsManager : INotifyPropertyChanged, MeldaZa.CoreAssets.GUI.Reporter.Core.Application.API.IReporterSettingsProvider
     {
         new ReportFontSizes ReportFontSize { get; set; }
 

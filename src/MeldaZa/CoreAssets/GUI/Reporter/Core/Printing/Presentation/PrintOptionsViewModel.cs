@@ -11,7 +11,7 @@ using MeldaZa.CoreAssets.GUI.Framework.Services;
 using MeldaZa.CoreAssets.Infrastructure.Extensions;
 using MeldaZa.CoreAssets.Logger;
 using Telerik.Windows.Controls;
-using bh;
+using MeldaZa.CoreAssets.GUI.Reporter.Core.Application.API;
 
 namespace MeldaZa.CoreAssets.GUI.Reporter.Core.Printing.Presentation
 {

@@ -1,5 +1,4 @@
 using System;
-using bh;
 using MeldaZa.CoreAssets.GUI.DesktopControls.Data;
 using MeldaZa.CoreAssets.GUI.Framework.Services;
 using MeldaZa.CoreAssets.GUI.Reporter.Core.Application.API;

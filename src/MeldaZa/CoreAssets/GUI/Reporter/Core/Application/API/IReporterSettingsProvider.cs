@@ -1,7 +1,7 @@
 using MeldaZa.CoreAssets.GUI.Reporter.Core.Application.API;
 using MeldaZa.CoreAssets.GUI.Reporter.Core.Printing;
 
-namespace bh
+namespace MeldaZa.CoreAssets.GUI.Reporter.Core.Application.API
 {
     /// <summary>Gives the print options a report starts from.</summary>
     public interface IReporterSettingsProvider
