@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using System.Text;
 using MeldaZa.CoreAssets.GUI.Framework;
 
-namespace bl
+namespace MeldaZa.CoreAssets.AppManager.Mats.Reporting
 {
     /// <summary>Collects the benchmarks of one report generation run for its log.</summary>
     public sealed class BenchmarkSink
