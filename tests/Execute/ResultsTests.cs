@@ -70,7 +70,7 @@ namespace Program.Tests.Execute
         public void ChosenResultsTablesAreShownAndExported()
         {
             Assert.True(execute.Solve());
-            var reporting = new MatsReportingApplicationContext(new bq.ReporterCommands());
+            var reporting = new MatsReportingApplicationContext(new MeldaZa.CoreAssets.GUI.Reporter.Core.Application.ReporterCommands());
             new ReporterDataProvider(reporting, execute.Services.ProjectContext, execute.Services.StorageModelConverter, execute.Tracker, execute.Results, execute.Services.SettingsManager)
                 .PrepareModelForReporter(execute.Results.Input, false);
             var files = new Files { Folder = Path.GetDirectoryName(execute.Tracker.CurrentlyLoadedFilePath) };

@@ -135,7 +135,7 @@ namespace ReportsTests
             var model = SolvedModel(folder);
             var settings = new MatsReporterSettings(new LastChanceLogger(), new EmptyProvider(), new XMLSettingsProvider(Path.Combine(folder, "settings.xml"), new LocalCacheProvider()));
             settings.ReporterSplitLongTables = false;
-            var context = new MatsReportingApplicationContext(new bq.ReporterCommands());
+            var context = new MatsReportingApplicationContext(new MeldaZa.CoreAssets.GUI.Reporter.Core.Application.ReporterCommands());
             var explorer = new MatsReportExplorerViewModel(new MatsReporterFeatureDescriptor(), new co.ExceptionHandler2(new LastChanceLogger()), context, settings, new ViewItemsFactory(new PanelServices()));
             explorer.PrintOptionsFactory = () => settings.GetPrintOptions(ReporterUnitsSystem.English, PrintOptionsFlag.Word_Overhang).SetPrintUSletters(true);
             explorer.Refresh(model);
@@ -167,7 +167,7 @@ namespace ReportsTests
             var model = new MatsReportingModel(ModelFactory.Create(UnitSystem.USCustomary, DesignCodeId.ACI31814)) { GeneralInfo = new GeneralInfo { ProductAndVersion = "MATS", FileName = Path.Combine(folder, "mat.mats") } };
             var settings = new MatsReporterSettings(new LastChanceLogger(), new EmptyProvider(), new XMLSettingsProvider(Path.Combine(folder, "settings.xml"), new LocalCacheProvider()));
             settings.ReporterMaxNumberOfWordAndPdfPages = 0;
-            var context = new MatsReportingApplicationContext(new bq.ReporterCommands());
+            var context = new MatsReportingApplicationContext(new MeldaZa.CoreAssets.GUI.Reporter.Core.Application.ReporterCommands());
             context.Options.SelectedFileFormat = ReportFileFormat.Pdf;
             var explorer = new MatsReportExplorerViewModel(new MatsReporterFeatureDescriptor(), new co.ExceptionHandler2(new LastChanceLogger()), context, settings, new ViewItemsFactory(new PanelServices()));
             explorer.PrintOptionsFactory = () => settings.GetPrintOptions(ReporterUnitsSystem.English, PrintOptionsFlag.Word_Overhang).SetPrintUSletters(true);

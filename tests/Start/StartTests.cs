@@ -105,7 +105,7 @@ namespace Start
             var converter = new StorageModelConverter(undo, facade);
             var project = new ProjectContext(new EmptyProjectProvider(undo, settings, facade), converter, undo);
             var solverResults = new SolverResultsService(undo, new UndoManagerScopeService(), project, reportSettings);
-            var reporting = new MatsReportingApplicationContext(new bq.ReporterCommands());
+            var reporting = new MatsReportingApplicationContext(new MeldaZa.CoreAssets.GUI.Reporter.Core.Application.ReporterCommands());
             var reporterData = new ReporterDataProvider(reporting, project, converter, new ProjectChangesTracker(undo), solverResults, settings);
             return new CommandlineExecutor(reporterData, solverResults, logger, reporting, reportSettings, new FileSystemService(), facade, settings,
                                            converter, project, undo, new UserDefaultUnitsHelper(settings), new MatsLimits(), new SystemInfoService());

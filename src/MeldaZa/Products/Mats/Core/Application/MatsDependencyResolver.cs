@@ -482,7 +482,7 @@ namespace MeldaZa.Products.Mats.Core.Application
         private void Reporting()
         {
             this.Register<IMatsReportingApplicationContext, MatsReportingApplicationContext>();
-            this.Register<IReporterCommands, global::bq.ReporterCommands>();
+            this.Register<IReporterCommands, global::MeldaZa.CoreAssets.GUI.Reporter.Core.Application.ReporterCommands>();
             this.Register<IExceptionHandler, global::co.ExceptionHandler2>();
             this.Register<IReporterFeaturesDescriptor, MatsReporterFeatureDescriptor>();
             this.Register<IReportFontSizeInfoProvider, ReportFontSizeInfoProvider>();
