@@ -6,7 +6,7 @@ using MeldaZa.CoreAssets.GUI.Reporter.Core.Rendering.Paged.WordPdf;
 using ReporterState;
 using TextUtilities;
 
-namespace bx
+namespace MeldaZa.CoreAssets.GUI.Reporter.Core.Rendering.Paged.Text
 {
     /// <summary>Draws the pages of a text report into a PDF for the reporter's preview, one text page per PDF page.</summary>
     public sealed class TextReportPreviewGenerator
