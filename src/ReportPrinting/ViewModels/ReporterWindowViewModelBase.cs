@@ -3,7 +3,7 @@ using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Media.Imaging;
 using Alphaleonis.Win32.Filesystem;
-using ch;
+using MeldaZa.CoreAssets.GUI.Reporter.Core.Presentation.ViewModels;
 using co;
 using dg;
 using dv;

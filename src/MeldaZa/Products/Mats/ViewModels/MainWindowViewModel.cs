@@ -5,7 +5,6 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Input;
 using Alphaleonis.Win32.Filesystem;
-using ch;
 using dv;
 using ReporterStrings = MeldaZa.CoreAssets.GUI.Reporter.Core.Resources.Localization;
 using Io;

@@ -1,7 +1,7 @@
 using System;
 using System.IO;
 using System.Windows;
-using ch;
+using MeldaZa.CoreAssets.GUI.Reporter.Core.Presentation.ViewModels;
 using cx;
 using MeldaZa.CoreAssets.AppManager.Mats.Reporting;
 using MeldaZa.CoreAssets.AppManager.Mats.Reporting.API;

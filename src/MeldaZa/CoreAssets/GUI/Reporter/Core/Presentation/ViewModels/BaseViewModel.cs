@@ -3,7 +3,7 @@ using MeldaZa.CoreAssets.GUI.DesktopControls.Data;
 using MeldaZa.CoreAssets.GUI.Framework;
 using MeldaZa.CoreAssets.Logger;
 
-namespace ch
+namespace MeldaZa.CoreAssets.GUI.Reporter.Core.Presentation.ViewModels
 {
     /// <summary>A view model bound to its view, with the resolver and logger it was made with.</summary>
     public abstract class BaseViewModel<TView> : NotifyPropertyChangedObjectBase
