@@ -3,7 +3,6 @@ namespace ReportHelpers
     using System;
     using System.IO;
     using Aspose.Words.Saving;
-    using co;
     using cx;
     using dv;
     using MatsReporting;

@@ -3,7 +3,6 @@ using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Interop;
 using Aspose.Words;
-using co;
 using dh;
 using ed;
 using MeldaZa.CoreAssets.GUI.Framework;

@@ -4,7 +4,6 @@ using System.Windows;
 using System.Windows.Media.Imaging;
 using Alphaleonis.Win32.Filesystem;
 using MeldaZa.CoreAssets.GUI.Reporter.Core.Presentation.ViewModels;
-using co;
 using dg;
 using dv;
 using ed;

@@ -1,5 +1,4 @@
 using System.Windows;
-using co;
 using dg;
 using ReportPrinting.ViewModels;
 using MeldaZa.Products.Mats.Core.API;

@@ -6,7 +6,7 @@ using Aspose.Words;
 using Aspose.Words.Saving;
 using MeldaZa.CoreAssets.GUI.Reporter.Core.Printing;
 
-namespace co
+namespace MeldaZa.CoreAssets.GUI.Reporter.Core.Printing
 {
     /// <summary>Prints a report document on the default printer, one drawn page per sheet.</summary>
     public static class AsposeDocumentPrinter

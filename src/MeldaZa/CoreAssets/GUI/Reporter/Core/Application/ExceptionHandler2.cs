@@ -2,7 +2,7 @@ using System;
 using MeldaZa.CoreAssets.GUI.Reporter.Core.Application.API;
 using MeldaZa.CoreAssets.Logger;
 
-namespace co
+namespace MeldaZa.CoreAssets.GUI.Reporter.Core.Application
 {
     /// <summary>Reports a reporter failure to the log, with the file it concerns when given.</summary>
     public sealed class ExceptionHandler2 : IExceptionHandler
