@@ -3,7 +3,7 @@ using Aspose.Words.Layout;
 using ReporterState;
 using ReportLayout;
 using ReportOutline;
-using cx;
+using MeldaZa.CoreAssets.GUI.Reporter.Core.Generation;
 using dv;
 using MeldaZa.CoreAssets.GUI.Reporter.Core.Generation.API;
 using System.Collections.Generic;

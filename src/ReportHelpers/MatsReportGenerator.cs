@@ -3,7 +3,7 @@ namespace ReportHelpers
     using System;
     using System.IO;
     using Aspose.Words.Saving;
-    using cx;
+    using MeldaZa.CoreAssets.GUI.Reporter.Core.Generation;
     using dv;
     using MatsReporting;
     using ReportContent;

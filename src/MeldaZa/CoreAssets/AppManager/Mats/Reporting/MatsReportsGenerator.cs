@@ -5,7 +5,6 @@ using System.Linq;
 using System.Reactive.Linq;
 using System.Text;
 using Aspose.Words;
-using cx;
 using MatsReporting;
 using ReportContent;
 using MeldaZa.CoreAssets.AppManager.Mats.Reporting.API;

@@ -2,7 +2,7 @@ using System;
 using System.IO;
 using System.Windows;
 using MeldaZa.CoreAssets.GUI.Reporter.Core.Presentation.ViewModels;
-using cx;
+using MeldaZa.CoreAssets.GUI.Reporter.Core.Generation;
 using MeldaZa.CoreAssets.AppManager.Mats.Reporting;
 using MeldaZa.CoreAssets.AppManager.Mats.Reporting.API;
 using MeldaZa.CoreAssets.GUI.Framework;

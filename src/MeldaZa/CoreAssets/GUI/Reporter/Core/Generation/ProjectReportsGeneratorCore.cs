@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using cx;
 using MeldaZa.CoreAssets.GUI.Reporter.Core.Data;
 using MeldaZa.CoreAssets.GUI.Reporter.Core.Generation.API;
 using ReportDocuments;

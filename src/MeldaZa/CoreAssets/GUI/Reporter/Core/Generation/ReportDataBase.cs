@@ -2,7 +2,7 @@ using System;
 using System.IO;
 using MeldaZa.CoreAssets.GUI.Reporter.Core.Generation.API;
 
-namespace cx
+namespace MeldaZa.CoreAssets.GUI.Reporter.Core.Generation
 {
     /// <summary>One generated report of the reporter: its content stream and state.</summary>
     public abstract class ReportDataBase : IReportData

@@ -7,7 +7,7 @@ using PdfSharp.Pdf.IO;
 using ReporterState;
 using ReportOutline;
 
-namespace cx
+namespace MeldaZa.CoreAssets.GUI.Reporter.Core.Generation
 {
     /// <summary>
     /// Works on a saved PDF report with the bookmark map of its document: shows the outline with
