@@ -4,7 +4,7 @@ using System.IO;
 using System.Threading;
 using App.Factories;
 using App.ModelMapping;
-using dg;
+using MeldaZa.CoreAssets.GUI.Reporter.Core.Presentation.Views;
 using dv;
 using MeldaZa.CoreAssets.AppManager.Mats.Core;
 using MeldaZa.CoreAssets.GUI.Framework;

@@ -4,7 +4,7 @@ using System.Windows;
 using System.Windows.Media.Imaging;
 using Alphaleonis.Win32.Filesystem;
 using MeldaZa.CoreAssets.GUI.Reporter.Core.Presentation.ViewModels;
-using dg;
+using MeldaZa.CoreAssets.GUI.Reporter.Core.Presentation.Views;
 using dv;
 using ed;
 using ReportViewing;

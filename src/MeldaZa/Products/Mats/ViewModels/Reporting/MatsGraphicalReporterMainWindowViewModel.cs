@@ -1,5 +1,5 @@
 using System.Windows;
-using dg;
+using MeldaZa.CoreAssets.GUI.Reporter.Core.Presentation.Views;
 using ReportPrinting.ViewModels;
 using MeldaZa.Products.Mats.Core.API;
 using MeldaZa.Products.Mats.ViewModels.Reporting.API;

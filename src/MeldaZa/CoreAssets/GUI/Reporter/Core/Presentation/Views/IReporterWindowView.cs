@@ -2,7 +2,7 @@ using System;
 using MeldaZa.CoreAssets.GUI.Reporter.Core.Printing;
 using Telerik.Windows.Controls;
 
-namespace dg
+namespace MeldaZa.CoreAssets.GUI.Reporter.Core.Presentation.Views
 {
     /// <summary>The graphical reporter window: print options, the PDF preview and the dialog itself.</summary>
     public interface IReporterWindowView
