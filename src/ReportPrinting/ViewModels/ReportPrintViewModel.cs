@@ -3,7 +3,7 @@ using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Interop;
 using Aspose.Words;
-using dh;
+using MeldaZa.CoreAssets.GUI.Reporter.Core.Presentation.Views;
 using ed;
 using MeldaZa.CoreAssets.GUI.Framework;
 using MeldaZa.CoreAssets.GUI.Framework.Services;

@@ -1,4 +1,4 @@
-using dh;
+using MeldaZa.CoreAssets.GUI.Reporter.Core.Presentation.Views;
 using ReportPrinting.ViewModels;
 using MeldaZa.CoreAssets.AppManager.Mats.Reporting.API;
 using MeldaZa.CoreAssets.GUI.Framework.Services;

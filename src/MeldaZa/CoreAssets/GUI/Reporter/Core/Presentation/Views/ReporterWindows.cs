@@ -5,7 +5,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Data;
-using dh;
 using MeldaZa.CoreAssets.AppManager.Mats.Reporting.API;
 using MeldaZa.CoreAssets.GUI.DesktopControls;
 using MeldaZa.CoreAssets.GUI.Framework;

@@ -1,7 +1,7 @@
 using System;
 using MeldaZa.CoreAssets.GUI.Framework.Services;
 
-namespace dh
+namespace MeldaZa.CoreAssets.GUI.Reporter.Core.Presentation.Views
 {
     /// <summary>The print dialog of a report.</summary>
     public interface IPrintView
