@@ -1,5 +1,4 @@
 using System;
-using dn;
 using MeldaZa.CoreAssets.AppManager.Mats.Geometry.Meshing;
 using MeldaZa.CoreAssets.AppManager.Mats.Projects;
 using MeldaZa.CoreAssets.AppManager.Mats.Solver;

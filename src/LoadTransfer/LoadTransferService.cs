@@ -1,5 +1,4 @@
 using System;
-using dn;
 using dw;
 using App.LoadCombinationExport;
 using MeldaZa.CoreAssets.AppManager.Mats.StorageModel;

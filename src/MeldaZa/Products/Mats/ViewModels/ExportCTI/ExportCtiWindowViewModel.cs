@@ -1,5 +1,4 @@
 using CtiExport;
-using dn;
 using MeldaZa.CoreAssets;
 using MeldaZa.CoreAssets.AppManager.Mats.Core;
 using MeldaZa.CoreAssets.AppManager.Mats.ImportExport.CTI;

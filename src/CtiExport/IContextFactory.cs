@@ -1,6 +1,6 @@
 using CtiExport;
 
-namespace dn
+namespace CtiExport
 {
     /// <summary>
     /// Creates the CTI exporter for the chosen settings.

@@ -1,7 +1,7 @@
 using CtiExport;
 using MeldaZa.CoreAssets.AppManager.Mats.StorageModel.Entities;
 
-namespace dn
+namespace CtiExport
 {
     /// <summary>
     /// Combines the point loads of a node for one load combination.
