@@ -304,7 +304,7 @@ namespace MatsReporting
     /// <remarks>
     /// This class or its members may be modified or even removed at any time without notice
     /// </remarks>
-    internal sealed class CoverPageBuilder : dv.WordContentRenderer
+    internal sealed class CoverPageBuilder : WordContentRenderer
     {
         #region Constants and Fields
 
@@ -456,7 +456,7 @@ namespace MatsReporting
     /// <remarks>
     /// This class or its members may be modified or even removed at any time without notice
     /// </remarks>
-    internal sealed class ReportBuildContext : dv.WordDocumentContext
+    internal sealed class ReportBuildContext : WordDocumentContext
     {
         #region Constructors and Destructor
 

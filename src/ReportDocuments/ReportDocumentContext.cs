@@ -4,7 +4,6 @@ using ReporterState;
 using ReportLayout;
 using ReportOutline;
 using MeldaZa.CoreAssets.GUI.Reporter.Core.Generation;
-using dv;
 using MeldaZa.CoreAssets.GUI.Reporter.Core.Generation.API;
 using System.Collections.Generic;
 

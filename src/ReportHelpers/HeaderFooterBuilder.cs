@@ -1,5 +1,5 @@
 using ReportFormatting;
-using dv;
+using MeldaZa.CoreAssets.GUI.Reporter.Core.Rendering.Paged.WordPdf;
 using System;
 using System.Drawing;
 using Aspose.Words;

@@ -4,7 +4,7 @@ namespace ReportHelpers
     using System.IO;
     using Aspose.Words.Saving;
     using MeldaZa.CoreAssets.GUI.Reporter.Core.Generation;
-    using dv;
+    using MeldaZa.CoreAssets.GUI.Reporter.Core.Rendering.Paged.WordPdf;
     using MatsReporting;
     using ReportContent;
     using MeldaZa.CoreAssets.AppManager.Mats.Reporting;

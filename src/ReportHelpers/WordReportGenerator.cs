@@ -1,5 +1,5 @@
 using ReportFormatting;
-using dv;
+using MeldaZa.CoreAssets.GUI.Reporter.Core.Rendering.Paged.WordPdf;
 using Aspose.Words;
 using MeldaZa.CoreAssets.GUI.Reporter.Core.Printing;
 using System.IO;

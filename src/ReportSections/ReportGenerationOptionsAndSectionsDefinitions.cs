@@ -42,7 +42,7 @@ namespace ReportSections
             {
                 Renderer.WriteTableOfContents(false);
                 // Writers that are not paged stop after the contents, with no page break.
-                if (!(Renderer is dv.PagedReportWriter)) return;
+                if (!(Renderer is MeldaZa.CoreAssets.GUI.Reporter.Core.Rendering.Paged.WordPdf.PagedReportWriter)) return;
                 if (Options.InputGeneralInformation.IsChecked() ||
                     Options.InputSolverOptions.IsChecked() ||
                     Options.Definitions.IsChecked() ||

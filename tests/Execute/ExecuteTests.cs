@@ -6,7 +6,7 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using App.Factories;
 using App.ModelMapping;
-using dv;
+using MeldaZa.CoreAssets.GUI.Reporter.Core.Rendering.Paged.WordPdf;
 using MeldaZa.CoreAssets.GUI.Framework.IO;
 using MeldaZa.CoreAssets.GUI.Framework.Services;
 using MeldaZa.CoreAssets.GUI.Framework.UndoRedo;

@@ -5,7 +5,7 @@ using System.Threading;
 using App.Factories;
 using App.ModelMapping;
 using MeldaZa.CoreAssets.GUI.Reporter.Core.Presentation.Views;
-using dv;
+using MeldaZa.CoreAssets.GUI.Reporter.Core.Rendering.Paged.WordPdf;
 using MeldaZa.CoreAssets.AppManager.Mats.Core;
 using MeldaZa.CoreAssets.GUI.Framework;
 using MeldaZa.CoreAssets.GUI.Framework.IO;

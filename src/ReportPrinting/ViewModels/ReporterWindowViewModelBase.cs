@@ -5,7 +5,7 @@ using System.Windows.Media.Imaging;
 using Alphaleonis.Win32.Filesystem;
 using MeldaZa.CoreAssets.GUI.Reporter.Core.Presentation.ViewModels;
 using MeldaZa.CoreAssets.GUI.Reporter.Core.Presentation.Views;
-using dv;
+using MeldaZa.CoreAssets.GUI.Reporter.Core.Rendering.Paged.WordPdf;
 using ed;
 using ReportViewing;
 using MeldaZa.CoreAssets.GUI.DesktopControls.Basic;

@@ -5,7 +5,7 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Input;
 using Alphaleonis.Win32.Filesystem;
-using dv;
+using MeldaZa.CoreAssets.GUI.Reporter.Core.Rendering.Paged.WordPdf;
 using ReporterStrings = MeldaZa.CoreAssets.GUI.Reporter.Core.Resources.Localization;
 using Io;
 using MeldaZa.CoreAssets.AppManager.Mats.Geometry.Meshing;

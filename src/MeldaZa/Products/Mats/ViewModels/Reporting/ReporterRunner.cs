@@ -1,6 +1,6 @@
 using ReportHelpers;
 using ReportPrinting.ViewModels;
-using dv;
+using MeldaZa.CoreAssets.GUI.Reporter.Core.Rendering.Paged.WordPdf;
 using MeldaZa.CoreAssets.AppManager.Mats.Reporting.API;
 using MeldaZa.CoreAssets.AppManager.Mats.Reporting.Model;
 using MeldaZa.CoreAssets.GUI.DesktopControls;

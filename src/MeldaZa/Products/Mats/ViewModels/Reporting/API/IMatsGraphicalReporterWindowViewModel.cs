@@ -1,4 +1,4 @@
-using dv;
+using MeldaZa.CoreAssets.GUI.Reporter.Core.Rendering.Paged.WordPdf;
 
 namespace MeldaZa.Products.Mats.ViewModels.Reporting.API
 {

@@ -1,4 +1,3 @@
-using dv;
 using System;
 using System.Drawing;
 using System.IO;

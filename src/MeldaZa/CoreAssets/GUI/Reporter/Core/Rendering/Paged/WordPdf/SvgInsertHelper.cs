@@ -19,11 +19,11 @@ namespace MeldaZa.CoreAssets.GUI.Reporter.Core.Rendering.Paged.WordPdf {
         private const double BORDER_WIDTH = 0.3d;
         private const double MARGIN_HORIZONTAL = 10d;
         private const double MARGIN_BUTWEEN_CELLS = 4d;
-        private readonly dv.PagedRenderer _renderer;
+        private readonly PagedRenderer _renderer;
         private readonly Dictionary<string, int> _packs;
         private DocumentBuilder _builder;
 
-        public SvgInsertHelper(DocumentBuilder builder, dv.PagedRenderer renderer) {
+        public SvgInsertHelper(DocumentBuilder builder, PagedRenderer renderer) {
             _renderer = renderer;
             Builder = builder;
             _packs = new Dictionary<string, int>();
@@ -233,59 +233,59 @@ namespace MeldaZa.CoreAssets.GUI.Reporter.Core.Rendering.Paged.WordPdf {
 
                 Cell firstCell = row.FirstCell;
                 if (i == 0) {
-                    dv.CellStyler.SetBorders(firstCell, BORDER_WIDTH, BORDER_WIDTH, 0, 0);
+                    CellStyler.SetBorders(firstCell, BORDER_WIDTH, BORDER_WIDTH, 0, 0);
                 }
 
                 if (i > 0) {
-                    dv.CellStyler.SetBorders(firstCell, BORDER_WIDTH, 0, 0, 0);
+                    CellStyler.SetBorders(firstCell, BORDER_WIDTH, 0, 0, 0);
                 }
 
                 // Runs after the i==0 / i>0 cases so a single framed row still gets its bottom
                 // edge.
                 if (i == rowNumber - 1) {
-                    dv.CellStyler.SetBorders(firstCell, BORDER_WIDTH, 0, 0, BORDER_WIDTH);
+                    CellStyler.SetBorders(firstCell, BORDER_WIDTH, 0, 0, BORDER_WIDTH);
                 }
 
                 Cell lastCell = row.LastCell;
                 if (i == 0) {
-                    dv.CellStyler.SetBorders(lastCell, 0, BORDER_WIDTH, BORDER_WIDTH, 0);
+                    CellStyler.SetBorders(lastCell, 0, BORDER_WIDTH, BORDER_WIDTH, 0);
                 }
 
                 if (i > 0) {
-                    dv.CellStyler.SetBorders(lastCell, 0, 0, BORDER_WIDTH, 0);
+                    CellStyler.SetBorders(lastCell, 0, 0, BORDER_WIDTH, 0);
                 }
 
                 if (i == rowNumber - 1) {
-                    dv.CellStyler.SetBorders(lastCell, 0, 0, BORDER_WIDTH, BORDER_WIDTH);
+                    CellStyler.SetBorders(lastCell, 0, 0, BORDER_WIDTH, BORDER_WIDTH);
                 }
             }
 
             if (tbl.Rows.Count == 1) {
                 Row row = tbl.Rows[0];
-                dv.CellStyler.SetPaddings(row.FirstCell, MARGIN_HORIZONTAL, MARGIN_HORIZONTAL, MARGIN_HORIZONTAL, MARGIN_HORIZONTAL);
-                dv.CellStyler.SetPaddings(row.LastCell, MARGIN_HORIZONTAL, MARGIN_HORIZONTAL, MARGIN_HORIZONTAL, MARGIN_HORIZONTAL);
+                CellStyler.SetPaddings(row.FirstCell, MARGIN_HORIZONTAL, MARGIN_HORIZONTAL, MARGIN_HORIZONTAL, MARGIN_HORIZONTAL);
+                CellStyler.SetPaddings(row.LastCell, MARGIN_HORIZONTAL, MARGIN_HORIZONTAL, MARGIN_HORIZONTAL, MARGIN_HORIZONTAL);
             }
 
             if (tbl.Rows.Count >= 2) {
                 Row row = tbl.Rows[0];
                 // With three or more rows the drawing row drops bottom padding so the note row
                 // follows without a gap.
-                dv.CellStyler.SetPaddings(row.FirstCell, MARGIN_HORIZONTAL, MARGIN_HORIZONTAL, MARGIN_HORIZONTAL, tbl.Rows.Count == 2 ? MARGIN_HORIZONTAL : 0);
-                dv.CellStyler.SetPaddings(row.LastCell, MARGIN_HORIZONTAL, MARGIN_HORIZONTAL, MARGIN_HORIZONTAL, tbl.Rows.Count == 2 ? MARGIN_HORIZONTAL : 0);
+                CellStyler.SetPaddings(row.FirstCell, MARGIN_HORIZONTAL, MARGIN_HORIZONTAL, MARGIN_HORIZONTAL, tbl.Rows.Count == 2 ? MARGIN_HORIZONTAL : 0);
+                CellStyler.SetPaddings(row.LastCell, MARGIN_HORIZONTAL, MARGIN_HORIZONTAL, MARGIN_HORIZONTAL, tbl.Rows.Count == 2 ? MARGIN_HORIZONTAL : 0);
 
                 Row btmRow = tbl.Rows[1];
-                dv.CellStyler.SetPaddings(btmRow.FirstCell, MARGIN_HORIZONTAL, MARGIN_BUTWEEN_CELLS, MARGIN_HORIZONTAL, MARGIN_BUTWEEN_CELLS);
-                dv.CellStyler.SetPaddings(btmRow.LastCell, MARGIN_HORIZONTAL, MARGIN_BUTWEEN_CELLS, MARGIN_HORIZONTAL, MARGIN_BUTWEEN_CELLS);
+                CellStyler.SetPaddings(btmRow.FirstCell, MARGIN_HORIZONTAL, MARGIN_BUTWEEN_CELLS, MARGIN_HORIZONTAL, MARGIN_BUTWEEN_CELLS);
+                CellStyler.SetPaddings(btmRow.LastCell, MARGIN_HORIZONTAL, MARGIN_BUTWEEN_CELLS, MARGIN_HORIZONTAL, MARGIN_BUTWEEN_CELLS);
             }
 
             if (tbl.Rows.Count > 2) {
                 Row row = tbl.Rows[2];
-                dv.CellStyler.SetPaddings(row.FirstCell,
+                CellStyler.SetPaddings(row.FirstCell,
                                           MARGIN_HORIZONTAL,
                                           MARGIN_BUTWEEN_CELLS,
                                           MARGIN_HORIZONTAL,
                                           MARGIN_BUTWEEN_CELLS);
-                dv.CellStyler.SetPaddings(row.LastCell,
+                CellStyler.SetPaddings(row.LastCell,
                                           MARGIN_HORIZONTAL,
                                           MARGIN_BUTWEEN_CELLS,
                                           MARGIN_HORIZONTAL,

@@ -5,7 +5,6 @@ using ReportSections;
 using Aspose.Words;
 using Aspose.Words.Saving;
 using Aspose.Words.Tables;
-using dv;
 using l;
 using MeldaZa.CoreAssets.GUI.Reporter.Core.Printing;
 using Reports.TableWriting;
@@ -204,10 +203,7 @@ namespace MeldaZa.CoreAssets.GUI.Reporter.Core.Rendering.Paged.WordPdf
             Builder.ParagraphFormat.ClearFormatting();
         }
     }
-}
 
-namespace dv
-{
     public enum WordDocumentFormat
     {
         Docx,

@@ -10,7 +10,7 @@ using MeldaZa.CoreAssets.GUI.Reporter.Core.Rendering.Paged.WordPdf;
 using Reports.TableWriting;
 using ReporterState;
 
-namespace dv
+namespace MeldaZa.CoreAssets.GUI.Reporter.Core.Rendering.Paged.WordPdf
 {
     /// <summary>Marks the renderers of paged (Word/PDF) reports.</summary>
     public interface PagedReportWriter

@@ -3,7 +3,7 @@ using Aspose.Words;
 using MeldaZa.CoreAssets.GUI.Reporter.Core.Application.API;
 using MeldaZa.CoreAssets.GUI.Reporter.Core.Printing;
 
-namespace dv
+namespace MeldaZa.CoreAssets.GUI.Reporter.Core.Rendering.Paged.WordPdf
 {
     /// <summary>What the graphical reporter prints: a model picture with the project's header texts.</summary>
     public sealed class GraphicalReportArgs

@@ -2,7 +2,7 @@ using System.IO;
 using Aspose.Words;
 using Aspose.Words.Saving;
 
-namespace dv
+namespace MeldaZa.CoreAssets.GUI.Reporter.Core.Rendering.Paged.WordPdf
 {
     /// <summary>Document helpers of the graphical reporter.</summary>
     public static class DocumentHelper
