@@ -1,5 +1,4 @@
 using System;
-using dw;
 using App.LoadCombinationExport;
 using MeldaZa.CoreAssets.AppManager.Mats.StorageModel;
 using MeldaZa.CoreAssets.AppManager.Mats.ImportExport.Loads;

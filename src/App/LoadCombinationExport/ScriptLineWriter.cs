@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
-using dw;
+using MeldaZa.CoreAssets.AppManager.Mats.ImportExport;
 
 namespace App.LoadCombinationExport
 {

@@ -1,19 +1,18 @@
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
-using dw;
 using MeldaZa.CoreAssets.AppManager.Mats.StorageModel;
 using MeldaZa.CoreAssets.AppManager.Mats.StorageModel.Entities;
 
 namespace MeldaZa.CoreAssets.AppManager.Mats.ImportExport.LoadCombinations
 {
     /// <summary>
-    /// Exporter for load combinations to <see cref="dw.ExportWriter"/>
+    /// Exporter for load combinations to <see cref="ExportWriter"/>
     /// </summary>
-    public sealed class LoadCombinationExporter : dw.ExportFormatBase
+    public sealed class LoadCombinationExporter : ExportFormatBase
     {
         /// <inheritdoc />  
-        public string Export(dw.ExportWriter dataExchanger, MainStorageModel storageModel)
+        public string Export(ExportWriter dataExchanger, MainStorageModel storageModel)
         {
             // Cases are sorted by letter so columns line up with the per-combination coefficients,
             // which are sorted the same way.
@@ -51,7 +50,7 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.ImportExport.LoadCombinations
         /// </summary>
         /// <param name="dataExchanger"></param>
         /// <param name="loadCombinations"></param>
-        private void ExportLoadCombinations(dw.ExportWriter dataExchanger, List<LoadCombinationDefinition> loadCombinations)
+        private void ExportLoadCombinations(ExportWriter dataExchanger, List<LoadCombinationDefinition> loadCombinations)
         {
             // The count is written ahead of the rows, so it must equal the number of rows that
             // follow.
@@ -84,7 +83,7 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.ImportExport.LoadCombinations
         /// </summary>
         /// <param name="dataExchanger"></param>
         /// <param name="loadCases"></param>
-        private void ExportLoadCaseDefinitions(dw.ExportWriter dataExchanger, List<LoadCaseDefinition> loadCases)
+        private void ExportLoadCaseDefinitions(ExportWriter dataExchanger, List<LoadCaseDefinition> loadCases)
         {
             // Types and labels are written in the same sorted order, so the two rows stay aligned
             // column by column.

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using dw;
 using App.LoadCombinationExport;
 using FluentValidation;
 using MeldaZa.CoreAssets.AppManager.Mats.StorageModel;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using App.LoadCombinationExport;
-using dw;
 using MeldaZa.CoreAssets.AppManager.Mats.StorageModel;
 using MeldaZa.CoreAssets.AppManager.Mats.StorageModel.Entities;
 using MeldaZa.CoreAssets.Geometry.Helpers;

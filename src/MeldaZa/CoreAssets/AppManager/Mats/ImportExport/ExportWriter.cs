@@ -1,4 +1,4 @@
-namespace dw
+namespace MeldaZa.CoreAssets.AppManager.Mats.ImportExport
 {
     /// <summary>
     /// Line-based text writer that the exporters fill field by field.

@@ -1,4 +1,4 @@
-namespace dw
+namespace MeldaZa.CoreAssets.AppManager.Mats.ImportExport
 {
     /// <summary>
     /// Base of the text importers (grids, loads, load combinations).
