@@ -1,5 +1,5 @@
 using Base;
-using dx;
+using MeldaZa.CoreAssets.AppManager.Mats.DataExchange;
 using SaveResults;
 using MeldaZa.CoreAssets.AppManager.Mats.Core;
 using MeldaZa.CoreAssets.AppManager.Mats.DataProviders;

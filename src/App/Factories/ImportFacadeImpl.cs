@@ -1,6 +1,5 @@
 using System;
 using ArgumentNullException = System.ArgumentNullException;
-using dx;
 using SaveResults;
 using MeldaZa.CoreAssets.AppManager.Mats.Core;
 using MeldaZa.CoreAssets.AppManager.Mats.DataExchange;

@@ -7,7 +7,7 @@ using MeldaZa.CoreAssets.AppManager.Mats.StorageModel.Entities;
 using MeldaZa.CoreAssets.DataExchange.ExternFormat;
 using MeldaZa.CoreAssets.Infrastructure.Data;
 
-namespace dx
+namespace MeldaZa.CoreAssets.AppManager.Mats.DataExchange
 {
     /// <summary>
     /// Converts between the storage model and the extern-format (DXF) entity model.
