@@ -4,7 +4,6 @@ using System.Windows;
 using System.Windows.Interop;
 using Aspose.Words;
 using MeldaZa.CoreAssets.GUI.Reporter.Core.Presentation.Views;
-using ed;
 using MeldaZa.CoreAssets.GUI.Framework;
 using MeldaZa.CoreAssets.GUI.Framework.Services;
 using MeldaZa.CoreAssets.GUI.Reporter.Core.Application.API;

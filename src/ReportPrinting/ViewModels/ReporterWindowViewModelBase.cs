@@ -6,7 +6,6 @@ using Alphaleonis.Win32.Filesystem;
 using MeldaZa.CoreAssets.GUI.Reporter.Core.Presentation.ViewModels;
 using MeldaZa.CoreAssets.GUI.Reporter.Core.Presentation.Views;
 using MeldaZa.CoreAssets.GUI.Reporter.Core.Rendering.Paged.WordPdf;
-using ed;
 using ReportViewing;
 using MeldaZa.CoreAssets.GUI.DesktopControls.Basic;
 using MeldaZa.CoreAssets.GUI.Framework;

@@ -1,6 +1,6 @@
 using MeldaZa.CoreAssets.GUI.Framework.Services;
 
-namespace ed
+namespace ReportPrinting.ViewModels
 {
     /// <summary>A report that can be shown in a print dialog.</summary>
     public interface IReportPrintable
