@@ -4,7 +4,6 @@ using System.Globalization;
 using System.Linq;
 using Reports.TableWriting;
 using Aspose.Words.Tables;
-using l;
 using ReportFormatting;
 using MeldaZa.CoreAssets.AppManager.Mats.Reporting.Documents;
 using MeldaZa.CoreAssets.AppManager.Mats.Reporting.Model;

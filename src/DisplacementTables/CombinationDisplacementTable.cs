@@ -1,7 +1,6 @@
 using Aspose.Words;
 using Reports.TableWriting;
 using Io;
-using l;
 using Model;
 using ReportFormatting;
 using ResultTables;
@@ -47,7 +46,7 @@ namespace DisplacementTables
             using (ITableWriter writer = builder.Create(2, layout.GetWidths()))
             {
                 // The preferred width is 55 in landscape and 50 in portrait.
-                TableLayout.SetPreferredWidth(writer, l.LayoutOptions.IsLandscape(writer) ? 55 : 50);
+                TableLayout.SetPreferredWidth(writer, LayoutOptions.IsLandscape(writer) ? 55 : 50);
 
                 WriteHeader(writer);
 

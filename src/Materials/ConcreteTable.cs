@@ -1,6 +1,5 @@
 using Aspose.Words;
 using Reports.TableWriting;
-using l;
 using ReportFormatting;
 using MeldaZa.CoreAssets.AppManager.Mats.Core;
 using MeldaZa.CoreAssets.AppManager.Mats.Reporting.Documents;

@@ -1,7 +1,6 @@
 using Reports.TableWriting;
 using Aspose.Words;
 using Io;
-using l;
 using Model;
 using ReportFormatting;
 using ResultTables;

@@ -1,4 +1,3 @@
-using l;
 using Reports.TableWriting;
 using System;
 using Aspose.Words;

@@ -1,7 +1,6 @@
 using System;
 using Reports.TableWriting;
 using Deformatting;
-using l;
 using Limits;
 using ReportFormatting;
 using ResultTables;

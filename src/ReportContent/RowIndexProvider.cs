@@ -1,6 +1,5 @@
 using System;
 using Reports.TableWriting;
-using l;
 using MeldaZa.CoreAssets.AppManager.Mats.Reporting.Model;
 using MeldaZa.CoreAssets.Infrastructure;
 

@@ -1,6 +1,6 @@
 using System;
 using ReportSections;
-using l;
+using Reports.TableWriting;
 using MeldaZa.CoreAssets.AppManager.Mats.Reporting;
 using MeldaZa.CoreAssets.AppManager.Mats.Reporting.API;
 using MeldaZa.CoreAssets.AppManager.Mats.Reporting.Model;

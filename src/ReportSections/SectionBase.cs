@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Aspose.Words;
-using l;
 using Reports.TableWriting;
 
 namespace ReportSections

@@ -1,7 +1,6 @@
 using Aspose.Words;
 using ReportFormatting;
 using Deformatting;
-using l;
 using Reports.TableWriting;
 using MeldaZa.CoreAssets.AppManager.Mats.Reporting.Documents;
 using MeldaZa.CoreAssets.AppManager.Mats.Reporting.Model;

@@ -16,7 +16,7 @@ namespace TextUtilities {
         /// <summary>
         /// Comment markers wrap text between blank lines so element blocks can be interleaved.
         /// </summary>
-        public static void StartComment(this l.ContentRenderer renderer) {
+        public static void StartComment(this Reports.TableWriting.ContentRenderer renderer) {
             renderer.WriteLine(CommentStart, StyleIdentifier.BodyText);
         }
 
@@ -25,7 +25,7 @@ namespace TextUtilities {
         /// calls must be paired.
         /// </summary>
         public static void WriteElementStart(
-            this l.ContentRenderer renderer,
+            this Reports.TableWriting.ContentRenderer renderer,
             string name,
             string attributes
         ) {
@@ -34,13 +34,13 @@ namespace TextUtilities {
             renderer.WriteLine("<![CDATA[", StyleIdentifier.BodyText);
         }
 
-        public static void WriteElementEnd(this l.ContentRenderer renderer, string name) {
+        public static void WriteElementEnd(this Reports.TableWriting.ContentRenderer renderer, string name) {
             renderer.WriteLine("]]>", StyleIdentifier.BodyText);
             renderer.WriteLine(string.Format("</{0}>", name), StyleIdentifier.BodyText);
             renderer.StartComment();
         }
 
-        public static void EndComment(this l.ContentRenderer renderer) {
+        public static void EndComment(this Reports.TableWriting.ContentRenderer renderer) {
             renderer.WriteLine(CommentEnd, StyleIdentifier.BodyText);
         }
 

@@ -2,7 +2,6 @@ using Aspose.Words;
 
 using cn;
 
-using l;
 
 using System;
 

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Aspose.Words;
 using Aspose.Words.Tables;
-using l;
 
 namespace Reports.TableWriting
 {

@@ -1,6 +1,5 @@
 using Aspose.Words.Tables;
 
-using l;
 
 using System;
 

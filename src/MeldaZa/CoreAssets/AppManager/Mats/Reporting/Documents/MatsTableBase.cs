@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Reports.TableWriting;
 using App.Units.Attributes;
-using l;
 using Limits;
 using MeldaZa.CoreAssets.AppManager.Mats.Reporting.Model;
 using MeldaZa.CoreAssets.Infrastructure.Extensions;

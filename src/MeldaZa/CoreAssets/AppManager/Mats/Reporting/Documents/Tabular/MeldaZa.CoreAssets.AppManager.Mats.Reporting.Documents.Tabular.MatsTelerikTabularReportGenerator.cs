@@ -7,7 +7,6 @@ using cn;
 using MeldaZa.CoreAssets.AppManager.Mats.Reporting;
 using MeldaZa.CoreAssets.AppManager.Mats.Reporting.API;
 using MeldaZa.CoreAssets.AppManager.Mats.Solver.Core;
-using l;
 using Reports.TableWriting;
 using Limits;
 using ReportContent;

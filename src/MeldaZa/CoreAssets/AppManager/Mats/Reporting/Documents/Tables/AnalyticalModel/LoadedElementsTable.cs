@@ -68,7 +68,7 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Reporting.Documents.Tables.Analytic
             var letterCount = 26;
             // Splitting applies only when requested and the page is not wide format; otherwise all
             // 26 letter columns go in one table.
-            var limitColumns = SplitIntoMultipleTables && !l.LayoutOptions.IsWideFormat(renderer);
+            var limitColumns = SplitIntoMultipleTables && !Reports.TableWriting.LayoutOptions.IsWideFormat(renderer);
             var columnsPerTable = limitColumns ? 9 : letterCount;
             // With limiting, the letters are split into chunks of 9 columns; int.MaxValue as chunk
             // size keeps them in a single range.
@@ -87,14 +87,14 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Reporting.Documents.Tables.Analytic
                 var widths = new ReportFormatting.ColumnWidths(ratios).Normalize().Take(1 + rangeLength).ToArray();
                 using (var table = renderer.Create(2, widths))
                 {
-                    if (l.LayoutOptions.IsWideFormat(renderer))
+                    if (Reports.TableWriting.LayoutOptions.IsWideFormat(renderer))
                     {
                         Reports.TableWriting.TableLayout.ApplyWidth(table, 250);
                     }
                     if (table is AsposeTableWriter asposeWriter)
                     {
-                        asposeWriter.AutoSizeMode = l.AutoSizeMode.NoAutoSize;
-                        asposeWriter.TableWidthType = l.TableWidthMode.Fixed;
+                        asposeWriter.AutoSizeMode = Reports.TableWriting.AutoSizeMode.NoAutoSize;
+                        asposeWriter.TableWidthType = Reports.TableWriting.TableWidthMode.Fixed;
                         asposeWriter.AllowAutoFit = false;
                         asposeWriter.TableAlignment = TableAlignment.Left;
                         asposeWriter.FixColumnWidths = true;
@@ -136,7 +136,7 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Reporting.Documents.Tables.Analytic
                             }
                         }
                     }
-                    if (l.LayoutOptions.UsesPreferredWidth(table))
+                    if (Reports.TableWriting.LayoutOptions.UsesPreferredWidth(table))
                     {
                         table.PreferredWidth = (float)widths.Sum() * 100;
                     }

@@ -4,7 +4,6 @@ using System.IO;
 using System.Linq;
 using System.Text;
 using Aspose.Words;
-using l;
 using MeldaZa.CoreAssets.GUI.Reporter.Core.Printing;
 using Reports.TableWriting;
 using ReporterState;

@@ -4,7 +4,6 @@ using System.Drawing;
 using Aspose.Words;
 using Aspose.Words.Fields;
 using Aspose.Words.Tables;
-using l;
 using MeldaZa.CoreAssets.GUI.Reporter.Core.Printing;
 using MeldaZa.CoreAssets.GUI.Reporter.Core.Rendering.Paged.WordPdf;
 using Reports.TableWriting;

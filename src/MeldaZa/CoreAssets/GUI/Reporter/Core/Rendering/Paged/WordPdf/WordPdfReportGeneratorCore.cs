@@ -5,7 +5,6 @@ using ReportSections;
 using Aspose.Words;
 using Aspose.Words.Saving;
 using Aspose.Words.Tables;
-using l;
 using MeldaZa.CoreAssets.GUI.Reporter.Core.Printing;
 using Reports.TableWriting;
 

@@ -68,7 +68,7 @@ namespace MeldaZa.CoreAssets.GUI.Reporter.Core.Rendering.Tabular.TelerikGrid
 
         public void Clear() => Tables.Clear();
 
-        private sealed class GridTableWriter : TableWriterBase, l.IGridLayout
+        private sealed class GridTableWriter : TableWriterBase, IGridLayout
         {
             private readonly GridTable table;
 

@@ -2,7 +2,7 @@ using System.Drawing;
 using Aspose.Words;
 using Reports.TableWriting;
 
-namespace l
+namespace Reports.TableWriting
 {
     /// <summary>
     /// Writes report content (headings, lines, tables) into one report format; the paged (Word/PDF)

@@ -1,6 +1,6 @@
 using Reports.TableWriting;
 
-namespace l
+namespace Reports.TableWriting
 {
     /// <summary>
     /// Layout questions the tables ask about the report they are written into: a paged Word/PDF
