@@ -11,7 +11,7 @@ namespace App.Grid
     /// field, a property and a case in both its get and set switch. Any part left out stays
     /// unreachable by index, and its Try calls return false.
     /// </summary>
-    internal sealed class GridRow : cn.GridRowBase
+    internal sealed class GridRow : GridRowBase
     {
         /// <summary>
         /// Display text for columns 00 to 99. The constructor assigns none of them, so every text
@@ -226,208 +226,208 @@ namespace App.Grid
         /// TryGetCellValue assigns null to its out parameter of this type. Every slot starts as
         /// null.
         /// </summary>
-        private cn.CellValue columnValue00;
+        private CellValue columnValue00;
 
-        private cn.CellValue columnValue01;
+        private CellValue columnValue01;
 
-        private cn.CellValue columnValue02;
+        private CellValue columnValue02;
 
-        private cn.CellValue columnValue03;
+        private CellValue columnValue03;
 
-        private cn.CellValue columnValue04;
+        private CellValue columnValue04;
 
-        private cn.CellValue columnValue05;
+        private CellValue columnValue05;
 
-        private cn.CellValue columnValue06;
+        private CellValue columnValue06;
 
-        private cn.CellValue columnValue07;
+        private CellValue columnValue07;
 
-        private cn.CellValue columnValue08;
+        private CellValue columnValue08;
 
-        private cn.CellValue columnValue09;
+        private CellValue columnValue09;
 
-        private cn.CellValue columnValue10;
+        private CellValue columnValue10;
 
-        private cn.CellValue columnValue11;
+        private CellValue columnValue11;
 
-        private cn.CellValue columnValue12;
+        private CellValue columnValue12;
 
-        private cn.CellValue columnValue13;
+        private CellValue columnValue13;
 
-        private cn.CellValue columnValue14;
+        private CellValue columnValue14;
 
-        private cn.CellValue columnValue15;
+        private CellValue columnValue15;
 
-        private cn.CellValue columnValue16;
+        private CellValue columnValue16;
 
-        private cn.CellValue columnValue17;
+        private CellValue columnValue17;
 
-        private cn.CellValue columnValue18;
+        private CellValue columnValue18;
 
-        private cn.CellValue columnValue19;
+        private CellValue columnValue19;
 
-        private cn.CellValue columnValue20;
+        private CellValue columnValue20;
 
-        private cn.CellValue columnValue21;
+        private CellValue columnValue21;
 
-        private cn.CellValue columnValue22;
+        private CellValue columnValue22;
 
-        private cn.CellValue columnValue23;
+        private CellValue columnValue23;
 
-        private cn.CellValue columnValue24;
+        private CellValue columnValue24;
 
-        private cn.CellValue columnValue25;
+        private CellValue columnValue25;
 
-        private cn.CellValue columnValue26;
+        private CellValue columnValue26;
 
-        private cn.CellValue columnValue27;
+        private CellValue columnValue27;
 
-        private cn.CellValue columnValue28;
+        private CellValue columnValue28;
 
-        private cn.CellValue columnValue29;
+        private CellValue columnValue29;
 
-        private cn.CellValue columnValue30;
+        private CellValue columnValue30;
 
-        private cn.CellValue columnValue31;
+        private CellValue columnValue31;
 
-        private cn.CellValue columnValue32;
+        private CellValue columnValue32;
 
-        private cn.CellValue columnValue33;
+        private CellValue columnValue33;
 
-        private cn.CellValue columnValue34;
+        private CellValue columnValue34;
 
-        private cn.CellValue columnValue35;
+        private CellValue columnValue35;
 
-        private cn.CellValue columnValue36;
+        private CellValue columnValue36;
 
-        private cn.CellValue columnValue37;
+        private CellValue columnValue37;
 
-        private cn.CellValue columnValue38;
+        private CellValue columnValue38;
 
-        private cn.CellValue columnValue39;
+        private CellValue columnValue39;
 
-        private cn.CellValue columnValue40;
+        private CellValue columnValue40;
 
-        private cn.CellValue columnValue41;
+        private CellValue columnValue41;
 
-        private cn.CellValue columnValue42;
+        private CellValue columnValue42;
 
-        private cn.CellValue columnValue43;
+        private CellValue columnValue43;
 
-        private cn.CellValue columnValue44;
+        private CellValue columnValue44;
 
-        private cn.CellValue columnValue45;
+        private CellValue columnValue45;
 
-        private cn.CellValue columnValue46;
+        private CellValue columnValue46;
 
-        private cn.CellValue columnValue47;
+        private CellValue columnValue47;
 
-        private cn.CellValue columnValue48;
+        private CellValue columnValue48;
 
-        private cn.CellValue columnValue49;
+        private CellValue columnValue49;
 
-        private cn.CellValue columnValue50;
+        private CellValue columnValue50;
 
-        private cn.CellValue columnValue51;
+        private CellValue columnValue51;
 
-        private cn.CellValue columnValue52;
+        private CellValue columnValue52;
 
-        private cn.CellValue columnValue53;
+        private CellValue columnValue53;
 
-        private cn.CellValue columnValue54;
+        private CellValue columnValue54;
 
-        private cn.CellValue columnValue55;
+        private CellValue columnValue55;
 
-        private cn.CellValue columnValue56;
+        private CellValue columnValue56;
 
-        private cn.CellValue columnValue57;
+        private CellValue columnValue57;
 
-        private cn.CellValue columnValue58;
+        private CellValue columnValue58;
 
-        private cn.CellValue columnValue59;
+        private CellValue columnValue59;
 
-        private cn.CellValue columnValue60;
+        private CellValue columnValue60;
 
-        private cn.CellValue columnValue61;
+        private CellValue columnValue61;
 
-        private cn.CellValue columnValue62;
+        private CellValue columnValue62;
 
-        private cn.CellValue columnValue63;
+        private CellValue columnValue63;
 
-        private cn.CellValue columnValue64;
+        private CellValue columnValue64;
 
-        private cn.CellValue columnValue65;
+        private CellValue columnValue65;
 
-        private cn.CellValue columnValue66;
+        private CellValue columnValue66;
 
-        private cn.CellValue columnValue67;
+        private CellValue columnValue67;
 
-        private cn.CellValue columnValue68;
+        private CellValue columnValue68;
 
-        private cn.CellValue columnValue69;
+        private CellValue columnValue69;
 
-        private cn.CellValue columnValue70;
+        private CellValue columnValue70;
 
-        private cn.CellValue columnValue71;
+        private CellValue columnValue71;
 
-        private cn.CellValue columnValue72;
+        private CellValue columnValue72;
 
-        private cn.CellValue columnValue73;
+        private CellValue columnValue73;
 
-        private cn.CellValue columnValue74;
+        private CellValue columnValue74;
 
-        private cn.CellValue columnValue75;
+        private CellValue columnValue75;
 
-        private cn.CellValue columnValue76;
+        private CellValue columnValue76;
 
-        private cn.CellValue columnValue77;
+        private CellValue columnValue77;
 
-        private cn.CellValue columnValue78;
+        private CellValue columnValue78;
 
-        private cn.CellValue columnValue79;
+        private CellValue columnValue79;
 
-        private cn.CellValue columnValue80;
+        private CellValue columnValue80;
 
-        private cn.CellValue columnValue81;
+        private CellValue columnValue81;
 
-        private cn.CellValue columnValue82;
+        private CellValue columnValue82;
 
-        private cn.CellValue columnValue83;
+        private CellValue columnValue83;
 
-        private cn.CellValue columnValue84;
+        private CellValue columnValue84;
 
-        private cn.CellValue columnValue85;
+        private CellValue columnValue85;
 
-        private cn.CellValue columnValue86;
+        private CellValue columnValue86;
 
-        private cn.CellValue columnValue87;
+        private CellValue columnValue87;
 
-        private cn.CellValue columnValue88;
+        private CellValue columnValue88;
 
-        private cn.CellValue columnValue89;
+        private CellValue columnValue89;
 
-        private cn.CellValue columnValue90;
+        private CellValue columnValue90;
 
-        private cn.CellValue columnValue91;
+        private CellValue columnValue91;
 
-        private cn.CellValue columnValue92;
+        private CellValue columnValue92;
 
-        private cn.CellValue columnValue93;
+        private CellValue columnValue93;
 
-        private cn.CellValue columnValue94;
+        private CellValue columnValue94;
 
-        private cn.CellValue columnValue95;
+        private CellValue columnValue95;
 
-        private cn.CellValue columnValue96;
+        private CellValue columnValue96;
 
-        private cn.CellValue columnValue97;
+        private CellValue columnValue97;
 
-        private cn.CellValue columnValue98;
+        private CellValue columnValue98;
 
         /// <summary>
         /// Last value slot, matching index 99 in the value switches.
         /// </summary>
-        private cn.CellValue columnValue99;
+        private CellValue columnValue99;
 
         /// <summary>
         /// Background brushes for columns 00 to 99, all null until set. A brush is a reference
@@ -1851,7 +1851,7 @@ namespace App.Grid
         /// name. Renaming one means changing its case as well, and the compiler reports any case
         /// left behind in this class. Null is stored and returned as given.
         /// </summary>
-        public cn.CellValue Column_00_Value
+        public CellValue Column_00_Value
         {
             get
             {
@@ -1863,7 +1863,7 @@ namespace App.Grid
             }
         }
 
-        public cn.CellValue Column_01_Value
+        public CellValue Column_01_Value
         {
             get
             {
@@ -1875,7 +1875,7 @@ namespace App.Grid
             }
         }
 
-        public cn.CellValue Column_02_Value
+        public CellValue Column_02_Value
         {
             get
             {
@@ -1887,7 +1887,7 @@ namespace App.Grid
             }
         }
 
-        public cn.CellValue Column_03_Value
+        public CellValue Column_03_Value
         {
             get
             {
@@ -1899,7 +1899,7 @@ namespace App.Grid
             }
         }
 
-        public cn.CellValue Column_04_Value
+        public CellValue Column_04_Value
         {
             get
             {
@@ -1911,7 +1911,7 @@ namespace App.Grid
             }
         }
 
-        public cn.CellValue Column_05_Value
+        public CellValue Column_05_Value
         {
             get
             {
@@ -1923,7 +1923,7 @@ namespace App.Grid
             }
         }
 
-        public cn.CellValue Column_06_Value
+        public CellValue Column_06_Value
         {
             get
             {
@@ -1935,7 +1935,7 @@ namespace App.Grid
             }
         }
 
-        public cn.CellValue Column_07_Value
+        public CellValue Column_07_Value
         {
             get
             {
@@ -1947,7 +1947,7 @@ namespace App.Grid
             }
         }
 
-        public cn.CellValue Column_08_Value
+        public CellValue Column_08_Value
         {
             get
             {
@@ -1959,7 +1959,7 @@ namespace App.Grid
             }
         }
 
-        public cn.CellValue Column_09_Value
+        public CellValue Column_09_Value
         {
             get
             {
@@ -1971,7 +1971,7 @@ namespace App.Grid
             }
         }
 
-        public cn.CellValue Column_10_Value
+        public CellValue Column_10_Value
         {
             get
             {
@@ -1983,7 +1983,7 @@ namespace App.Grid
             }
         }
 
-        public cn.CellValue Column_11_Value
+        public CellValue Column_11_Value
         {
             get
             {
@@ -1995,7 +1995,7 @@ namespace App.Grid
             }
         }
 
-        public cn.CellValue Column_12_Value
+        public CellValue Column_12_Value
         {
             get
             {
@@ -2007,7 +2007,7 @@ namespace App.Grid
             }
         }
 
-        public cn.CellValue Column_13_Value
+        public CellValue Column_13_Value
         {
             get
             {
@@ -2019,7 +2019,7 @@ namespace App.Grid
             }
         }
 
-        public cn.CellValue Column_14_Value
+        public CellValue Column_14_Value
         {
             get
             {
@@ -2031,7 +2031,7 @@ namespace App.Grid
             }
         }
 
-        public cn.CellValue Column_15_Value
+        public CellValue Column_15_Value
         {
             get
             {
@@ -2043,7 +2043,7 @@ namespace App.Grid
             }
         }
 
-        public cn.CellValue Column_16_Value
+        public CellValue Column_16_Value
         {
             get
             {
@@ -2055,7 +2055,7 @@ namespace App.Grid
             }
         }
 
-        public cn.CellValue Column_17_Value
+        public CellValue Column_17_Value
         {
             get
             {
@@ -2067,7 +2067,7 @@ namespace App.Grid
             }
         }
 
-        public cn.CellValue Column_18_Value
+        public CellValue Column_18_Value
         {
             get
             {
@@ -2079,7 +2079,7 @@ namespace App.Grid
             }
         }
 
-        public cn.CellValue Column_19_Value
+        public CellValue Column_19_Value
         {
             get
             {
@@ -2091,7 +2091,7 @@ namespace App.Grid
             }
         }
 
-        public cn.CellValue Column_20_Value
+        public CellValue Column_20_Value
         {
             get
             {
@@ -2103,7 +2103,7 @@ namespace App.Grid
             }
         }
 
-        public cn.CellValue Column_21_Value
+        public CellValue Column_21_Value
         {
             get
             {
@@ -2115,7 +2115,7 @@ namespace App.Grid
             }
         }
 
-        public cn.CellValue Column_22_Value
+        public CellValue Column_22_Value
         {
             get
             {
@@ -2127,7 +2127,7 @@ namespace App.Grid
             }
         }
 
-        public cn.CellValue Column_23_Value
+        public CellValue Column_23_Value
         {
             get
             {
@@ -2139,7 +2139,7 @@ namespace App.Grid
             }
         }
 
-        public cn.CellValue Column_24_Value
+        public CellValue Column_24_Value
         {
             get
             {
@@ -2151,7 +2151,7 @@ namespace App.Grid
             }
         }
 
-        public cn.CellValue Column_25_Value
+        public CellValue Column_25_Value
         {
             get
             {
@@ -2163,7 +2163,7 @@ namespace App.Grid
             }
         }
 
-        public cn.CellValue Column_26_Value
+        public CellValue Column_26_Value
         {
             get
             {
@@ -2175,7 +2175,7 @@ namespace App.Grid
             }
         }
 
-        public cn.CellValue Column_27_Value
+        public CellValue Column_27_Value
         {
             get
             {
@@ -2187,7 +2187,7 @@ namespace App.Grid
             }
         }
 
-        public cn.CellValue Column_28_Value
+        public CellValue Column_28_Value
         {
             get
             {
@@ -2199,7 +2199,7 @@ namespace App.Grid
             }
         }
 
-        public cn.CellValue Column_29_Value
+        public CellValue Column_29_Value
         {
             get
             {
@@ -2211,7 +2211,7 @@ namespace App.Grid
             }
         }
 
-        public cn.CellValue Column_30_Value
+        public CellValue Column_30_Value
         {
             get
             {
@@ -2223,7 +2223,7 @@ namespace App.Grid
             }
         }
 
-        public cn.CellValue Column_31_Value
+        public CellValue Column_31_Value
         {
             get
             {
@@ -2235,7 +2235,7 @@ namespace App.Grid
             }
         }
 
-        public cn.CellValue Column_32_Value
+        public CellValue Column_32_Value
         {
             get
             {
@@ -2247,7 +2247,7 @@ namespace App.Grid
             }
         }
 
-        public cn.CellValue Column_33_Value
+        public CellValue Column_33_Value
         {
             get
             {
@@ -2259,7 +2259,7 @@ namespace App.Grid
             }
         }
 
-        public cn.CellValue Column_34_Value
+        public CellValue Column_34_Value
         {
             get
             {
@@ -2271,7 +2271,7 @@ namespace App.Grid
             }
         }
 
-        public cn.CellValue Column_35_Value
+        public CellValue Column_35_Value
         {
             get
             {
@@ -2283,7 +2283,7 @@ namespace App.Grid
             }
         }
 
-        public cn.CellValue Column_36_Value
+        public CellValue Column_36_Value
         {
             get
             {
@@ -2295,7 +2295,7 @@ namespace App.Grid
             }
         }
 
-        public cn.CellValue Column_37_Value
+        public CellValue Column_37_Value
         {
             get
             {
@@ -2307,7 +2307,7 @@ namespace App.Grid
             }
         }
 
-        public cn.CellValue Column_38_Value
+        public CellValue Column_38_Value
         {
             get
             {
@@ -2319,7 +2319,7 @@ namespace App.Grid
             }
         }
 
-        public cn.CellValue Column_39_Value
+        public CellValue Column_39_Value
         {
             get
             {
@@ -2331,7 +2331,7 @@ namespace App.Grid
             }
         }
 
-        public cn.CellValue Column_40_Value
+        public CellValue Column_40_Value
         {
             get
             {
@@ -2343,7 +2343,7 @@ namespace App.Grid
             }
         }
 
-        public cn.CellValue Column_41_Value
+        public CellValue Column_41_Value
         {
             get
             {
@@ -2355,7 +2355,7 @@ namespace App.Grid
             }
         }
 
-        public cn.CellValue Column_42_Value
+        public CellValue Column_42_Value
         {
             get
             {
@@ -2367,7 +2367,7 @@ namespace App.Grid
             }
         }
 
-        public cn.CellValue Column_43_Value
+        public CellValue Column_43_Value
         {
             get
             {
@@ -2379,7 +2379,7 @@ namespace App.Grid
             }
         }
 
-        public cn.CellValue Column_44_Value
+        public CellValue Column_44_Value
         {
             get
             {
@@ -2391,7 +2391,7 @@ namespace App.Grid
             }
         }
 
-        public cn.CellValue Column_45_Value
+        public CellValue Column_45_Value
         {
             get
             {
@@ -2403,7 +2403,7 @@ namespace App.Grid
             }
         }
 
-        public cn.CellValue Column_46_Value
+        public CellValue Column_46_Value
         {
             get
             {
@@ -2415,7 +2415,7 @@ namespace App.Grid
             }
         }
 
-        public cn.CellValue Column_47_Value
+        public CellValue Column_47_Value
         {
             get
             {
@@ -2427,7 +2427,7 @@ namespace App.Grid
             }
         }
 
-        public cn.CellValue Column_48_Value
+        public CellValue Column_48_Value
         {
             get
             {
@@ -2439,7 +2439,7 @@ namespace App.Grid
             }
         }
 
-        public cn.CellValue Column_49_Value
+        public CellValue Column_49_Value
         {
             get
             {
@@ -2451,7 +2451,7 @@ namespace App.Grid
             }
         }
 
-        public cn.CellValue Column_50_Value
+        public CellValue Column_50_Value
         {
             get
             {
@@ -2463,7 +2463,7 @@ namespace App.Grid
             }
         }
 
-        public cn.CellValue Column_51_Value
+        public CellValue Column_51_Value
         {
             get
             {
@@ -2475,7 +2475,7 @@ namespace App.Grid
             }
         }
 
-        public cn.CellValue Column_52_Value
+        public CellValue Column_52_Value
         {
             get
             {
@@ -2487,7 +2487,7 @@ namespace App.Grid
             }
         }
 
-        public cn.CellValue Column_53_Value
+        public CellValue Column_53_Value
         {
             get
             {
@@ -2499,7 +2499,7 @@ namespace App.Grid
             }
         }
 
-        public cn.CellValue Column_54_Value
+        public CellValue Column_54_Value
         {
             get
             {
@@ -2511,7 +2511,7 @@ namespace App.Grid
             }
         }
 
-        public cn.CellValue Column_55_Value
+        public CellValue Column_55_Value
         {
             get
             {
@@ -2523,7 +2523,7 @@ namespace App.Grid
             }
         }
 
-        public cn.CellValue Column_56_Value
+        public CellValue Column_56_Value
         {
             get
             {
@@ -2535,7 +2535,7 @@ namespace App.Grid
             }
         }
 
-        public cn.CellValue Column_57_Value
+        public CellValue Column_57_Value
         {
             get
             {
@@ -2547,7 +2547,7 @@ namespace App.Grid
             }
         }
 
-        public cn.CellValue Column_58_Value
+        public CellValue Column_58_Value
         {
             get
             {
@@ -2559,7 +2559,7 @@ namespace App.Grid
             }
         }
 
-        public cn.CellValue Column_59_Value
+        public CellValue Column_59_Value
         {
             get
             {
@@ -2571,7 +2571,7 @@ namespace App.Grid
             }
         }
 
-        public cn.CellValue Column_60_Value
+        public CellValue Column_60_Value
         {
             get
             {
@@ -2583,7 +2583,7 @@ namespace App.Grid
             }
         }
 
-        public cn.CellValue Column_61_Value
+        public CellValue Column_61_Value
         {
             get
             {
@@ -2595,7 +2595,7 @@ namespace App.Grid
             }
         }
 
-        public cn.CellValue Column_62_Value
+        public CellValue Column_62_Value
         {
             get
             {
@@ -2607,7 +2607,7 @@ namespace App.Grid
             }
         }
 
-        public cn.CellValue Column_63_Value
+        public CellValue Column_63_Value
         {
             get
             {
@@ -2619,7 +2619,7 @@ namespace App.Grid
             }
         }
 
-        public cn.CellValue Column_64_Value
+        public CellValue Column_64_Value
         {
             get
             {
@@ -2631,7 +2631,7 @@ namespace App.Grid
             }
         }
 
-        public cn.CellValue Column_65_Value
+        public CellValue Column_65_Value
         {
             get
             {
@@ -2643,7 +2643,7 @@ namespace App.Grid
             }
         }
 
-        public cn.CellValue Column_66_Value
+        public CellValue Column_66_Value
         {
             get
             {
@@ -2655,7 +2655,7 @@ namespace App.Grid
             }
         }
 
-        public cn.CellValue Column_67_Value
+        public CellValue Column_67_Value
         {
             get
             {
@@ -2667,7 +2667,7 @@ namespace App.Grid
             }
         }
 
-        public cn.CellValue Column_68_Value
+        public CellValue Column_68_Value
         {
             get
             {
@@ -2679,7 +2679,7 @@ namespace App.Grid
             }
         }
 
-        public cn.CellValue Column_69_Value
+        public CellValue Column_69_Value
         {
             get
             {
@@ -2691,7 +2691,7 @@ namespace App.Grid
             }
         }
 
-        public cn.CellValue Column_70_Value
+        public CellValue Column_70_Value
         {
             get
             {
@@ -2703,7 +2703,7 @@ namespace App.Grid
             }
         }
 
-        public cn.CellValue Column_71_Value
+        public CellValue Column_71_Value
         {
             get
             {
@@ -2715,7 +2715,7 @@ namespace App.Grid
             }
         }
 
-        public cn.CellValue Column_72_Value
+        public CellValue Column_72_Value
         {
             get
             {
@@ -2727,7 +2727,7 @@ namespace App.Grid
             }
         }
 
-        public cn.CellValue Column_73_Value
+        public CellValue Column_73_Value
         {
             get
             {
@@ -2739,7 +2739,7 @@ namespace App.Grid
             }
         }
 
-        public cn.CellValue Column_74_Value
+        public CellValue Column_74_Value
         {
             get
             {
@@ -2751,7 +2751,7 @@ namespace App.Grid
             }
         }
 
-        public cn.CellValue Column_75_Value
+        public CellValue Column_75_Value
         {
             get
             {
@@ -2763,7 +2763,7 @@ namespace App.Grid
             }
         }
 
-        public cn.CellValue Column_76_Value
+        public CellValue Column_76_Value
         {
             get
             {
@@ -2775,7 +2775,7 @@ namespace App.Grid
             }
         }
 
-        public cn.CellValue Column_77_Value
+        public CellValue Column_77_Value
         {
             get
             {
@@ -2787,7 +2787,7 @@ namespace App.Grid
             }
         }
 
-        public cn.CellValue Column_78_Value
+        public CellValue Column_78_Value
         {
             get
             {
@@ -2799,7 +2799,7 @@ namespace App.Grid
             }
         }
 
-        public cn.CellValue Column_79_Value
+        public CellValue Column_79_Value
         {
             get
             {
@@ -2811,7 +2811,7 @@ namespace App.Grid
             }
         }
 
-        public cn.CellValue Column_80_Value
+        public CellValue Column_80_Value
         {
             get
             {
@@ -2823,7 +2823,7 @@ namespace App.Grid
             }
         }
 
-        public cn.CellValue Column_81_Value
+        public CellValue Column_81_Value
         {
             get
             {
@@ -2835,7 +2835,7 @@ namespace App.Grid
             }
         }
 
-        public cn.CellValue Column_82_Value
+        public CellValue Column_82_Value
         {
             get
             {
@@ -2847,7 +2847,7 @@ namespace App.Grid
             }
         }
 
-        public cn.CellValue Column_83_Value
+        public CellValue Column_83_Value
         {
             get
             {
@@ -2859,7 +2859,7 @@ namespace App.Grid
             }
         }
 
-        public cn.CellValue Column_84_Value
+        public CellValue Column_84_Value
         {
             get
             {
@@ -2871,7 +2871,7 @@ namespace App.Grid
             }
         }
 
-        public cn.CellValue Column_85_Value
+        public CellValue Column_85_Value
         {
             get
             {
@@ -2883,7 +2883,7 @@ namespace App.Grid
             }
         }
 
-        public cn.CellValue Column_86_Value
+        public CellValue Column_86_Value
         {
             get
             {
@@ -2895,7 +2895,7 @@ namespace App.Grid
             }
         }
 
-        public cn.CellValue Column_87_Value
+        public CellValue Column_87_Value
         {
             get
             {
@@ -2907,7 +2907,7 @@ namespace App.Grid
             }
         }
 
-        public cn.CellValue Column_88_Value
+        public CellValue Column_88_Value
         {
             get
             {
@@ -2919,7 +2919,7 @@ namespace App.Grid
             }
         }
 
-        public cn.CellValue Column_89_Value
+        public CellValue Column_89_Value
         {
             get
             {
@@ -2931,7 +2931,7 @@ namespace App.Grid
             }
         }
 
-        public cn.CellValue Column_90_Value
+        public CellValue Column_90_Value
         {
             get
             {
@@ -2943,7 +2943,7 @@ namespace App.Grid
             }
         }
 
-        public cn.CellValue Column_91_Value
+        public CellValue Column_91_Value
         {
             get
             {
@@ -2955,7 +2955,7 @@ namespace App.Grid
             }
         }
 
-        public cn.CellValue Column_92_Value
+        public CellValue Column_92_Value
         {
             get
             {
@@ -2967,7 +2967,7 @@ namespace App.Grid
             }
         }
 
-        public cn.CellValue Column_93_Value
+        public CellValue Column_93_Value
         {
             get
             {
@@ -2979,7 +2979,7 @@ namespace App.Grid
             }
         }
 
-        public cn.CellValue Column_94_Value
+        public CellValue Column_94_Value
         {
             get
             {
@@ -2991,7 +2991,7 @@ namespace App.Grid
             }
         }
 
-        public cn.CellValue Column_95_Value
+        public CellValue Column_95_Value
         {
             get
             {
@@ -3003,7 +3003,7 @@ namespace App.Grid
             }
         }
 
-        public cn.CellValue Column_96_Value
+        public CellValue Column_96_Value
         {
             get
             {
@@ -3015,7 +3015,7 @@ namespace App.Grid
             }
         }
 
-        public cn.CellValue Column_97_Value
+        public CellValue Column_97_Value
         {
             get
             {
@@ -3027,7 +3027,7 @@ namespace App.Grid
             }
         }
 
-        public cn.CellValue Column_98_Value
+        public CellValue Column_98_Value
         {
             get
             {
@@ -3042,7 +3042,7 @@ namespace App.Grid
         /// <summary>
         /// Highest value property. Its number matches the largest index the value switches accept.
         /// </summary>
-        public cn.CellValue Column_99_Value
+        public CellValue Column_99_Value
         {
             get
             {
@@ -4269,7 +4269,7 @@ namespace App.Grid
         /// value as well. Any other index returns false with value set to null. Example: index 7
         /// returns true with Column_07_Value, and index 100 or -1 returns false with null.
         /// </summary>
-        protected override bool TryGetCellValue(int index, out cn.CellValue value)
+        protected override bool TryGetCellValue(int index, out CellValue value)
         {
             // Starts as true, and only the default branch clears it. Each numbered case therefore
             // needs nothing but its own assignment, and a new case added without touching this
@@ -4607,7 +4607,7 @@ namespace App.Grid
         /// that the row has no such column. Example: index 12 stores into Column_12_Value and
         /// returns true, while index 150 changes no slot and returns false.
         /// </summary>
-        protected override bool TrySetCellValue(int index, cn.CellValue value)
+        protected override bool TrySetCellValue(int index, CellValue value)
         {
             // Only the default branch clears this flag, so a return of true always means one slot
             // was written.

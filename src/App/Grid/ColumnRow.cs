@@ -9,7 +9,7 @@ namespace App.Grid
     /// matching numbered property. Adding a column therefore means adding three fields, three
     /// properties and a case in all six switches.
     /// </summary>
-    internal sealed class ColumnRow : cn.GridRowBase
+    internal sealed class ColumnRow : GridRowBase
     {
         #region Fields
         /// <summary>
@@ -27,15 +27,15 @@ namespace App.Grid
         /// <summary>
         /// Cell value per column, exposed as Column_00_Value to Column_08_Value.
         /// </summary>
-        private cn.CellValue _column00Value;
-        private cn.CellValue _column01Value;
-        private cn.CellValue _column02Value;
-        private cn.CellValue _column03Value;
-        private cn.CellValue _column04Value;
-        private cn.CellValue _column05Value;
-        private cn.CellValue _column06Value;
-        private cn.CellValue _column07Value;
-        private cn.CellValue _column08Value;
+        private CellValue _column00Value;
+        private CellValue _column01Value;
+        private CellValue _column02Value;
+        private CellValue _column03Value;
+        private CellValue _column04Value;
+        private CellValue _column05Value;
+        private CellValue _column06Value;
+        private CellValue _column07Value;
+        private CellValue _column08Value;
         /// <summary>
         /// Background brush per column, exposed as Column_00_Background to Column_08_Background.
         /// All three groups stay null until something sets them.
@@ -166,7 +166,7 @@ namespace App.Grid
         /// Writing a value here does not touch the text or background of the same column; the three
         /// slots are independent.
         /// </summary>
-        public cn.CellValue Column_00_Value
+        public CellValue Column_00_Value
         {
             get
             {
@@ -178,7 +178,7 @@ namespace App.Grid
                 this._column00Value = value;
             }
         }
-        public cn.CellValue Column_01_Value
+        public CellValue Column_01_Value
         {
             get
             {
@@ -190,7 +190,7 @@ namespace App.Grid
                 this._column01Value = value;
             }
         }
-        public cn.CellValue Column_02_Value
+        public CellValue Column_02_Value
         {
             get
             {
@@ -202,7 +202,7 @@ namespace App.Grid
                 this._column02Value = value;
             }
         }
-        public cn.CellValue Column_03_Value
+        public CellValue Column_03_Value
         {
             get
             {
@@ -214,7 +214,7 @@ namespace App.Grid
                 this._column03Value = value;
             }
         }
-        public cn.CellValue Column_04_Value
+        public CellValue Column_04_Value
         {
             get
             {
@@ -226,7 +226,7 @@ namespace App.Grid
                 this._column04Value = value;
             }
         }
-        public cn.CellValue Column_05_Value
+        public CellValue Column_05_Value
         {
             get
             {
@@ -238,7 +238,7 @@ namespace App.Grid
                 this._column05Value = value;
             }
         }
-        public cn.CellValue Column_06_Value
+        public CellValue Column_06_Value
         {
             get
             {
@@ -250,7 +250,7 @@ namespace App.Grid
                 this._column06Value = value;
             }
         }
-        public cn.CellValue Column_07_Value
+        public CellValue Column_07_Value
         {
             get
             {
@@ -262,7 +262,7 @@ namespace App.Grid
                 this._column07Value = value;
             }
         }
-        public cn.CellValue Column_08_Value
+        public CellValue Column_08_Value
         {
             get
             {
@@ -387,7 +387,7 @@ namespace App.Grid
         /// gives false with b set to null. A true result can still carry null when the column was
         /// never set, so only the return value tells the two cases apart.
         /// </summary>
-        protected override bool GetValue(int a, out cn.CellValue b)
+        protected override bool GetValue(int a, out CellValue b)
         {
             switch (a) {
             case 0:
@@ -428,7 +428,7 @@ namespace App.Grid
         /// Stores b in the column at index a and returns true. An index outside 0 to 8 changes
         /// nothing and returns false. A null b is stored as is, clearing the column's value.
         /// </summary>
-        protected override bool SetValue(int a, cn.CellValue b)
+        protected override bool SetValue(int a, CellValue b)
         {
             switch (a) {
             case 0:

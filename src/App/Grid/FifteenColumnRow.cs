@@ -1,6 +1,6 @@
 namespace  App.Grid  
  {
-internal sealed class FifteenColumnRow : cn.GridRowBase
+internal sealed class FifteenColumnRow : GridRowBase
 {
   private string column00Text;
   private string column01Text;
@@ -17,21 +17,21 @@ internal sealed class FifteenColumnRow : cn.GridRowBase
   private string column12Text;
   private string column13Text;
   private string column14Text;
-  private cn.CellValue column00Value;
-  private cn.CellValue column01Value;
-  private cn.CellValue column02Value;
-  private cn.CellValue column03Value;
-  private cn.CellValue column04Value;
-  private cn.CellValue column05Value;
-  private cn.CellValue column06Value;
-  private cn.CellValue column07Value;
-  private cn.CellValue column08Value;
-  private cn.CellValue column09Value;
-  private cn.CellValue column10Value;
-  private cn.CellValue column11Value;
-  private cn.CellValue column12Value;
-  private cn.CellValue column13Value;
-  private cn.CellValue column14Value;
+  private CellValue column00Value;
+  private CellValue column01Value;
+  private CellValue column02Value;
+  private CellValue column03Value;
+  private CellValue column04Value;
+  private CellValue column05Value;
+  private CellValue column06Value;
+  private CellValue column07Value;
+  private CellValue column08Value;
+  private CellValue column09Value;
+  private CellValue column10Value;
+  private CellValue column11Value;
+  private CellValue column12Value;
+  private CellValue column13Value;
+  private CellValue column14Value;
   private System.Windows.Media.Brush column00Background;
   private System.Windows.Media.Brush column01Background;
   private System.Windows.Media.Brush column02Background;
@@ -242,11 +242,11 @@ internal sealed class FifteenColumnRow : cn.GridRowBase
       column14Text = value;
     }
   }
-  public cn.CellValue Column_00_Value
+  public CellValue Column_00_Value
   {
     get
     {
-      cn.CellValue result;
+      CellValue result;
       result = column00Value;
       return result;
     }
@@ -255,11 +255,11 @@ internal sealed class FifteenColumnRow : cn.GridRowBase
       column00Value = value;
     }
   }
-  public cn.CellValue Column_01_Value
+  public CellValue Column_01_Value
   {
     get
     {
-      cn.CellValue result;
+      CellValue result;
       result = column01Value;
       return result;
     }
@@ -268,11 +268,11 @@ internal sealed class FifteenColumnRow : cn.GridRowBase
       column01Value = value;
     }
   }
-  public cn.CellValue Column_02_Value
+  public CellValue Column_02_Value
   {
     get
     {
-      cn.CellValue result;
+      CellValue result;
       result = column02Value;
       return result;
     }
@@ -281,11 +281,11 @@ internal sealed class FifteenColumnRow : cn.GridRowBase
       column02Value = value;
     }
   }
-  public cn.CellValue Column_03_Value
+  public CellValue Column_03_Value
   {
     get
     {
-      cn.CellValue result;
+      CellValue result;
       result = column03Value;
       return result;
     }
@@ -294,11 +294,11 @@ internal sealed class FifteenColumnRow : cn.GridRowBase
       column03Value = value;
     }
   }
-  public cn.CellValue Column_04_Value
+  public CellValue Column_04_Value
   {
     get
     {
-      cn.CellValue result;
+      CellValue result;
       result = column04Value;
       return result;
     }
@@ -307,11 +307,11 @@ internal sealed class FifteenColumnRow : cn.GridRowBase
       column04Value = value;
     }
   }
-  public cn.CellValue Column_05_Value
+  public CellValue Column_05_Value
   {
     get
     {
-      cn.CellValue result;
+      CellValue result;
       result = column05Value;
       return result;
     }
@@ -320,11 +320,11 @@ internal sealed class FifteenColumnRow : cn.GridRowBase
       column05Value = value;
     }
   }
-  public cn.CellValue Column_06_Value
+  public CellValue Column_06_Value
   {
     get
     {
-      cn.CellValue result;
+      CellValue result;
       result = column06Value;
       return result;
     }
@@ -333,11 +333,11 @@ internal sealed class FifteenColumnRow : cn.GridRowBase
       column06Value = value;
     }
   }
-  public cn.CellValue Column_07_Value
+  public CellValue Column_07_Value
   {
     get
     {
-      cn.CellValue result;
+      CellValue result;
       result = column07Value;
       return result;
     }
@@ -346,11 +346,11 @@ internal sealed class FifteenColumnRow : cn.GridRowBase
       column07Value = value;
     }
   }
-  public cn.CellValue Column_08_Value
+  public CellValue Column_08_Value
   {
     get
     {
-      cn.CellValue result;
+      CellValue result;
       result = column08Value;
       return result;
     }
@@ -359,11 +359,11 @@ internal sealed class FifteenColumnRow : cn.GridRowBase
       column08Value = value;
     }
   }
-  public cn.CellValue Column_09_Value
+  public CellValue Column_09_Value
   {
     get
     {
-      cn.CellValue result;
+      CellValue result;
       result = column09Value;
       return result;
     }
@@ -372,11 +372,11 @@ internal sealed class FifteenColumnRow : cn.GridRowBase
       column09Value = value;
     }
   }
-  public cn.CellValue Column_10_Value
+  public CellValue Column_10_Value
   {
     get
     {
-      cn.CellValue result;
+      CellValue result;
       result = column10Value;
       return result;
     }
@@ -385,11 +385,11 @@ internal sealed class FifteenColumnRow : cn.GridRowBase
       column10Value = value;
     }
   }
-  public cn.CellValue Column_11_Value
+  public CellValue Column_11_Value
   {
     get
     {
-      cn.CellValue result;
+      CellValue result;
       result = column11Value;
       return result;
     }
@@ -398,11 +398,11 @@ internal sealed class FifteenColumnRow : cn.GridRowBase
       column11Value = value;
     }
   }
-  public cn.CellValue Column_12_Value
+  public CellValue Column_12_Value
   {
     get
     {
-      cn.CellValue result;
+      CellValue result;
       result = column12Value;
       return result;
     }
@@ -411,11 +411,11 @@ internal sealed class FifteenColumnRow : cn.GridRowBase
       column12Value = value;
     }
   }
-  public cn.CellValue Column_13_Value
+  public CellValue Column_13_Value
   {
     get
     {
-      cn.CellValue result;
+      CellValue result;
       result = column13Value;
       return result;
     }
@@ -424,11 +424,11 @@ internal sealed class FifteenColumnRow : cn.GridRowBase
       column13Value = value;
     }
   }
-  public cn.CellValue Column_14_Value
+  public CellValue Column_14_Value
   {
     get
     {
-      cn.CellValue result;
+      CellValue result;
       result = column14Value;
       return result;
     }
@@ -632,7 +632,7 @@ internal sealed class FifteenColumnRow : cn.GridRowBase
       column14Background = value;
     }
   }
-  protected override bool TryGetValue(int index, out cn.CellValue value)
+  protected override bool TryGetValue(int index, out CellValue value)
   {
     bool found;
     found = true;
@@ -690,7 +690,7 @@ internal sealed class FifteenColumnRow : cn.GridRowBase
     }
     return found;
   }
-  protected override bool TrySetValue(int index, cn.CellValue value)
+  protected override bool TrySetValue(int index, CellValue value)
   {
     bool found;
     found = true;

@@ -2,7 +2,6 @@ using System.Reactive.Linq;
 using static System.Reactive.Linq.Observable;
 using System.Windows.Media;
 
-using cn;
 
 namespace App.Grid
 {

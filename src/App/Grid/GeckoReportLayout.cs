@@ -6,7 +6,7 @@ namespace App.Grid
 	/// accessors below, so each Column_NN property must stay matched to its case label; a wrong
 	/// case number would show or overwrite another column's data without any error.
 	/// </summary>
-	internal sealed class TenColumnRow : cn.GridRowBase
+	internal sealed class TenColumnRow : GridRowBase
 	{
 		private string column00Text;
 
@@ -28,25 +28,25 @@ namespace App.Grid
 
 		private string column09Text;
 
-		private cn.CellValue column00Value;
+		private CellValue column00Value;
 
-		private cn.CellValue column01Value;
+		private CellValue column01Value;
 
-		private cn.CellValue column02Value;
+		private CellValue column02Value;
 
-		private cn.CellValue column03Value;
+		private CellValue column03Value;
 
-		private cn.CellValue column04Value;
+		private CellValue column04Value;
 
-		private cn.CellValue column05Value;
+		private CellValue column05Value;
 
-		private cn.CellValue column06Value;
+		private CellValue column06Value;
 
-		private cn.CellValue column07Value;
+		private CellValue column07Value;
 
-		private cn.CellValue column08Value;
+		private CellValue column08Value;
 
-		private cn.CellValue column09Value;
+		private CellValue column09Value;
 
 		private System.Windows.Media.Brush column00Background;
 
@@ -88,25 +88,25 @@ namespace App.Grid
 
 		public string Column09Text { get => column09Text; set => column09Text = value; }
 
-		public cn.CellValue Column_00_Value { get => column00Value; set => column00Value = value; }
+		public CellValue Column_00_Value { get => column00Value; set => column00Value = value; }
 
-		public cn.CellValue Column_01_Value { get => column01Value; set => column01Value = value; }
+		public CellValue Column_01_Value { get => column01Value; set => column01Value = value; }
 
-		public cn.CellValue Column_02_Value { get => column02Value; set => column02Value = value; }
+		public CellValue Column_02_Value { get => column02Value; set => column02Value = value; }
 
-		public cn.CellValue Column_03_Value { get => column03Value; set => column03Value = value; }
+		public CellValue Column_03_Value { get => column03Value; set => column03Value = value; }
 
-		public cn.CellValue Column_04_Value { get => column04Value; set => column04Value = value; }
+		public CellValue Column_04_Value { get => column04Value; set => column04Value = value; }
 
-		public cn.CellValue Column_05_Value { get => column05Value; set => column05Value = value; }
+		public CellValue Column_05_Value { get => column05Value; set => column05Value = value; }
 
-		public cn.CellValue Column_06_Value { get => column06Value; set => column06Value = value; }
+		public CellValue Column_06_Value { get => column06Value; set => column06Value = value; }
 
-		public cn.CellValue Column_07_Value { get => column07Value; set => column07Value = value; }
+		public CellValue Column_07_Value { get => column07Value; set => column07Value = value; }
 
-		public cn.CellValue Column_08_Value { get => column08Value; set => column08Value = value; }
+		public CellValue Column_08_Value { get => column08Value; set => column08Value = value; }
 
-		public cn.CellValue Column_09_Value { get => column09Value; set => column09Value = value; }
+		public CellValue Column_09_Value { get => column09Value; set => column09Value = value; }
 
 		public System.Windows.Media.Brush Column_00_Background { get => column00Background; set => column00Background = value; }
 
@@ -135,7 +135,7 @@ namespace App.Grid
 		/// </summary>
 		protected override bool GetValue(
 			int column,
-			out cn.CellValue value)
+			out CellValue value)
 		{
 			// Starts as true and is cleared only in the default branch, so every listed case
 			// reports success.
@@ -233,7 +233,7 @@ namespace App.Grid
 		/// </summary>
 		protected override bool SetValue(
 			int column,
-			cn.CellValue value)
+			CellValue value)
 		{
 			bool handled = true;
 			switch (column)
@@ -694,7 +694,7 @@ namespace App.Grid
 	/// Column index 10 is accepted here and rejected by TenColumnRow. Each Column_NN property must
 	/// stay matched to its case label in all six accessors.
 	/// </summary>
-	internal sealed class ElevenColumnRow : cn.GridRowBase
+	internal sealed class ElevenColumnRow : GridRowBase
 	{
 		private string column00Text;
 
@@ -718,27 +718,27 @@ namespace App.Grid
 
 		private string column10Text;
 
-		private cn.CellValue column00Value;
+		private CellValue column00Value;
 
-		private cn.CellValue column01Value;
+		private CellValue column01Value;
 
-		private cn.CellValue column02Value;
+		private CellValue column02Value;
 
-		private cn.CellValue column03Value;
+		private CellValue column03Value;
 
-		private cn.CellValue column04Value;
+		private CellValue column04Value;
 
-		private cn.CellValue column05Value;
+		private CellValue column05Value;
 
-		private cn.CellValue column06Value;
+		private CellValue column06Value;
 
-		private cn.CellValue column07Value;
+		private CellValue column07Value;
 
-		private cn.CellValue column08Value;
+		private CellValue column08Value;
 
-		private cn.CellValue column09Value;
+		private CellValue column09Value;
 
-		private cn.CellValue column10Value;
+		private CellValue column10Value;
 
 		private System.Windows.Media.Brush column00Background;
 
@@ -784,27 +784,27 @@ namespace App.Grid
 
 		public string Column10Text { get => column10Text; set => column10Text = value; }
 
-		public cn.CellValue Column_00_Value { get => column00Value; set => column00Value = value; }
+		public CellValue Column_00_Value { get => column00Value; set => column00Value = value; }
 
-		public cn.CellValue Column_01_Value { get => column01Value; set => column01Value = value; }
+		public CellValue Column_01_Value { get => column01Value; set => column01Value = value; }
 
-		public cn.CellValue Column_02_Value { get => column02Value; set => column02Value = value; }
+		public CellValue Column_02_Value { get => column02Value; set => column02Value = value; }
 
-		public cn.CellValue Column_03_Value { get => column03Value; set => column03Value = value; }
+		public CellValue Column_03_Value { get => column03Value; set => column03Value = value; }
 
-		public cn.CellValue Column_04_Value { get => column04Value; set => column04Value = value; }
+		public CellValue Column_04_Value { get => column04Value; set => column04Value = value; }
 
-		public cn.CellValue Column_05_Value { get => column05Value; set => column05Value = value; }
+		public CellValue Column_05_Value { get => column05Value; set => column05Value = value; }
 
-		public cn.CellValue Column_06_Value { get => column06Value; set => column06Value = value; }
+		public CellValue Column_06_Value { get => column06Value; set => column06Value = value; }
 
-		public cn.CellValue Column_07_Value { get => column07Value; set => column07Value = value; }
+		public CellValue Column_07_Value { get => column07Value; set => column07Value = value; }
 
-		public cn.CellValue Column_08_Value { get => column08Value; set => column08Value = value; }
+		public CellValue Column_08_Value { get => column08Value; set => column08Value = value; }
 
-		public cn.CellValue Column_09_Value { get => column09Value; set => column09Value = value; }
+		public CellValue Column_09_Value { get => column09Value; set => column09Value = value; }
 
-		public cn.CellValue Column_10_Value { get => column10Value; set => column10Value = value; }
+		public CellValue Column_10_Value { get => column10Value; set => column10Value = value; }
 
 		public System.Windows.Media.Brush Column_00_Background { get => column00Background; set => column00Background = value; }
 
@@ -835,7 +835,7 @@ namespace App.Grid
 		/// </summary>
 		protected override bool GetValue(
 			int column,
-			out cn.CellValue value)
+			out CellValue value)
 		{
 			bool handled = true;
 			switch (column)
@@ -935,7 +935,7 @@ namespace App.Grid
 		/// </summary>
 		protected override bool SetValue(
 			int column,
-			cn.CellValue value)
+			CellValue value)
 		{
 			bool handled = true;
 			switch (column)

@@ -10,7 +10,7 @@ namespace App.Grid
     /// property groups and all six switches together. If one switch skips an index, that column
     /// fails through the generic path while its named property still works.
     /// </summary>
-    internal sealed class GridRow3 : cn.GridRowBase
+    internal sealed class GridRow3 : GridRowBase
     {
 
         #region Property dichiarate
@@ -54,36 +54,36 @@ namespace App.Grid
         /// Typed values start as null. A successful TryGetCellValue can therefore still return a
         /// null value, so callers must not read a true result as meaning a value is present.
         /// </summary>
-        private cn.CellValue cellValue00;
-        private cn.CellValue cellValue01;
-        private cn.CellValue cellValue02;
-        private cn.CellValue cellValue03;
-        private cn.CellValue cellValue04;
-        private cn.CellValue cellValue05;
-        private cn.CellValue cellValue06;
-        private cn.CellValue cellValue07;
-        private cn.CellValue cellValue08;
-        private cn.CellValue cellValue09;
-        private cn.CellValue cellValue10;
-        private cn.CellValue cellValue11;
-        private cn.CellValue cellValue12;
-        private cn.CellValue cellValue13;
-        private cn.CellValue cellValue14;
-        private cn.CellValue cellValue15;
-        private cn.CellValue cellValue16;
-        private cn.CellValue cellValue17;
-        private cn.CellValue cellValue18;
-        private cn.CellValue cellValue19;
-        private cn.CellValue cellValue20;
-        private cn.CellValue cellValue21;
-        private cn.CellValue cellValue22;
-        private cn.CellValue cellValue23;
-        private cn.CellValue cellValue24;
-        private cn.CellValue cellValue25;
-        private cn.CellValue cellValue26;
-        private cn.CellValue cellValue27;
-        private cn.CellValue cellValue28;
-        private cn.CellValue cellValue29;
+        private CellValue cellValue00;
+        private CellValue cellValue01;
+        private CellValue cellValue02;
+        private CellValue cellValue03;
+        private CellValue cellValue04;
+        private CellValue cellValue05;
+        private CellValue cellValue06;
+        private CellValue cellValue07;
+        private CellValue cellValue08;
+        private CellValue cellValue09;
+        private CellValue cellValue10;
+        private CellValue cellValue11;
+        private CellValue cellValue12;
+        private CellValue cellValue13;
+        private CellValue cellValue14;
+        private CellValue cellValue15;
+        private CellValue cellValue16;
+        private CellValue cellValue17;
+        private CellValue cellValue18;
+        private CellValue cellValue19;
+        private CellValue cellValue20;
+        private CellValue cellValue21;
+        private CellValue cellValue22;
+        private CellValue cellValue23;
+        private CellValue cellValue24;
+        private CellValue cellValue25;
+        private CellValue cellValue26;
+        private CellValue cellValue27;
+        private CellValue cellValue28;
+        private CellValue cellValue29;
         /// <summary>
         /// Backgrounds also start as null. A null brush is a normal state for a column whose color
         /// was never set, and it is not a failure.
@@ -313,181 +313,181 @@ namespace App.Grid
         /// CellTextNN scheme of the text properties. Code that builds property names from a column
         /// index has to use the right pattern for each group.
         /// </summary>
-        public cn.CellValue Column_00_Value
+        public CellValue Column_00_Value
         {
             get { return cellValue00; }
             set { cellValue00 = value; }
         }
 
-        public cn.CellValue Column_01_Value
+        public CellValue Column_01_Value
         {
             get { return cellValue01; }
             set { cellValue01 = value; }
         }
 
-        public cn.CellValue Column_02_Value
+        public CellValue Column_02_Value
         {
             get { return cellValue02; }
             set { cellValue02 = value; }
         }
 
-        public cn.CellValue Column_03_Value
+        public CellValue Column_03_Value
         {
             get { return cellValue03; }
             set { cellValue03 = value; }
         }
 
-        public cn.CellValue Column_04_Value
+        public CellValue Column_04_Value
         {
             get { return cellValue04; }
             set { cellValue04 = value; }
         }
 
-        public cn.CellValue Column_05_Value
+        public CellValue Column_05_Value
         {
             get { return cellValue05; }
             set { cellValue05 = value; }
         }
 
-        public cn.CellValue Column_06_Value
+        public CellValue Column_06_Value
         {
             get { return cellValue06; }
             set { cellValue06 = value; }
         }
 
-        public cn.CellValue Column_07_Value
+        public CellValue Column_07_Value
         {
             get { return cellValue07; }
             set { cellValue07 = value; }
         }
 
-        public cn.CellValue Column_08_Value
+        public CellValue Column_08_Value
         {
             get { return cellValue08; }
             set { cellValue08 = value; }
         }
 
-        public cn.CellValue Column_09_Value
+        public CellValue Column_09_Value
         {
             get { return cellValue09; }
             set { cellValue09 = value; }
         }
 
-        public cn.CellValue Column_10_Value
+        public CellValue Column_10_Value
         {
             get { return cellValue10; }
             set { cellValue10 = value; }
         }
 
-        public cn.CellValue Column_11_Value
+        public CellValue Column_11_Value
         {
             get { return cellValue11; }
             set { cellValue11 = value; }
         }
 
-        public cn.CellValue Column_12_Value
+        public CellValue Column_12_Value
         {
             get { return cellValue12; }
             set { cellValue12 = value; }
         }
 
-        public cn.CellValue Column_13_Value
+        public CellValue Column_13_Value
         {
             get { return cellValue13; }
             set { cellValue13 = value; }
         }
 
-        public cn.CellValue Column_14_Value
+        public CellValue Column_14_Value
         {
             get { return cellValue14; }
             set { cellValue14 = value; }
         }
 
-        public cn.CellValue Column_15_Value
+        public CellValue Column_15_Value
         {
             get { return cellValue15; }
             set { cellValue15 = value; }
         }
 
-        public cn.CellValue Column_16_Value
+        public CellValue Column_16_Value
         {
             get { return cellValue16; }
             set { cellValue16 = value; }
         }
 
-        public cn.CellValue Column_17_Value
+        public CellValue Column_17_Value
         {
             get { return cellValue17; }
             set { cellValue17 = value; }
         }
 
-        public cn.CellValue Column_18_Value
+        public CellValue Column_18_Value
         {
             get { return cellValue18; }
             set { cellValue18 = value; }
         }
 
-        public cn.CellValue Column_19_Value
+        public CellValue Column_19_Value
         {
             get { return cellValue19; }
             set { cellValue19 = value; }
         }
 
-        public cn.CellValue Column_20_Value
+        public CellValue Column_20_Value
         {
             get { return cellValue20; }
             set { cellValue20 = value; }
         }
 
-        public cn.CellValue Column_21_Value
+        public CellValue Column_21_Value
         {
             get { return cellValue21; }
             set { cellValue21 = value; }
         }
 
-        public cn.CellValue Column_22_Value
+        public CellValue Column_22_Value
         {
             get { return cellValue22; }
             set { cellValue22 = value; }
         }
 
-        public cn.CellValue Column_23_Value
+        public CellValue Column_23_Value
         {
             get { return cellValue23; }
             set { cellValue23 = value; }
         }
 
-        public cn.CellValue Column_24_Value
+        public CellValue Column_24_Value
         {
             get { return cellValue24; }
             set { cellValue24 = value; }
         }
 
-        public cn.CellValue Column_25_Value
+        public CellValue Column_25_Value
         {
             get { return cellValue25; }
             set { cellValue25 = value; }
         }
 
-        public cn.CellValue Column_26_Value
+        public CellValue Column_26_Value
         {
             get { return cellValue26; }
             set { cellValue26 = value; }
         }
 
-        public cn.CellValue Column_27_Value
+        public CellValue Column_27_Value
         {
             get { return cellValue27; }
             set { cellValue27 = value; }
         }
 
-        public cn.CellValue Column_28_Value
+        public CellValue Column_28_Value
         {
             get { return cellValue28; }
             set { cellValue28 = value; }
         }
 
-        public cn.CellValue Column_29_Value
+        public CellValue Column_29_Value
         {
             get { return cellValue29; }
             set { cellValue29 = value; }
@@ -686,7 +686,7 @@ namespace App.Grid
         /// Any other index, including a negative one or 30, returns false with value set to null. A
         /// true result only means the index was valid, and the value itself may still be null.
         /// </summary>
-        protected override bool TryGetCellValue(int index, out cn.CellValue value)
+        protected override bool TryGetCellValue(int index, out CellValue value)
         {
 
             // The result starts as true, and only the default branch clears it. So every listed
@@ -744,7 +744,7 @@ namespace App.Grid
         /// stored as given, which clears the column. An out-of-range index changes nothing and
         /// returns false, so callers must check the result to learn whether the write happened.
         /// </summary>
-        protected override bool TrySetCellValue(int index, cn.CellValue value)
+        protected override bool TrySetCellValue(int index, CellValue value)
         {
 
             bool result = true;

@@ -1,4 +1,3 @@
-using cn;
 using System.Windows.Media;
 
 namespace App.Grid

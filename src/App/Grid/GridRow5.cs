@@ -1,4 +1,3 @@
-using cn;
 
 namespace App.Grid
 {

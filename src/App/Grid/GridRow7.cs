@@ -1,6 +1,5 @@
 using System.Windows.Media;
 
-using cn;
 
 namespace App.Grid
 {

@@ -1,13 +1,13 @@
 namespace  App.Grid  
  {
-internal sealed class ThreeColumnRow : cn.GridRowBase
+internal sealed class ThreeColumnRow : GridRowBase
 {
   private string column00Text;
   private string column01Text;
   private string column02Text;
-  private cn.CellValue column00Value;
-  private cn.CellValue column01Value;
-  private cn.CellValue column02Value;
+  private CellValue column00Value;
+  private CellValue column01Value;
+  private CellValue column02Value;
   private System.Windows.Media.Brush column00Background;
   private System.Windows.Media.Brush column01Background;
   private System.Windows.Media.Brush column02Background;
@@ -50,11 +50,11 @@ internal sealed class ThreeColumnRow : cn.GridRowBase
       column02Text = value;
     }
   }
-  public cn.CellValue Column_00_Value
+  public CellValue Column_00_Value
   {
     get
     {
-      cn.CellValue result;
+      CellValue result;
       result = column00Value;
       return result;
     }
@@ -63,11 +63,11 @@ internal sealed class ThreeColumnRow : cn.GridRowBase
       column00Value = value;
     }
   }
-  public cn.CellValue Column_01_Value
+  public CellValue Column_01_Value
   {
     get
     {
-      cn.CellValue result;
+      CellValue result;
       result = column01Value;
       return result;
     }
@@ -76,11 +76,11 @@ internal sealed class ThreeColumnRow : cn.GridRowBase
       column01Value = value;
     }
   }
-  public cn.CellValue Column_02_Value
+  public CellValue Column_02_Value
   {
     get
     {
-      cn.CellValue result;
+      CellValue result;
       result = column02Value;
       return result;
     }
@@ -128,7 +128,7 @@ internal sealed class ThreeColumnRow : cn.GridRowBase
       column02Background = value;
     }
   }
-  protected override bool TryGetValue(int index, out cn.CellValue value)
+  protected override bool TryGetValue(int index, out CellValue value)
   {
     bool found;
     found = true;
@@ -150,7 +150,7 @@ internal sealed class ThreeColumnRow : cn.GridRowBase
     }
     return found;
   }
-  protected override bool TrySetValue(int index, cn.CellValue value)
+  protected override bool TrySetValue(int index, CellValue value)
   {
     bool found;
     found = true;

@@ -1,11 +1,11 @@
 namespace  App.Grid  
  {
-internal sealed class TwoColumnRow : cn.GridRowBase
+internal sealed class TwoColumnRow : GridRowBase
 {
   private string column00Text;
   private string column01Text;
-  private cn.CellValue column00Value;
-  private cn.CellValue column01Value;
+  private CellValue column00Value;
+  private CellValue column01Value;
   private System.Windows.Media.Brush column00Background;
   private System.Windows.Media.Brush column01Background;
   public string Column00Text
@@ -34,11 +34,11 @@ internal sealed class TwoColumnRow : cn.GridRowBase
       column01Text = value;
     }
   }
-  public cn.CellValue Column_00_Value
+  public CellValue Column_00_Value
   {
     get
     {
-      cn.CellValue result;
+      CellValue result;
       result = column00Value;
       return result;
     }
@@ -47,11 +47,11 @@ internal sealed class TwoColumnRow : cn.GridRowBase
       column00Value = value;
     }
   }
-  public cn.CellValue Column_01_Value
+  public CellValue Column_01_Value
   {
     get
     {
-      cn.CellValue result;
+      CellValue result;
       result = column01Value;
       return result;
     }
@@ -86,7 +86,7 @@ internal sealed class TwoColumnRow : cn.GridRowBase
       column01Background = value;
     }
   }
-  protected override bool TryGetValue(int index, out cn.CellValue value)
+  protected override bool TryGetValue(int index, out CellValue value)
   {
     bool found;
     found = true;
@@ -105,7 +105,7 @@ internal sealed class TwoColumnRow : cn.GridRowBase
     }
     return found;
   }
-  protected override bool TrySetValue(int index, cn.CellValue value)
+  protected override bool TrySetValue(int index, CellValue value)
   {
     bool found;
     found = true;

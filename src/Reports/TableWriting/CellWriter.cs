@@ -1,6 +1,5 @@
 using Aspose.Words;
 
-using cn;
 
 
 using System;

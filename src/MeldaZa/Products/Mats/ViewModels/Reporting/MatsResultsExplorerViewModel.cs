@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.Linq;
 using System.Linq.Expressions;
 using System.Threading.Tasks;
-using cn;
 using Io;
 using ReportContent;
 using ReportFormatting;

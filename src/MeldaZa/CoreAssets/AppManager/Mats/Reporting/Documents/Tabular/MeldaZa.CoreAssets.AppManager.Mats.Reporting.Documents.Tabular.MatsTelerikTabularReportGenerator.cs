@@ -3,7 +3,6 @@ using System;
 using System.Collections.Generic;
 using MeldaZa.CoreAssets.GUI.Reporter.Core.Rendering;
 using Telerik.Windows.Controls.GridView;
-using cn;
 using MeldaZa.CoreAssets.AppManager.Mats.Reporting;
 using MeldaZa.CoreAssets.AppManager.Mats.Reporting.API;
 using MeldaZa.CoreAssets.AppManager.Mats.Solver.Core;

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Aspose.Words;
-using cn;
+using App.Grid;
 using Reports.TableWriting;
 using TextUtilities;
 

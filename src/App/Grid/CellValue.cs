@@ -1,4 +1,4 @@
-namespace cn
+namespace App.Grid
 {
     /// <summary>
     /// The value held in one column of a results grid row (App.Grid); the rows only store and return it.

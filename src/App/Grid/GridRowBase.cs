@@ -1,6 +1,6 @@
 using System.Windows.Media;
 
-namespace cn
+namespace App.Grid
 {
     /// <summary>
     /// Base of the results grid rows in App.Grid: each row reaches its column text, value and
