@@ -74,7 +74,7 @@ namespace Program.Tests.Execute
             new ReporterDataProvider(reporting, execute.Services.ProjectContext, execute.Services.StorageModelConverter, execute.Tracker, execute.Results, execute.Services.SettingsManager)
                 .PrepareModelForReporter(execute.Results.Input, false);
             var files = new Files { Folder = Path.GetDirectoryName(execute.Tracker.CurrentlyLoadedFilePath) };
-            var explorer = new MatsResultsExplorerViewModel(files, new MatsReporterFeatureDescriptor(), new MeldaZa.CoreAssets.GUI.Reporter.Core.Application.ExceptionHandler2(Logger.Instance), execute.ReportSettings,
+            var explorer = new MatsResultsExplorerViewModel(files, new MatsReporterFeatureDescriptor(), new MeldaZa.CoreAssets.GUI.Reporter.Core.Application.LoggingExceptionHandler(Logger.Instance), execute.ReportSettings,
                 new ViewItemsFactory(execute.Services), execute.Services.DialogService);
             explorer.Refresh(reporting.Model);
             SpinWait.SpinUntil(() => !explorer.IsRefreshing, TimeSpan.FromMinutes(1));

@@ -73,7 +73,7 @@ namespace ReportsTests
             project.SetModel(new StorageModelConverter(new DefaultUndoManager(), new ApplicationFacade()).Convert(ModelFactory.Create(UnitSystem.SIMetric, DesignCodeId.ACI31814)), false);
             var dialog = new Dialog();
             var print = new MatsGraphicalReporterMainWindowViewModel(dialog, dialog, Logger.Instance, project, new MatsReporterSettings(Logger.Instance, provider, provider),
-                new FileSystemService(), new MeldaZa.CoreAssets.GUI.Reporter.Core.Application.ExceptionHandler2(Logger.Instance), new DialogService(null) { Enabled = false }, new AppInfoProvider());
+                new FileSystemService(), new MeldaZa.CoreAssets.GUI.Reporter.Core.Application.LoggingExceptionHandler(Logger.Instance), new DialogService(null) { Enabled = false }, new AppInfoProvider());
             var layout = new Layout();
 
             for (int open = 1; open <= 2; open++)

@@ -136,7 +136,7 @@ namespace ReportsTests
             var settings = new MatsReporterSettings(new LastChanceLogger(), new EmptyProvider(), new XMLSettingsProvider(Path.Combine(folder, "settings.xml"), new LocalCacheProvider()));
             settings.ReporterSplitLongTables = false;
             var context = new MatsReportingApplicationContext(new MeldaZa.CoreAssets.GUI.Reporter.Core.Application.ReporterCommands());
-            var explorer = new MatsReportExplorerViewModel(new MatsReporterFeatureDescriptor(), new MeldaZa.CoreAssets.GUI.Reporter.Core.Application.ExceptionHandler2(new LastChanceLogger()), context, settings, new ViewItemsFactory(new PanelServices()));
+            var explorer = new MatsReportExplorerViewModel(new MatsReporterFeatureDescriptor(), new MeldaZa.CoreAssets.GUI.Reporter.Core.Application.LoggingExceptionHandler(new LastChanceLogger()), context, settings, new ViewItemsFactory(new PanelServices()));
             explorer.PrintOptionsFactory = () => settings.GetPrintOptions(ReporterUnitsSystem.English, PrintOptionsFlag.Word_Overhang).SetPrintUSletters(true);
             explorer.Refresh(model);
             explorer.ContentItems.ResultsEnvelopeNodalDisplacements.OnIsChecked(true);
@@ -169,7 +169,7 @@ namespace ReportsTests
             settings.ReporterMaxNumberOfWordAndPdfPages = 0;
             var context = new MatsReportingApplicationContext(new MeldaZa.CoreAssets.GUI.Reporter.Core.Application.ReporterCommands());
             context.Options.SelectedFileFormat = ReportFileFormat.Pdf;
-            var explorer = new MatsReportExplorerViewModel(new MatsReporterFeatureDescriptor(), new co.ExceptionHandler2(new LastChanceLogger()), context, settings, new ViewItemsFactory(new PanelServices()));
+            var explorer = new MatsReportExplorerViewModel(new MatsReporterFeatureDescriptor(), new MeldaZa.CoreAssets.GUI.Reporter.Core.Application.LoggingExceptionHandler(new LastChanceLogger()), context, settings, new ViewItemsFactory(new PanelServices()));
             explorer.PrintOptionsFactory = () => settings.GetPrintOptions(ReporterUnitsSystem.English, PrintOptionsFlag.Word_Overhang).SetPrintUSletters(true);
 
             explorer.Refresh(model);

@@ -483,7 +483,7 @@ namespace MeldaZa.Products.Mats.Core.Application
         {
             this.Register<IMatsReportingApplicationContext, MatsReportingApplicationContext>();
             this.Register<IReporterCommands, global::MeldaZa.CoreAssets.GUI.Reporter.Core.Application.ReporterCommands>();
-            this.Register<IExceptionHandler, global::MeldaZa.CoreAssets.GUI.Reporter.Core.Application.ExceptionHandler2>();
+            this.Register<IExceptionHandler, global::MeldaZa.CoreAssets.GUI.Reporter.Core.Application.LoggingExceptionHandler>();
             this.Register<IReporterFeaturesDescriptor, MatsReporterFeatureDescriptor>();
             this.Register<IReportFontSizeInfoProvider, ReportFontSizeInfoProvider>();
             this.Register<IReporterDataProvider, ReporterDataProvider>();

@@ -5,9 +5,9 @@ using MeldaZa.CoreAssets.Logger;
 namespace MeldaZa.CoreAssets.GUI.Reporter.Core.Application
 {
     /// <summary>Reports a reporter failure to the log, with the file it concerns when given.</summary>
-    public sealed class ExceptionHandler2 : IExceptionHandler
+    public sealed class LoggingExceptionHandler : IExceptionHandler
     {
-        public ExceptionHandler2(ILogger logger)
+        public LoggingExceptionHandler(ILogger logger)
         {
             Logger = logger ?? throw new ArgumentNullException(nameof(logger));
         }
