@@ -23,7 +23,7 @@ namespace App.Factories
         {
             ValidationHelper.IsNotNull(layoutGeometry, "exportStorageModel", Component.AppFacade,
                 "{41328A95-D1AE-4125-8D51-5330D4CAE32D}");
-            return ModelConverter2.ToExternFormatModel(layoutGeometry);
+            return ExternFormatModelConverter.ToExternFormatModel(layoutGeometry);
         }
 
         /// <summary>

@@ -40,7 +40,7 @@ namespace App.Factories
 
             var converter = new DxfConverter(mainModel, loadCallback, importSettings);
 
-            MainStorageModel data = ModelConverter2.ToMainStorageModel(converter.Parse(converterSettings));
+            MainStorageModel data = ExternFormatModelConverter.ToMainStorageModel(converter.Parse(converterSettings));
 
             // A null conversion result is reported as an invalid load rather than an exception.
             if (data == null)

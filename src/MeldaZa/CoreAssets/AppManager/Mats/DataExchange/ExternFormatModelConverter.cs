@@ -12,7 +12,7 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.DataExchange
     /// <summary>
     /// Converts between the storage model and the extern-format (DXF) entity model.
     /// </summary>
-    internal static class ModelConverter2
+    internal static class ExternFormatModelConverter
     {
         /// <summary>
         /// A new storage model holding the converted shapes and nodes; the nodes get ids 1, 2, ...
