@@ -190,7 +190,7 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Solver
                 // FindIndex returns -1 when no definition label matches, so an unmatched column
                 // label is written as definition id 0 and no exception is raised.
                 int columnDefinitionIndex =
-                    this.model.ColumnDefinitions.FindIndex(cd => LabelComparer.zkw(cd.Label, node.ColumnLabel)) + 1;
+                    this.model.ColumnDefinitions.FindIndex(cd => LabelComparer.AreEqual(cd.Label, node.ColumnLabel)) + 1;
 
                 WriteValues(
                     builder,
@@ -279,9 +279,9 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Solver
                 // same predicate. If no label matches, the index becomes 0 while First throws
                 // InvalidOperationException.
                 int pileDefinitionIndex =
-                    this.model.PileDefinitions.FindIndex(pd => LabelComparer.zkw(pd.Label, node.PileLabel)) + 1;
+                    this.model.PileDefinitions.FindIndex(pd => LabelComparer.AreEqual(pd.Label, node.PileLabel)) + 1;
                 PileDefinition pileDefinition =
-                    this.model.PileDefinitions.First(pd => LabelComparer.zkw(pd.Label, node.PileLabel));
+                    this.model.PileDefinitions.First(pd => LabelComparer.AreEqual(pd.Label, node.PileLabel));
 
                 WriteValues(
                     builder,
@@ -370,10 +370,10 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Solver
                 // First throws when the slab label matches no slab definition. The concrete,
                 // reinforcement and design-parameter ids fall to 0 when their labels are not
                 // found.
-                var slabDefinition = this.model.SlabDefinitions.First(s => LabelComparer.zkw(s.Label, shapeGeometry.AnalyticalShapeData.ShapeEntity.SlabLabel));
-                int concreteDefinitionId = this.model.ConcreteDefinitions.FindIndex(c => LabelComparer.zkw(c.Label, slabDefinition.Concrete)) + 1;
-                int reinforcementDefinitionId = this.model.ReinforcementDefinitions.FindIndex(c => LabelComparer.zkw(c.Label, slabDefinition.Reinforcement)) + 1;
-                int designParametersDefinitionId = this.model.DesignParametersDefinitions.FindIndex(c => LabelComparer.zkw(c.Label, slabDefinition.DesignParameters)) + 1;
+                var slabDefinition = this.model.SlabDefinitions.First(s => LabelComparer.AreEqual(s.Label, shapeGeometry.AnalyticalShapeData.ShapeEntity.SlabLabel));
+                int concreteDefinitionId = this.model.ConcreteDefinitions.FindIndex(c => LabelComparer.AreEqual(c.Label, slabDefinition.Concrete)) + 1;
+                int reinforcementDefinitionId = this.model.ReinforcementDefinitions.FindIndex(c => LabelComparer.AreEqual(c.Label, slabDefinition.Reinforcement)) + 1;
+                int designParametersDefinitionId = this.model.DesignParametersDefinitions.FindIndex(c => LabelComparer.AreEqual(c.Label, slabDefinition.DesignParameters)) + 1;
                 double thickness = slabDefinition.Thickness;
                 foreach (var effectiveShape in shapeGeometry.EffectiveShapes)
                 {

@@ -20,8 +20,6 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.StorageModel
 
         public static bool AreLabelsEqual(string first, string second) => AreEqual(first, second);
 
-        public static bool zkw(string first, string second) => AreEqual(first, second);
-
         /// <summary>
         /// After a loads import: every combination gets one coefficient per defined load case, in
         /// case order; coefficients of cases that no longer exist are dropped, new cases get 0.

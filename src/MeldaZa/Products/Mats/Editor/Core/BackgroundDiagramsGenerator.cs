@@ -141,7 +141,7 @@ namespace MeldaZa.Products.Mats.Editor.Core
                     // Matching uses LabelComparer rather than string equality, which is the same
                     // comparison used to pick load cases in CreateDiagramsDefinitions.
                     LoadCaseDefinitionModel loadCase = editorContext.ProjectContext.Model.LoadCaseDefinitions
-                        .FirstOrDefault(item => LabelComparer.zkw(item.Case, options.NodesLoadCasePointLoadColorFilter));
+                        .FirstOrDefault(item => LabelComparer.AreEqual(item.Case, options.NodesLoadCasePointLoadColorFilter));
                     if (loadCase != null)
                     {
                         builder.Append(" (" + Strings.StringLoadCase + ": " + loadCase.DisplayValue + ")");
@@ -362,8 +362,8 @@ namespace MeldaZa.Products.Mats.Editor.Core
 
                 foreach (LoadCaseDefinitionModel loadCase in project.Model.LoadCaseDefinitions)
                 {
-                    if (project.Model.Shapes.Any(shape => shape.Assignments.SurfaceLoads.Any(load => LabelComparer.zkw(load.LoadCase.Case, loadCase.Case)))
-                        || project.Model.Nodes.Any(node => node.Assignments.ConcentratedLoads.Any(load => LabelComparer.zkw(load.LoadCase.Case, loadCase.Case))))
+                    if (project.Model.Shapes.Any(shape => shape.Assignments.SurfaceLoads.Any(load => LabelComparer.AreEqual(load.LoadCase.Case, loadCase.Case)))
+                        || project.Model.Nodes.Any(node => node.Assignments.ConcentratedLoads.Any(load => LabelComparer.AreEqual(load.LoadCase.Case, loadCase.Case))))
                     {
                         // The filter is copied into each definition at this point, so every load
                         // case keeps its own value.
