@@ -91,7 +91,7 @@ namespace Deformatting
             // overloads never adds the sheets twice.
             if (!reportGenerated)
             {
-                __n19a9bf96655a8e99908401a4();
+                WriteSections();
                 WriteTableOfContents();
                 reportGenerated = true;
             }
@@ -135,7 +135,7 @@ namespace Deformatting
                 return;
             }
 
-            __nf28dd9c04faabea6cb79b467(section.Header.Number, section.Table);
+            WriteTable(section.Header.Number, section.Table);
 
             // The table was just written to a newly added sheet, so the last sheet is that
             // section's sheet.
@@ -156,7 +156,7 @@ namespace Deformatting
             WriteNotes(section.Notes);
         }
 
-        protected override void __nf28dd9c04faabea6cb79b467(string sheetName, ReportElement writable)
+        protected override void WriteTable(string sheetName, ReportElement writable)
         {
             if (useSimpleSheetName)
             {
@@ -171,7 +171,7 @@ namespace Deformatting
                 workbook.AddWorksheet(sheetName.TrimEnd('.', ' '));
             }
 
-            definition.PixelWidths = __n1b1e1655221a5f53d3ca6cdc(writable);
+            definition.PixelWidths = GetBreakRows(writable);
             writable.Write(definition);
         }
 

@@ -27,15 +27,15 @@ namespace Reports.Csv
         /// </summary>
         public void GenerateReport(Func<Stream> sink)
         {
-            jon();
-            __n19a9bf96655a8e99908401a4();
+            EnsureInitialized();
+            WriteSections();
             Save(sink);
         }
 
         public void GenerateReport(Stream sink)
         {
-            jon();
-            __n19a9bf96655a8e99908401a4();
+            EnsureInitialized();
+            WriteSections();
             // A null stream builds the report without saving it.
             if (sink != null)
             {
@@ -48,7 +48,7 @@ namespace Reports.Csv
         /// </summary>
         public void Save(Func<Stream> sink)
         {
-            jon();
+            EnsureInitialized();
 
             using (Stream stream = sink.Invoke())
             {
@@ -61,7 +61,7 @@ namespace Reports.Csv
         /// </summary>
         public void Save(Stream sink)
         {
-            jon();
+            EnsureInitialized();
             Context.Sink.WriteTo(sink);
         }
 
@@ -77,11 +77,11 @@ namespace Reports.Csv
             // Example: header path "1.2, Beams" is written as "\"[1.2, Beams]\"".
             Context.Sink.__n933909d388352cee01084ecd(Enclose(section.Header.HeaderPath));
             WriteNotes(section.Notes);
-            __nf28dd9c04faabea6cb79b467(section.Header.HeaderPath, section.Table);
+            WriteTable(section.Header.HeaderPath, section.Table);
             Context.Sink.__n933909d388352cee01084ecd();
         }
 
-        protected override void __nf28dd9c04faabea6cb79b467(string sheetName, ReportElement writable)
+        protected override void WriteTable(string sheetName, ReportElement writable)
         {
             writable.Write(writableFactory);
         }

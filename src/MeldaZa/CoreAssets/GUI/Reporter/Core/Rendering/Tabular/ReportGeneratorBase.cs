@@ -130,7 +130,7 @@ namespace MeldaZa.CoreAssets.GUI.Reporter.Core.Rendering.Tabular
         }
 
         /// <summary>Fails when no content definition was given.</summary>
-        protected void jon()
+        protected void EnsureInitialized()
         {
             if (Definition == null)
             {
@@ -139,9 +139,9 @@ namespace MeldaZa.CoreAssets.GUI.Reporter.Core.Rendering.Tabular
         }
 
         /// <summary>Builds the outline and writes every section in order.</summary>
-        protected void __n19a9bf96655a8e99908401a4()
+        protected void WriteSections()
         {
-            jon();
+            EnsureInitialized();
             Definition.Build();
             PrepareDocument();
             foreach (var section in Definition.Sections)
@@ -165,7 +165,7 @@ namespace MeldaZa.CoreAssets.GUI.Reporter.Core.Rendering.Tabular
         protected abstract void WriteSection(ReportSection section);
 
         /// <summary>Writes one table under the name (sheet or heading) given.</summary>
-        protected abstract void __nf28dd9c04faabea6cb79b467(string sheetName, ReportElement writable);
+        protected abstract void WriteTable(string sheetName, ReportElement writable);
 
         protected virtual void WriteTableOfContents()
         {
@@ -178,7 +178,5 @@ namespace MeldaZa.CoreAssets.GUI.Reporter.Core.Rendering.Tabular
         protected virtual void DoOnTableCreated(string name, ReportElement tableData) => WriteSection(currentSection);
 
         protected virtual int[] GetBreakRows(ReportElement dataSheet) => null;
-
-        protected int[] __n1b1e1655221a5f53d3ca6cdc(ReportElement dataSheet) => GetBreakRows(dataSheet);
     }
 }

@@ -110,7 +110,7 @@ namespace MeldaZa.CoreAssets.GUI.Reporter.Core.Rendering.Tabular.TelerikGrid
         public void Generate()
         {
             Reset();
-            __n19a9bf96655a8e99908401a4();
+            WriteSections();
         }
 
         protected virtual void Reset()
@@ -133,9 +133,9 @@ namespace MeldaZa.CoreAssets.GUI.Reporter.Core.Rendering.Tabular.TelerikGrid
             }
         }
 
-        protected virtual void RenderPage(Page page) => __nf28dd9c04faabea6cb79b467(page.Header.HeaderPath, page.Table);
+        protected virtual void RenderPage(Page page) => WriteTable(page.Header.HeaderPath, page.Table);
 
-        protected override void __nf28dd9c04faabea6cb79b467(string sheetName, ReportElement writable)
+        protected override void WriteTable(string sheetName, ReportElement writable)
         {
             Renderer.CurrentTitle = sheetName;
             writable.Write(Renderer);
