@@ -34,7 +34,7 @@ namespace NodeTables
 			{
 				WriteHeader(table);
 				WriteData(table);
-				table.__n00fdad1253a47441abea6435(BorderKind.jmo, weights.jnm(NumberOfColumns));
+				table.__n00fdad1253a47441abea6435(BorderKind.MultipleColumns, weights.jnm(NumberOfColumns));
 				if (LayoutOptions.jkr(table))
 				{
 					// The table width grows by 40 per column group in the flagged layout.

@@ -9,8 +9,6 @@ namespace ReportFormatting
         /// <summary>A line on the right of a column.</summary>
         public const int Right = 1;
 
-        public const int jmo = Right;
-
         /// <summary>A line after each repeated group of columns.</summary>
         public const int MultipleColumns = Right;
 
@@ -26,7 +24,5 @@ namespace ReportFormatting
         {
             writer.Borders.BottomCellBorders.Clear();
         }
-
-        public static void jnb(ITableWriter writer) => ApplyTo(writer);
     }
 }

@@ -35,7 +35,7 @@ namespace SummaryTables
 			string shortDateString = userDateTime.ToShortDateString();
 			string shortTimeString = userDateTime.ToShortTimeString();
 			using var table = wordDocument.Create(0, new double[2] { 90.0, 120.0 });
-			BorderKind.jnb(table);
+			BorderKind.ApplyTo(table);
 			table.__ne91f8802b010eef409ce17e4(ParagraphAlignment.Left);
 			table.__n56c32b3d990c901c1f5427c4(Strings.StringFileName);
 			table.__ne91f8802b010eef409ce17e4(ParagraphAlignment.Right);

@@ -36,7 +36,7 @@ namespace SummaryTables
 			double[] weights = (LayoutOptions.jkr(wordDocument) ? array2 : array);
 			using (var table = wordDocument.Create(0, weights))
 			{
-				BorderKind.jnb(table);
+				BorderKind.ApplyTo(table);
 				// The label and unit columns, 0 and 2, are left aligned; the value column is right
 				// aligned.
 				table.__ne91f8802b010eef409ce17e4(ParagraphAlignment.Left, 0, 2);

@@ -64,7 +64,7 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Reporting.Documents.Tables.Results.
 				WriteHeader(table);
 				WriteData(table);
 				TableLayout.qxi(table, 75f);
-				table.__n00fdad1253a47441abea6435(BorderKind.jmo, new int[] { 0, 2, 4 });
+				table.__n00fdad1253a47441abea6435(BorderKind.MultipleColumns, new int[] { 0, 2, 4 });
 			}
 		}
 
