@@ -72,7 +72,7 @@ namespace CombinationTables
                 var caseCount = (tablePlan.AbsoluteEnd - tablePlan.AbsoluteStart) + 1;
                 // The label column is 1.5 wide and each case column 1.0; the list is cut to the
                 // range's case count, so a last range of 8 cases gets 9 widths.
-                var widths = new ColumnWidths(new[] { 1.5, }.Concat(Enumerable.Repeat(1.0, casesPerTable)).ToArray()).jnl().Take(1 + caseCount).ToArray();
+                var widths = new ColumnWidths(new[] { 1.5, }.Concat(Enumerable.Repeat(1.0, casesPerTable)).ToArray()).Normalize().Take(1 + caseCount).ToArray();
 
                 using (var table = writer.Create(3, widths))
                 {

@@ -26,7 +26,7 @@ namespace GridLineTables
         public override void Write(DocumentBuilder2 writer)
         {
             var columnSpans = new ColumnWidths(new double[] { 3, 4, 4 });
-            using (var tableBuilder = writer.Create(2, columnSpans.jnl()))
+            using (var tableBuilder = writer.Create(2, columnSpans.Normalize()))
             {
                 WriteHeader(tableBuilder);
                 WriteData(tableBuilder);

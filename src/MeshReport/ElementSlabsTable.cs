@@ -20,7 +20,7 @@ namespace MeshReport
 
             // Seven weighted columns, the element id narrower at weight 2 than the other six at 3.
             var columnRatios = new ReportFormatting.ColumnWidths(2, 3, 3, 3, 3, 3, 3);
-            using var table = writer.Create(1, columnRatios.jnl());
+            using var table = writer.Create(1, columnRatios.Normalize());
             this.WriteHeaders(table);
             WriteData(table);
         }

@@ -19,7 +19,7 @@ namespace NodeTables
             var columnRatios = new ReportFormatting.ColumnWidths(1, 1, 1, 1, 1, 1, 1, 1, 1);
             // The 2 passed with the widths is kept alongside the two header rows written next; the
             // writer's meaning for it is not shown here.
-            using var table = writer.Create(2, columnRatios.jnl());
+            using var table = writer.Create(2, columnRatios.Normalize());
             this.WriteHeaders(table);
             this.WriteData(table);
         }

@@ -31,12 +31,12 @@ namespace NodeTables
 			var weights = new ColumnWidths(new double[] { 1.0, 1.0, 1.0 });
 			// Three base weights repeated for each column group; the borders below use the
 			// matching group boundaries from the same weights.
-			double[] array = weights.jnl(NumberOfColumns);
+			double[] array = weights.Normalize(NumberOfColumns);
 			using (var table = wordDocument.Create(1, array))
 			{
 				WriteHeader(table);
 				WriteData(table);
-				table.__n00fdad1253a47441abea6435(BorderKind.MultipleColumns, weights.jnm(NumberOfColumns));
+				table.__n00fdad1253a47441abea6435(BorderKind.MultipleColumns, weights.GetColumnSpan(NumberOfColumns));
 				if (LayoutOptions.jkr(table))
 				{
 					// The table width grows by 40 per column group in the flagged layout.

@@ -26,21 +26,17 @@ namespace ReportFormatting
             return sum <= 0 ? widths.ToArray() : widths.Select(w => w / sum).ToArray();
         }
 
-        public double[] jnl() => Normalize();
-
         public double[] ToArray() => Normalize();
 
         public double[] GetWidths() => Normalize();
 
         /// <summary>The widths repeated <paramref name="repeat"/> times side by side, normalized over the whole row.</summary>
-        public double[] jnl(int repeat) => new ColumnWidths(Enumerable.Repeat(widths, Math.Max(1, repeat)).SelectMany(w => w).ToArray()).Normalize();
+        public double[] Normalize(int repeat) => new ColumnWidths(Enumerable.Repeat(widths, Math.Max(1, repeat)).SelectMany(w => w).ToArray()).Normalize();
 
-        public double[] GetWidths(int repeat) => jnl(repeat);
+        public double[] GetWidths(int repeat) => Normalize(repeat);
 
         /// <summary>Indices of the last column of each repeated group but the last: where a group border goes.</summary>
-        public int[] jnm(int repeat) => Enumerable.Range(1, Math.Max(0, repeat - 1)).Select(i => i * widths.Length - 1).ToArray();
-
-        public int[] GetColumnSpan(int repeat) => jnm(repeat);
+        public int[] GetColumnSpan(int repeat) => Enumerable.Range(1, Math.Max(0, repeat - 1)).Select(i => i * widths.Length - 1).ToArray();
 
         /// <summary>The normalized widths.</summary>
         public IEnumerator<double> GetEnumerator() => ((IEnumerable<double>)Normalize()).GetEnumerator();

@@ -44,7 +44,7 @@ namespace App.ReportingTables
 			// Eleven relative weights, one per header column; the three identifier columns get
 			// half the width of the value columns.
 			var weights = new ColumnWidths(new double[] { 1.0, 1.0, 1.0, 2.0, 2.0, 2.0, 2.0, 2.0, 2.0, 2.0, 2.0 });
-			using var table = wordDocument.Create(2, weights.jnl());
+			using var table = wordDocument.Create(2, weights.Normalize());
 			WriteHeader(table);
 			WriteData(table);
 		}

@@ -19,7 +19,7 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Reporting.Documents.Tables.Analytic
             }
 
             var columnRatios = new ReportFormatting.ColumnWidths(4, 3, 3, 3, 3, 4, 4, 4);
-            using var table = writer.Create(2, columnRatios.jnl());
+            using var table = writer.Create(2, columnRatios.Normalize());
             WriteHeaders(table);
             this.WriteData(table);
             Reports.TableWriting.TableLayout.qxi(table, 75.0f);

@@ -17,7 +17,7 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Reporting.Documents.Tables.Assignme
         {
             // Seven equal-width columns matching the seven header cells.
             var columnRatios = new ReportFormatting.ColumnWidths(1, 1, 1, 1, 1, 1, 1);
-            using var table = writer.Create(2, columnRatios.jnl());
+            using var table = writer.Create(2, columnRatios.Normalize());
             WriteHeaders(table);
             WriteData(table);
         }

@@ -17,7 +17,7 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Reporting.Documents.Tables.Assignme
             // in the header.
             var pzFormatter = this.Units.LoadsConcentratedPz.DefaultUnit.UnitValueFormatter;
             var mFormatter = this.Units.LoadsConcentratedMx.DefaultUnit.UnitValueFormatter;
-            var columnRatios = new ReportFormatting.ColumnWidths(1, 1, 1, 1, 1).jnl();
+            var columnRatios = new ReportFormatting.ColumnWidths(1, 1, 1, 1, 1).Normalize();
             using var table = writer.Create(2, columnRatios);
 
             table.__ne91f8802b010eef409ce17e4(ParagraphAlignment.Right);

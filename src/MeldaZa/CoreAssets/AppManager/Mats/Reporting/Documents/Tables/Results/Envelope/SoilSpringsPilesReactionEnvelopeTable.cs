@@ -59,7 +59,7 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Reporting.Documents.Tables.Results.
 				1.0,
 				1.0
 			});
-			using (var table = wordDocument.Create(3, weights.jnl()))
+			using (var table = wordDocument.Create(3, weights.Normalize()))
 			{
 				WriteHeader(table);
 				WriteData(table);
