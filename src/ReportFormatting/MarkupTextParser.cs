@@ -83,11 +83,5 @@ namespace ReportFormatting
         protected override IDictionary<string, string> GetReplacementMap() => GetReplacements();
 
         protected string WalkMessage(string text) => CleanAndParseData(text);
-
-        protected string jno(string text) => CleanAndParseData(text);
-
-        protected bool jnp(string tagName) => IsSuperscript(tagName);
-
-        protected bool jnq(string content) => IsWhiteSpace(content);
     }
 }

@@ -63,7 +63,7 @@ namespace Reports.Csv
                 return s;
             }
 
-            string result = jno(s);
+            string result = WalkMessage(s);
 
             // Each key is matched literally and case-insensitively, one pass per key. For example,
             // "PhiMn/Mu" still matches "phiMn/Mu" and becomes "Phi(Mn)/Mu".
@@ -84,7 +84,7 @@ namespace Reports.Csv
         protected override void Process(string key, string value)
         {
             // The caret goes in only when both checks pass. The value itself is always appended.
-            if (jnp(key) && !jnq(value))
+            if (IsSuperscript(key) && !IsWhiteSpace(value))
             {
                 builder.Append("^");
             }
