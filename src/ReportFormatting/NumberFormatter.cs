@@ -43,7 +43,7 @@ namespace ReportFormatting
         }
 
         /// <summary>Solver input text: shortest invariant form (0.8, 1E-05); null gives "0".</summary>
-        public static string jnt(double? value)
+        public static string FormatForSolver(double? value)
         {
             return (value ?? 0d).ToString("G", CultureInfo.InvariantCulture);
         }

@@ -886,7 +886,7 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Solver
         private string NumberToString(double? number)
         {
             // Used for every decimal so the file is culture-independent.
-            return ReportFormatting.NumberFormatter.jnt(number);
+            return ReportFormatting.NumberFormatter.FormatForSolver(number);
         }
 
         /// <summary>
