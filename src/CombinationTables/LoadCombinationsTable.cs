@@ -53,7 +53,7 @@ namespace CombinationTables
             // With splitting, 26 cases give tables of 9, 9 and 8 columns; without it, one table
             // holds all of them.
             var casesPerTable = split ? 9 : 26;
-            var ranges = RangeSplitter.jla(split ? casesPerTable : int.MaxValue, 26);
+            var ranges = RangeSplitter.Split(split ? casesPerTable : int.MaxValue, 26);
 
             var combinations = isService
                 ? Model.Input.ServiceLoadCombinationDefinitions.ToList()

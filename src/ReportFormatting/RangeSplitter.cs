@@ -36,7 +36,5 @@ namespace ReportFormatting
 
             return ranges;
         }
-
-        public static IList<LoadCaseRange> jla(int perRange, int count) => Split(perRange, count);
     }
 }
