@@ -58,17 +58,5 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.ImportExport
         public static void AppendField(this ExportWriter writer, string field) => writer.Write(field ?? string.Empty);
 
         public static void AppendField(this ExportWriter writer, int value) => writer.Write(value);
-
-        public static void __n8b781227f1081d5dd746bdfe(this ExportWriter writer, string category) => writer.WriteCategory(category);
-
-        public static void __nec88e1fc966df2f56ee8c37c(this ExportWriter writer, string field) => writer.Write(field ?? string.Empty);
-
-        public static void __nec88e1fc966df2f56ee8c37c(this ExportWriter writer, int value) => writer.Write(value);
-
-        public static void __nfa001317d43453e549a34d6d(this ExportWriter writer) => writer.StartNewLine();
-
-        public static void __n2fd2ac25fda8f710210d8935(this ExportWriter writer) => writer.CommentCurrentLine();
-
-        public static string __n46af7a3176fb5a3d12a0ae40(this ExportWriter writer) => writer.GetText();
     }
 }

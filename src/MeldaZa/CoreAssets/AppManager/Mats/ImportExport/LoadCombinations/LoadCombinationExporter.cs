@@ -29,11 +29,11 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.ImportExport.LoadCombinations
             // One flag for the whole section: 1 if any case includes self weight.
             var includedSelfWeight = storageModel.LoadCaseDefinitions.Any(x => x.IsSelfWeightIncluded) ? 1 : 0;
 
-            dataExchanger.__n8b781227f1081d5dd746bdfe("COMBINATIONS");
-            dataExchanger.__nec88e1fc966df2f56ee8c37c(includedSelfWeight);
+            dataExchanger.AppendLine("COMBINATIONS");
+            dataExchanger.AppendField(includedSelfWeight);
 
             // The row end is written after the self-weight flag, before the case rows.
-            dataExchanger.__nfa001317d43453e549a34d6d();
+            dataExchanger.AppendLine();
 
             ExportLoadCaseDefinitions(dataExchanger, loadCases);
             // Service combinations precede ultimate ones; each block carries its own count, so the
@@ -42,7 +42,7 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.ImportExport.LoadCombinations
             ExportLoadCombinations(dataExchanger, loadRatingLoadCombinations);
 
 
-            return dataExchanger.__n46af7a3176fb5a3d12a0ae40();
+            return dataExchanger.GetContent();
         }
 
         /// <summary>
@@ -54,9 +54,9 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.ImportExport.LoadCombinations
         {
             // The count is written ahead of the rows, so it must equal the number of rows that
             // follow.
-            dataExchanger.__nec88e1fc966df2f56ee8c37c(loadCombinations.Count);
+            dataExchanger.AppendField(loadCombinations.Count);
 
-            dataExchanger.__nfa001317d43453e549a34d6d();
+            dataExchanger.AppendLine();
 
             foreach (LoadCombinationDefinition definition in loadCombinations)
                 {
@@ -65,16 +65,16 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.ImportExport.LoadCombinations
                     IOrderedEnumerable<LoadCaseCoefficient> orderedLoadCases =
                         definition.LoadCaseCoefficients.OrderBy(load => load.LoadCase);
 
-                    dataExchanger.__nec88e1fc966df2f56ee8c37c(definition.Label);
+                    dataExchanger.AppendField(definition.Label);
 
                     foreach (LoadCaseCoefficient loadCase in orderedLoadCases)
                     {
                         // Invariant culture with three decimals keeps the decimal point fixed
                         // regardless of locale, e.g. 1.5 becomes "1.500".
-                        dataExchanger.__nec88e1fc966df2f56ee8c37c(loadCase.Coefficient.ToString("F3", CultureInfo.InvariantCulture));
+                        dataExchanger.AppendField(loadCase.Coefficient.ToString("F3", CultureInfo.InvariantCulture));
                     }
 
-                    dataExchanger.__nfa001317d43453e549a34d6d();
+                    dataExchanger.AppendLine();
                 }
         }
 
@@ -89,20 +89,20 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.ImportExport.LoadCombinations
             // column by column.
             foreach (var loadCase in loadCases)
             {
-                dataExchanger.__nec88e1fc966df2f56ee8c37c(loadCase.LoadCaseType.ToString()); //Export load case type
+                dataExchanger.AppendField(loadCase.LoadCaseType.ToString()); //Export load case type
             }
 
-            dataExchanger.__n2fd2ac25fda8f710210d8935();
+            dataExchanger.CommentCurrentLine();
 
-            dataExchanger.__nfa001317d43453e549a34d6d();
+            dataExchanger.AppendLine();
 
             foreach (var loadCase in loadCases)
             {
-                dataExchanger.__nec88e1fc966df2f56ee8c37c(loadCase.Label); //Export labels
+                dataExchanger.AppendField(loadCase.Label); //Export labels
             }
 
-            dataExchanger.__n2fd2ac25fda8f710210d8935();
-            dataExchanger.__nfa001317d43453e549a34d6d();
+            dataExchanger.CommentCurrentLine();
+            dataExchanger.AppendLine();
         }
     }
 }
