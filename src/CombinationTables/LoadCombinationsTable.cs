@@ -47,9 +47,9 @@ namespace CombinationTables
 
         private void WriteTables(DocumentBuilder2 writer)
         {
-            // Splitting is skipped when LayoutOptions.jkr reports the writer's layout, so such
+            // Splitting is skipped when LayoutOptions.IsWideFormat reports the writer's layout, so such
             // output always gets one table of up to 26 cases.
-            var split = SplitIntoMultipleTables && !LayoutOptions.jkr(writer);
+            var split = SplitIntoMultipleTables && !LayoutOptions.IsWideFormat(writer);
             // With splitting, 26 cases give tables of 9, 9 and 8 columns; without it, one table
             // holds all of them.
             var casesPerTable = split ? 9 : 26;
@@ -76,7 +76,7 @@ namespace CombinationTables
 
                 using (var table = writer.Create(3, widths))
                 {
-                    if (LayoutOptions.jkr(writer))
+                    if (LayoutOptions.IsWideFormat(writer))
                     {
                         TableLayout.qxi(table, 250f);
                     }
@@ -120,7 +120,7 @@ namespace CombinationTables
                         }
                     }
 
-                    if (LayoutOptions.jko(table))
+                    if (LayoutOptions.IsPagedDocument(table))
                     {
                         table.PreferredWidth = (float)widths.Sum() * 100;
                     }

@@ -35,7 +35,7 @@ namespace NodeTables
 				WriteHeader(table);
 				WriteData(table);
 				table.__n00fdad1253a47441abea6435(BorderKind.MultipleColumns, weights.GetColumnSpan(NumberOfColumns));
-				if (LayoutOptions.jkr(table))
+				if (LayoutOptions.IsWideFormat(table))
 				{
 					// The table width grows by 40 per column group in the flagged layout.
 					TableLayout.qxi(table, 40 * NumberOfColumns);

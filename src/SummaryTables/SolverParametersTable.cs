@@ -33,7 +33,7 @@ namespace SummaryTables
 			// value column, from 140 to 60.
 			double[] array = new double[3] { 120.0, 140.0, 20.0 };
 			double[] array2 = new double[3] { 120.0, 60.0, 20.0 };
-			double[] weights = (LayoutOptions.jkr(wordDocument) ? array2 : array);
+			double[] weights = (LayoutOptions.IsWideFormat(wordDocument) ? array2 : array);
 			using (var table = wordDocument.Create(0, weights))
 			{
 				BorderKind.ApplyTo(table);
@@ -62,7 +62,7 @@ namespace SummaryTables
 				// In one layout the reinforcement label and value go into a single row of two
 				// cells, followed by a two-cell blank pad. The other layout keeps the usual three
 				// cells.
-				if (LayoutOptions.jkp(table))
+				if (LayoutOptions.IsPagedDocument(table))
 				{
 					table.__n56c32b3d990c901c1f5427c4(StringExtensions.Space(Strings.StringComputeRequiredReinforcementBasedOn), FormatRequiredReinforcementAvMaxMoment(computeRequiredReinforcementBasedOn));
 					table.__nc0ce33dda0437ac1df6a311a(string.Empty, string.Empty);
@@ -76,7 +76,7 @@ namespace SummaryTables
 				// For the layout flagged here, autosizing is turned off and the preferred width is
 				// forced. When the table supports both interfaces, the row interface runs last and
 				// its 95 replaces 80.
-				if (LayoutOptions.jkr(table))
+				if (LayoutOptions.IsWideFormat(table))
 				{
 					table.AutoSizeMode = AutoSizeMode.Fixed;
 					if (table is IWidthForceable widthForceable)

@@ -103,7 +103,7 @@ namespace Reports.TableWriting
 
             // Does nothing unless the layout check passes and the writer implements
             // IWidthForceable. There is no error otherwise.
-            if (LayoutOptions.jkn(writer))
+            if (LayoutOptions.IsPagedDocument(writer))
             {
                 if (writer is IWidthForceable standard)
                 {

@@ -16,18 +16,12 @@ namespace Reports.TableWriting
         public static bool IsEnabledFor(ITableWriter writer) => writer is IGridLayout;
 
         /// <summary>True for a paged document, whose tables take forced and reference widths.</summary>
-        public static bool jkn(ITableWriter writer) => IsPaged(writer);
+        public static bool IsPagedDocument(ITableWriter writer) => IsPaged(writer);
 
         public static bool UsesPreferredWidth(ITableWriter writer) => IsPaged(writer);
 
-        public static bool jkp(ITableWriter writer) => IsPaged(writer);
-
-        public static bool jko(ITableWriter writer) => IsPaged(writer);
-
         /// <summary>True for every format that is not limited to the text report's line width.</summary>
         public static bool IsWideFormat(object writer) => !IsText(writer);
-
-        public static bool jkr(object writer) => !IsText(writer);
 
         public static bool IsLandscape(object writer) => writer is IPagedLayout paged && paged.IsLandscape;
 
