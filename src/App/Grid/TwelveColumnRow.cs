@@ -8,7 +8,7 @@ namespace App.Grid
     /// column means adding a field and property for each slot and a case in all six switches; a
     /// case left out makes that index report false in that accessor alone.
     /// </summary>
-    internal sealed class GridRow5 : GridRowBase
+    internal sealed class TwelveColumnRow : GridRowBase
     {
         /// <summary>
         /// All twelve text fields start as null, since nothing in this class assigns them outside

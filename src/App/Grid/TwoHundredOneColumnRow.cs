@@ -12,7 +12,7 @@ namespace App.Grid
     /// both Try methods for that kind. The text, value and background lists must stay the same
     /// length, or an index would exist for one kind and not for another.
     /// </summary>
-    internal sealed class GridRow2 : GridRowBase
+    internal sealed class TwoHundredOneColumnRow : GridRowBase
     {
         /// <summary>
         /// One display string per column, from _column00Text to _column200Text, making 201 fields

@@ -1,6 +1,6 @@
 namespace App.Grid
 {
-    #region GridRow3
+    #region ThirtyColumnRow
 
     /// <summary>
     /// Holds one grid row of exactly thirty columns, numbered 0 to 29, with three parallel pieces
@@ -10,7 +10,7 @@ namespace App.Grid
     /// property groups and all six switches together. If one switch skips an index, that column
     /// fails through the generic path while its named property still works.
     /// </summary>
-    internal sealed class GridRow3 : GridRowBase
+    internal sealed class ThirtyColumnRow : GridRowBase
     {
 
         #region Property dichiarate

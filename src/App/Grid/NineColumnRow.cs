@@ -9,7 +9,7 @@ namespace App.Grid
     /// matching numbered property. Adding a column therefore means adding three fields, three
     /// properties and a case in all six switches.
     /// </summary>
-    internal sealed class ColumnRow : GridRowBase
+    internal sealed class NineColumnRow : GridRowBase
     {
         #region Fields
         /// <summary>

@@ -8,7 +8,7 @@ namespace App.Grid
     /// three new properties and a new case in all six Try methods below; a column left out of any
     /// switch is reported as not handled for that aspect only.
     /// </summary>
-    internal sealed class GridRow6 : GridRowBase
+    internal sealed class ThirteenColumnRow : GridRowBase
     {
         private string column00Text;
 

@@ -8,7 +8,7 @@ namespace App.Grid
     /// background brush). The protected Try* overrides map a column index 0–13 onto these fields,
     /// and any other index returns false instead of throwing.
     /// </summary>
-    internal sealed class GridRow7 : GridRowBase
+    internal sealed class FourteenColumnRow : GridRowBase
     {
         private string text00;
         private string text01;

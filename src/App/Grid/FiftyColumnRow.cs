@@ -10,7 +10,7 @@ namespace App.Grid
     /// switches. If one is left out, that accessor returns false for the new index while the others
     /// succeed.
     /// </summary>
-    internal sealed class GridRow4 : GridRowBase
+    internal sealed class FiftyColumnRow : GridRowBase
     {
         #region Columns
         /// <summary>
