@@ -12,13 +12,13 @@ namespace ReportFormatting
         private const int NameWidth = 25;
         private const int LoadCaseDescriptionWidth = 12;
 
-        internal static string TruncatedText(this DefinitionBase2 column)
+        internal static string TruncatedText(this ILabeledDefinition column)
         {
             // A null column gives a null label, which is returned as null.
             return TruncatedText(column?.Label, NameWidth);
         }
 
-        internal static string ShortText(this DefinitionBase2 column)
+        internal static string ShortText(this ILabeledDefinition column)
         {
             return TruncatedText(column?.Label, LoadCaseDescriptionWidth);
         }

@@ -18,7 +18,7 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.DataProviders.Legacy
         /// The id is one-based. For example, id 3 reads entities[2], while 0, negative ids and ids
         /// past Count all return null instead of throwing.
         /// </summary>
-        internal static string GetLabel<T>(this IList<T> entities, int oneBasedId) where T : DefinitionBase2
+        internal static string GetLabel<T>(this IList<T> entities, int oneBasedId) where T : ILabeledDefinition
         {
             if (oneBasedId <= 0)
             {

@@ -10,7 +10,7 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.StorageModel.Entities
     /// Clone does.
     /// </summary>
     [DataContract(Namespace = "https://mats.example/schemas/xml/mats/model/common/201807")]
-    public sealed class ColumnDefinition : DefinitionBase2
+    public sealed class ColumnDefinition : ILabeledDefinition
     {
         public ColumnDefinition(string label, ColumnType type, double xDimension, double yDimension, bool isDefault)
         {

@@ -7,7 +7,7 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.StorageModel.Entities
     /// <summary>
     /// Concrete material properties; the class is not a data contract, unlike ColumnDefinition.
     /// </summary>
-    public sealed class ConcreteDefinition : DefinitionBase2
+    public sealed class ConcreteDefinition : ILabeledDefinition
     {
         /// <summary>
         /// Default prefix for generated concrete labels.

@@ -8,7 +8,7 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.StorageModel.Entities
     /// Ratio is fixed at construction through a readonly field, while the layer values and label
     /// stay mutable.
     /// </summary>
-    public sealed class DesignParametersDefinition : DefinitionBase2
+    public sealed class DesignParametersDefinition : ILabeledDefinition
     {
         private static readonly string s_labelPrefix = "Des";
         /// <summary>

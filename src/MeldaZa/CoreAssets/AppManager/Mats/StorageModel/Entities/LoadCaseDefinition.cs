@@ -8,7 +8,7 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.StorageModel.Entities
     /// <summary>
     /// A load case with an identifier (Case) and an optional descriptive Label.
     /// </summary>
-    public sealed class LoadCaseDefinition : DefinitionBase2
+    public sealed class LoadCaseDefinition : ILabeledDefinition
     {
         /// <summary>
         /// Label starts empty, not null, but Case stays null.

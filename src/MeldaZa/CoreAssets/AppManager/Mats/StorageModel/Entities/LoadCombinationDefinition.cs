@@ -13,7 +13,7 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.StorageModel.Entities
 	/// Load Combination type.
 	/// </summary>
 	[System.Diagnostics.DebuggerDisplay("{Label} - {LoadCaseCoefficients.Count}")]
-	public sealed class LoadCombinationDefinition : DefinitionBase2
+	public sealed class LoadCombinationDefinition : ILabeledDefinition
 	{
 		private static readonly string ultimateLabelPrefix = "U";
 

@@ -7,7 +7,7 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.StorageModel.Entities
 	/// <summary>
 	/// Nodal Spring type.
 	/// </summary>
-	public sealed class NodalSpringDefinition : DefinitionBase2
+	public sealed class NodalSpringDefinition : ILabeledDefinition
 	{
 		private static readonly string labelPrefix = "Spr";
 

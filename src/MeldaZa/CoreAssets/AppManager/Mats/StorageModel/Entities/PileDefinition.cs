@@ -7,7 +7,7 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.StorageModel.Entities
 	/// <summary>
 	/// Pile type.
 	/// </summary>
-	public sealed class PileDefinition : DefinitionBase2
+	public sealed class PileDefinition : ILabeledDefinition
 	{
 		private static readonly string labelPrefix = "Pile";
 

@@ -10,7 +10,7 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.StorageModel.Entities
 	/// <remarks>
 	/// Lab = "Reinf"
 	/// </remarks>
-	public sealed class ReinforcementDefinition : DefinitionBase2
+	public sealed class ReinforcementDefinition : ILabeledDefinition
 	{
 		private static readonly string labelPrefix = "Reinf";
 

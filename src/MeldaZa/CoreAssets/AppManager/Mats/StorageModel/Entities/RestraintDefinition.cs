@@ -7,7 +7,7 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.StorageModel.Entities
 	/// <summary>
 	/// Restraint type.
 	/// </summary>
-	public sealed class RestraintDefinition : DefinitionBase2
+	public sealed class RestraintDefinition : ILabeledDefinition
 	{
 		private string label;
 

@@ -6,7 +6,7 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.StorageModel.Entities
     /// <summary>
     /// Definition of an individual slab.
     /// </summary>
-    public sealed class SlabDefinition : DefinitionBase2
+    public sealed class SlabDefinition : ILabeledDefinition
     {
         /// <summary>
         /// Initializes a new instance of <see cref="SlabDefinition"/>.

@@ -6,7 +6,7 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.StorageModel.Entities
     /// <summary>
     /// Definition of an individual slaved node restraint.
     /// </summary>
-    public sealed class SlavedNodeDefinition : DefinitionBase2
+    public sealed class SlavedNodeDefinition : ILabeledDefinition
     {
         /// <summary>
         /// Initializes a new instance of the <see cref="SlavedNodeDefinition" /> class.

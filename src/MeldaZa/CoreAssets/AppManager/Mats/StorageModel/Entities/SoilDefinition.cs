@@ -5,7 +5,7 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.StorageModel.Entities
     /// <summary>
     /// Definition of an individual soil.
     /// </summary>
-    public sealed class SoilDefinition : DefinitionBase2
+    public sealed class SoilDefinition : ILabeledDefinition
     {
         /// <summary>
         /// Initializes a new instance of the <see cref="SoilDefinition" /> class.

@@ -131,7 +131,7 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Templates.Engine
             IList<T> source, 
             string labelPrefix, 
             Action<string, string> replaceLabel, 
-            Action<IDictionary<string, string>> restoreLabels) where T : class, DefinitionBase2
+            Action<IDictionary<string, string>> restoreLabels) where T : class, ILabeledDefinition
         {
             var labelsA = target.Select(definition => definition.Label).ToList();
             var labelsReplacementCache = new Dictionary<string, string>();

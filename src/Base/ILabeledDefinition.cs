@@ -1,6 +1,6 @@
 namespace Base
 {
-	internal interface DefinitionBase2
+	internal interface ILabeledDefinition
 	{
 		string Label
 		{
