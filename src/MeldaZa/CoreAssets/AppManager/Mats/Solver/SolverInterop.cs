@@ -104,7 +104,7 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Solver
 
             if (contoursParam.Algorithm == ContourAlgorithm.WinMat)
             {
-                var drawer = new ContoursDrawingBuilder2();
+                var drawer = new WinMatContoursDrawingBuilder();
 
                 return drawer.Draw(this, solverLocalContext, contoursParam);
             }

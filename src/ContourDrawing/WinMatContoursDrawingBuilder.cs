@@ -17,7 +17,7 @@ namespace ContourDrawing
     /// Builds contour data by walking the analysis grid row by row, with x inner and y outer. The
     /// result order therefore follows the grid scan.
     /// </summary>
-    internal sealed class ContoursDrawingBuilder2
+    internal sealed class WinMatContoursDrawingBuilder
     {
         /// <summary>
         /// A triangle in this case lies wholly within the current band.
