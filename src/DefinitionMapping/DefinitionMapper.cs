@@ -96,9 +96,9 @@ namespace DefinitionMapping
       /// Builds only the length, embedment and A to D sizes. Sizes a shape doesn't use are set to
       /// 1, not 0.
       /// </summary>
-      private static PileDefinition2 GetPileDimensions(PileMaterial2 pile, PileType pileType)
+      private static PileGeometry GetPileDimensions(PileMaterial2 pile, PileType pileType)
       {
-         var pfd = new PileDefinition2()
+         var pfd = new PileGeometry()
          {
             Length = RoundToSixDecimals(pile.PileLength),
             Embedment = RoundToSixDecimals(pile.Embed)

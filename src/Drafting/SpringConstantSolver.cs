@@ -16,7 +16,7 @@ namespace Drafting
     {
         private const double TipSettlementPerWidth = 0.01;
 
-        public static double ComputeSpringConstant(PileDefinition2 pile, double allowablePressure, double youngModulus)
+        public static double ComputeSpringConstant(PileGeometry pile, double allowablePressure, double youngModulus)
         {
             double area = SectionArea(pile);
             double width = pile.PileType == PileType.Round || pile.PileType == PileType.Square ? pile.DimensionA : Math.Min(pile.DimensionA, pile.DimensionB);
@@ -34,7 +34,7 @@ namespace Drafting
         /// Round: diameter A; square: side A; rectangular: A by B; H types: depth A, flange width B,
         /// flange thickness C and web thickness D.
         /// </summary>
-        private static double SectionArea(PileDefinition2 pile)
+        private static double SectionArea(PileGeometry pile)
         {
             switch (pile.PileType)
             {
@@ -62,11 +62,11 @@ namespace Drafting
         /// <summary>
         /// Section dimensions are given in sectionUnit, length and embedment in lengthUnit.
         /// </summary>
-        public static PileDefinition2 ConvertToCommonUnits(UnitSystem unitSystem, PileDefinition2 pile, IUnit sectionUnit, IUnit lengthUnit)
+        public static PileGeometry ConvertToCommonUnits(UnitSystem unitSystem, PileGeometry pile, IUnit sectionUnit, IUnit lengthUnit)
         {
             Enum common = unitSystem == UnitSystem.SIMetric ? LengthUnit.Meter : LengthUnit.Inch;
             Func<IUnit, double, double> convert = (unit, value) => UniversalUnitConverter.Convert(unit.UnitCode, common, value);
-            return new PileDefinition2(pile.PileType, convert(lengthUnit, pile.Length), convert(lengthUnit, pile.Embedment),
+            return new PileGeometry(pile.PileType, convert(lengthUnit, pile.Length), convert(lengthUnit, pile.Embedment),
                 convert(sectionUnit, pile.DimensionA), convert(sectionUnit, pile.DimensionB), convert(sectionUnit, pile.DimensionC), convert(sectionUnit, pile.DimensionD));
         }
 

@@ -99,7 +99,7 @@ namespace GeometryModel
             throw new ArgumentOutOfRangeException();
         }
 
-        public static List<Point3D> GetPilePoints(Point3D position, PileDefinition2 newPile)
+        public static List<Point3D> GetPilePoints(Point3D position, PileGeometry newPile)
         {
             return GetPilePoints(newPile.PileType, position, newPile.DimensionA, newPile.DimensionB, newPile.DimensionC,
                 newPile.DimensionD);

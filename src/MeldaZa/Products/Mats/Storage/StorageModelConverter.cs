@@ -57,7 +57,7 @@ namespace MeldaZa.Products.Mats.Storage
         {
             var soilModel = matsMainModel.SoilDefinitions.FirstOrDefault(item => string.Equals(item.Label, pile.Soil));
 
-            PileDefinition2 pileGeometry = new PileDefinition2(pile.Type, pile.Length, pile.Embedment,
+            PileGeometry pileGeometry = new PileGeometry(pile.Type, pile.Length, pile.Embedment,
                 pile.DimensionA, pile.DimensionB, pile.DimensionC, pile.DimensionD);
 
             // Auto-calculated springs need a soil. When the soil label doesn't match any loaded

@@ -86,7 +86,7 @@ namespace MeldaZa.Products.Mats.Editor.Piles
             }
         }
 
-        public static List<Point3D> GetPilePoints( Point3D center, PileDefinition2 geometry )
+        public static List<Point3D> GetPilePoints( Point3D center, PileGeometry geometry )
         {
             return PilePointFactory.GetPilePoints( geometry.PileType, center,
                 geometry.DimensionA, geometry.DimensionB, geometry.DimensionC, geometry.DimensionD );
@@ -97,12 +97,12 @@ namespace MeldaZa.Products.Mats.Editor.Piles
         /// unit, into the structure dimension unit. The result can then be drawn with model
         /// coordinates. Only the pile type is copied unchanged.
         /// </summary>
-        public static PileDefinition2 GetUniformDimensions( IEditorContext editorContext, PileDefinitionModel pile )
+        public static PileGeometry GetUniformDimensions( IEditorContext editorContext, PileDefinitionModel pile )
         {
             var modelAttributes = editorContext.ProjectContext.Model.Units;
             var unitConverter = modelAttributes.StructureDimensionAttributeSet.UnitSet;
 
-            var result = new PileDefinition2
+            var result = new PileGeometry
             {
                 PileType = pile.PileGeometry.PileType,
                 Embedment = unitConverter.Convert( modelAttributes.PilesEmbedment.SelectedUnit, 

@@ -55,7 +55,7 @@ namespace MeldaZa.Products.Mats.Model.Entities
         /// <summary>
         ///     Initializes a new instance of Pile Definition
         /// </summary>
-        public PileDefinitionModel() : this(null, new PileDefinition2(), default(double), PileMaterialType.Concrete, default(SoilDefinitionModel), default(double), true, false)
+        public PileDefinitionModel() : this(null, new PileGeometry(), default(double), PileMaterialType.Concrete, default(SoilDefinitionModel), default(double), true, false)
         {
         }
 
@@ -68,7 +68,7 @@ namespace MeldaZa.Products.Mats.Model.Entities
         /// <param name="material">The pile material</param>
         /// <param name="soil">The pile soil</param>
         /// <param name="youngModulus">The pile young</param>
-        public PileDefinitionModel(string label, PileDefinition2 pileGeometry, double springConstant, PileMaterialType material, SoilDefinitionModel soil, double youngModulus)
+        public PileDefinitionModel(string label, PileGeometry pileGeometry, double springConstant, PileMaterialType material, SoilDefinitionModel soil, double youngModulus)
         : this(label, pileGeometry, springConstant, material, soil, youngModulus, true, false)
         {
         }
@@ -84,7 +84,7 @@ namespace MeldaZa.Products.Mats.Model.Entities
         /// <param name="youngModulus">The pile young</param>
         /// <param name="isSpringAutoCalculated">Value Indicating if spring constant is auto-calculated</param>
         /// <param name="isDefault">if value set to <c>true</c> then default pile definition.</param>
-        public PileDefinitionModel(string label, PileDefinition2 pileGeometry, double springConstant, PileMaterialType material, SoilDefinitionModel soil, double youngModulus, bool isSpringAutoCalculated, bool isDefault)
+        public PileDefinitionModel(string label, PileGeometry pileGeometry, double springConstant, PileMaterialType material, SoilDefinitionModel soil, double youngModulus, bool isSpringAutoCalculated, bool isDefault)
         {
             // Geometry is required because the type and every dimension are read from it.
             if (pileGeometry == null)
@@ -115,7 +115,7 @@ namespace MeldaZa.Products.Mats.Model.Entities
         /// </summary>
         public PileDefinitionModel(PileDefinitionModel pileDefinitionModel)
         {
-            PileDefinition2 pileGeometry = pileDefinitionModel.PileGeometry;
+            PileGeometry pileGeometry = pileDefinitionModel.PileGeometry;
             if (pileGeometry == null)
             {
                 throw new ArgumentNullException(nameof(pileGeometry));
@@ -306,11 +306,11 @@ namespace MeldaZa.Products.Mats.Model.Entities
         /// <summary>
         ///     Gets the geometry of pile.
         /// </summary>
-        public PileDefinition2 PileGeometry
+        public PileGeometry PileGeometry
         {
-            // Every read builds a new PileDefinition2, so changing the returned object does not
+            // Every read builds a new PileGeometry, so changing the returned object does not
             // change this pile.
-            get { return new PileDefinition2(Type, Length, Embedment, DimensionA, DimensionB, DimensionC, DimensionD); }
+            get { return new PileGeometry(Type, Length, Embedment, DimensionA, DimensionB, DimensionC, DimensionD); }
         }
 
         #region UIOnlyProperties

@@ -41,7 +41,7 @@ namespace MeldaZa.Products.Mats.ViewModels.ProjectData
       return Math.Round(convertedSpringConstant, projectModel.Units.PilesSpringConstant.Precision);
     }
 
-    private PileDefinition2 ConvertPileGeometryToTheCommonUnit(PileDefinitionModel pile, MatsModel model = null)
+    private PileGeometry ConvertPileGeometryToTheCommonUnit(PileDefinitionModel pile, MatsModel model = null)
     {
       model = model ?? projectModel;
       IUnitSet imperialUnits = model.Units.PilesDimensions.UnitSet;
@@ -58,7 +58,7 @@ namespace MeldaZa.Products.Mats.ViewModels.ProjectData
       {
         // In SI every converted length is divided by 100 before it reaches the solver; the
         // imperial branch passes the values unscaled.
-        return new PileDefinition2(pile.Type,
+        return new PileGeometry(pile.Type,
           metricConverter.Convert(imperialUnit, commonUnitsUnit, pile.Length) / 100f, 0f,
           imperialConverter.Convert(metricUnit, commonUnitsUnit, pile.DimensionA) / 100f,
           imperialConverter.Convert(metricUnit, commonUnitsUnit, pile.DimensionB) / 100f,
@@ -66,7 +66,7 @@ namespace MeldaZa.Products.Mats.ViewModels.ProjectData
           imperialConverter.Convert(metricUnit, commonUnitsUnit, pile.DimensionD) / 100f);
       }
 
-      return new PileDefinition2(pile.Type,
+      return new PileGeometry(pile.Type,
         metricConverter.Convert(imperialUnit, commonUnitsUnit, pile.Length), 0f,
         imperialConverter.Convert(metricUnit, commonUnitsUnit, pile.DimensionA),
         imperialConverter.Convert(metricUnit, commonUnitsUnit, pile.DimensionB),

@@ -41,7 +41,7 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Templates.Engine
                 {
                     if (!string.IsNullOrWhiteSpace(pileDefinition.Soil))
                     {
-                        var autoSpringProperties = new PileDefinition2(pileDefinition.Type, pileDefinition.Length, pileDefinition.Embedment, pileDefinition.DimensionA, pileDefinition.DimensionB, pileDefinition.DimensionC, pileDefinition.DimensionD);
+                        var autoSpringProperties = new PileGeometry(pileDefinition.Type, pileDefinition.Length, pileDefinition.Embedment, pileDefinition.DimensionA, pileDefinition.DimensionB, pileDefinition.DimensionC, pileDefinition.DimensionD);
                         IUnit lengthDimensionUnit = nodesShapes.Units.StructureDimension;
                         IUnit sectionDimensionUnit = nodesShapes.Units.SectionDimension;
                         UnitSystem unitSystem = mainStorageModel.ModelInfo.UnitSystem;

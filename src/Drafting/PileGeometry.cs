@@ -5,12 +5,12 @@ namespace Drafting
     /// <summary>
     /// Definition of an individual pile.
     /// </summary>
-    public sealed class PileDefinition2
+    public sealed class PileGeometry
     {
         /// <summary>
-        /// Initializes a new instance of the <see cref="PileDefinition2" /> class.
+        /// Initializes a new instance of the <see cref="PileGeometry" /> class.
         /// </summary>
-        public PileDefinition2()
+        public PileGeometry()
         {
             // The parameterless constructor picks a round pile; every length and dimension stays
             // zero until set.
@@ -18,7 +18,7 @@ namespace Drafting
         }
 
         /// <summary>
-        /// Initializes a new instance of the <see cref="PileDefinition2" /> class.
+        /// Initializes a new instance of the <see cref="PileGeometry" /> class.
         /// </summary>
         /// <param name="pileType">Type of the pile <see cref="PileType"/>.</param>
         /// <param name="length">The length.</param>
@@ -27,7 +27,7 @@ namespace Drafting
         /// <param name="dimensionB">The dimension b.</param>
         /// <param name="dimensionC">The dimension c.</param>
         /// <param name="dimensionD">The dimension d.</param>
-        public PileDefinition2(PileType pileType, double length, double embedment, double dimensionA, double dimensionB, double dimensionC, double dimensionD)
+        public PileGeometry(PileType pileType, double length, double embedment, double dimensionA, double dimensionB, double dimensionC, double dimensionD)
         {
             // No argument is validated, so zero or negative lengths and dimensions are stored as
             // given.
@@ -46,26 +46,26 @@ namespace Drafting
         }
 
         /// <summary>
-        /// Initializes a new instance of the <see cref="PileDefinition2" /> class with just two dimensions.
+        /// Initializes a new instance of the <see cref="PileGeometry" /> class with just two dimensions.
         /// </summary>
         /// <param name="pileType">Type of the pile.</param>
         /// <param name="length">The length.</param>
         /// <param name="embedment">The embedment.</param>
         /// <param name="dimensionA">The dimension a.</param>
         /// <param name="dimensionB">The dimension b.</param>
-        public PileDefinition2(PileType pileType, double length, double embedment, double dimensionA, double dimensionB)
+        public PileGeometry(PileType pileType, double length, double embedment, double dimensionA, double dimensionB)
             : this(pileType, length, embedment, dimensionA, dimensionB, 0, 0)
         {
         }
 
         /// <summary>
-        /// Initializes a new instance of the <see cref="PileDefinition2" /> class with just one dimensions.
+        /// Initializes a new instance of the <see cref="PileGeometry" /> class with just one dimensions.
         /// </summary>
         /// <param name="pileType">Type of the pile.</param>
         /// <param name="length">The length.</param>
         /// <param name="embedment">The embedment.</param>
         /// <param name="dimensionA">The dimension a.</param>
-        public PileDefinition2(PileType pileType, double length, double embedment, double dimensionA)
+        public PileGeometry(PileType pileType, double length, double embedment, double dimensionA)
           : this(pileType, length, embedment, dimensionA, 0, 0, 0)
         {
         }
