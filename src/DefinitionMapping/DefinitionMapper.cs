@@ -13,7 +13,7 @@ namespace DefinitionMapping
    internal static class DefinitionMapper
    {
 
-      internal static DesignParametersDefinition ToDesignParametersDefinition(DesignParameters2 designParameters)
+      internal static DesignParametersDefinition ToDesignParametersDefinition(DesignParameters designParameters)
       {
          return new DesignParametersDefinition(designParameters.Label, RoundToSixDecimals(designParameters.MinimumReinforcement), RoundToSixDecimals(designParameters.TopX), RoundToSixDecimals(designParameters.TopY), RoundToSixDecimals(designParameters.BottomX), RoundToSixDecimals(designParameters.BottomY), false);
       }
@@ -52,7 +52,7 @@ namespace DefinitionMapping
          return new ReinforcementDefinition(steel.Label, RoundToSixDecimals(steel.YieldStrength), RoundToSixDecimals(steel.YoungModulus), false);
       }
 
-      internal static PileDefinition ToPileDefinition(PileMaterial2 pile, MatDataArchive archive)
+      internal static PileDefinition ToPileDefinition(PileMaterial pile, MatDataArchive archive)
       {
          var pileType = ValueConverters.ToPileType(pile.PileType);
          var pileMaterial = ValueConverters.ToPileMaterialType(pile.MaterialIndex);
@@ -96,7 +96,7 @@ namespace DefinitionMapping
       /// Builds only the length, embedment and A to D sizes. Sizes a shape doesn't use are set to
       /// 1, not 0.
       /// </summary>
-      private static PileGeometry GetPileDimensions(PileMaterial2 pile, PileType pileType)
+      private static PileGeometry GetPileDimensions(PileMaterial pile, PileType pileType)
       {
          var pfd = new PileGeometry()
          {

@@ -5,6 +5,6 @@ namespace Materials.Legacy {
 	/// The archive class name must match the name stored in the file.
 	/// </summary>
 	[ArchiveClassName("MAT_DesPar_Array")]
-	internal sealed class DesignParametersArray : ArchiveObjectArray<DesignParameters2> {
+	internal sealed class DesignParametersArray : ArchiveObjectArray<DesignParameters> {
 	}
 }

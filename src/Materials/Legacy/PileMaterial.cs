@@ -2,7 +2,7 @@ using MeldaZa.CoreAssets.Storage.MFC.Abstract;
 
 namespace Materials.Legacy {
 	[ArchiveClassName("MAT_Pile")]
-	internal sealed class PileMaterial2 : ArchiveObject {
+	internal sealed class PileMaterial : ArchiveObject {
 		private string label;
 		private float value;
 		private int soilIndex;
@@ -204,5 +204,5 @@ namespace Materials.Legacy {
 	/// Typed list of pile records, bound to the stored array class name.
 	/// </summary>
 	[ArchiveClassName("MAT_Pile_Array")]
-	internal sealed class PileMaterialArray : ArchiveObjectArray<PileMaterial2> { }
+	internal sealed class PileMaterialArray : ArchiveObjectArray<PileMaterial> { }
 }

@@ -5,7 +5,7 @@ namespace Materials.Legacy {
     /// Stores Information about a Design Parameter
     /// </summary>
 	[ArchiveClassName("MAT_DesPar")]
-	internal sealed class DesignParameters2 : ArchiveObject {
+	internal sealed class DesignParameters : ArchiveObject {
 		private string label;
 		private float topX;
 		private float topY;
@@ -79,7 +79,7 @@ namespace Materials.Legacy {
 			}
 		}
         /// <summary>
-        /// deserializes a <see cref = "DesignParameters2" />
+        /// deserializes a <see cref = "DesignParameters" />
         /// </summary>
         public override void Deserialize(Archive a) {
 			// The file stores fields in alphabetical order of their names, BottomSkew through
