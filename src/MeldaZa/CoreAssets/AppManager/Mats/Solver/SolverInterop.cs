@@ -209,7 +209,7 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Solver
                     // Ultimate combinations are numbered after all service ones in the solver
                     // files. For example, with 3 service combinations, ultimate index 0 becomes
                     // file index 3.
-                    iindex = (short)(iindex + StreamExtensions2.CountLoadCombinations(localContext.Input, CombinationType.Service));
+                    iindex = (short)(iindex + SolverStreamExtensions.CountLoadCombinations(localContext.Input, CombinationType.Service));
                 }
 
                 var tres = this.PrepareResultTable(localContext, tableInfo.Table.TableType, iindex, resultType);
@@ -349,7 +349,7 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Solver
 
             using (stream)
             {
-                short numberOfRecords = (short)StreamExtensions2.ReadUShort(stream);
+                short numberOfRecords = (short)SolverStreamExtensions.ReadUShort(stream);
 
                 if (numberOfRecords != 0 && index < numberOfRecords)
                 {
@@ -407,8 +407,8 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Solver
             if (generateContours || !SolverFiles.FileExists(SolverFileKind.LoadComboData))
             {
                 var contoursLoadComboData = new ComboNumberHolder();
-                contoursLoadComboData.ComboNumber[(int)CombinationType.Service] = StreamExtensions2.CountLoadCombinations(analysisModel, CombinationType.Service);
-                contoursLoadComboData.ComboNumber[(int)CombinationType.Ultimate] = StreamExtensions2.CountLoadCombinations(analysisModel, CombinationType.Ultimate);
+                contoursLoadComboData.ComboNumber[(int)CombinationType.Service] = SolverStreamExtensions.CountLoadCombinations(analysisModel, CombinationType.Service);
+                contoursLoadComboData.ComboNumber[(int)CombinationType.Ultimate] = SolverStreamExtensions.CountLoadCombinations(analysisModel, CombinationType.Ultimate);
 
                 this.WriteResultContours(solverResults.ResultInfo, contoursLoadComboData);
             }
@@ -633,7 +633,7 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Solver
             if (table == TableKind.NodalDisplacementEnvelopes ||
                 table == TableKind.SoilBearingAndDisplacementEnvelopes)
             {
-                if (StreamExtensions2.CountLoadCombinations(localContext.Input, CombinationType.Service) <= 0)
+                if (SolverStreamExtensions.CountLoadCombinations(localContext.Input, CombinationType.Service) <= 0)
                 {
                     resultStr.Messages.Add(new OutputMessage("* No Service combinations defined!"));
                     resultStr.IsValid = false;
@@ -647,7 +647,7 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Solver
                 table == TableKind.TopDesignMoments ||
                 table == TableKind.BottomDesignMoments)
             {
-                if (StreamExtensions2.CountLoadCombinations(localContext.Input, CombinationType.Ultimate) <= 0)
+                if (SolverStreamExtensions.CountLoadCombinations(localContext.Input, CombinationType.Ultimate) <= 0)
                 {
                     resultStr.Messages.Add(new OutputMessage("* No Ultimate combinations defined!"));
                     resultStr.IsValid = false;
@@ -712,19 +712,19 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Solver
                     // Each soil summary record is 24 bytes. Only the fifth float is read, and it
                     // is checked against the allowable pressure. The reads and seeks keep the
                     // stream aligned to the next record.
-                    short numNodes = (short)StreamExtensions2.ReadUShort(stream);
+                    short numNodes = (short)SolverStreamExtensions.ReadUShort(stream);
                     var nodesIds = new short[numNodes];
 
-                    StreamExtensions2.ReadArray(stream, nodesIds, numNodes, 0);
+                    SolverStreamExtensions.ReadArray(stream, nodesIds, numNodes, 0);
 
                     for (int nodeNumber = 0; nodeNumber < numNodes; nodeNumber++)
                     {
-                        StreamExtensions2.SeekTo(stream, 4L, SeekOrigin.Current);
-                        StreamExtensions2.ReadFloat(stream);
-                        StreamExtensions2.SeekTo(stream, 4L, SeekOrigin.Current);
-                        StreamExtensions2.SeekTo(stream, 4L, SeekOrigin.Current);
-                        float soilActive = StreamExtensions2.ReadFloat(stream);
-                        StreamExtensions2.SeekTo(stream, 4L, SeekOrigin.Current);
+                        SolverStreamExtensions.SeekTo(stream, 4L, SeekOrigin.Current);
+                        SolverStreamExtensions.ReadFloat(stream);
+                        SolverStreamExtensions.SeekTo(stream, 4L, SeekOrigin.Current);
+                        SolverStreamExtensions.SeekTo(stream, 4L, SeekOrigin.Current);
+                        float soilActive = SolverStreamExtensions.ReadFloat(stream);
+                        SolverStreamExtensions.SeekTo(stream, 4L, SeekOrigin.Current);
 
                         short nodeId = nodesIds[nodeNumber];
 
@@ -754,7 +754,7 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Solver
 
             using (stream)
             {
-                short numberOfRecords = (short)StreamExtensions2.ReadUShort(stream);
+                short numberOfRecords = (short)SolverStreamExtensions.ReadUShort(stream);
 
                 if (numberOfRecords <= 0)
                 {
@@ -827,9 +827,9 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Solver
             CombinationType loadCombType;
             // A combined index at or past the service count refers to an ultimate combination. For
             // example, with 4 service combinations, index 6 gives ultimate definition 2.
-            if (combIndex >= StreamExtensions2.CountLoadCombinations(inputModel, CombinationType.Service))
+            if (combIndex >= SolverStreamExtensions.CountLoadCombinations(inputModel, CombinationType.Service))
             {
-                combIndex -= StreamExtensions2.CountLoadCombinations(inputModel, CombinationType.Service);
+                combIndex -= SolverStreamExtensions.CountLoadCombinations(inputModel, CombinationType.Service);
                 loadCombType = CombinationType.Ultimate;
             }
             else
@@ -998,11 +998,11 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Solver
 
             if (numberOfRecords == 0)
             {
-                numberOfRecords = StreamExtensions2.ReadUShort(stream);
+                numberOfRecords = SolverStreamExtensions.ReadUShort(stream);
             }
 
-            StreamExtensions2.SeekTo(stream, 2 + loadCombinationIndex * 4, SeekOrigin.Begin);
-            long position = StreamExtensions2.ReadInt(stream);
+            SolverStreamExtensions.SeekTo(stream, 2 + loadCombinationIndex * 4, SeekOrigin.Begin);
+            long position = SolverStreamExtensions.ReadInt(stream);
 
             if (position == 0)
             {
@@ -1012,12 +1012,12 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Solver
             // Each element record holds 4 nodes, and each node is a 2-byte id plus valuesPerNode
             // floats. For example, with 6 values a record is (4*6 + 2)*4 = 104 bytes, although
             // 4*(2 + 24) = 104 bytes are actually read per record.
-            StreamExtensions2.SeekTo(stream, position + (4L * valuesCount + 2L) * 4L * elementIndex, SeekOrigin.Begin);
+            SolverStreamExtensions.SeekTo(stream, position + (4L * valuesCount + 2L) * 4L * elementIndex, SeekOrigin.Begin);
 
             for (int node = 0; node < 4; node++)
             {
-                nodesArray[node] = StreamExtensions2.ReadUShort(stream);
-                StreamExtensions2.ReadArray(stream, resultArray, valuesCount, node * valuesCount);
+                nodesArray[node] = SolverStreamExtensions.ReadUShort(stream);
+                SolverStreamExtensions.ReadArray(stream, resultArray, valuesCount, node * valuesCount);
 
                 // Only the first 4 values of each node are converted, using the reaction force
                 // factor. With 6 values per node, the 5th and 6th stay in solver units.
@@ -1041,17 +1041,17 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Solver
 
             var fileDesignMoments = OpenBinarySolverFile(SolverFileKind.ElementDesignMomentResults);
 
-            StreamExtensions2.SeekTo(fileMoments, 2L + 4L * loadCombinationIndex, SeekOrigin.Begin);
+            SolverStreamExtensions.SeekTo(fileMoments, 2L + 4L * loadCombinationIndex, SeekOrigin.Begin);
 
-            if (StreamExtensions2.ReadInt(fileMoments) == 0)
+            if (SolverStreamExtensions.ReadInt(fileMoments) == 0)
             {
                 return true;
             }
 
             // The element count follows the 2-byte header and one 4-byte offset per pattern
             // (npatn).
-            StreamExtensions2.SeekTo(fileMoments, 2L + 4L * localContext.Results.ResultInfo.npatn, SeekOrigin.Begin);
-            short numberOfElements = (short)StreamExtensions2.ReadUShort(fileMoments);
+            SolverStreamExtensions.SeekTo(fileMoments, 2L + 4L * localContext.Results.ResultInfo.npatn, SeekOrigin.Begin);
+            short numberOfElements = (short)SolverStreamExtensions.ReadUShort(fileMoments);
 
             int iindex = GetLoadCombIndexRelativeToAllLoadComb(localContext, CombinationType.Ultimate, loadCombinationIndex);
 
@@ -1135,8 +1135,8 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Solver
                 return false;
             }
 
-            StreamExtensions2.SeekTo(stream, 0L, SeekOrigin.Begin);
-            int numberOfCases = StreamExtensions2.ReadInt(stream);
+            SolverStreamExtensions.SeekTo(stream, 0L, SeekOrigin.Begin);
+            int numberOfCases = SolverStreamExtensions.ReadInt(stream);
 
             if (numberOfCases <= 0)
             {
@@ -1144,7 +1144,7 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Solver
             }
 
             ushort[] nodeCombArrayBuffer = this.GetSliceArrayBuffer(2 * numberOfCases);//array of node, direction pairs
-            StreamExtensions2.ReadArray(stream, nodeCombArrayBuffer, 2 * numberOfCases, 0);
+            SolverStreamExtensions.ReadArray(stream, nodeCombArrayBuffer, 2 * numberOfCases, 0);
             long posArrIndex = -1;
 
             for (int i = 0; i < numberOfCases; i++)//find the array position of the desired node
@@ -1164,12 +1164,12 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Solver
                 // then one 12-byte record per case (two floats and two shorts). For example, with
                 // 10 cases and a match at index 3, the value starts at 4 + 40 + 36 = 80.
                 long posOfValue = 4L + 2L * numberOfCases * 2L + 2L * posArrIndex * 6L;
-                StreamExtensions2.SeekTo(stream, posOfValue, SeekOrigin.Begin);
+                SolverStreamExtensions.SeekTo(stream, posOfValue, SeekOrigin.Begin);
 
-                valMin = StreamExtensions2.ReadFloat(stream);
-                valMax = StreamExtensions2.ReadFloat(stream);
-                minLoadCombAffected1Based = StreamExtensions2.ReadShort(stream);
-                maxLoadCombAffected1Based = StreamExtensions2.ReadShort(stream);
+                valMin = SolverStreamExtensions.ReadFloat(stream);
+                valMax = SolverStreamExtensions.ReadFloat(stream);
+                minLoadCombAffected1Based = SolverStreamExtensions.ReadShort(stream);
+                maxLoadCombAffected1Based = SolverStreamExtensions.ReadShort(stream);
 
                 if (direction == 0)
                 {
@@ -1320,16 +1320,16 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Solver
                 return null;
             }
 
-            StreamExtensions2.SeekTo(stream, 0L, SeekOrigin.Begin);
-            short numberOfCases = StreamExtensions2.ReadShort(stream);
+            SolverStreamExtensions.SeekTo(stream, 0L, SeekOrigin.Begin);
+            short numberOfCases = SolverStreamExtensions.ReadShort(stream);
 
             if (loadCombinationIndex >= numberOfCases)
             {
                 return null;
             }
 
-            StreamExtensions2.SeekTo(stream, 2L + 4L * loadCombinationIndex, SeekOrigin.Begin);
-            int position = StreamExtensions2.ReadInt(stream);
+            SolverStreamExtensions.SeekTo(stream, 2L + 4L * loadCombinationIndex, SeekOrigin.Begin);
+            int position = SolverStreamExtensions.ReadInt(stream);
 
             if (position <= 0)
             {
@@ -1339,8 +1339,8 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Solver
             // The center-of-gravity coordinates and the reaction count follow the offset table
             // that is sized by npatn. The per-combination vectors start at the offset read
             // earlier.
-            StreamExtensions2.SeekTo(stream, 2L + 4L * localContext.Results.ResultInfo.npatn, SeekOrigin.Begin);
-            StreamExtensions2.ReadArray(stream, tempFloatArray, 3, 0);
+            SolverStreamExtensions.SeekTo(stream, 2L + 4L * localContext.Results.ResultInfo.npatn, SeekOrigin.Begin);
+            SolverStreamExtensions.ReadArray(stream, tempFloatArray, 3, 0);
 
             float xCord = tempFloatArray[0];
             float yCord = tempFloatArray[1];
@@ -1348,11 +1348,11 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Solver
             xCord *= geometryDimensionUnit;
             yCord *= geometryDimensionUnit;
 
-            short numberOfReactions = StreamExtensions2.ReadShort(stream);
+            short numberOfReactions = SolverStreamExtensions.ReadShort(stream);
 
             var sumTable = new SumOfReactionsDto();
 
-            StreamExtensions2.SeekTo(stream, position, SeekOrigin.Begin);
+            SolverStreamExtensions.SeekTo(stream, position, SeekOrigin.Begin);
 
             sumTable.CenterOfGravityX = xCord;
             sumTable.CenterOfGravityY = yCord;
@@ -1369,7 +1369,7 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Solver
         private ReactionValues ReadVectors(SolverInteropContext localContext, int vectorsIndex, Stream stream, short numberOfReaction)
         {
             float[] floatArray = new float[3];
-            StreamExtensions2.ReadArray(stream, floatArray, 3, 0);
+            SolverStreamExtensions.ReadArray(stream, floatArray, 3, 0);
 
             float xVal = floatArray[0];
             float yVal = floatArray[1];
@@ -1465,8 +1465,8 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Solver
                 return false;
             }
 
-            StreamExtensions2.SeekTo(stream, 0L, SeekOrigin.Begin);
-            short numberOfCases = StreamExtensions2.ReadShort(stream);
+            SolverStreamExtensions.SeekTo(stream, 0L, SeekOrigin.Begin);
+            short numberOfCases = SolverStreamExtensions.ReadShort(stream);
 
             // Indexes at or past the case count would read beyond the offset table, so they are
             // reported as not found.
@@ -1477,8 +1477,8 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Solver
 
             // The header is a 2-byte case count followed by one 4-byte data offset per load
             // combination. An offset of 0 or less means that combination has no data.
-            StreamExtensions2.SeekTo(stream, 2L + 4L * loadCombinationIndex, SeekOrigin.Begin);
-            int positionOfData = StreamExtensions2.ReadInt(stream);
+            SolverStreamExtensions.SeekTo(stream, 2L + 4L * loadCombinationIndex, SeekOrigin.Begin);
+            int positionOfData = SolverStreamExtensions.ReadInt(stream);
 
             if (positionOfData <= 0)
             {
@@ -1487,8 +1487,8 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Solver
 
             // The pair count sits right after the 2-byte case count and the 4-byte offset table.
             // For example, with 4 cases it is read at 2 + 16 = 18.
-            StreamExtensions2.SeekTo(stream, 2L + 4L * numberOfCases, SeekOrigin.Begin);
-            int numberOfPairs = StreamExtensions2.ReadInt(stream);
+            SolverStreamExtensions.SeekTo(stream, 2L + 4L * numberOfCases, SeekOrigin.Begin);
+            int numberOfPairs = SolverStreamExtensions.ReadInt(stream);
 
             if (numberOfPairs <= 0)
             {
@@ -1496,7 +1496,7 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Solver
             }
 
             ushort[] nodeCombArrayBuffer = this.GetSliceArrayBuffer(2 * numberOfPairs);
-            StreamExtensions2.ReadArray(stream, nodeCombArrayBuffer, 2 * numberOfPairs, 0);//get pointer array inside file
+            SolverStreamExtensions.ReadArray(stream, nodeCombArrayBuffer, 2 * numberOfPairs, 0);//get pointer array inside file
             long posArrIndex = -1;
 
             for (long i = 0; i < numberOfPairs; i++)//find the array position of the desired node
@@ -1517,8 +1517,8 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Solver
                 // direction) pairs. For example, pair index 5 with data at 1000 is read from 1004
                 // + 16, that is 1020.
                 long posOfValue = positionOfData + posArrIndex * 4L;//compute the position inside the file of search
-                StreamExtensions2.SeekTo(stream, posOfValue, SeekOrigin.Begin);
-                valueInBase = StreamExtensions2.ReadFloat(stream);
+                SolverStreamExtensions.SeekTo(stream, posOfValue, SeekOrigin.Begin);
+                valueInBase = SolverStreamExtensions.ReadFloat(stream);
 
                 // Direction 0 is a force and every other direction is a moment. They use different
                 // unit factors, which PerformPreSolverActions sets.
@@ -1566,7 +1566,7 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Solver
                 // This reverses the service offset added in ProcessTable, so the per-type result
                 // lists are indexed from 0. For example, with 3 service combinations, file index 5
                 // gives ultimate slot 2.
-                loadCombinationIndex = (short)(loadCombinationIndex - StreamExtensions2.CountLoadCombinations(localContext.Input, CombinationType.Service));
+                loadCombinationIndex = (short)(loadCombinationIndex - SolverStreamExtensions.CountLoadCombinations(localContext.Input, CombinationType.Service));
             }
 
             return loadCombinationIndex;
@@ -1690,8 +1690,8 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Solver
                 return false;
             }
 
-            StreamExtensions2.SeekTo(stream, 2 + loadCombinationIndex * 4, SeekOrigin.Begin);
-            int dispPosition = StreamExtensions2.ReadInt(stream);
+            SolverStreamExtensions.SeekTo(stream, 2 + loadCombinationIndex * 4, SeekOrigin.Begin);
+            int dispPosition = SolverStreamExtensions.ReadInt(stream);
 
             // An offset of 0 means this combination was not written.
             if (dispPosition == 0)
@@ -1700,8 +1700,8 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Solver
             }
 
             // Each node has 3 floats (12 bytes) after the offset of the combination.
-            StreamExtensions2.SeekTo(stream, dispPosition + 4L * nodeId * 3L, SeekOrigin.Begin);
-            StreamExtensions2.ReadArray(stream, fl, 3, 0);
+            SolverStreamExtensions.SeekTo(stream, dispPosition + 4L * nodeId * 3L, SeekOrigin.Begin);
+            SolverStreamExtensions.ReadArray(stream, fl, 3, 0);
             return true;
         }
 
@@ -1836,15 +1836,15 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Solver
                 return false;
             }
 
-            StreamExtensions2.SeekTo(stream, 2 + 4 * loadCombIndex, SeekOrigin.Begin);
+            SolverStreamExtensions.SeekTo(stream, 2 + 4 * loadCombIndex, SeekOrigin.Begin);
 
-            if (StreamExtensions2.ReadInt(stream) == 0)
+            if (SolverStreamExtensions.ReadInt(stream) == 0)
             {
                 return true;
             }
 
-            StreamExtensions2.SeekTo(stream, 2 + 4 * localContext.Results.ResultInfo.npatn, SeekOrigin.Begin);
-            short numberOfRecords = (short)StreamExtensions2.ReadUShort(stream);
+            SolverStreamExtensions.SeekTo(stream, 2 + 4 * localContext.Results.ResultInfo.npatn, SeekOrigin.Begin);
+            short numberOfRecords = (short)SolverStreamExtensions.ReadUShort(stream);
 
             if (numberOfRecords <= 0)
             {
@@ -1853,7 +1853,7 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Solver
 
             var ids = new ushort[numberOfRecords];
 
-            StreamExtensions2.ReadArray(stream, ids, numberOfRecords, 0);
+            SolverStreamExtensions.ReadArray(stream, ids, numberOfRecords, 0);
 
             for (int i = 0; i < numberOfRecords; i++)
             {
@@ -1918,14 +1918,14 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Solver
                 return false;
             }
 
-            short numberOfReuslts = (short)StreamExtensions2.ReadUShort(stream);
+            short numberOfReuslts = (short)SolverStreamExtensions.ReadUShort(stream);
 
             if (numberOfReuslts <= 0)
             {
                 return true;
             }
 
-            StreamExtensions2.ReadArray(stream, numberOfReuslts, out ushort[] idArray);
+            SolverStreamExtensions.ReadArray(stream, numberOfReuslts, out ushort[] idArray);
 
             for (int record = 0; record < numberOfReuslts; record++)
             {
@@ -2081,11 +2081,11 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Solver
 
             if (numberOfRecords == 0)
             {
-                numberOfRecords = StreamExtensions2.ReadShort(fileStream);
+                numberOfRecords = SolverStreamExtensions.ReadShort(fileStream);
             }
 
-            StreamExtensions2.SeekTo(fileStream, 2 + loadCombinationIndex * 4, SeekOrigin.Begin);
-            int dataPositionInBytes = StreamExtensions2.ReadInt(fileStream);
+            SolverStreamExtensions.SeekTo(fileStream, 2 + loadCombinationIndex * 4, SeekOrigin.Begin);
+            int dataPositionInBytes = SolverStreamExtensions.ReadInt(fileStream);
 
             if (dataPositionInBytes == 0)
             {
@@ -2097,15 +2097,15 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Solver
 
             // Each record is 4 nodes, each with a 2-byte id and two floats. That is 40 bytes read,
             // while the stride computed is (4*2 + 2)*4 = 40.
-            StreamExtensions2.SeekTo(fileStream, dataPositionInBytes + (4 * numberOfCols + 2) * 4L * recordIndex, SeekOrigin.Begin);
+            SolverStreamExtensions.SeekTo(fileStream, dataPositionInBytes + (4 * numberOfCols + 2) * 4L * recordIndex, SeekOrigin.Begin);
 
             for (int i = 0; i < 4; i++)
             {
-                nodesArray[i] = StreamExtensions2.ReadUShort(fileStream);
+                nodesArray[i] = SolverStreamExtensions.ReadUShort(fileStream);
                 // Each node stores a float pair. It is read with stride numberOfCols (2), so 4
                 // nodes fill only the first 8 of the 24 buffer slots.
-                bearingPressureResults[i * numberOfCols] = StreamExtensions2.ReadFloat(fileStream);
-                bearingPressureResults[i * numberOfCols + 1] = StreamExtensions2.ReadFloat(fileStream);
+                bearingPressureResults[i * numberOfCols] = SolverStreamExtensions.ReadFloat(fileStream);
+                bearingPressureResults[i * numberOfCols + 1] = SolverStreamExtensions.ReadFloat(fileStream);
 
                 for (int j = 0; j < 2; j++)
                 {
@@ -2127,20 +2127,20 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Solver
 
             if (numberOfRecords == 0)
             {
-                numberOfRecords = StreamExtensions2.ReadUShort(fileStream);
+                numberOfRecords = SolverStreamExtensions.ReadUShort(fileStream);
             }
 
             int bytesPerRecord = 24;
             // The records follow a 2-byte count and a 2-byte id for each record. For example, with
             // 10 records, record 3 starts at 2 + 20 + 72 = 94.
-            StreamExtensions2.SeekTo(fileStream, 2 + numberOfRecords * 2 + bytesPerRecord * recordIndex, SeekOrigin.Begin);
+            SolverStreamExtensions.SeekTo(fileStream, 2 + numberOfRecords * 2 + bytesPerRecord * recordIndex, SeekOrigin.Begin);
 
             for (int i = 0; i < 2; i++)
             {
-                bearingPressureResults[i * 2] = StreamExtensions2.ReadFloat(fileStream);
-                bearingPressureResults[i * 2 + 1] = StreamExtensions2.ReadFloat(fileStream);
-                nodesArray[i * 2] = StreamExtensions2.ReadUShort(fileStream);
-                nodesArray[i * 2 + 1] = StreamExtensions2.ReadUShort(fileStream);
+                bearingPressureResults[i * 2] = SolverStreamExtensions.ReadFloat(fileStream);
+                bearingPressureResults[i * 2 + 1] = SolverStreamExtensions.ReadFloat(fileStream);
+                nodesArray[i * 2] = SolverStreamExtensions.ReadUShort(fileStream);
+                nodesArray[i * 2 + 1] = SolverStreamExtensions.ReadUShort(fileStream);
 
                 for (int j = 0; j < 2; j++)
                 {
@@ -2164,16 +2164,16 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Solver
             // Each element has a top block and then a bottom block. Each block is 12 shorts and
             // then 56 floats, that is 248 bytes. For example, the bottom block of element 2 starts
             // at 2 + 496*2 + 248 = 1242.
-            StreamExtensions2.SeekTo(stream, 2 + (4 * numberOfValues + 2 * numberOfArrsize) * index * 2, SeekOrigin.Begin);
+            SolverStreamExtensions.SeekTo(stream, 2 + (4 * numberOfValues + 2 * numberOfArrsize) * index * 2, SeekOrigin.Begin);
 
             if (isBottom)
             {
-                StreamExtensions2.SeekTo(stream, 4 * numberOfValues + 2 * numberOfArrsize, SeekOrigin.Current);
+                SolverStreamExtensions.SeekTo(stream, 4 * numberOfValues + 2 * numberOfArrsize, SeekOrigin.Current);
             }
 
-            StreamExtensions2.ReadArray(stream, numberOfArrsize, out loadCombIndex);
+            SolverStreamExtensions.ReadArray(stream, numberOfArrsize, out loadCombIndex);
 
-            StreamExtensions2.ReadArray(stream, numberOfValues, out armys);
+            SolverStreamExtensions.ReadArray(stream, numberOfValues, out armys);
 
             // Each of the 4 groups of 14 floats scales slots 0-4, 6-11 and 13. Slots 5 and 12 are
             // left unscaled; in SetMomenInGrid they map to Angle.
@@ -2198,11 +2198,11 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Solver
         private bool ReadDisplacementEnvelopeRecord(SolverInteropContext localContext, Stream stream, ushort nodeId0Based, out float[] values, out short[] loadCombinationIndexes)
         {
             // Each node record is 12 bytes: two floats and then two 1-based combination shorts.
-            StreamExtensions2.SeekTo(stream, 2L + 6L * nodeId0Based * 2L, SeekOrigin.Begin);
+            SolverStreamExtensions.SeekTo(stream, 2L + 6L * nodeId0Based * 2L, SeekOrigin.Begin);
 
-            StreamExtensions2.ReadArray(stream, 2, out values);
+            SolverStreamExtensions.ReadArray(stream, 2, out values);
 
-            StreamExtensions2.ReadArray(stream, 2, out loadCombinationIndexes);      //read combination index of the max and the min
+            SolverStreamExtensions.ReadArray(stream, 2, out loadCombinationIndexes);      //read combination index of the max and the min
 
             for (int i = 0; i < values.Length; i++)
             {
@@ -2239,13 +2239,13 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Solver
 
                 if (numberOfRecords == 0)
                 {
-                    numberOfRecords = StreamExtensions2.ReadUShort(stream);
+                    numberOfRecords = SolverStreamExtensions.ReadUShort(stream);
                 }
 
                 // There are 2 design blocks per record. Each block is 2 bytes per node, 4 bytes
                 // per value and, in the PostDesign layout (offset 0), 6 status bytes. For example,
                 // with offset 0 a block is 36 + 8 + 6 = 50 bytes, so record n starts at 2 + 100n.
-                StreamExtensions2.SeekTo(stream, 2L + (long)(4 * valuesToRead + 2 * nodesToRead + 6 * (fileOffset != 0 ? 0 : 1)) * recordIndex * 2L, SeekOrigin.Begin);
+                SolverStreamExtensions.SeekTo(stream, 2L + (long)(4 * valuesToRead + 2 * nodesToRead + 6 * (fileOffset != 0 ? 0 : 1)) * recordIndex * 2L, SeekOrigin.Begin);
 
                 for (short i = 0; i < 2; i++)
                 {
@@ -2253,25 +2253,25 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Solver
                     // second block is the one read.
                     if (designType != 0 && i == 0)
                     {
-                        StreamExtensions2.SeekTo(stream, 2L * nodesToRead, SeekOrigin.Current);
+                        SolverStreamExtensions.SeekTo(stream, 2L * nodesToRead, SeekOrigin.Current);
 
                         if (fileOffset == 0)
                         {
-                            StreamExtensions2.SeekTo(stream, 6L, SeekOrigin.Current);
+                            SolverStreamExtensions.SeekTo(stream, 6L, SeekOrigin.Current);
                         }
 
-                        StreamExtensions2.SeekTo(stream, 4L * valuesToRead, SeekOrigin.Current);
+                        SolverStreamExtensions.SeekTo(stream, 4L * valuesToRead, SeekOrigin.Current);
                     }
                     else
                     {
-                        StreamExtensions2.ReadArray(stream, nodeList, nodesToRead, 0);
+                        SolverStreamExtensions.ReadArray(stream, nodeList, nodesToRead, 0);
 
                         if (fileOffset == 0)
                         {
-                            StreamExtensions2.ReadArray(stream, statuses, 3, 0);
+                            SolverStreamExtensions.ReadArray(stream, statuses, 3, 0);
                         }
 
-                        StreamExtensions2.ReadArray(stream, values, valuesToRead, 0);
+                        SolverStreamExtensions.ReadArray(stream, values, valuesToRead, 0);
 
                         if (fileOffset != 0)
                         {

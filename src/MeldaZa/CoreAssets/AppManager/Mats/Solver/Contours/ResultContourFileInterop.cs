@@ -40,7 +40,7 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Solver.Contours
             else if (kind == 2)
             {
                 // Second-kind combinations follow all service records, six each.
-                secondRecord = (short) (StreamExtensions2.CountLoadCombinations(model, CombinationType.Service) * 2 + 14 + combination * 6);
+                secondRecord = (short) (SolverStreamExtensions.CountLoadCombinations(model, CombinationType.Service) * 2 + 14 + combination * 6);
                 result += secondRecord;
             }
             Stream stream = files.OpenRead(SolverFileKind.Contours);
@@ -105,8 +105,8 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Solver.Contours
                     output = files.OpenWrite(SolverFileKind.Contours, true);
                     if (output == null) return false;
                 }
-                StreamExtensions2.WriteUShort(output, (ushort) elementCount);
-                StreamExtensions2.WriteShort(output, (short) resultCount);
+                SolverStreamExtensions.WriteUShort(output, (ushort) elementCount);
+                SolverStreamExtensions.WriteShort(output, (short) resultCount);
                 byte[] zeros = new byte[16000];
                 // Pre-fills the body with zeros so later seeks to any record offset land inside
                 // written data. The loop stops once 4 or fewer bytes remain, matching the 4-byte
@@ -126,13 +126,13 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Solver.Contours
                     if (input != null)
                     {
                         elementsRead = true;
-                        elementCount = (short) StreamExtensions2.ReadUShort(input);
+                        elementCount = (short) SolverStreamExtensions.ReadUShort(input);
                         for (index = 0; index < elementCount; index++)
                         {
-                            StreamExtensions2.ReadArray(input, jointIds, 8, 0);
-                            StreamExtensions2.ReadArray(input, values, 20, 0);
-                            StreamExtensions2.ReadArray(input, jointIds, 8, 8);
-                            StreamExtensions2.ReadArray(input, values, 20, 20);
+                            SolverStreamExtensions.ReadArray(input, jointIds, 8, 0);
+                            SolverStreamExtensions.ReadArray(input, values, 20, 0);
+                            SolverStreamExtensions.ReadArray(input, jointIds, 8, 8);
+                            SolverStreamExtensions.ReadArray(input, values, 20, 20);
                             for (short slot = 0; slot < 8; slot++)
                             {
                                 if (jointIds[slot * 2] > 0)
@@ -205,8 +205,8 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Solver.Contours
                             // Record slot 4 or 5, element index: header 4 + slot * record stride +
                             // 16 bytes per element.
                             long position = 4 + slot * recordSize + 4L * (uint) index * 4;
-                            StreamExtensions2.SeekTo(output, position, SeekOrigin.Begin);
-                            StreamExtensions2.WriteArray(output, values, 4, slot * 4);
+                            SolverStreamExtensions.SeekTo(output, position, SeekOrigin.Begin);
+                            SolverStreamExtensions.WriteArray(output, values, 4, slot * 4);
                         }
                     }
 
@@ -215,8 +215,8 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Solver.Contours
                         // The max/min pair sits in the last 8 bytes of each record, just before
                         // the next record starts.
                         long position = 4 + (index + 1) * recordSize - 8;
-                        StreamExtensions2.SeekTo(output, position, SeekOrigin.Begin);
-                        StreamExtensions2.WriteArray(output, ranges[index], 2, 0);
+                        SolverStreamExtensions.SeekTo(output, position, SeekOrigin.Begin);
+                        SolverStreamExtensions.WriteArray(output, ranges[index], 2, 0);
                     }
 
                     elementsRead = false;
@@ -226,15 +226,15 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Solver.Contours
                         if (input != null)
                         {
                             elementsRead = true;
-                            elementCount = (short) StreamExtensions2.ReadUShort(input);
+                            elementCount = (short) SolverStreamExtensions.ReadUShort(input);
                             for (index = 0; index < elementCount; index++)
                             {
                                 for (short slot = 0; slot < 2; slot++)
                                 {
                                     // Skips 14 bytes of each design entry before the nine floats
                                     // used here.
-                                    StreamExtensions2.SeekTo(input, 14, SeekOrigin.Current);
-                                    StreamExtensions2.ReadArray(input, values, 9, 0);
+                                    SolverStreamExtensions.SeekTo(input, 14, SeekOrigin.Current);
+                                    SolverStreamExtensions.ReadArray(input, values, 9, 0);
                                     for (short pair = 1; pair < 3; pair++)
                                         values[10 + (pair - 1) * 2 + slot] = values[1 + pair * 3];
                                     values[14 + slot] = values[1];
@@ -243,10 +243,10 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Solver.Contours
                                 for (short slot = 0; slot < 4; slot++)
                                 {
                                     long position = 4 + slot * recordSize + 4L * (uint) index * 4;
-                                    StreamExtensions2.SeekTo(output, position, SeekOrigin.Begin);
+                                    SolverStreamExtensions.SeekTo(output, position, SeekOrigin.Begin);
                                     for (short copy = 0; copy < 4; copy++)
                                         values[20 + copy] = values[10 + slot];
-                                    StreamExtensions2.WriteArray(output, values, 4, 20);
+                                    SolverStreamExtensions.WriteArray(output, values, 4, 20);
                                     if (index == 0 || ranges[slot][0] < values[10 + slot])
                                         ranges[slot][0] = values[10 + slot];
                                     if (index == 0 || ranges[slot][1] > values[10 + slot])
@@ -266,8 +266,8 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Solver.Contours
                     for (index = 0; index < 4; index++)
                     {
                         long position = 4 + (index + 1) * recordSize - 8;
-                        StreamExtensions2.SeekTo(output, position, SeekOrigin.Begin);
-                        StreamExtensions2.WriteArray(output, ranges[index], 2, 0);
+                        SolverStreamExtensions.SeekTo(output, position, SeekOrigin.Begin);
+                        SolverStreamExtensions.WriteArray(output, ranges[index], 2, 0);
                     }
 
                     elementsRead = false;
@@ -277,7 +277,7 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Solver.Contours
                         if (input != null)
                         {
                             elementsRead = true;
-                            elementCount = (short) StreamExtensions2.ReadUShort(input);
+                            elementCount = (short) SolverStreamExtensions.ReadUShort(input);
                             for (index = 0; index < 4; index++)
                             {
                                 // Sentinels let the first real value replace both limits; -999
@@ -294,9 +294,9 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Solver.Contours
                                     short[] codes = new short[3];
                                     // This pass reads the same design file again but skips only 8
                                     // bytes to take three status codes before the floats.
-                                    StreamExtensions2.SeekTo(input, 8, SeekOrigin.Current);
-                                    StreamExtensions2.ReadArray(input, codes, 3, 0);
-                                    StreamExtensions2.ReadArray(input, values, 9, 0);
+                                    SolverStreamExtensions.SeekTo(input, 8, SeekOrigin.Current);
+                                    SolverStreamExtensions.ReadArray(input, codes, 3, 0);
+                                    SolverStreamExtensions.ReadArray(input, values, 9, 0);
                                     for (short pair = 1; pair < 3; pair++)
                                     {
                                         // Codes 7 and 8 mark an entry with no usable value; -999
@@ -313,10 +313,10 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Solver.Contours
                                     // These four records follow the six filled above, at record
                                     // slots 6 to 9.
                                     long position = 4 + (slot + 6) * recordSize + 4L * (uint) index * 4;
-                                    StreamExtensions2.SeekTo(output, position, SeekOrigin.Begin);
+                                    SolverStreamExtensions.SeekTo(output, position, SeekOrigin.Begin);
                                     for (short copy = 0; copy < 4; copy++)
                                         values[20 + copy] = values[10 + slot];
-                                    StreamExtensions2.WriteArray(output, values, 4, 20);
+                                    SolverStreamExtensions.WriteArray(output, values, 4, 20);
                                     if (values[10 + slot] != -999 && ranges[slot][0] < values[10 + slot])
                                         ranges[slot][0] = values[10 + slot];
                                     if (values[10 + slot] != -999 && ranges[slot][1] > values[10 + slot])
@@ -347,8 +347,8 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Solver.Contours
                     for (index = 0; index < 4; index++)
                     {
                         long position = 4 + (index + 1 + 6) * recordSize - 8;
-                        StreamExtensions2.SeekTo(output, position, SeekOrigin.Begin);
-                        StreamExtensions2.WriteArray(output, ranges[index], 2, 0);
+                        SolverStreamExtensions.SeekTo(output, position, SeekOrigin.Begin);
+                        SolverStreamExtensions.WriteArray(output, ranges[index], 2, 0);
                     }
 
                     // Element and joint results fill records 10 to 13; they run here only once
@@ -369,16 +369,16 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Solver.Contours
                             // The displacement file starts with a 2-byte header and then one
                             // 4-byte offset per combination; offset 0 means the combination has no
                             // data.
-                            StreamExtensions2.SeekTo(input, 2 + combo * 4, SeekOrigin.Begin);
-                            long offset = StreamExtensions2.ReadInt(input);
+                            SolverStreamExtensions.SeekTo(input, 2 + combo * 4, SeekOrigin.Begin);
+                            long offset = SolverStreamExtensions.ReadInt(input);
                             if (offset != 0)
                             {
-                                StreamExtensions2.SeekTo(input, offset, SeekOrigin.Begin);
+                                SolverStreamExtensions.SeekTo(input, offset, SeekOrigin.Begin);
                                 for (index = 0; index < info.JointCount; index++)
                                 {
                                     // Three floats per joint are read, and only the first one is
                                     // kept for the contour.
-                                    StreamExtensions2.ReadArray(input, values, 3, 0);
+                                    SolverStreamExtensions.ReadArray(input, values, 3, 0);
                                     page = index / 65535;
                                     entry = index % 65535;
                                     readings[0][page][entry].value = values[0];
@@ -412,13 +412,13 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Solver.Contours
                                     // Service combination records start at slot 14, two per
                                     // combination: displacement first, soil pressure second.
                                     offset = 4 + (2 * combo + 10 + 4) * recordSize + 4L * (uint) index * 4;
-                                    StreamExtensions2.SeekTo(output, offset, SeekOrigin.Begin);
-                                    StreamExtensions2.WriteArray(output, values, 4, 0);
+                                    SolverStreamExtensions.SeekTo(output, offset, SeekOrigin.Begin);
+                                    SolverStreamExtensions.WriteArray(output, values, 4, 0);
                                 }
 
                                 offset = 4 + (1 + 2 * combo + 10 + 4) * recordSize - 8;
-                                StreamExtensions2.SeekTo(output, offset, SeekOrigin.Begin);
-                                StreamExtensions2.WriteArray(output, ranges[0], 2, 0);
+                                SolverStreamExtensions.SeekTo(output, offset, SeekOrigin.Begin);
+                                SolverStreamExtensions.WriteArray(output, ranges[0], 2, 0);
                             }
                         }
                     }
@@ -435,16 +435,16 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Solver.Contours
                         {
                             pressuresRead = true;
                             long offset = 0;
-                            StreamExtensions2.SeekTo(input, offset, SeekOrigin.Begin);
-                            short headerCount = StreamExtensions2.ReadShort(input);
+                            SolverStreamExtensions.SeekTo(input, offset, SeekOrigin.Begin);
+                            short headerCount = SolverStreamExtensions.ReadShort(input);
                             // Skips the header count and its table of 4-byte offsets to reach the
                             // element id list.
                             offset = 2 + headerCount * 4L;
-                            StreamExtensions2.SeekTo(input, offset, SeekOrigin.Begin);
-                            short count = (short) StreamExtensions2.ReadUShort(input);
+                            SolverStreamExtensions.SeekTo(input, offset, SeekOrigin.Begin);
+                            short count = (short) SolverStreamExtensions.ReadUShort(input);
                             ushort[] elementIds = new ushort[count];
                             if (count > 0)
-                                StreamExtensions2.ReadArray(input, elementIds, count, 0);
+                                SolverStreamExtensions.ReadArray(input, elementIds, count, 0);
                             for (short combo = 0; combo < combos.ComboNumber[0]; combo++)
                             {
                                 Array.Clear(values, 0, 40);
@@ -455,11 +455,11 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Solver.Contours
                                 ranges[1][0] = -1e30f;
                                 ranges[1][1] = 1e30f;
                                 offset = 2 + (uint) combo * 4L;
-                                StreamExtensions2.SeekTo(input, offset, SeekOrigin.Begin);
-                                offset = StreamExtensions2.ReadInt(input);
+                                SolverStreamExtensions.SeekTo(input, offset, SeekOrigin.Begin);
+                                offset = SolverStreamExtensions.ReadInt(input);
                                 if (offset > 0)
                                 {
-                                    StreamExtensions2.SeekTo(input, offset, SeekOrigin.Begin);
+                                    SolverStreamExtensions.SeekTo(input, offset, SeekOrigin.Begin);
                                     for (index = 0; index < count; index++)
                                     {
                                         // Each corner reads an id and two floats; only the second
@@ -467,8 +467,8 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Solver.Contours
                                         Array.Clear(values, 0, 8);
                                         for (short slot = 0; slot < 4; slot++)
                                         {
-                                            jointIds[slot] = StreamExtensions2.ReadUShort(input);
-                                            StreamExtensions2.ReadArray(input, values, 2, slot * 2);
+                                            jointIds[slot] = SolverStreamExtensions.ReadUShort(input);
+                                            SolverStreamExtensions.ReadArray(input, values, 2, slot * 2);
                                             // Element ids are 1-based; element 5, corner 2 lands
                                             // at pressure index (5 - 1) * 4 + 2 = 18.
                                             pressures[(elementIds[index] - 1) * 4 + slot] = values[slot * 2 + 1];
@@ -493,16 +493,16 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Solver.Contours
                                     for (short slot = 1; slot < 2; slot++)
                                     {
                                         offset = 4 + (slot + 2 * combo + 10 + 4) * recordSize + 4L * (uint) index * 4;
-                                        StreamExtensions2.SeekTo(output, offset, SeekOrigin.Begin);
-                                        StreamExtensions2.WriteArray(output, pressures, 4, index * 4);
+                                        SolverStreamExtensions.SeekTo(output, offset, SeekOrigin.Begin);
+                                        SolverStreamExtensions.WriteArray(output, pressures, 4, index * 4);
                                     }
                                 }
 
                                 for (index = 1; index < 2; index++)
                                 {
                                     offset = 4 + (index + 1 + 2 * combo + 10 + 4) * recordSize - 8;
-                                    StreamExtensions2.SeekTo(output, offset, SeekOrigin.Begin);
-                                    StreamExtensions2.WriteArray(output, ranges[index], 2, 0);
+                                    SolverStreamExtensions.SeekTo(output, offset, SeekOrigin.Begin);
+                                    SolverStreamExtensions.WriteArray(output, ranges[index], 2, 0);
                                 }
                             }
                         }
@@ -527,11 +527,11 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Solver.Contours
                         // Second-kind combination offsets follow the service ones in the same
                         // offset table.
                         long offset = 2 + (combo + combos.ComboNumber[0]) * 4L;
-                        StreamExtensions2.SeekTo(input, offset, SeekOrigin.Begin);
-                        offset = StreamExtensions2.ReadInt(input);
+                        SolverStreamExtensions.SeekTo(input, offset, SeekOrigin.Begin);
+                        offset = SolverStreamExtensions.ReadInt(input);
                         if (offset != 0)
                         {
-                            StreamExtensions2.SeekTo(input, offset, SeekOrigin.Begin);
+                            SolverStreamExtensions.SeekTo(input, offset, SeekOrigin.Begin);
                             page = info.JointCount / 65535;
                             entry = info.JointCount % 65535;
                             for (index = 0; index < 5; index++)
@@ -544,10 +544,10 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Solver.Contours
                             {
                                 for (short slot = 0; slot < 4; slot++)
                                 {
-                                    jointIds[slot] = StreamExtensions2.ReadUShort(input);
+                                    jointIds[slot] = SolverStreamExtensions.ReadUShort(input);
                                     // Each of the four corners reads a joint id and six floats;
                                     // only the first five components are averaged.
-                                    StreamExtensions2.ReadArray(input, values, 6, slot * 6);
+                                    SolverStreamExtensions.ReadArray(input, values, 6, slot * 6);
                                 }
                                 for (short slot = 0; slot < 4; slot++)
                                 {
@@ -610,8 +610,8 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Solver.Contours
                                     // Each second-kind combination has six records after the
                                     // service ones; the five force components take slots 1 to 5.
                                     offset = 4 + (1 + slot + 6 * combo + 10 + 2 * combos.ComboNumber[0] + 4) * recordSize + 4L * (uint) index * 4;
-                                    StreamExtensions2.SeekTo(output, offset, SeekOrigin.Begin);
-                                    StreamExtensions2.WriteArray(output, values, 4, slot * 4);
+                                    SolverStreamExtensions.SeekTo(output, offset, SeekOrigin.Begin);
+                                    SolverStreamExtensions.WriteArray(output, values, 4, slot * 4);
                                 }
                             }
                             for (index = 0; index < 5; index++)
@@ -619,8 +619,8 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Solver.Contours
                                 // Trailer of record slot 2 + index, which is the end of record 1 +
                                 // index, the record just written.
                                 offset = 4 + (2 + index + 6 * combo + 10 + 2 * combos.ComboNumber[0] + 4) * recordSize - 8;
-                                StreamExtensions2.SeekTo(output, offset, SeekOrigin.Begin);
-                                StreamExtensions2.WriteArray(output, ranges[index], 2, 0);
+                                SolverStreamExtensions.SeekTo(output, offset, SeekOrigin.Begin);
+                                SolverStreamExtensions.WriteArray(output, ranges[index], 2, 0);
                             }
                         }
                     }
@@ -639,14 +639,14 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Solver.Contours
                         // Second-kind displacements use the offset entries after the service
                         // combinations.
                         short record = (short) (combo + combos.ComboNumber[0]);
-                        StreamExtensions2.SeekTo(input, 2 + record * 4, SeekOrigin.Begin);
-                        long offset = StreamExtensions2.ReadInt(input);
+                        SolverStreamExtensions.SeekTo(input, 2 + record * 4, SeekOrigin.Begin);
+                        long offset = SolverStreamExtensions.ReadInt(input);
                         if (offset != 0)
                         {
-                            StreamExtensions2.SeekTo(input, offset, SeekOrigin.Begin);
+                            SolverStreamExtensions.SeekTo(input, offset, SeekOrigin.Begin);
                             for (index = 0; index < info.JointCount; index++)
                             {
-                                StreamExtensions2.ReadArray(input, values, 3, 0);
+                                SolverStreamExtensions.ReadArray(input, values, 3, 0);
                                 page = index / 65535;
                                 entry = index % 65535;
                                 readings[0][page][entry].value = values[0];
@@ -677,12 +677,12 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Solver.Contours
                                 // Slot 0 of each six-record group holds the displacement of that
                                 // combination.
                                 offset = 4 + (6 * combo + 10 + 2 * combos.ComboNumber[0] + 4) * recordSize + 4L * (uint) index * 4;
-                                StreamExtensions2.SeekTo(output, offset, SeekOrigin.Begin);
-                                StreamExtensions2.WriteArray(output, values, 4, 0);
+                                SolverStreamExtensions.SeekTo(output, offset, SeekOrigin.Begin);
+                                SolverStreamExtensions.WriteArray(output, values, 4, 0);
                             }
                             offset = 4 + (1 + 6 * combo + 10 + 2 * combos.ComboNumber[0] + 4) * recordSize - 8;
-                            StreamExtensions2.SeekTo(output, offset, SeekOrigin.Begin);
-                            StreamExtensions2.WriteArray(output, ranges[0], 2, 0);
+                            SolverStreamExtensions.SeekTo(output, offset, SeekOrigin.Begin);
+                            SolverStreamExtensions.WriteArray(output, ranges[0], 2, 0);
                         }
                     }
                 }
@@ -724,10 +724,10 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Solver.Contours
                 input = files.OpenRead(SolverFileKind.ElementResults);
                 if (input != null)
                 {
-                    short count = (short) StreamExtensions2.ReadUShort(input);
+                    short count = (short) SolverStreamExtensions.ReadUShort(input);
                     ushort[] elementIds = new ushort[count];
                     if (count > 0)
-                        StreamExtensions2.ReadArray(input, elementIds, count, 0);
+                        SolverStreamExtensions.ReadArray(input, elementIds, count, 0);
                     for (index = 0; index < 2; index++)
                     {
                         ranges[index][0] = -1e30f;
@@ -738,12 +738,12 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Solver.Contours
                     for (index = 0; index < count; index++)
                     {
                         // Each entry is 24 bytes: two floats are kept, the rest are skipped.
-                        StreamExtensions2.SeekTo(input, 4, SeekOrigin.Current);
-                        float firstValue = StreamExtensions2.ReadFloat(input);
-                        StreamExtensions2.SeekTo(input, 4, SeekOrigin.Current);
-                        StreamExtensions2.SeekTo(input, 4, SeekOrigin.Current);
-                        float secondValue = StreamExtensions2.ReadFloat(input);
-                        StreamExtensions2.SeekTo(input, 4, SeekOrigin.Current);
+                        SolverStreamExtensions.SeekTo(input, 4, SeekOrigin.Current);
+                        float firstValue = SolverStreamExtensions.ReadFloat(input);
+                        SolverStreamExtensions.SeekTo(input, 4, SeekOrigin.Current);
+                        SolverStreamExtensions.SeekTo(input, 4, SeekOrigin.Current);
+                        float secondValue = SolverStreamExtensions.ReadFloat(input);
+                        SolverStreamExtensions.SeekTo(input, 4, SeekOrigin.Current);
                         short element = (short) elementIds[index];
                         for (short corner = 0; corner < 4; corner++)
                         {
@@ -772,17 +772,17 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Solver.Contours
                         // Record 10 takes the first value and record 11 the second, the same on
                         // all four corners.
                         long position = 4 + 10 * recordSize + 4L * (uint) index * 4;
-                        StreamExtensions2.SeekTo(output, position, SeekOrigin.Begin);
-                        StreamExtensions2.WriteArray(output, first, 4, index * 4);
+                        SolverStreamExtensions.SeekTo(output, position, SeekOrigin.Begin);
+                        SolverStreamExtensions.WriteArray(output, first, 4, index * 4);
                         position = 4 + 11 * recordSize + 4L * (uint) index * 4;
-                        StreamExtensions2.SeekTo(output, position, SeekOrigin.Begin);
-                        StreamExtensions2.WriteArray(output, second, 4, index * 4);
+                        SolverStreamExtensions.SeekTo(output, position, SeekOrigin.Begin);
+                        SolverStreamExtensions.WriteArray(output, second, 4, index * 4);
                     }
                     for (index = 0; index < 2; index++)
                     {
                         long position = 4 + (index + 6 + 1 + 4) * recordSize - 8;
-                        StreamExtensions2.SeekTo(output, position, SeekOrigin.Begin);
-                        StreamExtensions2.WriteArray(output, ranges[index], 2, 0);
+                        SolverStreamExtensions.SeekTo(output, position, SeekOrigin.Begin);
+                        SolverStreamExtensions.WriteArray(output, ranges[index], 2, 0);
                     }
                 }
             }
@@ -800,13 +800,13 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Solver.Contours
                 if (input != null)
                 {
                     // Skips the 2-byte header; each joint then gives two floats and two flags.
-                    StreamExtensions2.SeekTo(input, 2, SeekOrigin.Begin);
+                    SolverStreamExtensions.SeekTo(input, 2, SeekOrigin.Begin);
                     for (index = 0; index < info.JointCount; index++)
                     {
                         int page = index / 65535;
                         int entry = index % 65535;
-                        StreamExtensions2.ReadArray(input, values, 2, 0);
-                        StreamExtensions2.ReadArray(input, jointIds, 2, 0);
+                        SolverStreamExtensions.ReadArray(input, values, 2, 0);
+                        SolverStreamExtensions.ReadArray(input, jointIds, 2, 0);
                         for (short component = 0; component < 2; component++)
                         {
                             // A flag of zero means no spring in that direction, so the reaction is
@@ -841,15 +841,15 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Solver.Contours
                         {
                             // Spring reactions go to records 12 and 13.
                             long position = 4 + (8 + component + 4) * recordSize + 4L * (uint) index * 4;
-                            StreamExtensions2.SeekTo(output, position, SeekOrigin.Begin);
-                            StreamExtensions2.WriteArray(output, values, 4, component * 4);
+                            SolverStreamExtensions.SeekTo(output, position, SeekOrigin.Begin);
+                            SolverStreamExtensions.WriteArray(output, values, 4, component * 4);
                         }
                     }
                     for (index = 0; index < 2; index++)
                     {
                         long position = 4 + (index + 8 + 1 + 4) * recordSize - 8;
-                        StreamExtensions2.SeekTo(output, position, SeekOrigin.Begin);
-                        StreamExtensions2.WriteArray(output, ranges[index], 2, 0);
+                        SolverStreamExtensions.SeekTo(output, position, SeekOrigin.Begin);
+                        SolverStreamExtensions.WriteArray(output, ranges[index], 2, 0);
                     }
                 }
             }
@@ -868,15 +868,15 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Solver.Contours
             // Defaults of max 1 and min 0 stand if reading stops early.
             grid.contour_value[2] = 1;
             grid.contour_value[3] = 0;
-            StreamExtensions2.SeekTo(stream, 0, SeekOrigin.Begin);
-            short elementCount = (short) StreamExtensions2.ReadUShort(stream);
-            short recordCount = (short) StreamExtensions2.ReadUShort(stream);
+            SolverStreamExtensions.SeekTo(stream, 0, SeekOrigin.Begin);
+            short elementCount = (short) SolverStreamExtensions.ReadUShort(stream);
+            short recordCount = (short) SolverStreamExtensions.ReadUShort(stream);
             // Record numbers past the stored count are rejected before any seek.
             if (record >= recordCount)
                 return false;
             long recordSize = 16L * (uint) elementCount + 8;
             long position = 4 + record * recordSize;
-            StreamExtensions2.SeekTo(stream, position, SeekOrigin.Begin);
+            SolverStreamExtensions.SeekTo(stream, position, SeekOrigin.Begin);
             // Results are kept in blocks of 512; the last block has one spare entry.
             short blocks = (short) (ushort) (elementCount / 512);
             short remainder = (short) (ushort) (elementCount % 512);
@@ -891,13 +891,13 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Solver.Contours
             for (; index < elementCount; index = (short) (ushort) (index + 1))
             {
                 MatResult result = grid.GetResult(index);
-                StreamExtensions2.ReadArray(stream, result.Prop, 4, 0);
+                SolverStreamExtensions.ReadArray(stream, result.Prop, 4, 0);
                 // When the record is the pair's own base, the same values are copied into both
                 // halves.
                 if (record == secondRecord)
                     Array.Copy(result.Prop, 0, result.Prop, 4, 4);
             }
-            StreamExtensions2.ReadArray(stream, grid.contour_value, 2, 2);
+            SolverStreamExtensions.ReadArray(stream, grid.contour_value, 2, 2);
             // A maximum below the minimum marks an unusable record.
             if (grid.contour_value[2] < grid.contour_value[3])
                 return false;
@@ -912,12 +912,12 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Solver.Contours
                 else if (record == 21)
                     record = 20;
                 position = 4 + record * recordSize;
-                StreamExtensions2.SeekTo(stream, position, SeekOrigin.Begin);
+                SolverStreamExtensions.SeekTo(stream, position, SeekOrigin.Begin);
                 index = 0;
                 for (; index < elementCount; index = (short) (ushort) (index + 1))
                 {
                     MatResult result = grid.GetResult(index);
-                    StreamExtensions2.ReadArray(stream, result.Prop, 4, 4);
+                    SolverStreamExtensions.ReadArray(stream, result.Prop, 4, 4);
                 }
                 return true;
             }

@@ -5,7 +5,7 @@ using MeldaZa.CoreAssets.AppManager.Mats.StorageModel;
 
 namespace Io;
 
-internal static partial class StreamExtensions2 {
+internal static partial class SolverStreamExtensions {
     public const int IntSize = 4;
     public const int FloatSize = 4;
     public const int ShortSize = 2;

@@ -3,7 +3,7 @@ using System.IO;
 
 namespace Io;
 
-internal static partial class StreamExtensions2 {
+internal static partial class SolverStreamExtensions {
     /// <summary>
     /// Reads count little-endian values into data from index offset; false when the stream ends
     /// first.
