@@ -144,7 +144,7 @@ namespace DefinitionMapping {
 				}
                 // Self weight is reset on the unmerged model; if the merger returns a different
                 // instance, this reset does not apply to the returned model.
-                LoadCaseRules2.ResetSelfWeight(storageModel);
+                SelfWeightRules.ResetSelfWeight(storageModel);
 
                 return new ReadResult(returningStorageModel, true);
 			} catch (OperationCanceledException) {

@@ -144,7 +144,7 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.DataProviders.SPL
             // Project info always comes from the storage metadata, replacing whatever the version
             // handler put into the model.
             mainStorageModel.ProjectInfo = MyConvert(inputStorage.Metadata);
-            LoadCaseRules2.ResetSelfWeight(mainStorageModel);
+            SelfWeightRules.ResetSelfWeight(mainStorageModel);
 
             return new ReadResult(mainStorageModel, isValid: true);
         }

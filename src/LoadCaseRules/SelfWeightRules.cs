@@ -6,9 +6,9 @@ using MeldaZa.CoreAssets.Infrastructure.Extensions;
 namespace LoadCaseRules
 {
     /// <summary>
-    /// Defines the <see cref="LoadCaseRules2" />
+    /// Defines the <see cref="SelfWeightRules" />
     /// </summary>
-    internal static class LoadCaseRules2
+    internal static class SelfWeightRules
     {
         /// <summary>
         /// The ResetSelfWeight
