@@ -285,7 +285,7 @@ namespace MatsReporting
             // The text paginator is built with DefaultNumberOfLines as its page size. The XML
             // test-tag flag is passed both to the paginator and to the base generator.
             var documentContext = new MatsDocumentContext(new HeaderedPaginator(DefaultNumberOfLines, model, textReportSink) {WriteXmlTestTags = renderXmlTestTags}, options.SplitLongTables, model.GeneralInfo.ProductAndVersion, options);
-            var wordReportDefinition = new MatsPagedReportDefinition(new DocumentContext2(new CoverPageRenderer(documentContext), options, model, settings, renderXmlTestTags));
+            var wordReportDefinition = new MatsPagedReportDefinition(new ReportPageContext(new CoverPageRenderer(documentContext), options, model, settings, renderXmlTestTags));
             Initialize(documentContext, wordReportDefinition);
         }
         #endregion
@@ -511,7 +511,7 @@ namespace MatsReporting
             buildContext = new ReportBuildContext(model, options)
                   {IncludeCover = options.Cover.IsIncluded(), IncludeTableOfContents = options.Contents.IsIncluded(), SplitLongTables = options.SplitLongTables, TableOfContentsBookmarkName = options.Contents.BookmarkName};
 
-            var wordReportDefinition = new MatsPagedReportDefinition(new DocumentContext2(new CoverPageBuilder(buildContext), options, model, settings, false));
+            var wordReportDefinition = new MatsPagedReportDefinition(new ReportPageContext(new CoverPageBuilder(buildContext), options, model, settings, false));
             Initialize(buildContext, wordReportDefinition);
             // Fields are updated by default after the build. Callers can set this to false to skip
             // that step.

@@ -16,15 +16,15 @@ namespace ReportFormatting
     /// </summary>
     internal abstract class SectionRendererBase : SectionBase
     {
-        private readonly DocumentContext2 _context;
+        private readonly ReportPageContext _context;
 
-        protected SectionRendererBase(DocumentContext2 context)
+        protected SectionRendererBase(ReportPageContext context)
             : base(context)
         {
             _context = context;
         }
 
-        public DocumentContext2 Context
+        public ReportPageContext Context
         {
             get { return _context; }
         }

@@ -12,7 +12,7 @@ namespace ReportSections
     /// </summary>
     internal sealed class CoverSection : ReportFormatting.SectionRendererBase
     {
-        public CoverSection(ReportFormatting.DocumentContext2 context) : base(context)
+        public CoverSection(ReportFormatting.ReportPageContext context) : base(context)
         {
         }
 
@@ -67,7 +67,7 @@ namespace ReportSections
         private readonly Func<Io.CombinationType, int, MeldaZa.CoreAssets.AppManager.Mats.Reporting.Documents.MatsTableBase>
             _tableFactory;
 
-        public OptionTableSection(ReportFormatting.DocumentContext2 context, MeldaZa.CoreAssets.GUI.Reporter.Core.Data.Option parentOption, string headerTitle, Io.CombinationType comboType,
+        public OptionTableSection(ReportFormatting.ReportPageContext context, MeldaZa.CoreAssets.GUI.Reporter.Core.Data.Option parentOption, string headerTitle, Io.CombinationType comboType,
             Func<Io.CombinationType, int, MeldaZa.CoreAssets.AppManager.Mats.Reporting.Documents.MatsTableBase>
                 tableFactory) : base(context)
         {
@@ -157,7 +157,7 @@ namespace ReportSections
         private readonly Func<MeldaZa.CoreAssets.AppManager.Mats.Reporting.Documents.MatsTableBase>
             _tableFactory;
 
-        public SingleTableSection(ReportFormatting.DocumentContext2 context, MeldaZa.CoreAssets.GUI.Reporter.Core.Data.Option option,
+        public SingleTableSection(ReportFormatting.ReportPageContext context, MeldaZa.CoreAssets.GUI.Reporter.Core.Data.Option option,
             Aspose.Words.StyleIdentifier style, string headerContent,
             Func<MeldaZa.CoreAssets.AppManager.Mats.Reporting.Documents.MatsTableBase> tableFactory = null) :
             base(context)

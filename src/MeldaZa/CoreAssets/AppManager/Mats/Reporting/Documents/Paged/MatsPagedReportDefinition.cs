@@ -31,9 +31,9 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Reporting.Documents.Paged
   /// </summary>
   public sealed class MatsPagedReportDefinition : ReportDefinitionBase
   {
-    private readonly DocumentContext2 _pageContext;
+    private readonly ReportPageContext _pageContext;
 
-    public MatsPagedReportDefinition(DocumentContext2 pageContext)
+    public MatsPagedReportDefinition(ReportPageContext pageContext)
     {
       // Every table factory below reads PageContext.Model through this field, so a null context is
       // rejected before any section is registered.
@@ -187,7 +187,7 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Reporting.Documents.Paged
     /// <summary>
     /// Exposes the context that every section and table factory shares.
     /// </summary>
-    public DocumentContext2 PageContext { get { return _pageContext; } }
+    public ReportPageContext PageContext { get { return _pageContext; } }
 
     /// <summary>
     /// Adds a heading-level section gated by one report option. A null factory yields a heading

@@ -25,7 +25,7 @@ internal sealed class ScreenshootsPage : SectionRendererBase
 {
     private const double SCREEN_INDICATOR_GRID_WIDTH = 60;
 
-    public ScreenshootsPage(DocumentContext2 context)
+    public ScreenshootsPage(ReportPageContext context)
         : base(context)
     {
         // empty

@@ -11,13 +11,13 @@ namespace ReportFormatting
     /// Passes the options, model and settings to every report section; options and model are
     /// required, while settings may be null.
     /// </summary>
-    public sealed class DocumentContext2 : ReportWriterBase
+    public sealed class ReportPageContext : ReportWriterBase
     {
         private readonly MatsDocumentContentOptions _options;
         private readonly MatsReportingModel _model;
         private readonly IMatsReporterSettingsManager _settings;
 
-        public DocumentContext2(ContentRenderer renderer, MatsDocumentContentOptions options, MatsReportingModel model, IMatsReporterSettingsManager settings, bool renderXmlTestTags)
+        public ReportPageContext(ContentRenderer renderer, MatsDocumentContentOptions options, MatsReportingModel model, IMatsReporterSettingsManager settings, bool renderXmlTestTags)
             : base(renderer, renderXmlTestTags)
         {
             // Settings is not null-checked; ReleaseLazyRows reads it, so a null here fails there.
