@@ -62,10 +62,10 @@ namespace ContourDrawing
             bool isDesignFailedOnElements = false;
             bool isSoilPressureExceededOnElements = false;
 
-            ContourCell2 bottomCell = new ContourCell2("Bottom");
-            ContourCell2 leftCell = new ContourCell2("Left");
-            ContourCell2 topCell = new ContourCell2("Top");
-            ContourCell2 rightCell = new ContourCell2("Right");
+            SplitEdgeContourCell bottomCell = new SplitEdgeContourCell("Bottom");
+            SplitEdgeContourCell leftCell = new SplitEdgeContourCell("Left");
+            SplitEdgeContourCell topCell = new SplitEdgeContourCell("Top");
+            SplitEdgeContourCell rightCell = new SplitEdgeContourCell("Right");
 
             #endregion
 
@@ -268,7 +268,7 @@ namespace ContourDrawing
         /// to 5 vertices despite the name. Below-below-below and above-above-above give no piece
         /// and return false.
         /// </summary>
-        private static bool TryToCreateTriangle(ContourCell2 cell, double min, double? max, out DrawingElement triangle)
+        private static bool TryToCreateTriangle(SplitEdgeContourCell cell, double min, double? max, out DrawingElement triangle)
         {
             triangle = null;
 
@@ -361,7 +361,7 @@ namespace ContourDrawing
         /// receives the values at the points halfway between each corner and the centre, taken by
         /// bilinear interpolation of the corner values.
         /// </summary>
-        private void SetupCells(MeshElement element, ref ContourCell2 bottomCell, ref ContourCell2 leftCell, ref ContourCell2 topCell, ref ContourCell2 rightCell, CornerValues elementProperty, bool isMaxAndMinSame)
+        private void SetupCells(MeshElement element, ref SplitEdgeContourCell bottomCell, ref SplitEdgeContourCell leftCell, ref SplitEdgeContourCell topCell, ref SplitEdgeContourCell rightCell, CornerValues elementProperty, bool isMaxAndMinSame)
         {
             Point center = new Point(element.Center.X, element.Center.Y);
 

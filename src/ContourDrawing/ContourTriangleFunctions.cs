@@ -10,7 +10,7 @@ namespace ContourDrawing
     /// Top-Left and Top-Right edges for interpolation.
     /// </summary>
     [System.Diagnostics.DebuggerDisplay("{Type} - {Top} - {Right} - {Left}")]
-    internal struct ContourCell2
+    internal struct SplitEdgeContourCell
     {
         private readonly string type;
         public double SecondaryValue;
@@ -28,7 +28,7 @@ namespace ContourDrawing
         /// Case starts at zero and the secondary data is empty until Classify and the secondary
         /// Setup are called.
         /// </summary>
-        public ContourCell2(Point pointLeft, Point pointRight, Point pointTop, double leftValue, double rightValue, double topValue, string type)
+        public SplitEdgeContourCell(Point pointLeft, Point pointRight, Point pointTop, double leftValue, double rightValue, double topValue, string type)
         {
             this.type = type;
 
@@ -50,7 +50,7 @@ namespace ContourDrawing
         /// Vertices start at default locations and values, so Setup must be called before Classify
         /// or any interpolation.
         /// </summary>
-        public ContourCell2(string type)
+        public SplitEdgeContourCell(string type)
         {
             this.type = type;
             this.Left = new ContourVertex();

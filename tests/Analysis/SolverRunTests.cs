@@ -100,7 +100,7 @@ namespace Analysis
         [Fact]
         public void ContourLevelIsPlacedAtOneSpotFromEitherEndOfAFallingEdge()
         {
-            var cell = new ContourDrawing.ContourCell2(new DataPoint(0, 2), new DataPoint(2, 0), new DataPoint(0, 0), 0, 0, 10, "Top");
+            var cell = new ContourDrawing.SplitEdgeContourCell(new DataPoint(0, 2), new DataPoint(2, 0), new DataPoint(0, 0), 0, 0, 10, "Top");
             cell.Setup(new DataPoint(0, 1), 5, new DataPoint(1, 0), 5);
 
             // Top 10, half-way 5, right 0: the level 7.5 lies half-way between the top and the middle.
