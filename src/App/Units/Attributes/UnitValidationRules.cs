@@ -7,7 +7,7 @@ namespace App.Units.Attributes
         : StructureUnitAttributes
     {
         public UnitValidationRules()
-            : base(new UsCustomaryUnitConfiguration(), new DefaultUnitSettings2())
+            : base(new UsCustomaryUnitConfiguration(), new UsCustomaryDefaultUnitSettings())
         {
 			// Every geometry dimension must be at least 1E-5 in any unit, with no upper bound.
 			this.GeometryDimension.ValidationForAll(1E-5, null);

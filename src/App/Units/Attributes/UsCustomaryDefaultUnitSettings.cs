@@ -6,13 +6,13 @@ namespace App.Units.Attributes
 	/// Default unit set in US customary units: feet for plan geometry, inches for thicknesses,
 	/// offsets and section sizes, and kips with psi or ksi for forces and stresses.
 	/// </summary>
-	internal sealed class DefaultUnitSettings2 : StructuralUnitSet  
+	internal sealed class UsCustomaryDefaultUnitSettings : StructuralUnitSet  
 	{
 		/// <summary>
 		/// The constructor is not referenced in code, so it is kept from being flagged as unused;
 		/// the helper calls only assign properties and their order does not matter.
 		/// </summary>
-		public DefaultUnitSettings2() // ReSharper disable once UnusedMember.Global
+		public UsCustomaryDefaultUnitSettings() // ReSharper disable once UnusedMember.Global
 		{
 			GeometryAngle            = UnitSymbolProvider.Degree;
 			GeometryDimension        = UnitSymbolProvider.Foot;
