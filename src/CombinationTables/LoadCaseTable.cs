@@ -19,7 +19,7 @@ namespace CombinationTables
 		{
 		}
 
-		public override void Write(DocumentBuilder2 writer)
+		public override void Write(ITableWriterFactory writer)
 		{
 			ColumnWidths columnWidths = new ColumnWidths(new double[]
 			{

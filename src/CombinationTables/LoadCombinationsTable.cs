@@ -40,12 +40,12 @@ namespace CombinationTables
             yield return "NOTE: " + Strings.StringFactorsListedOnlyForCasesWithDefinedLoads.Dot();
         }
 
-        public override void Write(DocumentBuilder2 writer)
+        public override void Write(ITableWriterFactory writer)
         {
             WriteTables(writer);
         }
 
-        private void WriteTables(DocumentBuilder2 writer)
+        private void WriteTables(ITableWriterFactory writer)
         {
             // Splitting is skipped when LayoutOptions.IsWideFormat reports the writer's layout, so such
             // output always gets one table of up to 26 cases.

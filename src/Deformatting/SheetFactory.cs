@@ -6,7 +6,7 @@ namespace Deformatting
     /// Creates table writers that share this factory's WorkbookContext and its current pixel
     /// widths.
     /// </summary>
-    internal sealed class SheetFactory : Reports.TableWriting.DocumentBuilder2
+    internal sealed class SheetFactory : Reports.TableWriting.ITableWriterFactory
     {
         #region Properties
         /// <summary>

@@ -37,7 +37,7 @@ namespace DisplacementTables
 
         public override TableSpecification Specification => specification;
 
-        public override void Write(DocumentBuilder2 builder)
+        public override void Write(ITableWriterFactory builder)
         {
             // Five columns: node, Dz, an exceedance mark, Rx and Ry. The narrow middle weight of 1
             // against 7 gives the mark column about 1/29 of the width.

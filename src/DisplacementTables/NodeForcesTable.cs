@@ -39,7 +39,7 @@ namespace DisplacementTables
 
         public override TableSpecification Specification => specification;
 
-        public override void Write(DocumentBuilder2 writer)
+        public override void Write(ITableWriterFactory writer)
         {
             var widths = new ColumnWidths(new double[] { 1, 1, 1, 1 });
             // Two header rows: labels, then units with the node column blank.

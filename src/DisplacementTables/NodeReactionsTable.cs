@@ -40,7 +40,7 @@ namespace DisplacementTables
 
         public override TableSpecification Specification => specification;
 
-        public override void Write(DocumentBuilder2 writer)
+        public override void Write(ITableWriterFactory writer)
         {
             // There are ten equal weights, one per column. Normalize turns them into fractions of
             // the table width.

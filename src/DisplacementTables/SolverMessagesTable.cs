@@ -14,7 +14,7 @@ namespace DisplacementTables
         {
         }
 
-        public override void Write(DocumentBuilder2 writer)
+        public override void Write(ITableWriterFactory writer)
         {
             // Zero header rows and a single full-width column. One row per message, in collection
             // order.

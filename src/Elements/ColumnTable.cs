@@ -21,7 +21,7 @@ namespace Elements
 		{
 		}
 
-		public override void Write(DocumentBuilder2 writer)
+		public override void Write(ITableWriterFactory writer)
 		{
 			ColumnWidths columnWidths = new ColumnWidths(new double[]
 			{

@@ -23,7 +23,7 @@ namespace GridLineTables
             this.horizontalLines = horizontalLines;
         }
 
-        public override void Write(DocumentBuilder2 writer)
+        public override void Write(ITableWriterFactory writer)
         {
             var columnSpans = new ColumnWidths(new double[] { 3, 4, 4 });
             using (var tableBuilder = writer.Create(2, columnSpans.Normalize()))

@@ -21,7 +21,7 @@ namespace Materials
 		{
 		}
 
-		public override void Write(DocumentBuilder2 writer)
+		public override void Write(ITableWriterFactory writer)
 		{
 			// Seven relative widths, one per header cell; the count must match the cells appended
 			// per row.

@@ -20,7 +20,7 @@ namespace Materials
 		{
 		}
 
-		public override void Write(DocumentBuilder2 writer)
+		public override void Write(ITableWriterFactory writer)
 		{
 			// Seven equal widths, one per header cell; no fit-to-width step follows, so these
 			// widths are the ones the table keeps.

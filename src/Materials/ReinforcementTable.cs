@@ -31,7 +31,7 @@ namespace Materials
 			}
 		}
 
-		public override void Write(DocumentBuilder2 writer)
+		public override void Write(ITableWriterFactory writer)
 		{
 			// Widths of one four-column group; GetWidths repeats the group for the requested
 			// count.

@@ -31,7 +31,7 @@ namespace Materials
 			}
 		}
 
-		public override void Write(DocumentBuilder2 writer)
+		public override void Write(ITableWriterFactory writer)
 		{
 			ColumnWidths columnWidths = new ColumnWidths(new double[]
 			{

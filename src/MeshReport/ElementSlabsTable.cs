@@ -10,7 +10,7 @@ namespace MeshReport
         {
         }
 
-        public override void Write(Reports.TableWriting.DocumentBuilder2 writer)
+        public override void Write(Reports.TableWriting.ITableWriterFactory writer)
         {
             // Nothing is written, not even headers, when there is no analytical model.
             if (this.AnalyticalModel == null)

@@ -14,7 +14,7 @@ namespace MeshReport
         {
         }
 
-        public override void Write(Reports.TableWriting.DocumentBuilder2 renderer)
+        public override void Write(Reports.TableWriting.ITableWriterFactory renderer)
         {
             var formatter = Units.GeometryDimension.DefaultUnit.UnitValueFormatter;
             var maxAllowedMeshSize = Model.Input.SolverParameters.MaximumMeshSize;

@@ -40,7 +40,7 @@ namespace NodalMomentTables
 
         public override TableSpecification Specification => specification;
 
-        public override void Write(DocumentBuilder2 writer)
+        public override void Write(ITableWriterFactory writer)
         {
             // Twelve equal columns: element, node, Mxx, Myy, Mxy, Mr1, Mr2, angle, top Mux/Muy and
             // bottom Mux/Muy.

@@ -12,7 +12,7 @@ namespace NodeTables
         {
         }
 
-        public override void Write(Reports.TableWriting.DocumentBuilder2 writer)
+        public override void Write(Reports.TableWriting.ITableWriterFactory writer)
         {
             // Nine equal-width columns, one per header cell: id, X, Y, column, pile, spring and
             // the three restraint columns.

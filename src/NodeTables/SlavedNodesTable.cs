@@ -26,7 +26,7 @@ namespace NodeTables
 			_numberOfColumns = numberOfColumns;
 		}
 
-		public override void Write(DocumentBuilder2 wordDocument)
+		public override void Write(ITableWriterFactory wordDocument)
 		{
 			var weights = new ColumnWidths(new double[] { 1.0, 1.0, 1.0 });
 			// Three base weights repeated for each column group; the borders below use the

@@ -47,7 +47,7 @@ namespace SoilPressureTables
             return new[] { "NOTES:", "[x] Indicates allowable pressure is exceeded." };
         }
 
-        public override void Write(DocumentBuilder2 writer)
+        public override void Write(ITableWriterFactory writer)
         {
             // Weights of 7 for value columns and 1 for the two flag columns keep the flags narrow.
             // The layout is element, then two groups of node, Dz, Qz and flag.

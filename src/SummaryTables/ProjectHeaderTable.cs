@@ -22,7 +22,7 @@ namespace SummaryTables
 		{
 		}
 
-		public override void Write(DocumentBuilder2 wordDocument)
+		public override void Write(ITableWriterFactory wordDocument)
 		{
 			var uuuStorage = new LocalizationFacadeImpl();
 			// These dictionary lookups throw if the model's design code or unit system is missing

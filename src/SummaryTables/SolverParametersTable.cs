@@ -21,7 +21,7 @@ namespace SummaryTables
 		{
 		}
 
-		public override void Write(DocumentBuilder2 wordDocument)
+		public override void Write(ITableWriterFactory wordDocument)
 		{
 			int maximumNumberOfIterations = Model.Input.SolverParameters.MaximumNumberOfIterations;
 			double maximumAllowedServiceDisplacement = Model.Input.SolverParameters.MaximumAllowedServiceDisplacement;

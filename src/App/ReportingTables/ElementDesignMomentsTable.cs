@@ -39,7 +39,7 @@ namespace App.ReportingTables
 
         public override TableSpecification Specification => _specification;
 
-        public override void Write(DocumentBuilder2 grid)
+        public override void Write(ITableWriterFactory grid)
         {
             // The maximum-moment mode adds a node column in front of each x and y group, giving 11
             // columns instead of 9. The header and data rows must add the same optional cells, or

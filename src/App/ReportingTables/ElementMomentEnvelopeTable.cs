@@ -39,7 +39,7 @@ namespace App.ReportingTables
 
 		public override TableSpecification Specification => _specification;
 
-		public override void Write(DocumentBuilder2 wordDocument)
+		public override void Write(ITableWriterFactory wordDocument)
 		{
 			// Eleven relative weights, one per header column; the three identifier columns get
 			// half the width of the value columns.

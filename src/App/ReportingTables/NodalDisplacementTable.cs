@@ -32,7 +32,7 @@ namespace App.ReportingTables
 
         public override TableSpecification Specification { get { return _specification; } }
 
-        public override void Write(DocumentBuilder2 grid)
+        public override void Write(ITableWriterFactory grid)
         {
             var widths = new ColumnWidths(1, 1, 1, 1, 1);
 

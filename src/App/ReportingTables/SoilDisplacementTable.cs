@@ -32,7 +32,7 @@ namespace App.ReportingTables
 
         public override TableSpecification Specification { get { return _specification; } }
 
-        public override void Write(DocumentBuilder2 grid)
+        public override void Write(ITableWriterFactory grid)
         {
             // The 1-wide fourth column holds only the "x" mark that flags an exceeded allowable
             // pressure.

@@ -5,7 +5,7 @@ namespace Reports.Csv
     /// <summary>
     /// Every writer it creates shares this one context and its sink.
     /// </summary>
-    internal sealed class CsvTableWriterFactory : DocumentBuilder2
+    internal sealed class CsvTableWriterFactory : ITableWriterFactory
     {
         private readonly CsvWriterContext context;
 

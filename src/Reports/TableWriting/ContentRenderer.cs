@@ -8,7 +8,7 @@ namespace Reports.TableWriting
     /// Writes report content (headings, lines, tables) into one report format; the paged (Word/PDF)
     /// and the text report each have one.
     /// </summary>
-    public abstract class ContentRenderer : DocumentBuilder2
+    public abstract class ContentRenderer : ITableWriterFactory
     {
         public abstract ITableWriter Create(int headerRowsCount, params double[] columnWidths);
 

@@ -5,7 +5,7 @@ using System;
 
 namespace Reports.TableWriting
 {
-    internal sealed class DeformattedTableWriterFactory : DocumentBuilder2
+    internal sealed class DeformattedTableWriterFactory : ITableWriterFactory
     {
         private readonly TextDeformatter textDeformatter;
 

@@ -85,7 +85,7 @@ namespace Reports.TableWriting
         void __n00fdad1253a47441abea6435(int borderKind, params int[] columns);
 
         /// <summary>Gives the next cell the border kind.</summary>
-        void SetCellFormat(RowFormat2 rowFormat, int borderKind);
+        void SetCellFormat(RowKind rowFormat, int borderKind);
 
         /// <summary>Ends the current row (filling it with empty cells) and writes an empty row.</summary>
         void WriteEmptyRow();
@@ -99,7 +99,7 @@ namespace Reports.TableWriting
     }
 
     /// <summary>Creates the table writers of one report format.</summary>
-    public interface DocumentBuilder2
+    public interface ITableWriterFactory
     {
         ITableWriter Create(int headerRowsCount, params double[] columnWidths);
     }
@@ -107,7 +107,7 @@ namespace Reports.TableWriting
     /// <summary>A report section that writes itself as tables.</summary>
     public interface ReportElement
     {
-        void Write(DocumentBuilder2 builder);
+        void Write(ITableWriterFactory builder);
     }
 
     /// <summary>A writer whose table width can be forced and measured against a reference width.</summary>
@@ -129,7 +129,7 @@ namespace Reports.TableWriting
         Header
     }
 
-    public enum RowFormat2
+    public enum RowKind
     {
         Standard,
         Header

@@ -190,7 +190,7 @@ namespace Reports.TableWriting
 
         public void __n00fdad1253a47441abea6435(int borderKind, params int[] columns) => SetColumnBorders(borderKind, columns);
 
-        public void SetCellFormat(RowFormat2 rowFormat, int borderKind) => pendingBorder = borderKind;
+        public void SetCellFormat(RowKind rowFormat, int borderKind) => pendingBorder = borderKind;
 
         public void EndSpannedRow()
         {

@@ -10,7 +10,7 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Reporting.Documents.Tables.Analytic
         {
         }
 
-        public override void Write(Reports.TableWriting.DocumentBuilder2 writer)
+        public override void Write(Reports.TableWriting.ITableWriterFactory writer)
         {
             // Without an analytical model the table is skipped entirely.
             if (this.AnalyticalModel == null)

@@ -39,7 +39,7 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Reporting.Documents.Tables.Analytic
 
         #region Methods
 
-        public override void Write(Reports.TableWriting.DocumentBuilder2 renderer)
+        public override void Write(Reports.TableWriting.ITableWriterFactory renderer)
         {
             // Two header rows are written below, hence the first argument of 2; the three equal
             // ratios give equal thirds.

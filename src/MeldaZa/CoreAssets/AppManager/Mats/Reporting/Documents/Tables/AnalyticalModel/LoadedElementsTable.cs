@@ -50,7 +50,7 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Reporting.Documents.Tables.Analytic
 
         #region Methods
 
-        public override void Write(Reports.TableWriting.DocumentBuilder2 renderer)
+        public override void Write(Reports.TableWriting.ITableWriterFactory renderer)
         {
             if (AnalyticalModel == null)
             {
@@ -61,7 +61,7 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Reporting.Documents.Tables.Analytic
             WriteTables(renderer);
         }
 
-        private void WriteTables(Reports.TableWriting.DocumentBuilder2 renderer)
+        private void WriteTables(Reports.TableWriting.ITableWriterFactory renderer)
         {
             // Load cases are addressed by single letters, so the column space is the 26 letters A
             // to Z.

@@ -18,7 +18,7 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Reporting.Documents.Tables.Assignme
         {
         }
 
-        public override void Write(DocumentBuilder2 writer)
+        public override void Write(ITableWriterFactory writer)
         {
             var formatter = Units.LoadsSurfaceWz.DefaultUnit.UnitValueFormatter;
 

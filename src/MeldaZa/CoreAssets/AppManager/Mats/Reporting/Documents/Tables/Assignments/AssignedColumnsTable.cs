@@ -19,7 +19,7 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Reporting.Documents.Tables.Assignme
         {
         }
 
-        public override void Write(DocumentBuilder2 writer)
+        public override void Write(ITableWriterFactory writer)
         {
             var columnSpans = new ColumnWidths(new double[] { 1, 1, 1, 1, 1 });
             using (var tableBuilder = writer.Create(2, columnSpans.Normalize()))

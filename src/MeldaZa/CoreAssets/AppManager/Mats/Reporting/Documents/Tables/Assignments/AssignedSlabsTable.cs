@@ -13,7 +13,7 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Reporting.Documents.Tables.Assignme
         {
         }
 
-        public override void Write(Reports.TableWriting.DocumentBuilder2 writer)
+        public override void Write(Reports.TableWriting.ITableWriterFactory writer)
         {
             // Seven equal-width columns matching the seven header cells.
             var columnRatios = new ReportFormatting.ColumnWidths(1, 1, 1, 1, 1, 1, 1);

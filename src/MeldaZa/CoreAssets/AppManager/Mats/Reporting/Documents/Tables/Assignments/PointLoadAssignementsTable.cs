@@ -11,7 +11,7 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Reporting.Documents.Tables.Assignme
         {
         }
 
-        public override void Write(DocumentBuilder2 writer)
+        public override void Write(ITableWriterFactory writer)
         {
             // Mx and My are each formatted in their own unit, matching the unit symbols shown
             // in the header.

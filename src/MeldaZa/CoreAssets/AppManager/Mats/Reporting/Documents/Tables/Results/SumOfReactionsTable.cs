@@ -41,7 +41,7 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Reporting.Documents.Tables.Results
 
         public override TableSpecification Specification => specification;
 
-        public override void Write(DocumentBuilder2 writer)
+        public override void Write(ITableWriterFactory writer)
         {
             var widths = new ColumnWidths(new double[] { 1, 1, 1, 1 });
             // Two header rows. The data rows that follow are soil, springs, piles, restraints,

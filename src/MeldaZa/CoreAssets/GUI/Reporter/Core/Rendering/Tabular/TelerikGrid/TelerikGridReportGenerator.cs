@@ -42,7 +42,7 @@ namespace MeldaZa.CoreAssets.GUI.Reporter.Core.Rendering.Tabular.TelerikGrid
     }
 
     /// <summary>Writes report tables into rows of the results grid (up to a hundred columns a row).</summary>
-    public class TelerikGridRenderer : DocumentBuilder2
+    public class TelerikGridRenderer : ITableWriterFactory
     {
         public List<GridTable> Tables { get; } = new List<GridTable>();
 

@@ -35,7 +35,7 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Reporting.Documents.Tables.Results.
 
         public override TableSpecification Specification => _specification;
 
-        public override void Write(DocumentBuilder2 grid)
+        public override void Write(ITableWriterFactory grid)
         {
             var widths = new ColumnWidths(1, 1, 1, 1, 1, 1, 1);
 
@@ -73,7 +73,7 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Reporting.Documents.Tables.Results.
 
             foreach (var header in columnHeaders)
             {
-                writer.SetCellFormat(RowFormat2.Header, BorderKind.Right);
+                writer.SetCellFormat(RowKind.Header, BorderKind.Right);
                 writer.AddCell(header);
             }
 

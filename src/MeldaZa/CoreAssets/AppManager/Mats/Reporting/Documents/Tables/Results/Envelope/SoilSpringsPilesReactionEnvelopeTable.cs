@@ -47,7 +47,7 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Reporting.Documents.Tables.Results.
 			}
 		}
 
-		public override void Write(DocumentBuilder2 wordDocument)
+		public override void Write(ITableWriterFactory wordDocument)
 		{
 			var weights = new ColumnWidths(new double[7]
 			{
