@@ -96,7 +96,7 @@ namespace CombinationTables
                     {
                         // Each row starts with the combination's label, then one cell per case in
                         // the range.
-                        table.__n56c32b3d990c901c1f5427c4(LabelExtensions.TruncatedText(combination));
+                        table.WriteCell(LabelExtensions.TruncatedText(combination));
 
                         for (int r = tablePlan.AbsoluteStart; r <= tablePlan.AbsoluteEnd; r++)
                         {
@@ -109,13 +109,13 @@ namespace CombinationTables
                                 // combination with no coefficient list, passes null to the
                                 // formatter.
                                 var coefficient = combination.LoadCaseCoefficients?.FirstOrDefault(_ => string.Equals(_.LoadCase, letter, StringComparison.OrdinalIgnoreCase))?.Coefficient;
-                                table.__n56c32b3d990c901c1f5427c4(NumberFormatter.Format(coefficient, NativeNumberFormat.F9_3));
+                                table.WriteCell(NumberFormatter.Format(coefficient, NativeNumberFormat.F9_3));
                             }
                             else
                             {
                                 // Cases beyond the defined count print a dash so every row keeps
                                 // the header's column count.
-                                table.__n56c32b3d990c901c1f5427c4("-");
+                                table.WriteCell("-");
                             }
                         }
                     }
@@ -138,16 +138,16 @@ namespace CombinationTables
         /// </summary>
         private void WriteHeader(LoadCaseRange range, ITableWriter table, List<LoadCaseDefinition> loadCases)
         {
-            table.__n56c32b3d990c901c1f5427c4(Strings.StringComboCase);
+            table.WriteCell(Strings.StringComboCase);
 
             var first = System.Convert.ToChar(65 + range.AbsoluteStart);
             var count = (range.AbsoluteEnd - range.AbsoluteStart) + 1;
             for (int offset = 0; offset < count; offset++)
             {
-                table.__n56c32b3d990c901c1f5427c4(System.Convert.ToChar(first + offset).ToString());
+                table.WriteCell(System.Convert.ToChar(first + offset).ToString());
             }
 
-            table.__n56c32b3d990c901c1f5427c4(Strings.StringType);
+            table.WriteCell(Strings.StringType);
 
             for (int index = range.AbsoluteStart; index <= range.AbsoluteEnd; index++)
             {
@@ -156,21 +156,21 @@ namespace CombinationTables
                 {
                     // An empty cell keeps the type row aligned when the range reaches past the
                     // defined cases.
-                    table.__n56c32b3d990c901c1f5427c4(string.Empty);
+                    table.WriteCell(string.Empty);
                 }
                 else
                 {
-                    table.__n56c32b3d990c901c1f5427c4(BuildLoadCaseCombinationName(EnumLabels.LoadCaseTypeLabel(lc.LoadCaseType)));
+                    table.WriteCell(BuildLoadCaseCombinationName(EnumLabels.LoadCaseTypeLabel(lc.LoadCaseType)));
                 }
             }
             table.CurrentStyle.Bold = true;
-            table.__n56c32b3d990c901c1f5427c4("Combo./Label");
+            table.WriteCell("Combo./Label");
             table.CurrentStyle.Bold = false;
 
             for (int index = range.AbsoluteStart; index <= range.AbsoluteEnd; index++)
             {
                 var lc = loadCases.ElementAtOrDefault(index);
-                table.__n56c32b3d990c901c1f5427c4(BuildLoadCaseCombinationName(lc != null ? LabelExtensions.TruncatedText(lc) : null));
+                table.WriteCell(BuildLoadCaseCombinationName(lc != null ? LabelExtensions.TruncatedText(lc) : null));
             }
         }
 

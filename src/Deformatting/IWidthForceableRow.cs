@@ -52,7 +52,7 @@ namespace Deformatting
                 sheet.Range(cell, cell.CellRight(mergePreviousCount - 1)).Merge();
             }
 
-            __nca7d17ba9e59d852070f5256(mergePreviousCount);
+            AdvanceCell(mergePreviousCount);
         }
 
         protected override void WriteValues(CellKind style, params string[] values) => WriteCell(1, CellAlignment(), values);

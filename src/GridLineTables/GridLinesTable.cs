@@ -56,9 +56,9 @@ namespace GridLineTables
 
             foreach (var gridLine in gridLines)
             {
-                table.__n56c32b3d990c901c1f5427c4(LabelExtensions.TruncatedText(gridLine.Label));
-                table.__n56c32b3d990c901c1f5427c4(formatter.CreateDisplayValue(gridLine.Location));
-                table.__n56c32b3d990c901c1f5427c4(formatter.CreateDisplayValue(gridLine.Spacing));
+                table.WriteCell(LabelExtensions.TruncatedText(gridLine.Label));
+                table.WriteCell(formatter.CreateDisplayValue(gridLine.Location));
+                table.WriteCell(formatter.CreateDisplayValue(gridLine.Spacing));
             }
         }
 

@@ -32,19 +32,19 @@ namespace MeshReport
                 // Only elements that IsInElementRange accepts are written; the rest are skipped.
                 if (this.IsInElementRange(table, element.Id))
                 {
-                    table.__n56c32b3d990c901c1f5427c4(element.Id);
+                    table.WriteCell(element.Id);
                     var slabLabel = element.ModelShape.SlabLabel;
                     // First throws when no slab definition carries the element's slab label, which
                     // stops the whole table.
                     var slab = this.Model.Input.SlabDefinitions.First(a => a.Label == slabLabel);
                     // An element counts as loaded when its shape has at least one surface load.
                     var loaded = element.ModelShape.SurfaceLoads.Any() ? Strings.StringYes : Strings.StringNo;
-                    table.__n56c32b3d990c901c1f5427c4(slabLabel);
-                    table.__n56c32b3d990c901c1f5427c4(slab.Concrete);
-                    table.__n56c32b3d990c901c1f5427c4(slab.Soil);
-                    table.__n56c32b3d990c901c1f5427c4(slab.Reinforcement);
-                    table.__n56c32b3d990c901c1f5427c4(slab.DesignParameters);
-                    table.__n56c32b3d990c901c1f5427c4(loaded);
+                    table.WriteCell(slabLabel);
+                    table.WriteCell(slab.Concrete);
+                    table.WriteCell(slab.Soil);
+                    table.WriteCell(slab.Reinforcement);
+                    table.WriteCell(slab.DesignParameters);
+                    table.WriteCell(loaded);
                 }
             }
         }

@@ -34,7 +34,7 @@ namespace NodeTables
 			{
 				WriteHeader(table);
 				WriteData(table);
-				table.__n00fdad1253a47441abea6435(BorderKind.MultipleColumns, weights.GetColumnSpan(NumberOfColumns));
+				table.SetColumnBorders(BorderKind.MultipleColumns, weights.GetColumnSpan(NumberOfColumns));
 				if (LayoutOptions.IsWideFormat(table))
 				{
 					// The table width grows by 40 per column group in the flagged layout.
@@ -63,11 +63,11 @@ namespace NodeTables
 			IUnitValueFormatter unitValueFormatter = Model.Units.NodalSpringsSpringConstant.DefaultUnit.UnitValueFormatter;
 			foreach (NodalSpringDefinition nodalSpringDefinition in Model.Input.NodalSpringDefinitions)
 			{
-				wordTable.__n56c32b3d990c901c1f5427c4(LabelExtensions.TruncatedText(nodalSpringDefinition));
+				wordTable.WriteCell(LabelExtensions.TruncatedText(nodalSpringDefinition));
 				// The spring constant is shown through the default unit formatter, matching the
 				// unit symbol written in the header.
-				wordTable.__n56c32b3d990c901c1f5427c4(unitValueFormatter.CreateDisplayValue(nodalSpringDefinition.SpringConstant));
-				wordTable.__n56c32b3d990c901c1f5427c4(FormatYesNo(Model.AssignedDefinitions.NodalSprings, nodalSpringDefinition.Label));
+				wordTable.WriteCell(unitValueFormatter.CreateDisplayValue(nodalSpringDefinition.SpringConstant));
+				wordTable.WriteCell(FormatYesNo(Model.AssignedDefinitions.NodalSprings, nodalSpringDefinition.Label));
 			}
 		}
 	}

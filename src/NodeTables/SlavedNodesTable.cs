@@ -36,7 +36,7 @@ namespace NodeTables
 			{
 				WriteHeader(table);
 				WriteData(table);
-				table.__n00fdad1253a47441abea6435(BorderKind.MultipleColumns, weights.GetColumnSpan(NumberOfColumns));
+				table.SetColumnBorders(BorderKind.MultipleColumns, weights.GetColumnSpan(NumberOfColumns));
 				if (LayoutOptions.IsWideFormat(table))
 				{
 					// The table width grows by 40 per column group in the flagged layout.
@@ -62,9 +62,9 @@ namespace NodeTables
 		{
 			foreach (SlavedNodeDefinition slavedNodeDefinition in Model.Input.SlavedNodeDefinitions)
 			{
-				wordTable.__n56c32b3d990c901c1f5427c4(LabelExtensions.TruncatedText(slavedNodeDefinition));
-				wordTable.__n56c32b3d990c901c1f5427c4(EnumLabels.DegreeOfFreedomLabel(slavedNodeDefinition.Slave));
-				wordTable.__n56c32b3d990c901c1f5427c4(FormatYesNo(Model.AssignedDefinitions.SlavedNodes, slavedNodeDefinition.Label));
+				wordTable.WriteCell(LabelExtensions.TruncatedText(slavedNodeDefinition));
+				wordTable.WriteCell(EnumLabels.DegreeOfFreedomLabel(slavedNodeDefinition.Slave));
+				wordTable.WriteCell(FormatYesNo(Model.AssignedDefinitions.SlavedNodes, slavedNodeDefinition.Label));
 			}
 		}
 	}

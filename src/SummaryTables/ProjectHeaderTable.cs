@@ -37,33 +37,33 @@ namespace SummaryTables
 			using var table = wordDocument.Create(0, new double[2] { 90.0, 120.0 });
 			BorderKind.ApplyTo(table);
 			table.__ne91f8802b010eef409ce17e4(ParagraphAlignment.Left);
-			table.__n56c32b3d990c901c1f5427c4(Strings.StringFileName);
+			table.WriteCell(Strings.StringFileName);
 			table.__ne91f8802b010eef409ce17e4(ParagraphAlignment.Right);
 			// An empty or blank file name prints the localized "untitled" text; otherwise only the
 			// file name part is shown, cut down to 50 characters.
 			CellWriter.qxl(table, !string.IsNullOrWhiteSpace(Model.GeneralInfo.FileName), LayoutHelper.CompactPath(Path.GetFileName(Model.GeneralInfo.FileName), 50), Strings.StringUntitled);
 			table.__ne91f8802b010eef409ce17e4(ParagraphAlignment.Left);
-			table.__n56c32b3d990c901c1f5427c4(Strings.StringProject);
+			table.WriteCell(Strings.StringProject);
 			table.__ne91f8802b010eef409ce17e4(ParagraphAlignment.Right);
 			// A blank project name prints "---"; a long one is cut at 50 characters with dots.
-			table.__n56c32b3d990c901c1f5427c4(string.IsNullOrWhiteSpace(Model.Input.ProjectInfo.ProjectName) ? "---" : StringExtensions.LimitWithDots(Model.Input.ProjectInfo.ProjectName, 50));
+			table.WriteCell(string.IsNullOrWhiteSpace(Model.Input.ProjectInfo.ProjectName) ? "---" : StringExtensions.LimitWithDots(Model.Input.ProjectInfo.ProjectName, 50));
 			table.__ne91f8802b010eef409ce17e4(ParagraphAlignment.Left);
-			table.__n56c32b3d990c901c1f5427c4(Strings.StringCode);
+			table.WriteCell(Strings.StringCode);
 			table.__ne91f8802b010eef409ce17e4(ParagraphAlignment.Right);
-			table.__n56c32b3d990c901c1f5427c4(text);
+			table.WriteCell(text);
 			table.__ne91f8802b010eef409ce17e4(ParagraphAlignment.Left);
-			table.__n56c32b3d990c901c1f5427c4(Strings.StringUnits);
+			table.WriteCell(Strings.StringUnits);
 			table.__ne91f8802b010eef409ce17e4(ParagraphAlignment.Right);
-			table.__n56c32b3d990c901c1f5427c4(text2);
-			table.__na61cb4be47e57abbe71cfcd6();
+			table.WriteCell(text2);
+			table.WriteEmptyRow();
 			table.__ne91f8802b010eef409ce17e4(ParagraphAlignment.Left);
-			table.__n56c32b3d990c901c1f5427c4(Strings.StringDate);
+			table.WriteCell(Strings.StringDate);
 			table.__ne91f8802b010eef409ce17e4(ParagraphAlignment.Right);
-			table.__n56c32b3d990c901c1f5427c4(shortDateString);
+			table.WriteCell(shortDateString);
 			table.__ne91f8802b010eef409ce17e4(ParagraphAlignment.Left);
-			table.__n56c32b3d990c901c1f5427c4(Strings.StringTime);
+			table.WriteCell(Strings.StringTime);
 			table.__ne91f8802b010eef409ce17e4(ParagraphAlignment.Right);
-			table.__n56c32b3d990c901c1f5427c4(shortTimeString);
+			table.WriteCell(shortTimeString);
 		}
 	}
 }

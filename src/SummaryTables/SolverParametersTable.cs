@@ -42,36 +42,36 @@ namespace SummaryTables
 				table.__ne91f8802b010eef409ce17e4(ParagraphAlignment.Left, 0, 2);
 				table.__ne91f8802b010eef409ce17e4(ParagraphAlignment.Right, 1);
 				var iUnitValueFormatter = Units.DisplacementTranslation.DefaultUnit.UnitValueFormatter;
-				table.__n56c32b3d990c901c1f5427c4(Strings.StringMaximumNumberOfIterations);
-				table.__n56c32b3d990c901c1f5427c4(maximumNumberOfIterations.ToString());
-				table.__n56c32b3d990c901c1f5427c4(string.Empty);
-				table.__n56c32b3d990c901c1f5427c4(Strings.StringMaximumAllowedServiceDisplacement);
-				table.__n56c32b3d990c901c1f5427c4(iUnitValueFormatter.CreateDisplayValue(maximumAllowedServiceDisplacement));
-				table.__n56c32b3d990c901c1f5427c4(GetUnitSymbol(Units.DisplacementTranslation));
-				table.__n56c32b3d990c901c1f5427c4(Strings.StringMinimumRatioOfSoilContactAreaInitialSoilSupportedArea);
+				table.WriteCell(Strings.StringMaximumNumberOfIterations);
+				table.WriteCell(maximumNumberOfIterations.ToString());
+				table.WriteCell(string.Empty);
+				table.WriteCell(Strings.StringMaximumAllowedServiceDisplacement);
+				table.WriteCell(iUnitValueFormatter.CreateDisplayValue(maximumAllowedServiceDisplacement));
+				table.WriteCell(GetUnitSymbol(Units.DisplacementTranslation));
+				table.WriteCell(Strings.StringMinimumRatioOfSoilContactAreaInitialSoilSupportedArea);
 				// Both ratios print with the general numeric format and a literal percent sign, so
 				// the stored values are shown unscaled.
-				table.__n56c32b3d990c901c1f5427c4(NumberFormatter.Format(minimumRatioOfSoilContactAreaInitialSoilSupportedArea, NativeNumberFormat.G));
-				table.__n56c32b3d990c901c1f5427c4("%");
-				table.__n56c32b3d990c901c1f5427c4(Strings.StringMinimumRatioOfActiveSpringsAndPilesTotalNumberOfSpringsAndPiles);
-				table.__n56c32b3d990c901c1f5427c4(NumberFormatter.Format(minimumRatioOfActiveSpringsAndPilesTotalNumberOfSpringsAndPiles, NativeNumberFormat.G));
-				table.__n56c32b3d990c901c1f5427c4("%");
-				table.__n56c32b3d990c901c1f5427c4(Strings.StringDisplacementLimitOfUplift);
-				table.__n56c32b3d990c901c1f5427c4(iUnitValueFormatter.CreateDisplayValue(matUpliftOccursForPositiveNodalDisplacementExceeding));
-				table.__n56c32b3d990c901c1f5427c4(GetUnitSymbol(Units.DisplacementTranslation));
+				table.WriteCell(NumberFormatter.Format(minimumRatioOfSoilContactAreaInitialSoilSupportedArea, NativeNumberFormat.G));
+				table.WriteCell("%");
+				table.WriteCell(Strings.StringMinimumRatioOfActiveSpringsAndPilesTotalNumberOfSpringsAndPiles);
+				table.WriteCell(NumberFormatter.Format(minimumRatioOfActiveSpringsAndPilesTotalNumberOfSpringsAndPiles, NativeNumberFormat.G));
+				table.WriteCell("%");
+				table.WriteCell(Strings.StringDisplacementLimitOfUplift);
+				table.WriteCell(iUnitValueFormatter.CreateDisplayValue(matUpliftOccursForPositiveNodalDisplacementExceeding));
+				table.WriteCell(GetUnitSymbol(Units.DisplacementTranslation));
 				// In one layout the reinforcement label and value go into a single row of two
 				// cells, followed by a two-cell blank pad. The other layout keeps the usual three
 				// cells.
 				if (LayoutOptions.IsPagedDocument(table))
 				{
-					table.__n56c32b3d990c901c1f5427c4(StringExtensions.Space(Strings.StringComputeRequiredReinforcementBasedOn), FormatRequiredReinforcementAvMaxMoment(computeRequiredReinforcementBasedOn));
+					table.WriteCell(StringExtensions.Space(Strings.StringComputeRequiredReinforcementBasedOn), FormatRequiredReinforcementAvMaxMoment(computeRequiredReinforcementBasedOn));
 					table.__nc0ce33dda0437ac1df6a311a(string.Empty, string.Empty);
 				}
 				else
 				{
-					table.__n56c32b3d990c901c1f5427c4(Strings.StringComputeRequiredReinforcementBasedOn);
-					table.__n56c32b3d990c901c1f5427c4(FormatRequiredReinforcementAvMaxMoment(computeRequiredReinforcementBasedOn));
-					table.__n56c32b3d990c901c1f5427c4(string.Empty);
+					table.WriteCell(Strings.StringComputeRequiredReinforcementBasedOn);
+					table.WriteCell(FormatRequiredReinforcementAvMaxMoment(computeRequiredReinforcementBasedOn));
+					table.WriteCell(string.Empty);
 				}
 				// For the layout flagged here, autosizing is turned off and the preferred width is
 				// forced. When the table supports both interfaces, the row interface runs last and

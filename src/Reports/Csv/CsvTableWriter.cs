@@ -28,9 +28,9 @@ namespace Reports.Csv
         {
             get
             {
-                // Rows before jyt, the first cell when jyt is 0, and columns flagged in
+                // Rows before HeaderRowsCount, the first cell when HeaderRowsCount is 0, and columns flagged in
                 // HtmlColumns are run through the deformatter.
-                if (CurrentRowIndex < jyt || (jyt == 0 && CurrentCellIndex == 0) || IsHtmlColumn)
+                if (CurrentRowIndex < HeaderRowsCount || (HeaderRowsCount == 0 && CurrentCellIndex == 0) || IsHtmlColumn)
                 {
                     return true;
                 }
@@ -56,7 +56,7 @@ namespace Reports.Csv
             // count per row stays fixed.
             if (context.PadMergedColumns)
             {
-                __nca7d17ba9e59d852070f5256(1);
+                AdvanceCell(1);
                 for (int i = 1; i < mergePreviousCount; i++)
                 {
                     // Goes through WriteCell again, so each empty field also gets its separator.
@@ -65,7 +65,7 @@ namespace Reports.Csv
             }
             else
             {
-                __nca7d17ba9e59d852070f5256(mergePreviousCount);
+                AdvanceCell(mergePreviousCount);
             }
         }
 
@@ -76,8 +76,8 @@ namespace Reports.Csv
 
         protected override void StartNewRow()
         {
-            // The sink call is skipped while jyu is 0 or when not at the first cell.
-            if (jyu > 0 && CurrentCellIndex == 0)
+            // The sink call is skipped while WrittenCellsCount is 0 or when not at the first cell.
+            if (WrittenCellsCount > 0 && CurrentCellIndex == 0)
             {
                 Context.Sink.__n933909d388352cee01084ecd();
             }

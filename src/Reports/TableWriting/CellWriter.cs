@@ -17,7 +17,7 @@ namespace Reports.TableWriting
 
             if (condition)
             {
-                writer.__n56c32b3d990c901c1f5427c4(s);
+                writer.WriteCell(s);
             }
         }
 
@@ -34,7 +34,7 @@ namespace Reports.TableWriting
 
             if (result)
             {
-                writer.__n56c32b3d990c901c1f5427c4(isError ? error : ok);
+                writer.WriteCell(isError ? error : ok);
             }
         }
 
@@ -77,7 +77,7 @@ namespace Reports.TableWriting
             // A count of zero or less writes nothing.
             for (int i = 0; i < repeatCount; i++)
             {
-                writer.__n56c32b3d990c901c1f5427c4(string.Empty);
+                writer.WriteCell(string.Empty);
             }
         }
 
@@ -91,7 +91,7 @@ namespace Reports.TableWriting
                 throw new ArgumentNullException(nameof(writer));
             }
 
-            writer.__n56c32b3d990c901c1f5427c4(result ? ifTrue : ifFalse);
+            writer.WriteCell(result ? ifTrue : ifFalse);
         }
 
         public static void SetReferenceTableWidth(this ITableWriter writer, double size)

@@ -33,9 +33,9 @@ namespace Reports.TableWriting
         {
             get
             {
-                // Same rule as the CSV writer: early rows, the first cell when jyt is 0, and
+                // Same rule as the CSV writer: early rows, the first cell when HeaderRowsCount is 0, and
                 // flagged HTML columns are deformatted.
-                if (CurrentRowIndex < jyt || (jyt == 0 && CurrentCellIndex == 0) || IsHtmlColumn)
+                if (CurrentRowIndex < HeaderRowsCount || (HeaderRowsCount == 0 && CurrentCellIndex == 0) || IsHtmlColumn)
                 {
                     return true;
                 }
@@ -60,7 +60,7 @@ namespace Reports.TableWriting
                 unitedValue = textDeformatter.__na98b554a87e264ef84d66bb4(unitedValue);
             }
 
-            // CellIndex is taken before __nca7d17ba9e59d852070f5256 is called with the merge
+            // CellIndex is taken before AdvanceCell is called with the merge
             // count.
             row.Cells.Add(new TableCell
             {
@@ -69,7 +69,7 @@ namespace Reports.TableWriting
                 Merge = mergePreviousCount,
                 Value = unitedValue
             });
-            __nca7d17ba9e59d852070f5256(mergePreviousCount);
+            AdvanceCell(mergePreviousCount);
         }
 
         protected override void WriteValues(CellKind style, params string[] values)
@@ -80,9 +80,9 @@ namespace Reports.TableWriting
 
         protected override void StartNewRow()
         {
-            if (jyu > 0 && CurrentCellIndex == 0)
+            if (WrittenCellsCount > 0 && CurrentCellIndex == 0)
             {
-                // A new row opens only at the first cell and when jyu is above 0.
+                // A new row opens only at the first cell and when WrittenCellsCount is above 0.
                 rows.Add(new TableRow());
             }
         }

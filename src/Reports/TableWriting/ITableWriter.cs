@@ -25,11 +25,6 @@ namespace Reports.TableWriting
 
         TableBorders Borders { get; }
 
-        /// <summary>Writes one cell.</summary>
-        void __n56c32b3d990c901c1f5427c4(params string[] values);
-
-        void __n56c32b3d990c901c1f5427c4(int value);
-
         void AddCell(object value);
 
         void WriteCell(int value);
@@ -61,8 +56,6 @@ namespace Reports.TableWriting
 
         void AddMergedCell(int count, ParagraphAlignment alignment, params string[] values);
 
-        void __n3787c3da5ed9510d7d98fbf9(int count, ParagraphAlignment alignment, params string[] values);
-
         /// <summary>
         /// With no columns: the alignment of the cells written next. With columns: the alignment of
         /// those columns, whatever the current alignment.
@@ -82,15 +75,11 @@ namespace Reports.TableWriting
 
         void SetColumnsWidth(int borderKind, params int[] columns);
 
-        void __n00fdad1253a47441abea6435(int borderKind, params int[] columns);
-
         /// <summary>Gives the next cell the border kind.</summary>
         void SetCellFormat(RowKind rowFormat, int borderKind);
 
         /// <summary>Ends the current row (filling it with empty cells) and writes an empty row.</summary>
         void WriteEmptyRow();
-
-        void __na61cb4be47e57abbe71cfcd6();
 
         /// <summary>Ends the current row, filling it with empty cells.</summary>
         void EndSpannedRow();

@@ -17,17 +17,17 @@ namespace Reports.TableWriting
 
         protected TableWriterBase(int headerRowsCount, params double[] columnWidths)
         {
-            jyt = headerRowsCount;
+            HeaderRowsCount = headerRowsCount;
             ColumnWidths = columnWidths ?? throw new ArgumentNullException(nameof(columnWidths));
             HtmlColumns = new bool[columnWidths.Length + 1];
             AutoSizeMode = AutoSizeMode.Window;
         }
 
         /// <summary>Number of header rows.</summary>
-        protected int jyt { get; }
+        protected int HeaderRowsCount { get; }
 
         /// <summary>Number of cells written so far.</summary>
-        protected int jyu { get; private set; }
+        protected int WrittenCellsCount { get; private set; }
 
         public double[] ColumnWidths { get; }
 
@@ -38,7 +38,7 @@ namespace Reports.TableWriting
 
         public int CurrentCellIndex { get; private set; }
 
-        public bool IsHeaderRow => CurrentRowIndex < jyt;
+        public bool IsHeaderRow => CurrentRowIndex < HeaderRowsCount;
 
         public bool EnforceTableAlignment { get; set; }
 
@@ -77,9 +77,9 @@ namespace Reports.TableWriting
         }
 
         /// <summary>Moves past <paramref name="mergeCount"/> cells, wrapping to the next row after the last column.</summary>
-        protected void __nca7d17ba9e59d852070f5256(int mergeCount)
+        protected void AdvanceCell(int mergeCount)
         {
-            jyu++;
+            WrittenCellsCount++;
             CurrentCellIndex += Math.Max(1, mergeCount);
             if (CurrentCellIndex >= ColumnWidths.Length)
             {
@@ -111,10 +111,6 @@ namespace Reports.TableWriting
             Begin();
             WriteValues(IsHeaderRow ? CellKind.Header : CellKind.Standard, value ?? string.Empty);
         }
-
-        public void __n56c32b3d990c901c1f5427c4(params string[] values) => WriteCell(values);
-
-        public void __n56c32b3d990c901c1f5427c4(int value) => WriteCell(value);
 
         public void AddCell(object value) => One(value?.ToString());
 
@@ -154,8 +150,6 @@ namespace Reports.TableWriting
 
         public void AddMergedCell(int count, ParagraphAlignment alignment, params string[] values) => Merged(count, alignment, values);
 
-        public void __n3787c3da5ed9510d7d98fbf9(int count, ParagraphAlignment alignment, params string[] values) => Merged(count, alignment, values);
-
         public void AlignColumns(ParagraphAlignment alignment, params int[] columns)
         {
             if (columns == null || columns.Length == 0)
@@ -188,8 +182,6 @@ namespace Reports.TableWriting
 
         public void SetColumnsWidth(int borderKind, params int[] columns) => SetColumnBorders(borderKind, columns);
 
-        public void __n00fdad1253a47441abea6435(int borderKind, params int[] columns) => SetColumnBorders(borderKind, columns);
-
         public void SetCellFormat(RowKind rowFormat, int borderKind) => pendingBorder = borderKind;
 
         public void EndSpannedRow()
@@ -211,8 +203,6 @@ namespace Reports.TableWriting
             }
             while (CurrentCellIndex != 0);
         }
-
-        public void __na61cb4be47e57abbe71cfcd6() => WriteEmptyRow();
 
         public virtual void Dispose()
         {

@@ -40,18 +40,18 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Reporting.Documents.Tables.Analytic
                     // shown as 0.
                     var slab = slabsByLabel.GetValueOrDefault(element.ModelShape.SlabLabel);
                     var thickness = slab?.Thickness ?? 0.0;
-                    table.__n56c32b3d990c901c1f5427c4(element.Id);
+                    table.WriteCell(element.Id);
                     // Joint columns follow the i, j, k, l headers: bottom-left, top-left,
                     // bottom-right, top-right.
-                    table.__n56c32b3d990c901c1f5427c4(element.BottomLeftJoint.JointId);
-                    table.__n56c32b3d990c901c1f5427c4(element.TopLeftJoint.JointId);
-                    table.__n56c32b3d990c901c1f5427c4(element.BottomRightJoint.JointId);
-                    table.__n56c32b3d990c901c1f5427c4(element.TopRightJoint.JointId);
+                    table.WriteCell(element.BottomLeftJoint.JointId);
+                    table.WriteCell(element.TopLeftJoint.JointId);
+                    table.WriteCell(element.BottomRightJoint.JointId);
+                    table.WriteCell(element.TopRightJoint.JointId);
 
                     // Element width and height go under the X-Dim and Y-Dim headers respectively.
-                    table.__n56c32b3d990c901c1f5427c4(geometryDimensionFormatter.CreateDisplayValue(element.Width));
-                    table.__n56c32b3d990c901c1f5427c4(geometryDimensionFormatter.CreateDisplayValue(element.Height));
-                    table.__n56c32b3d990c901c1f5427c4(slabThicknessFormatter.CreateDisplayValue(thickness));
+                    table.WriteCell(geometryDimensionFormatter.CreateDisplayValue(element.Width));
+                    table.WriteCell(geometryDimensionFormatter.CreateDisplayValue(element.Height));
+                    table.WriteCell(slabThicknessFormatter.CreateDisplayValue(thickness));
                 }
             }
         }

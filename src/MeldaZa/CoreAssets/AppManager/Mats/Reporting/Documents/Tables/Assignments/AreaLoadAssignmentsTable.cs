@@ -45,8 +45,8 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Reporting.Documents.Tables.Assignme
                         // instead of failing.
                         var loadCase = Model.Input.LoadCaseDefinitions.FirstOrDefault(_ => _.Case == assignment.LoadCase);
 
-                        tableBuilder.__n56c32b3d990c901c1f5427c4(loadCase?.DisplayValue ?? string.Empty);
-                        tableBuilder.__n56c32b3d990c901c1f5427c4(formatter.CreateDisplayValue(assignment.Wz));
+                        tableBuilder.WriteCell(loadCase?.DisplayValue ?? string.Empty);
+                        tableBuilder.WriteCell(formatter.CreateDisplayValue(assignment.Wz));
                         firstRow = false;
                     }
                 }

@@ -46,11 +46,11 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Reporting.Documents.Tables.Assignme
                         // A load case with no matching definition prints an empty cell instead of
                         // throwing.
                         var loadCase = this.Model.Input.LoadCaseDefinitions.FirstOrDefault(lcl => lcl.Case == load.LoadCase);
-                        table.__n56c32b3d990c901c1f5427c4(loadCase?.DisplayValue ?? string.Empty);
+                        table.WriteCell(loadCase?.DisplayValue ?? string.Empty);
                         // Zero components print "-" instead of a formatted zero.
-                        table.__n56c32b3d990c901c1f5427c4(load.Pz != 0 ? pzFormatter.CreateDisplayValue(load.Pz) : "-");
-                        table.__n56c32b3d990c901c1f5427c4(load.Mx != 0 ? mFormatter.CreateDisplayValue(load.Mx) : "-");
-                        table.__n56c32b3d990c901c1f5427c4(load.My != 0 ? this.Units.LoadsConcentratedMy.DefaultUnit.UnitValueFormatter.CreateDisplayValue(load.My) : "-");
+                        table.WriteCell(load.Pz != 0 ? pzFormatter.CreateDisplayValue(load.Pz) : "-");
+                        table.WriteCell(load.Mx != 0 ? mFormatter.CreateDisplayValue(load.Mx) : "-");
+                        table.WriteCell(load.My != 0 ? this.Units.LoadsConcentratedMy.DefaultUnit.UnitValueFormatter.CreateDisplayValue(load.My) : "-");
                         firstLoad = false;
                     }
                 }

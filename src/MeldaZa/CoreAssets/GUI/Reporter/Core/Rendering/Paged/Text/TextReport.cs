@@ -263,7 +263,7 @@ namespace MeldaZa.CoreAssets.GUI.Reporter.Core.Rendering.Paged.Text
         public override void WriteCell(int mergePreviousCount, ParagraphAlignment alignment, params string[] values)
         {
             rows[rows.Count - 1].Add(Tuple.Create(renderer.DeformatText(string.Join(string.Empty, values)), mergePreviousCount, alignment));
-            __nca7d17ba9e59d852070f5256(mergePreviousCount);
+            AdvanceCell(mergePreviousCount);
         }
 
         protected override void WriteValues(CellKind style, params string[] values) => WriteCell(1, CellAlignment(), values);
@@ -305,13 +305,13 @@ namespace MeldaZa.CoreAssets.GUI.Reporter.Core.Rendering.Paged.Text
                 }
 
                 lines.Add(sb.ToString().TrimEnd());
-                if (r == jyt - 1)
+                if (r == HeaderRowsCount - 1)
                 {
                     lines.Add(new string('-', Math.Max(1, widths.Sum() + 2 * (n - 1))));
                 }
             }
 
-            renderer.WriteTableLines(lines, jyt > 0 ? jyt + 1 : 0);
+            renderer.WriteTableLines(lines, HeaderRowsCount > 0 ? HeaderRowsCount + 1 : 0);
         }
     }
 

@@ -142,7 +142,7 @@ namespace MeldaZa.CoreAssets.GUI.Reporter.Core.Rendering.Paged.WordPdf
         protected override void EndRow()
         {
             var row = Builder.EndRow();
-            row.RowFormat.HeadingFormat = CurrentRowIndex <= jyt && renderer.ContextCore.SplitLongTables;
+            row.RowFormat.HeadingFormat = CurrentRowIndex <= HeaderRowsCount && renderer.ContextCore.SplitLongTables;
             rowOpen = false;
         }
 
@@ -154,7 +154,7 @@ namespace MeldaZa.CoreAssets.GUI.Reporter.Core.Rendering.Paged.WordPdf
             cell.CellFormat.BottomPadding = 1;
             var borders = cell.CellFormat.Borders;
             borders.LineStyle = LineStyle.None;
-            if (IsHeaderRow && CurrentRowIndex == jyt - 1 || Borders.BottomCellBorders.Contains(CurrentRowIndex))
+            if (IsHeaderRow && CurrentRowIndex == HeaderRowsCount - 1 || Borders.BottomCellBorders.Contains(CurrentRowIndex))
             {
                 borders.Bottom.LineStyle = LineStyle.Single;
                 borders.Bottom.LineWidth = ReportFormatting.BorderKind.Thin;
@@ -181,7 +181,7 @@ namespace MeldaZa.CoreAssets.GUI.Reporter.Core.Rendering.Paged.WordPdf
                 cell.CellFormat.HorizontalMerge = CellMerge.First;
             }
 
-            __nca7d17ba9e59d852070f5256(mergePreviousCount);
+            AdvanceCell(mergePreviousCount);
         }
 
         protected override void WriteValues(CellKind style, params string[] values) => WriteCell(1, CellAlignment(), values);

@@ -83,7 +83,7 @@ namespace MeldaZa.CoreAssets.GUI.Reporter.Core.Rendering.Tabular.TelerikGrid
             public override void WriteCell(int mergePreviousCount, ParagraphAlignment alignment, params string[] values)
             {
                 table.Rows[table.Rows.Count - 1].SetCellText(CurrentCellIndex, new PlainTextConverter().Convert(string.Join(string.Empty, values)));
-                __nca7d17ba9e59d852070f5256(mergePreviousCount);
+                AdvanceCell(mergePreviousCount);
             }
 
             protected override void WriteValues(CellKind style, params string[] values) => WriteCell(1, CellAlignment(), values);

@@ -64,7 +64,7 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Reporting.Documents.Tables.Results.
 				WriteHeader(table);
 				WriteData(table);
 				TableLayout.qxi(table, 75f);
-				table.__n00fdad1253a47441abea6435(BorderKind.MultipleColumns, new int[] { 0, 2, 4 });
+				table.SetColumnBorders(BorderKind.MultipleColumns, new int[] { 0, 2, 4 });
 			}
 		}
 
@@ -82,10 +82,10 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Reporting.Documents.Tables.Results.
 		private void WriteHeader(ITableWriter wordTable)
 		{
 			wordTable.__ne91f8802b010eef409ce17e4(ParagraphAlignment.Right, Array.Empty<int>());
-			wordTable.__n56c32b3d990c901c1f5427c4(string.Empty);
-			wordTable.__n3787c3da5ed9510d7d98fbf9(2, ParagraphAlignment.Center, MeldaZa.CoreAssets.Localizer.Strings.StringSoil);
-			wordTable.__n3787c3da5ed9510d7d98fbf9(2, ParagraphAlignment.Center, MeldaZa.CoreAssets.Localizer.Strings.StringSprings);
-			wordTable.__n3787c3da5ed9510d7d98fbf9(2, ParagraphAlignment.Center, MeldaZa.CoreAssets.Localizer.Strings.StringPiles);
+			wordTable.WriteCell(string.Empty);
+			wordTable.WriteMergedCells(2, ParagraphAlignment.Center, MeldaZa.CoreAssets.Localizer.Strings.StringSoil);
+			wordTable.WriteMergedCells(2, ParagraphAlignment.Center, MeldaZa.CoreAssets.Localizer.Strings.StringSprings);
+			wordTable.WriteMergedCells(2, ParagraphAlignment.Center, MeldaZa.CoreAssets.Localizer.Strings.StringPiles);
 			// Seven columns: node, then a force and a load combination column for each of soil,
 			// springs and piles, matching the three spans of two written above.
 			wordTable.__nc0ce33dda0437ac1df6a311a(MeldaZa.CoreAssets.Localizer.Strings.StringNode, "Fz(+|-)", "Ld Comb.", "Fz(+|-)", "Ld Comb.", "Fz(+|-)", "Ld Comb.");
@@ -104,7 +104,7 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Reporting.Documents.Tables.Results.
 				{
 					continue;
 				}
-				wordTable.__n56c32b3d990c901c1f5427c4(item.NodeId);
+				wordTable.WriteCell(item.NodeId);
 				// Each node takes exactly two rows and reads entries 0 and 1, so SoilSpringsPiles
 				// needs at least two items whenever it has any. The node id appears only on the
 				// first row; the second row starts with a blank cell.
@@ -113,17 +113,17 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Reporting.Documents.Tables.Results.
 					SoilSpringReaction reaction = item.SoilSpringsPiles.ToList()[i];
 					if (i == 1)
 					{
-						wordTable.__n56c32b3d990c901c1f5427c4(string.Empty);
+						wordTable.WriteCell(string.Empty);
 					}
-					wordTable.__n56c32b3d990c901c1f5427c4(reaction.SoilFz.HasValue ? unitValueFormatter.CreateDisplayValue((double)reaction.SoilFz.Value) : "-");
+					wordTable.WriteCell(reaction.SoilFz.HasValue ? unitValueFormatter.CreateDisplayValue((double)reaction.SoilFz.Value) : "-");
 					// When a force is present but has no load combination, a dash is shown. When
 					// the force itself is missing, the force cell shows a dash and this cell stays
 					// empty.
-					wordTable.__n56c32b3d990c901c1f5427c4((reaction.SoilFz.HasValue && string.IsNullOrEmpty(reaction.SoilLdComb)) ? "-" : (reaction.SoilFz.HasValue ? reaction.SoilLdComb : string.Empty));
-					wordTable.__n56c32b3d990c901c1f5427c4(reaction.SpringsFz.HasValue ? unitValueFormatter.CreateDisplayValue((double)reaction.SpringsFz.Value) : "-");
-					wordTable.__n56c32b3d990c901c1f5427c4((reaction.SpringsFz.HasValue && string.IsNullOrEmpty(reaction.SpringsLdComb)) ? "-" : (reaction.SpringsFz.HasValue ? reaction.SpringsLdComb : string.Empty));
-					wordTable.__n56c32b3d990c901c1f5427c4(reaction.PileFz.HasValue ? unitValueFormatter.CreateDisplayValue((double)reaction.PileFz.Value) : "-");
-					wordTable.__n56c32b3d990c901c1f5427c4((reaction.PileFz.HasValue && string.IsNullOrEmpty(reaction.PileLdComb)) ? "-" : (reaction.PileFz.HasValue ? reaction.PileLdComb : string.Empty));
+					wordTable.WriteCell((reaction.SoilFz.HasValue && string.IsNullOrEmpty(reaction.SoilLdComb)) ? "-" : (reaction.SoilFz.HasValue ? reaction.SoilLdComb : string.Empty));
+					wordTable.WriteCell(reaction.SpringsFz.HasValue ? unitValueFormatter.CreateDisplayValue((double)reaction.SpringsFz.Value) : "-");
+					wordTable.WriteCell((reaction.SpringsFz.HasValue && string.IsNullOrEmpty(reaction.SpringsLdComb)) ? "-" : (reaction.SpringsFz.HasValue ? reaction.SpringsLdComb : string.Empty));
+					wordTable.WriteCell(reaction.PileFz.HasValue ? unitValueFormatter.CreateDisplayValue((double)reaction.PileFz.Value) : "-");
+					wordTable.WriteCell((reaction.PileFz.HasValue && string.IsNullOrEmpty(reaction.PileLdComb)) ? "-" : (reaction.PileFz.HasValue ? reaction.PileLdComb : string.Empty));
 				}
 			}
 		}
