@@ -283,7 +283,7 @@ namespace Deformatting
                 // A blank note still keeps its inserted empty row.
                 if (!string.IsNullOrWhiteSpace(note))
                 {
-                    context.Deformatter.__na98b554a87e264ef84d66bb4(cell.GetRichText(), note);
+                    context.Deformatter.WriteRichText(cell.GetRichText(), note);
                 }
             }
         }

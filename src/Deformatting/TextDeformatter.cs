@@ -11,9 +11,7 @@ namespace Deformatting
 
     internal static class TextDeformatterExtensions
     {
-        public static void __na98b554a87e264ef84d66bb4(this TextDeformatter deformatter, IXLRichText richText, string text) => deformatter.WriteRichText(richText, text);
-
         /// <summary>The text with its markup removed: entities decoded, superscripts marked with "^".</summary>
-        public static string __na98b554a87e264ef84d66bb4(this TextDeformatter deformatter, string text) => new PlainTextConverter().Convert(text);
+        public static string ToPlainText(this TextDeformatter deformatter, string text) => new PlainTextConverter().Convert(text);
     }
 }

@@ -21,16 +21,6 @@ namespace TextUtilities
     {
     }
 
-    /// <summary>The sink calls under the names the CSV writers use.</summary>
-    public static class OutputSinkExtensions
-    {
-        public static void __nc7440caa1cc42ea5b3f3387c(this OutputSink sink, string value) => sink.Write(value);
-
-        public static void __n933909d388352cee01084ecd(this OutputSink sink) => sink.WriteLine();
-
-        public static void __n933909d388352cee01084ecd(this OutputSink sink, string value) => sink.WriteLine(value);
-    }
-
     /// <summary>Turns report markup into another text form.</summary>
     public interface ITextConverter
     {

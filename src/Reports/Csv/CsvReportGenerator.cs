@@ -75,10 +75,10 @@ namespace Reports.Csv
             }
 
             // Example: header path "1.2, Beams" is written as "\"[1.2, Beams]\"".
-            Context.Sink.__n933909d388352cee01084ecd(Enclose(section.Header.HeaderPath));
+            Context.Sink.WriteLine(Enclose(section.Header.HeaderPath));
             WriteNotes(section.Notes);
             WriteTable(section.Header.HeaderPath, section.Table);
-            Context.Sink.__n933909d388352cee01084ecd();
+            Context.Sink.WriteLine();
         }
 
         protected override void WriteTable(string sheetName, ReportElement writable)
@@ -102,10 +102,10 @@ namespace Reports.Csv
                     // still runs.
                     if (!string.Equals(note, Environment.NewLine, StringComparison.OrdinalIgnoreCase))
                     {
-                        Context.Sink.__nc7440caa1cc42ea5b3f3387c(Enclose(Context.Deformatter.Transform(note)));
+                        Context.Sink.Write(Enclose(Context.Deformatter.Transform(note)));
                     }
 
-                    Context.Sink.__n933909d388352cee01084ecd();
+                    Context.Sink.WriteLine();
                 }
             }
         }

@@ -51,7 +51,7 @@ namespace Reports.Csv
         {
             string outputValue = PrepareValues(values);
 
-            Context.Sink.__nc7440caa1cc42ea5b3f3387c(outputValue);
+            Context.Sink.Write(outputValue);
             // With padding on, a merge of 3 gives the value plus two empty fields, so the field
             // count per row stays fixed.
             if (context.PadMergedColumns)
@@ -79,7 +79,7 @@ namespace Reports.Csv
             // The sink call is skipped while WrittenCellsCount is 0 or when not at the first cell.
             if (WrittenCellsCount > 0 && CurrentCellIndex == 0)
             {
-                Context.Sink.__n933909d388352cee01084ecd();
+                Context.Sink.WriteLine();
             }
         }
 

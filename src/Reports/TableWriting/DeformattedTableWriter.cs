@@ -57,7 +57,7 @@ namespace Reports.TableWriting
             string unitedValue = string.Join(string.Empty, values);
             if (RequiresDeformat)
             {
-                unitedValue = textDeformatter.__na98b554a87e264ef84d66bb4(unitedValue);
+                unitedValue = textDeformatter.ToPlainText(unitedValue);
             }
 
             // CellIndex is taken before AdvanceCell is called with the merge
