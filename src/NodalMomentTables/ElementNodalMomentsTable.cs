@@ -96,7 +96,7 @@ namespace NodalMomentTables
             IUnitValueFormatter angleUnitFormatter = Units.GeometryAngle.DefaultUnit.UnitValueFormatter;
             // Results come from ElementNodalMoments for every combination type. Only
             // combinationIndex selects the list.
-            foreach (ElementNodalMoments2 nodalMoment in Results.ElementNodalMoments[combinationIndex])
+            foreach (ElementNodalMoments nodalMoment in Results.ElementNodalMoments[combinationIndex])
             {
                 for (int i = 0; i < nodalMoment.NodalElements.Count; i++)
                 {

@@ -232,7 +232,7 @@ namespace ResultTables
 
                 // Element nodal moments exist only per ultimate combination; GetTable ignores the
                 // result kind for this table.
-                var moments = new ResultCollection<Model.ElementNodalMoments2>(1);
+                var moments = new ResultCollection<Model.ElementNodalMoments>(1);
                 results.ElementNodalMoments.Add(moments);
 
                 ElementNodalMoments.Add(new ResultTable(moments));

@@ -1103,9 +1103,9 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Solver
 
                 if (surfaceMoments.Any())
                 {
-                    var t = new ResultCollection<ElementNodalMoments2>
+                    var t = new ResultCollection<ElementNodalMoments>
                     {
-                        new ElementNodalMoments2 { ElementId = index, NodalElements = surfaceMoments }
+                        new ElementNodalMoments { ElementId = index, NodalElements = surfaceMoments }
                     };
 
                     Apply(t, result, 1);

@@ -132,8 +132,8 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Solver.Results
 		/// One collection per combination, not a single flat table, so a new combination is added
 		/// as a new list entry.
 		/// </summary>
-		private readonly List<ResultCollection<ElementNodalMoments2>> elementNodalMoments = new List<ResultCollection<ElementNodalMoments2>>();
-		public List<ResultCollection<ElementNodalMoments2>> ElementNodalMoments
+		private readonly List<ResultCollection<ElementNodalMoments>> elementNodalMoments = new List<ResultCollection<ElementNodalMoments>>();
+		public List<ResultCollection<ElementNodalMoments>> ElementNodalMoments
 		{
 			get
 			{

@@ -33,7 +33,7 @@ public sealed class NodalMoment {
     public float BottomMuy { get; set; }
 }
 
-public sealed class ElementNodalMoments2 {
+public sealed class ElementNodalMoments {
     public int ElementId { get; set; }
     public List<NodalMoment> NodalElements { get; set; }
 }
