@@ -48,15 +48,15 @@ namespace GeometryUtilities
 			var maxDimension = Math.Max(workspaceSize.Width, workspaceSize.Height);
 
 			// Extends one full largest dimension past each side of the box.
-			var dx = workspaceSize.MinX - maxDimension;
-			var s = workspaceSize.MaxX + maxDimension;
+			var extendedStartX = workspaceSize.MinX - maxDimension;
+			var endX = workspaceSize.MaxX + maxDimension;
 
 			// Ensures the line reaches at least 100 units beyond the point on both sides even when
 			// it lies outside the extended box.
-			var startX = Math.Min(dx, worldPoint.X - LineOffsetShiftSize);
-			s = Math.Max(s, worldPoint.X + LineOffsetShiftSize); //endX
+			var startX = Math.Min(extendedStartX, worldPoint.X - LineOffsetShiftSize);
+			endX = Math.Max(endX, worldPoint.X + LineOffsetShiftSize);
 
-			return new SegmentData(new Point(startX, worldPoint.Y), new Point(s, worldPoint.Y));
+			return new SegmentData(new Point(startX, worldPoint.Y), new Point(endX, worldPoint.Y));
 		}
 
 		public static SegmentData CreateVerticalFence(Point3D worldPoint, BoundingBoxData workspaceSize)
@@ -64,13 +64,13 @@ namespace GeometryUtilities
 			ValidationHelper.IsNotNull(workspaceSize, "workspaceSize", Component.Geometry, "{756751F6-3993-469B-8BAE-E407DAC77A1B}");
 			var maxDimension = Math.Max(workspaceSize.Width, workspaceSize.Height);
 
-			var dy = workspaceSize.MinY - maxDimension;
-			var e = workspaceSize.MaxY + maxDimension;
+			var extendedStartY = workspaceSize.MinY - maxDimension;
+			var endY = workspaceSize.MaxY + maxDimension;
 
-			var startY = Math.Min(dy, worldPoint.Y - LineOffsetShiftSize);
-			e = Math.Max(e, worldPoint.Y + LineOffsetShiftSize); //endY
+			var startY = Math.Min(extendedStartY, worldPoint.Y - LineOffsetShiftSize);
+			endY = Math.Max(endY, worldPoint.Y + LineOffsetShiftSize);
 
-			return new SegmentData(new Point(worldPoint.X, startY), new Point(worldPoint.X, e));
+			return new SegmentData(new Point(worldPoint.X, startY), new Point(worldPoint.X, endY));
 		}
 
 		/// <summary>
