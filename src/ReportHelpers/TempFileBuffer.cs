@@ -49,12 +49,12 @@ namespace ReportHelpers
 
 		public void CopyTo(Stream destination)
 		{
-			long num = Stream.Position;
+			long position = Stream.Position;
 			Stream.SeekToBegin();
 			Stream.CopyTo(destination);
-			if (num >= 0L)
+			if (position >= 0L)
 			{
-				Stream.Seek(num, SeekOrigin.Begin);
+				Stream.Seek(position, SeekOrigin.Begin);
 			}
 		}
 

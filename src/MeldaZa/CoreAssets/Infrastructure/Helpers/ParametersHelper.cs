@@ -37,11 +37,11 @@ namespace MeldaZa.CoreAssets.Infrastructure.Helpers
 
             // Empty items are skipped, so "1,,2" and a trailing separator still parse to two
             // numbers.
-            foreach (string num in value.Split(new string[] { separator.ToString() }, StringSplitOptions.RemoveEmptyEntries))
+            foreach (string item in value.Split(new string[] { separator.ToString() }, StringSplitOptions.RemoveEmptyEntries))
             {
                 // Parsing uses the current culture. A single bad item makes the whole call fail
                 // and sets values to null.
-                if (double.TryParse(num.Trim(), out double numres)) values.Add(numres);
+                if (double.TryParse(item.Trim(), out double number)) values.Add(number);
                 else
                 {
                     values = null;

@@ -159,16 +159,16 @@ namespace MeldaZa.CoreAssets.Infrastructure.Helpers
 		/// <returns>Label</returns>
 		public static string GetLabelFormattedLikeExcelColumn(int number)
 		{
-			int num = number;
+			int remaining = number;
 			string name = string.Empty;
-			while (num > 0)
+			while (remaining > 0)
 			{
 				// Subtracting 1 makes the scheme zero-free: 27 gives digit 0 ('A') and remaining
 				// (27 - 0) / 26 = 1 ('A'), which is "AA". Zero or a negative number returns an
 				// empty string.
-				int num2 = (num - 1) % CnstNumberOfLetters;
-				name = System.Convert.ToChar(65 + num2) + name;
-				num = (num - num2) / CnstNumberOfLetters;
+				int digit = (remaining - 1) % CnstNumberOfLetters;
+				name = System.Convert.ToChar(65 + digit) + name;
+				remaining = (remaining - digit) / CnstNumberOfLetters;
 			}
 
 			return name;

@@ -113,15 +113,15 @@ namespace MeldaZa.Products.Mats.Rendering
 		/// </summary>
 		internal static CustomMeshEntity CreateMesh(MeldaZa.CoreAssets.AppManager.Mats.Geometry.Meshing.AnalyticalModel model, MatsModel inputModel, ISettingsManager settings, bool markBigAspectRatio)
 		{
-			List<Point3D> list = new List<Point3D>();
-			List<IndexTriangle> list2 = new List<IndexTriangle>();
+			List<Point3D> vertices = new List<Point3D>();
+			List<IndexTriangle> triangles = new List<IndexTriangle>();
 			LineGrid lines = model.Lines;
 			// Reserves room for 4 vertices and 2 triangles per element, which is exactly what each
 			// drawn element adds.
-			list.EnsureTotalCapacity(model.NumberOfElements * 4 + 1);
-			list2.EnsureTotalCapacity(model.NumberOfElements * 2 + 1);
-			Color color = settings.ObjectsSettings.SlabsColor.Convert();
-			Color color2 = Color.FromArgb(255, 242, 220, 220);
+			vertices.EnsureTotalCapacity(model.NumberOfElements * 4 + 1);
+			triangles.EnsureTotalCapacity(model.NumberOfElements * 2 + 1);
+			Color slabColor = settings.ObjectsSettings.SlabsColor.Convert();
+			Color exceededColor = Color.FromArgb(255, 242, 220, 220);
 			foreach (MeshElement element in model.Elements)
 			{
 				if (element != null && element.ShapeGeometry != null)
@@ -130,23 +130,23 @@ namespace MeldaZa.Products.Mats.Rendering
 					Point3D point3D2 = new Point3D(lines.LinesX[element.Column], lines.LinesY[element.Row + 1]);
 					Point3D point3D3 = new Point3D(lines.LinesX[element.Column + 1], lines.LinesY[element.Row]);
 					Point3D point3D4 = new Point3D(lines.LinesX[element.Column + 1], lines.LinesY[element.Row + 1]);
-					list.Add(point3D);
-					list.Add(point3D2);
-					list.Add(point3D3);
-					list.Add(point3D4);
-					// The last four vertices are (x0,y0), (x0,y1), (x1,y0), (x1,y1) at num-4 to
-					// num-1. The triangles (0,1,2) and (1,3,2) together cover the cell.
-					int num = list.Count;
+					vertices.Add(point3D);
+					vertices.Add(point3D2);
+					vertices.Add(point3D3);
+					vertices.Add(point3D4);
+					// The last four vertices are (x0,y0), (x0,y1), (x1,y0), (x1,y1) at vertexCount-4 to
+					// vertexCount-1. The triangles (0,1,2) and (1,3,2) together cover the cell.
+					int vertexCount = vertices.Count;
 					// When markBigAspectRatio is on, elements over the limit are filled pale red
 					// instead of the slab colour.
-					Color color3 = (markBigAspectRatio && AspectRatioExceeded(element.MaxAspectRatio, inputModel.SolverParameters.MaxAllowedAspectRatio)) ? color2 : color;
-					list2.Add(new ColorTriangle(num - 4, num - 3, num - 2, color3));
-					list2.Add(new ColorTriangle(num - 3, num - 1, num - 2, color3));
+					Color fillColor = (markBigAspectRatio && AspectRatioExceeded(element.MaxAspectRatio, inputModel.SolverParameters.MaxAllowedAspectRatio)) ? exceededColor : slabColor;
+					triangles.Add(new ColorTriangle(vertexCount - 4, vertexCount - 3, vertexCount - 2, fillColor));
+					triangles.Add(new ColorTriangle(vertexCount - 3, vertexCount - 1, vertexCount - 2, fillColor));
 				}
 			}
-			if (list.Any() && list2.Any())
+			if (vertices.Any() && triangles.Any())
 			{
-				CustomMeshEntity customMeshEntity = new CustomMeshEntity(list, list2);
+				CustomMeshEntity customMeshEntity = new CustomMeshEntity(vertices, triangles);
 				customMeshEntity.ColorMethod = colorMethodType.byEntity;
 				customMeshEntity.VisualOrder = RendererConstants.SolidsBaseZ;
 				customMeshEntity.EdgeStyle = Mesh.edgeStyleType.FilledOnly;

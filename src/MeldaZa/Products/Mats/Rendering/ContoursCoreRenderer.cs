@@ -29,10 +29,10 @@ namespace MeldaZa.Products.Mats.Rendering
 			// Screenshots use larger swatches (20×36) than the screen does (12×24).
 			Size size = EditorContext.IsGeneratingScreenshot ? new Size(20, 36) : new Size(12, 24);
 			// This is the legend's base position, 27 px in from the viewport height. Swatch i is
-			// placed at num-(i+1)*(h+1), so with h=24, item 0 sits at num-25 and item 1 at num-50,
+			// placed at baseY-(i+1)*(h+1), so with h=24, item 0 sits at baseY-25 and item 1 at baseY-50,
 			// leaving a 1 px gap between them.
-			int num = height - 11 - 16;
-			int num2 = 11;
+			int baseY = height - 11 - 16;
+			int legendLeft = 11;
 			// The blend state and shader are pushed and popped around the swatch drawing, so the
 			// caller's render state comes back unchanged before the text is drawn.
 			Context.PushBlendState();
@@ -40,13 +40,13 @@ namespace MeldaZa.Products.Mats.Rendering
 			Context.PushShader();
 			Context.SetShader(shaderType.ColorTransparentUnlit);
 			Context.SetLineSizeExt(1f);
-			List<int> list = new List<int>();
+			List<int> swatchTops = new List<int>();
 			for (int i = 0; i < data.LegendItems.Count; i++)
 			{
 				ContourLegendItem contourLegendItem = data.LegendItems[i];
-				int num3 = num - (i + 1) * (size.Height + 1);
-				RectangleF rectangle = new RectangleF(num2, num3, size.Width, size.Height);
-				list.Add(num3);
+				int swatchTop = baseY - (i + 1) * (size.Height + 1);
+				RectangleF rectangle = new RectangleF(legendLeft, swatchTop, size.Width, size.Height);
+				swatchTops.Add(swatchTop);
 				DrawQuad(rectangle, contourLegendItem.Color);
 			}
 			Context.PopShader();
@@ -54,14 +54,14 @@ namespace MeldaZa.Products.Mats.Rendering
 			for (int j = 0; j < data.LegendItems.Count; j++)
 			{
 				ContourLegendItem contourLegendItem2 = data.LegendItems[j];
-				int y = list[j];
+				int y = swatchTops[j];
 				// Every swatch is labelled with its minimum value. Only the first item also gets
-				// its maximum, placed at num at the edge of its swatch, so values shared by
+				// its maximum, placed at baseY at the edge of its swatch, so values shared by
 				// neighbouring items are not printed twice.
 				Editor.DrawTextExt(11 + size.Width + 5, y, contourLegendItem2.MinText, FontsCache.GetOrCreate(RendererConstants.DefaultFontName, EditorContext.Settings.GeneralSettings.LabelsSize), RendererConstants.ContoursLegendTextColor, Color.Transparent, ContentAlignment.MiddleLeft, RotateFlipType.Rotate180FlipX);
 				if (j == 0)
 				{
-					y = num - j * (size.Height + 1);
+					y = baseY - j * (size.Height + 1);
 					Editor.DrawTextExt(11 + size.Width + 5, y, contourLegendItem2.MaxText, FontsCache.GetOrCreate(RendererConstants.DefaultFontName, EditorContext.Settings.GeneralSettings.LabelsSize), RendererConstants.ContoursLegendTextColor, Color.Transparent, ContentAlignment.MiddleLeft, RotateFlipType.Rotate180FlipX);
 				}
 			}

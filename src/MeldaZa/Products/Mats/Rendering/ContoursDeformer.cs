@@ -18,7 +18,7 @@ namespace MeldaZa.Products.Mats.Rendering
 		{
 			// This is the full deformation size. For example, baseSymbolSize 2 and
 			// DeformedContourSize 100 give 6.75*2*100/100 = 13.5.
-			double num = 6.75 * baseSymbolSize * options.DeformedContourSize / 100.0;
+			double deformationSize = 6.75 * baseSymbolSize * options.DeformedContourSize / 100.0;
 			float displacementMaxValue = data.DisplacementMaxValue;
 			float displacementMinValue = data.DisplacementMinValue;
 			// The side with the larger magnitude gets the full size. The other side gets a share
@@ -30,18 +30,18 @@ namespace MeldaZa.Products.Mats.Rendering
 				{
 					// A side whose values are absent (min ≥ 0 or max ≤ 0) keeps a null projection,
 					// and Deform treats that side as 0.
-					negativeProjection = new IntervalProjection(displacementMinValue, 0.0, 0.0 - num, 0.0, 0.0);
+					negativeProjection = new IntervalProjection(displacementMinValue, 0.0, 0.0 - deformationSize, 0.0, 0.0);
 				}
 				if (displacementMaxValue > 0f)
 				{
 					if (displacementMinValue < 0f)
 					{
-						double num2 = Math.Abs(displacementMaxValue) / Math.Abs(displacementMinValue) * num;
-						positiveProjection = new IntervalProjection(0f, displacementMaxValue, 0.0, num2, 0.0);
+						double positiveSize = Math.Abs(displacementMaxValue) / Math.Abs(displacementMinValue) * deformationSize;
+						positiveProjection = new IntervalProjection(0f, displacementMaxValue, 0.0, positiveSize, 0.0);
 					}
 					else
 					{
-						positiveProjection = new IntervalProjection(0f, displacementMaxValue, 0.0, num, 0.0);
+						positiveProjection = new IntervalProjection(0f, displacementMaxValue, 0.0, deformationSize, 0.0);
 					}
 				}
 			}
@@ -49,18 +49,18 @@ namespace MeldaZa.Products.Mats.Rendering
 			{
 				if (displacementMaxValue > 0f)
 				{
-					positiveProjection = new IntervalProjection(0f, displacementMaxValue, 0.0, num, 0.0);
+					positiveProjection = new IntervalProjection(0f, displacementMaxValue, 0.0, deformationSize, 0.0);
 				}
 				if (displacementMinValue < 0f)
 				{
 					if (displacementMaxValue > 0f)
 					{
-						double num3 = Math.Abs(displacementMinValue) / Math.Abs(displacementMaxValue) * num;
-						negativeProjection = new IntervalProjection(displacementMinValue, 0.0, 0.0 - num3, 0.0, 0.0);
+						double negativeSize = Math.Abs(displacementMinValue) / Math.Abs(displacementMaxValue) * deformationSize;
+						negativeProjection = new IntervalProjection(displacementMinValue, 0.0, 0.0 - negativeSize, 0.0, 0.0);
 					}
 					else
 					{
-						negativeProjection = new IntervalProjection(displacementMinValue, 0.0, 0.0 - num, 0.0, 0.0);
+						negativeProjection = new IntervalProjection(displacementMinValue, 0.0, 0.0 - deformationSize, 0.0, 0.0);
 					}
 				}
 			}

@@ -441,20 +441,20 @@ namespace MeldaZa.Products.Mats.Editor.Loads
 						}
 						// Example: existing Mx 5 with entered 3 gives 3 when replacing and 8 when
 						// adding; a null entry keeps 5 either way.
-						double num = (replaceExisting ? (MomentX ?? pointLoad.Mx) : (pointLoad.Mx + (MomentX ?? 0.0)));
-						double num2 = (replaceExisting ? (MomentY ?? pointLoad.My) : (pointLoad.My + (MomentY ?? 0.0)));
-						double num3 = (replaceExisting ? (ForceZ ?? pointLoad.Pz) : (pointLoad.Pz + (ForceZ ?? 0.0)));
+						double newMx = (replaceExisting ? (MomentX ?? pointLoad.Mx) : (pointLoad.Mx + (MomentX ?? 0.0)));
+						double newMy = (replaceExisting ? (MomentY ?? pointLoad.My) : (pointLoad.My + (MomentY ?? 0.0)));
+						double newPz = (replaceExisting ? (ForceZ ?? pointLoad.Pz) : (pointLoad.Pz + (ForceZ ?? 0.0)));
 						// The first node whose result would leave the range stops the loop and
 						// returns false; loads already changed on earlier nodes stay changed.
-						if (!HasDesiredLoadValidValue(num, num2, num3))
+						if (!HasDesiredLoadValidValue(newMx, newMy, newPz))
 						{
 							AssignedInvalidLoad?.Invoke(this, EventArgs.Empty);
 							return false;
 						}
-						result = result || pointLoad.Mx != num || pointLoad.My != num2 || pointLoad.Pz != num3;
-						pointLoad.Mx = num;
-						pointLoad.My = num2;
-						pointLoad.Pz = num3;
+						result = result || pointLoad.Mx != newMx || pointLoad.My != newMy || pointLoad.Pz != newPz;
+						pointLoad.Mx = newMx;
+						pointLoad.My = newMy;
+						pointLoad.Pz = newPz;
 						// A load reduced to all zeros is removed, so no empty assignment remains
 						// on the node.
 						if (pointLoad.Mx == 0.0 && pointLoad.My == 0.0 && pointLoad.Pz == 0.0)
