@@ -78,7 +78,7 @@ namespace CombinationTables
                 {
                     if (LayoutOptions.IsWideFormat(writer))
                     {
-                        TableLayout.qxi(table, 250f);
+                        TableLayout.SetPreferredWidthPercent(table, 250f);
                     }
 
                     if (table is AsposeTableWriter asposeTable)

@@ -30,7 +30,7 @@ namespace GridLineTables
             {
                 WriteHeader(tableBuilder);
                 WriteData(tableBuilder);
-                TableLayout.qxi(tableBuilder, 50f);
+                TableLayout.SetPreferredWidthPercent(tableBuilder, 50f);
             }
         }
 

@@ -40,7 +40,7 @@ namespace NodeTables
 				if (LayoutOptions.IsWideFormat(table))
 				{
 					// The table width grows by 40 per column group in the flagged layout.
-					TableLayout.qxi(table, 40 * NumberOfColumns);
+					TableLayout.SetPreferredWidthPercent(table, 40 * NumberOfColumns);
 				}
 			}
 		}

@@ -41,7 +41,7 @@ namespace SummaryTables
 			table.__ne91f8802b010eef409ce17e4(ParagraphAlignment.Right);
 			// An empty or blank file name prints the localized "untitled" text; otherwise only the
 			// file name part is shown, cut down to 50 characters.
-			CellWriter.qxl(table, !string.IsNullOrWhiteSpace(Model.GeneralInfo.FileName), LayoutHelper.CompactPath(Path.GetFileName(Model.GeneralInfo.FileName), 50), Strings.StringUntitled);
+			CellWriter.WriteIf(table, !string.IsNullOrWhiteSpace(Model.GeneralInfo.FileName), LayoutHelper.CompactPath(Path.GetFileName(Model.GeneralInfo.FileName), 50), Strings.StringUntitled);
 			table.__ne91f8802b010eef409ce17e4(ParagraphAlignment.Left);
 			table.WriteCell(Strings.StringProject);
 			table.__ne91f8802b010eef409ce17e4(ParagraphAlignment.Right);

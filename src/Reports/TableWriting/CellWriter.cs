@@ -117,8 +117,6 @@ namespace Reports.TableWriting
         /// </summary>
         public static void AppendConditional(this ITableWriter writer, bool condition, string ifTrue, string ifFalse) => WriteIf(writer, condition, ifTrue, ifFalse);
 
-        public static void qxl(this ITableWriter writer, bool condition, string ifTrue, string ifFalse) => WriteIf(writer, condition, ifTrue, ifFalse);
-
         /// <summary>
         /// The first row of a merge area carries the value; the rows below it take the other text.
         /// </summary>

@@ -53,7 +53,5 @@ namespace Reports.TableWriting
         public static void SetTableWidth(this ITableWriter writer, float percent) => SetPreferredWidthPercent(writer, percent);
 
         public static void ApplyWidth(this ITableWriter writer, float percent) => SetPreferredWidthPercent(writer, percent);
-
-        public static void qxi(this ITableWriter writer, float percent) => SetPreferredWidthPercent(writer, percent);
     }
 }

@@ -138,14 +138,14 @@ namespace MeldaZa.CoreAssets.Geometry.Data
         }
 
         /// <summary>Grows the box in Y to include <paramref name="y"/>.</summary>
-        public void ido(double y)
+        public void IncludeY(double y)
         {
             MinY = System.Math.Min(MinY, y);
             MaxY = System.Math.Max(MaxY, y);
         }
 
         /// <summary>Grows the box in X to include <paramref name="x"/>.</summary>
-        public void idp(double x)
+        public void IncludeX(double x)
         {
             MinX = System.Math.Min(MinX, x);
             MaxX = System.Math.Max(MaxX, x);

@@ -621,8 +621,8 @@ namespace MeldaZa.Products.Mats.Rendering
             if (modelBox != null && modelBox.Width > 0 && modelBox.Height > 0
             ) // Model was drawn, but no grid lines, so include model geometry for dimension calculations
             {
-                horizontalGirdLines.ForEach(item => modelBox.ido(item.Location));
-                verticalGridLines.ForEach(item => modelBox.idp(item.Location));
+                horizontalGirdLines.ForEach(item => modelBox.IncludeY(item.Location));
+                verticalGridLines.ForEach(item => modelBox.IncludeX(item.Location));
                 this.SmartGridBox = modelBox;
                 this.GridBox = modelBox.Clone();
             }

@@ -23,12 +23,6 @@ namespace MeldaZa.CoreAssets.GUI.DesktopControls.Editor.Core
         public static DataPoint3D? FindPointOnAnyRouting(List<DataPoint> sortedPoints, DataPoint3D point, double distance) =>
             FindNearest(sortedPoints?.Count ?? 0, i => sortedPoints[i].X, i => sortedPoints[i].Y, point, distance);
 
-        /// <summary>
-        /// The vertex of the sorted list nearest to <paramref name="point"/> within <paramref name="distance"/> (null when none).
-        /// </summary>
-        public static DataPoint3D? hos(List<DataPoint> sortedPoints, DataPoint3D point, double distance) =>
-            FindNearest(sortedPoints?.Count ?? 0, i => sortedPoints[i].X, i => sortedPoints[i].Y, point, distance);
-
         private static DataPoint3D? FindNearest(int count, Func<int, double> x, Func<int, double> y, DataPoint3D point, double distance)
         {
             if (count == 0 || distance < 0)

@@ -150,7 +150,7 @@ namespace MeldaZa.Products.Mats.Editor.Select.Tools.Select
                 // outline, not one saved before an earlier edit.
                 this.InvalidateContext();
 
-                DataPoint3D? closestProjectedPoint = SnappingProviderHelper.hos(this.snappingPolygonPoints, new DataPoint3D(planePosition.X, planePosition.Y), this.EditorContext.Snapping.GetDistance());
+                DataPoint3D? closestProjectedPoint = SnappingProviderHelper.FindPointOnAnyRouting(this.snappingPolygonPoints, new DataPoint3D(planePosition.X, planePosition.Y), this.EditorContext.Snapping.GetDistance());
                 
                 if (closestProjectedPoint.HasValue)
                 {
@@ -190,7 +190,7 @@ namespace MeldaZa.Products.Mats.Editor.Select.Tools.Select
             // find the snapping position
             if (this.state == ToolState.Iddle)
             {
-                DataPoint3D? closestProjectedPoint = SnappingProviderHelper.hos(this.snappingPolygonPoints, new DataPoint3D(planePosition.X, planePosition.Y), this.EditorContext.Snapping.GetDistance());
+                DataPoint3D? closestProjectedPoint = SnappingProviderHelper.FindPointOnAnyRouting(this.snappingPolygonPoints, new DataPoint3D(planePosition.X, planePosition.Y), this.EditorContext.Snapping.GetDistance());
                 this.finalPoint = closestProjectedPoint.HasValue ? new Point3D(closestProjectedPoint.Value.X, closestProjectedPoint.Value.Y) : null;
                 planePosition = this.finalPoint ?? planePosition;
             }

@@ -22,7 +22,7 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Reporting.Documents.Tables.Analytic
             using var table = writer.Create(2, columnRatios.Normalize());
             WriteHeaders(table);
             this.WriteData(table);
-            Reports.TableWriting.TableLayout.qxi(table, 75.0f);
+            Reports.TableWriting.TableLayout.SetPreferredWidthPercent(table, 75.0f);
         }
 
         private void WriteData(Reports.TableWriting.ITableWriter table)

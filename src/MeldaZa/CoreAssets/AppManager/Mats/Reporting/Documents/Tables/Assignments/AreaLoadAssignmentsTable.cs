@@ -39,7 +39,7 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Reporting.Documents.Tables.Assignme
                     {
                         // The slab id such as "S3" is written only on the slab's first row; later
                         // rows leave that cell empty so the slab reads as a group.
-                        CellWriter.qxl(tableBuilder, firstRow, string.Format("S{0}", shape.SlabId), string.Empty);
+                        CellWriter.WriteIf(tableBuilder, firstRow, string.Format("S{0}", shape.SlabId), string.Empty);
 
                         // A load case with no matching definition leaves the case cell empty
                         // instead of failing.
@@ -51,7 +51,7 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Reporting.Documents.Tables.Assignme
                     }
                 }
 
-                TableLayout.qxi(tableBuilder, 40f);
+                TableLayout.SetPreferredWidthPercent(tableBuilder, 40f);
             }
         }
     }

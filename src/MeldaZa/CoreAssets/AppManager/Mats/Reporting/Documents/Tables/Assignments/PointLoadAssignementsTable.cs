@@ -39,10 +39,10 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Reporting.Documents.Tables.Assignme
                 {
                     bool firstLoad = true;
                     // Loads are listed in load case order; only the first row of each node passes
-                    // true to CellWriter.qxl, with "N{id}" and an empty string as the two options.
+                    // true to CellWriter.WriteIf, with "N{id}" and an empty string as the two options.
                     foreach (var load in node.ConcentratedLoads.OrderBy(id => id.LoadCase))
                     {
-                        CellWriter.qxl(table, firstLoad, string.Format("N{0}", node.Id), string.Empty);
+                        CellWriter.WriteIf(table, firstLoad, string.Format("N{0}", node.Id), string.Empty);
                         // A load case with no matching definition prints an empty cell instead of
                         // throwing.
                         var loadCase = this.Model.Input.LoadCaseDefinitions.FirstOrDefault(lcl => lcl.Case == load.LoadCase);
@@ -56,7 +56,7 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Reporting.Documents.Tables.Assignme
                 }
             }
 
-            TableLayout.qxi(table, 60.0f);
+            TableLayout.SetPreferredWidthPercent(table, 60.0f);
         }
     }
 }

@@ -63,7 +63,7 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Reporting.Documents.Tables.Results.
 			{
 				WriteHeader(table);
 				WriteData(table);
-				TableLayout.qxi(table, 75f);
+				TableLayout.SetPreferredWidthPercent(table, 75f);
 				table.SetColumnBorders(BorderKind.MultipleColumns, new int[] { 0, 2, 4 });
 			}
 		}
