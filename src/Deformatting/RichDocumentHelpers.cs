@@ -8,14 +8,14 @@ namespace Deformatting
         /// <summary>
         /// Adds the specified segment.
         /// </summary>
-        /// <param name="a">The rich text.</param>
-        /// <param name="b">The segment text to add formatted.</param>
-        public void WriteRichText(IXLRichText a, string b)
+        /// <param name="richText">The rich text.</param>
+        /// <param name="text">The segment text to add formatted.</param>
+        public void WriteRichText(IXLRichText richText, string text)
         {
             // A new writer is made for every call. Segments are appended after whatever the rich
             // text already holds, so calling this twice on one cell concatenates both texts.
-            var excelWriter = new RichTextWriter(a);
-            excelWriter.ApplyText(b);
+            var excelWriter = new RichTextWriter(richText);
+            excelWriter.ApplyText(text);
         }
     }
 
@@ -52,29 +52,29 @@ namespace Deformatting
         /// <summary>
         /// Processes the specified input.
         /// </summary>
-        /// <param name="a">The input.</param>
-        public void ApplyText(string a)
+        /// <param name="input">The input.</param>
+        public void ApplyText(string input)
         {
-            this.WalkMessage(a);
+            this.WalkMessage(input);
         }
 
         /// <summary>
         /// Process the input string for a given segment.
         /// </summary>
-        /// <param name="a">The segment type.</param>
-        /// <param name="b">The text remaining.</param>
-        protected override void Process(string a, string b)
+        /// <param name="segmentType">The segment type.</param>
+        /// <param name="text">The text remaining.</param>
+        protected override void Process(string segmentType, string text)
         {
             // Each segment becomes its own run, added in the order the base class calls Process. A
             // segment type that is neither superscript nor subscript keeps the default baseline
             // alignment.
-            var segment = this.richText.AddText(b);
+            var segment = this.richText.AddText(text);
             // Superscript is tested first, so a type that tests as both ends up superscript.
-            if (this.IsSuperscript(a))
+            if (this.IsSuperscript(segmentType))
             {
                 segment.SetVerticalAlignment(XLFontVerticalTextAlignmentValues.Superscript);
             }
-            else if (this.IsSubscript(a))
+            else if (this.IsSubscript(segmentType))
             {
                 segment.SetVerticalAlignment(XLFontVerticalTextAlignmentValues.Subscript);
             }

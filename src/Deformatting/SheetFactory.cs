@@ -51,19 +51,19 @@ namespace Deformatting
         /// <summary>
         /// Creates a table writer for the given column widths.
         /// </summary>
-        public Reports.TableWriting.ITableWriter Create(int a, params double[] b)
+        public Reports.TableWriting.ITableWriter Create(int headerRowsCount, params double[] columnWidths)
         {
-            // When PixelWidths is set, it needs one entry per column width in b. For example,
+            // When PixelWidths is set, it needs one entry per column width. For example,
             // three pixel widths with four column widths throws. A null PixelWidths skips the
             // check.
-            if (this.PixelWidths != null && this.PixelWidths.Length != b.Length)
+            if (this.PixelWidths != null && this.PixelWidths.Length != columnWidths.Length)
             {
                 throw new System.ArgumentOutOfRangeException("columnWidths", "The number of column widths expressed in pixels do not match the original column number.");
             }
 
             // PixelWidths is read here at creation time. Assigning a new array to the factory
             // later does not change writers already returned.
-            return new IWidthForceableRow(this.Context, a, b) { PixelWidths = this.PixelWidths };
+            return new WorksheetTableWriter(this.Context, headerRowsCount, columnWidths) { PixelWidths = this.PixelWidths };
         }
         #endregion
     }

@@ -31,9 +31,9 @@ namespace SummaryTables
 			ComputeRequiredReinforcementBasedOn computeRequiredReinforcementBasedOn = Model.Input.SolverParameters.ComputeRequiredReinforcementBasedOn;
 			// Column widths for the two layouts picked below; the narrower set shrinks only the
 			// value column, from 140 to 60.
-			double[] array = new double[3] { 120.0, 140.0, 20.0 };
-			double[] array2 = new double[3] { 120.0, 60.0, 20.0 };
-			double[] weights = (LayoutOptions.IsWideFormat(wordDocument) ? array2 : array);
+			double[] wideWidths = new double[3] { 120.0, 140.0, 20.0 };
+			double[] narrowWidths = new double[3] { 120.0, 60.0, 20.0 };
+			double[] weights = (LayoutOptions.IsWideFormat(wordDocument) ? narrowWidths : wideWidths);
 			using (var table = wordDocument.Create(0, weights))
 			{
 				BorderKind.ApplyTo(table);
@@ -84,9 +84,9 @@ namespace SummaryTables
 						widthForceable.ForcePreferredWidth = true;
 						table.PreferredWidth = 80f;
 					}
-					if (table is IWidthForceableRow widthForceableRow)
+					if (table is WorksheetTableWriter worksheetWriter)
 					{
-						widthForceableRow.ForcePreferredWidth = true;
+						worksheetWriter.ForcePreferredWidth = true;
 						table.PreferredWidth = 95f;
 					}
 				}

@@ -383,80 +383,80 @@ namespace App.Grid
             }
         }
         /// <summary>
-        /// Returns the cell value for column index a. Any index outside 0 to 8, negatives included,
-        /// gives false with b set to null. A true result can still carry null when the column was
+        /// Returns the cell value for the column index. Any index outside 0 to 8, negatives included,
+        /// gives false with value set to null. A true result can still carry null when the column was
         /// never set, so only the return value tells the two cases apart.
         /// </summary>
-        protected override bool GetValue(int a, out CellValue b)
+        protected override bool GetValue(int column, out CellValue value)
         {
-            switch (a) {
+            switch (column) {
             case 0:
-                b = this.Column_00_Value;
+                value = this.Column_00_Value;
                 return true;
             case 1:
-                b = this.Column_01_Value;
+                value = this.Column_01_Value;
                 return true;
             case 2:
-                b = this.Column_02_Value;
+                value = this.Column_02_Value;
                 return true;
             case 3:
-                b = this.Column_03_Value;
+                value = this.Column_03_Value;
                 return true;
             case 4:
-                b = this.Column_04_Value;
+                value = this.Column_04_Value;
                 return true;
             case 5:
-                b = this.Column_05_Value;
+                value = this.Column_05_Value;
                 return true;
             case 6:
-                b = this.Column_06_Value;
+                value = this.Column_06_Value;
                 return true;
             case 7:
-                b = this.Column_07_Value;
+                value = this.Column_07_Value;
                 return true;
             case 8:
-                b = this.Column_08_Value;
+                value = this.Column_08_Value;
                 return true;
-            // b is an out parameter, so it must be assigned on this path too before returning
+            // value is an out parameter, so it must be assigned on this path too before returning
             // false.
             default:
-                b = null;
+                value = null;
                 return false;
             }
         }
         /// <summary>
-        /// Stores b in the column at index a and returns true. An index outside 0 to 8 changes
-        /// nothing and returns false. A null b is stored as is, clearing the column's value.
+        /// Stores value in that column and returns true. An index outside 0 to 8 changes
+        /// nothing and returns false. A null value is stored as is, clearing the column's value.
         /// </summary>
-        protected override bool SetValue(int a, CellValue b)
+        protected override bool SetValue(int column, CellValue value)
         {
-            switch (a) {
+            switch (column) {
             case 0:
-                this.Column_00_Value = b;
+                this.Column_00_Value = value;
                 return true;
             case 1:
-                this.Column_01_Value = b;
+                this.Column_01_Value = value;
                 return true;
             case 2:
-                this.Column_02_Value = b;
+                this.Column_02_Value = value;
                 return true;
             case 3:
-                this.Column_03_Value = b;
+                this.Column_03_Value = value;
                 return true;
             case 4:
-                this.Column_04_Value = b;
+                this.Column_04_Value = value;
                 return true;
             case 5:
-                this.Column_05_Value = b;
+                this.Column_05_Value = value;
                 return true;
             case 6:
-                this.Column_06_Value = b;
+                this.Column_06_Value = value;
                 return true;
             case 7:
-                this.Column_07_Value = b;
+                this.Column_07_Value = value;
                 return true;
             case 8:
-                this.Column_08_Value = b;
+                this.Column_08_Value = value;
                 return true;
             default:
                 return false;
@@ -467,40 +467,40 @@ namespace App.Grid
         /// result for other indexes. Reading text never consults the cell value, so the two can
         /// disagree.
         /// </summary>
-        protected override bool GetText(int a, out string b)
+        protected override bool GetText(int column, out string text)
         {
-            switch (a) {
+            switch (column) {
             case 0:
-                b = this.Text00;
+                text = this.Text00;
                 return true;
             case 1:
-                b = this.Text01;
+                text = this.Text01;
                 return true;
             case 2:
-                b = this.Text02;
+                text = this.Text02;
                 return true;
             case 3:
-                b = this.Text03;
+                text = this.Text03;
                 return true;
             case 4:
-                b = this.Text04;
+                text = this.Text04;
                 return true;
             case 5:
-                b = this.Text05;
+                text = this.Text05;
                 return true;
             case 6:
-                b = this.Text06;
+                text = this.Text06;
                 return true;
             case 7:
-                b = this.Text07;
+                text = this.Text07;
                 return true;
             case 8:
-                b = this.Text08;
+                text = this.Text08;
                 return true;
             default:
                 // Null rather than an empty string, so a caller ignoring the return value sees the
                 // same result as for an unset column.
-                b = null;
+                text = null;
                 return false;
             }
         }
@@ -508,35 +508,35 @@ namespace App.Grid
         /// Same rules as SetValue, applied to the display text. Setting the text does not update
         /// the cell value or background.
         /// </summary>
-        protected override bool SetText(int a, string b)
+        protected override bool SetText(int column, string text)
         {
-            switch (a) {
+            switch (column) {
             case 0:
-                this.Text00 = b;
+                this.Text00 = text;
                 return true;
             case 1:
-                this.Text01 = b;
+                this.Text01 = text;
                 return true;
             case 2:
-                this.Text02 = b;
+                this.Text02 = text;
                 return true;
             case 3:
-                this.Text03 = b;
+                this.Text03 = text;
                 return true;
             case 4:
-                this.Text04 = b;
+                this.Text04 = text;
                 return true;
             case 5:
-                this.Text05 = b;
+                this.Text05 = text;
                 return true;
             case 6:
-                this.Text06 = b;
+                this.Text06 = text;
                 return true;
             case 7:
-                this.Text07 = b;
+                this.Text07 = text;
                 return true;
             case 8:
-                this.Text08 = b;
+                this.Text08 = text;
                 return true;
             default:
                 return false;
@@ -546,38 +546,38 @@ namespace App.Grid
         /// Background counterpart of GetValue. An unset column and an out-of-range index both give
         /// a null brush. Only the boolean result separates them.
         /// </summary>
-        protected override bool GetBackground(int a, out System.Windows.Media.Brush b)
+        protected override bool GetBackground(int column, out System.Windows.Media.Brush background)
         {
-            switch (a) {
+            switch (column) {
             case 0:
-                b = this.Column_00_Background;
+                background = this.Column_00_Background;
                 return true;
             case 1:
-                b = this.Column_01_Background;
+                background = this.Column_01_Background;
                 return true;
             case 2:
-                b = this.Column_02_Background;
+                background = this.Column_02_Background;
                 return true;
             case 3:
-                b = this.Column_03_Background;
+                background = this.Column_03_Background;
                 return true;
             case 4:
-                b = this.Column_04_Background;
+                background = this.Column_04_Background;
                 return true;
             case 5:
-                b = this.Column_05_Background;
+                background = this.Column_05_Background;
                 return true;
             case 6:
-                b = this.Column_06_Background;
+                background = this.Column_06_Background;
                 return true;
             case 7:
-                b = this.Column_07_Background;
+                background = this.Column_07_Background;
                 return true;
             case 8:
-                b = this.Column_08_Background;
+                background = this.Column_08_Background;
                 return true;
             default:
-                b = null;
+                background = null;
                 return false;
             }
         }
@@ -585,35 +585,35 @@ namespace App.Grid
         /// Same rules as SetValue, applied to the background brush. Passing null clears the
         /// column's background.
         /// </summary>
-        protected override bool SetBackground(int a, System.Windows.Media.Brush b)
+        protected override bool SetBackground(int column, System.Windows.Media.Brush background)
         {
-            switch (a) {
+            switch (column) {
             case 0:
-                this.Column_00_Background = b;
+                this.Column_00_Background = background;
                 return true;
             case 1:
-                this.Column_01_Background = b;
+                this.Column_01_Background = background;
                 return true;
             case 2:
-                this.Column_02_Background = b;
+                this.Column_02_Background = background;
                 return true;
             case 3:
-                this.Column_03_Background = b;
+                this.Column_03_Background = background;
                 return true;
             case 4:
-                this.Column_04_Background = b;
+                this.Column_04_Background = background;
                 return true;
             case 5:
-                this.Column_05_Background = b;
+                this.Column_05_Background = background;
                 return true;
             case 6:
-                this.Column_06_Background = b;
+                this.Column_06_Background = background;
                 return true;
             case 7:
-                this.Column_07_Background = b;
+                this.Column_07_Background = background;
                 return true;
             case 8:
-                this.Column_08_Background = b;
+                this.Column_08_Background = background;
                 return true;
             default:
                 return false;

@@ -12,96 +12,94 @@ namespace App.ModelMapping
     {
         // ----- Public methods
 
-        public static void Load(UnitDefinitions a, ModelAttributes b)
+        public static void Load(UnitDefinitions units, ModelAttributes attributes)
         {
-            // Only the parameter types tell the two sides apart: a is the target that gets
-            // changed, b is the stored source that is read.
-            a.GeometryAngle.LoadFrom(b.GeometryAngle);
-            a.GeometryDimension.LoadFrom(b.GeometryDimension);
-            a.SlabThickness.LoadFrom(b.SlabThickness);
-            a.SlabOffset.LoadFrom(b.SlabOffset);
-            a.SoilSubgradeModulus.LoadFrom(b.SoilSubgradeModulus);
-            a.SoilAllowablePressure.LoadFrom(b.SoilAllowablePressure);
-            a.ReinforcementYieldStrength.LoadFrom(b.ReinforcementYieldStrength);
-            a.ReinforcementYoungsModulus.LoadFrom(b.ReinforcementYoungsModulus);
-            a.NodalSpringsSpringConstant.LoadFrom(b.NodalSpringsSpringConstant);
-            a.ColumnXDim.LoadFrom(b.ColumnXDim);
-            a.ColumnYDim.LoadFrom(b.ColumnYDim);
+            units.GeometryAngle.LoadFrom(attributes.GeometryAngle);
+            units.GeometryDimension.LoadFrom(attributes.GeometryDimension);
+            units.SlabThickness.LoadFrom(attributes.SlabThickness);
+            units.SlabOffset.LoadFrom(attributes.SlabOffset);
+            units.SoilSubgradeModulus.LoadFrom(attributes.SoilSubgradeModulus);
+            units.SoilAllowablePressure.LoadFrom(attributes.SoilAllowablePressure);
+            units.ReinforcementYieldStrength.LoadFrom(attributes.ReinforcementYieldStrength);
+            units.ReinforcementYoungsModulus.LoadFrom(attributes.ReinforcementYoungsModulus);
+            units.NodalSpringsSpringConstant.LoadFrom(attributes.NodalSpringsSpringConstant);
+            units.ColumnXDim.LoadFrom(attributes.ColumnXDim);
+            units.ColumnYDim.LoadFrom(attributes.ColumnYDim);
 
             // Each grouped helper covers one area of the attributes and touches a disjoint set of
             // properties, so the call order does not change the result.
-            LoadConcreteAttributes(a, b);
-            LoadDesignParametersAttributes(a, b);
-            LoadPilesModelAttributes(a, b);
-            LoadMatrixDisplayAttributes(a, b);
-            LoadLoadAttributes(a, b);
+            LoadConcreteAttributes(units, attributes);
+            LoadDesignParametersAttributes(units, attributes);
+            LoadPilesModelAttributes(units, attributes);
+            LoadMatrixDisplayAttributes(units, attributes);
+            LoadLoadAttributes(units, attributes);
         }
 
         // ----- Private methods
 
-        private static void LoadFrom(this MeldaZa.CoreAssets.Units.UnitSets.DefinitionAttribute a, AttributeData b)
+        private static void LoadFrom(this MeldaZa.CoreAssets.Units.UnitSets.DefinitionAttribute definition, AttributeData stored)
         {
             // The unit is chosen by name together with its display precision, so both values come
             // from the same stored entry.
-            a.SelectUnit(b.UnitName, b.Precision);
+            definition.SelectUnit(stored.UnitName, stored.Precision);
         }
 
-        private static void LoadConcreteAttributes(UnitDefinitions a, ModelAttributes b)
+        private static void LoadConcreteAttributes(UnitDefinitions units, ModelAttributes attributes)
         {
-            a.ConcreteCompressiveStrength.LoadFrom(b.ConcreteCompressiveStrength);
-            a.ConcreteDensityAndUnitWeight.LoadFrom(b.ConcreteDensityAndUnitWeight);
-            a.ConcreteYoungsModulus.LoadFrom(b.ConcreteYoungsModulus);
-            a.ConcretePoissonRatio.LoadFrom(b.ConcretePoissonRatio);
+            units.ConcreteCompressiveStrength.LoadFrom(attributes.ConcreteCompressiveStrength);
+            units.ConcreteDensityAndUnitWeight.LoadFrom(attributes.ConcreteDensityAndUnitWeight);
+            units.ConcreteYoungsModulus.LoadFrom(attributes.ConcreteYoungsModulus);
+            units.ConcretePoissonRatio.LoadFrom(attributes.ConcretePoissonRatio);
         }
 
-        private static void LoadDesignParametersAttributes(UnitDefinitions a, ModelAttributes b)
+        private static void LoadDesignParametersAttributes(UnitDefinitions units, ModelAttributes attributes)
         {
-            a.DesignParametersTopLayerX.LoadFrom(b.DesignParametersTopLayerX);
-            a.DesignParametersTopLayerY.LoadFrom(b.DesignParametersTopLayerY);
-            a.DesignParametersBottomLayerX.LoadFrom(b.DesignParametersBottomLayerX);
-            a.DesignParametersBottomLayerY.LoadFrom(b.DesignParametersBottomLayerY);
-            a.DesignParametersReinforcementAngle.LoadFrom(b.DesignParametersReinforcementAngle);
-            a.DesignParametersReinforcementRatio.LoadFrom(b.DesignParametersReinforcementRatio);
+            units.DesignParametersTopLayerX.LoadFrom(attributes.DesignParametersTopLayerX);
+            units.DesignParametersTopLayerY.LoadFrom(attributes.DesignParametersTopLayerY);
+            units.DesignParametersBottomLayerX.LoadFrom(attributes.DesignParametersBottomLayerX);
+            units.DesignParametersBottomLayerY.LoadFrom(attributes.DesignParametersBottomLayerY);
+            units.DesignParametersReinforcementAngle.LoadFrom(attributes.DesignParametersReinforcementAngle);
+            units.DesignParametersReinforcementRatio.LoadFrom(attributes.DesignParametersReinforcementRatio);
         }
 
-        private static void LoadPilesModelAttributes(UnitDefinitions a, ModelAttributes b)
+        private static void LoadPilesModelAttributes(UnitDefinitions units, ModelAttributes attributes)
         {
-            a.PilesDimensions.LoadFrom(b.PilesDimensions);
-            a.PilesEmbedment.LoadFrom(b.PilesEmbedment);
-            a.PilesSpringConstant.LoadFrom(b.PilesSpringConstant);
-            a.PilesLength.LoadFrom(b.PilesLength);
-            a.PilesYoungModulus.LoadFrom(b.PilesYoungModulus);
+            units.PilesDimensions.LoadFrom(attributes.PilesDimensions);
+            units.PilesEmbedment.LoadFrom(attributes.PilesEmbedment);
+            units.PilesSpringConstant.LoadFrom(attributes.PilesSpringConstant);
+            units.PilesLength.LoadFrom(attributes.PilesLength);
+            units.PilesYoungModulus.LoadFrom(attributes.PilesYoungModulus);
         }
 
-        private static void LoadMatrixDisplayAttributes(UnitDefinitions a, ModelAttributes b)
+        private static void LoadMatrixDisplayAttributes(UnitDefinitions units, ModelAttributes attributes)
         {
-            a.DisplacementTranslation.LoadFrom(b.DisplacementTranslation);
-            a.DisplacementRotation.LoadFrom(b.DisplacementRotation);
-            a.StrainNormalStrain.LoadFrom(b.StrainNormalStrain);
-            a.StrainShearStrain.LoadFrom(b.StrainShearStrain);
-            a.ReactionForce.LoadFrom(b.ReactionForce);
-            a.ReactionMoment.LoadFrom(b.ReactionMoment);
-            a.InternalForceForce.LoadFrom(b.InternalForceForce);
-            a.InternalForceMoment.LoadFrom(b.InternalForceMoment);
-            a.InternalForceIntensityForcePerLength.LoadFrom(b.InternalForceIntensityForcePerLength);
-            a.InternalForceIntensityMomentPerLength.LoadFrom(b.InternalForceIntensityMomentPerLength);
-            a.StressNormalStress.LoadFrom(b.StressNormalStress);
-            a.StressShearStrain.LoadFrom(b.StressShearStrain);
-            a.ReinforcementArea.LoadFrom(b.ReinforcementArea);
-            a.ReinforcementAreaPerLength.LoadFrom(b.ReinforcementAreaPerLength);
+            units.DisplacementTranslation.LoadFrom(attributes.DisplacementTranslation);
+            units.DisplacementRotation.LoadFrom(attributes.DisplacementRotation);
+            units.StrainNormalStrain.LoadFrom(attributes.StrainNormalStrain);
+            units.StrainShearStrain.LoadFrom(attributes.StrainShearStrain);
+            units.ReactionForce.LoadFrom(attributes.ReactionForce);
+            units.ReactionMoment.LoadFrom(attributes.ReactionMoment);
+            units.InternalForceForce.LoadFrom(attributes.InternalForceForce);
+            units.InternalForceMoment.LoadFrom(attributes.InternalForceMoment);
+            units.InternalForceIntensityForcePerLength.LoadFrom(attributes.InternalForceIntensityForcePerLength);
+            units.InternalForceIntensityMomentPerLength.LoadFrom(attributes.InternalForceIntensityMomentPerLength);
+            units.StressNormalStress.LoadFrom(attributes.StressNormalStress);
+            units.StressShearStrain.LoadFrom(attributes.StressShearStrain);
+            units.ReinforcementArea.LoadFrom(attributes.ReinforcementArea);
+            units.ReinforcementAreaPerLength.LoadFrom(attributes.ReinforcementAreaPerLength);
         }
 
         /// <summary>
         /// Covers load magnitudes and the load case coefficient.
         /// </summary>
-        private static void LoadLoadAttributes(UnitDefinitions a, ModelAttributes b)
+        private static void LoadLoadAttributes(UnitDefinitions units, ModelAttributes attributes)
         {
-            a.LoadsSurfaceWz.LoadFrom(b.LoadsSurfaceWz);
-            a.LoadsLineWz.LoadFrom(b.LoadsLineWz);
-            a.LoadsConcentratedPz.LoadFrom(b.LoadsConcentratedPz);
-            a.LoadsConcentratedMx.LoadFrom(b.LoadsConcentratedMx);
-            a.LoadsConcentratedMy.LoadFrom(b.LoadsConcentratedMy);
-            a.LoadCaseCoefficient.LoadFrom(b.LoadCaseCoefficient);
+            units.LoadsSurfaceWz.LoadFrom(attributes.LoadsSurfaceWz);
+            units.LoadsLineWz.LoadFrom(attributes.LoadsLineWz);
+            units.LoadsConcentratedPz.LoadFrom(attributes.LoadsConcentratedPz);
+            units.LoadsConcentratedMx.LoadFrom(attributes.LoadsConcentratedMx);
+            units.LoadsConcentratedMy.LoadFrom(attributes.LoadsConcentratedMy);
+            units.LoadCaseCoefficient.LoadFrom(attributes.LoadCaseCoefficient);
         }
     }
 }

@@ -9,13 +9,13 @@ namespace Deformatting
     /// Writes a report table into the last worksheet of the workbook, below what is already there;
     /// header rows are bold, and markup becomes rich text.
     /// </summary>
-    internal sealed class IWidthForceableRow : TableWriterBase
+    internal sealed class WorksheetTableWriter : TableWriterBase
     {
         private readonly WorkbookContext context;
         private readonly IXLWorksheet sheet;
         private readonly int firstRow;
 
-        public IWidthForceableRow(WorkbookContext context, int headerRowsCount, params double[] columnWidths)
+        public WorksheetTableWriter(WorkbookContext context, int headerRowsCount, params double[] columnWidths)
             : base(headerRowsCount, columnWidths)
         {
             this.context = context;
