@@ -64,19 +64,19 @@ namespace Materials.Legacy {
         /// <summary>
         /// deserializes a <see cref = "ColumnMaterial" />
         /// </summary>
-        public override void Deserialize(Archive a) {
+        public override void Deserialize(Archive archive) {
 			// Fields are read in file order, which differs from declaration order: X is read
 			// before Y even though Y is declared first. Swapping the two reads would swap the two
 			// dimensions.
-			base.Deserialize(a);
-			this.Label = a.ReadString();
-			int num = a.ReadInt();
+			base.Deserialize(archive);
+			this.Label = archive.ReadString();
+			int shape = archive.ReadInt();
 			// The integer is cast without a range check, so an unknown value is kept as is.
-			this.Shape = (ColumnShape)num;
-			this.DimensionX = a.ReadFloat();
-			this.DimensionY = a.ReadFloat();
-			this.TributaryWidthX = a.ReadFloat();
-			this.TributaryWidthY = a.ReadFloat();
+			this.Shape = (ColumnShape)shape;
+			this.DimensionX = archive.ReadFloat();
+			this.DimensionY = archive.ReadFloat();
+			this.TributaryWidthX = archive.ReadFloat();
+			this.TributaryWidthY = archive.ReadFloat();
         }
     }
 }

@@ -60,17 +60,17 @@ namespace Materials.Legacy {
         /// <summary>
         /// deserializes a <see cref = "ConcreteMaterial" />
         /// </summary>
-        public override void Deserialize(Archive a) {
-			base.Deserialize(a);
+        public override void Deserialize(Archive archive) {
+			base.Deserialize(archive);
 			// File order is modulus, strength, label, then the rest. This is not declaration
 			// order, so keep it as written.
-			this.YoungModulus = a.ReadFloat();
-			this.CompressiveStrength = a.ReadFloat();
-			this.Label = a.ReadString();
-			this.PoissonRatio = a.ReadFloat();
-			this.UnitWeight = a.ReadFloat();
+			this.YoungModulus = archive.ReadFloat();
+			this.CompressiveStrength = archive.ReadFloat();
+			this.Label = archive.ReadString();
+			this.PoissonRatio = archive.ReadFloat();
+			this.UnitWeight = archive.ReadFloat();
 			// Stored as a single byte and left raw rather than turned into a bool.
-			this.IsPrecast = a.ReadByte();
+			this.IsPrecast = archive.ReadByte();
         }
     }
 }

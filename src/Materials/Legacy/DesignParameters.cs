@@ -81,19 +81,19 @@ namespace Materials.Legacy {
         /// <summary>
         /// deserializes a <see cref = "DesignParameters" />
         /// </summary>
-        public override void Deserialize(Archive a) {
+        public override void Deserialize(Archive archive) {
 			// The file stores fields in alphabetical order of their names, BottomSkew through
 			// TopY, and not in declaration order. Reordering these reads would shift every value
 			// that follows.
-			base.Deserialize(a);
-			this.BottomSkew = a.ReadFloat();
-			this.BottomX = a.ReadFloat();
-			this.BottomY = a.ReadFloat();
-			this.Label = a.ReadString();
-			this.MinimumReinforcement = a.ReadFloat();
-			this.TopSkew = a.ReadFloat();
-			this.TopX = a.ReadFloat();
-			this.TopY = a.ReadFloat();
+			base.Deserialize(archive);
+			this.BottomSkew = archive.ReadFloat();
+			this.BottomX = archive.ReadFloat();
+			this.BottomY = archive.ReadFloat();
+			this.Label = archive.ReadString();
+			this.MinimumReinforcement = archive.ReadFloat();
+			this.TopSkew = archive.ReadFloat();
+			this.TopX = archive.ReadFloat();
+			this.TopY = archive.ReadFloat();
         }
     }
 }

@@ -117,37 +117,37 @@ namespace Materials.Legacy {
         /// <summary>
         /// deserializes a <see cref = "GridElement" />
         /// </summary>
-        public override void Deserialize(Archive a) {
-			base.Deserialize(a);
-			this.Pile = a.ReadShort();
-			this.Column = a.ReadShort();
-			this.Concrete = a.ReadShort();
-			this.DesignParameter = a.ReadShort();
+        public override void Deserialize(Archive archive) {
+			base.Deserialize(archive);
+			this.Pile = archive.ReadShort();
+			this.Column = archive.ReadShort();
+			this.Concrete = archive.ReadShort();
+			this.DesignParameter = archive.ReadShort();
 			// A 52-byte buffer holds 26 shorts at 2 bytes each. It is reused for the 6-byte slave
 			// read and the surface loads.
-			byte[] array = new byte[52];
-			a.Read(array, array.Length);
+			byte[] buffer = new byte[52];
+			archive.Read(buffer, buffer.Length);
             for (int i = 0; i < 26; i++){
 		// ToInt16 uses the machine's byte order. Entry i comes from bytes 2i and 2i+1, so entry 25
 		// comes from bytes 50 and 51.
-		this.nodalLoads[i] = BitConverter.ToInt16(array, 2 * i);
+		this.nodalLoads[i] = BitConverter.ToInt16(buffer, 2 * i);
 			}
-			this.Restraint = a.ReadShort();
+			this.Restraint = archive.ReadShort();
 			// Only 6 bytes, which is 3 shorts. The rest of the buffer keeps stale bytes from the
 			// previous read, but they are never used.
-			a.Read(array, 6);
+			archive.Read(buffer, 6);
             for (int i2 = 0; i2 < 3; i2++){
-		this.slaves[i2] = BitConverter.ToInt16(array, 2 * i2);
+		this.slaves[i2] = BitConverter.ToInt16(buffer, 2 * i2);
 			}
-			this.Spring = a.ReadShort();
-			this.Steel = a.ReadShort();
-			this.SubgradeSoil = a.ReadShort();
-			a.Read(array, array.Length);
+			this.Spring = archive.ReadShort();
+			this.Steel = archive.ReadShort();
+			this.SubgradeSoil = archive.ReadShort();
+			archive.Read(buffer, buffer.Length);
 			for (int j = 0; j < 26; j++) {
-				this.surfaceLoads[j] = BitConverter.ToInt16(array, 2 * j);
+				this.surfaceLoads[j] = BitConverter.ToInt16(buffer, 2 * j);
 			}
 			// Thickness is the last field in the record.
-			this.Thickness = a.ReadShort();
+			this.Thickness = archive.ReadShort();
 		}
 	}
 }

@@ -28,11 +28,11 @@ namespace Materials.Legacy {
         /// <summary>
         /// deserializes a <see cref = "GridElementArray" />
         /// </summary>
-        public override void Deserialize(Archive a) {
+        public override void Deserialize(Archive archive) {
 			// The column and row counts are read after the base array data, not before it.
-			base.Deserialize(a);
-			this.NumberOfColumns = a.ReadInt();
-			this.NumberOfRows = a.ReadInt();
+			base.Deserialize(archive);
+			this.NumberOfColumns = archive.ReadInt();
+			this.NumberOfRows = archive.ReadInt();
         }
     }
 }

@@ -34,13 +34,13 @@ namespace Materials.Legacy {
         /// <summary>
         /// deserializes a <see cref = "GridMaterial" />
         /// </summary>
-        public override void Deserialize(Archive a) {
+        public override void Deserialize(Archive archive) {
 			// Elements come first, then the X lines, then the Y lines, each read straight after
 			// the one before. Reading in any other order misreads the stream.
-			base.Deserialize(a);
-			this.Elements.Deserialize(a);
-			this.XGridLines.Deserialize(a);
-			this.YGridLines.Deserialize(a);
+			base.Deserialize(archive);
+			this.Elements.Deserialize(archive);
+			this.XGridLines.Deserialize(archive);
+			this.YGridLines.Deserialize(archive);
         }
     }
 }

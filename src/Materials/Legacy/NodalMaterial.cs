@@ -74,17 +74,17 @@ namespace Materials.Legacy {
 		/// Fields are read in the stored order: label, load case, then Mx, My and Pz. This differs
 		/// from the declaration order, and swapping reads would shift every later value.
 		/// </summary>
-		public override void Deserialize(Archive a)
+		public override void Deserialize(Archive archive)
 		{
-			base.Deserialize(a);
-			Label = a.ReadString();
-			int intCase = a.ReadInt();
+			base.Deserialize(archive);
+			Label = archive.ReadString();
+			int intCase = archive.ReadInt();
 			// The int is cast without a range check, so an unknown case number is kept as an
 			// undefined Cases value.
 			LoadCase = (Cases)intCase;
-			Mx = a.ReadFloat();
-			My = a.ReadFloat();
-			Pz = a.ReadFloat();
+			Mx = archive.ReadFloat();
+			My = archive.ReadFloat();
+			Pz = archive.ReadFloat();
 		}
 	}
 

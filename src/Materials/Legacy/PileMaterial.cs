@@ -179,24 +179,24 @@ namespace Materials.Legacy {
 		/// archive position, so an added, dropped or reordered read misaligns every later field and
 		/// every later record.
 		/// </summary>
-		public override void Deserialize(Archive a)
+		public override void Deserialize(Archive archive)
 		{
-			base.Deserialize(a);
-			Label = a.ReadString();
-			Value = a.ReadFloat();
+			base.Deserialize(archive);
+			Label = archive.ReadString();
+			Value = archive.ReadFloat();
 			// SoilIndex and MaterialIndex are raw ints and are never checked against any soil or
 			// steel list.
-			SoilIndex = a.ReadInt();
-			PileType = a.ReadInt();
-			MaterialIndex = a.ReadInt();
-			Dimension1 = a.ReadFloat();
-			Dimension2 = a.ReadFloat();
-			Dimension3 = a.ReadFloat();
-			Dimension4 = a.ReadFloat();
-			ModulusElasticity = a.ReadFloat();
-			PileLength = a.ReadFloat();
-			Embed = a.ReadFloat();
-			DimEntered = a.ReadInt();
+			SoilIndex = archive.ReadInt();
+			PileType = archive.ReadInt();
+			MaterialIndex = archive.ReadInt();
+			Dimension1 = archive.ReadFloat();
+			Dimension2 = archive.ReadFloat();
+			Dimension3 = archive.ReadFloat();
+			Dimension4 = archive.ReadFloat();
+			ModulusElasticity = archive.ReadFloat();
+			PileLength = archive.ReadFloat();
+			Embed = archive.ReadFloat();
+			DimEntered = archive.ReadInt();
 		}
 	}
 

@@ -34,11 +34,11 @@ namespace Materials.Legacy {
 		/// The flag byte comes before the label in the stored layout, unlike the other record
 		/// kinds, which start with the label.
 		/// </summary>
-		public override void Deserialize(Archive a)
+		public override void Deserialize(Archive archive)
 		{
-			base.Deserialize(a);
-			Flag = a.ReadByte();
-			Label = a.ReadString();
+			base.Deserialize(archive);
+			Flag = archive.ReadByte();
+			Label = archive.ReadString();
 		}
 	}
 

@@ -47,12 +47,12 @@ namespace Materials.Legacy {
 		/// Label, pressure, then modulus. Swapping the two float reads would silently exchange
 		/// their values, because both have the same type.
 		/// </summary>
-		public override void Deserialize(Archive a)
+		public override void Deserialize(Archive archive)
 		{
-			base.Deserialize(a);
-			Label = a.ReadString();
-			AllowablePressure = a.ReadFloat();
-			SubgradeModulus = a.ReadFloat();
+			base.Deserialize(archive);
+			Label = archive.ReadString();
+			AllowablePressure = archive.ReadFloat();
+			SubgradeModulus = archive.ReadFloat();
 		}
 	}
 

@@ -33,11 +33,11 @@ namespace Materials.Legacy {
 		/// <summary>
 		/// The label comes before the float, and the read order must match the stored layout.
 		/// </summary>
-		public override void Deserialize(Archive a)
+		public override void Deserialize(Archive archive)
 		{
-			base.Deserialize(a);
-			Label = a.ReadString();
-			Value = a.ReadFloat();
+			base.Deserialize(archive);
+			Label = archive.ReadString();
+			Value = archive.ReadFloat();
 		}
 	}
 

@@ -47,12 +47,12 @@ namespace Materials.Legacy {
 		/// Modulus comes before yield strength. Both are floats, so reversing the reads would raise
 		/// no error but would swap their values.
 		/// </summary>
-		public override void Deserialize(Archive a)
+		public override void Deserialize(Archive archive)
 		{
-			base.Deserialize(a);
-			Label = a.ReadString();
-			YoungModulus = a.ReadFloat();
-			YieldStrength = a.ReadFloat();
+			base.Deserialize(archive);
+			Label = archive.ReadString();
+			YoungModulus = archive.ReadFloat();
+			YieldStrength = archive.ReadFloat();
 		}
 	}
 

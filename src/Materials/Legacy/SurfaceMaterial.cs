@@ -47,14 +47,14 @@ namespace Materials.Legacy {
 		/// <summary>
 		/// The layout is label, load case as an int, then Pz.
 		/// </summary>
-		public override void Deserialize(Archive a)
+		public override void Deserialize(Archive archive)
 		{
-			base.Deserialize(a);
-			Label = a.ReadString();
-			int intCase = a.ReadInt();
+			base.Deserialize(archive);
+			Label = archive.ReadString();
+			int intCase = archive.ReadInt();
 			// No range check is made here. An unknown int gives an undefined Cases value.
 			LoadCase = (Cases)intCase;
-			Pz = a.ReadFloat();
+			Pz = archive.ReadFloat();
 		}
 	}
 

@@ -33,11 +33,11 @@ namespace Materials.Legacy {
 		/// <summary>
 		/// The label is read before the float, matching the stored layout.
 		/// </summary>
-		public override void Deserialize(Archive a)
+		public override void Deserialize(Archive archive)
 		{
-			base.Deserialize(a);
-			Label = a.ReadString();
-			Value = a.ReadFloat();
+			base.Deserialize(archive);
+			Label = archive.ReadString();
+			Value = archive.ReadFloat();
 		}
 	}
 

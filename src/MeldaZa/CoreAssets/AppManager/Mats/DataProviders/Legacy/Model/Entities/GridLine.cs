@@ -19,10 +19,10 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.DataProviders.Legacy.Model.Entities
         /// <summary>
         /// deserializes a <see cref = "GridLine" />
         /// </summary>
-        public override void Deserialize(Archive a) {
+        public override void Deserialize(Archive archive) {
 			// A grid line record holds only one float after the base data.
-			base.Deserialize(a);
-			this.Coordinate = a.ReadFloat();
+			base.Deserialize(archive);
+			this.Coordinate = archive.ReadFloat();
         }
     }
 }

@@ -51,18 +51,18 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.DataProviders.Legacy.Model.Entities
 			}
 		}
 
-        public override void Deserialize(Archive a) {
-            base.Deserialize(a);
+        public override void Deserialize(Archive archive) {
+            base.Deserialize(archive);
             // The factors come first in the record, ahead of the label.
             for (int i = 0; i < 26; i++){
-				this.Factor[i] = a.ReadFloat();
+				this.Factor[i] = archive.ReadFloat();
 			}
-			this.Label = a.ReadString();
-            int num = a.ReadInt();
+			this.Label = archive.ReadString();
+            int level = archive.ReadInt();
             // The integer is cast without a range check.
-            this.LoadCombinationLevel = (CombinationKind)num;
-            this.Save = a.ReadByte();
-            this.Flags = a.ReadInt();
+            this.LoadCombinationLevel = (CombinationKind)level;
+            this.Save = archive.ReadByte();
+            this.Flags = archive.ReadInt();
         }
     }
 }
