@@ -236,11 +236,11 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Reporting.Model
         }
 
         /// <summary>
-        /// Applies stored unit name and precision b to report attribute a.
+        /// Applies the stored unit name and precision to the report attribute.
         /// </summary>
-        private void SelectUnit(DefinitionAttribute a,  AttributeData b)
+        private void SelectUnit(DefinitionAttribute attribute,  AttributeData stored)
         {
-            a.SelectUnit(b.UnitName, b.Precision);
+            attribute.SelectUnit(stored.UnitName, stored.Precision);
         }
     }
 }

@@ -20,44 +20,44 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Solver.Contours
         /// Orders by algorithm, colour table, selection, sub-selection, then selection type. Any
         /// non-null instance sorts after null.
         /// </summary>
-        public int CompareTo(ContoursDrawingParameters a)
+        public int CompareTo(ContoursDrawingParameters other)
         {
-            if (ReferenceEquals(this, a))
+            if (ReferenceEquals(this, other))
             {
                 return 0;
             }
 
-            if (a == null)
+            if (other == null)
             {
                 return 1;
             }
 
-            var result = Algorithm.CompareTo(a.Algorithm);
+            var result = Algorithm.CompareTo(other.Algorithm);
             if (result != 0)
             {
                 return result;
             }
 
             // ColorTable is not null-checked, so a null ColorTable on this instance throws here.
-            result = ColorTable.CompareTo(a.ColorTable);
+            result = ColorTable.CompareTo(other.ColorTable);
             if (result != 0)
             {
                 return result;
             }
 
-            result = Selected.CompareTo(a.Selected);
+            result = Selected.CompareTo(other.Selected);
             if (result != 0)
             {
                 return result;
             }
 
-            result = SubSelection.CompareTo(a.SubSelection);
+            result = SubSelection.CompareTo(other.SubSelection);
             if (result != 0)
             {
                 return result;
             }
 
-            return SelectionType.CompareTo(a.SelectionType);
+            return SelectionType.CompareTo(other.SelectionType);
         }
     }
 }

@@ -94,29 +94,29 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.StorageModel.Entities {
         /// Value comparison that requires the exact same runtime type, so a Node and a subclass
         /// instance never compare equal.
         /// </summary>
-        public bool IsEqual(object a) {
-            if (a == null) return false;
-            if (ReferenceEquals(this, a)) return true;
-            if (a.GetType() != this.GetType()) return false;
-            return this.Equals((Node)a);
+        public bool IsEqual(object other) {
+            if (other == null) return false;
+            if (ReferenceEquals(this, other)) return true;
+            if (other.GetType() != this.GetType()) return false;
+            return this.Equals((Node)other);
         }
         /// <summary>
         /// NodalSpringLabel treats null and empty as equal, while ColumnLabel and PileLabel still
         /// tell null apart from empty.
         /// </summary>
-        protected bool Equals(Node a) {
+        protected bool Equals(Node other) {
             return
-                this.Id == a.Id &&
-                this.Location.Equals(a.Location) &&
-                this.NodeType == a.NodeType &&
-                string.Equals(this.ColumnLabel, a.ColumnLabel) &&
-                this.ColumnId == a.ColumnId &&
-                string.Equals(this.PileLabel, a.PileLabel) &&
-                string.Equals(this.NodalSpringLabel ?? string.Empty, a.NodalSpringLabel ?? string.Empty) &&
-                CollectionsComparer.AreEqual<PointLoadAssignment>((IList<PointLoadAssignment>)this.ConcentratedLoads, a.ConcentratedLoads, (b, c) => b.IsEqual(c)) &&
-                CollectionsComparer.AreListsEqual<string>((IList<string>)this.SlavedNodes, a.SlavedNodes) &&
-                CollectionsComparer.AreListsEqual<RestraintType>((IList<RestraintType>)this.Restraints, a.Restraints) &&
-                this.PileId == a.PileId;
+                this.Id == other.Id &&
+                this.Location.Equals(other.Location) &&
+                this.NodeType == other.NodeType &&
+                string.Equals(this.ColumnLabel, other.ColumnLabel) &&
+                this.ColumnId == other.ColumnId &&
+                string.Equals(this.PileLabel, other.PileLabel) &&
+                string.Equals(this.NodalSpringLabel ?? string.Empty, other.NodalSpringLabel ?? string.Empty) &&
+                CollectionsComparer.AreEqual<PointLoadAssignment>((IList<PointLoadAssignment>)this.ConcentratedLoads, other.ConcentratedLoads, (b, c) => b.IsEqual(c)) &&
+                CollectionsComparer.AreListsEqual<string>((IList<string>)this.SlavedNodes, other.SlavedNodes) &&
+                CollectionsComparer.AreListsEqual<RestraintType>((IList<RestraintType>)this.Restraints, other.Restraints) &&
+                this.PileId == other.PileId;
 
         }
     }

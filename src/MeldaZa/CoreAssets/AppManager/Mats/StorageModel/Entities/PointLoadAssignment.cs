@@ -45,13 +45,13 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.StorageModel.Entities {
         /// Compares values without the type check done by Equals, so a metadata subclass instance
         /// can match a base instance.
         /// </summary>
-        public bool IsEqual(PointLoadAssignment a) {
-            if (a == null) return false;
+        public bool IsEqual(PointLoadAssignment other) {
+            if (other == null) return false;
             return
-                string.Equals(this.LoadCase, a.LoadCase) &&
-                this.Pz.Equals(a.Pz) &&
-                this.Mx.Equals(a.Mx) &&
-                this.My.Equals(a.My);
+                string.Equals(this.LoadCase, other.LoadCase) &&
+                this.Pz.Equals(other.Pz) &&
+                this.Mx.Equals(other.Mx) &&
+                this.My.Equals(other.My);
         }
         /// <summary>
         /// Uses the same fields as Equals, so equal loads always hash equally; a null LoadCase
@@ -66,12 +66,12 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.StorageModel.Entities {
                 return hashCode;
             }
         }
-        protected bool Equals(PointLoadAssignment a) {
+        protected bool Equals(PointLoadAssignment other) {
             return
-                string.Equals(this.LoadCase, a.LoadCase) &&
-                this.Pz.Equals(a.Pz) &&
-                this.Mx.Equals(a.Mx) &&
-                this.My.Equals(a.My);
+                string.Equals(this.LoadCase, other.LoadCase) &&
+                this.Pz.Equals(other.Pz) &&
+                this.Mx.Equals(other.Mx) &&
+                this.My.Equals(other.My);
         }
     }
 }

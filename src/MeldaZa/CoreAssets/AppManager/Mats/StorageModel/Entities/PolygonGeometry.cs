@@ -106,16 +106,16 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.StorageModel.Entities
         /// This is a separate overload, not an override of object.Equals, so collections and
         /// hashing still use reference equality.
         /// </summary>
-        public bool Equals(PolygonGeometry a)
+        public bool Equals(PolygonGeometry other)
         {
             // An opening is never equal to anything, itself included, and point order matters: the
             // same vertices listed from a different start point compare unequal.
-            if (a != null && a.Points.Count == this.Points.Count && !this.IsOpening && !a.IsOpening)
+            if (other != null && other.Points.Count == this.Points.Count && !this.IsOpening && !other.IsOpening)
             {
                 for (int i = 0; i < this.Points.Count; ++i)
                 {
                     Point pointA = this.Points[i];
-                    Point pointB = a.Points[i];
+                    Point pointB = other.Points[i];
                     if (!pointA.Equals(pointB))
                     {
                         return false;
