@@ -250,9 +250,9 @@ function add_grid(type, locations)
 		/// Empty or missing condition code counts as satisfied. Any completion value other than a
 		/// boolean true counts as false.
 		/// </summary>
-		public bool Check(CodeItem d)
+		public bool Check(CodeItem condition)
 		{
-			if (string.IsNullOrWhiteSpace(d?.Code))
+			if (string.IsNullOrWhiteSpace(condition?.Code))
 			{
 				return true;
 			}
@@ -261,7 +261,7 @@ function add_grid(type, locations)
 			// helper functions.
 			Initialize();
 
-			JsValue result = this._engine.Evaluate(d.Code);
+			JsValue result = this._engine.Evaluate(condition.Code);
 
 			return result is JsBoolean res && res.AsBoolean();
 		}
@@ -284,16 +284,16 @@ function add_grid(type, locations)
 		/// Does not reset the model; the caller must call Initialize first or output from the
 		/// previous run carries over.
 		/// </summary>
-		public ModelCollections Execute(CodeItem d)
+		public ModelCollections Execute(CodeItem code)
 		{
-			this._engine.Execute(d.Code);
+			this._engine.Execute(code.Code);
 
 			return this.CollectOutput();
 		}
 
-		private void Execute(string r)
+		private void Execute(string code)
 		{
-			this._engine.Execute(r);
+			this._engine.Execute(code);
 		}
 
 		private ModelCollections CollectOutput()
@@ -313,7 +313,7 @@ function add_grid(type, locations)
 			return results;
 		}
 
-		private void GetModelProperties(ModelCollections r)
+		private void GetModelProperties(ModelCollections results)
 		{
 			JsValue modelValue = this._engine.GetValue(VariableName_Model);
 
@@ -327,25 +327,25 @@ function add_grid(type, locations)
 			if (!IsNullOrUndefined(valueOfNumberOfCircleSegments))
 			{
 				// Fractional segment counts are truncated toward zero.
-				r.Properties.NumberOfCircleSegments = (int)valueOfNumberOfCircleSegments.AsNumber();
+				results.Properties.NumberOfCircleSegments = (int)valueOfNumberOfCircleSegments.AsNumber();
 			}
 
 			JsValue valueOfMaxMeshSizeMetric = modelValue.AsObject().Get(PropertyName_MaxMeshSizeMetric);
 
 			if (!IsNullOrUndefined(valueOfMaxMeshSizeMetric))
 			{
-				r.Properties.MaxMeshSizeMetric = valueOfMaxMeshSizeMetric.AsNumber();
+				results.Properties.MaxMeshSizeMetric = valueOfMaxMeshSizeMetric.AsNumber();
 			}
 
 			valueOfMaxMeshSizeMetric = modelValue.AsObject().Get(PropertyName_MaxMeshSizeEnglish);
 
 			if (!IsNullOrUndefined(valueOfMaxMeshSizeMetric))
 			{
-				r.Properties.MaxMeshSizeEnglish = valueOfMaxMeshSizeMetric.AsNumber();
+				results.Properties.MaxMeshSizeEnglish = valueOfMaxMeshSizeMetric.AsNumber();
 			}
 		}
 
-		private void GetNodes(ModelCollections r)
+		private void GetNodes(ModelCollections results)
 		{
 			JsValue modelValue = this._engine.GetValue(VariableName_Model);
 
@@ -354,7 +354,7 @@ function add_grid(type, locations)
 				return;
 			}
 
-			r.Nodes.AddRange(this.EnumerateArray(modelValue, this.ReadNode, "nodes"));
+			results.Nodes.AddRange(this.EnumerateArray(modelValue, this.ReadNode, "nodes"));
 		}
 
 		private PointLoadAssignmentMetadata ReadPointLoad(JsValue value)
@@ -413,7 +413,7 @@ function add_grid(type, locations)
 			return result;
 		}
 
-		private void GetSlabs(ModelCollections r)
+		private void GetSlabs(ModelCollections results)
 		{
 			JsValue modelValue = this._engine.GetValue(VariableName_Model);
 
@@ -422,7 +422,7 @@ function add_grid(type, locations)
 				return;
 			}
 
-			r.Slabs.AddRange(this.EnumerateArray(modelValue, this.ReadSlab, "slabs").Where(s => s != null));
+			results.Slabs.AddRange(this.EnumerateArray(modelValue, this.ReadSlab, "slabs").Where(s => s != null));
 		}
 
 		private SlabDefinition ReadSlab(JsValue value)
@@ -447,7 +447,7 @@ function add_grid(type, locations)
 				};
 		}
 
-		private void GetShapes(ModelCollections r)
+		private void GetShapes(ModelCollections results)
 		{
 			JsValue modelValue = this._engine.GetValue(VariableName_Model);
 
@@ -456,7 +456,7 @@ function add_grid(type, locations)
 				return;
 			}
 
-			r.Shapes.AddRange(this.EnumerateArray(modelValue, ReadShape, "shapes").Where(s => s != null));
+			results.Shapes.AddRange(this.EnumerateArray(modelValue, ReadShape, "shapes").Where(s => s != null));
 		}
 
 		/// <summary>
@@ -676,7 +676,7 @@ function add_grid(type, locations)
 			return result;
 		}
 
-		private void GetGridLines(ModelCollections r)
+		private void GetGridLines(ModelCollections results)
 		{
 			JsValue modelValue = this._engine.GetValue(VariableName_Model);
 
@@ -685,7 +685,7 @@ function add_grid(type, locations)
 				return;
 			}
 
-			r.GridLines.AddRange(this.EnumerateArray(modelValue, this.ReadGridLine, "gridLines").Where(s => s != null));
+			results.GridLines.AddRange(this.EnumerateArray(modelValue, this.ReadGridLine, "gridLines").Where(s => s != null));
 		}
 
 		private bool IsNullOrUndefined(JsValue value)
