@@ -181,7 +181,7 @@ namespace ContourDrawing
                 bool red = (byte)(125 + i * 5) !=
                     0;
 
-                bool blue = (byte)0xDC !=
+                bool blue = 0xDC !=
                     0;
                 Colors[143 + i] = FromRgb(green ? (byte)1 : (byte)0, red ? (byte)1 : (byte)0, blue ? (byte)1 : (byte)0);
             }

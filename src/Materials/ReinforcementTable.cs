@@ -50,7 +50,7 @@ namespace Materials
 				// Group widths and the preferred width are set after the rows are written; the
 				// preferred width grows by 50 per group, so 2 groups give 100.
 				documentTableWriter.SetColumnsWidth(BorderKind.MultipleColumns, columnWidths.GetColumnSpan(this.NumberOfColumns));
-				documentTableWriter.PreferredWidth = 50f * (float)this.NumberOfColumns;
+				documentTableWriter.PreferredWidth = 50f * this.NumberOfColumns;
 			}
 		}
 

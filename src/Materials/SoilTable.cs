@@ -48,7 +48,7 @@ namespace Materials
 				this.WriteHeaderRow(documentTableWriter);
 				this.WriteData(documentTableWriter);
 				documentTableWriter.SetColumnsWidth(BorderKind.MultipleColumns, columnWidths.GetColumnSpan(this.NumberOfColumns));
-				documentTableWriter.PreferredWidth = 50f * (float)this.NumberOfColumns;
+				documentTableWriter.PreferredWidth = 50f * this.NumberOfColumns;
 			}
 		}
 

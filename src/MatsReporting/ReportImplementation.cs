@@ -406,7 +406,7 @@ namespace MatsReporting
             // The reduced area and the image's own pixel size are passed to Fit, and the size it
             // returns is what gets inserted.
             var imageSize = DesktopSizeHelper.Fit(new Size(maxImageWidth, maxImageHeight), new Size(img.Width, img.Height));
-            var shape     = (Shape)Builder.InsertImage(img, imageSize.Width, imageSize.Height);
+            var shape     = Builder.InsertImage(img, imageSize.Width, imageSize.Height);
             // Visually center the image that's located just above the lower part of the cover page.
             Builder.ParagraphFormat.Alignment = ParagraphAlignment.Center;
 

@@ -107,7 +107,7 @@ namespace NodalMomentTables
                         // The element id is written only on the element's first node row (i == 0).
                         // The following rows take an empty cell inside the same merge area.
                         CellWriter.WriteFirstColumnInMergeArea(table, i == 0, nodalMoment.ElementId.ToString(), string.Empty);
-                        table.WriteCell((int)nodalMoment.NodalElements[i].NodeId);
+                        table.WriteCell(nodalMoment.NodalElements[i].NodeId);
                         table.WriteCell(new string[] { momentUnitFormatter.CreateDisplayValue(nodalMoment.NodalElements[i].Mxx) });
                         table.WriteCell(new string[] { momentUnitFormatter.CreateDisplayValue(nodalMoment.NodalElements[i].Myy) });
                         table.WriteCell(new string[] { momentUnitFormatter.CreateDisplayValue(nodalMoment.NodalElements[i].Mxy) });

@@ -71,7 +71,7 @@ namespace ReportHelpers
 
             // Letter paper is chosen only when the model's unit system is US customary; other
             // systems get what the print options provider returns.
-            PrintOptions print = ((IReporterSettingsProvider)this.settingsManager).GetPrintOptions(
+            PrintOptions print = this.settingsManager.GetPrintOptions(
                 (ReporterUnitsSystem)model.Input.ModelInfo.UnitSystem, 
                 PrintOptionsFlag.Word_Overhang).SetPrintUSletters(
                     model.Input.ModelInfo.UnitSystem == MeldaZa.CoreAssets.Units.UnitSystem.USCustomary);

@@ -90,7 +90,7 @@ namespace Ab3d.Cameras
             var position = GetTargetPosition() - look * Distance;
             return CameraType == ProjectionType.Orthographic
                 ? new OrthographicCamera(position, look, GetUpDirection(), CameraWidth)
-                : (ProjectionCamera)new PerspectiveCamera(position, look, GetUpDirection(), 45);
+                : new PerspectiveCamera(position, look, GetUpDirection(), 45);
         }
     }
 

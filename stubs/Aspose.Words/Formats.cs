@@ -213,7 +213,7 @@ namespace Aspose.Words.Tables
         public static PreferredWidth FromPercent(double percent) => new PreferredWidth(PreferredWidthType.Percent, percent);
 
         /// <summary>The width in points inside a space of <paramref name="available"/> points; null when automatic.</summary>
-        internal double? Resolve(double available) => Type == PreferredWidthType.Points ? Value : Type == PreferredWidthType.Percent ? available * Value / 100 : (double?)null;
+        internal double? Resolve(double available) => Type == PreferredWidthType.Points ? Value : Type == PreferredWidthType.Percent ? available * Value / 100 : null;
     }
 
     public sealed class CellFormat

@@ -897,7 +897,7 @@ namespace Telerik.Windows.Controls.GridView
             }
             else
             {
-                element = editing ? new TextBox() : (FrameworkElement)new TextBlock();
+                element = editing ? new TextBox() : new TextBlock();
             }
 
             element.SetBinding(ValueProperty(element), new Binding

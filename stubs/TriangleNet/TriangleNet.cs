@@ -181,7 +181,7 @@ namespace TriangleNet.Meshing
             NetTopologySuite.Geometries.Geometry Union(bool hole)
             {
                 var rings = input.Contours.Where(c => c.Hole == hole && c.Contour.Points.Count >= 3)
-                    .Select(c => (NetTopologySuite.Geometries.Geometry)Factory.CreatePolygon(Closed(c.Contour.Points)).Buffer(0)).ToList();
+                    .Select(c => Factory.CreatePolygon(Closed(c.Contour.Points)).Buffer(0)).ToList();
                 return rings.Count == 0 ? Factory.CreatePolygon() : UnaryUnionOp.Union(rings);
             }
 

@@ -140,7 +140,7 @@ namespace App.Units.Attributes
 			// instance the unit set holds. First throws InvalidOperationException when no unit in
 			// the set carries that symbol, so a default taken from the wrong set fails here rather
 			// than later.
-			var unit = unitSet.Units.First(u => (object)u.UnitSymbol == (object)unitSymbol);
+			var unit = unitSet.Units.First(u => u.UnitSymbol == unitSymbol);
 			return new DefinitionAttribute(unitSet, unit);
 		}
 

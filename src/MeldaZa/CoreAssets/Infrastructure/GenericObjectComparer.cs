@@ -18,12 +18,12 @@ namespace MeldaZa.CoreAssets.Infrastructure
         public static bool Compare<T>(T obj1, T obj2)
         {
             // Two nulls are equal. One null against a non-null falls through to the final false.
-            if ((object)obj2 == null && (object)obj1 == null)
+            if (obj2 == null && obj1 == null)
             {
                 return true;
             }
 
-            if ((object)obj1 != null && (object)obj2 != null)
+            if (obj1 != null && obj2 != null)
             {
                 // Only public instance properties of the static type T and its bases are read.
                 // Properties found only on a derived runtime type are not compared.

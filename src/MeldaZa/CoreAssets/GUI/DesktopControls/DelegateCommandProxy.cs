@@ -17,7 +17,7 @@ namespace MeldaZa.CoreAssets.GUI.DesktopControls
         public void SetCommand(Action execute) => SetCommand(execute, null);
 
         public void SetCommand(Action execute, Func<bool> canExecute) =>
-            SetCommand(execute == null ? (Action<object>)null : _ => execute(), canExecute == null ? (Func<object, bool>)null : _ => canExecute());
+            SetCommand(execute == null ? null : _ => execute(), canExecute == null ? null : _ => canExecute());
 
         public void SetCommand(Action<object> execute) => SetCommand(execute, null);
 

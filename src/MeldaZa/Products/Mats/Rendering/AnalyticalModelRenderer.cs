@@ -83,7 +83,7 @@ namespace MeldaZa.Products.Mats.Rendering
 							element.BottomRightJoint.Location3D,
 							element.BottomLeftJoint.Location3D,
 							element.TopLeftJoint.Location3D
-						}.Select((Point3D item) => (Point3D)((Point2D)item).Clone()).ToArray();
+						}.Select((Point3D item) => (Point3D)item.Clone()).ToArray();
 						CustomLinearPath customLinearPath3 = new CustomLinearPath(points);
 						customLinearPath3.Translate(0.0, 0.0, RendererConstants.OpeningsZ);
 						customLinearPath3.Color = color;

@@ -79,7 +79,7 @@ namespace MeldaZa.Products.Mats.Rendering
                 string textToDisplay = GetTextToDisplay(slab);
                 var (textPosition, contentAlignment) = GetTextPosition(slab, isCameraInDefaultPosition);
 
-                var screenPosition = ((devDept.Eyeshot.Environment)Editor).WorldToScreen(textPosition);
+                var screenPosition = Editor.WorldToScreen(textPosition);
 
                 // Offset vertically in default camera position with slab labels displayed.
                 if (isCameraInDefaultPosition && shouldOffsetVertically)

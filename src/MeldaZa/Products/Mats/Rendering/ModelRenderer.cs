@@ -373,7 +373,7 @@ namespace MeldaZa.Products.Mats.Rendering
 				return;
 			}
 
-			Editor.SetFocus((KeyEventArgs)null);
+			Editor.SetFocus(null);
 		}
 
 		/// <summary>

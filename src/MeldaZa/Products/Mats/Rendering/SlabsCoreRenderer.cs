@@ -62,7 +62,7 @@ namespace MeldaZa.Products.Mats.Rendering
                 }
                 var (textPosition, contentAlignment) = GetTextPosition(slab);
 
-                var screenPosition = ((devDept.Eyeshot.Environment)Editor).WorldToScreen(textPosition.Convert());
+                var screenPosition = Editor.WorldToScreen(textPosition.Convert());
 
                 Editor.DrawTextExt(
                     (int)screenPosition.X,

@@ -741,7 +741,7 @@ namespace MeldaZa.Products.Mats.ViewModels
                     var changedViewports = this.DisableEnableDynamicInput(this.Services.Viewports.Viewports.OfType<IModelEditorViewport>(), false);
 
                     this.Services.Renderer.ClearLabelTextureCache();
-                    ((IModelRenderer)this.Services.Renderer).RedrawAll(true, false);
+                    this.Services.Renderer.RedrawAll(true, false);
                     this.Services.Renderer.DynamicDimensionsRenderer.Invalidate();
 
                     // Updating Restraint and Point loads Camera position
@@ -781,7 +781,7 @@ namespace MeldaZa.Products.Mats.ViewModels
 
                 this.Services.ProjectContext.IsChangingModelExtended = false;
                 this.Services.Renderer.ClearLabelTextureCache();
-                ((IModelRenderer)this.Services.Renderer).RedrawAll(false, false);
+                this.Services.Renderer.RedrawAll(false, false);
                 this.Services.Renderer.DynamicDimensionsRenderer.Invalidate();
 
                 this.InvalidateLater(null);

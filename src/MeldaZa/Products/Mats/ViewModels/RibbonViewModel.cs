@@ -234,7 +234,7 @@ namespace MeldaZa.Products.Mats.ViewModels
 		#endregion
 		private void ExecuteNewPatternCommand(object parameter)
 		{
-			((IDelegateCommand)this.Services.Commands.OpenTemplatesSelector).Execute();
+			this.Services.Commands.OpenTemplatesSelector.Execute();
 		}
 
 		private void MyExecuteOpenNewViewportCommand(object parameter)

@@ -90,12 +90,12 @@ namespace MeldaZa.CoreAssets.GUI.Framework.IO
 			if (scope == null)
 				return;
 
-			var focusedElement = (IInputElement)FocusManager.GetFocusedElement(scope);
+			var focusedElement = FocusManager.GetFocusedElement(scope);
 
 			if (control is FrameworkElement elementToFocus)
 				elementToFocus.Focus();
 
-			focusedElement = (IInputElement)FocusManager.GetFocusedElement(scope);
+			focusedElement = FocusManager.GetFocusedElement(scope);
 		}
 
 		public void RemoveFocusFromGrid(object focusScope, object fallbackScopeElement)

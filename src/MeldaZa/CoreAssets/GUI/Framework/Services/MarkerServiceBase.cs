@@ -119,7 +119,7 @@ namespace MeldaZa.CoreAssets.GUI.Framework.Services
 
             if (null != markerToRemove.Value)
             {
-                this.ModelEditorControl.RemoveFromView(markerToRemove.Value as IDrawingResult);
+                this.ModelEditorControl.RemoveFromView(markerToRemove.Value);
             }
         }
 

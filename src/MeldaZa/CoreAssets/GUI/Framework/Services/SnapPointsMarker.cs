@@ -41,7 +41,7 @@ namespace MeldaZa.CoreAssets.GUI.Framework.Services
         public virtual void Mark(SnapResult snapResult) => Draw(snapResult?.Point, snapResult != null && snapResult.SnappingPerformed);
 
         public virtual void Mark(SegmentSnapResult segmentSnapResult) =>
-            Draw(segmentSnapResult == null ? (Point3D?)null : new Point3D(segmentSnapResult.Point.X, segmentSnapResult.Point.Y, 0), false);
+            Draw(segmentSnapResult == null ? null : new Point3D(segmentSnapResult.Point.X, segmentSnapResult.Point.Y, 0), false);
 
         private void Draw(Point3D? point, bool isKeyPoint)
         {

@@ -201,7 +201,7 @@ namespace MeldaZa.CoreAssets.GUI.Framework.Tools
         protected Point3D? GetInitialCoordinatesForPreciseInput() => LastMousePosition ?? LastHandledPoint;
 
         protected Point? GetInitialLogicalRelativeCoordinateForPreciseInput() =>
-            LastHandledPoint == null ? (Point?)null : new Point(LastHandledPoint.Value.X, LastHandledPoint.Value.Y);
+            LastHandledPoint == null ? null : new Point(LastHandledPoint.Value.X, LastHandledPoint.Value.Y);
 
         protected void UpdateStructuralModelSnappingPoints() =>
             ToolContext.SnappingPointsUpdater.UpdateModelSnappingPoints(SnappingProvider, StructuralModel);

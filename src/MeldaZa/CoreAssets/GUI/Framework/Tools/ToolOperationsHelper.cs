@@ -795,7 +795,7 @@ namespace MeldaZa.CoreAssets.GUI.Framework.Tools
 			}
 
 			// Calculated projected point with minimal distance from reference point
-			return points.OrderBy(item => GeometryHelper.Distance((Point3D)item, logicalReferencePoint)).First();
+			return points.OrderBy(item => GeometryHelper.Distance(item, logicalReferencePoint)).First();
 		}
 
 		/// <summary>

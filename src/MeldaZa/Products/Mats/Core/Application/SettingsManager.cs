@@ -303,7 +303,7 @@ namespace MeldaZa.Products.Mats.Core.Application
                 // Compares by reference through the getter, which may first load and cache the
                 // stored value; assigning the same instance skips the write, while null passes
                 // through to the write.
-                if ((object)ReporterSettings != (object)value)
+                if (ReporterSettings != value)
                 {
                     WriteUserObject(value);
 

@@ -419,8 +419,8 @@ namespace MeldaZa.Products.Mats.Editor.Contours
 						var parameters = new ContoursDrawingParameters()
 						{
 							Selected = (short)treeItem.Selected,
-							SelectionType = (ContourSelectionType)treeItem.Type,
-							SubSelection = (ContourSubSelection)treeItem.SubSelection,
+							SelectionType = treeItem.Type,
+							SubSelection = treeItem.SubSelection,
 							Algorithm = ContourAlgorithm.USE_TRIANGLE,
 							ColorTable = ContourColorTable.RAINBOW
 						};

@@ -98,7 +98,7 @@ namespace MeldaZa.Products.Mats.Editor.Core
         {
             renderContext.SetColorWireframe(RendererConstants.SelectionBoxBorderColor);
             // Uses a dashed pattern with 4 pixels on and 4 off.
-            renderContext.SetLineStipple(1, (ushort) 0x0F0F, editor.Viewports[0].Camera);
+            renderContext.SetLineStipple(1, 0x0F0F, editor.Viewports[0].Camera);
             renderContext.EnableLineStipple(true);
 
             int x1 = point1.X;

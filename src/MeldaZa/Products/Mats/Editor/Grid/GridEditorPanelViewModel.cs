@@ -264,7 +264,7 @@ namespace MeldaZa.Products.Mats.Editor.Grid
 
         private void RefreshGrid()
         {
-            ((IModelRenderer)Services.Renderer).RedrawAll(true, true);
+            Services.Renderer.RedrawAll(true, true);
         }
 
         private void ActivateSelectedPanel()

@@ -71,7 +71,7 @@ namespace MeldaZa.Products.Mats.ViewModels.ProjectData
 
         public override CustomObservableCollection<DesignParametersDefinitionModel> ItemsData => this.ReturnNullItemsData
                    ? null
-                   : (CustomObservableCollection<DesignParametersDefinitionModel>)this.Services.ProjectContext.Model.DesignParametersDefinitions;
+                   : this.Services.ProjectContext.Model.DesignParametersDefinitions;
 
         protected override string DefinitionIsUsedOrAssignedMessage =>
             $"{Strings.StringDefinitionUsedInTheModelOrOtherDefinitionSCannotBeDeleted.Dot()}";

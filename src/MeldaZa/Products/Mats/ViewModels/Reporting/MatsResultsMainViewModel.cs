@@ -67,7 +67,7 @@ namespace MeldaZa.Products.Mats.ViewModels.Reporting
         /// </summary>
         public override MatsResultsExplorerViewModel Explorer =>
             this.explorer ?? (this.explorer = new MatsResultsExplorerViewModel(this.FileSystemService, this.FeaturesDescriptor, this.ExceptionHandler,
-                (IMatsReporterSettingsManager)this.ReporterSettings, this.viewItemsFactory, this.dialogService));
+                this.ReporterSettings, this.viewItemsFactory, this.dialogService));
 
         public override string ResultsAreUnavailableOrOutdatedMessaage => Strings.StringTablesAreUnavailableOrOutdated;
 

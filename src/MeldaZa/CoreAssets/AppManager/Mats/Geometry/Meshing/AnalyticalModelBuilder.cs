@@ -295,7 +295,7 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Geometry.Meshing
             model.NumberOfElements = elementCounter - 1;
             // The values stay at MinValue when no element has positive width and height, and then
             // the result is null.
-            model.MaxAspectRatio = Math.Max(maxRatio, maxAspectRatio) <= double.MinValue ? (double?)null : Math.Max(maxRatio, maxAspectRatio);
+            model.MaxAspectRatio = Math.Max(maxRatio, maxAspectRatio) <= double.MinValue ? null : Math.Max(maxRatio, maxAspectRatio);
 
             double maxElementHeight = double.MinValue;
             double minElementHeight = double.MaxValue;
@@ -313,8 +313,8 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Geometry.Meshing
                 minElementHeight = Math.Min(_lines.LinesY[i] - _lines.LinesY[i - 1], minElementHeight);
             }
 
-            model.MaxElementSize = maxElementHeight <= double.MinValue ? (double?)null : maxElementHeight;
-            model.MinElementSize = minElementHeight >= double.MaxValue ? (double?)null : minElementHeight;
+            model.MaxElementSize = maxElementHeight <= double.MinValue ? null : maxElementHeight;
+            model.MinElementSize = minElementHeight >= double.MaxValue ? null : minElementHeight;
         }
 
         /// <summary>

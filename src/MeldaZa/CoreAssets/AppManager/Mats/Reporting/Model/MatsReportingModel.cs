@@ -41,7 +41,7 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Reporting.Model
             _assignedDefinition = new MatsAssignedDefinitions(input);
             // The unit set type follows the model's unit system; any value other than SIMetric
             // gets the UnitValidationRules set.
-            _units = IsMetric ? (StructureUnitAttributes)new ValidatedUnitSettings() : new UnitValidationRules();
+            _units = IsMetric ? new ValidatedUnitSettings() : new UnitValidationRules();
             // Copies each stored unit name and precision into the report unit set, so report
             // values print in the units the model was saved with.
             LoadUnits();

@@ -252,12 +252,12 @@ namespace MeldaZa.CoreAssets.GUI.DesktopControls.Editor.Core
         {
             if (key >= Key.D0 && key <= Key.D9)
             {
-                return ((int)(key - Key.D0)).ToString(CultureInfo.InvariantCulture);
+                return (key - Key.D0).ToString(CultureInfo.InvariantCulture);
             }
 
             if (key >= Key.NumPad0 && key <= Key.NumPad9)
             {
-                return ((int)(key - Key.NumPad0)).ToString(CultureInfo.InvariantCulture);
+                return (key - Key.NumPad0).ToString(CultureInfo.InvariantCulture);
             }
 
             switch (key)
@@ -281,7 +281,7 @@ namespace MeldaZa.CoreAssets.GUI.DesktopControls.Editor.Core
         private void Type(string newText)
         {
             text = newText;
-            GetField(ActiveCoordinate).Value = double.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out var value) ? value : (double?)null;
+            GetField(ActiveCoordinate).Value = double.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out var value) ? value : null;
             ErrorMessage = Validate(ActiveCoordinate);
             if (ErrorMessage == null)
             {

@@ -72,7 +72,7 @@ namespace MeldaZa.Products.Mats.Core.Application.Status
                 IUnitValueFormatter formatter =
                     projectContext.Model.Units.GeometryDimension.UnitValueFormatter.GetType() ==
                     typeof(FootUnitValueFormatter)
-                        ? (IUnitValueFormatter) footUnitValueFormatter
+                        ? footUnitValueFormatter
                         : floatingPointFormatter;
 
                 CurrentCoordinates.Value = formatter.CreateDisplayValue(x) + ", " +

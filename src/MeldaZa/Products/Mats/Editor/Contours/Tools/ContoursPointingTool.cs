@@ -93,7 +93,7 @@ namespace MeldaZa.Products.Mats.Editor.Contours.Tools
 
 						// Cast to nullable so the formatter takes its fixed-decimal path; the unit
 						// symbol follows a space.
-						var displayValue = NumberFormatter.Format((double?)value, NativeNumberFormat.F8_3).Space() + item?.GetUnit()?.SelectedUnit.UnitSymbol.Symbol; //Nullable to allow formatting to F
+						var displayValue = NumberFormatter.Format(value, NativeNumberFormat.F8_3).Space() + item?.GetUnit()?.SelectedUnit.UnitSymbol.Symbol; //Nullable to allow formatting to F
 
 						if (set.DesignFailed)
 						{

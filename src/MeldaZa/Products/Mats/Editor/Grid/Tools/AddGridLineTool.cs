@@ -84,7 +84,7 @@ namespace MeldaZa.Products.Mats.Editor.Grid.Tools
 
             planePosition = PerformSnap(SnapItemType.All, planePosition);
 
-            Services.GuiController.StatusBar.UpdateCurrentCoordinates((Point2D)planePosition);
+            Services.GuiController.StatusBar.UpdateCurrentCoordinates(planePosition);
             base.HandleMouseMove(args, screenPosition, planePosition);
         }
 
@@ -224,7 +224,7 @@ namespace MeldaZa.Products.Mats.Editor.Grid.Tools
 
             this.insertionPoint = args.Point;
 
-            ((EyeshotEnvironment)this.Editor).Invalidate();
+            this.Editor.Invalidate();
         }
 
         /// <summary>
@@ -255,7 +255,7 @@ namespace MeldaZa.Products.Mats.Editor.Grid.Tools
 
             RenderContext.SetColorWireframe(RendererConstants.AddGridLineColor, false);
             RenderContext.SetLineSizeExt(RendererConstants.AddGridLineThickness);
-            RenderContext.DrawLine(((EyeshotEnvironment)Editor).WorldToScreen(firstPointPlane), ((EyeshotEnvironment)Editor).WorldToScreen(lastPointPlane));
+            RenderContext.DrawLine(Editor.WorldToScreen(firstPointPlane), Editor.WorldToScreen(lastPointPlane));
         }
 
         private void HandlePuttingGridLineAtFinalPosition(double coordinate)

@@ -190,7 +190,7 @@ namespace MeldaZa.Products.Mats.Editor.Grid.Tools
                 this.moveGridLineTool.IsEnabled = wrapper.IsSelected;
                 Viewports.Renderer.RedrawGridAndDependencies();
                 Viewports.Renderer.Invalidate();
-                ((UIElement)this.EditorViewport.Editor).Focus();
+                this.EditorViewport.Editor.Focus();
             }
             else if (wrapper == this.AddVerticalWrapper)
             {

@@ -168,7 +168,7 @@ namespace MeldaZa.Products.Mats.Editor.Loads.Tools
             // The status bar shows the snapped coordinate, while slab picking uses the unsnapped
             // position.
             planePosition = PerformSnap(SnapItemType.All, planePosition);
-            Services.GuiController.StatusBar.UpdateCurrentCoordinates((Point2D)planePosition);
+            Services.GuiController.StatusBar.UpdateCurrentCoordinates(planePosition);
 
             if (buttonIsPressed && state == ToolState.MultiSelectBoxEnabled)
             {

@@ -16,7 +16,7 @@ namespace MeldaZa.Products.Mats.Editor.Restraints.Tools
 			: base(context, messageBus)
 		{
 			// The injected tool must also implement IMatsEditorTool or this cast throws.
-			RestraintWrapper = new ToolWrapper((IMatsEditorTool) restraintTool);
+			RestraintWrapper = new ToolWrapper(restraintTool);
 		}
 
 		public ToolWrapper RestraintWrapper { get; }

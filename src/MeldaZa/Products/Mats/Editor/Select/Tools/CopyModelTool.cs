@@ -191,7 +191,7 @@ namespace MeldaZa.Products.Mats.Editor.Select.Tools
 			base.HandleDynamicInputCoordinateChange(args);
 
 			insertionPoint = args.Point;
-			((devDept.Eyeshot.Environment)this.Editor).Invalidate();
+			this.Editor.Invalidate();
 
 			this.HandleInputPointChange();
 		}
@@ -252,7 +252,7 @@ namespace MeldaZa.Products.Mats.Editor.Select.Tools
 			base.HandleDrawOverlay(data, screenPosition, planePosition);
 
 			planePosition = PerformSnapOverlay(SnapItemType.All, planePosition);
-			this.Services.GuiController.StatusBar.UpdateCurrentCoordinates((Point2D)planePosition);
+			this.Services.GuiController.StatusBar.UpdateCurrentCoordinates(planePosition);
 			
 			if (state == ToolState.SelectEndPoint)
 			{
@@ -304,7 +304,7 @@ namespace MeldaZa.Products.Mats.Editor.Select.Tools
 				this.Services.MessageBus.RequestToggleTool(this);
 			}
 
-			((devDept.Eyeshot.Environment)this.Editor).Invalidate();
+			this.Editor.Invalidate();
 		}
 
 		private void HandleInputPointChange()

@@ -36,7 +36,7 @@ namespace MeldaZa.Products.Mats.Model.Validation.Core
 
     public IDictionary<string, List<string>> Validate(object instance) => this.Validate(instance, (object)null);
 
-    public new IDictionary<string, List<string>> Validate(T instance) => this.Validate((object)instance, (object)null);
+    public new IDictionary<string, List<string>> Validate(T instance) => this.Validate(instance, (object)null);
 
     public IDictionary<string, List<string>> Validate(object instance, object originalInstance)
     {
@@ -56,7 +56,7 @@ namespace MeldaZa.Products.Mats.Model.Validation.Core
 
     public IDictionary<string, IList<string>> Validate(object instance, params string[] propertiesNames) => this.Validate(instance, null, propertiesNames);
 
-    public IDictionary<string, IList<string>> Validate(T instance, params string[] propertiesNames) => this.Validate((object)instance, null, propertiesNames);
+    public IDictionary<string, IList<string>> Validate(T instance, params string[] propertiesNames) => this.Validate(instance, null, propertiesNames);
 
     public IDictionary<string, IList<string>> Validate(object instance, object originalInstance, params string[] propertiesNames)
     {

@@ -869,7 +869,7 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.DataProviders.SPL.Version_1_0_0
       // Surface loads are passed as null and appended afterwards. This relies on the constructor
       // leaving SurfaceLoads as a usable list when given null.
       var retVal = new Shape(shape.Polygons.Select(MyConvert),
-        shape.SlabLabel, (IEnumerable<SurfaceLoadAssignment>) null);
+        shape.SlabLabel, null);
 
       List<SurfaceLoadAssignment> surfaceLoadAssignments = shape.SurfaceLoads.Select(MyConvert).ToList();
 

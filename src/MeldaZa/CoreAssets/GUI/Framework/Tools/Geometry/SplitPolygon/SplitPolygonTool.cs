@@ -76,7 +76,7 @@ namespace MeldaZa.CoreAssets.GUI.Framework.Tools.Geometry.SplitPolygon
             UnregisterEvents(null);
             Cancel();
 
-            ModelEditorControl.RemoveFromView((IDrawingResult)crossIndicatorDrawingResult);
+            ModelEditorControl.RemoveFromView(crossIndicatorDrawingResult);
             ModelEditorControl.SetCursor(Cursors.Arrow, false);
 
             base.Deactivate();
@@ -106,7 +106,7 @@ namespace MeldaZa.CoreAssets.GUI.Framework.Tools.Geometry.SplitPolygon
 
         public override void Cancel()
         {
-            ModelEditorControl.RemoveFromView((IDrawingResult)polylineDrawingResult);
+            ModelEditorControl.RemoveFromView(polylineDrawingResult);
 
             startPoint = null;
             IsWorking = false;
@@ -245,7 +245,7 @@ namespace MeldaZa.CoreAssets.GUI.Framework.Tools.Geometry.SplitPolygon
                 return;
             }
 
-            ModelEditorControl.AddToView((IDrawingResult)crossIndicatorDrawingResult);
+            ModelEditorControl.AddToView(crossIndicatorDrawingResult);
             crossIndicatorDrawingResult.CenterPoint = point.Value;
 
             if (splitToolEditionState == SplitToolEditionState.SelectEndPoint)
@@ -258,7 +258,7 @@ namespace MeldaZa.CoreAssets.GUI.Framework.Tools.Geometry.SplitPolygon
 
         protected override void OnPreciseInputClosed()
         {
-            ModelEditorControl.RemoveFromView((IDrawingResult)crossIndicatorDrawingResult);
+            ModelEditorControl.RemoveFromView(crossIndicatorDrawingResult);
         }
 
         protected override void OnPreciseInputCompleted(PreciseInputCompletedEventArgs preciseInputCompletedEventArgs)
@@ -493,7 +493,7 @@ namespace MeldaZa.CoreAssets.GUI.Framework.Tools.Geometry.SplitPolygon
                 return;
             }
 
-            ModelEditorControl.AddToView((IDrawingResult)polylineDrawingResult);
+            ModelEditorControl.AddToView(polylineDrawingResult);
             // The preview is offset from the stored Z of the points, so the end point keeps
             // whatever Z it was given.
             polylineDrawingResult.Positions = PointsConverter.OffsetZ(new[] { startPoint.Value, endPoint }, 0.064);

@@ -251,7 +251,7 @@ namespace MeldaZa.CoreAssets.GUI.Reporter.Core.Presentation.Navigation
             // that length is still found.
             var bookmarkNameLimit = bookmarkName.Limit(40);
 
-            return ((CompositeNode)layoutDocument.Document)
+            return layoutDocument.Document
                 .GetChildNodes(NodeType.BookmarkStart, true)
                 .OfType<BookmarkStart>()
                 .FirstOrDefault(a => a.Name == bookmarkName || a.Name == bookmarkNameLimit);

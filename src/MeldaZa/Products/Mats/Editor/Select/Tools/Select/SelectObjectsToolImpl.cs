@@ -178,7 +178,7 @@ namespace MeldaZa.Products.Mats.Editor.Select.Tools.Select
             // The snapped position is reported in the status bar and used for the drag preview, so
             // the preview matches where the drop will snap.
             planePosition = this.PerformSnap(SnapItemType.All, planePosition);
-            this.Services.GuiController.StatusBar.UpdateCurrentCoordinates((Point2D)planePosition);
+            this.Services.GuiController.StatusBar.UpdateCurrentCoordinates(planePosition);
 
             if (this.HandleChildToolDrawOverlay(data, screenPosition, planePosition))
             {
