@@ -51,9 +51,7 @@ internal sealed class FifteenColumnRow : GridRowBase
   {
     get
     {
-      string result;
-      result = column00Text;
-      return result;
+      return column00Text;
     }
     set
     {
@@ -64,9 +62,7 @@ internal sealed class FifteenColumnRow : GridRowBase
   {
     get
     {
-      string result;
-      result = column01Text;
-      return result;
+      return column01Text;
     }
     set
     {
@@ -77,9 +73,7 @@ internal sealed class FifteenColumnRow : GridRowBase
   {
     get
     {
-      string result;
-      result = column02Text;
-      return result;
+      return column02Text;
     }
     set
     {
@@ -90,9 +84,7 @@ internal sealed class FifteenColumnRow : GridRowBase
   {
     get
     {
-      string result;
-      result = column03Text;
-      return result;
+      return column03Text;
     }
     set
     {
@@ -103,9 +95,7 @@ internal sealed class FifteenColumnRow : GridRowBase
   {
     get
     {
-      string result;
-      result = column04Text;
-      return result;
+      return column04Text;
     }
     set
     {
@@ -116,9 +106,7 @@ internal sealed class FifteenColumnRow : GridRowBase
   {
     get
     {
-      string result;
-      result = column05Text;
-      return result;
+      return column05Text;
     }
     set
     {
@@ -129,9 +117,7 @@ internal sealed class FifteenColumnRow : GridRowBase
   {
     get
     {
-      string result;
-      result = column06Text;
-      return result;
+      return column06Text;
     }
     set
     {
@@ -142,9 +128,7 @@ internal sealed class FifteenColumnRow : GridRowBase
   {
     get
     {
-      string result;
-      result = column07Text;
-      return result;
+      return column07Text;
     }
     set
     {
@@ -155,9 +139,7 @@ internal sealed class FifteenColumnRow : GridRowBase
   {
     get
     {
-      string result;
-      result = column08Text;
-      return result;
+      return column08Text;
     }
     set
     {
@@ -168,9 +150,7 @@ internal sealed class FifteenColumnRow : GridRowBase
   {
     get
     {
-      string result;
-      result = column09Text;
-      return result;
+      return column09Text;
     }
     set
     {
@@ -181,9 +161,7 @@ internal sealed class FifteenColumnRow : GridRowBase
   {
     get
     {
-      string result;
-      result = column10Text;
-      return result;
+      return column10Text;
     }
     set
     {
@@ -194,9 +172,7 @@ internal sealed class FifteenColumnRow : GridRowBase
   {
     get
     {
-      string result;
-      result = column11Text;
-      return result;
+      return column11Text;
     }
     set
     {
@@ -207,9 +183,7 @@ internal sealed class FifteenColumnRow : GridRowBase
   {
     get
     {
-      string result;
-      result = column12Text;
-      return result;
+      return column12Text;
     }
     set
     {
@@ -220,9 +194,7 @@ internal sealed class FifteenColumnRow : GridRowBase
   {
     get
     {
-      string result;
-      result = column13Text;
-      return result;
+      return column13Text;
     }
     set
     {
@@ -233,9 +205,7 @@ internal sealed class FifteenColumnRow : GridRowBase
   {
     get
     {
-      string result;
-      result = column14Text;
-      return result;
+      return column14Text;
     }
     set
     {
@@ -246,9 +216,7 @@ internal sealed class FifteenColumnRow : GridRowBase
   {
     get
     {
-      CellValue result;
-      result = column00Value;
-      return result;
+      return column00Value;
     }
     set
     {
@@ -259,9 +227,7 @@ internal sealed class FifteenColumnRow : GridRowBase
   {
     get
     {
-      CellValue result;
-      result = column01Value;
-      return result;
+      return column01Value;
     }
     set
     {
@@ -272,9 +238,7 @@ internal sealed class FifteenColumnRow : GridRowBase
   {
     get
     {
-      CellValue result;
-      result = column02Value;
-      return result;
+      return column02Value;
     }
     set
     {
@@ -285,9 +249,7 @@ internal sealed class FifteenColumnRow : GridRowBase
   {
     get
     {
-      CellValue result;
-      result = column03Value;
-      return result;
+      return column03Value;
     }
     set
     {
@@ -298,9 +260,7 @@ internal sealed class FifteenColumnRow : GridRowBase
   {
     get
     {
-      CellValue result;
-      result = column04Value;
-      return result;
+      return column04Value;
     }
     set
     {
@@ -311,9 +271,7 @@ internal sealed class FifteenColumnRow : GridRowBase
   {
     get
     {
-      CellValue result;
-      result = column05Value;
-      return result;
+      return column05Value;
     }
     set
     {
@@ -324,9 +282,7 @@ internal sealed class FifteenColumnRow : GridRowBase
   {
     get
     {
-      CellValue result;
-      result = column06Value;
-      return result;
+      return column06Value;
     }
     set
     {
@@ -337,9 +293,7 @@ internal sealed class FifteenColumnRow : GridRowBase
   {
     get
     {
-      CellValue result;
-      result = column07Value;
-      return result;
+      return column07Value;
     }
     set
     {
@@ -350,9 +304,7 @@ internal sealed class FifteenColumnRow : GridRowBase
   {
     get
     {
-      CellValue result;
-      result = column08Value;
-      return result;
+      return column08Value;
     }
     set
     {
@@ -363,9 +315,7 @@ internal sealed class FifteenColumnRow : GridRowBase
   {
     get
     {
-      CellValue result;
-      result = column09Value;
-      return result;
+      return column09Value;
     }
     set
     {
@@ -376,9 +326,7 @@ internal sealed class FifteenColumnRow : GridRowBase
   {
     get
     {
-      CellValue result;
-      result = column10Value;
-      return result;
+      return column10Value;
     }
     set
     {
@@ -389,9 +337,7 @@ internal sealed class FifteenColumnRow : GridRowBase
   {
     get
     {
-      CellValue result;
-      result = column11Value;
-      return result;
+      return column11Value;
     }
     set
     {
@@ -402,9 +348,7 @@ internal sealed class FifteenColumnRow : GridRowBase
   {
     get
     {
-      CellValue result;
-      result = column12Value;
-      return result;
+      return column12Value;
     }
     set
     {
@@ -415,9 +359,7 @@ internal sealed class FifteenColumnRow : GridRowBase
   {
     get
     {
-      CellValue result;
-      result = column13Value;
-      return result;
+      return column13Value;
     }
     set
     {
@@ -428,9 +370,7 @@ internal sealed class FifteenColumnRow : GridRowBase
   {
     get
     {
-      CellValue result;
-      result = column14Value;
-      return result;
+      return column14Value;
     }
     set
     {
@@ -441,9 +381,7 @@ internal sealed class FifteenColumnRow : GridRowBase
   {
     get
     {
-      System.Windows.Media.Brush result;
-      result = column00Background;
-      return result;
+      return column00Background;
     }
     set
     {
@@ -454,9 +392,7 @@ internal sealed class FifteenColumnRow : GridRowBase
   {
     get
     {
-      System.Windows.Media.Brush result;
-      result = column01Background;
-      return result;
+      return column01Background;
     }
     set
     {
@@ -467,9 +403,7 @@ internal sealed class FifteenColumnRow : GridRowBase
   {
     get
     {
-      System.Windows.Media.Brush result;
-      result = column02Background;
-      return result;
+      return column02Background;
     }
     set
     {
@@ -480,9 +414,7 @@ internal sealed class FifteenColumnRow : GridRowBase
   {
     get
     {
-      System.Windows.Media.Brush result;
-      result = column03Background;
-      return result;
+      return column03Background;
     }
     set
     {
@@ -493,9 +425,7 @@ internal sealed class FifteenColumnRow : GridRowBase
   {
     get
     {
-      System.Windows.Media.Brush result;
-      result = column04Background;
-      return result;
+      return column04Background;
     }
     set
     {
@@ -506,9 +436,7 @@ internal sealed class FifteenColumnRow : GridRowBase
   {
     get
     {
-      System.Windows.Media.Brush result;
-      result = column05Background;
-      return result;
+      return column05Background;
     }
     set
     {
@@ -519,9 +447,7 @@ internal sealed class FifteenColumnRow : GridRowBase
   {
     get
     {
-      System.Windows.Media.Brush result;
-      result = column06Background;
-      return result;
+      return column06Background;
     }
     set
     {
@@ -532,9 +458,7 @@ internal sealed class FifteenColumnRow : GridRowBase
   {
     get
     {
-      System.Windows.Media.Brush result;
-      result = column07Background;
-      return result;
+      return column07Background;
     }
     set
     {
@@ -545,9 +469,7 @@ internal sealed class FifteenColumnRow : GridRowBase
   {
     get
     {
-      System.Windows.Media.Brush result;
-      result = column08Background;
-      return result;
+      return column08Background;
     }
     set
     {
@@ -558,9 +480,7 @@ internal sealed class FifteenColumnRow : GridRowBase
   {
     get
     {
-      System.Windows.Media.Brush result;
-      result = column09Background;
-      return result;
+      return column09Background;
     }
     set
     {
@@ -571,9 +491,7 @@ internal sealed class FifteenColumnRow : GridRowBase
   {
     get
     {
-      System.Windows.Media.Brush result;
-      result = column10Background;
-      return result;
+      return column10Background;
     }
     set
     {
@@ -584,9 +502,7 @@ internal sealed class FifteenColumnRow : GridRowBase
   {
     get
     {
-      System.Windows.Media.Brush result;
-      result = column11Background;
-      return result;
+      return column11Background;
     }
     set
     {
@@ -597,9 +513,7 @@ internal sealed class FifteenColumnRow : GridRowBase
   {
     get
     {
-      System.Windows.Media.Brush result;
-      result = column12Background;
-      return result;
+      return column12Background;
     }
     set
     {
@@ -610,9 +524,7 @@ internal sealed class FifteenColumnRow : GridRowBase
   {
     get
     {
-      System.Windows.Media.Brush result;
-      result = column13Background;
-      return result;
+      return column13Background;
     }
     set
     {
@@ -623,9 +535,7 @@ internal sealed class FifteenColumnRow : GridRowBase
   {
     get
     {
-      System.Windows.Media.Brush result;
-      result = column14Background;
-      return result;
+      return column14Background;
     }
     set
     {

@@ -15,9 +15,7 @@ internal sealed class ThreeColumnRow : GridRowBase
   {
     get
     {
-      string result;
-      result = column00Text;
-      return result;
+      return column00Text;
     }
     set
     {
@@ -28,9 +26,7 @@ internal sealed class ThreeColumnRow : GridRowBase
   {
     get
     {
-      string result;
-      result = column01Text;
-      return result;
+      return column01Text;
     }
     set
     {
@@ -41,9 +37,7 @@ internal sealed class ThreeColumnRow : GridRowBase
   {
     get
     {
-      string result;
-      result = column02Text;
-      return result;
+      return column02Text;
     }
     set
     {
@@ -54,9 +48,7 @@ internal sealed class ThreeColumnRow : GridRowBase
   {
     get
     {
-      CellValue result;
-      result = column00Value;
-      return result;
+      return column00Value;
     }
     set
     {
@@ -67,9 +59,7 @@ internal sealed class ThreeColumnRow : GridRowBase
   {
     get
     {
-      CellValue result;
-      result = column01Value;
-      return result;
+      return column01Value;
     }
     set
     {
@@ -80,9 +70,7 @@ internal sealed class ThreeColumnRow : GridRowBase
   {
     get
     {
-      CellValue result;
-      result = column02Value;
-      return result;
+      return column02Value;
     }
     set
     {
@@ -93,9 +81,7 @@ internal sealed class ThreeColumnRow : GridRowBase
   {
     get
     {
-      System.Windows.Media.Brush result;
-      result = column00Background;
-      return result;
+      return column00Background;
     }
     set
     {
@@ -106,9 +92,7 @@ internal sealed class ThreeColumnRow : GridRowBase
   {
     get
     {
-      System.Windows.Media.Brush result;
-      result = column01Background;
-      return result;
+      return column01Background;
     }
     set
     {
@@ -119,9 +103,7 @@ internal sealed class ThreeColumnRow : GridRowBase
   {
     get
     {
-      System.Windows.Media.Brush result;
-      result = column02Background;
-      return result;
+      return column02Background;
     }
     set
     {

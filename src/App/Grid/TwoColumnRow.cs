@@ -12,9 +12,7 @@ internal sealed class TwoColumnRow : GridRowBase
   {
     get
     {
-      string result;
-      result = column00Text;
-      return result;
+      return column00Text;
     }
     set
     {
@@ -25,9 +23,7 @@ internal sealed class TwoColumnRow : GridRowBase
   {
     get
     {
-      string result;
-      result = column01Text;
-      return result;
+      return column01Text;
     }
     set
     {
@@ -38,9 +34,7 @@ internal sealed class TwoColumnRow : GridRowBase
   {
     get
     {
-      CellValue result;
-      result = column00Value;
-      return result;
+      return column00Value;
     }
     set
     {
@@ -51,9 +45,7 @@ internal sealed class TwoColumnRow : GridRowBase
   {
     get
     {
-      CellValue result;
-      result = column01Value;
-      return result;
+      return column01Value;
     }
     set
     {
@@ -64,9 +56,7 @@ internal sealed class TwoColumnRow : GridRowBase
   {
     get
     {
-      System.Windows.Media.Brush result;
-      result = column00Background;
-      return result;
+      return column00Background;
     }
     set
     {
@@ -77,9 +67,7 @@ internal sealed class TwoColumnRow : GridRowBase
   {
     get
     {
-      System.Windows.Media.Brush result;
-      result = column01Background;
-      return result;
+      return column01Background;
     }
     set
     {
