@@ -17,10 +17,10 @@ internal static partial class SolverStreamExtensions {
     /// once; each width keeps its own buffer so a returned value never aliases another reader's
     /// bytes.
     /// </summary>
-    private static readonly byte[] buf = new byte[4];
-    private static readonly byte[] buf2 = new byte[2];
-    private static readonly byte[] buf3 = new byte[2];
-    private static readonly byte[] buf4 = new byte[4];
+    private static readonly byte[] intBuffer = new byte[IntSize];
+    private static readonly byte[] ushortBuffer = new byte[ShortSize];
+    private static readonly byte[] shortBuffer = new byte[ShortSize];
+    private static readonly byte[] floatBuffer = new byte[FloatSize];
     /// <summary>
     /// Grows on demand in GetBuffer and is never shrunk, so the largest request stays allocated.
     /// </summary>
@@ -62,23 +62,23 @@ internal static partial class SolverStreamExtensions {
     /// from the previous call.
     /// </summary>
     public static ushort ReadUShort(this Stream s) {
-        s.Read(buf2, 0, 2);
-        return BitConverter.ToUInt16(buf2, 0);
+        s.Read(ushortBuffer, 0, ShortSize);
+        return BitConverter.ToUInt16(ushortBuffer, 0);
     }
 
     public static short ReadShort(this Stream s) {
-        s.Read(buf3, 0, 2);
-        return BitConverter.ToInt16(buf3, 0);
+        s.Read(shortBuffer, 0, ShortSize);
+        return BitConverter.ToInt16(shortBuffer, 0);
     }
 
     public static float ReadFloat(this Stream s) {
-        s.Read(buf4, 0, 4);
-        return BitConverter.ToSingle(buf4, 0);
+        s.Read(floatBuffer, 0, FloatSize);
+        return BitConverter.ToSingle(floatBuffer, 0);
     }
 
     public static int ReadInt(this Stream s) {
-        s.Read(buf, 0, 4);
-        return BitConverter.ToInt32(buf, 0);
+        s.Read(intBuffer, 0, IntSize);
+        return BitConverter.ToInt32(intBuffer, 0);
     }
 
 

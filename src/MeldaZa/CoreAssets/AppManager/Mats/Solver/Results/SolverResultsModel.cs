@@ -352,10 +352,10 @@ namespace Model
 		/// </summary>
 		public SolverInfo()
 		{
-			nelem = new ushort[10];
-			kelem = new ushort[10];
-			InfluenceCounts = new ushort[10];
-			InfluenceRowCounts = new ushort[10];
+			nelem = new ushort[ArrayLength];
+			kelem = new ushort[ArrayLength];
+			InfluenceCounts = new ushort[ArrayLength];
+			InfluenceRowCounts = new ushort[ArrayLength];
 			IdArrays = new short[3][];
 		}
 

@@ -254,7 +254,7 @@ internal sealed class ScreenshootsPage : SectionRendererBase
         Cell cell = builder.InsertCell();
         // The text column takes the strip width minus the 55-point label column and the 60-point
         // indicator column. For example, a width of 451 gives 451 - 115 = 336.
-        cell.CellFormat.PreferredWidth = PreferredWidth.FromPoints(pageSize.Width - 55 - 60);
+        cell.CellFormat.PreferredWidth = PreferredWidth.FromPoints(pageSize.Width - 55 - SCREEN_INDICATOR_GRID_WIDTH);
         CellStyler.SetCellPaddings(cell, 5, 5, 5, 5);
         cell.CellFormat.Borders.Color = Color.Empty;
         CellStyler.SetCellBorders(cell, 0, 0, 0, BorderKind.Thin);
