@@ -24,11 +24,11 @@ namespace SummaryTables
 
 		public override void Write(ITableWriterFactory wordDocument)
 		{
-			var uuuStorage = new LocalizationFacadeImpl();
+			var localization = new LocalizationFacadeImpl();
 			// These dictionary lookups throw if the model's design code or unit system is missing
 			// from the localization tables.
-			string text = uuuStorage.AvailableDesignCodes[Model.Input.ModelInfo.DesignCode];
-			string text2 = uuuStorage.AvailableUnitSystems[Model.Input.ModelInfo.UnitSystem];
+			string designCodeName = localization.AvailableDesignCodes[Model.Input.ModelInfo.DesignCode];
+			string unitSystemName = localization.AvailableUnitSystems[Model.Input.ModelInfo.UnitSystem];
 			DateTime userDateTime = Model.Input.ModelInfo.UserDateTime;
 			// Date and time use the current culture's short formats, so the report text depends on
 			// the machine's locale.
@@ -50,11 +50,11 @@ namespace SummaryTables
 			table.__ne91f8802b010eef409ce17e4(ParagraphAlignment.Left);
 			table.WriteCell(Strings.StringCode);
 			table.__ne91f8802b010eef409ce17e4(ParagraphAlignment.Right);
-			table.WriteCell(text);
+			table.WriteCell(designCodeName);
 			table.__ne91f8802b010eef409ce17e4(ParagraphAlignment.Left);
 			table.WriteCell(Strings.StringUnits);
 			table.__ne91f8802b010eef409ce17e4(ParagraphAlignment.Right);
-			table.WriteCell(text2);
+			table.WriteCell(unitSystemName);
 			table.WriteEmptyRow();
 			table.__ne91f8802b010eef409ce17e4(ParagraphAlignment.Left);
 			table.WriteCell(Strings.StringDate);

@@ -21,7 +21,7 @@ namespace MeldaZa.CoreAssets.GUI.Framework.IO
 
         void CancelEdition(object viewObject, bool forceLostFocusBinding = true);
 
-        void CommmitEdition(object viewObject, bool checkParentsVisibility = true);
+        void CommitEdition(object viewObject, bool checkParentsVisibility = true);
 
         void CommitOrCancelEdition(object viewObject, bool checkAllErrorsByDefault = true);
 

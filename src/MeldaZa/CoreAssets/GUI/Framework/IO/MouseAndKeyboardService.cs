@@ -188,7 +188,7 @@ namespace MeldaZa.CoreAssets.GUI.Framework.IO
 		/// Commits grid rows in edit mode and pushes uncommitted input values, without the text
 		/// cache.
 		/// </summary>
-		public void CommmitEdition(object viewObject, bool checkParentsVisibility = true)
+		public void CommitEdition(object viewObject, bool checkParentsVisibility = true)
 		{
 			var dependencyObject = viewObject as DependencyObject;
 			if (dependencyObject is null)

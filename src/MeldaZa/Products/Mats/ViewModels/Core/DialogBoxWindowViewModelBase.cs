@@ -499,7 +499,7 @@ namespace MeldaZa.Products.Mats.ViewModels.Core
 			Services.MouseAndKeyboard.CommitEditionOfFocusedInputElement();
 			foreach (var panel in panels)
 			{
-				Services.MouseAndKeyboard.CommmitEdition(panel.ViewObject, false);
+				Services.MouseAndKeyboard.CommitEdition(panel.ViewObject, false);
 			}
 		}
 
