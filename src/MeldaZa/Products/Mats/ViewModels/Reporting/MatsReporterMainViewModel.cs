@@ -41,7 +41,7 @@ namespace MeldaZa.Products.Mats.ViewModels.Reporting
 		public MatsReporterMainViewModel(IDependencyResolver dependencyResolver, IReporterFeaturesDescriptor featuresDescriptor,
 			ReporterMainWindow view, ILogger logger, IFileSystemService fileSystemService, IDialogService dialogService,
 			IMatsReporterSettingsManager reporterSettings, IReporterSettingsViewModel settingsWindowViewModel,
-			IReporterCommands commands, IMatsReportingApplicationContext applicationContext, OptionsPanelViewModel2 panelViewModel,
+			IReporterCommands commands, IMatsReportingApplicationContext applicationContext, OptionsPanelViewModel panelViewModel,
 			IExceptionHandler exceptionHandler, IReportFontSizeInfoProvider fontSizeInfoProvider, IViewItemsFactory viewItemsFactory,
 			IMouseAndKeyboardService mouseAndKeyboardService, IReportAvailabilityChecker availabilityChecker,
 			ISolverResultsService solverResults)
@@ -91,7 +91,7 @@ namespace MeldaZa.Products.Mats.ViewModels.Reporting
 
 		public IReporterSettingsViewModel SettingsWindowViewModel { get; }
 
-		public OptionsPanelViewModel2 OptionsPanel { get; }
+		public OptionsPanelViewModel OptionsPanel { get; }
 
 		/// <summary>Generates the report again from the explorer's current choice.</summary>
 		public DelegateCommand GenerateCommand { get; }

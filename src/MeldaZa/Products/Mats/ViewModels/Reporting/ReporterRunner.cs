@@ -304,7 +304,7 @@ namespace MeldaZa.Products.Mats.ViewModels.Reporting
       IReporterSettingsViewModel settingsWindowViewModel = new ReporterSettingsViewModel(dependencyResolver,
         new ReporterSettingsWindow(), logger, reporterSettings, featuresDescriptor, commandFactory);
 
-      OptionsPanelViewModel2 panelViewModel = new OptionsPanelViewModel2(dependencyResolver,
+      OptionsPanelViewModel panelViewModel = new OptionsPanelViewModel(dependencyResolver,
         new OptionsPanelView(), logger, applicationContext);
 
       var viewModel = new MatsReporterMainViewModel(dependencyResolver,

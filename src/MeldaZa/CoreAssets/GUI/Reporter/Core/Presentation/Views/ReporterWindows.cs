@@ -333,9 +333,9 @@ namespace MeldaZa.CoreAssets.GUI.Reporter.Core.Presentation.Views
     }
 
     /// <summary>The reporter's options panel: the report format and its state.</summary>
-    public sealed class OptionsPanelViewModel2 : BaseViewModel<object>
+    public sealed class OptionsPanelViewModel : BaseViewModel<object>
     {
-        public OptionsPanelViewModel2(IDependencyResolver dependencyResolver, object view, ILogger logger, IReportingState reportingState)
+        public OptionsPanelViewModel(IDependencyResolver dependencyResolver, object view, ILogger logger, IReportingState reportingState)
             : base(dependencyResolver, view, logger)
         {
             ReportingState = reportingState ?? throw new ArgumentNullException(nameof(reportingState));
