@@ -130,10 +130,10 @@ namespace MeldaZa.CoreAssets.GUI.Framework
         }
 
         /// <summary>
-        /// Loads the resources2.
+        /// Loads the resources on the application dispatcher's thread.
         /// </summary>
         /// <param name="uri">The URI.</param>
-        public void LoadResources2(Uri uri)
+        public void LoadResourcesOnDispatcher(Uri uri)
         {
             application.Dispatcher.Invoke(() => LoadResources(uri));
         }

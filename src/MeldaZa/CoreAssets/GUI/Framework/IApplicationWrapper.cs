@@ -13,7 +13,7 @@ namespace MeldaZa.CoreAssets.GUI.Framework
 
         void LoadResources(Uri uri);
 
-        void LoadResources2(Uri uri);
+        void LoadResourcesOnDispatcher(Uri uri);
 
         Task LoadResourcesAsync(Uri uri);
 
