@@ -76,10 +76,10 @@ namespace Materials
 		private void WriteData(ITableWriter writer)
 		{
 			// Formatters are fetched once, before the loop, and reused for every row.
-			IUnitValueFormatter unitValueFormatter = base.Model.Units.ConcreteCompressiveStrength.DefaultUnit.UnitValueFormatter;
-			IUnitValueFormatter unitValueFormatter2 = base.Model.Units.ConcreteDensityAndUnitWeight.DefaultUnit.UnitValueFormatter;
-			IUnitValueFormatter unitValueFormatter3 = base.Model.Units.ConcreteYoungsModulus.DefaultUnit.UnitValueFormatter;
-			IUnitValueFormatter unitValueFormatter4 = base.Model.Units.ConcretePoissonRatio.DefaultUnit.UnitValueFormatter;
+			IUnitValueFormatter strengthFormatter = base.Model.Units.ConcreteCompressiveStrength.DefaultUnit.UnitValueFormatter;
+			IUnitValueFormatter densityFormatter = base.Model.Units.ConcreteDensityAndUnitWeight.DefaultUnit.UnitValueFormatter;
+			IUnitValueFormatter youngsModulusFormatter = base.Model.Units.ConcreteYoungsModulus.DefaultUnit.UnitValueFormatter;
+			IUnitValueFormatter poissonRatioFormatter = base.Model.Units.ConcretePoissonRatio.DefaultUnit.UnitValueFormatter;
 			foreach (ConcreteDefinition concreteDefinition in base.Model.Input.ConcreteDefinitions)
 			{
 				writer.AppendCells(new string[]
@@ -88,19 +88,19 @@ namespace Materials
 				});
 				writer.AppendCells(new string[]
 				{
-					unitValueFormatter.CreateDisplayValue(concreteDefinition.CompressiveStrength)
+					strengthFormatter.CreateDisplayValue(concreteDefinition.CompressiveStrength)
 				});
 				writer.AppendCells(new string[]
 				{
-					unitValueFormatter2.CreateDisplayValue(concreteDefinition.DensityAndUnitWeight)
+					densityFormatter.CreateDisplayValue(concreteDefinition.DensityAndUnitWeight)
 				});
 				writer.AppendCells(new string[]
 				{
-					unitValueFormatter3.CreateDisplayValue(concreteDefinition.YoungModulus)
+					youngsModulusFormatter.CreateDisplayValue(concreteDefinition.YoungModulus)
 				});
 				writer.AppendCells(new string[]
 				{
-					unitValueFormatter4.CreateDisplayValue(concreteDefinition.PoissonRatio)
+					poissonRatioFormatter.CreateDisplayValue(concreteDefinition.PoissonRatio)
 				});
 				// The precast cell holds Yes or No only for the two CSA design codes; every other
 				// code gets "-" so that each row keeps seven cells.

@@ -71,11 +71,11 @@ namespace Materials
 		{
 			// Each column has its own unit quantity, so the top and bottom layers can be shown in
 			// different units.
-			IUnitValueFormatter unitValueFormatter = base.Model.Units.DesignParametersTopLayerX.DefaultUnit.UnitValueFormatter;
-			IUnitValueFormatter unitValueFormatter2 = base.Model.Units.DesignParametersTopLayerY.DefaultUnit.UnitValueFormatter;
-			IUnitValueFormatter unitValueFormatter3 = base.Model.Units.DesignParametersBottomLayerX.DefaultUnit.UnitValueFormatter;
-			IUnitValueFormatter unitValueFormatter4 = base.Model.Units.DesignParametersBottomLayerY.DefaultUnit.UnitValueFormatter;
-			IUnitValueFormatter unitValueFormatter5 = base.Model.Units.DesignParametersReinforcementRatio.DefaultUnit.UnitValueFormatter;
+			IUnitValueFormatter topXFormatter = base.Model.Units.DesignParametersTopLayerX.DefaultUnit.UnitValueFormatter;
+			IUnitValueFormatter topYFormatter = base.Model.Units.DesignParametersTopLayerY.DefaultUnit.UnitValueFormatter;
+			IUnitValueFormatter bottomXFormatter = base.Model.Units.DesignParametersBottomLayerX.DefaultUnit.UnitValueFormatter;
+			IUnitValueFormatter bottomYFormatter = base.Model.Units.DesignParametersBottomLayerY.DefaultUnit.UnitValueFormatter;
+			IUnitValueFormatter ratioFormatter = base.Model.Units.DesignParametersReinforcementRatio.DefaultUnit.UnitValueFormatter;
 			foreach (DesignParametersDefinition designParametersDefinition in base.Model.Input.DesignParametersDefinitions)
 			{
 				writer.AppendCells(new string[]
@@ -84,23 +84,23 @@ namespace Materials
 				});
 				writer.AppendCells(new string[]
 				{
-					unitValueFormatter.CreateDisplayValue(designParametersDefinition.TopLayerX)
+					topXFormatter.CreateDisplayValue(designParametersDefinition.TopLayerX)
 				});
 				writer.AppendCells(new string[]
 				{
-					unitValueFormatter2.CreateDisplayValue(designParametersDefinition.TopLayerY)
+					topYFormatter.CreateDisplayValue(designParametersDefinition.TopLayerY)
 				});
 				writer.AppendCells(new string[]
 				{
-					unitValueFormatter3.CreateDisplayValue(designParametersDefinition.BottomLayerX)
+					bottomXFormatter.CreateDisplayValue(designParametersDefinition.BottomLayerX)
 				});
 				writer.AppendCells(new string[]
 				{
-					unitValueFormatter4.CreateDisplayValue(designParametersDefinition.BottomLayerY)
+					bottomYFormatter.CreateDisplayValue(designParametersDefinition.BottomLayerY)
 				});
 				writer.AppendCells(new string[]
 				{
-					unitValueFormatter5.CreateDisplayValue(designParametersDefinition.Ratio)
+					ratioFormatter.CreateDisplayValue(designParametersDefinition.Ratio)
 				});
 				// Each row writes seven cells in header order; adding a column means updating the
 				// widths, both header rows and this loop together.

@@ -83,8 +83,8 @@ namespace Materials
 
 		private void WriteData(ITableWriter writer)
 		{
-			IUnitValueFormatter unitValueFormatter = base.Model.Units.ReinforcementYieldStrength.DefaultUnit.UnitValueFormatter;
-			IUnitValueFormatter unitValueFormatter2 = base.Model.Units.ReinforcementYoungsModulus.DefaultUnit.UnitValueFormatter;
+			IUnitValueFormatter yieldStrengthFormatter = base.Model.Units.ReinforcementYieldStrength.DefaultUnit.UnitValueFormatter;
+			IUnitValueFormatter youngsModulusFormatter = base.Model.Units.ReinforcementYoungsModulus.DefaultUnit.UnitValueFormatter;
 			// Cells are appended four per definition without a break, so the writer wraps
 			// definitions across the groups.
 			foreach (ReinforcementDefinition reinforcementDefinition in base.Model.Input.ReinforcementDefinitions)
@@ -95,11 +95,11 @@ namespace Materials
 				});
 				writer.AppendCells(new string[]
 				{
-					unitValueFormatter.CreateDisplayValue(reinforcementDefinition.YieldStrength)
+					yieldStrengthFormatter.CreateDisplayValue(reinforcementDefinition.YieldStrength)
 				});
 				writer.AppendCells(new string[]
 				{
-					unitValueFormatter2.CreateDisplayValue(reinforcementDefinition.YoungModulus)
+					youngsModulusFormatter.CreateDisplayValue(reinforcementDefinition.YoungModulus)
 				});
 				writer.AppendCells(new string[]
 				{

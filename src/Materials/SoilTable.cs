@@ -54,8 +54,8 @@ namespace Materials
 
 		private void WriteData(ITableWriter writer)
 		{
-			IUnitValueFormatter unitValueFormatter = base.Model.Units.SoilSubgradeModulus.DefaultUnit.UnitValueFormatter;
-			IUnitValueFormatter unitValueFormatter2 = base.Model.Units.SoilAllowablePressure.DefaultUnit.UnitValueFormatter;
+			IUnitValueFormatter subgradeModulusFormatter = base.Model.Units.SoilSubgradeModulus.DefaultUnit.UnitValueFormatter;
+			IUnitValueFormatter allowablePressureFormatter = base.Model.Units.SoilAllowablePressure.DefaultUnit.UnitValueFormatter;
 			// Four cells per soil, matching the group width; the writer fills the groups in turn.
 			foreach (SoilDefinition soilDefinition in base.Model.Input.SoilDefinitions)
 			{
@@ -65,11 +65,11 @@ namespace Materials
 				});
 				writer.AppendCells(new string[]
 				{
-					unitValueFormatter.CreateDisplayValue(soilDefinition.SubgradeModulus)
+					subgradeModulusFormatter.CreateDisplayValue(soilDefinition.SubgradeModulus)
 				});
 				writer.AppendCells(new string[]
 				{
-					unitValueFormatter2.CreateDisplayValue(soilDefinition.AllowablePressure)
+					allowablePressureFormatter.CreateDisplayValue(soilDefinition.AllowablePressure)
 				});
 				writer.AppendCells(new string[]
 				{

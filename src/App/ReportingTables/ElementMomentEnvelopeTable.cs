@@ -65,8 +65,8 @@ namespace App.ReportingTables
 			// The top or bottom envelope list is picked by the same flag that chose the table
 			// kind, so the specification and the data stay matched.
 			var data = (_isTopMoment ? Model.Results.ElementTopMomentEnvelopes : Model.Results.ElementBottomMomentEnvelopes);
-			IUnitValueFormatter unitValueFormatter = Units.InternalForceIntensityMomentPerLength.DefaultUnit.UnitValueFormatter;
-			IUnitValueFormatter unitValueFormatter2 = Units.GeometryAngle.DefaultUnit.UnitValueFormatter;
+			IUnitValueFormatter momentFormatter = Units.InternalForceIntensityMomentPerLength.DefaultUnit.UnitValueFormatter;
+			IUnitValueFormatter angleFormatter = Units.GeometryAngle.DefaultUnit.UnitValueFormatter;
 			wordTable.__ne91f8802b010eef409ce17e4(ParagraphAlignment.Right, Array.Empty<int>());
 			for (int i = 0; i < data.Count; i++)
 			{
@@ -78,7 +78,7 @@ namespace App.ReportingTables
 				if (IsInElementRange(wordTable, row))
 				{
 					MomentDemand val = data[i];
-					MomentEnvelopeRow values = FormatValues(val, unitValueFormatter, unitValueFormatter2);
+					MomentEnvelopeRow values = FormatValues(val, momentFormatter, angleFormatter);
 					wordTable.__nc0ce33dda0437ac1df6a311a(values.Element, values.Node, values.Direction, values.LdComb, values.Mxx, values.Myy, values.Mxy, values.Mr1, values.Mr2, values.Angle, values.Muxuy);
 				}
 			}
