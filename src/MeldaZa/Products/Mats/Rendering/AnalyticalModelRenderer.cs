@@ -43,30 +43,30 @@ namespace MeldaZa.Products.Mats.Rendering
 			{
 				return;
 			}
-			List<Entity> list = new List<Entity>();
+			List<Entity> entities = new List<Entity>();
 			if (Options.ShowMesh)
 			{
 				foreach (Polyline innerLine in analyticalModel.InnerLines)
 				{
-					CustomLinearPath customLinearPath = new CustomLinearPath(innerLine.Points);
-					customLinearPath.Translate(0.0, 0.0, RendererConstants.MeshLinesZ);
-					customLinearPath.Color = RendererConstants.MeshLineColor;
-					customLinearPath.ColorMethod = colorMethodType.byEntity;
-					customLinearPath.VisualOrder = RendererConstants.MeshLinesZ;
-					list.Add(customLinearPath);
+					CustomLinearPath innerLinePath = new CustomLinearPath(innerLine.Points);
+					innerLinePath.Translate(0.0, 0.0, RendererConstants.MeshLinesZ);
+					innerLinePath.Color = RendererConstants.MeshLineColor;
+					innerLinePath.ColorMethod = colorMethodType.byEntity;
+					innerLinePath.VisualOrder = RendererConstants.MeshLinesZ;
+					entities.Add(innerLinePath);
 				}
 				foreach (Polyline outline in analyticalModel.Outlines)
 				{
-					CustomLinearPath customLinearPath2 = new CustomLinearPath(outline.Points);
+					CustomLinearPath outlinePath = new CustomLinearPath(outline.Points);
 					// The outlines are lifted four times MeshOutlineZ, so they sit above the inner
 					// lines and stay visible where the two overlap.
-					customLinearPath2.Translate(0.0, 0.0, RendererConstants.MeshOutlineZ * 4.0);
-					customLinearPath2.Color = Color.Black;
-					customLinearPath2.ColorMethod = colorMethodType.byEntity;
-					customLinearPath2.VisualOrder = RendererConstants.MeshOutlineZ * 4.0;
-					list.Add(customLinearPath2);
+					outlinePath.Translate(0.0, 0.0, RendererConstants.MeshOutlineZ * 4.0);
+					outlinePath.Color = Color.Black;
+					outlinePath.ColorMethod = colorMethodType.byEntity;
+					outlinePath.VisualOrder = RendererConstants.MeshOutlineZ * 4.0;
+					entities.Add(outlinePath);
 				}
-				Color color = Color.FromArgb(255, 242, 91, 99);
+				Color exceededColor = Color.FromArgb(255, 242, 91, 99);
 				foreach (MeshElement element in analyticalModel.Elements)
 				{
 					// Skips null elements and elements without shape geometry, the same rule
@@ -84,22 +84,22 @@ namespace MeldaZa.Products.Mats.Rendering
 							element.BottomLeftJoint.Location3D,
 							element.TopLeftJoint.Location3D
 						}.Select((Point3D item) => (Point3D)item.Clone()).ToArray();
-						CustomLinearPath customLinearPath3 = new CustomLinearPath(points);
-						customLinearPath3.Translate(0.0, 0.0, RendererConstants.OpeningsZ);
-						customLinearPath3.Color = color;
-						customLinearPath3.LineWeight = 1f;
-						customLinearPath3.LineWeightMethod = colorMethodType.byEntity;
-						customLinearPath3.ColorMethod = colorMethodType.byEntity;
-						customLinearPath3.VisualOrder = RendererConstants.OpeningsZ;
-						list.Add(customLinearPath3);
+						CustomLinearPath elementFrame = new CustomLinearPath(points);
+						elementFrame.Translate(0.0, 0.0, RendererConstants.OpeningsZ);
+						elementFrame.Color = exceededColor;
+						elementFrame.LineWeight = 1f;
+						elementFrame.LineWeightMethod = colorMethodType.byEntity;
+						elementFrame.ColorMethod = colorMethodType.byEntity;
+						elementFrame.VisualOrder = RendererConstants.OpeningsZ;
+						entities.Add(elementFrame);
 					}
 				}
 				CustomMeshEntity customMeshEntity = CreateMesh(analyticalModel, Model, Settings, markBigAspectRatio: true);
 				if (customMeshEntity != null)
 				{
-					list.Add(customMeshEntity);
+					entities.Add(customMeshEntity);
 				}
-				AddRange(list, AnalyticalModelLayer);
+				AddRange(entities, AnalyticalModelLayer);
 			}
 			else
 			{
