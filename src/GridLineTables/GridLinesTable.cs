@@ -41,10 +41,10 @@ namespace GridLineTables
             var coordinate = horizontalLines ? Strings.StringCoordinate_Y : Strings.StringCoordinate_X;
             var unit = GetUnitSymbol(Units.GeometryDimension);
 
-            table.__ne91f8802b010eef409ce17e4(ParagraphAlignment.Right);
-            table.__nc0ce33dda0437ac1df6a311a(Strings.StringLabel, coordinate, Strings.StringSpacing);
+            table.AlignColumns(ParagraphAlignment.Right);
+            table.WriteCells(Strings.StringLabel, coordinate, Strings.StringSpacing);
             // The second header row carries only units; the label column has none.
-            table.__nc0ce33dda0437ac1df6a311a(string.Empty, unit, unit);
+            table.WriteCells(string.Empty, unit, unit);
         }
 
         private void WriteData(ITableWriter table)

@@ -51,8 +51,8 @@ namespace MeshReport
 
         private void WriteHeaders(Reports.TableWriting.ITableWriter table)
         {
-            table.__ne91f8802b010eef409ce17e4(Aspose.Words.ParagraphAlignment.Right);
-            table.__nc0ce33dda0437ac1df6a311a("Element", "Slab", "Concrete", "Soil", "Steel", "DesParam", "Loaded?");
+            table.AlignColumns(Aspose.Words.ParagraphAlignment.Right);
+            table.WriteCells("Element", "Slab", "Concrete", "Soil", "Steel", "DesParam", "Loaded?");
         }
     }
 }

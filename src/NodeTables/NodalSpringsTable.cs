@@ -45,16 +45,16 @@ namespace NodeTables
 
 		private void WriteHeader(ITableWriter wordTable)
 		{
-			wordTable.__ne91f8802b010eef409ce17e4(ParagraphAlignment.Right, Array.Empty<int>());
+			wordTable.AlignColumns(ParagraphAlignment.Right, Array.Empty<int>());
 			for (int i = 0; i < NumberOfColumns; i++)
 			{
-				wordTable.__nc0ce33dda0437ac1df6a311a(Strings.StringLabel, SymbolText.KnsSymbol, Strings.StringAssigned);
+				wordTable.WriteCells(Strings.StringLabel, SymbolText.KnsSymbol, Strings.StringAssigned);
 			}
 			// The unit row must also be written once per group so that it lines up under each
 			// spring-constant header.
 			for (int j = 0; j < NumberOfColumns; j++)
 			{
-				wordTable.__nc0ce33dda0437ac1df6a311a(string.Empty, GetUnitSymbol(Units.NodalSpringsSpringConstant), string.Empty);
+				wordTable.WriteCells(string.Empty, GetUnitSymbol(Units.NodalSpringsSpringConstant), string.Empty);
 			}
 		}
 

@@ -29,8 +29,8 @@ namespace NodeTables
             // The same geometry unit symbol heads both the X and the Y column in the second header
             // row.
             var unit = this.GetUnitSymbol(this.Units.GeometryDimension);
-            table.__ne91f8802b010eef409ce17e4(Aspose.Words.ParagraphAlignment.Right);
-            table.__nc0ce33dda0437ac1df6a311a(Strings.StringId,
+            table.AlignColumns(Aspose.Words.ParagraphAlignment.Right);
+            table.WriteCells(Strings.StringId,
                 Strings.StringXCoord,
                 Strings.StringYCoord,
                 Strings.StringColumn,
@@ -41,7 +41,7 @@ namespace NodeTables
                 Strings.StringRy);
             // Second header row carries units; only the coordinate columns have one, the rest stay
             // blank so the row keeps nine cells.
-            table.__nc0ce33dda0437ac1df6a311a(string.Empty,
+            table.WriteCells(string.Empty,
                 unit,
                 unit,
                 string.Empty,
@@ -70,7 +70,7 @@ namespace NodeTables
                 var dz = this.GetRestraintLabel(node, RestraintType.DZ, DegreeOfFreedom.DZ);
                 var rx = this.GetRestraintLabel(node, RestraintType.RX, DegreeOfFreedom.RX);
                 var ry = this.GetRestraintLabel(node, RestraintType.RY, DegreeOfFreedom.RY);
-                table.__nc0ce33dda0437ac1df6a311a(id, x, y, column, pile, spring, dz, rx, ry);
+                table.WriteCells(id, x, y, column, pile, spring, dz, rx, ry);
             }
         }
 

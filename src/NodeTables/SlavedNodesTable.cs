@@ -47,11 +47,11 @@ namespace NodeTables
 
 		private void WriteHeader(ITableWriter wordTable)
 		{
-			wordTable.__ne91f8802b010eef409ce17e4(ParagraphAlignment.Right, Array.Empty<int>());
+			wordTable.AlignColumns(ParagraphAlignment.Right, Array.Empty<int>());
 			// One header triple for each column group, so the header spans every group.
 			for (int i = 0; i < NumberOfColumns; i++)
 			{
-				wordTable.__nc0ce33dda0437ac1df6a311a(Strings.StringLabel, Strings.StringDOF, Strings.StringAssigned);
+				wordTable.WriteCells(Strings.StringLabel, Strings.StringDOF, Strings.StringAssigned);
 			}
 		}
 

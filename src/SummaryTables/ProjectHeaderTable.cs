@@ -36,33 +36,33 @@ namespace SummaryTables
 			string shortTimeString = userDateTime.ToShortTimeString();
 			using var table = wordDocument.Create(0, new double[2] { 90.0, 120.0 });
 			BorderKind.ApplyTo(table);
-			table.__ne91f8802b010eef409ce17e4(ParagraphAlignment.Left);
+			table.AlignColumns(ParagraphAlignment.Left);
 			table.WriteCell(Strings.StringFileName);
-			table.__ne91f8802b010eef409ce17e4(ParagraphAlignment.Right);
+			table.AlignColumns(ParagraphAlignment.Right);
 			// An empty or blank file name prints the localized "untitled" text; otherwise only the
 			// file name part is shown, cut down to 50 characters.
 			CellWriter.WriteIf(table, !string.IsNullOrWhiteSpace(Model.GeneralInfo.FileName), LayoutHelper.CompactPath(Path.GetFileName(Model.GeneralInfo.FileName), 50), Strings.StringUntitled);
-			table.__ne91f8802b010eef409ce17e4(ParagraphAlignment.Left);
+			table.AlignColumns(ParagraphAlignment.Left);
 			table.WriteCell(Strings.StringProject);
-			table.__ne91f8802b010eef409ce17e4(ParagraphAlignment.Right);
+			table.AlignColumns(ParagraphAlignment.Right);
 			// A blank project name prints "---"; a long one is cut at 50 characters with dots.
 			table.WriteCell(string.IsNullOrWhiteSpace(Model.Input.ProjectInfo.ProjectName) ? "---" : StringExtensions.LimitWithDots(Model.Input.ProjectInfo.ProjectName, 50));
-			table.__ne91f8802b010eef409ce17e4(ParagraphAlignment.Left);
+			table.AlignColumns(ParagraphAlignment.Left);
 			table.WriteCell(Strings.StringCode);
-			table.__ne91f8802b010eef409ce17e4(ParagraphAlignment.Right);
+			table.AlignColumns(ParagraphAlignment.Right);
 			table.WriteCell(designCodeName);
-			table.__ne91f8802b010eef409ce17e4(ParagraphAlignment.Left);
+			table.AlignColumns(ParagraphAlignment.Left);
 			table.WriteCell(Strings.StringUnits);
-			table.__ne91f8802b010eef409ce17e4(ParagraphAlignment.Right);
+			table.AlignColumns(ParagraphAlignment.Right);
 			table.WriteCell(unitSystemName);
 			table.WriteEmptyRow();
-			table.__ne91f8802b010eef409ce17e4(ParagraphAlignment.Left);
+			table.AlignColumns(ParagraphAlignment.Left);
 			table.WriteCell(Strings.StringDate);
-			table.__ne91f8802b010eef409ce17e4(ParagraphAlignment.Right);
+			table.AlignColumns(ParagraphAlignment.Right);
 			table.WriteCell(shortDateString);
-			table.__ne91f8802b010eef409ce17e4(ParagraphAlignment.Left);
+			table.AlignColumns(ParagraphAlignment.Left);
 			table.WriteCell(Strings.StringTime);
-			table.__ne91f8802b010eef409ce17e4(ParagraphAlignment.Right);
+			table.AlignColumns(ParagraphAlignment.Right);
 			table.WriteCell(shortTimeString);
 		}
 	}

@@ -39,8 +39,8 @@ namespace SummaryTables
 				BorderKind.ApplyTo(table);
 				// The label and unit columns, 0 and 2, are left aligned; the value column is right
 				// aligned.
-				table.__ne91f8802b010eef409ce17e4(ParagraphAlignment.Left, 0, 2);
-				table.__ne91f8802b010eef409ce17e4(ParagraphAlignment.Right, 1);
+				table.AlignColumns(ParagraphAlignment.Left, 0, 2);
+				table.AlignColumns(ParagraphAlignment.Right, 1);
 				var iUnitValueFormatter = Units.DisplacementTranslation.DefaultUnit.UnitValueFormatter;
 				table.WriteCell(Strings.StringMaximumNumberOfIterations);
 				table.WriteCell(maximumNumberOfIterations.ToString());
@@ -65,7 +65,7 @@ namespace SummaryTables
 				if (LayoutOptions.IsPagedDocument(table))
 				{
 					table.WriteCell(StringExtensions.Space(Strings.StringComputeRequiredReinforcementBasedOn), FormatRequiredReinforcementAvMaxMoment(computeRequiredReinforcementBasedOn));
-					table.__nc0ce33dda0437ac1df6a311a(string.Empty, string.Empty);
+					table.WriteCells(string.Empty, string.Empty);
 				}
 				else
 				{

@@ -53,11 +53,11 @@ namespace App.ReportingTables
 		{
 			string format = GetUnitSymbol(Units.InternalForceIntensityMomentPerLength);
 			string format2 = GetUnitSymbol(Units.GeometryAngle);
-			wordTable.__ne91f8802b010eef409ce17e4(ParagraphAlignment.Right, Array.Empty<int>());
-			wordTable.__nc0ce33dda0437ac1df6a311a(Strings.StringElem, Strings.StringNode, Strings.StringDir, Strings.StringLdComb, Strings.StringMxx, Strings.StringMyy, Strings.StringMxy, Strings.StringMr1, Strings.StringMr2, Strings.StringAngle, Strings.StringMuxuy);
+			wordTable.AlignColumns(ParagraphAlignment.Right, Array.Empty<int>());
+			wordTable.WriteCells(Strings.StringElem, Strings.StringNode, Strings.StringDir, Strings.StringLdComb, Strings.StringMxx, Strings.StringMyy, Strings.StringMxy, Strings.StringMr1, Strings.StringMr2, Strings.StringAngle, Strings.StringMuxuy);
 			// Second header row carries only unit symbols, left blank over the four identifier
 			// columns; the angle column uses its own unit.
-			wordTable.__nc0ce33dda0437ac1df6a311a(string.Empty, string.Empty, string.Empty, string.Empty, format, format, format, format, format, format2, format);
+			wordTable.WriteCells(string.Empty, string.Empty, string.Empty, string.Empty, format, format, format, format, format, format2, format);
 		}
 
 		private void WriteData(ITableWriter wordTable)
@@ -67,7 +67,7 @@ namespace App.ReportingTables
 			var data = (_isTopMoment ? Model.Results.ElementTopMomentEnvelopes : Model.Results.ElementBottomMomentEnvelopes);
 			IUnitValueFormatter momentFormatter = Units.InternalForceIntensityMomentPerLength.DefaultUnit.UnitValueFormatter;
 			IUnitValueFormatter angleFormatter = Units.GeometryAngle.DefaultUnit.UnitValueFormatter;
-			wordTable.__ne91f8802b010eef409ce17e4(ParagraphAlignment.Right, Array.Empty<int>());
+			wordTable.AlignColumns(ParagraphAlignment.Right, Array.Empty<int>());
 			for (int i = 0; i < data.Count; i++)
 			{
 				// The range filter uses the element of the first entry in each group of
@@ -79,7 +79,7 @@ namespace App.ReportingTables
 				{
 					MomentDemand val = data[i];
 					MomentEnvelopeRow values = FormatValues(val, momentFormatter, angleFormatter);
-					wordTable.__nc0ce33dda0437ac1df6a311a(values.Element, values.Node, values.Direction, values.LdComb, values.Mxx, values.Myy, values.Mxy, values.Mr1, values.Mr2, values.Angle, values.Muxuy);
+					wordTable.WriteCells(values.Element, values.Node, values.Direction, values.LdComb, values.Mxx, values.Myy, values.Mxy, values.Mr1, values.Mr2, values.Angle, values.Muxuy);
 				}
 			}
 		}

@@ -49,8 +49,6 @@ namespace Reports.TableWriting
 
         void WriteRow(params string[] values);
 
-        void __nc0ce33dda0437ac1df6a311a(params string[] values);
-
         /// <summary>Writes one cell spanning <paramref name="count"/> columns.</summary>
         void WriteMergedCells(int count, ParagraphAlignment alignment, params string[] values);
 
@@ -63,8 +61,6 @@ namespace Reports.TableWriting
         void AlignColumns(ParagraphAlignment alignment, params int[] columns);
 
         void AppendHeaderRow(ParagraphAlignment alignment, params int[] columns);
-
-        void __ne91f8802b010eef409ce17e4(ParagraphAlignment alignment, params int[] columns);
 
         void SetAlignment(ParagraphAlignment alignment);
 

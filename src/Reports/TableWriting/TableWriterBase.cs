@@ -138,8 +138,6 @@ namespace Reports.TableWriting
 
         public void WriteRow(params string[] values) => WriteCells(values);
 
-        public void __nc0ce33dda0437ac1df6a311a(params string[] values) => WriteCells(values);
-
         private void Merged(int count, ParagraphAlignment alignment, params string[] values)
         {
             Begin();
@@ -165,8 +163,6 @@ namespace Reports.TableWriting
         }
 
         public void AppendHeaderRow(ParagraphAlignment alignment, params int[] columns) => AlignColumns(alignment, columns);
-
-        public void __ne91f8802b010eef409ce17e4(ParagraphAlignment alignment, params int[] columns) => AlignColumns(alignment, columns);
 
         public void SetAlignment(ParagraphAlignment alignment) => AlignColumns(alignment);
 

@@ -58,11 +58,11 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Reporting.Documents.Tables.Analytic
 
         private void WriteHeaders(Reports.TableWriting.ITableWriter table)
         {
-            table.__ne91f8802b010eef409ce17e4(Aspose.Words.ParagraphAlignment.Right);
-            table.__nc0ce33dda0437ac1df6a311a("Element", "i", "j", "k", "l", "X-Dim", "Y-Dim", "Thickness");
+            table.AlignColumns(Aspose.Words.ParagraphAlignment.Right);
+            table.WriteCells("Element", "i", "j", "k", "l", "X-Dim", "Y-Dim", "Thickness");
             // Second header row carries units only for the two dimension columns and thickness;
             // the element and joint columns stay blank.
-            table.__nc0ce33dda0437ac1df6a311a(string.Empty,
+            table.WriteCells(string.Empty,
                 string.Empty,
                 string.Empty,
                 string.Empty,

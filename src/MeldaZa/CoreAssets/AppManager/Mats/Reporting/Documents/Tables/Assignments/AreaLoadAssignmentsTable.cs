@@ -25,9 +25,9 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Reporting.Documents.Tables.Assignme
             var columnSpans = new ColumnWidths(new double[] { 1, 1, 1 });
             using (var tableBuilder = writer.Create(2, columnSpans.Normalize()))
             {
-                tableBuilder.__ne91f8802b010eef409ce17e4(ParagraphAlignment.Right);
-                tableBuilder.__nc0ce33dda0437ac1df6a311a(Strings.StringSlabsID, Strings.StringLoadCase_CAMEL, "Wz");
-                tableBuilder.__nc0ce33dda0437ac1df6a311a(string.Empty, string.Empty, GetUnitSymbol(Units.LoadsSurfaceWz));
+                tableBuilder.AlignColumns(ParagraphAlignment.Right);
+                tableBuilder.WriteCells(Strings.StringSlabsID, Strings.StringLoadCase_CAMEL, "Wz");
+                tableBuilder.WriteCells(string.Empty, string.Empty, GetUnitSymbol(Units.LoadsSurfaceWz));
 
                 foreach (var shape in Model.Input.Shapes)
                 {

@@ -33,9 +33,9 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Reporting.Documents.Tables.Assignme
         {
             var unit = GetUnitSymbol(Units.GeometryDimension);
 
-            table.__ne91f8802b010eef409ce17e4(ParagraphAlignment.Right);
-            table.__nc0ce33dda0437ac1df6a311a(Strings.StringId, Strings.StringLabel, Strings.StringType, Strings.StringXCoord, Strings.StringYCoord);
-            table.__nc0ce33dda0437ac1df6a311a(string.Empty, string.Empty, string.Empty, unit, unit);
+            table.AlignColumns(ParagraphAlignment.Right);
+            table.WriteCells(Strings.StringId, Strings.StringLabel, Strings.StringType, Strings.StringXCoord, Strings.StringYCoord);
+            table.WriteCells(string.Empty, string.Empty, string.Empty, unit, unit);
         }
 
         private void WriteData(ITableWriter table)
@@ -60,7 +60,7 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Reporting.Documents.Tables.Assignme
                 var y = formatter.CreateDisplayValue(node.Location.Y);
                 var type = GetColumnTypeLabel(columnDefinition.Type);
 
-                table.__nc0ce33dda0437ac1df6a311a(new string[] { id, node.ColumnLabel, type, x, y });
+                table.WriteCells(new string[] { id, node.ColumnLabel, type, x, y });
             }
         }
 

@@ -25,10 +25,10 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Reporting.Documents.Tables.Assignme
         private void WriteHeaders(Reports.TableWriting.ITableWriter table)
         {
             var unit = GetUnitSymbol(Units.GeometryDimension);
-            table.__ne91f8802b010eef409ce17e4(ParagraphAlignment.Right);
-            table.__nc0ce33dda0437ac1df6a311a(Strings.StringId, Strings.StringLabel, Strings.StringShape, Strings.StringTopLeftCenterX, Strings.StringTopLeftCenterY, Strings.StringHeightHDiaD, Strings.StringWidthB_Parenthesis);
+            table.AlignColumns(ParagraphAlignment.Right);
+            table.WriteCells(Strings.StringId, Strings.StringLabel, Strings.StringShape, Strings.StringTopLeftCenterX, Strings.StringTopLeftCenterY, Strings.StringHeightHDiaD, Strings.StringWidthB_Parenthesis);
             // Units appear only under the reference point X and Y, height and width columns.
-            table.__nc0ce33dda0437ac1df6a311a(string.Empty, string.Empty, string.Empty, unit, unit, unit, unit);
+            table.WriteCells(string.Empty, string.Empty, string.Empty, unit, unit, unit, unit);
         }
 
         private void WriteData(Reports.TableWriting.ITableWriter table)
@@ -46,7 +46,7 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Reporting.Documents.Tables.Assignme
                 var y = geometryDimensionFormatter.CreateDisplayValue(point.Y);
                 var height = GetHeight(shape);
                 var width = FormatOptional(geometryDimensionFormatter, GetWidth(shape));
-                table.__nc0ce33dda0437ac1df6a311a(slabId, label, shapeName, x, y, geometryDimensionFormatter.CreateDisplayValue(height), width);
+                table.WriteCells(slabId, label, shapeName, x, y, geometryDimensionFormatter.CreateDisplayValue(height), width);
             }
         }
 

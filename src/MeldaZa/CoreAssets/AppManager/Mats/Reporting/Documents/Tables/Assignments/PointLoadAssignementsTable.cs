@@ -20,13 +20,13 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Reporting.Documents.Tables.Assignme
             var columnRatios = new ReportFormatting.ColumnWidths(1, 1, 1, 1, 1).Normalize();
             using var table = writer.Create(2, columnRatios);
 
-            table.__ne91f8802b010eef409ce17e4(ParagraphAlignment.Right);
-            table.__nc0ce33dda0437ac1df6a311a(Strings.StringNodesID,
+            table.AlignColumns(ParagraphAlignment.Right);
+            table.WriteCells(Strings.StringNodesID,
                 Strings.StringLoadCase_CAMEL,
                 "Pz",
                 "Mx",
                 "My");
-            table.__nc0ce33dda0437ac1df6a311a(string.Empty,
+            table.WriteCells(string.Empty,
                 string.Empty,
                 GetUnitSymbol(this.Units.LoadsConcentratedPz),
                 GetUnitSymbol(this.Units.LoadsConcentratedMx),

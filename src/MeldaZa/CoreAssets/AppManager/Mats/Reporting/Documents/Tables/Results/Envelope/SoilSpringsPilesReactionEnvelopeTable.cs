@@ -81,15 +81,15 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Reporting.Documents.Tables.Results.
 
 		private void WriteHeader(ITableWriter wordTable)
 		{
-			wordTable.__ne91f8802b010eef409ce17e4(ParagraphAlignment.Right, Array.Empty<int>());
+			wordTable.AlignColumns(ParagraphAlignment.Right, Array.Empty<int>());
 			wordTable.WriteCell(string.Empty);
 			wordTable.WriteMergedCells(2, ParagraphAlignment.Center, MeldaZa.CoreAssets.Localizer.Strings.StringSoil);
 			wordTable.WriteMergedCells(2, ParagraphAlignment.Center, MeldaZa.CoreAssets.Localizer.Strings.StringSprings);
 			wordTable.WriteMergedCells(2, ParagraphAlignment.Center, MeldaZa.CoreAssets.Localizer.Strings.StringPiles);
 			// Seven columns: node, then a force and a load combination column for each of soil,
 			// springs and piles, matching the three spans of two written above.
-			wordTable.__nc0ce33dda0437ac1df6a311a(MeldaZa.CoreAssets.Localizer.Strings.StringNode, "Fz(+|-)", "Ld Comb.", "Fz(+|-)", "Ld Comb.", "Fz(+|-)", "Ld Comb.");
-			wordTable.__nc0ce33dda0437ac1df6a311a(string.Empty, GetUnitSymbol(base.Units.ReactionForce), string.Empty, GetUnitSymbol(base.Units.ReactionForce), string.Empty, GetUnitSymbol(base.Units.ReactionForce), string.Empty);
+			wordTable.WriteCells(MeldaZa.CoreAssets.Localizer.Strings.StringNode, "Fz(+|-)", "Ld Comb.", "Fz(+|-)", "Ld Comb.", "Fz(+|-)", "Ld Comb.");
+			wordTable.WriteCells(string.Empty, GetUnitSymbol(base.Units.ReactionForce), string.Empty, GetUnitSymbol(base.Units.ReactionForce), string.Empty, GetUnitSymbol(base.Units.ReactionForce), string.Empty);
 		}
 
 		private void WriteData(ITableWriter wordTable)
