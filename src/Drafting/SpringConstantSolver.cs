@@ -6,7 +6,7 @@ namespace Drafting
     using MeldaZa.CoreAssets.Units.UnitSets;
 
     /// <summary>
-    /// Written for the gap: the axial spring constant of a pile from its section, length, Young's
+    /// The axial spring constant of a pile from its section, length, Young's
     /// modulus and the allowable pressure of the soil at its tip. Inputs are in the common units of
     /// the unit system: inch, ksi and kip/in for US customary; meter, kN/m² and kN/m for SI metric.
     /// The pile shaft (E·A/L) and the soil under the tip (allowable pressure times the tip area,

@@ -1,6 +1,6 @@
 namespace Materials.Legacy
 {
-	// Written for the gap: the integer codes of legacy (.ma8) records.
+	// The integer codes of legacy (.ma8) records.
 
 	/// <summary>
 	/// The 26 load case slots of a legacy project, A to Z.

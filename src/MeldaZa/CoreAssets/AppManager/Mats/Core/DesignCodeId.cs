@@ -1,6 +1,6 @@
 namespace MeldaZa.CoreAssets.AppManager.Mats.Core
 {
-    // Written for the gap: the design codes the facades, converters and product model name.
+    // The design codes the facades, converters and product model name.
 
     /// <summary>
     /// Design code of a model; Default is the zero value, an unset code, and reads as an ACI code.

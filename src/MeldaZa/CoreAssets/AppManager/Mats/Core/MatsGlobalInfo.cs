@@ -1,7 +1,7 @@
 namespace MeldaZa.CoreAssets.AppManager.Mats.Core
 {
     /// <summary>
-    /// Written for the gap: the program's names, copyright and global limits as shown in
+    /// The program's names, copyright and global limits as shown in
     /// dialogs, reports and the command line.
     /// </summary>
     public static class MatsGlobalInfo

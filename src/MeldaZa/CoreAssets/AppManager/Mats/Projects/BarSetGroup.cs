@@ -1,7 +1,7 @@
 namespace MeldaZa.CoreAssets.AppManager.Mats.Projects
 {
     /// <summary>
-    /// Written for the gap: the reinforcing bar catalogue a CTI export uses; the value is the bar
+    /// The reinforcing bar catalogue a CTI export uses; the value is the bar
     /// set index.
     /// </summary>
     public enum BarSetGroup

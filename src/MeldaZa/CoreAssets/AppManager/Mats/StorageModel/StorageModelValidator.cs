@@ -8,7 +8,7 @@ using MeldaZa.CoreAssets.Localizer;
 namespace MeldaZa.CoreAssets.AppManager.Mats.StorageModel
 {
     /// <summary>
-    /// Written for the gap: checks a storage model before it is loaded or analysed. The capacity
+    /// Checks a storage model before it is loaded or analysed. The capacity
     /// limits and the slab references of shapes are always checked; unique definition labels are
     /// skipped when importing, since the import builds the labels itself.
     /// </summary>

@@ -11,7 +11,7 @@ using OctagonalTemplates;
 namespace MeldaZa.CoreAssets.AppManager.Mats.Templates
 {
     /// <summary>
-    /// Written for the gap: reads the template packages of a folder. Every *.xml file whose root is
+    /// Reads the template packages of a folder. Every *.xml file whose root is
     /// a TemplatesPackage is a package; its groups list templates by a path relative to the
     /// folder. Packages are merged in their Order, groups with the same Key joining the first
     /// one's. A package or template that cannot be read is logged and skipped.

@@ -119,7 +119,7 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.DataProviders.Legacy
 namespace MeldaZa.CoreAssets.AppManager.Mats.DataProviders.Legacy
 {
     /// <summary>
-    /// Written for the gap: how the grid lines along one axis are labelled, numbers or letters.
+    /// How the grid lines along one axis are labelled, numbers or letters.
     /// </summary>
     internal enum GridAxis
     {

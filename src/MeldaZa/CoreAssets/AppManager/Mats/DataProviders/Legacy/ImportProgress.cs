@@ -1,6 +1,6 @@
 namespace MeldaZa.CoreAssets.AppManager.Mats.DataProviders.Legacy
 {
-    // Written for the gap: the stages reported while a legacy project is imported and merged.
+    // The stages reported while a legacy project is imported and merged.
 
     /// <summary>
     /// Stage of a legacy import, reported through ImportProgressEventArgs.

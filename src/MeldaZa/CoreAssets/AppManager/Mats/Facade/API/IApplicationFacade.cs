@@ -3,7 +3,7 @@ using SaveResults;
 namespace MeldaZa.CoreAssets.AppManager.Mats.Facade.API
 {
     /// <summary>
-    /// Written for the gap: the entry to the storage, import, export and localization facades.
+    /// The entry to the storage, import, export and localization facades.
     /// </summary>
     public interface IApplicationFacade
     {

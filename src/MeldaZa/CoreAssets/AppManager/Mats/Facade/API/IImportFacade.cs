@@ -4,7 +4,7 @@ using MeldaZa.CoreAssets.DataExchange.ExternFormat;
 namespace MeldaZa.CoreAssets.AppManager.Mats.Facade.API
 {
     /// <summary>
-    /// Written for the gap: reads extern-format (DXF) geometry and converts it to a model.
+    /// Reads extern-format (DXF) geometry and converts it to a model.
     /// </summary>
     public interface IImportFacade
     {

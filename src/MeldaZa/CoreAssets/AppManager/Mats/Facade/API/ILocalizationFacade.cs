@@ -6,7 +6,7 @@ using MeldaZa.CoreAssets.Units;
 namespace MeldaZa.CoreAssets.AppManager.Mats.Facade.API
 {
     /// <summary>
-    /// Written for the gap: the unit systems and design codes offered, with their display names,
+    /// The unit systems and design codes offered, with their display names,
     /// and the default units of a unit system.
     /// </summary>
     public interface ILocalizationFacade

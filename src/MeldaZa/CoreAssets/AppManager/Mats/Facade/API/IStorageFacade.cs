@@ -8,7 +8,7 @@ using MeldaZa.CoreAssets.Storage.Input;
 namespace MeldaZa.CoreAssets.AppManager.Mats.Facade.API
 {
     /// <summary>
-    /// Written for the gap: saves and opens projects, and reads legacy projects from a stream.
+    /// Saves and opens projects, and reads legacy projects from a stream.
     /// </summary>
     public interface IStorageFacade
     {

@@ -1,6 +1,6 @@
 namespace MeldaZa.CoreAssets.AppManager.Mats.StorageModel.Entities
 {
-    // Written for the gap: the enums the storage model, its converters and the product model name.
+    // The enums the storage model, its converters and the product model name.
 
     /// <summary>
     /// Kind of a load case; stored files cast it by value, so the order stays fixed.

@@ -2,7 +2,7 @@ using System;
 
 namespace MeldaZa.CoreAssets.AppManager.Mats.Templates.Models
 {
-	// Written for the gap: the enums template files store as attribute values, by member name.
+	// The enums template files store as attribute values, by member name.
 
 	/// <summary>
 	/// Design codes a template entry applies to; one flag per code.

@@ -5,7 +5,7 @@ using MeldaZa.CoreAssets.Storage.Input;
 namespace MeldaZa.CoreAssets.AppManager.Mats.DataProviders.SPL.API
 {
     /// <summary>
-    /// Written for the gap: what MatsStorageProvider and the storage facade ask of their caller
+    /// What MatsStorageProvider and the storage facade ask of their caller
     /// while a project is read or written.
     /// </summary>
     public interface IMatsStorageCallback : IStorageCallback

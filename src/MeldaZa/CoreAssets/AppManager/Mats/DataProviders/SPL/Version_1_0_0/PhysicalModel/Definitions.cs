@@ -4,7 +4,7 @@ using System.Runtime.Serialization;
 
 namespace MeldaZa.CoreAssets.AppManager.Mats.DataProviders.SPL.Version_1_0_0.PhysicalModel
 {
-	// Written for the gap: the stored definitions PhysicalModelConverter builds and reads.
+	// The stored definitions PhysicalModelConverter builds and reads.
 
 	[DataContract(Name = "ConcreteDefinition", Namespace = "http://meldaza.org/spSPL/Mats_1_0_0/")]
 	internal sealed class ConcreteDefinition : DefinitionBase

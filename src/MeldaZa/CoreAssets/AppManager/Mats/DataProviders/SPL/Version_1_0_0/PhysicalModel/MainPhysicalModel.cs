@@ -4,7 +4,7 @@ using System.Runtime.Serialization;
 namespace MeldaZa.CoreAssets.AppManager.Mats.DataProviders.SPL.Version_1_0_0.PhysicalModel
 {
 	/// <summary>
-	/// Written for the gap: the root of the version 1.0.0 file model, serialized as MainModel.xml.
+	/// The root of the version 1.0.0 file model, serialized as MainModel.xml.
 	/// Solver parameters and drafting settings may be absent in a file and then read as null.
 	/// </summary>
 	[DataContract(Name = "MainModel", Namespace = "http://meldaza.org/spSPL/Mats_1_0_0/")]

@@ -2,7 +2,7 @@ using System.Runtime.Serialization;
 
 namespace MeldaZa.CoreAssets.AppManager.Mats.DataProviders.SPL.Version_1_0_0.PhysicalModel
 {
-	// Written for the gap: the small types of the version 1.0.0 file model that PhysicalModelConverter
+	// The small types of the version 1.0.0 file model that PhysicalModelConverter
 	// and the entities beside this file use. Enums are stored by member name.
 
 	/// <summary>

@@ -4,7 +4,7 @@ using MeldaZa.CoreAssets.AppManager.Mats.StorageModel.Entities;
 
 namespace MeldaZa.CoreAssets.AppManager.Mats.DataProviders.SPL.Version_1_0_0.PhysicalModel
 {
-	// Written for the gap: the stored model information, solver parameters and drafting settings.
+	// The stored model information, solver parameters and drafting settings.
 	// Members added after the first file version are optional on read.
 
 	[DataContract(Name = "ModelInfo", Namespace = "http://meldaza.org/spSPL/Mats_1_0_0/")]
