@@ -41,15 +41,15 @@ namespace ContourDrawing
                 result.DisplacementMaxValue = displacementsResultData.Max * displacementsResultData.UnitConversion;
                 result.DisplacementMinValue = displacementsResultData.Min * displacementsResultData.UnitConversion;
 
-                float min = locationResultData.contour_value[2];
-                float max = locationResultData.contour_value[3];
+                float maxValue = locationResultData.contour_value[2];
+                float minValue = locationResultData.contour_value[3];
 
-                float scaleFactor = ContoursDrawingEngineHelper.GetUnitConversionFactor(result, context, (short)selectionType, type, (short)subType, max, min);
+                float scaleFactor = ContoursDrawingEngineHelper.GetUnitConversionFactor(result, context, (short)selectionType, type, (short)subType, minValue, maxValue);
 
                 ContourColorScheme colorScheme = ContoursDrawingEngineHelper.CreateContourTable(parameters.ColorTable);
 
-                result.MinValue = (float)(max * scaleFactor);
-                result.MaxValue = (float)(min * scaleFactor);
+                result.MinValue = minValue * scaleFactor;
+                result.MaxValue = maxValue * scaleFactor;
                 bool isDiscontinuousLegend;
                 List<ContourLegendItem> legendItems = ContoursDrawingEngineHelper.BuildLegendItems(result, colorScheme, result.MinValue, result.MaxValue, out isDiscontinuousLegend);
 
