@@ -16,7 +16,7 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Reporting.Documents.Tables.Assignme
             // Mx and My are each formatted in their own unit, matching the unit symbols shown
             // in the header.
             var pzFormatter = this.Units.LoadsConcentratedPz.DefaultUnit.UnitValueFormatter;
-            var mFormatter = this.Units.LoadsConcentratedMx.DefaultUnit.UnitValueFormatter;
+            var mxFormatter = this.Units.LoadsConcentratedMx.DefaultUnit.UnitValueFormatter;
             var columnRatios = new ReportFormatting.ColumnWidths(1, 1, 1, 1, 1).Normalize();
             using var table = writer.Create(2, columnRatios);
 
@@ -40,7 +40,7 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Reporting.Documents.Tables.Assignme
                     bool firstLoad = true;
                     // Loads are listed in load case order; only the first row of each node passes
                     // true to CellWriter.WriteIf, with "N{id}" and an empty string as the two options.
-                    foreach (var load in node.ConcentratedLoads.OrderBy(id => id.LoadCase))
+                    foreach (var load in node.ConcentratedLoads.OrderBy(concentratedLoad => concentratedLoad.LoadCase))
                     {
                         CellWriter.WriteIf(table, firstLoad, string.Format("N{0}", node.Id), string.Empty);
                         // A load case with no matching definition prints an empty cell instead of
@@ -49,7 +49,7 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Reporting.Documents.Tables.Assignme
                         table.WriteCell(loadCase?.DisplayValue ?? string.Empty);
                         // Zero components print "-" instead of a formatted zero.
                         table.WriteCell(load.Pz != 0 ? pzFormatter.CreateDisplayValue(load.Pz) : "-");
-                        table.WriteCell(load.Mx != 0 ? mFormatter.CreateDisplayValue(load.Mx) : "-");
+                        table.WriteCell(load.Mx != 0 ? mxFormatter.CreateDisplayValue(load.Mx) : "-");
                         table.WriteCell(load.My != 0 ? this.Units.LoadsConcentratedMy.DefaultUnit.UnitValueFormatter.CreateDisplayValue(load.My) : "-");
                         firstLoad = false;
                     }
