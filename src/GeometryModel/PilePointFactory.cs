@@ -31,11 +31,12 @@ namespace GeometryModel
                     return EyeshotHelper.ConstructRegularPolygon(center, w / 2, 40, 0, true);
                 case PileType.Square:
                 case PileType.Rectangular:
-                    // Square piles use w for both sides; rectangular piles use w wide by h tall.
-                    var l = (pileType == PileType.Square) ? w : h;
-                    var L = w;
+                    // Square piles use w for both sides; rectangular piles are h wide (along x) by
+                    // w tall (along y), so w (DimensionA) is the height.
+                    var sizeX = (pileType == PileType.Square) ? w : h;
+                    var sizeY = w;
 
-                    return CreateRectanglePoints(center, l, L);
+                    return CreateRectanglePoints(center, sizeX, sizeY);
                 case PileType.HType1:
                 case PileType.HType2:
                     var width = w;
