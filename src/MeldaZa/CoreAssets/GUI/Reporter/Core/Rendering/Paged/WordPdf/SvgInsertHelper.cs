@@ -51,8 +51,11 @@ namespace MeldaZa.CoreAssets.GUI.Reporter.Core.Rendering.Paged.WordPdf {
         }
 
         /// <summary>
-        /// Usable page area scaled by multiplier; height is further cut to 70%. Example: 595x842
-        /// page with 72pt margins and multiplier 1 gives 451 x 488.6.
+        /// Drawing size scaled by multiplier. Both sides start from the same page dimension:
+        /// PageWidth on a portrait page, PageHeight on a landscape one. The width is that
+        /// dimension less the left and right margins; the height is that dimension less the top
+        /// and bottom margins, cut to 70%. Example: a portrait 595x842 page with 72pt margins and
+        /// multiplier 1 gives 451 x 315.7. With expandToSquare the height is the width.
         /// </summary>
         public Size CalculateDrawingSize(double multiplier, bool expandToSquare = false) {
             PageSetup pgSetup = Builder.PageSetup;
