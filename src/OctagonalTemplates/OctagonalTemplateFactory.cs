@@ -18,87 +18,87 @@ namespace OctagonalTemplates
         /// Each sample soil is added once per unit system under the same name, so whichever unit
         /// set a template uses, there is a soil called "Soil1" to select.
         /// </summary>
-        static private void AddSoils(TemplateDefinition temp)
+        static private void AddSoils(TemplateDefinition template)
         {
             // Soils
-            temp.Soil.IsVisible = true;
-            temp.Soil.Soils.Add(new SoilSpecs(UnitSystemSpecs.USCustomary, "Soil1", 75, 15));
-            temp.Soil.Soils.Add(new SoilSpecs(UnitSystemSpecs.Metric, "Soil1", 11800, 720));
+            template.Soil.IsVisible = true;
+            template.Soil.Soils.Add(new SoilSpecs(UnitSystemSpecs.USCustomary, "Soil1", 75, 15));
+            template.Soil.Soils.Add(new SoilSpecs(UnitSystemSpecs.Metric, "Soil1", 11800, 720));
         }
         /// <summary>
         /// soilName lets a caller match the soil under the piles to the one named in AddPiles; both
         /// default to "Soil1" so the two stay linked when called without arguments.
         /// </summary>
-        static private void AddSoilAtBaseOfPiles(TemplateDefinition temp, string soilName = "Soil1")
+        static private void AddSoilAtBaseOfPiles(TemplateDefinition template, string soilName = "Soil1")
         {
           
             // Soil
-            temp.SoilAtBaseOfPiles.IsVisible = true;
+            template.SoilAtBaseOfPiles.IsVisible = true;
             // The US customary and metric entries must carry the same name, or a pile that refers
             // to the soil by name would find it in only one unit system.
-            temp.SoilAtBaseOfPiles.Soils.Add(new SoilSpecs(UnitSystemSpecs.USCustomary, soilName, 75, 15));
-            temp.SoilAtBaseOfPiles.Soils.Add(new SoilSpecs(UnitSystemSpecs.Metric, soilName, 11800, 720));
+            template.SoilAtBaseOfPiles.Soils.Add(new SoilSpecs(UnitSystemSpecs.USCustomary, soilName, 75, 15));
+            template.SoilAtBaseOfPiles.Soils.Add(new SoilSpecs(UnitSystemSpecs.Metric, soilName, 11800, 720));
         }
         /// <summary>
         /// The metric set mirrors the US set with the same load names and cases. For example, -50
         /// psf × 47.88 ≈ -2394 Pa is rounded to -2400, and -200 psf ≈ -9576 Pa is rounded to -9580.
         /// Negative values keep the same downward sign in both systems.
         /// </summary>
-        static private void AddAreaLoads(TemplateDefinition temp)
+        static private void AddAreaLoads(TemplateDefinition template)
         {
             // Surface load - Set 1
-            temp.AreaLoads.IsVisible = true;
-            var setAr1 = new AreaLoadSet(DesignCodeSpecs.All, UnitSystemSpecs.USCustomary);
+            template.AreaLoads.IsVisible = true;
+            var areaLoadSet = new AreaLoadSet(DesignCodeSpecs.All, UnitSystemSpecs.USCustomary);
             // The case letters "A" and "B" pair each load with its counterpart in the other unit
             // set, so keep them in step when editing either set.
-            setAr1.Loads.Add(new AreaLoadSpecs("Wz (Dead)", "A", -50));
-            setAr1.Loads.Add(new AreaLoadSpecs("Wz (Live)", "B", -200));
+            areaLoadSet.Loads.Add(new AreaLoadSpecs("Wz (Dead)", "A", -50));
+            areaLoadSet.Loads.Add(new AreaLoadSpecs("Wz (Live)", "B", -200));
 
-            temp.AreaLoads.LoadSets.Add(setAr1);
+            template.AreaLoads.LoadSets.Add(areaLoadSet);
 
             // Surface load - Set 2
-            setAr1 = new AreaLoadSet(DesignCodeSpecs.All, UnitSystemSpecs.Metric);
-            setAr1.Loads.Add(new AreaLoadSpecs("Wz (Dead)", "A", -2400));
-            setAr1.Loads.Add(new AreaLoadSpecs("Wz (Live)", "B", -9580));
+            areaLoadSet = new AreaLoadSet(DesignCodeSpecs.All, UnitSystemSpecs.Metric);
+            areaLoadSet.Loads.Add(new AreaLoadSpecs("Wz (Dead)", "A", -2400));
+            areaLoadSet.Loads.Add(new AreaLoadSpecs("Wz (Live)", "B", -9580));
 
-            temp.AreaLoads.LoadSets.Add(setAr1);
+            template.AreaLoads.LoadSets.Add(areaLoadSet);
         }
         /// <summary>
         /// Each unit set gets one rectangular and one round column under the same name. 20 in is
         /// 508 mm, rounded to 510 mm in the metric set.
         /// </summary>
-        static private void AddColumns(TemplateDefinition temp)
+        static private void AddColumns(TemplateDefinition template)
         {
             // Columns - Set 1 - US
-            temp.Columns.IsVisible = true;
+            template.Columns.IsVisible = true;
             var cSet = new ColumnSet(DesignCodeSpecs.All, UnitSystemSpecs.USCustomary);
             cSet.Add(new ColumnSpecs("Col1", TemplateColumnType.Rectangle, 20.0, 20.0));
             // The round column takes 0.0 in the slot the rectangle fills with a size, and it
             // repeats the same size in the last slot.
             cSet.Add(new ColumnSpecs("Col1", TemplateColumnType.Round, 0.0, 20.0));
 
-            temp.Columns.ColumnsSets.Add(cSet);
+            template.Columns.ColumnsSets.Add(cSet);
 
             // Columns - Set 1 - SI
             cSet = new ColumnSet(DesignCodeSpecs.All, UnitSystemSpecs.Metric);
             cSet.Add(new ColumnSpecs("Col1", TemplateColumnType.Rectangle, 510.0, 510.0));
             cSet.Add(new ColumnSpecs("Col1", TemplateColumnType.Round, 0.0, 510.0));
 
-            temp.Columns.ColumnsSets.Add(cSet);
+            template.Columns.ColumnsSets.Add(cSet);
         }
         /// <summary>
         /// The loads here sit only along one axis, because the last argument is 0.0.
         /// AddPointLoadsWithEccentricity is the variant with both offsets set.
         /// </summary>
-        static private void AddPointLoads(TemplateDefinition temp)
+        static private void AddPointLoads(TemplateDefinition template)
         {
             // Point loads  - Set 1 - US
-            temp.PointLoads.IsVisible = true;
+            template.PointLoads.IsVisible = true;
             var pLSet = new PointLoadsSet(DesignCodeSpecs.All, UnitSystemSpecs.USCustomary);
             pLSet.Loads.Add(new PointLoadSpecs("Dead", "A", -100, 25.0, 0.0));
             pLSet.Loads.Add(new PointLoadSpecs("Live", "B", -50, 10.0, 0.0));
 
-            temp.PointLoads.LoadSets.Add(pLSet);
+            template.PointLoads.LoadSets.Add(pLSet);
 
             // Point loads -Set 1 - SI
             pLSet = new PointLoadsSet(DesignCodeSpecs.All, UnitSystemSpecs.Metric);
@@ -107,7 +107,7 @@ namespace OctagonalTemplates
             pLSet.Loads.Add(new PointLoadSpecs("Dead", "A", -445, 34.0, 0.0));
             pLSet.Loads.Add(new PointLoadSpecs("Live", "B", -222.5, 13.5, 0.0));
 
-            temp.PointLoads.LoadSets.Add(pLSet);
+            template.PointLoads.LoadSets.Add(pLSet);
         }
 
         /// <summary>
@@ -115,49 +115,49 @@ namespace OctagonalTemplates
         /// only one of the two per template, since both set PointLoads as visible and add their own
         /// sets.
         /// </summary>
-        static private void AddPointLoadsWithEccentricity(TemplateDefinition temp)
+        static private void AddPointLoadsWithEccentricity(TemplateDefinition template)
         {
             // Point loads  - Set 1 - US
-            temp.PointLoads.IsVisible = true;
+            template.PointLoads.IsVisible = true;
             var pLSet = new PointLoadsSet(DesignCodeSpecs.All, UnitSystemSpecs.USCustomary);
             pLSet.Loads.Add(new PointLoadSpecs("Dead", "A", -100, 25.0, 25.0));
             pLSet.Loads.Add(new PointLoadSpecs("Live", "B", -50, 10.0, 10.0));
 
-            temp.PointLoads.LoadSets.Add(pLSet);
+            template.PointLoads.LoadSets.Add(pLSet);
 
             // Point loads -Set 1 - SI
             pLSet = new PointLoadsSet(DesignCodeSpecs.All, UnitSystemSpecs.Metric);
             pLSet.Loads.Add(new PointLoadSpecs("Dead", "A", -445, 34.0, 34.0));
             pLSet.Loads.Add(new PointLoadSpecs("Live", "B", -222.5, 13.5, 13.5));
 
-            temp.PointLoads.LoadSets.Add(pLSet);
+            template.PointLoads.LoadSets.Add(pLSet);
         }
         /// <summary>
         /// soilName should name a soil added through AddSoilAtBaseOfPiles with the same value, so
         /// the pile resolves its base soil in both unit systems.
         /// </summary>
-        static private void AddPiles(TemplateDefinition temp, string soilName = "Soil1")
+        static private void AddPiles(TemplateDefinition template, string soilName = "Soil1")
         {
             // Piles
-            temp.Piles.IsVisible = true;
+            template.Piles.IsVisible = true;
             var pSet = new PileSet(DesignCodeSpecs.All, UnitSystemSpecs.USCustomary);
             // 24 in is 609.6 mm, rounded to the 610 in the metric pile, and 40 ft ≈ 12.19 m gives
             // the 12.2. Keep the argument order the same in both constructors.
             pSet.Piles.Add(new PileSpecs("Pile1", TemplatePileType.Round, 24, 0, 0, 0, 40,6, TemplatePileMaterialType.Concrete, true,  soilName, 0.0, 4300));
 
-            temp.Piles.PilesSets.Add(pSet);
+            template.Piles.PilesSets.Add(pSet);
 
             // Piles (SI)
             pSet = new PileSet(DesignCodeSpecs.All, UnitSystemSpecs.Metric);
             pSet.Piles.Add(new PileSpecs("Pile1", TemplatePileType.Round, 610, 0, 0, 0, 12.2, 153, TemplatePileMaterialType.Concrete, true, soilName, 0.0, 29700));
 
-            temp.Piles.PilesSets.Add(pSet);
+            template.Piles.PilesSets.Add(pSet);
         }
         /// <summary>
         /// The symbol names set here decide the units in which every metric value above is read.
         /// Changing one, such as ForceArea from Pa to kPa, changes what the existing numbers mean.
         /// </summary>
-        static private void ApplyMetricUnits(TemplateDefinition temp)
+        static private void ApplyMetricUnits(TemplateDefinition template)
         {
             TemplateUnits tempUn = new TemplateUnits(UnitSystemSpecs.Metric)
             {
@@ -172,14 +172,14 @@ namespace OctagonalTemplates
                 LinearStifness = UnitSymbolProvider.KilonewtonPerMeter.Name
             };
 
-            temp.Header.Units.Add(tempUn);
+            template.Header.Units.Add(tempUn);
 
         }
         /// <summary>
         /// This is the US customary counterpart of ApplyMetricUnits. Force is in kip and ForceArea
         /// in psf, which is what the sample loads above assume.
         /// </summary>
-        static private void ApplyUSCustomaryUnits(TemplateDefinition temp)
+        static private void ApplyUSCustomaryUnits(TemplateDefinition template)
         {
             TemplateUnits tempUn = new TemplateUnits(UnitSystemSpecs.USCustomary)
             {
@@ -194,7 +194,7 @@ namespace OctagonalTemplates
                 LinearStifness = UnitSymbolProvider.KilopoundForcePerFoot.Name
             };
 
-            temp.Header.Units.Add(tempUn);
+            template.Header.Units.Add(tempUn);
         }
         /// <summary>
         /// This builds the group layout shown to the user. Groups and templates are sorted by
@@ -348,7 +348,7 @@ namespace OctagonalTemplates
         /// its centre carrying the point loads, and a grid line on each edge of the bounding
         /// square. CreateOctagonalTemplate builds on it.
         /// </summary>
-        public static TemplateDefinition CreateOctagonalTemplate2()
+        public static TemplateDefinition CreatePlainOctagonalTemplate()
         {
             var template = new TemplateDefinition();
             template.Header.Name.Values.Add(new LocalizableString("Octagonal"));
@@ -385,9 +385,9 @@ namespace OctagonalTemplates
 
         public static TemplateDefinition CreateOctagonalTemplate()
         {
-            // Starts from the CreateOctagonalTemplate2 template and replaces its name, display
+            // Starts from the CreatePlainOctagonalTemplate template and replaces its name, display
             // order and geometry script, so anything else that method sets carries over unchanged.
-            var template       = CreateOctagonalTemplate2();
+            var template       = CreatePlainOctagonalTemplate();
 
             template.Header.Name.Values.Clear();
             template.Header.Name.Values.Add(new LocalizableString("Octagonal [MOD]"));

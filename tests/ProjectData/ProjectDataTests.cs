@@ -160,7 +160,7 @@ namespace ProjectData
         [Fact]
         public void OctagonalTemplateBuildsItsModel()
         {
-            var engine = TemplateEngineFactory.Create(OctagonalTemplateFactory.CreateOctagonalTemplate2(), null, UnitSystem.USCustomary, DesignCodeId.ACI31814, null);
+            var engine = TemplateEngineFactory.Create(OctagonalTemplateFactory.CreatePlainOctagonalTemplate(), null, UnitSystem.USCustomary, DesignCodeId.ACI31814, null);
             engine.SetParameterValues();
 
             var model = engine.Execute();
@@ -176,7 +176,7 @@ namespace ProjectData
         [Fact]
         public void TemplateParameterValidatorRejectsANonPositiveLength()
         {
-            var engine = TemplateEngineFactory.Create(OctagonalTemplateFactory.CreateOctagonalTemplate2(), null, UnitSystem.USCustomary, DesignCodeId.ACI31814, null);
+            var engine = TemplateEngineFactory.Create(OctagonalTemplateFactory.CreatePlainOctagonalTemplate(), null, UnitSystem.USCustomary, DesignCodeId.ACI31814, null);
 
             Assert.True(engine.Validate("L", 12.0, out _));
             Assert.False(engine.Validate("L", -1.0, out var message));
