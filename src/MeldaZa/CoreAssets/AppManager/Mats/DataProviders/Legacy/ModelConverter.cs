@@ -47,9 +47,9 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.DataProviders.Legacy
             _matsLimits = new MatsLimits();
         }
 
-        public MainStorageModel Convert(ProjectArchive a)
+        public MainStorageModel Convert(ProjectArchive archive)
         {
-            MatDataArchive matData = a.MatData;
+            MatDataArchive matData = archive.MatData;
 
             ModelInfo modelInfo = CreateSettings(matData);
             ModelAttributes siMetric = CreateModelIndependentSettings(UnitSystem.SIMetric);
@@ -74,11 +74,11 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.DataProviders.Legacy
             // Structural grid lines are only generated when this import option is set.
             if (_importOptions.StructuralGridOnlyForColumns)
             {
-                model.GridLines.AddRange(CreateStructuralGrid(a.Grid, modelInfo));
+                model.GridLines.AddRange(CreateStructuralGrid(archive.Grid, modelInfo));
             }
             AddRestraints(model);
-            BuildElements(a, model);
-            BuildShapes(a, model);
+            BuildElements(archive, model);
+            BuildShapes(archive, model);
             // This runs after BuildShapes because only shape references decide which slab
             // definitions stay.
             RemoveUnusedSlabs(model);
@@ -158,7 +158,7 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.DataProviders.Legacy
                 MeldaZa.CoreAssets.AppManager.Mats.StorageModel.Entities.LoadCombinationLevel value = ValueConverters.ToLoadCombinationLevel(loadCombination.LoadCombinationLevel);
                 if (loadCombination.LoadCombinationLevel.Equals(level))
                 {
-                    List<LoadCaseCoefficient> list2 = new List<LoadCaseCoefficient>(_loadCaseArray.Length);
+                    List<LoadCaseCoefficient> coefficients = new List<LoadCaseCoefficient>(_loadCaseArray.Length);
                     for (int i = 0; i < _loadCaseArray.Length; i++)
                     {
                         // One coefficient is written per slot, so every combination has
@@ -167,13 +167,13 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.DataProviders.Legacy
                         double coefficient = (_usedLoadsCasesIndex.Contains(i)) ? DefinitionMapper.RoundToSixDecimals(loadCombination.Factor[i]) : 0.0;
                         // Case names are generated from the coefficients already in the list, so
                         // they follow the same sequence as the load case names.
-                        list2.Add(new LoadCaseCoefficient(UniquenessHelper.GetNextCase(list2.Select(a => a.LoadCase).ToList()), coefficient));
+                        coefficients.Add(new LoadCaseCoefficient(UniquenessHelper.GetNextCase(coefficients.Select(a => a.LoadCase).ToList()), coefficient));
                     }
 
                     // Combinations without a label are dropped.
-                    if (list2.Count > 0 && !string.IsNullOrEmpty(loadCombination.Label))
+                    if (coefficients.Count > 0 && !string.IsNullOrEmpty(loadCombination.Label))
                     {
-                        combinationDefinitions.Add(new LoadCombinationDefinition(loadCombination.Label, value, list2));
+                        combinationDefinitions.Add(new LoadCombinationDefinition(loadCombination.Label, value, coefficients));
                     }
                 }
             }
@@ -206,9 +206,9 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.DataProviders.Legacy
             return definitions;
         }
 
-        private void BuildElements(ProjectArchive modelImportDispatcher, MainStorageModel model)
+        private void BuildElements(ProjectArchive archive, MainStorageModel model)
         {
-            GridMaterial grid = modelImportDispatcher.Grid;
+            GridMaterial grid = archive.Grid;
             // Capacity is only a size hint. Nodes go to model.Nodes, while shapes are added in
             // BuildShapes.
             model.Shapes.Capacity = grid.Elements.Count;
@@ -257,7 +257,7 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.DataProviders.Legacy
                             node.Restraints.AddRange(restraintTypes);
                         }
 
-                        AddNodalLoads(matData: modelImportDispatcher.MatData, element, node);
+                        AddNodalLoads(matData: archive.MatData, element, node);
                         model.Nodes.Add(node);
                     }
                 }
@@ -290,13 +290,13 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.DataProviders.Legacy
         {
             for (int i = 0; i < _loadCaseArray.Length; i++)
             {
-                short num = dbElement.NodalLoads[i];
-                if (num > 0)
+                short loadNumber = dbElement.NodalLoads[i];
+                if (loadNumber > 0)
                 {
                     string loadCase = _loadCaseArray[i];
                     // Load references are 1-based, and 0 means no load in this slot. A value of 3
                     // reads NodalLoads[2].
-                    NodalMaterial load = matData.NodalLoads[num - 1];
+                    NodalMaterial load = matData.NodalLoads[loadNumber - 1];
                     node.ConcentratedLoads.Add(new PointLoadAssignment()
                     {
                         LoadCase = loadCase,
@@ -319,17 +319,17 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.DataProviders.Legacy
         }
 
         /// <summary>
-        /// Here i is the column and i1 is the row. The three neighbours are to the left, diagonally
+        /// Here column and row name the cell. The three neighbours are to the left, diagonally
         /// below-left and below.
         /// </summary>
-        private static bool IsOneOfNearbyElementsExists(GridMaterial grid, int i, int i1)
+        private static bool IsOneOfNearbyElementsExists(GridMaterial grid, int column, int row)
         {
-            return Exists(grid, i, i1) || Exists(grid, i - 1, i1) || Exists(grid, i - 1, i1 - 1) || Exists(grid, i, i1 - 1);
+            return Exists(grid, column, row) || Exists(grid, column - 1, row) || Exists(grid, column - 1, row - 1) || Exists(grid, column, row - 1);
         }
 
-        private static bool Exists(GridMaterial grid, int i, int i1)
+        private static bool Exists(GridMaterial grid, int column, int row)
         {
-            int index = ToLinearIndex(grid, i, i1);
+            int index = ToLinearIndex(grid, column, row);
             if (grid.Elements.IsInRange(index))
             {
                 GridElement element = grid.Elements[index];
@@ -339,9 +339,9 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.DataProviders.Legacy
             return false;
         }
 
-        private void BuildShapes(ProjectArchive modelImportDispatcher, MainStorageModel model)
+        private void BuildShapes(ProjectArchive archive, MainStorageModel model)
         {
-            GridMaterial grid = modelImportDispatcher.Grid;
+            GridMaterial grid = archive.Grid;
             model.Shapes.Capacity = grid.Elements.Count;
             var createdElementsCount = 1;
 
@@ -427,7 +427,7 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.DataProviders.Legacy
                     };
 
                     item.Polygons.Add(new PolygonGeometry(list, isOpening: false, PolygonType.Rectangle));
-                    AddLoadCaseToElement(modelImportDispatcher.MatData, current, item);
+                    AddLoadCaseToElement(archive.MatData, current, item);
                     model.Shapes.Add(item);
                 }
             }
@@ -447,18 +447,18 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.DataProviders.Legacy
         {
             item.SurfaceLoads.Capacity = _loadCaseArray.Length;
             IList<short> surfaceLoads = current.SurfaceLoads;
-            List<SurfaceLoadAssignment> surfaceLoads2 = item.SurfaceLoads;
+            List<SurfaceLoadAssignment> assignments = item.SurfaceLoads;
             for (int i = 0; i < _loadCaseArray.Length; i++)
             {
-                short num = surfaceLoads[i];
-                if (num > 0)
+                short loadNumber = surfaceLoads[i];
+                if (loadNumber > 0)
                 {
                     string loadCase = _loadCaseArray[i];
-                    SurfaceMaterial load = matData.SurfaceLoads[num - 1];
+                    SurfaceMaterial load = matData.SurfaceLoads[loadNumber - 1];
                     // Zero pressures are not carried over.
                     if (load.Pz != 0.0)
                     {
-                        surfaceLoads2.Add(new SurfaceLoadAssignment()
+                        assignments.Add(new SurfaceLoadAssignment()
                         {
                             LoadCase = loadCase,
                             Wz = load.Pz
