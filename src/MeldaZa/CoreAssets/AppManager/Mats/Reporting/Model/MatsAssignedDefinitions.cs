@@ -58,35 +58,35 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Reporting.Model
         {
             // The check is all-or-nothing: one slab label with no matching definition leaves Slabs
             // empty for the whole report, not just without that label.
-            List<string> v1 = storageModel.Shapes.Where(a => !string.IsNullOrWhiteSpace(a.SlabLabel)).Select(x => x.SlabLabel).Distinct().ToList();
-            HashSet<string> v2 = new HashSet<string>(storageModel.SlabDefinitions.Select(x => x.Label));
+            List<string> usedLabels = storageModel.Shapes.Where(a => !string.IsNullOrWhiteSpace(a.SlabLabel)).Select(x => x.SlabLabel).Distinct().ToList();
+            HashSet<string> definedLabels = new HashSet<string>(storageModel.SlabDefinitions.Select(x => x.Label));
             // All over an empty list is true, so a model using no slabs still reaches AddRange,
             // which then adds nothing.
-            if (v1.All(a => v2.Contains(a)))
+            if (usedLabels.All(a => definedLabels.Contains(a)))
             {
-                Slabs.AddRange(v1);
+                Slabs.AddRange(usedLabels);
             }
         }
 
         private void CollectPiles()
         {
-            List<string> v1 = storageModel.Nodes.Where(a => !string.IsNullOrWhiteSpace(a.PileLabel)).Select(x => x.PileLabel).Distinct().ToList();
-            HashSet<string> v2 = new HashSet<string>(storageModel.PileDefinitions.Select(x => x.Label));
-            if (v1.All(a => v2.Contains(a)))
+            List<string> usedLabels = storageModel.Nodes.Where(a => !string.IsNullOrWhiteSpace(a.PileLabel)).Select(x => x.PileLabel).Distinct().ToList();
+            HashSet<string> definedLabels = new HashSet<string>(storageModel.PileDefinitions.Select(x => x.Label));
+            if (usedLabels.All(a => definedLabels.Contains(a)))
             {
-                Piles.AddRange(v1);
+                Piles.AddRange(usedLabels);
             }
         }
         private void CollectColumns()
         {
-            List<string> v1 =
+            List<string> usedLabels =
                 storageModel.Nodes.Where(a => !string.IsNullOrWhiteSpace(a.ColumnLabel)).Select(x => x.ColumnLabel).ToList();
-            v1 = v1.Distinct().ToList();
+            usedLabels = usedLabels.Distinct().ToList();
             // Each label costs a linear scan of ColumnDefinitions, so checking n labels against m
             // definitions takes about n×m comparisons.
-            if (v1.All(IsColumnDefined))
+            if (usedLabels.All(IsColumnDefined))
             {
-                Columns.AddRange(v1);
+                Columns.AddRange(usedLabels);
             }
         }
         private void CollectSoil()
@@ -94,48 +94,48 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Reporting.Model
             // GetSlabSoil and GetPileSoil use List.Find, which returns null when no definition has
             // the label, so they then return a null soil for that label. This query is
             // lazy, so it runs only at Soil.AddRange.
-            IEnumerable<string> v1 =
+            IEnumerable<string> slabSoils =
                 storageModel.Shapes.Where(a => !string.IsNullOrEmpty(a.SlabLabel)).Select(GetSlabSoil);
-            IEnumerable<string> v2 =
+            IEnumerable<string> pileSoils =
                 storageModel.Nodes.Where(a => !string.IsNullOrEmpty(a.PileLabel)).Select(GetPileSoil);
-            IEnumerable<string> v3;
+            IEnumerable<string> soils;
             // A slab or pile definition's soil is also collected even when nothing uses that
             // definition, and no check is made that the soil label is itself defined.
-            v3 = v1.Concat(v2).Concat(storageModel.SlabDefinitions.Select(a => a.Soil).Where(a => !string.IsNullOrWhiteSpace(a)))
+            soils = slabSoils.Concat(pileSoils).Concat(storageModel.SlabDefinitions.Select(a => a.Soil).Where(a => !string.IsNullOrWhiteSpace(a)))
                  .Concat(storageModel.PileDefinitions.Select(a => a.Soil).Where(a => !string.IsNullOrWhiteSpace(a)));
             // Duplicates are dropped here by the HashSet, and the empty or whitespace soils from
             // shape and node lookups are not filtered out.
-            Soil.AddRange(v3);
+            Soil.AddRange(soils);
         }
         private void CollectConcrete()
         {
-            List<string> v1 =
+            List<string> usedLabels =
                 storageModel.SlabDefinitions.Where(a => !string.IsNullOrWhiteSpace(a.Concrete)).Select(s => s.Concrete).ToList();
-            v1 = v1.Distinct().ToList();
-            if (v1.All(IsConcreteDefined))
+            usedLabels = usedLabels.Distinct().ToList();
+            if (usedLabels.All(IsConcreteDefined))
             {
-                Concrete.AddRange(v1);
+                Concrete.AddRange(usedLabels);
             }
         }
         private void CollectReinforcement()
         {
-            List<string> v1 =
+            List<string> usedLabels =
                 storageModel.SlabDefinitions.Where(a => !string.IsNullOrWhiteSpace(a.Reinforcement)).Select(s=>s.Reinforcement).ToList();
-            v1 = v1.Distinct().ToList();
-            if (v1.All(IsReinforcementDefined))
+            usedLabels = usedLabels.Distinct().ToList();
+            if (usedLabels.All(IsReinforcementDefined))
             {
-                Reinforcement.AddRange(v1);
+                Reinforcement.AddRange(usedLabels);
             }
         }
         private void CollectDesignParameters()
         {
 
-            List<string> v1 =
+            List<string> usedLabels =
                 storageModel.SlabDefinitions.Where(a => !string.IsNullOrWhiteSpace(a.DesignParameters)).Select(s => s.DesignParameters).ToList();
-            v1 = v1.Distinct().ToList();
-            if (v1.All(IsDesignParametersDefined))
+            usedLabels = usedLabels.Distinct().ToList();
+            if (usedLabels.All(IsDesignParametersDefined))
             {
-                DesignParameters.AddRange(v1);
+                DesignParameters.AddRange(usedLabels);
             }
         }
         /// <summary>
@@ -145,11 +145,11 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Reporting.Model
         /// </summary>
         private void CollectNodalSprings()
         {
-            List<string> v1 =
+            List<string> usedLabels =
                 storageModel.Nodes.Where(a => !string.IsNullOrEmpty(a.NodalSpringLabel)).Select(s => s.NodalSpringLabel).ToList();
-            if (v1.All(IsNodalSpringDefined))
+            if (usedLabels.All(IsNodalSpringDefined))
             {
-                NodalSprings.AddRange(v1);
+                NodalSprings.AddRange(usedLabels);
             }
         }
         /// <summary>
@@ -158,49 +158,49 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Reporting.Model
         /// </summary>
         private void CollectSlavedNodes()
         {
-            List<string> v1 =
+            List<string> usedLabels =
                 storageModel.Nodes.Where(a => a.SlavedNodes.Any()).SelectMany(s => s.SlavedNodes).Distinct().ToList();
-            if (v1.All(IsSlavedNodeDefined))
+            if (usedLabels.All(IsSlavedNodeDefined))
             {
-                SlavedNodes.AddRange(v1);
+                SlavedNodes.AddRange(usedLabels);
             }
         }
         /// <summary>
         /// Labels are matched with ordinal, case-sensitive string equality.
         /// </summary>
-        private bool IsColumnDefined(string a)
+        private bool IsColumnDefined(string label)
         {
-            return storageModel.ColumnDefinitions.Select(s => s.Label).Contains(a);
+            return storageModel.ColumnDefinitions.Select(s => s.Label).Contains(label);
         }
-        private string GetSlabSoil(Shape a)
+        private string GetSlabSoil(Shape shape)
         {
-            return storageModel.SlabDefinitions.Find(s => s.Label == a.SlabLabel)?.Soil;
+            return storageModel.SlabDefinitions.Find(s => s.Label == shape.SlabLabel)?.Soil;
         }
-        private string GetPileSoil(Node a)
+        private string GetPileSoil(Node node)
         {
-            return storageModel.PileDefinitions.Find(s => s.Label == a.PileLabel)?.Soil;
+            return storageModel.PileDefinitions.Find(s => s.Label == node.PileLabel)?.Soil;
         }
-        private bool IsConcreteDefined(string a)
+        private bool IsConcreteDefined(string label)
         {
-            return storageModel.ConcreteDefinitions.Select(s => s.Label).Contains(a);
+            return storageModel.ConcreteDefinitions.Select(s => s.Label).Contains(label);
         }
-        private bool IsReinforcementDefined(string a)
+        private bool IsReinforcementDefined(string label)
         {
-            return storageModel.ReinforcementDefinitions.Select(s => s.Label).Contains(a);
+            return storageModel.ReinforcementDefinitions.Select(s => s.Label).Contains(label);
         }
-        private bool IsDesignParametersDefined(string a)
+        private bool IsDesignParametersDefined(string label)
         {
-            return storageModel.DesignParametersDefinitions.Select(s => s.Label).Contains(a);
-        }
-
-        private bool IsNodalSpringDefined(string a)
-        {
-            return storageModel.NodalSpringDefinitions.Select(s => s.Label).Contains(a);
+            return storageModel.DesignParametersDefinitions.Select(s => s.Label).Contains(label);
         }
 
-        private bool IsSlavedNodeDefined(string a)
+        private bool IsNodalSpringDefined(string label)
         {
-            return storageModel.SlavedNodeDefinitions.Select(s => s.Label).Contains(a);
+            return storageModel.NodalSpringDefinitions.Select(s => s.Label).Contains(label);
+        }
+
+        private bool IsSlavedNodeDefined(string label)
+        {
+            return storageModel.SlavedNodeDefinitions.Select(s => s.Label).Contains(label);
         }
     }
 }
