@@ -30,24 +30,24 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.ImportExport.LoadCombinations
         private LoadCombinationDefinitionValidator LoadCombinationValidator => loadCombinationValidator;
         private LoadCombinationCollectionValidator LoadCombinationCollectionValidator => loadCombinationCollectionValidator;
 
-        public void Import(DataReader r, MainStorageModel m)
+        public void Import(DataReader reader, MainStorageModel model)
         {
             var serviceLoadCombinations = new List<LoadCombinationDefinition>();
             var ultimateLoadCombinations = new List<LoadCombinationDefinition>();
             
-            r.SeekKeyword(LoadCombinationsBlockName, true);
+            reader.SeekKeyword(LoadCombinationsBlockName, true);
 
             // Only the value 1 turns self-weight on. Any other integer turns it off.
-            var selfWeightApplicationValue = r.ReadInt() == 1;
+            var selfWeightApplicationValue = reader.ReadInt() == 1;
 
-            r.ExpectEndOfLine();
-            r.AdvanceLine(true);
+            reader.ExpectEndOfLine();
+            reader.AdvanceLine(true);
 
-            var loadCaseCountBeforeImport = m.LoadCaseDefinitions.Count;
+            var loadCaseCountBeforeImport = model.LoadCaseDefinitions.Count;
             try
             {
-                ImportLoadCombinations(r, serviceLoadCombinations, m.LoadCaseDefinitions, LoadCombinationLevel.Service);
-                ImportLoadCombinations(r, ultimateLoadCombinations, m.LoadCaseDefinitions, LoadCombinationLevel.Ultimate);
+                ImportLoadCombinations(reader, serviceLoadCombinations, model.LoadCaseDefinitions, LoadCombinationLevel.Service);
+                ImportLoadCombinations(reader, ultimateLoadCombinations, model.LoadCaseDefinitions, LoadCombinationLevel.Ultimate);
 
                 // Both levels need at least one combination. GenerationException is how callers tell
                 // "nothing to import" apart from other failures.
@@ -55,22 +55,22 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.ImportExport.LoadCombinations
             }
             catch
             {
-                m.LoadCaseDefinitions.RemoveRange(loadCaseCountBeforeImport, m.LoadCaseDefinitions.Count - loadCaseCountBeforeImport);
+                model.LoadCaseDefinitions.RemoveRange(loadCaseCountBeforeImport, model.LoadCaseDefinitions.Count - loadCaseCountBeforeImport);
                 throw;
             }
 
             // Runs after both levels are read, so load cases created while reading combinations
             // also get the self-weight rule.
-            PopulateLoadCaseSelfWeight(m.LoadCaseDefinitions, selfWeightApplicationValue);
+            PopulateLoadCaseSelfWeight(model.LoadCaseDefinitions, selfWeightApplicationValue);
 
             // The model's combinations are replaced only after every check has passed, so a
             // failing file leaves them untouched.
-            PopulateLoadCombinationDefinitions(m, serviceLoadCombinations, ultimateLoadCombinations);
+            PopulateLoadCombinationDefinitions(model, serviceLoadCombinations, ultimateLoadCombinations);
         }
 
-        private void ImportLoadCombinations(DataReader r, List<LoadCombinationDefinition> loadCombos, List<LoadCaseDefinition> definedLoadCases, LoadCombinationLevel loadCombinationLevel)
+        private void ImportLoadCombinations(DataReader reader, List<LoadCombinationDefinition> loadCombos, List<LoadCaseDefinition> definedLoadCases, LoadCombinationLevel loadCombinationLevel)
         {
-            var numberOfLoadCombinations = r.ReadInt();
+            var numberOfLoadCombinations = reader.ReadInt();
 
             // Computed once per level. A second call starts from the highest case letter,
             // including cases added during the first call.
@@ -79,18 +79,18 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.ImportExport.LoadCombinations
             if (numberOfLoadCombinations < 0)
             {
                 throw new InvalidDataException(
-                    Strings.StringLine01.FormatText(r.GetLineNumber(), Strings.StringNumberOfLoadCombinationsShouldBeGreaterThanOrEqualToZero));
+                    Strings.StringLine01.FormatText(reader.GetLineNumber(), Strings.StringNumberOfLoadCombinationsShouldBeGreaterThanOrEqualToZero));
             }
 
-            r.ExpectEndOfLine();
-            r.AdvanceLine(true);
+            reader.ExpectEndOfLine();
+            reader.AdvanceLine(true);
 
             for (int i = 0; i < numberOfLoadCombinations; i++)
             {
-                var label = r.ReadString();
+                var label = reader.ReadString();
                 if (string.IsNullOrWhiteSpace(label))
                 {
-                    throw new InvalidDataException(Strings.StringLine0EmptyLoadCombinationLabel.FormatText(r.GetLineNumber()).Dot());
+                    throw new InvalidDataException(Strings.StringLine0EmptyLoadCombinationLabel.FormatText(reader.GetLineNumber()).Dot());
                 }
 
                 var loadCaseCoefficients = new List<LoadCaseCoefficient>();
@@ -99,19 +99,17 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.ImportExport.LoadCombinations
                 // Each remaining value on the line is one coefficient, matched by position to
                 // definedLoadCases. Extra positions create new cases, so a line of 4 values with 2
                 // defined cases adds two cases.
-                while (r.HasRemainingText())
+                while (reader.HasRemainingText())
                 {
-                    LoadCaseDefinition lc;
                     if (count >= definedLoadCases.Count)
                     {
                         // The case letter goes up by one char code each time: 'A', 'B', 'C' and so
                         // on.
-                        lc = NewLoadCaseDefinition(firstNewLoadCase);
-                        definedLoadCases.Add(lc);
+                        definedLoadCases.Add(NewLoadCaseDefinition(firstNewLoadCase));
                         firstNewLoadCase++;
                     }
 
-                    var coefficient = r.ReadDouble();
+                    var coefficient = reader.ReadDouble();
                     var loadCaseCoefficient = new LoadCaseCoefficient(definedLoadCases[count].Case, coefficient);
                     loadCaseCoefficients.Add(loadCaseCoefficient);
                     count++;
@@ -130,22 +128,22 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.ImportExport.LoadCombinations
                 else if (loadCaseCoefficients.Count != countFromFirst)
                 {
                     throw new InvalidDataException(
-                        Strings.StringLine01.FormatText(r.GetLineNumber(), Strings.StringInconsistentAmountOfLoadCaseCoefficients));
+                        Strings.StringLine01.FormatText(reader.GetLineNumber(), Strings.StringInconsistentAmountOfLoadCaseCoefficients));
                 }
 
                 if (loadCaseCoefficients.Count == 0)
                 {
-                    throw new InvalidDataException(Strings.StringLine01.FormatText(r.GetLineNumber(), Strings.StringEmptyListOfCoefficients));
+                    throw new InvalidDataException(Strings.StringLine01.FormatText(reader.GetLineNumber(), Strings.StringEmptyListOfCoefficients));
                 }
 
                 // The validator is given the list that now holds the cases created for this line.
                 LoadCombinationValidator.DefinedLoadCases = definedLoadCases;
-                CheckIfProperlyConverted(loadCombination, LoadCombinationValidator, r.GetLineNumber());
+                CheckIfProperlyConverted(loadCombination, LoadCombinationValidator, reader.GetLineNumber());
                 // The whole list so far is revalidated after each line, so a collection-level
                 // error is reported at the line that caused it.
-                CheckIfProperlyConverted<IEnumerable<LoadCombinationDefinition>>(loadCombos, LoadCombinationCollectionValidator, r.GetLineNumber());
+                CheckIfProperlyConverted<IEnumerable<LoadCombinationDefinition>>(loadCombos, LoadCombinationCollectionValidator, reader.GetLineNumber());
 
-                r.AdvanceLine(true);
+                reader.AdvanceLine(true);
             }
         }
 
@@ -170,14 +168,14 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.ImportExport.LoadCombinations
             }
         }
 
-        private void PopulateLoadCombinationDefinitions(MainStorageModel m, IEnumerable<LoadCombinationDefinition> serviceLoadCombinations, IEnumerable<LoadCombinationDefinition> ultimateLoadCombinations)
+        private void PopulateLoadCombinationDefinitions(MainStorageModel model, IEnumerable<LoadCombinationDefinition> serviceLoadCombinations, IEnumerable<LoadCombinationDefinition> ultimateLoadCombinations)
         {
-            m.ServiceLoadCombinationDefinitions.Clear();
-            m.UltimateLoadCombinationDefinitions.Clear();
-            m.ServiceLoadCombinationDefinitions.AddRange(serviceLoadCombinations);
-            m.UltimateLoadCombinationDefinitions.AddRange(ultimateLoadCombinations);
+            model.ServiceLoadCombinationDefinitions.Clear();
+            model.UltimateLoadCombinationDefinitions.Clear();
+            model.ServiceLoadCombinationDefinitions.AddRange(serviceLoadCombinations);
+            model.UltimateLoadCombinationDefinitions.AddRange(ultimateLoadCombinations);
             // Runs after both lists are replaced so that listeners see the final state.
-            LabelComparer.NotifyLoadCombinationDefinitionsChanged(m);
+            LabelComparer.NotifyLoadCombinationDefinitionsChanged(model);
         }
 
         /// <summary>
@@ -195,9 +193,9 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.ImportExport.LoadCombinations
             return (char)(maxLoadCaseChar.FirstOrDefault() + 1);
         }
 
-        private LoadCaseDefinition NewLoadCaseDefinition(char c)
+        private LoadCaseDefinition NewLoadCaseDefinition(char loadCase)
         {
-            return new LoadCaseDefinition(c.ToString(), string.Empty, false, LoadCaseType.Others);
+            return new LoadCaseDefinition(loadCase.ToString(), string.Empty, false, LoadCaseType.Others);
         }
 
         /// <summary>
