@@ -39,10 +39,10 @@ namespace MeldaZa.CoreAssets.Geometry.Helpers
 			_pointsProximity = ComputeDiagonalRadius(_workSpaceSize.Width, _workSpaceSize.Height);
 		}
 
-		public static double ComputeDiagonalRadius(double a, double b)
+		public static double ComputeDiagonalRadius(double width, double height)
 		{
 			// The extra 10 makes a ray from any point inside the box end beyond the box diagonal.
-			return Math.Sqrt(a*a + b*b) + 10;
+			return Math.Sqrt(width*width + height*height) + 10;
 		}
 
 
@@ -54,9 +54,9 @@ namespace MeldaZa.CoreAssets.Geometry.Helpers
 
 			foreach (var triangle in Triangulate(inputPoints))
 			{
-				var p1 = MyConvert(triangle.GetVertex(0));
-				var p2 = MyConvert(triangle.GetVertex(1));
-				var p3 = MyConvert(triangle.GetVertex(2));
+				var p1 = ToPoint(triangle.GetVertex(0));
+				var p2 = ToPoint(triangle.GetVertex(1));
+				var p3 = ToPoint(triangle.GetVertex(2));
 
 				polygons.Add(new PolygonData(PointsConverter.ToPoints3D(new[] { p1, p2, p3 })));
 			}
@@ -78,9 +78,9 @@ namespace MeldaZa.CoreAssets.Geometry.Helpers
 
 			foreach (var triangle in triangles)
 			{
-				var p1 = MyConvert(triangle.GetVertex(0));
-				var p2 = MyConvert(triangle.GetVertex(1));
-				var p3 = MyConvert(triangle.GetVertex(2));
+				var p1 = ToPoint(triangle.GetVertex(0));
+				var p2 = ToPoint(triangle.GetVertex(1));
+				var p3 = ToPoint(triangle.GetVertex(2));
 
 				var intersection12 = SegmentGeometry.CalculateClosestPointOnLine(p1, p2, p3);
 				var intersection13 = SegmentGeometry.CalculateClosestPointOnLine(p1, p3, p2);
@@ -183,7 +183,7 @@ namespace MeldaZa.CoreAssets.Geometry.Helpers
 			// Hull points become the bounding contour; only the rest are added as loose vertices.
 			points = points.Except(boundary).ToList();
 
-			MyAddRing(pol, MyConvertPoints(boundary));
+			AddRing(pol, ToRoundedVertices(boundary));
 
 			foreach (var point in points)
 			{
@@ -200,22 +200,22 @@ namespace MeldaZa.CoreAssets.Geometry.Helpers
 			return polygon.Triangles;
 		}
 
-		private static Point MyConvert(Vertex a)
+		private static Point ToPoint(Vertex vertex)
 		{
-			return new Point(a.X, a.Y);
+			return new Point(vertex.X, vertex.Y);
 		}
 
-		private static IList<Vertex> MyConvertPoints(IEnumerable<Point> a)
+		private static IList<Vertex> ToRoundedVertices(IEnumerable<Point> points)
 		{
 			// Hull vertices are rounded to the shared precision so nearly equal coordinates do not
 			// become separate vertices.
-			return a.Select(v => new Vertex(Math.Round(v.X, PointsConverter.DecimalPlaces), Math.Round(v.Y, PointsConverter.DecimalPlaces))).ToList();
+			return points.Select(v => new Vertex(Math.Round(v.X, PointsConverter.DecimalPlaces), Math.Round(v.Y, PointsConverter.DecimalPlaces))).ToList();
 		}
 
-		private static void MyAddRing(TriangleNet.Geometry.Polygon pol, IList<Vertex> boundary, bool hole = false)
+		private static void AddRing(TriangleNet.Geometry.Polygon polygon, IList<Vertex> boundary, bool hole = false)
 		{
 			var contour = new Contour(boundary);
-			pol.Add(contour, hole);
+			polygon.Add(contour, hole);
 		}
 
 		private IList<SegmentData> AddExternalBounds(IList<SegmentData> segments)
@@ -234,23 +234,23 @@ namespace MeldaZa.CoreAssets.Geometry.Helpers
 			return perimeter;
 		}
 
-		private IList<SegmentData> GetAllSurroundingSegments(Point a, int numberOfRays, double radius)
+		private IList<SegmentData> GetAllSurroundingSegments(Point center, int numberOfRays, double radius)
 		{
 			// Step between rays; 36 rays give 10 degrees.
-			var d = 360.0 / numberOfRays;
+			var angleStep = 360.0 / numberOfRays;
 			// Check ray sits seven steps ahead; with 10-degree steps it is 70 degrees ahead.
-			var outOf360To90 = d * 7;
+			var checkRayOffset = angleStep * 7;
 			// When the check ray hits the same segment, the loop jumps six steps plus its own
 			// step, seven in all, to the check angle.
-			var maxNumberOfSegmentsToSkip = outOf360To90 - d;
+			var maxNumberOfSegmentsToSkip = checkRayOffset - angleStep;
 
 			var segments = new List<SegmentData>();
 			SegmentData lastIntersectingLineData = null;
 			// cast out a ray every 360/numberOfRays degrees and find the closest segment in each direction
-			var selectedClosestSegments = _allSegments.Where(x => x.GeneralLineEquation.Distance(a) <= radius).ToList();
-			for (var angle = 0.0; angle < 360.0; angle += d)
+			var selectedClosestSegments = _allSegments.Where(x => x.GeneralLineEquation.Distance(center) <= radius).ToList();
+			for (var angle = 0.0; angle < 360.0; angle += angleStep)
 			{
-				var outgoing = GetRay(radius, a, angle);
+				var outgoing = GetRay(radius, center, angle);
 				var closestIntersectingLineData = GetClosestIntersectingLine(selectedClosestSegments, outgoing);
 
 				if (closestIntersectingLineData != null)
@@ -263,7 +263,7 @@ namespace MeldaZa.CoreAssets.Geometry.Helpers
 						segments.Add(closestIntersectingLineData);
 					}
 
-					outgoing = GetRay(radius, a, angle + outOf360To90);
+					outgoing = GetRay(radius, center, angle + checkRayOffset);
 					closestIntersectingLineData = GetClosestIntersectingLine(selectedClosestSegments, outgoing);
 
 					if (closestIntersectingLineData != null)
@@ -316,10 +316,10 @@ namespace MeldaZa.CoreAssets.Geometry.Helpers
 			worldPitch = GeometryHelper.DegreeToRadian(worldPitch);
 			var x = worldPoint.X + length * Math.Cos(worldPitch);
 			var y = worldPoint.Y + length * Math.Sin(worldPitch);
-			Point? localMouseHit = new Point(x, y);
+			var rayEnd = new Point(x, y);
 
-			var rayLocalStart = new SegmentData(worldPoint, localMouseHit.Value);
-			return new RayProbe(rayLocalStart, worldPoint);
+			var raySegment = new SegmentData(worldPoint, rayEnd);
+			return new RayProbe(raySegment, worldPoint);
 		}
 	}
 }
