@@ -196,7 +196,7 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Geometry
                     // adds a partially meshed shape to the result.
                     token.ThrowIfCancellationRequested();
 
-                    MyConvertToMesh(curShp);
+                    ConvertToMesh(curShp);
 
                     token.ThrowIfCancellationRequested();
 
@@ -270,7 +270,7 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Geometry
 
             foreach (var polygon in FindShapeData(geometry).Where(s => s != null).SelectMany(s => s.Polygons))
             {
-                MyAddRing(tPolygon, MyConvertPoints(polygon.Points2D), polygon.IsOpening);
+                AddRing(tPolygon, ToSimplifiedVertices(polygon.Points2D), polygon.IsOpening);
             }
             // Fewer than 3 vertices cannot form a triangle, so Triangle.NET is not called.
             if (tPolygon.Points.Count < 3) return false;
@@ -386,7 +386,7 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Geometry
             return true;
         }
 
-        private static void MyConvertToMesh(ShapeGeometry shapeGeometry)
+        private static void ConvertToMesh(ShapeGeometry shapeGeometry)
         {
             // Old mesh data is cleared first, so an empty or untriangulable shape ends up with an
             // empty mesh rather than a stale one.
@@ -403,22 +403,22 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Geometry
             var polygonsOfEffectiveShapes = shapeGeometry.EffectiveShapes.Where(s => s != null).SelectMany(s => s.Polygons);
             foreach (var polygon in polygonsOfEffectiveShapes.ToArray())
             {
-                MyAddRing(tPolygon, MyConvertPoints(polygon.Points2D), polygon.IsOpening);
+                AddRing(tPolygon, ToSimplifiedVertices(polygon.Points2D), polygon.IsOpening);
             }
             if (tPolygon.Points.Count < 3) return;
 
-            var triangle = (TriangleNet.Mesh)tMesher.Triangulate(tPolygon,
+            var mesh = (TriangleNet.Mesh)tMesher.Triangulate(tPolygon,
                                                                  new ConstraintOptions() { ConformingDelaunay = false });
 
-            shapeGeometry.MeshVertices.EnsureTotalCapacity(triangle.Vertices.Count);
-            shapeGeometry.MeshTriangles.EnsureTotalCapacity(triangle.Triangles.Count);
+            shapeGeometry.MeshVertices.EnsureTotalCapacity(mesh.Vertices.Count);
+            shapeGeometry.MeshTriangles.EnsureTotalCapacity(mesh.Triangles.Count);
 
-            foreach (var vertex in triangle.Vertices)
+            foreach (var vertex in mesh.Vertices)
             {
                 shapeGeometry.MeshVertices.Add(new devDept.Geometry.Point3D(vertex.X, vertex.Y));
             }
 
-            foreach (var triNetTriangle in triangle.Triangles)
+            foreach (var triNetTriangle in mesh.Triangles)
             {
                 shapeGeometry.MeshTriangles.Add(new devDept.Geometry.IndexTriangle(
                     triNetTriangle.GetVertexID(0),
@@ -427,7 +427,7 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Geometry
             }
         }
 
-        private static IList<Vertex> MyConvertPoints(IReadOnlyList<Point> polygonData)
+        private static IList<Vertex> ToSimplifiedVertices(IReadOnlyList<Point> polygonData)
         {
             var points = polygonData.ToList();
 
@@ -457,12 +457,12 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Geometry
             return vertices;
         }
 
-        private static void MyAddRing(TriangleNet.Geometry.Polygon pl, IList<Vertex> vertices, bool isHole)
+        private static void AddRing(TriangleNet.Geometry.Polygon polygon, IList<Vertex> vertices, bool isHole)
         {
             if (!vertices.Any()) return;
 
             var contour = new Contour(vertices);
-            pl.Add(contour, isHole);
+            polygon.Add(contour, isHole);
         }
 
         private static NetTopologySuite.Geometries.Geometry CleanupGeometry(NetTopologySuite.Geometries.Geometry geometry)
@@ -476,26 +476,25 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Geometry
             return geometry.Factory.BuildGeometry(instance);
         }
 
-        private static NetTopologySuite.Geometries.Geometry GetMergedGeometry(NetTopologySuite.Geometries.Geometry geom1,
-                                                                         NetTopologySuite.Geometries.Geometry geom2)
+        private static NetTopologySuite.Geometries.Geometry GetMergedGeometry(NetTopologySuite.Geometries.Geometry polygon,
+                                                                         NetTopologySuite.Geometries.Geometry splitLine)
         {
             // Unioning the boundary with the line nodes them at their crossings. That is required
             // for the polygonizer to see closed faces.
-            var merged = CleanupGeometry(geom1.Boundary.Union(geom2));
+            var merged = CleanupGeometry(polygon.Boundary.Union(splitLine));
             var result = new List<NetTopologySuite.Geometries.Geometry>();
             for (int i = 0; i < merged.NumGeometries; i++)
             {
                 var sp = (NetTopologySuite.Geometries.Polygon)merged.GetGeometryN(i);
-                // The polygonizer also yields faces outside geom1, for example holes.
+                // The polygonizer also yields faces outside the polygon, for example holes.
                 // InteriorPoint lies strictly inside each face, so it decides whether that face
                 // belongs to the original polygon.
-                if (geom1.Contains(sp.InteriorPoint))
+                if (polygon.Contains(sp.InteriorPoint))
                 {
                     result.Add(sp);
                 }
             }
-            var geoMeras = geom1.Factory.BuildGeometry(result);
-            return geoMeras;
+            return polygon.Factory.BuildGeometry(result);
         }
 
         private static ShapeData TransformIntoShape(NetTopologySuite.Geometries.Polygon poly)
