@@ -1059,7 +1059,7 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Solver
             userValue.ItemsPerRow = 1;
 
             var resultArray = new float[24];
-            var resultArray2 = new float[24];
+            var designMomentArray = new float[24];
             var nodesArrayBuffer = new ushort[4];
 
             for (int index = fromNode; index <= toNode; index++)
@@ -1068,7 +1068,7 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Solver
                 // loop. A failed read of either file also stops the loop without returning failure.
                 if (index > numberOfElements || index < 1 ||
                     !this.ReadElementMomentRecord(localContext, fileMoments, localContext.Results.ResultInfo.npatn, loadCombinationIndex, (ushort)(index - 1), nodesArrayBuffer, resultArray, 6) ||
-                    !this.ReadElementMomentRecord(localContext, fileDesignMoments, localContext.Results.ResultInfo.npatn, loadCombinationIndex, (ushort)(index - 1), nodesArrayBuffer, resultArray2, 4))
+                    !this.ReadElementMomentRecord(localContext, fileDesignMoments, localContext.Results.ResultInfo.npatn, loadCombinationIndex, (ushort)(index - 1), nodesArrayBuffer, designMomentArray, 4))
                 {
                     break;
                 }
@@ -1092,10 +1092,10 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Solver
                         Value.Angle = resultArray[arrayPosition + 5];
                         // The design-moment file stores 4 values per node, so it is indexed with a
                         // stride of 4 instead of the stride of 6 used for the moment file.
-                        Value.TopMux = resultArray2[rowIndex * 4 + 0];
-                        Value.TopMuy = resultArray2[rowIndex * 4 + 1];
-                        Value.BottomMux = resultArray2[rowIndex * 4 + 2];
-                        Value.BottomMuy = resultArray2[rowIndex * 4 + 3];
+                        Value.TopMux = designMomentArray[rowIndex * 4 + 0];
+                        Value.TopMuy = designMomentArray[rowIndex * 4 + 1];
+                        Value.BottomMux = designMomentArray[rowIndex * 4 + 2];
+                        Value.BottomMuy = designMomentArray[rowIndex * 4 + 3];
 
                         surfaceMoments.Add(Value);
                     }
@@ -1580,13 +1580,13 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Solver
 
             if (isForceVector)
             {
-                var table0 = (resultType == CombinationType.Service ? localContext.Results.ServiceForceVectors : localContext.Results.UltimateForceVectors)[resultIndex];
-                AddElementForceVector(table0, result, resultArray, fromNode, toNode);
+                var forceVectors = (resultType == CombinationType.Service ? localContext.Results.ServiceForceVectors : localContext.Results.UltimateForceVectors)[resultIndex];
+                AddElementForceVector(forceVectors, result, resultArray, fromNode, toNode);
             }
             else
             {
-                var table1 = (resultType == CombinationType.Service ? localContext.Results.ServiceDisplacementVectors : localContext.Results.UltimateDisplacementVectors)[resultIndex];
-                AddElementDisplacementVector(table1, result, resultArray, fromNode, toNode);
+                var displacementVectors = (resultType == CombinationType.Service ? localContext.Results.ServiceDisplacementVectors : localContext.Results.UltimateDisplacementVectors)[resultIndex];
+                AddElementDisplacementVector(displacementVectors, result, resultArray, fromNode, toNode);
             }
 
             return true;
@@ -1975,7 +1975,7 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Solver
             ushort[] nodesArrayBuffer = new ushort[4];
             short[] statuses = new short[3];
 
-            short nelem2 = (short)localContext.Results.ResultInfo.nelem[1];
+            short numberOfElements = (short)localContext.Results.ResultInfo.nelem[1];
 
             var table = isBottom ? localContext.Results.ElementBottomDesignMomentsAndReinforcements : localContext.Results.ElementTopDesignMomentsAndReinforcements;
             Apply(table, result, 1);
@@ -1991,8 +1991,8 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Solver
             {
                 // Elements are 1-based and limited by nelem[1]. The first element that is out of
                 // range, or whose read fails, ends the loop.
-                if (index > nelem2 || index < 1 ||
-                    !this.ReadDesignRecord(localContext, stream, (ushort)nelem2, (ushort)(index - 1), resultArray, nodesArrayBuffer, 0, designType, statuses))
+                if (index > numberOfElements || index < 1 ||
+                    !this.ReadDesignRecord(localContext, stream, (ushort)numberOfElements, (ushort)(index - 1), resultArray, nodesArrayBuffer, 0, designType, statuses))
                 {
                     break;
                 }
@@ -2005,7 +2005,7 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Solver
 
         private bool ReadMomentEnvelope(SolverInteropContext localContext, ValidationState result, ushort fromNode, ushort toNode, bool isBottom)
         {
-            short nelem2 = (short)localContext.Results.ResultInfo.nelem[1];
+            short numberOfElements = (short)localContext.Results.ResultInfo.nelem[1];
             var sm = isBottom ? localContext.Results.ElementBottomMomentEnvelopes : localContext.Results.ElementTopMomentEnvelopes;
             Apply(sm, result, 8);
             var stream = OpenBinarySolverFile(SolverFileKind.MomentEnvelopes);
@@ -2017,7 +2017,7 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Solver
 
             for (short index = (short)fromNode; index <= toNode; index++)
             {
-                if (index > nelem2 || index < 1 ||
+                if (index > numberOfElements || index < 1 ||
                     !this.GetElementMoments(localContext, stream, (ushort)(index - 1), out float[] resultArray, out short[] loadCombinationIndexes, isBottom))
                 {
                     break;
@@ -2212,10 +2212,10 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Solver
             return true;
         }
 
-        private bool ReadDesignRecord(SolverInteropContext localContext, Stream p_stream, ushort numberOfRecords, ushort recordIndex, float[] values, ushort[] nodeList, short fileOffset, short designType, short[] statuses)
+        private bool ReadDesignRecord(SolverInteropContext localContext, Stream callerStream, ushort numberOfRecords, ushort recordIndex, float[] values, ushort[] nodeList, short fileOffset, short designType, short[] statuses)
         {
             bool local = false;
-            Stream stream = p_stream;
+            Stream stream = callerStream;
 
             short valuesToRead = fileOffset > 0 ? (short)20 : (short)9;
             short nodesToRead = fileOffset > 0 ? (short)8 : (short)4;
