@@ -69,8 +69,8 @@ namespace Elements
 
 		private void WriteData(ITableWriter writer)
 		{
-			IUnitValueFormatter unitValueFormatter = base.Model.Units.PilesSpringConstant.DefaultUnit.UnitValueFormatter;
-			IUnitValueFormatter unitValueFormatter2 = base.Model.Units.PilesYoungModulus.DefaultUnit.UnitValueFormatter;
+			IUnitValueFormatter springConstantFormatter = base.Model.Units.PilesSpringConstant.DefaultUnit.UnitValueFormatter;
+			IUnitValueFormatter youngModulusFormatter = base.Model.Units.PilesYoungModulus.DefaultUnit.UnitValueFormatter;
 			foreach (PileDefinition pileDefinition in base.Model.Input.PileDefinitions)
 			{
 				writer.AppendCells(new string[]
@@ -83,7 +83,7 @@ namespace Elements
 				});
 				writer.AppendCells(new string[]
 				{
-					unitValueFormatter.CreateDisplayValue(pileDefinition.SpringConstant)
+					springConstantFormatter.CreateDisplayValue(pileDefinition.SpringConstant)
 				});
 				writer.AppendCells(new string[]
 				{
@@ -91,7 +91,7 @@ namespace Elements
 				});
 				writer.AppendCells(new string[]
 				{
-					unitValueFormatter2.CreateDisplayValue(pileDefinition.YoungModulus)
+					youngModulusFormatter.CreateDisplayValue(pileDefinition.YoungModulus)
 				});
 				// Shows the truncated label of the pile's linked soil.
 				writer.AppendCells(new string[]

@@ -69,35 +69,35 @@ namespace Elements
 		{
 			// Length uses the PilesLength formatter, matching its header unit; embedment and the
 			// dimensions use the PilesDimensions formatter.
-			IUnitValueFormatter unitValueFormatter = base.Model.Units.PilesLength.DefaultUnit.UnitValueFormatter;
-			IUnitValueFormatter unitValueFormatter2 = base.Model.Units.PilesDimensions.DefaultUnit.UnitValueFormatter;
+			IUnitValueFormatter lengthFormatter = base.Model.Units.PilesLength.DefaultUnit.UnitValueFormatter;
+			IUnitValueFormatter dimensionFormatter = base.Model.Units.PilesDimensions.DefaultUnit.UnitValueFormatter;
 			foreach (PileDefinition pileDefinition in base.Model.Input.PileDefinitions)
 			{
-				// flag is set for round and square piles, which have no B dimension; flag2 is set
-				// for the two H types, which alone show the flange and web cells.
-				bool flag = pileDefinition.Type == PileType.Round || pileDefinition.Type == PileType.Square;
-				bool flag2 = pileDefinition.Type == PileType.HType1 || pileDefinition.Type == PileType.HType2;
+				// hasNoDimensionB is set for round and square piles, which have no B dimension;
+				// isHType is set for the two H types, which alone show the flange and web cells.
+				bool hasNoDimensionB = pileDefinition.Type == PileType.Round || pileDefinition.Type == PileType.Square;
+				bool isHType = pileDefinition.Type == PileType.HType1 || pileDefinition.Type == PileType.HType2;
 				writer.AppendCells(new string[]
 				{
 					LabelExtensions.TruncatedText(pileDefinition)
 				});
 				writer.AppendCells(new string[]
 				{
-					unitValueFormatter.CreateDisplayValue(pileDefinition.Length)
+					lengthFormatter.CreateDisplayValue(pileDefinition.Length)
 				});
 				writer.AppendCells(new string[]
 				{
-					unitValueFormatter2.CreateDisplayValue(pileDefinition.Embedment)
+					dimensionFormatter.CreateDisplayValue(pileDefinition.Embedment)
 				});
 				writer.AppendCells(new string[]
 				{
-					unitValueFormatter2.CreateDisplayValue(pileDefinition.DimensionA)
+					dimensionFormatter.CreateDisplayValue(pileDefinition.DimensionA)
 				});
 				// Every branch still appends a cell, so all rows stay at seven columns; for
 				// example, a round pile shows only D, with three blank cells after it.
-				CellWriter.AppendConditional(writer, !flag, unitValueFormatter2.CreateDisplayValue(pileDefinition.DimensionB), string.Empty);
-				CellWriter.AppendConditional(writer, flag2, unitValueFormatter2.CreateDisplayValue(pileDefinition.DimensionC), string.Empty);
-				CellWriter.AppendConditional(writer, flag2, unitValueFormatter2.CreateDisplayValue(pileDefinition.DimensionD), string.Empty);
+				CellWriter.AppendConditional(writer, !hasNoDimensionB, dimensionFormatter.CreateDisplayValue(pileDefinition.DimensionB), string.Empty);
+				CellWriter.AppendConditional(writer, isHType, dimensionFormatter.CreateDisplayValue(pileDefinition.DimensionC), string.Empty);
+				CellWriter.AppendConditional(writer, isHType, dimensionFormatter.CreateDisplayValue(pileDefinition.DimensionD), string.Empty);
 			}
 		}
 	}
