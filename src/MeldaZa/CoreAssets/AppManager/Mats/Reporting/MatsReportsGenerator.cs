@@ -269,15 +269,15 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Reporting
 		{
 			try
 			{
-				string text = "All reports generation for: " + model.GeneralInfo.FileName + Environment.NewLine;
-				text += benchmarkSink.ToString();
-				string text2 = "d:\\Temp\\AsposeReports\\";
-				if (DevelopmentHelper.ExecutesOnDevelopmentMachine() && Directory.Exists(text2))
+				string log = "All reports generation for: " + model.GeneralInfo.FileName + Environment.NewLine;
+				log += benchmarkSink.ToString();
+				string logFolder = "d:\\Temp\\AsposeReports\\";
+				if (DevelopmentHelper.ExecutesOnDevelopmentMachine() && Directory.Exists(logFolder))
 				{
 					// The stamp uses a 12-hour clock with no AM/PM, so two runs twelve hours apart
 					// produce the same file name.
-					string str = DateTime.Now.ToString("yyyyMMdd hhmmss", CultureInfo.InvariantCulture);
-					File.WriteAllText(Path.Combine(text2, "MatsReportGeneration_" + str + ".txt"), text);
+					string stamp = DateTime.Now.ToString("yyyyMMdd hhmmss", CultureInfo.InvariantCulture);
+					File.WriteAllText(Path.Combine(logFolder, "MatsReportGeneration_" + stamp + ".txt"), log);
 				}
 			}
 			catch (Exception)
