@@ -58,22 +58,22 @@ namespace ContourDrawing
 				extents.SecondVector[2] = (extents.SecondVector[0] + extents.SecondVector[1] - extents.FirstVector[0] - extents.FirstVector[1]) / 20.0f;
 			extents.FirstVector[2] = 0.0f;
 
-			float cr, cr2;
-			cr = extents.SecondVector[0] - extents.FirstVector[0];
-			cr2 = extents.SecondVector[1] - extents.FirstVector[1];
-			float cr3, cr4;
+			float largestExtent, yExtent;
+			largestExtent = extents.SecondVector[0] - extents.FirstVector[0];
+			yExtent = extents.SecondVector[1] - extents.FirstVector[1];
+			float cr3, hatchHeight;
 			cr3 = extents.SecondVector[2] - extents.FirstVector[2];
 
-			if (cr < cr2) cr = cr2;
-			if (cr < cr3) cr = cr3;
+			if (largestExtent < yExtent) largestExtent = yExtent;
+			if (largestExtent < cr3) largestExtent = cr3;
 			// Hatch lines are drawn at this height, a twentieth of the z extent, with a floor of
 			// 0.015 so they sit above the filled quads.
-			cr4 = cr3 / 20.0f;
-			if (cr == 0)
+			hatchHeight = cr3 / 20.0f;
+			if (largestExtent == 0)
 				return ContoursDrawingData.Invalid;
 
-			if (cr4 < 0.015f)
-				cr4 = 0.015f;
+			if (hatchHeight < 0.015f)
+				hatchHeight = 0.015f;
 
 			MatResult result = null;
 			float[] orgSet = new float[4];
@@ -91,9 +91,9 @@ namespace ContourDrawing
 			if (result != null && contours.Valid)
 			{
 				int i;
-				float min = 1e6f;
-				float max = 0;
-				float deltaCV = -1e6f;
+				float minValue = 1e6f;
+				float bandWidth = 0;
+				float maxValue = -1e6f;
 				for (i = 0; i != yCount - 1; i++)
 				{
 					int j;
@@ -104,35 +104,31 @@ namespace ContourDrawing
 							cr3 = 10E-3f;
 					}
 				}
-				// contour_value[2] and [3] are the upper and lower ends of the contour range. Here
-				// deltaCV holds the upper end and min the lower end, despite their names.
-				deltaCV = contours.contour_value[2];
-				min = contours.contour_value[3];
-				// max ends up as a tenth of the absolute range. For a range of 0 to 50 that is 5,
-				// and it is used as the band width in the single-colour fallback at the end of a
+				// contour_value[2] and [3] are the upper and lower ends of the contour range.
+				maxValue = contours.contour_value[2];
+				minValue = contours.contour_value[3];
+				// bandWidth ends up as a tenth of the absolute range. For a range of 0 to 50 that is
+				// 5, and it is used as the band width in the single-colour fallback at the end of a
 				// cell.
-				if (deltaCV > min)
+				if (maxValue > minValue)
 				{
-					max = (deltaCV - min) / 10;
+					bandWidth = (maxValue - minValue) / 10;
 				}
 				else
 				{
-					max = (min - deltaCV) / 10;
+					bandWidth = (minValue - maxValue) / 10;
 				}
 
-				float originalMin = deltaCV;
-				float originalMax = min;
-				float scale = 1;
-				scale = ContoursDrawingEngineHelper.GetUnitConversionFactor(drawingData, context, selectedTypeIndex, selectedLayerIndex, selectedContourIndex, originalMax, originalMin);
+				float scale = ContoursDrawingEngineHelper.GetUnitConversionFactor(drawingData, context, selectedTypeIndex, selectedLayerIndex, selectedContourIndex, minValue, maxValue);
 				// The legend is listed from the top band down. Entry i shows band 9 - i with its
-				// lower bound at min + range * (9 - i) / 9. For min 0 and upper 90, the entries
-				// read 90, 80, ... 0, each multiplied by the unit scale.
+				// lower bound at minValue + range * (9 - i) / 9. For minValue 0 and upper 90, the
+				// entries read 90, 80, ... 0, each multiplied by the unit scale.
 				for (i = 0; i != 10; i++)
 				{
 					ContourLegendItem legendItem = new ContourLegendItem
 					{
 						Color = PaletteColors.Colors[paletteIndices[9 - i]],
-						MinText = NumberFormatter.Format((min + (deltaCV - min) * (9 - i) / 9.0f) * scale, NativeNumberFormat.F10_3)
+						MinText = NumberFormatter.Format((minValue + (maxValue - minValue) * (9 - i) / 9.0f) * scale, NativeNumberFormat.F10_3)
 					};
 					drawingData.LegendItems.Add(legendItem);
 				}
@@ -175,18 +171,18 @@ namespace ContourDrawing
 						bool exceedsStress = IsSoilPressureExceeded(interop, context, mesh.Id, selectedTypeIndex, selectedContourIndex, selectedLayerIndex, result.Prop);
 						bool failed = ShouldMarkSlabLocation(interop, context, elementCount, selectedTypeIndex, selectedLayerIndex);
 						// A failed or overstressed cell gets three parallel diagonals: one corner
-						// to corner and two through the edge midpoints, all at height cr4.
+						// to corner and two through the edge midpoints, all at height hatchHeight.
 						if (failed || exceedsStress)
 						{
 							int errorColor = 128;
-							drawingData.Lines.Add(new ColoredSegment(new Point3D(analLines.LinesX[j], analLines.LinesY[i], cr4),
-								new Point3D(analLines.LinesX[j + 1], analLines.LinesY[i + 1], cr4),
+							drawingData.Lines.Add(new ColoredSegment(new Point3D(analLines.LinesX[j], analLines.LinesY[i], hatchHeight),
+								new Point3D(analLines.LinesX[j + 1], analLines.LinesY[i + 1], hatchHeight),
 								PaletteColors.Colors[errorColor], mesh));
-							drawingData.Lines.Add(new ColoredSegment(new Point3D((analLines.LinesX[j] + analLines.LinesX[j + 1]) * 0.5, analLines.LinesY[i], cr4),
-								new Point3D(analLines.LinesX[j + 1], (analLines.LinesY[i] + analLines.LinesY[i + 1]) * 0.5, cr4),
+							drawingData.Lines.Add(new ColoredSegment(new Point3D((analLines.LinesX[j] + analLines.LinesX[j + 1]) * 0.5, analLines.LinesY[i], hatchHeight),
+								new Point3D(analLines.LinesX[j + 1], (analLines.LinesY[i] + analLines.LinesY[i + 1]) * 0.5, hatchHeight),
 								PaletteColors.Colors[errorColor], mesh));
-							drawingData.Lines.Add(new ColoredSegment(new Point3D(analLines.LinesX[j], (analLines.LinesY[i] + analLines.LinesY[i + 1]) * 0.5, cr4),
-								new Point3D((analLines.LinesX[j] + analLines.LinesX[j + 1]) * 0.5, analLines.LinesY[i + 1], cr4),
+							drawingData.Lines.Add(new ColoredSegment(new Point3D(analLines.LinesX[j], (analLines.LinesY[i] + analLines.LinesY[i + 1]) * 0.5, hatchHeight),
+								new Point3D((analLines.LinesX[j] + analLines.LinesX[j + 1]) * 0.5, analLines.LinesY[i + 1], hatchHeight),
 								PaletteColors.Colors[errorColor], mesh));
 						}
 						if (failed)
@@ -987,12 +983,12 @@ namespace ContourDrawing
 									}
 								}
 								// If no drawing branch ran, the cell is filled with one colour
-								// based on the largest corner value. With min 0 and max 5, a peak
+								// based on the largest corner value. With minValue 0 and bandWidth 5, a peak
 								// of 23 gives (23 + 5) / 5 = 5, which is decremented to 4 and
 								// capped at 9.
 								if ((settedx == 0))
 								{
-									mcol = (int)((Math.Max(Math.Max(result.Prop[0], result.Prop[1]), Math.Max(result.Prop[2], result.Prop[3])) + max - min) / max);
+									mcol = (int)((Math.Max(Math.Max(result.Prop[0], result.Prop[1]), Math.Max(result.Prop[2], result.Prop[3])) + bandWidth - minValue) / bandWidth);
 									if (mcol > 0)
 										mcol--;
 									if (mcol > 9)
