@@ -178,12 +178,12 @@ namespace CombinationTables
         /// Text of 9 or more characters is cut to its first 8 plus "...", so "Dead load" becomes
         /// "Dead loa..."; null becomes an empty string.
         /// </summary>
-        private string BuildLoadCaseCombinationName(string f)
+        private string BuildLoadCaseCombinationName(string name)
         {
-            if (!string.IsNullOrWhiteSpace(f) && f.Length >= 9)
-                return f.Substring(0, 8).Dot().Dot().Dot();
+            if (!string.IsNullOrWhiteSpace(name) && name.Length >= 9)
+                return name.Substring(0, 8).Dot().Dot().Dot();
             else
-                return f ?? string.Empty;
+                return name ?? string.Empty;
         }
     }
 }

@@ -76,7 +76,7 @@ namespace GeometryUtilities {
 
 		public static SqlGeometry ConstructGeometry(double x, double y) {
 			var builder = CreateBuilder();
-			MyAddGeometry(builder, x, y);
+			AddGeometry(builder, x, y);
 			return builder.ConstructedGeometry;
 		}
 
@@ -91,7 +91,7 @@ namespace GeometryUtilities {
 			}
 
 			var builder = CreateBuilder();
-			MyAddGeometry(builder, x1, y1, x2, y2);
+			AddGeometry(builder, x1, y1, x2, y2);
 			return builder.ConstructedGeometry;
 		}
 
@@ -169,20 +169,20 @@ namespace GeometryUtilities {
 			}
 
 			var builder = CreateBuilder();
-			MyAddGeometry(builder, pointList, isPolygon);
+			AddGeometry(builder, pointList, isPolygon);
 			// MakeValid can turn a self-crossing outline into several parts, which
 			// SplitIntoPolygons later separates.
 			return builder.ConstructedGeometry.MakeValid();
 		}
 
-		private static void MyAddGeometry(SqlGeometryBuilder builder, double x, double y) {
+		private static void AddGeometry(SqlGeometryBuilder builder, double x, double y) {
 			builder.BeginGeometry(OpenGisGeometryType.Point);
 			builder.BeginFigure(x, y);
 			builder.EndFigure();
 			builder.EndGeometry();
 		}
 
-		private static void MyAddGeometry(SqlGeometryBuilder builder, double x1, double y1, double x2, double y2) {
+		private static void AddGeometry(SqlGeometryBuilder builder, double x1, double y1, double x2, double y2) {
 			builder.BeginGeometry(OpenGisGeometryType.LineString);
 			builder.BeginFigure(x1, y1);
 			builder.AddLine(x2, y2);
@@ -190,7 +190,7 @@ namespace GeometryUtilities {
 			builder.EndGeometry();
 		}
 
-		private static void MyAddGeometry(SqlGeometryBuilder builder, IList<Point> pointList, bool isPolygon) {
+		private static void AddGeometry(SqlGeometryBuilder builder, IList<Point> pointList, bool isPolygon) {
 			if (pointList.Count < 3) {
 				throw new ArgumentOutOfRangeException(nameof(pointList), "{2B66D1F3-4C27-4A42-96B7-51EE23F5F8BD}", Component.Geometry);
 			}

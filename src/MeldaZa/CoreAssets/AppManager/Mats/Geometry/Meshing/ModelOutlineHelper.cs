@@ -200,9 +200,9 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Geometry.Meshing
             GetLinesFromLeftRightModelMeshElements(model, horizontalModelMeshElements);
         }
 
-        private LineString CreateLineString(Coordinate a, Coordinate b)
+        private LineString CreateLineString(Coordinate start, Coordinate end)
         {
-            return new LineString(new CoordinateArraySequence(new[] {a, b}), _geometryFactory);
+            return new LineString(new CoordinateArraySequence(new[] {start, end}), _geometryFactory);
         }
 
         private void GetLinestringsFromLineMerger(List<Polyline> list, LineMerger lineMerger)

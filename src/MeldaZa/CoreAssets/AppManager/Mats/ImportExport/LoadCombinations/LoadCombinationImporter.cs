@@ -157,9 +157,9 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.ImportExport.LoadCombinations
             return selfWeightApplicationValue && string.Equals(loadCaseName, defaultLoadCombinationName);
         }
 
-        private void CheckIfProperlyConverted<T>(T a, IValidator<T> validator, int number)
+        private void CheckIfProperlyConverted<T>(T item, IValidator<T> validator, int number)
         {
-            var validationResult = validator.Validate(a);
+            var validationResult = validator.Validate(item);
             if (!validationResult.IsValid)
             {
                 var first = validationResult.Errors.First();
