@@ -15,21 +15,21 @@ namespace GeometryUtilities
         static SignificantRounding()
         {
             // Index MaxExponent + k holds 10^k for k in [-28, 28].
-            ScaleFactors = new Decimal[2*28 + 1];
+            ScaleFactors = new Decimal[2*MaxExponent + 1];
 
             // Array index of ScaleFactors[28] is 1.
             ScaleFactors[MaxExponent] = Decimal.One;
-            var tmp = Decimal.One;
-            var tmp2 = Decimal.One;
+            var positivePower = Decimal.One;
+            var negativePower = Decimal.One;
             for (var i = 1; i <= MaxExponent; i++)
             {
                 // Fill up array for the positive scale factors.
-                tmp *= 10;
-                ScaleFactors[i + MaxExponent] = tmp;
+                positivePower *= 10;
+                ScaleFactors[i + MaxExponent] = positivePower;
 
                 // Fill up array for the negative scale factors.
-                tmp2 /= 10;
-                ScaleFactors[MaxExponent - i] = tmp2;
+                negativePower /= 10;
+                ScaleFactors[MaxExponent - i] = negativePower;
             }
         }
 
