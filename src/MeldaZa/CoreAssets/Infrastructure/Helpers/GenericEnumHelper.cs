@@ -567,12 +567,12 @@ namespace MeldaZa.CoreAssets.Infrastructure.Helpers
                 foreach (T e in v)
                 {
                     // MyEnumToLong fails only for values that do not fit in a long.
-                    if (MyEnumToLong(e, out long l))
+                    if (MyEnumToLong(e, out long number))
                     {
                         // Duplicate numeric values, from aliased members, are added only once.
-                        if (!outValue.Contains(l))
+                        if (!outValue.Contains(number))
                         {
-                            outValue.Add(l);
+                            outValue.Add(number);
                         }
                     }
                     else
@@ -674,12 +674,12 @@ namespace MeldaZa.CoreAssets.Infrastructure.Helpers
         {
             bool outcome = false;
             outValue = new List<T>();
-            if (MyEnumToLong(inputValue, out long l))
+            if (MyEnumToLong(inputValue, out long inputNumber))
             {
                 bool error = false;
                 // Zero shares no bits with anything, so the input value itself is the only entry.
                 // It does not need to be a defined member.
-                if (l == 0)
+                if (inputNumber == 0)
                 {
                     outValue.Add(inputValue);
                 }
@@ -687,10 +687,10 @@ namespace MeldaZa.CoreAssets.Infrastructure.Helpers
                 {
                     for (int i = 0; i < enumValues.GetLength(0); i++)
                     {
-                        if (MyEnumToLong(enumValues[i], out long l2))
+                        if (MyEnumToLong(enumValues[i], out long memberNumber))
                         {
                             // Members with value 0 never match a nonzero input.
-                            if ((l & l2) != 0)
+                            if ((inputNumber & memberNumber) != 0)
                             {
                                 T v = enumValues[i];
                                 if (!outValue.Contains(v))
@@ -729,15 +729,15 @@ namespace MeldaZa.CoreAssets.Infrastructure.Helpers
             if (inputValue != null && inputValue.GetLength(0) > 0)
             {
                 bool error = false;
-                long l = 0;
+                long combined = 0;
                 for (int i = 0; i < inputValue.GetLength(0); i++)
                 {
                     // Every element must name a defined member, or the whole call fails. The
                     // values are combined with OR. For members Read=1 and Write=2,
                     // ["Read","Write"] gives 3.
-                    if (MyStringToLong(enumValues, inputValue[i], ignoreCase, out long l2))
+                    if (MyStringToLong(enumValues, inputValue[i], ignoreCase, out long memberNumber))
                     {
-                        l |= l2;
+                        combined |= memberNumber;
                     }
                     else
                     {
@@ -750,7 +750,7 @@ namespace MeldaZa.CoreAssets.Infrastructure.Helpers
                     // The combined value is then validated. For a flags enum, every bit must
                     // belong to some member. For any other enum, the OR must itself equal a
                     // defined member.
-                    outcome = MyLongToEnum(l, out outValue);
+                    outcome = MyLongToEnum(combined, out outValue);
                 }
             }
             return outcome;
