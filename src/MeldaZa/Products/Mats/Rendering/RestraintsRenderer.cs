@@ -205,7 +205,7 @@ namespace MeldaZa.Products.Mats.Rendering
             double circleShift = sizeParameters.CircleShift;
             // The second ring of a slaved symbol sits at 80% of the first ring's shift, so the two
             // rings are drawn side by side on the line.
-            double circleShift2 = sizeParameters.CircleShift * 0.8;
+            double secondCircleShift = sizeParameters.CircleShift * 0.8;
 
             #region Fixed support
 
@@ -247,7 +247,7 @@ namespace MeldaZa.Products.Mats.Rendering
             StyleLinePath(leftCircle);
             CustomLinearPath leftCircle2 =
                 new CustomLinearPath(CreateCutCircle(circleSizeX, circleSizeY))
-                    .Also(item => TransformRestraint(item, circleShift2, false));
+                    .Also(item => TransformRestraint(item, secondCircleShift, false));
             StyleLinePath(leftCircle2);
 
             Block slaveBlockRx = new Block("SlaveRx");
@@ -268,7 +268,7 @@ namespace MeldaZa.Products.Mats.Rendering
             StyleLinePath(leftCircle);
             leftCircle2 =
                 new CustomLinearPath(CreateCutCircle(circleSizeX, circleSizeY))
-                    .Also(item => TransformRestraint(item, circleShift2, true));
+                    .Also(item => TransformRestraint(item, secondCircleShift, true));
             StyleLinePath(leftCircle2);
 
             Block slaveBlockRy = new Block("SlaveRy");
@@ -323,13 +323,13 @@ namespace MeldaZa.Products.Mats.Rendering
                 );
                 StyleLinePath(leftCircle2);
 
-                Block slaveBlockRx2 = new Block("SlaveDz");
-                slaveBlockRx2.Entities.Add(mainLine);
-                slaveBlockRx2.Entities.Add(leftCircle);
-                slaveBlockRx2.Entities.Add(leftCircle2);
-                slaveBlockRx2.Entities.ForEach(entity => entity.Translate(0, -arrowHeight, 0));
-                slaveBlockRx2.Entities.ForEach(entity => entity.Rotate(-Math.PI / 4, Vector3D.AxisZ, Point3D.Origin));
-                AddBlock(slaveBlockRx2, RendererConstants.RestraintsZ);
+                Block slaveBlockDz = new Block("SlaveDz");
+                slaveBlockDz.Entities.Add(mainLine);
+                slaveBlockDz.Entities.Add(leftCircle);
+                slaveBlockDz.Entities.Add(leftCircle2);
+                slaveBlockDz.Entities.ForEach(entity => entity.Translate(0, -arrowHeight, 0));
+                slaveBlockDz.Entities.ForEach(entity => entity.Rotate(-Math.PI / 4, Vector3D.AxisZ, Point3D.Origin));
+                AddBlock(slaveBlockDz, RendererConstants.RestraintsZ);
 
             }
             #endregion
@@ -482,8 +482,8 @@ namespace MeldaZa.Products.Mats.Rendering
                     // A fixed Dz wins over a slaved one, so a node never gets both Dz symbols.
                     if (hasFixedDz || item.Assignments.SlavedNodes.Any(slavedNode => slavedNode.Slave == DegreeOfFreedom.DZ))
                     {
-                        var result = hasFixedDz ? RenderType.FixedDz : RenderType.SlaveDz;
-                        CreateEntity(result, item);
+                        var renderType = hasFixedDz ? RenderType.FixedDz : RenderType.SlaveDz;
+                        CreateEntity(renderType, item);
                     }
                 }
 
@@ -492,8 +492,8 @@ namespace MeldaZa.Products.Mats.Rendering
                 {
                     if (hasFixedRy || item.Assignments.SlavedNodes.Any(slavedNode => slavedNode.Slave == DegreeOfFreedom.RY))
                     {
-                        var result = hasFixedRy ? RenderType.FixedRy : RenderType.SlaveRy;
-                        CreateEntity(result, item);
+                        var renderType = hasFixedRy ? RenderType.FixedRy : RenderType.SlaveRy;
+                        CreateEntity(renderType, item);
                     }
                 }
 
@@ -504,8 +504,8 @@ namespace MeldaZa.Products.Mats.Rendering
                     // of this node.
                     if (!hasFixedRx &&
                         !item.Assignments.SlavedNodes.Any(slavedNode => slavedNode.Slave == DegreeOfFreedom.RX)) continue;
-                    var result1 = hasFixedRx ? RenderType.FixedRx : RenderType.SlaveRx;
-                    CreateEntity(result1, item);
+                    var renderType = hasFixedRx ? RenderType.FixedRx : RenderType.SlaveRx;
+                    CreateEntity(renderType, item);
                 }
             }
 
