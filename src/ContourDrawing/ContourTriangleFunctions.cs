@@ -217,7 +217,7 @@ namespace ContourDrawing
 
         public override string ToString()
         {
-            return string.Format("L: {0}, V: {1}, S: {2}", (object)this.Location, (object)this.Value, (object)this.Status);
+            return string.Format("L: {0}, V: {1}, S: {2}", this.Location, this.Value, this.Status);
         }
 
         public void Setup(Point location, double value, bool usesTolerance)

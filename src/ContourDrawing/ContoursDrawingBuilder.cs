@@ -283,7 +283,7 @@ namespace ContourDrawing
 							while (q < x[1] - 0.0001f)
 							{
 								abcl[bend][0] = q;
-								abcl[bend][1] = (float)(sets[0]) - (float)cu;
+								abcl[bend][1] = (float)sets[0] - cu;
 								if (scaler < 0)
 								{
 									q -= scaler;
@@ -310,7 +310,7 @@ namespace ContourDrawing
 							while (q < x[1] - 0.0001f)
 							{
 								arc[bend][0] = q;
-								arc[bend][1] = (float)(sets[3]) - (float)cu;
+								arc[bend][1] = (float)sets[3] - cu;
 								if (scaler < 0)
 								{
 									q -= scaler;
@@ -334,7 +334,7 @@ namespace ContourDrawing
 							while (q < y[1] - 0.0001f)
 							{
 								box[bend][0] = q;
-								box[bend][1] = (float)(sets[0]) - (float)cu;
+								box[bend][1] = (float)sets[0] - cu;
 								if (scaler < 0)
 								{
 									q -= scaler;
@@ -358,7 +358,7 @@ namespace ContourDrawing
 							while (q < y[1] - 0.0001f)
 							{
 								btn[bend][0] = q;
-								btn[bend][1] = (float)(sets[1]) - (float)cu;
+								btn[bend][1] = (float)sets[1] - cu;
 								if (scaler < 0)
 								{
 									q -= scaler;

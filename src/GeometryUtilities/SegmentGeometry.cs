@@ -332,13 +332,13 @@ namespace GeometryUtilities {
 			// start, then segment1's end. For collinear overlapping segments, only one touching
 			// point is reported.
 			return DoesLieOnSegment( segment1, segment2.StartPoint )
-				? (Point?)segment2.StartPoint
+				? segment2.StartPoint
 				: DoesLieOnSegment( segment1, segment2.EndPoint )
-					? (Point?)segment2.EndPoint
+					? segment2.EndPoint
 					: DoesLieOnSegment( segment2, segment1.StartPoint )
-						? (Point?)segment1.StartPoint
+						? segment1.StartPoint
 						: DoesLieOnSegment( segment2, segment1.EndPoint )
-							? (Point?)segment1.EndPoint
+							? segment1.EndPoint
 							: null;
 		}
 

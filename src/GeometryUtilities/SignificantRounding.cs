@@ -62,7 +62,7 @@ namespace GeometryUtilities
                 var e = ScaleFactors[c + MaxExponent];
                 // Example: 1234.5 with 3 digits scales by 10^4 to 0.12345, rounds to 0.123, and
                 // returns 1230.
-                return (double) ((decimal) e*Math.Round((decimal) value/e, digits, MidpointRounding.AwayFromZero));
+                return (double) (e*Math.Round((decimal) value/e, digits, MidpointRounding.AwayFromZero));
             }
 
             // Double rounding requires special handling

@@ -195,7 +195,7 @@ namespace MeldaZa.CoreAssets.Geometry.Helpers
 			// than the input points.
 			var options = new QualityOptions {MinimumAngle = 30, MaximumArea = 4, VariableArea = true };
 			var constraint = new ConstraintOptions { ConformingDelaunay = true, Convex = true };
-			var polygon = mesher.Triangulate((IPolygon) pol, constraint, options);
+			var polygon = mesher.Triangulate(pol, constraint, options);
 
 			return polygon.Triangles;
 		}

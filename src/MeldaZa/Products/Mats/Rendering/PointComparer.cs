@@ -58,11 +58,11 @@ namespace MeldaZa.Products.Mats.Rendering
 
       if ( ( x != null ) && ( y != null ) )
       {
-        int compare = ( (Point2D) x ).X.CompareTo( ( (Point2D) y ).X );
+        int compare = x.X.CompareTo( y.X );
 
         if ( compare == 0 )
         {
-          return ( (Point2D) x ).Y.CompareTo( ( (Point2D) y ).Y );
+          return x.Y.CompareTo( y.Y );
         }
         else
         {

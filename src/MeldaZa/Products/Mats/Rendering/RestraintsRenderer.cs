@@ -223,7 +223,7 @@ namespace MeldaZa.Products.Mats.Rendering
 
             #region Rotation restraints Y
             mainLine = new CustomLineEntity(new Point3D(0, 0), new Point3D(mainLineLength, 0));
-            ((Entity)mainLine).Rotate(Math.PI / 2, Vector3D.AxisZ);
+            mainLine.Rotate(Math.PI / 2, Vector3D.AxisZ);
             StyleLine(mainLine);
             leftCircle =
                 new CustomLinearPath(CreateCutCircle(circleSize))
@@ -260,7 +260,7 @@ namespace MeldaZa.Products.Mats.Rendering
             #region Rotation Displacement Y
 
             mainLine = new CustomLineEntity(new Point3D(0, 0), new Point3D(mainLineLength, 0));
-            ((Entity)mainLine).Rotate(Math.PI / 2, Vector3D.AxisZ);
+            mainLine.Rotate(Math.PI / 2, Vector3D.AxisZ);
             StyleLine(mainLine);
             leftCircle =
                 new CustomLinearPath(CreateCutCircle(circleSize))
@@ -399,7 +399,7 @@ namespace MeldaZa.Products.Mats.Rendering
         {
             // Only X and Y of the node are used; Z is replaced so all restraint symbols share one
             // drawing depth.
-            var position = (Point3D)((Point2D) node.Point).Clone();
+            var position = (Point3D)node.Point.Clone();
             position.Z = RendererConstants.RestraintsZ;
             // The block name must equal the RenderType name, because CreateBlocks registers blocks
             // as "FixedRx", "SlaveDz" and so on.
@@ -426,7 +426,7 @@ namespace MeldaZa.Products.Mats.Rendering
         {
             foreach (RestraintRenderMetadata item in renderMetadata)
             {
-                var translatedPoint = (Point3D)((Point2D) item.OriginalPoint).Clone();
+                var translatedPoint = (Point3D)item.OriginalPoint.Clone();
                 switch (item.Type)
                 {
                     case RenderType.FixedRx:
@@ -454,7 +454,7 @@ namespace MeldaZa.Products.Mats.Rendering
                         throw new ArgumentOutOfRangeException();
                 }
                 item.Reference.InsertionPoint = translatedPoint;
-                ((Entity)item.Reference).RegenMode = regenType.CompileOnly;
+                item.Reference.RegenMode = regenType.CompileOnly;
             }
         }
 
@@ -548,7 +548,7 @@ namespace MeldaZa.Products.Mats.Rendering
 
         private void CreateSpringEntity(NodeModel node)
         {
-            var point = (Point3D)((Point2D)node.Point).Clone();
+            var point = (Point3D)node.Point.Clone();
             point.Z = RendererConstants.SpringsZ;
             var blockReference = new CustomBlockReference(point, "Spring", 0d)
             {

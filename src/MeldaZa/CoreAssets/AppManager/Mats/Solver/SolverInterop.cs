@@ -1734,20 +1734,20 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Solver
                     {
                         new SoilSpringReaction
                         {
-                            SoilFz = (double?)(results[0].ReactionMaxValue),
+                            SoilFz = results[0].ReactionMaxValue,
                             SoilLdComb = results[0].ReactionMaxValueLdComb,
-                            SpringsFz = (double?)(results[1].ReactionMaxValue),
+                            SpringsFz = results[1].ReactionMaxValue,
                             SpringsLdComb = results[1].ReactionMaxValueLdComb,
-                            PileFz = (double?)(results[2].ReactionMaxValue),
+                            PileFz = results[2].ReactionMaxValue,
                             PileLdComb = results[2].ReactionMaxValueLdComb
                         },
                         new SoilSpringReaction
                         {
-                            SoilFz = (double?)(results[0].ReactionMinValue),
+                            SoilFz = results[0].ReactionMinValue,
                             SoilLdComb = results[0].ReactionMinValueLdComb,
-                            SpringsFz = (double?)(results[1].ReactionMinValue),
+                            SpringsFz = results[1].ReactionMinValue,
                             SpringsLdComb = results[1].ReactionMinValueLdComb,
-                            PileFz = (double?)(results[2].ReactionMinValue),
+                            PileFz = results[2].ReactionMinValue,
                             PileLdComb = results[2].ReactionMinValueLdComb,
                         },
                     };
@@ -1758,20 +1758,20 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Solver
                     reactionEnvelopesDto.Restraints = new List<RestraintReaction>{
                         new RestraintReaction
                         {
-                            RestraintsFz = (double?) (results[3].ReactionMaxValue),
+                            RestraintsFz = results[3].ReactionMaxValue,
                             RestraintsFzLdComb = results[3].ReactionMaxValueLdComb,
-                            RestraintsMx = (double?) (results[4].ReactionMaxValue),
+                            RestraintsMx = results[4].ReactionMaxValue,
                             RestraintsMxLdComb = results[4].ReactionMaxValueLdComb,
-                            RestraintsMy = (double?) (results[5].ReactionMaxValue),
+                            RestraintsMy = results[5].ReactionMaxValue,
                             RestraintsMyLdComb = results[5].ReactionMaxValueLdComb
                         },
                         new RestraintReaction
                         {
-                            RestraintsFz = (double?) (results[3].ReactionMinValue),
+                            RestraintsFz = results[3].ReactionMinValue,
                             RestraintsFzLdComb = results[3].ReactionMinValueLdComb,
-                            RestraintsMx = (double?) (results[4].ReactionMinValue),
+                            RestraintsMx = results[4].ReactionMinValue,
                             RestraintsMxLdComb = results[4].ReactionMinValueLdComb,
-                            RestraintsMy = (double?) (results[5].ReactionMinValue),
+                            RestraintsMy = results[5].ReactionMinValue,
                             RestraintsMyLdComb = results[5].ReactionMinValueLdComb,
                         },
                     };
@@ -1782,20 +1782,20 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Solver
                     reactionEnvelopesDto.SlavedNodes = new List<RestraintReaction>{
                         new RestraintReaction
                         {
-                            RestraintsFz = (double?) (results[6].ReactionMaxValue),
+                            RestraintsFz = results[6].ReactionMaxValue,
                             RestraintsFzLdComb = results[6].ReactionMaxValueLdComb,
-                            RestraintsMx = (double?) (results[7].ReactionMaxValue),
+                            RestraintsMx = results[7].ReactionMaxValue,
                             RestraintsMxLdComb = results[7].ReactionMaxValueLdComb,
-                            RestraintsMy = (double?) (results[8].ReactionMaxValue),
+                            RestraintsMy = results[8].ReactionMaxValue,
                             RestraintsMyLdComb = results[8].ReactionMaxValueLdComb
                         },
                         new RestraintReaction
                         {
-                            RestraintsFz = (double?) (results[6].ReactionMinValue),
+                            RestraintsFz = results[6].ReactionMinValue,
                             RestraintsFzLdComb = results[6].ReactionMinValueLdComb,
-                            RestraintsMx = (double?) (results[7].ReactionMinValue),
+                            RestraintsMx = results[7].ReactionMinValue,
                             RestraintsMxLdComb = results[7].ReactionMinValueLdComb,
-                            RestraintsMy = (double?) (results[8].ReactionMinValue),
+                            RestraintsMy = results[8].ReactionMinValue,
                             RestraintsMyLdComb = results[8].ReactionMinValueLdComb,
                         },
                     };
@@ -1900,7 +1900,7 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Solver
                     };
 
                     // Only the first of the two rows of an element carries its id.
-                    soilBearingAndDisplacement.Element = rowIndex == 0 ? (int)Id : (int?)null;
+                    soilBearingAndDisplacement.Element = rowIndex == 0 ? Id : null;
 
                     result.Add(soilBearingAndDisplacement);
                 }
@@ -2327,16 +2327,16 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Solver
                 surfaceMoments.Add(new MomentDemand
                 {
                     Element = Ns,
-                    Node = (int)nlist[0],
+                    Node = nlist[0],
                     Dir = "X",
                     LdComb = this.GetLoadCombinationName(localContext.Input, nlist[1] - 1),
-                    Mxx = (double)mvals[0],
-                    Myy = (double)mvals[1],
-                    Mxy = (double)mvals[2],
-                    Mr1 = (double)mvals[3],
-                    Mr2 = (double)mvals[4],
-                    Angle = (double)mvals[5],
-                    Muxuy = (double)mvals[6],
+                    Mxx = mvals[0],
+                    Myy = mvals[1],
+                    Mxy = mvals[2],
+                    Mr1 = mvals[3],
+                    Mr2 = mvals[4],
+                    Angle = mvals[5],
+                    Muxuy = mvals[6],
                 });
             }
             else
@@ -2344,7 +2344,7 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Solver
                 surfaceMoments.Add(new MomentDemand
                 {
                     Element = Ns,
-                    Node = (int)nlist[0],
+                    Node = nlist[0],
                     Dir = "X",
                 });
             }
@@ -2355,13 +2355,13 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Solver
                 {
                     Dir = "Y",
                     LdComb = this.GetLoadCombinationName(localContext.Input, nlist[2] - 1),
-                    Mxx = (double)mvals[7],
-                    Myy = (double)mvals[8],
-                    Mxy = (double)mvals[9],
-                    Mr1 = (double)mvals[10],
-                    Mr2 = (double)mvals[11],
-                    Angle = (double)mvals[12],
-                    Muxuy = (double)mvals[13],
+                    Mxx = mvals[7],
+                    Myy = mvals[8],
+                    Mxy = mvals[9],
+                    Mr1 = mvals[10],
+                    Mr2 = mvals[11],
+                    Angle = mvals[12],
+                    Muxuy = mvals[13],
                 });
             }
             else
@@ -2381,23 +2381,23 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Solver
                 {
                     surfaceMoments.Add(new MomentDemand
                     {
-                        Node = (int)nlist[i * 3 + 3],
+                        Node = nlist[i * 3 + 3],
                         Dir = "X",
                         LdComb = this.GetLoadCombinationName(localContext.Input, nlist[i * 3 + 4] - 1),
-                        Mxx = (double)mvals[i * 14 + 14],
-                        Myy = (double)mvals[i * 14 + 15],
-                        Mxy = (double)mvals[i * 14 + 16],
-                        Mr1 = (double)mvals[i * 14 + 17],
-                        Mr2 = (double)mvals[i * 14 + 18],
-                        Angle = (double)mvals[i * 14 + 19],
-                        Muxuy = (double)mvals[i * 14 + 20],
+                        Mxx = mvals[i * 14 + 14],
+                        Myy = mvals[i * 14 + 15],
+                        Mxy = mvals[i * 14 + 16],
+                        Mr1 = mvals[i * 14 + 17],
+                        Mr2 = mvals[i * 14 + 18],
+                        Angle = mvals[i * 14 + 19],
+                        Muxuy = mvals[i * 14 + 20],
                     });
                 }
                 else
                 {
                     surfaceMoments.Add(new MomentDemand
                     {
-                        Node = (int)nlist[i * 3 + 3],
+                        Node = nlist[i * 3 + 3],
                         Dir = "X",
                     });
                 }
@@ -2408,13 +2408,13 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.Solver
                     {
                         Dir = "Y",
                         LdComb = this.GetLoadCombinationName(localContext.Input, nlist[i * 3 + 5] - 1),
-                        Mxx = (double)mvals[i * 14 + 21],
-                        Myy = (double)mvals[i * 14 + 22],
-                        Mxy = (double)mvals[i * 14 + 23],
-                        Mr1 = (double)mvals[i * 14 + 24],
-                        Mr2 = (double)mvals[i * 14 + 25],
-                        Angle = (double)mvals[i * 14 + 26],
-                        Muxuy = (double)mvals[i * 14 + 27],
+                        Mxx = mvals[i * 14 + 21],
+                        Myy = mvals[i * 14 + 22],
+                        Mxy = mvals[i * 14 + 23],
+                        Mr1 = mvals[i * 14 + 24],
+                        Mr2 = mvals[i * 14 + 25],
+                        Angle = mvals[i * 14 + 26],
+                        Muxuy = mvals[i * 14 + 27],
                     });
                 }
                 else

@@ -143,7 +143,7 @@ namespace MeldaZa.CoreAssets.AppManager.Mats.DataProviders.Legacy
                 MatUpliftOccursForPositiveNodalDisplacementExceeding = matData.UpliftLimit,
                 ComputeRequiredReinforcementBasedOn = (ComputeRequiredReinforcementBasedOn)matData.ReinforcementMethod,
                 MaximumMeshSize = unitSystem == UnitSystem.USCustomary ? 100 : 30,
-                MaximumNumberOfIterations = (int)matData.MaxNumberOfIterations,
+                MaximumNumberOfIterations = matData.MaxNumberOfIterations,
                 MinimumRatioOfActiveSpringsAndPilesTotalNumberOfSpringsAndPiles = matData.MinActiveSpringRatio,
                 MinimumRatioOfSoilContactAreaInitialSoilSupportedArea = matData.MinSoilContactRatio,
                 MaxAllowedAspectRatio = 10

@@ -19,7 +19,7 @@ namespace MeldaZa.CoreAssets.GUI.Framework.Tools.Helpers
 
             // A missing visual coordinate is passed on as null. A present coordinate is converted
             // to 2D with PointsConverter.ToPoint2D.
-            Point? coordinate = prepareInitializeInputParametersData.VisualCoordinate == null ? null : (Point?)PointsConverter.ToPoint2D(prepareInitializeInputParametersData.VisualCoordinate.Value);
+            Point? coordinate = prepareInitializeInputParametersData.VisualCoordinate == null ? null : PointsConverter.ToPoint2D(prepareInitializeInputParametersData.VisualCoordinate.Value);
             // Without a project context, the length formatter and both unit symbols are passed on
             // as null.
             IUnitValueFormatter geometryDimensionUnitValueFormatter = prepareInitializeInputParametersData.ProjectContext == null ? null : prepareInitializeInputParametersData.ProjectContext.GeometryDimensionUnitValueFormatter;

@@ -511,7 +511,7 @@ namespace MeldaZa.Products.Mats.ViewModels.ProjectData.Core
                     BindingHelper.UpdateBindingSource(textBox);
                 }
 
-                var expression = ((FrameworkElement)e.EditingElement).GetBindingExpression(UnitValueTextBox.UnitValueProperty);
+                var expression = e.EditingElement.GetBindingExpression(UnitValueTextBox.UnitValueProperty);
                 if (expression?.ValidationErrors != null)
                 {
                     // Errors that come from INotifyDataErrorInfo are ignored here, because the

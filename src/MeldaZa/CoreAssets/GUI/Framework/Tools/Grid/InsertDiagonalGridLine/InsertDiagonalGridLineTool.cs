@@ -281,7 +281,7 @@ namespace MeldaZa.CoreAssets.GUI.Framework.Tools.Grid.InsertDiagonalGridLine {
 			var snaps = SnappingProvider.PerformSnap(ProjectContext.SnappingModes, (Point3D)narrowedPoint);
 			SnapPointsMarker.Mark(snaps);
 
-			return snaps == null ? (Point3D?)null : snaps.Point;
+			return snaps == null ? null : snaps.Point;
 		}
 
 		/// <summary>
