@@ -46,7 +46,7 @@ namespace MeldaZa.Products.Mats.Rendering
     }
 
     /// <summary>
-    /// Z is never compared: the casts read only X and Y, so points that differ only in Z compare as
+    /// Z is never compared: only X and Y are read, so points that differ only in Z compare as
     /// equal.
     /// </summary>
     public int Compare( Point3D x, Point3D y )

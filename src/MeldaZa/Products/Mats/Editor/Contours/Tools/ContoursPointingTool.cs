@@ -91,7 +91,7 @@ namespace MeldaZa.Products.Mats.Editor.Contours.Tools
 
 						var value = BilinearInterpolator.Interpolate(element, set, planePosition.X, planePosition.Y);
 
-						// Cast to nullable so the formatter takes its fixed-decimal path; the unit
+						// The value converts to double?, the type the formatter takes for F8_3; the unit
 						// symbol follows a space.
 						var displayValue = NumberFormatter.Format(value, NativeNumberFormat.F8_3).Space() + item?.GetUnit()?.SelectedUnit.UnitSymbol.Symbol; //Nullable to allow formatting to F
 

@@ -15,7 +15,7 @@ namespace MeldaZa.Products.Mats.Editor.Restraints.Tools
 			IMessageBus messageBus)
 			: base(context, messageBus)
 		{
-			// The injected tool must also implement IMatsEditorTool or this cast throws.
+			// IRestraintTool is an IMatsEditorTool, so the injected tool is wrapped as it is.
 			RestraintWrapper = new ToolWrapper(restraintTool);
 		}
 
