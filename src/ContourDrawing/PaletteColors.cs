@@ -99,14 +99,14 @@ namespace ContourDrawing
         }
 
         /// <summary>
-        /// A zero value maps to opaque black. Other values take full alpha over the colour built
-        /// from the integer.
+        /// A zero value maps to opaque black. Other values take full alpha over the colour read
+        /// the way ToColorRef packs it: red in the low byte, then green, then blue.
         /// </summary>
         static Color FromColorRef(int colorRef)
         {
             if (colorRef == 0)
                 return Color.Black;
-            return Color.FromArgb(255, Color.FromArgb(colorRef));
+            return Color.FromArgb(255, colorRef & 0xFF, colorRef >> 8 & 0xFF, colorRef >> 16 & 0xFF);
         }
 
         /// <summary>

@@ -109,6 +109,13 @@ namespace Analysis
         }
 
         [Fact]
+        public void PaletteColorRefEntriesKeepRedInTheLowByte()
+        {
+            // Slot 19 takes 0x0000FF, red as ToColorRef packs it.
+            Assert.Equal(0x0000FF, ContourDrawing.PaletteColors.ToColorRef(ContourDrawing.PaletteColors.Colors[19]));
+        }
+
+        [Fact]
         public void MatWithoutSupportIsReportedUnstable()
         {
             var model = AnalyticalModelTests.SmallMat();
