@@ -151,15 +151,12 @@ namespace ContourDrawing
             }
             for (int i = 0; i < 15; i++)
             {
-                bool red = (byte)(0x9C + i * (240 - 0x9C) / 14) !=
-                    0;
+                byte red = (byte)(0x9C + i * (240 - 0x9C) / 14);
 
-                bool green = (byte)(0x9C + i * (240 - 0x9C) / 14) !=
-                    0;
+                byte green = (byte)(0x9C + i * (240 - 0x9C) / 14);
 
-                bool blue = (byte)(0x9C + i * (240 - 0x9C) / 14) !=
-                    0;
-                Colors[128 + i] = FromRgb(red ? (byte)1 : (byte)0, green ? (byte)1 : (byte)0, blue ? (byte)1 : (byte)0);
+                byte blue = (byte)(0x9C + i * (240 - 0x9C) / 14);
+                Colors[128 + i] = FromRgb(red, green, blue);
             }
             for (int i = 0; i < 15; i++)
             {

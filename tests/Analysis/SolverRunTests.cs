@@ -116,6 +116,13 @@ namespace Analysis
         }
 
         [Fact]
+        public void PaletteGreyRampEntriesAreGreysOfRisingLevel()
+        {
+            // Slots 128 to 142 run from 156 to 240 in 14 steps; slot 135 is half-way.
+            Assert.Equal(Color.FromArgb(255, 198, 198, 198).ToArgb(), ContourDrawing.PaletteColors.Colors[135].ToArgb());
+        }
+
+        [Fact]
         public void MatWithoutSupportIsReportedUnstable()
         {
             var model = AnalyticalModelTests.SmallMat();
