@@ -137,8 +137,7 @@ namespace ContourDrawing
 
             for (int i = 0; i < 15; i++)
             {
-                bool green = 0xFF 
-                    != 0;
+                byte green = 0xFF;
 
                 // Computed components are capped at 255 before the byte cast, so large indices
                 // cannot wrap around.
@@ -147,7 +146,7 @@ namespace ContourDrawing
 
                 element = (128 + i * 4);
                 byte red = element > 255 ? (byte)255 : (byte)element;
-                Colors[34 + i] = FromRgb(green ? (byte)1 : (byte)0, blue, red);
+                Colors[34 + i] = FromRgb(green, blue, red);
             }
             for (int i = 0; i < 15; i++)
             {

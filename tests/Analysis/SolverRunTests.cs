@@ -123,6 +123,12 @@ namespace Analysis
         }
 
         [Fact]
+        public void PaletteRampFromSlot34StartsAtFullRed()
+        {
+            Assert.Equal(Color.FromArgb(255, 255, 200, 128).ToArgb(), ContourDrawing.PaletteColors.Colors[34].ToArgb());
+        }
+
+        [Fact]
         public void MatWithoutSupportIsReportedUnstable()
         {
             var model = AnalyticalModelTests.SmallMat();
