@@ -159,142 +159,113 @@ namespace ContourDrawing
             }
             for (int i = 0; i < 15; i++)
             {
-                bool green = 0xFF 
-                    != 0;
+                byte green = 0xFF;
 
-                bool red = (byte)(0x8D + i * (192 - 0x8D) / 14) !=
-                    0;
+                byte red = (byte)(0x8D + i * (192 - 0x8D) / 14);
 
-                bool blue = (byte)(0x8D + i * (192 - 0x8D) / 14) !=
-                    0;
-                Colors[49 + i] = FromRgb(green ? (byte)1 : (byte)0, red ? (byte)1 : (byte)0, blue ? (byte)1 : (byte)0);
+                byte blue = (byte)(0x8D + i * (192 - 0x8D) / 14);
+                Colors[49 + i] = FromRgb(green, red, blue);
             }
             for (int i = 0; i < 10; i++)
             {
-                bool green = (byte)(125 + i * 5) !=
-                    0;
+                byte green = (byte)(125 + i * 5);
 
-                bool red = (byte)(125 + i * 5) !=
-                    0;
+                byte red = (byte)(125 + i * 5);
 
-                bool blue = 0xDC !=
-                    0;
-                Colors[143 + i] = FromRgb(green ? (byte)1 : (byte)0, red ? (byte)1 : (byte)0, blue ? (byte)1 : (byte)0);
+                byte blue = 0xDC;
+                Colors[143 + i] = FromRgb(green, red, blue);
             }
             for (int i = 0; i < 10; i++)
             {
-                bool red = (byte)(3 + i * 3) !=
-                    0;
+                byte red = (byte)(3 + i * 3);
 
-                bool green = (byte)(85 + i * 5) !=
-                    0;
+                byte green = (byte)(85 + i * 5);
 
-                bool blue = (byte)(192 + i * 6) !=
-                    0;
-                Colors[153 + i] = FromRgb(red ? (byte)1 : (byte)0, green ? (byte)1 : (byte)0, blue ? (byte)1 : (byte)0);
+                byte blue = (byte)(192 + i * 6);
+                Colors[153 + i] = FromRgb(red, green, blue);
             }
             for (int i = 0; i < 10; i++)
             {
-                bool red = (byte)(59 + i * 9) !=
-                    0;
+                byte red = (byte)(59 + i * 9);
 
-                bool green = (byte)(147 + i * 7) !=
-                    0;
+                byte green = (byte)(147 + i * 7);
 
-                bool blue = (byte)(156 + i * 6) !=
-                    0;
-                Colors[163 + i] = FromRgb(red ? (byte)1 : (byte)0, green ? (byte)1 : (byte)0, blue ? (byte)1 : (byte)0);
+                byte blue = (byte)(156 + i * 6);
+                Colors[163 + i] = FromRgb(red, green, blue);
             }
             for (int i = 0; i < 10; i++)
             {
-                bool red = 0 != 0;
+                byte red = 0;
 
-                bool green = (byte)(130 + i * 8) !=
-                    0;
+                byte green = (byte)(130 + i * 8);
 
-                bool blue = 0 != 0;
-                Colors[173 + i] = FromRgb(red ? (byte)1 : (byte)0, green ? (byte)1 : (byte)0, blue ? (byte)1 : (byte)0);
+                byte blue = 0;
+                Colors[173 + i] = FromRgb(red, green, blue);
             }
             for (int i = 0; i < 10; i++)
             {
-                bool red = (byte)(51 + i * 11) !=
-                    0;
+                byte red = (byte)(51 + i * 11);
 
-                bool green = (byte)(227 + i * 3) !=
-                    0;
+                byte green = (byte)(227 + i * 3);
 
-                bool blue = red;
-                Colors[183 + i] = FromRgb(red ? (byte)1 : (byte)0, green ? (byte)1 : (byte)0, blue ? (byte)1 : (byte)0);
+                byte blue = red;
+                Colors[183 + i] = FromRgb(red, green, blue);
             }
             for (int i = 0; i < 10; i++)
             {
-                bool green = 0xFF 
-                    != 0;
+                byte green = 0xFF;
 
                 int element = (200 + i * 5);
                 byte blue = element > 255 ? (byte)255 : (byte)element;
 
                 element = (128 + i * 5);
                 byte red = element > 255 ? (byte)255 : (byte)element;
-                Colors[193 + i] = FromRgb(green ? (byte)1 : (byte)0, blue, red);
+                Colors[193 + i] = FromRgb(green, blue, red);
             }
             for (int i = 0; i < 10; i++)
             {
-                bool red = (byte)(210 + i * 5) !=
-                    0;
+                byte red = (byte)(210 + i * 5);
 
-                bool green = (byte)(i * 15) !=
-                    0;
+                byte green = (byte)(i * 15);
 
-                bool blue = (byte)(i * 15) !=
-                    0;
-                Colors[203 + i] = FromRgb(red ? (byte)1 : (byte)0, green ? (byte)1 : (byte)0, blue ? (byte)1 : (byte)0);
+                byte blue = (byte)(i * 15);
+                Colors[203 + i] = FromRgb(red, green, blue);
             }
             for (int i = 0; i < 10; i++)
             {
-                bool green = 0xFF 
-                    != 0;
+                byte green = 0xFF;
 
-                bool red = (byte)(136 + i * 6) !=
-                    0;
+                byte red = (byte)(136 + i * 6);
 
-                bool blue = (byte)(i * 12) !=
-                    0;
-                Colors[213 + i] = FromRgb(green ? (byte)1 : (byte)0, red ? (byte)1 : (byte)0, blue ? (byte)1 : (byte)0);
+                byte blue = (byte)(i * 12);
+                Colors[213 + i] = FromRgb(green, red, blue);
             }
             for (int i = 0; i < 10; i++)
             {
-                bool green = (byte)(126 + i * 6) !=
-                    0;
+                byte green = (byte)(126 + i * 6);
 
-                bool red = (byte)(126 + i * 6) !=
-                    0;
+                byte red = (byte)(126 + i * 6);
 
-                bool blue = 0 != 0;
-                Colors[223 + i] = FromRgb(green ? (byte)1 : (byte)0, red ? (byte)1 : (byte)0, blue ? (byte)1 : (byte)0);
+                byte blue = 0;
+                Colors[223 + i] = FromRgb(green, red, blue);
             }
             for (int i = 0; i < 10; i++)
             {
-                bool red = (byte)(128 + i * 8) !=
-                    0;
+                byte red = (byte)(128 + i * 8);
 
-                bool green = 0 != 0;
+                byte green = 0;
 
-                bool blue = (byte)(137 + i * 7) !=
-                    0;
-                Colors[233 + i] = FromRgb(red ? (byte)1 : (byte)0, green ? (byte)1 : (byte)0, blue ? (byte)1 : (byte)0);
+                byte blue = (byte)(137 + i * 7);
+                Colors[233 + i] = FromRgb(red, green, blue);
             }
             for (int i = 0; i < 10; i++)
             {
-                bool red = (byte)(156 + i * (240 - 156) / 9) !=
-                    0;
+                byte red = (byte)(156 + i * (240 - 156) / 9);
 
-                bool green = (byte)(156 + i * (240 - 156) / 9) !=
-                    0;
+                byte green = (byte)(156 + i * (240 - 156) / 9);
 
-                bool blue = (byte)(156 + i * (240 - 156) / 9) !=
-                    0;
-                Colors[243 + i] = FromRgb(red ? (byte)1 : (byte)0, green ? (byte)1 : (byte)0, blue ? (byte)1 : (byte)0);
+                byte blue = (byte)(156 + i * (240 - 156) / 9);
+                Colors[243 + i] = FromRgb(red, green, blue);
             }
 
             // Must run last: it overwrites slots 0 to 9, 246 to 255, 128 and 243, and copies

@@ -129,6 +129,14 @@ namespace Analysis
         }
 
         [Fact]
+        public void ContourBandPaletteSlotsHoldTheBandColours()
+        {
+            // The first slot of each band's ramp, from the lowest band to the highest: the colours of the alternate table.
+            var bandSlots = new[] { 153, 233, 143, 163, 173, 183, 223, 193, 213, 203 };
+            Assert.Equal(new ContourDrawing.ContourTableAlternate().Entries.Select(e => e.Color.ToArgb()), bandSlots.Select(slot => ContourDrawing.PaletteColors.Colors[slot].ToArgb()));
+        }
+
+        [Fact]
         public void MatWithoutSupportIsReportedUnstable()
         {
             var model = AnalyticalModelTests.SmallMat();
