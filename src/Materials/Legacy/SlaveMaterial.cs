@@ -42,6 +42,6 @@ namespace Materials.Legacy {
 		}
 	}
 
-	[ArchiveClassName("MAT_Nodal_Array")]
+	[ArchiveClassName("MAT_Slave_Array")]
 	internal sealed class SlaveMaterialArray : ArchiveObjectArray<SlaveMaterial> { }
 }
