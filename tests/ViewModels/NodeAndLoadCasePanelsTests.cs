@@ -250,6 +250,30 @@ namespace Program.Tests.ViewModels
         }
 
         [Fact]
+        public void AShapeKeepsBothSurfaceLoadsWhenOneTakesTheLetterTheOtherLeaves()
+        {
+            var panel = LoadCasePanel(new LoadCasesContext());
+            panel.AddNewRowCommand.Execute(null);
+            panel.AddNewRowCommand.Execute(null);
+            panel.AddNewRowCommand.Execute(null);
+            var cases = panel.ItemsData.ToList();
+            var loadOnD = new SurfaceLoadAssignmentModel(cases[3]);
+            var loadOnC = new SurfaceLoadAssignmentModel(cases[2]);
+            var shape = new ShapeModel();
+            shape.Assignments.AddSurfaceLoad(loadOnD);
+            shape.Assignments.AddSurfaceLoad(loadOnC);
+            Project.Model.Shapes.Add(shape);
+
+            panel.SelectedItem = cases[1];
+            panel.RemoveRowCommand.Execute(null);
+
+            // "D" becomes "C" while the load under "C" still has to move down to "B".
+            Assert.Same(loadOnC, shape.Assignments.GetSurfaceLoad("B"));
+            Assert.Same(loadOnD, shape.Assignments.GetSurfaceLoad("C"));
+            Assert.Equal(2, shape.Assignments.SurfaceLoads.Count);
+        }
+
+        [Fact]
         public void RemovingTheFirstLoadCaseHandsItsSelfWeightToTheNextOneIfItsTypeAllowsIt()
         {
             var panel = LoadCasePanel(new LoadCasesContext());

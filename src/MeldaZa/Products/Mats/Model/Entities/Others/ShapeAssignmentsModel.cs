@@ -266,9 +266,10 @@ namespace MeldaZa.Products.Mats.Model.Entities.Others
         public bool UpdateDictionary()
         {
             // Re-keys entries whose load case name no longer matches their key. The mismatches are
-            // collected first and moved in a second pass, because a dictionary cannot be changed
-            // while it is being enumerated. If the new case name is already a key, that entry
-            // stays in place and the method returns false.
+            // collected first, because a dictionary cannot be changed while it is being enumerated,
+            // and all of them are taken out before any is put back, so a load can take the name
+            // another one is leaving. If the new case name is still a key, that entry stays under
+            // its old key and the method returns false.
             var isFailure = false;
             var pairsToRemove = new List<KeyValuePair<string, SurfaceLoadAssignmentModel>>();
             foreach (var pair in surfaceLoads)
@@ -282,9 +283,14 @@ namespace MeldaZa.Products.Mats.Model.Entities.Others
             foreach (var pair in pairsToRemove)
             {
                 surfaceLoads.Remove(pair.Key);
+            }
+
+            foreach (var pair in pairsToRemove)
+            {
                 if (surfaceLoads.Keys.Contains(pair.Value.LoadCase.Case))
                 {
                     isFailure = true;
+                    surfaceLoads[pair.Key] = pair.Value;
                     continue;
                 }
 
