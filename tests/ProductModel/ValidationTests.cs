@@ -1,6 +1,7 @@
 using MeldaZa.CoreAssets.AppManager.Mats.StorageModel.Entities;
 using MeldaZa.CoreAssets.Localizer;
 using MeldaZa.Products.Mats.Model.Entities;
+using MeldaZa.Products.Mats.Model.Entities.API;
 using MeldaZa.Products.Mats.Model.Validation.Definitions;
 using Xunit;
 
@@ -64,6 +65,23 @@ namespace Program.Tests.ProductModel
             pile.DimensionD = pile.DimensionB + 1;
 
             Assert.Empty(new PileValidator(project).Validate(pile));
+        }
+
+        [Fact]
+        public void AColumnGeometryThatIsNoTableRowHasItsWidthChecked()
+        {
+            var validator = new ColumnGeometryValidator(new ProductModelTests().Project());
+
+            Assert.NotEmpty(validator.Validate(new Geometry { Type = ColumnType.Rectangle, XDimension = -1 })["XDimension"]);
+            // A round column has no width of its own to check.
+            Assert.False(validator.Validate(new Geometry { Type = ColumnType.Round, XDimension = -1 }).ContainsKey("XDimension"));
+        }
+
+        private sealed class Geometry : IColumnGeometry
+        {
+            public ColumnType Type { get; set; }
+            public double XDimension { get; set; }
+            public double YDimension { get; set; }
         }
 
     }

@@ -51,12 +51,12 @@ namespace MeldaZa.Products.Mats.Model.Validation.Definitions
 
          if (context.PropertyName == "XDimension")
          {
-            // The cast assumes the validated object is a column grid row; any other type throws
-            // InvalidCastException.
-            var objectToValidate = (IColumnDefinitionGridRow)context.ParentContext.InstanceToValidate;
+            // The validated object is a column grid row or a column geometry; both carry the type.
+            var objectToValidate = context.ParentContext.InstanceToValidate;
+            var type = objectToValidate is IColumnDefinitionGridRow row ? row.Type : ((IColumnGeometry)objectToValidate).Type;
             // Only rectangular columns have their X dimension checked, so for other column types X
             // is never range-checked.
-            if (objectToValidate.Type == ColumnType.Rectangle)
+            if (type == ColumnType.Rectangle)
             {
                ValidationResult result = unitAttributes.ColumnXDim.Validate(value);
                if (!result.IsValid)
