@@ -2,6 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.IO;
+using System.Reflection;
+using System.Runtime.Remoting.Messaging;
+using System.Runtime.Remoting.Proxies;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
@@ -11,14 +14,21 @@ using MeldaZa.CoreAssets.AppManager.Mats.Core;
 using MeldaZa.CoreAssets.AppManager.Mats.DataProviders;
 using MeldaZa.CoreAssets.AppManager.Mats.DataProviders.Legacy;
 using MeldaZa.CoreAssets.AppManager.Mats.Templates;
+using MeldaZa.CoreAssets.GUI.DesktopControls;
+using MeldaZa.CoreAssets.GUI.Framework;
 using MeldaZa.CoreAssets.GUI.Framework.IO;
+using MeldaZa.CoreAssets.GUI.Framework.Services;
 using MeldaZa.CoreAssets.GUI.Framework.Tools;
 using MeldaZa.CoreAssets.GUI.Framework.UndoRedo;
 using MeldaZa.CoreAssets.Infrastructure.Helpers;
 using MeldaZa.CoreAssets.Storage;
+using MeldaZa.CoreAssets.Storage.File.Input;
 using MeldaZa.CoreAssets.Storage.File.Settings;
+using MeldaZa.CoreAssets.Storage.Input;
 using MeldaZa.CoreAssets.Storage.Settings;
 using MeldaZa.CoreAssets.Units;
+using MeldaZa.Products.Mats.Core;
+using MeldaZa.Products.Mats.Core.API;
 using MeldaZa.Products.Mats.Core.Application;
 using MeldaZa.Products.Mats.Core.Diagnostics;
 using MeldaZa.Products.Mats.Storage;
@@ -129,6 +139,49 @@ namespace Shell
             Assert.NotEmpty(result.MainStorageModel.Shapes);
         }
 
+        /// <summary>
+        /// Saving over a file that a newer version wrote asks first; a save cancelled there writes
+        /// nothing, so the edit stays unsaved (and the exit prompt still asks) and the save answers
+        /// cancelled, not done.
+        /// </summary>
+        [Fact]
+        public void ASaveCancelledAtTheNewerVersionPromptKeepsTheChangesUnsaved()
+        {
+            var path = Path.Combine(Path.GetTempPath(), "shell-" + Guid.NewGuid().ToString("N") + ".mats");
+            using (var file = new FileInputStorageProvider(path))
+            {
+                var storage = file.CreateStorage(new InputStorageMetadata("Mat", "99.0", DateTime.Now, DateTime.Now, EncryptionMethod.None));
+                storage.CreateEntry("Model/Model.json", new Version(99, 0)).WriteData(new MemoryStream(new byte[] { 1 }));
+                file.SaveData(storage, null);
+            }
+
+            var written = File.ReadAllBytes(path);
+            var project = new Program.Tests.ProductModel.ProductModelTests().Project();
+            var tracker = new ProjectChangesTracker(project.UndoManager) { CurrentlyLoadedFilePath = path };
+            var services = new PanelServices
+            {
+                ProjectContext = project,
+                UndoManager = project.UndoManager,
+                MessageBus = new MessageBus(),
+                Commands = new Stub<ICommandsManager>(("get_OpenTemplatesSelector", new Stub<IDelegateCommandProxy>().Object)).Object,
+                WindowLocator = new Stub<IWindowLocator>().Object,
+                MouseAndKeyboard = new Stub<IMouseAndKeyboardService>().Object,
+                GuiController = new Stub<IApplicationGuiController>().Object,
+                ErrorsHandler = new Stub<IErrorsHandlingService>().Object,
+                DialogService = new Stub<IDialogService>(("Show", MessageBoxResult.Cancel)).Object,
+                ApplicationInfo = new AppInfoProvider(),
+            };
+            var manager = new MatsInputFileStorageManager(services, new Stub<IRecentProjectsManager>().Object, facade, new StorageModelConverter(project.UndoManager, facade),
+                new InputStorageProviderFactory(), tracker, null, new Stub<ITemplateActionsHandler>().Object, new UndoManagerScopeService(), null, null, null);
+            project.UndoManager.BeginCompositeMementoAction();
+            project.UndoManager.CompleteCompositeMementoAction();
+
+            Assert.Null(manager.SaveProject());
+            Assert.True(tracker.HasChanges);
+            Assert.Equal(written, File.ReadAllBytes(path));
+            File.Delete(path);
+        }
+
         /// <summary>The import window without its XAML: showing it runs the given import.</summary>
         private sealed class ImportWindow : ILegacyImportWindowView
         {
@@ -167,6 +220,34 @@ namespace Shell
 
             public void SetOwner(object owner)
             {
+            }
+        }
+
+        /// <summary>A service the test needs only a few answers of: members answer from the given values (getters as "get_Name"), or with their type's default.</summary>
+        private sealed class Stub<T> : RealProxy where T : class
+        {
+            private readonly Dictionary<string, object> values = new Dictionary<string, object>();
+
+            public Stub(params (string Member, object Value)[] values) : base(typeof(T))
+            {
+                foreach (var (member, value) in values)
+                {
+                    this.values[member] = value;
+                }
+            }
+
+            public T Object => (T)GetTransparentProxy();
+
+            public override IMessage Invoke(IMessage message)
+            {
+                var call = (IMethodCallMessage)message;
+                var type = ((MethodInfo)call.MethodBase).ReturnType;
+                if (!values.TryGetValue(call.MethodName, out var value) && type.IsValueType && type != typeof(void))
+                {
+                    value = Activator.CreateInstance(type);
+                }
+
+                return new ReturnMessage(value, null, 0, call.LogicalCallContext, call);
             }
         }
 

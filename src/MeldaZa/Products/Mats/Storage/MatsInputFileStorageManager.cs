@@ -610,12 +610,17 @@ namespace MeldaZa.Products.Mats.Storage
                     if (result != null && result.Success)
                     {
                         // The storage facade may report a different final path through
-                        // ProviderData, and that path is the one recorded. When the save reports
-                        // no success, the path from the dialog or tracker is still used below.
+                        // ProviderData, and that path is the one recorded.
                         if (result.ProviderData != null)
                         {
                             path = result.ProviderData as string;
                         }
+                    }
+                    else
+                    {
+                        // Nothing was written (a cancelled overwrite prompt, or a failed write), so
+                        // the changes stay unsaved: null for a cancel, false for a failure.
+                        return result != null && result.WriteCanceled ? (bool?)null : false;
                     }
 
                     projectChangesTracker.MarkNoChanges();
