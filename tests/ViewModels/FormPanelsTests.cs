@@ -1,9 +1,11 @@
+using System;
 using System.Linq;
 using System.Windows;
 using MeldaZa.CoreAssets.AppManager.Mats.Core;
 using MeldaZa.CoreAssets.AppManager.Mats.StorageModel.Entities;
 using MeldaZa.Products.Mats.Core.Application;
 using MeldaZa.Products.Mats.Model.Entities;
+using MeldaZa.Products.Mats.ViewModels.Misc;
 using MeldaZa.Products.Mats.ViewModels.ProjectData;
 using MeldaZa.Products.Mats.ViewModels.ProjectData.API;
 using MeldaZa.Products.Mats.Views.API;
@@ -181,6 +183,27 @@ namespace Program.Tests.ViewModels
             Assert.False(form.AreControlsEnabled);
             panel.AddNewRowCommand.Execute(null);
             Assert.True(form.AreControlsEnabled);
+        }
+
+        /// <summary>
+        /// The results' element range (150..180 of 200, All on) goes back to 1..50 when the count
+        /// falls to 50 and turns All off: the earlier From is checked against the restored To, and
+        /// is not left above it.
+        /// </summary>
+        [Fact]
+        public void AFallingElementCountTurnsAllOffWithAnOrderedRange()
+        {
+            var range = new ElementsAndJointsRangeViewModel(new Lazy<IElementsAndJointsRangeView>(() => new ServiceRecorder<IElementsAndJointsRangeView>().Object), services);
+            range.Configure(200, 200);
+            range.ElementsTo = 180;
+            range.ElementsFrom = 150;
+            range.AllElements = true;
+
+            range.Configure(50, 200);
+
+            Assert.False(range.AllElements);
+            Assert.Equal(1, range.ElementsFrom);
+            Assert.Equal(50, range.ElementsTo);
         }
 
         [Fact]

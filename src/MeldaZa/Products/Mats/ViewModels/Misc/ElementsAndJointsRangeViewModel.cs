@@ -159,8 +159,10 @@ namespace MeldaZa.Products.Mats.ViewModels.Misc
                         }
                         else
                         {
-                            ElementsFrom = previouslyElementFrom;
+                            // To is restored before From, so From is checked against the restored
+                            // To value.
                             ElementsTo = previouslyElementTo;
+                            ElementsFrom = previouslyElementFrom;
                         }
                     }
                     finally
