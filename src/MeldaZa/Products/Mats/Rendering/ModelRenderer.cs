@@ -69,10 +69,11 @@ namespace MeldaZa.Products.Mats.Rendering
 		{
 			var gridBoundingBox = Grid.SmartGridBox;
 			var model = ProjectContext.Model;
-			// An empty model has no bounding box of its own, so the grid box is used instead.
+			// An empty model has no bounding box of its own, so a copy of the grid box is used
+			// instead: the grid renderer's own box must not be widened below.
 			var boundingBox = MatsModelHelper.HasAnyObjects(model)
 				? model.ModelBoundingBox.GetBoundingBox()
-				: gridBoundingBox;
+				: gridBoundingBox.Clone();
 
 			// Widens the box in place, so the corners projected below already include the label
 			// and dimension margin.
