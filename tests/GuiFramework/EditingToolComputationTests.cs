@@ -6,6 +6,7 @@ using MeldaZa.CoreAssets.GUI.Framework.Model;
 using MeldaZa.CoreAssets.GUI.Framework.PreciseInput;
 using MeldaZa.CoreAssets.GUI.Framework.Tools.Geometry.ModifyNode;
 using MeldaZa.CoreAssets.Infrastructure.Data;
+using MeldaZa.CoreAssets.Infrastructure.Helpers;
 using Xunit;
 
 namespace Program.Tests.GuiFramework
@@ -20,6 +21,24 @@ namespace Program.Tests.GuiFramework
             Assert.Equal("1", GridLinesHelper.GetNextGridLabel(new List<string>(), GridLineType.Vertical));
             Assert.True(GridLinesHelper.IsGridLineDarker(10));
             Assert.False(GridLinesHelper.IsGridLineDarker(11));
+        }
+
+        /// <summary>
+        /// A value splits into the members whose bits it holds, as a selection key splits into its
+        /// keys; a member sharing only some of its bits is not one of them.
+        /// </summary>
+        [Fact]
+        public void AnEnumValueSplitsIntoTheMembersItHolds()
+        {
+            Assert.True(GenericEnumHelper.EnumToEnumList(Overlapping.First, out List<Overlapping> members));
+            Assert.Equal(Overlapping.First, Assert.Single(members));
+        }
+
+        private enum Overlapping
+        {
+            First = 1,
+            Second = 2,
+            Both = 3
         }
 
         [Fact]

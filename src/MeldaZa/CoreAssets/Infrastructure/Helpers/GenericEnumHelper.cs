@@ -665,10 +665,9 @@ namespace MeldaZa.CoreAssets.Infrastructure.Helpers
         }
 
         /// <summary>
-        /// Splits a value into the members that share at least one bit with it. This is not limited
-        /// to members wholly contained in the value. With members A=1, B=2 and AB=3, an input of 1
-        /// returns both A and AB. The same bit test applies to enums without FlagsAttribute. An
-        /// input of 3 against members 1, 2 and 3 returns all three.
+        /// Splits a value into the nonzero members whose bits are all set in it. With members A=1,
+        /// B=2 and AB=3, an input of 1 returns A alone. The same bit test applies to enums without
+        /// FlagsAttribute. An input of 3 against members 1, 2 and 3 returns all three.
         /// </summary>
         private static bool MyEnumToEnumList<T>(T[] enumValues, T inputValue, out List<T> outValue) where T : struct
         {
@@ -690,7 +689,7 @@ namespace MeldaZa.CoreAssets.Infrastructure.Helpers
                         if (MyEnumToLong(enumValues[i], out long memberNumber))
                         {
                             // Members with value 0 never match a nonzero input.
-                            if ((inputNumber & memberNumber) != 0)
+                            if (memberNumber != 0 && (inputNumber & memberNumber) == memberNumber)
                             {
                                 T v = enumValues[i];
                                 if (!outValue.Contains(v))
@@ -706,7 +705,7 @@ namespace MeldaZa.CoreAssets.Infrastructure.Helpers
                         }
                     }
                 }
-                // A nonzero value with no overlapping member yields an empty list and false.
+                // A nonzero value that holds no whole member yields an empty list and false.
                 if (!error && outValue.Count > 0)
                 {
                     outcome = true;
