@@ -1,8 +1,13 @@
 using System;
+using System.Collections.Generic;
 using System.ComponentModel;
+using System.IO;
 using System.Linq;
 using App.Factories;
+using MeldaZa.CoreAssets.GUI.Framework;
 using MeldaZa.CoreAssets.GUI.Framework.IO;
+using MeldaZa.CoreAssets.Storage.File.Settings;
+using MeldaZa.CoreAssets.Storage.Settings;
 using MeldaZa.Products.Mats.Core;
 using MeldaZa.Products.Mats.Core.API;
 using MeldaZa.Products.Mats.Core.Services;
@@ -64,6 +69,24 @@ namespace Program.Tests.ViewModels
 
             Assert.Equal(false, settings.DialogResult);
             Assert.Equal(cancelEditions, mouse.Calls.Count(call => call == "CancelEdition"));
+        }
+
+        /// <summary>A list setting never stored reads as the default it is given.</summary>
+        [Fact]
+        public void AListSettingNeverStoredReadsAsItsDefault()
+        {
+            var provider = new XMLSettingsProvider(Path.Combine(Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString())).FullName, "settings.xml"), new LocalCacheProvider());
+
+            Assert.Equal(new[] { "Examples" }, new ListSettings(provider).Folders);
+        }
+
+        private sealed class ListSettings : SettingsManagerBase
+        {
+            public ListSettings(ISettingsProvider provider) : base(MeldaZa.Products.Mats.Core.Diagnostics.Logger.Instance, provider, provider)
+            {
+            }
+
+            public List<string> Folders => ReadUserList(new List<string> { "Examples" });
         }
     }
 }

@@ -1126,10 +1126,10 @@ namespace MeldaZa.CoreAssets.GUI.Framework
                 string serializedList;
                 // An empty default is used so that a missing key shows up as empty text.
                 this.ReadString(key, string.Empty, this.UserSettingProvider, out serializedList);
-                // A missing or blank value returns a new empty list, not defaultValue.
+                // A missing or blank value returns defaultValue.
                 if (string.IsNullOrWhiteSpace(serializedList))
                 {
-                    return new List<TItem>();
+                    return defaultValue;
                 }
                 // A null result from deserialization falls back to defaultValue. A deserialization
                 // exception is caught below and also returns defaultValue.
