@@ -4,10 +4,13 @@ using System.ComponentModel;
 using System.IO;
 using System.Linq;
 using App.Factories;
+using MeldaZa.CoreAssets.AppManager.Mats.Core;
 using MeldaZa.CoreAssets.GUI.Framework;
 using MeldaZa.CoreAssets.GUI.Framework.IO;
 using MeldaZa.CoreAssets.Storage.File.Settings;
 using MeldaZa.CoreAssets.Storage.Settings;
+using MeldaZa.Products.Mats.Core.Application;
+using MeldaZa.Products.Mats.Core.Diagnostics;
 using MeldaZa.Products.Mats.Core;
 using MeldaZa.Products.Mats.Core.API;
 using MeldaZa.Products.Mats.Core.Services;
@@ -69,6 +72,21 @@ namespace Program.Tests.ViewModels
 
             Assert.Equal(false, settings.DialogResult);
             Assert.Equal(cancelEditions, mouse.Calls.Count(call => call == "CancelEdition"));
+        }
+
+        /// <summary>A stored startup design code that is no longer offered is kept when the other startup settings are saved.</summary>
+        [Fact]
+        public void AStartupDesignCodeNoLongerOfferedIsKeptWhenTheStartupSettingsAreSaved()
+        {
+            var provider = new XMLSettingsProvider(Path.Combine(Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString())).FullName, "settings.xml"), new LocalCacheProvider());
+            services.SettingsManager = new SettingsManager(Logger.Instance, provider, provider) { StartupDefaultDesignCode = (DesignCodeId)9 };
+            var panel = new StartupDefaultsSettingsPanelViewModel(new Lazy<IStartupDefaultsSettingsPanelView>(() => new ServiceRecorder<IStartupDefaultsSettingsPanelView>().Object), services, new ApplicationFacade());
+            panel.InitializeData();
+            panel.LoadDefaultDefinitionsFromTemplates = false;
+
+            Assert.True(panel.CommitChanges().IsSuccessful);
+            Assert.Equal((DesignCodeId)9, services.SettingsManager.StartupDefaultDesignCode);
+            Assert.False(services.SettingsManager.StartupDefaultLoadDefinitionsFromTemplates);
         }
 
         /// <summary>A list setting never stored reads as the default it is given.</summary>

@@ -105,10 +105,10 @@ namespace MeldaZa.Products.Mats.ViewModels.Settings
 
         public override SettingsCommitResult CommitChanges()
         {
-            // Throws if no design code or unit system is selected, which happens when LoadData
-            // found no match for the stored value.
-            Services.SettingsManager.StartupDefaultDesignCode = SelectedDesignCode.Value;
-            Services.SettingsManager.StartupDefaultUnitSystem = SelectedUnitSystem.Value;
+            // No design code or unit system is selected when LoadData found no match for the
+            // stored value; the stored value is then kept.
+            Services.SettingsManager.StartupDefaultDesignCode = SelectedDesignCode?.Value ?? Services.SettingsManager.StartupDefaultDesignCode;
+            Services.SettingsManager.StartupDefaultUnitSystem = SelectedUnitSystem?.Value ?? Services.SettingsManager.StartupDefaultUnitSystem;
             Services.SettingsManager.StartupDefaultLoadDefinitionsFromTemplates = LoadDefaultDefinitionsFromTemplates;
 
             // Always reports success and does not call the base commit, unlike the other settings
