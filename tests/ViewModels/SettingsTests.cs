@@ -7,6 +7,7 @@ using App.Factories;
 using MeldaZa.CoreAssets.AppManager.Mats.Core;
 using MeldaZa.CoreAssets.GUI.Framework;
 using MeldaZa.CoreAssets.GUI.Framework.IO;
+using MeldaZa.CoreAssets.GUI.Framework.UndoRedo;
 using MeldaZa.CoreAssets.Storage.File.Settings;
 using MeldaZa.CoreAssets.Storage.Settings;
 using MeldaZa.Products.Mats.Core.Application;
@@ -16,7 +17,11 @@ using MeldaZa.Products.Mats.Core.API;
 using MeldaZa.Products.Mats.Core.Services;
 using MeldaZa.Products.Mats.Storage;
 using MeldaZa.Products.Mats.Storage.API;
+using MeldaZa.Products.Mats.ViewModels;
 using MeldaZa.Products.Mats.ViewModels.API;
+using MeldaZa.Products.Mats.ViewModels.Core;
+using MeldaZa.Products.Mats.ViewModels.Core.API;
+using MeldaZa.Products.Mats.ViewModels.Misc;
 using MeldaZa.Products.Mats.ViewModels.ProjectData.API;
 using MeldaZa.Products.Mats.ViewModels.ProjectData.Core;
 using MeldaZa.Products.Mats.ViewModels.ProjectData.Settings;
@@ -74,6 +79,33 @@ namespace Program.Tests.ViewModels
             Assert.Equal(cancelEditions, mouse.Calls.Count(call => call == "CancelEdition"));
         }
 
+        /// <summary>
+        /// A dialog whose panel fails to load its data ends the grouped undo step it began, disposes
+        /// its scopes and turns the outdated checks back on.
+        /// </summary>
+        [Fact]
+        public void ADialogWhoseSetupFailsEndsItsUndoStepAndScopes()
+        {
+            var undoManager = new DefaultUndoManager();
+            var scope = new ServiceRecorder<IDisposable>();
+            var scopes = new ServiceRecorder<IUndoManagerScopeService>();
+            scopes.Values["BeginDisableAnalyticalChangesDetectionScope"] = scope.Object;
+            var checker = new ServiceRecorder<IReportAvailabilityChecker>();
+            checker.Values["Disable"] = new ServiceRecorder<IDisposable>().Object;
+            var calculator = new ServiceRecorder<IAnalyticalModelCalculator>();
+            services.UndoManager = undoManager;
+            services.UndoManagerScopeService = scopes.Object;
+            services.AnalyticalModelCalculator = calculator.Object;
+            services.ErrorsHandler = new ServiceRecorder<IErrorsHandlingService>().Object;
+            var dialog = new FailingDialog(services, new ServiceRecorder<IStorageModelConverter>().Object, checker.Object, new ServiceRecorder<ISolverResultsService>().Object);
+
+            dialog.OpenDialog(ProjectDataType.DefineConcrete);
+
+            Assert.Equal(0, undoManager.TransactionDepth);
+            Assert.Contains("Dispose", scope.Calls);
+            Assert.Equal(2, calculator.Calls.Count(call => call == "set_DisableIsOutdatedCompletely"));
+        }
+
         /// <summary>A stored startup design code that is no longer offered is kept when the other startup settings are saved.</summary>
         [Fact]
         public void AStartupDesignCodeNoLongerOfferedIsKeptWhenTheStartupSettingsAreSaved()
@@ -105,6 +137,39 @@ namespace Program.Tests.ViewModels
             }
 
             public List<string> Folders => ReadUserList(new List<string> { "Examples" });
+        }
+
+        /// <summary>A definitions dialog with one panel whose data cannot be loaded.</summary>
+        private sealed class FailingDialog : DialogBoxWindowViewModelBase<ISettingsWindow>
+        {
+            public FailingDialog(IViewModelServices services, IStorageModelConverter converter, IReportAvailabilityChecker checker, ISolverResultsService results)
+                : base(new Lazy<ISettingsWindow>(() => new ServiceRecorder<ISettingsWindow>().Object), services, converter, checker, results)
+            {
+                Panels.Add(new FailingPanel());
+            }
+        }
+
+        private sealed class FailingPanel : IProjectDataPanel
+        {
+            public MeldaZa.Products.Mats.Views.API.Core.IView ViewObject => null;
+
+            public bool CheckHasErrors() => false;
+
+            public SettingsCommitResult CommitChanges() => new SettingsCommitResult(true);
+
+            public void OnPanelActivated()
+            {
+            }
+
+            public void OnPanelDeactivated()
+            {
+            }
+
+            public void InitializeData() => throw new InvalidOperationException("The panel's data cannot be read.");
+
+            public void ResetToDefaultValues()
+            {
+            }
         }
     }
 }

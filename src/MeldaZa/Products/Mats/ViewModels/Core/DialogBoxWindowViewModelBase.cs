@@ -251,6 +251,27 @@ namespace MeldaZa.Products.Mats.ViewModels.Core
 			catch (Exception exception)
 			{
 				locker.ReleaseLock();
+				if (UseUndoManager)
+				{
+					// A setup that fails once the composite action has begun ends it as Cancel does.
+					// The scopes taken so far are disposed and the outdated checks turned back on.
+					if (UndoManager.TransactionDepth > 0)
+					{
+						if (CheckHasChanges())
+						{
+							UndoManager.Undo(UndoManagerFlags.ImmediateUndo);
+						}
+						else
+						{
+							UndoManager.DiscardLastCompositeUndoAction();
+						}
+
+						UndoManager.CompleteCompositeMementoAction();
+					}
+
+					EnableIsOutDatedChecks();
+					CleanDisposables();
+				}
 				Services.ErrorsHandler.HandleUnexpectedException("Failed to open definitions.", exception, Strings.StringDefinitions);
 			}
 		}
