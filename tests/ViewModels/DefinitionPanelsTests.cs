@@ -1,8 +1,15 @@
 using System;
 using System.Linq;
 using MeldaZa.CoreAssets.AppManager.Mats.Core;
+using MeldaZa.CoreAssets.AppManager.Mats.StorageModel.Entities;
+using MeldaZa.CoreAssets.GUI.DesktopControls.Grid;
+using MeldaZa.CoreAssets.GUI.Framework.UndoRedo;
 using MeldaZa.CoreAssets.GUI.Framework.Services;
 using MeldaZa.Products.Mats.Core.Application;
+using MeldaZa.Products.Mats.Core.Application.Misc;
+using MeldaZa.Products.Mats.Editor.API;
+using MeldaZa.Products.Mats.Editor.Grid;
+using MeldaZa.Products.Mats.Model.Entities.Others;
 using MeldaZa.Products.Mats.Model.Localization;
 using MeldaZa.Products.Mats.ViewModels.ProjectData;
 using MeldaZa.Products.Mats.Core.API;
@@ -74,6 +81,32 @@ namespace Program.Tests.ViewModels
             // Out of the formula's range, the modulus is left as it was.
             concrete.CompressiveStrength = 100;
             Assert.Equal(0.033 * Math.Pow(150, 1.5) * Math.Sqrt(4000), concrete.YoungModulus, 1);
+        }
+
+        // The grid line table offers to renumber its labels only while they differ from the ones
+        // its direction's order gives, so not right after they were renumbered in "... C, B, A".
+        [Fact]
+        public void GridLabelsJustRenumberedInDescendingLetterOrderAreNotOfferedForReorderingAgain()
+        {
+            var model = Project.Model;
+            model.GridLines.Clear();
+            foreach (var location in new[] { 0d, 5, 10 })
+            {
+                model.GridLines.Add(new GridLineModel(location, 5, true, "X") { EnableAutoValidation = false });
+            }
+            model.ModelInfo.HorizontalLabelOrderAndType = LabelOrderAndType.LetterDescending;
+            MatsGridHelper.ReorderLabels(model, true);
+            var gridView = new ServiceRecorder<IGridLinesEditorHorizontalView>();
+            gridView.Values["get_DefinitionGrid"] = new BaseGridControl();
+            var settings = new ServiceRecorder<ISettingsManager>();
+            settings.Values["get_RuntimeSettings"] = new RuntimeSettings();
+            services.SettingsManager = settings.Object;
+            services.UndoManager = new DefaultUndoManager();
+
+            var panel = new GridLinesEditorHorizontalViewModel(new Lazy<IGridLinesEditorHorizontalView>(() => gridView.Object), services, null, new MatsLimits());
+
+            Assert.Equal(new[] { "C", "B", "A" }, model.GridLines.Select(line => line.Label));
+            Assert.False(panel.ReorderLabelCommand.CanExecute(null));
         }
     }
 }

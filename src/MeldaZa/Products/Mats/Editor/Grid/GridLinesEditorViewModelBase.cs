@@ -410,8 +410,8 @@ namespace MeldaZa.Products.Mats.Editor.Grid
                 labels.Add(label);
             }
 
-            // For these two orders the expected labels run in reverse table order.
-            if (orderingType == LabelOrderAndType.Alphabetical || orderingType == LabelOrderAndType.NumericalDescending)
+            // For the two descending orders the expected labels run in reverse table order.
+            if (orderingType == LabelOrderAndType.LetterDescending || orderingType == LabelOrderAndType.NumericalDescending)
             {
                 labels.Reverse();
             }
