@@ -3,6 +3,7 @@ using App.Factories;
 using App.ModelMapping;
 using MeldaZa.CoreAssets.AppManager.Mats.Core;
 using MeldaZa.CoreAssets.AppManager.Mats.StorageModel.Entities;
+using MeldaZa.CoreAssets.Geometry.Helpers;
 using MeldaZa.CoreAssets.GUI.Framework.UndoRedo;
 using MeldaZa.CoreAssets.Units;
 using MeldaZa.CoreAssets.Units.Formatters;
@@ -15,6 +16,7 @@ using MeldaZa.Products.Mats.Model;
 using MeldaZa.Products.Mats.Model.Entities.Others;
 using MeldaZa.Products.Mats.Storage;
 using Xunit;
+using Point = MeldaZa.CoreAssets.Infrastructure.Data.Point;
 using Point2D = devDept.Geometry.Point2D;
 using Point3D = devDept.Geometry.Point3D;
 
@@ -93,6 +95,18 @@ namespace Program.Tests.Editors
             var vertices = MatsSlabsHelper.GetRectangleSlabVertices(new Point3D(4, 0), new Point3D(0, 2), true);
 
             Assert.Equal(new[] { "0,2", "0,0", "4,0", "4,2", "0,2" }, vertices.Select(p => p.X + "," + p.Y));
+        }
+
+        // Slabs scope: a split line from the slab's edge to a point inside it, drawn either way,
+        // counts as cutting that slab.
+        [Fact]
+        public void SplitLineFromTheSlabEdgeToAPointInsideCutsTheSlab()
+        {
+            var slab = new ShapeModel(GeometryHelper.CreatePolygon(new Point(0, 0), new Point(10, 0), new Point(10, 10), new Point(0, 10)));
+            var line = GeometryHelper.CreatePolygon(new Point(0, 4.9), new Point(5, 4.9), new Point(5, 5.1), new Point(0, 5.1));
+
+            Assert.True(MatsSlabsHelper.MyHitTest(line, slab, new Point(0, 5), new Point(5, 5)));
+            Assert.True(MatsSlabsHelper.MyHitTest(line, slab, new Point(5, 5), new Point(0, 5)));
         }
 
         // Columns scope: a rectangular column outline is closed and centred on its node.

@@ -533,7 +533,7 @@ namespace MeldaZa.Products.Mats.Editor.Slabs
             {
                 if (!HitTest(item, splitStartPoint) || outerContourHashSet.Contains(splitStartPoint))
                 {
-                    if (MyIsCollinear(item.GetPolygon(0), splitEndPoint))
+                    if (MyIsCollinear(item.GetPolygon(0), splitStartPoint))
                     {
                         return true;
                     }
@@ -541,7 +541,7 @@ namespace MeldaZa.Products.Mats.Editor.Slabs
 
                 if (!HitTest(item, splitEndPoint) || outerContourHashSet.Contains(splitEndPoint))
                 {
-                    if (MyIsCollinear(item.GetPolygon(0), splitStartPoint))
+                    if (MyIsCollinear(item.GetPolygon(0), splitEndPoint))
                     {
                         return true;
                     }
