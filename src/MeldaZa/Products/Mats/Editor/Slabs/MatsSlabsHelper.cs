@@ -72,7 +72,7 @@ namespace MeldaZa.Products.Mats.Editor.Slabs
         }
 
         /// <summary>
-        /// Only solid slabs take part in ordering. Max throws when shapes exist but none are solid.
+        /// Only solid slabs take part in ordering, so with no solid slab the answer is false.
         /// </summary>
         public static bool CanBringSlabToTheFront(IEditorContext editorContext)
         {
@@ -90,7 +90,7 @@ namespace MeldaZa.Products.Mats.Editor.Slabs
         }
 
         /// <summary>
-        /// Only solid slabs take part in ordering. Min throws when shapes exist but none are solid.
+        /// Only solid slabs take part in ordering, so with no solid slab the answer is false.
         /// </summary>
         public static bool CanSendSlabToTheBack(IEditorContext editorContext)
         {
