@@ -12,6 +12,7 @@ using MeldaZa.CoreAssets.Units;
 using MeldaZa.Products.Mats.Core.Application;
 using MeldaZa.Products.Mats.Core.Diagnostics;
 using MeldaZa.Products.Mats.Model;
+using MeldaZa.Products.Mats.Model.Entities;
 using MeldaZa.Products.Mats.Storage;
 using StorageContracts;
 using Xunit;
@@ -58,6 +59,18 @@ namespace Program.Tests.ProductModel
             Assert.Equal(saved.ConcreteDefinitions.Select(c => c.Label + c.CompressiveStrength), back.ConcreteDefinitions.Select(c => c.Label + c.CompressiveStrength));
             Assert.Equal(saved.UltimateLoadCombinationDefinitions.Select(c => c.Label), back.UltimateLoadCombinationDefinitions.Select(c => c.Label));
             Assert.Equal(saved.PileDefinitions.Select(p => p.SpringConstant), back.PileDefinitions.Select(p => p.SpringConstant));
+        }
+
+        // A slab definition's offset, as read from the stored project, is kept by its copies.
+        [Fact]
+        public void CopiesOfASlabDefinitionKeepItsOffset()
+        {
+            var stored = ModelFactory.Create(UnitSystem.SIMetric, DesignCodeId.ACI31814);
+            stored.SlabDefinitions[0].Offset = 0.25;
+            var definition = Converter().Convert(stored).SlabDefinitions[0];
+
+            Assert.Equal(0.25, ((SlabDefinitionModel)definition.ModelCopy()).Offset);
+            Assert.Equal(0.25, new SlabDefinitionModel(definition).Offset);
         }
 
         [Fact]

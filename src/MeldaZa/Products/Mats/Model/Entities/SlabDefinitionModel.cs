@@ -35,12 +35,13 @@ namespace MeldaZa.Products.Mats.Model.Entities
         }
 
         /// <summary>
-        /// Shallow copy of label, thickness and the referenced sub-definitions.
+        /// Shallow copy of label, thickness, offset and the referenced sub-definitions.
         /// </summary>
         public SlabDefinitionModel(SlabDefinitionModel slabDefinitionModel)
         {
             this.label = slabDefinitionModel.Label;
             this.thickness = slabDefinitionModel.Thickness;
+            this.offset = slabDefinitionModel.Offset;
             this.soil = slabDefinitionModel.Soil;
             this.concrete = slabDefinitionModel.Concrete;
             this.reinforcement = slabDefinitionModel.Reinforcement;
@@ -150,12 +151,11 @@ namespace MeldaZa.Products.Mats.Model.Entities
         #region Methods
 
         /// <summary>
-        /// Offset is not passed, so the copy has an Offset of 0. The sub-definitions are shared
-        /// with the source.
+        /// The copy carries the offset. The sub-definitions are shared with the source.
         /// </summary>
         public override object ModelCopy()
         {
-            return new SlabDefinitionModel(Label, Thickness, Soil, Concrete, Reinforcement, DesignParameters);
+            return new SlabDefinitionModel(Label, Thickness, Soil, Concrete, Reinforcement, DesignParameters) { Offset = Offset };
         }
 
         public bool CompareProperties(SlabDefinitionModel other)
