@@ -5,8 +5,11 @@ using System.Reflection;
 using System.Runtime.Remoting.Messaging;
 using System.Runtime.Remoting.Proxies;
 using MeldaZa.CoreAssets.AppManager.Mats.Core;
+using MeldaZa.CoreAssets.GUI.Framework.UndoRedo;
 using MeldaZa.Products.Mats.Core.API;
 using MeldaZa.Products.Mats.Core.Application;
+using MeldaZa.Products.Mats.Editor.Loads;
+using MeldaZa.Products.Mats.Editor.Slabs;
 using MeldaZa.Products.Mats.Model.Entities;
 using MeldaZa.Products.Mats.Model.Entities.Others;
 using MeldaZa.Products.Mats.ViewModels.ProjectData;
@@ -210,6 +213,28 @@ namespace Program.Tests.ViewModels
 
             Assert.True(panel.CommitChanges().IsSuccessful);
             Assert.Equal(new[] { "RedrawSlabsAndDependencies" }, renderer.Calls);
+        }
+
+        // The slab editor's form hands an edited offset on with the rest of the slab it edits, and
+        // with the definitions at their limit it refuses an offset that none of them has.
+        [Fact]
+        public void SlabEditorFormTakesTheEditedOffsetAsPartOfTheSlab()
+        {
+            services.UndoManager = new DefaultUndoManager();
+            services.Viewports = new ServiceRecorder<IViewportsManager>().Object;
+            var editor = new SlabPropertiesEditorViewModel(services, null, new AreaLoadEditorContext(services.UndoManager, null, null, null), null);
+            var slab = Project.Model.SlabDefinitions[0];
+            var form = new SlabForm(editor, null, slab);
+
+            form.Offset = 0.5;
+            Assert.Equal(0.5, editor.TempSlab.Offset);
+
+            while (Project.Model.SlabDefinitions.Count < new MatsLimits().SlabDefinitions)
+            {
+                Project.Model.SlabDefinitions.Add(new SlabDefinitionModel(slab) { Label = "Slab" + (Project.Model.SlabDefinitions.Count + 1) });
+            }
+            form.Offset = 0.75;
+            Assert.NotEmpty(form.GetErrors(nameof(form.Offset)));
         }
 
         [Fact]

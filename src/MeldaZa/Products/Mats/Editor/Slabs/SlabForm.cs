@@ -150,9 +150,9 @@ namespace MeldaZa.Products.Mats.Editor.Slabs {
         }
 
         /// <summary>
-        /// Offset is not passed to the new model, so the copy does not carry the form's offset.
+        /// The copy carries every value of the form, the offset included.
         /// </summary>
-        public override object ModelCopy() => new SlabDefinitionModel(label, thickness, soil, concrete, reinforcement, designParameters);
+        public override object ModelCopy() => new SlabDefinitionModel(label, thickness, soil, concrete, reinforcement, designParameters) { Offset = offset };
 
         private readonly MatsLimits limits = new MatsLimits();
         private string label;

@@ -160,10 +160,10 @@ namespace MeldaZa.Products.Mats.Model.Entities
 
         public bool CompareProperties(SlabDefinitionModel other)
         {
-            // Label and Offset take no part in the comparison. A null other gives false at once.
-            // Soil counts as equal when both sides are null. Because "&" is used, every other term
-            // is evaluated.
-            return other != null && (this.Thickness == other.Thickness) &
+            // Label takes no part in the comparison. A null other gives false at once. Soil counts
+            // as equal when both sides are null. Because "&" is used, every other term is
+            // evaluated.
+            return other != null && (this.Thickness == other.Thickness) & (this.Offset == other.Offset) &
                    (this.Soil?.CompareProperties(other.Soil) ?? (other.Soil == null)) &
                    (this.Concrete.CompareProperties(other.Concrete)) &
                    (this.Reinforcement.CompareProperties(other.Reinforcement)) &
