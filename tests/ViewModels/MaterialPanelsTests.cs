@@ -215,7 +215,8 @@ namespace Program.Tests.ViewModels
             Assert.Equal(new[] { "RedrawSlabsAndDependencies" }, renderer.Calls);
         }
 
-        // The slab editor's form hands an edited offset on with the rest of the slab it edits, and
+        // The slab editor's form hands an edited offset on with the rest of the slab it edits, the
+        // editor picks no definition with another offset for it, and
         // with the definitions at their limit it refuses an offset that none of them has.
         [Fact]
         public void SlabEditorFormTakesTheEditedOffsetAsPartOfTheSlab()
@@ -228,6 +229,7 @@ namespace Program.Tests.ViewModels
 
             form.Offset = 0.5;
             Assert.Equal(0.5, editor.TempSlab.Offset);
+            Assert.Equal(0.5, editor.SelectedItem.Offset);
 
             while (Project.Model.SlabDefinitions.Count < new MatsLimits().SlabDefinitions)
             {

@@ -674,9 +674,9 @@ namespace MeldaZa.Products.Mats.Editor.Slabs
         private void HandleCurrentSlabParameterChange()
         {
             RefreshSlabDefinitions();
-            // A project definition whose thickness and references all match the edited values is
-            // reused instead of creating a duplicate.
-            var item = Project.Model.SlabDefinitions.FirstOrDefault(item => item.Thickness == tempSlab.Thickness && item.Concrete == tempSlab.Concrete && item.DesignParameters == tempSlab.DesignParameters && item.Reinforcement == tempSlab.Reinforcement && item.Soil == tempSlab.Soil);
+            // A project definition whose thickness, offset and references all match the edited
+            // values is reused instead of creating a duplicate.
+            var item = Project.Model.SlabDefinitions.FirstOrDefault(item => item.Thickness == tempSlab.Thickness && item.Offset == tempSlab.Offset && item.Concrete == tempSlab.Concrete && item.DesignParameters == tempSlab.DesignParameters && item.Reinforcement == tempSlab.Reinforcement && item.Soil == tempSlab.Soil);
 
             if (item != null)
             {
