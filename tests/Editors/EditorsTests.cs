@@ -98,7 +98,7 @@ namespace Program.Tests.Editors
         }
 
         // Slabs scope: a split line from the slab's edge to a point inside it, drawn either way,
-        // counts as cutting that slab.
+        // counts as cutting that slab, for the slab editor and for the general split tool.
         [Fact]
         public void SplitLineFromTheSlabEdgeToAPointInsideCutsTheSlab()
         {
@@ -107,6 +107,8 @@ namespace Program.Tests.Editors
 
             Assert.True(MatsSlabsHelper.MyHitTest(line, slab, new Point(0, 5), new Point(5, 5)));
             Assert.True(MatsSlabsHelper.MyHitTest(line, slab, new Point(5, 5), new Point(0, 5)));
+            Assert.True(MeldaZa.CoreAssets.GUI.Framework.Tools.Geometry.SplitPolygon.SplitPolygonToolHelper.HitTest(line, slab, new Point(0, 5), new Point(5, 5)));
+            Assert.True(MeldaZa.CoreAssets.GUI.Framework.Tools.Geometry.SplitPolygon.SplitPolygonToolHelper.HitTest(line, slab, new Point(5, 5), new Point(0, 5)));
         }
 
         // Columns scope: a rectangular column outline is closed and centred on its node.

@@ -48,7 +48,7 @@ namespace MeldaZa.CoreAssets.GUI.Framework.Tools.Geometry.SplitPolygon
 				// start corner lies on an outer segment.
 				if (!(GeometryHelper.HitTest(item, splitStartPoint) && !item.Outer.Points2D.Contains(splitStartPoint)))
 				{
-					if (MyIsCollinear(item.Outer, splitEndPoint))
+					if (MyIsCollinear(item.Outer, splitStartPoint))
 					{
 						return true;
 					}
@@ -58,7 +58,7 @@ namespace MeldaZa.CoreAssets.GUI.Framework.Tools.Geometry.SplitPolygon
 				// segment.
 				if (!(GeometryHelper.HitTest(item, splitEndPoint) && !item.Outer.Points2D.Contains(splitEndPoint)))
 				{
-					if (MyIsCollinear(item.Outer, splitStartPoint))
+					if (MyIsCollinear(item.Outer, splitEndPoint))
 					{
 						return true;
 					}
