@@ -2,9 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.IO;
-using System.Reflection;
-using System.Runtime.Remoting.Messaging;
-using System.Runtime.Remoting.Proxies;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
@@ -158,21 +155,25 @@ namespace Shell
             var written = File.ReadAllBytes(path);
             var project = new Program.Tests.ProductModel.ProductModelTests().Project();
             var tracker = new ProjectChangesTracker(project.UndoManager) { CurrentlyLoadedFilePath = path };
+            var commands = new DefinitionPanelsTests.ServiceRecorder<ICommandsManager>();
+            commands.Values["get_OpenTemplatesSelector"] = new DefinitionPanelsTests.ServiceRecorder<IDelegateCommandProxy>().Object;
+            var dialogs = new DefinitionPanelsTests.ServiceRecorder<IDialogService>();
+            dialogs.Values["Show"] = MessageBoxResult.Cancel;
             var services = new PanelServices
             {
                 ProjectContext = project,
                 UndoManager = project.UndoManager,
                 MessageBus = new MessageBus(),
-                Commands = new Stub<ICommandsManager>(("get_OpenTemplatesSelector", new Stub<IDelegateCommandProxy>().Object)).Object,
-                WindowLocator = new Stub<IWindowLocator>().Object,
-                MouseAndKeyboard = new Stub<IMouseAndKeyboardService>().Object,
-                GuiController = new Stub<IApplicationGuiController>().Object,
-                ErrorsHandler = new Stub<IErrorsHandlingService>().Object,
-                DialogService = new Stub<IDialogService>(("Show", MessageBoxResult.Cancel)).Object,
+                Commands = commands.Object,
+                WindowLocator = new DefinitionPanelsTests.ServiceRecorder<IWindowLocator>().Object,
+                MouseAndKeyboard = new DefinitionPanelsTests.ServiceRecorder<IMouseAndKeyboardService>().Object,
+                GuiController = new DefinitionPanelsTests.ServiceRecorder<IApplicationGuiController>().Object,
+                ErrorsHandler = new DefinitionPanelsTests.ServiceRecorder<IErrorsHandlingService>().Object,
+                DialogService = dialogs.Object,
                 ApplicationInfo = new AppInfoProvider(),
             };
-            var manager = new MatsInputFileStorageManager(services, new Stub<IRecentProjectsManager>().Object, facade, new StorageModelConverter(project.UndoManager, facade),
-                new InputStorageProviderFactory(), tracker, null, new Stub<ITemplateActionsHandler>().Object, new UndoManagerScopeService(), null, null, null);
+            var manager = new MatsInputFileStorageManager(services, new DefinitionPanelsTests.ServiceRecorder<IRecentProjectsManager>().Object, facade, new StorageModelConverter(project.UndoManager, facade),
+                new InputStorageProviderFactory(), tracker, null, new DefinitionPanelsTests.ServiceRecorder<ITemplateActionsHandler>().Object, new UndoManagerScopeService(), null, null, null);
             project.UndoManager.BeginCompositeMementoAction();
             project.UndoManager.CompleteCompositeMementoAction();
 
@@ -220,34 +221,6 @@ namespace Shell
 
             public void SetOwner(object owner)
             {
-            }
-        }
-
-        /// <summary>A service the test needs only a few answers of: members answer from the given values (getters as "get_Name"), or with their type's default.</summary>
-        private sealed class Stub<T> : RealProxy where T : class
-        {
-            private readonly Dictionary<string, object> values = new Dictionary<string, object>();
-
-            public Stub(params (string Member, object Value)[] values) : base(typeof(T))
-            {
-                foreach (var (member, value) in values)
-                {
-                    this.values[member] = value;
-                }
-            }
-
-            public T Object => (T)GetTransparentProxy();
-
-            public override IMessage Invoke(IMessage message)
-            {
-                var call = (IMethodCallMessage)message;
-                var type = ((MethodInfo)call.MethodBase).ReturnType;
-                if (!values.TryGetValue(call.MethodName, out var value) && type.IsValueType && type != typeof(void))
-                {
-                    value = Activator.CreateInstance(type);
-                }
-
-                return new ReturnMessage(value, null, 0, call.LogicalCallContext, call);
             }
         }
 

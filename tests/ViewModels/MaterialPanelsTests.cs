@@ -319,7 +319,7 @@ namespace Program.Tests.ViewModels
         /// A service the panels call, as a proxy of its interface: the names of the members called are
         /// recorded, getters answer from Values (key "get_Name"), everything else with the default value.
         /// </summary>
-        private sealed class ServiceRecorder<T> : RealProxy where T : class
+        internal sealed class ServiceRecorder<T> : RealProxy where T : class
         {
             public ServiceRecorder() : base(typeof(T)) => Object = (T)GetTransparentProxy();
 
