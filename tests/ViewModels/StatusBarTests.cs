@@ -82,5 +82,20 @@ namespace Program.Tests.ViewModels
             Assert.True(undo.CanRedo);
             Assert.False(tracker.HasChanges);
         }
+
+        // Display options opened while no model editor is the active viewport start with no load
+        // case chosen, and "next" steps to the first one.
+        [Fact]
+        public void DisplayOptionsOpenWithNoModelEditorActive()
+        {
+            services.UndoManager = new DefaultUndoManager();
+            services.Viewports = new ServiceRecorder<IViewportsManager>().Object;
+            var controller = new MeldaZa.Products.Mats.ViewModels.DisplayOptions.DisplayOptionsController(services, null);
+
+            controller.Initialize();
+            Assert.Null(controller.SelectedLoadCase);
+            controller.GoToNextLoadCommand.Execute(null);
+            Assert.Same(services.ProjectContext.Model.LoadCaseDefinitions[0], controller.SelectedLoadCase);
+        }
     }
 }

@@ -426,8 +426,9 @@ namespace MeldaZa.Products.Mats.ViewModels.DisplayOptions
 				if (this.SetProperty(ref this.selectedLoadCase, value))
 				{
 					// While the model is being changed, only the selection is updated, and the
-					// render filter keeps its old case until a later change.
-					if (!this.Project.IsModelBeingChanged())
+					// render filter keeps its old case until a later change. With no model editor
+					// active there is no filter to write.
+					if (!this.Project.IsModelBeingChanged() && this.ViewportRenderOptions != null)
 					{
 						// A null selection clears the colour filter. The filter stores the case
 						// name, not the model object.
@@ -627,7 +628,8 @@ namespace MeldaZa.Products.Mats.ViewModels.DisplayOptions
 
 			// The filter is seeded only when empty, from the point-load editor's selected case or
 			// else the first load case. With no load cases it stays null and no redraw is made.
-			if (string.IsNullOrWhiteSpace(this.ViewportRenderOptions.NodesLoadCasePointLoadColorFilter))
+			// With no model editor active there is no filter to seed.
+			if (this.ViewportRenderOptions != null && string.IsNullOrWhiteSpace(this.ViewportRenderOptions.NodesLoadCasePointLoadColorFilter))
 			{
 				string oldValue = this.ViewportRenderOptions.NodesLoadCasePointLoadColorFilter;
 				string newValue = this.pointLoadContext?.SelectedLoadCase?.Case ?? this.Project.Model.LoadCaseDefinitions.FirstOrDefault()?.Case;
@@ -639,8 +641,8 @@ namespace MeldaZa.Products.Mats.ViewModels.DisplayOptions
 			}
 
             // The selection is looked up by case name in the filter, so it ends up null when no
-            // case matches. The prev/next commands then see index -1.
-            this.SelectedLoadCase = this.Project.Model.LoadCaseDefinitions.FirstOrDefault(item => item.Case.Equals(this.ViewportRenderOptions.NodesLoadCasePointLoadColorFilter));
+            // case matches or no model editor is active. The prev/next commands then see index -1.
+            this.SelectedLoadCase = this.Project.Model.LoadCaseDefinitions.FirstOrDefault(item => item.Case.Equals(this.ViewportRenderOptions?.NodesLoadCasePointLoadColorFilter));
 
             this.RefreshAllProperties();
             this.InvalidateCommands();
@@ -680,13 +682,13 @@ namespace MeldaZa.Products.Mats.ViewModels.DisplayOptions
 		}
 
 		/// <summary>
-		/// Redraw is skipped while the project model is being changed or while settings are being
-		/// restored in bulk. Both the editor context and the active viewport must be set, or this
-		/// throws.
+		/// Redraw is skipped with no editor context, while the project model is being changed or
+		/// while settings are being restored in bulk. With an editor context, the active viewport
+		/// must be set, or this throws.
 		/// </summary>
 		private void RedrawAfterPropertyChange()
 		{
-			if (!this.EditorContext.ProjectContext.IsModelBeingChanged() && !this.disableEventHandlers)
+			if (this.EditorContext != null && !this.EditorContext.ProjectContext.IsModelBeingChanged() && !this.disableEventHandlers)
 			{
 				((IModelEditorViewport)this.services.Viewports.ActiveViewport).Renderer.RedrawAll(true);
 			}
